@@ -1,0 +1,16 @@
+namespace DORSANEX.Core.Microservice.Descriptors;
+
+/// <summary>
+/// Flags, so methods combine; Any is all five bits, 0x1F = 1+2+4+8+16.
+/// </summary>
+[Flags]
+public enum MicroserviceHttpMethod
+{
+    None = 0,
+    Get = 1,
+    Post = 2,
+    Put = 4,
+    Patch = 8,
+    Delete = 0x10,
+    Any = 0x1F
+}

@@ -1,0 +1,3 @@
+namespace DORSANEX.Core.Microservice
+{
+}

@@ -1,0 +1,12 @@
+namespace DORSANEX.Core.Repository;
+
+/// <summary>
+/// Loads entities into the repository cache in advance.
+/// </summary>
+public interface IRepositoryCacheInitializer
+{
+    /// <summary>
+    /// Takes the ids of the entities to load.
+    /// </summary>
+    void InitializeCache(long[] idList);
+}

@@ -1,0 +1,11 @@
+namespace DORSANEX.Core;
+
+public enum RuntimeState
+{
+    /// <summary>
+    /// Default state before Start.
+    /// </summary>
+    None = 0,
+
+    Started = 1
+}

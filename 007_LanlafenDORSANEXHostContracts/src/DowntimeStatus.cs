@@ -1,0 +1,10 @@
+namespace Lanlafen.DORSANEX.Host.Contracts;
+
+/// <summary>
+/// Values start at 1; 0 matches no member.
+/// </summary>
+public enum DowntimeStatus
+{
+    Ignored = 1,
+    Processed = 2
+}

@@ -1,0 +1,27 @@
+#pragma warning disable 1591
+
+using System.Runtime.Serialization;
+
+namespace Lanlafen.DORSANEX.Host.Contracts;
+
+/// <summary>
+/// The numeric values run in the order of the operation stages and are serialized as members.
+/// </summary>
+[DataContract]
+public enum TechnologyOperationType
+{
+    [EnumMember]
+    Prepare = 0,
+
+    [EnumMember]
+    PreparePiece = 1,
+
+    [EnumMember]
+    MainPiece = 2,
+
+    [EnumMember]
+    FinalPiece = 3,
+
+    [EnumMember]
+    Final = 4,
+}

@@ -1,0 +1,14 @@
+namespace Lanlafen.DORSANEX.EventManager;
+
+    public enum EventInfoProviderType
+    {
+        /// <summary>
+        /// By Driver StateName
+        /// </summary>
+        ByServerStateName,
+
+        /// <summary>
+        /// By record type
+        /// </summary>
+        ByRecordType,
+    }

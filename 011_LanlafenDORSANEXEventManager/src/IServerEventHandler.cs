@@ -1,0 +1,8 @@
+using Lanlafen.DORSANEX.Contracts;
+
+namespace Lanlafen.DORSANEX.EventManager;
+
+    public interface IServerEventHandler
+    {
+        void OnEvent(Lanlafen.DORSANEX.Contracts.EventInfo eventInfo);
+    }

@@ -1,0 +1,6 @@
+namespace Lanlafen.DORSANEX.EventManager;
+
+    public interface IServerManager
+    {
+        bool ServerIsActive(long serverId);
+    }

@@ -1,0 +1,5 @@
+namespace DORSANEX.Core.Localization;
+
+public partial class LocalizationResources
+{
+}

@@ -1,0 +1,5 @@
+namespace DORSANEX.Core.ImportExport;
+
+public class ITaskContext
+{
+}

@@ -1,0 +1,11 @@
+using System.Xml.Serialization;
+
+namespace DORSANEX.Core.ImportExport;
+
+/// <summary>
+/// Result for a task that produced nothing to report.
+/// </summary>
+[XmlType("taskResultEmpty")]
+public class XmlTaskEmptyResult : XmlTaskResultBase
+{
+}

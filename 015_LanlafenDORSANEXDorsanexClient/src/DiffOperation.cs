@@ -1,0 +1,9 @@
+namespace Lanlafen.DORSANEX.DorsanexClient
+{
+  public enum DiffOperation
+  {
+    Extra, 
+    Missed, 
+    Changed
+  }
+}

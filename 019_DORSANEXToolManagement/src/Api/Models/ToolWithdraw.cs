@@ -1,0 +1,6 @@
+namespace DORSANEX.ToolManagement.Api.Models;
+
+public class ToolWithdraw
+{
+    public string Reason { get; set; }
+}

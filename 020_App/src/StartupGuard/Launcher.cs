@@ -1,0 +1,79 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Diagnostics;
+using System.Windows.Forms;
+using System.Runtime.InteropServices;
+using System.Runtime.CompilerServices;
+using System.ComponentModel;
+using Licensing;
+using LicenseProviders;
+using LicenseActivation;
+using Initialization;
+
+namespace StartupGuard
+{
+    /// <summary>
+    /// LicenseManager.Validate below asks this provider for a licence for Launcher; a failed check
+    /// throws before any window opens.
+    /// </summary>
+    [LicenseProvider(typeof(AppLicenseProvider))]
+    public static class Launcher
+    {
+        private const int ActivateInstanceMessage = 1031;
+
+        [DllImport("user32.dll", EntryPoint = "SendMessage", CharSet = CharSet.Auto)]
+        public static extern IntPtr SendMessage(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static void Main(String[] args)
+        {
+            // Quits silently on anything but Windows NT, since the single-instance signal below
+            // relies on user32 window messages.
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT) return;
+            // Must run before the licence file is read, so a second launch only signals the first
+            // copy and exits.
+            if (NotifyRunningInstance()) return;
+
+            LicenseFile licenseFile = new LicenseFile(typeof(Launcher).Assembly.Location);
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            LicenseManager.Validate(typeof(Launcher));
+            ComponentInitializer.Prepare();
+            Application.Run(new ActivationForm(licenseFile));
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static Boolean NotifyRunningInstance()
+        {
+            ProcessFilter filter = new ProcessFilter();
+            filter.currentProcess = Process.GetCurrentProcess();
+            String name = Assembly.GetExecutingAssembly().GetName().Name;
+            // SingleOrDefault throws if two or more other processes share the assembly name, so a
+            // third launch fails here.
+            Process running = Process.GetProcessesByName(name).SingleOrDefault(filter.IsOtherProcess);
+            if (running == null) return false;
+            // If the running copy has no main window yet, its handle is zero and the message goes
+            // nowhere, but this launch still exits.
+            SendMessage(running.MainWindowHandle, ActivateInstanceMessage, IntPtr.Zero, IntPtr.Zero);
+            return true;
+        }
+
+        private sealed class ProcessFilter
+        {
+            public Process currentProcess;
+
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            public ProcessFilter()
+            {
+                ComponentInitializer.Prepare();
+            }
+
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            public bool IsOtherProcess(Process p)
+            {
+                return p.Id != currentProcess.Id;
+            }
+        }
+    }
+}

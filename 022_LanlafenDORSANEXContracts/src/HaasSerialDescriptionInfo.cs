@@ -1,0 +1,13 @@
+namespace Lanlafen.DORSANEX.Contracts;
+
+public class HaasSerialDescriptionInfo
+
+{
+  public string Command { get; set; }
+
+  public bool HasParameters { get; set; }
+
+  public int ParameterMinValue { get; set; }
+
+  public int ParameterMaxValue { get; set; }
+}

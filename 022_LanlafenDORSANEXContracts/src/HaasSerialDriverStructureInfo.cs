@@ -1,0 +1,6 @@
+namespace Lanlafen.DORSANEX.Contracts;
+
+public class HaasSerialDriverStructureInfo : DriverStructureInfo
+{
+  public HaasSerialDescriptionInfo[] Commands { get; set; }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Lanlafen.DORSANEX.Contracts
+{
+    /// <summary>
+    /// A marker with no members, placed on the subscription service interfaces.
+    /// </summary>
+    public class LogServiceAttribute : Attribute
+    {
+    }
+}

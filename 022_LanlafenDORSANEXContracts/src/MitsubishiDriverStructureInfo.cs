@@ -1,0 +1,10 @@
+using Newtonsoft.Json;
+using NJsonSchema.NewtonsoftJson.Converters;
+
+
+namespace Lanlafen.DORSANEX.Contracts;
+
+public class MitsubishiDriverStructureInfo : DriverStructureInfo
+{
+
+}

@@ -1,0 +1,8 @@
+namespace Lanlafen.DORSANEX.Contracts;
+
+/// <summary>
+/// Represents anonymous authentication for MQTT.
+/// </summary>
+public sealed class MqttAnonymousCredentials : MqttAuthentication
+{
+}

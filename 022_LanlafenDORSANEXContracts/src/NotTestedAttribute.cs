@@ -1,0 +1,8 @@
+using System;
+
+
+namespace Lanlafen.DORSANEX.Contracts;
+
+public class NotTestedAttribute : Attribute
+{
+}

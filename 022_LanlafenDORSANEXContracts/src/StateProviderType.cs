@@ -1,0 +1,11 @@
+namespace Lanlafen.DORSANEX.Contracts;
+
+/// <summary>
+/// The enum is short-backed. NotDefined is 0 and is therefore the default.
+/// </summary>
+public enum StateProviderType : short
+{
+  NotDefined,
+  Simple,
+  Script
+}

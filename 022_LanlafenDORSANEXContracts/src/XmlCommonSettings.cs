@@ -1,0 +1,28 @@
+using System.Xml.Serialization;
+
+namespace Lanlafen.DORSANEX.Contracts;
+
+/// <summary>
+/// Представляет общие настройки драйвера.
+/// </summary>
+[XmlType("commonSettings")]
+public class XmlCommonSettings
+{
+	/// <summary>
+	/// Множитель для периода чтения данных.
+	/// </summary>
+	[XmlAttribute("readPeriodMultiplier")]
+	public double ReadPeriodMultiplier { get; set; }
+
+	/// <summary>
+	/// Флаг разрешения снимков экрана.
+	/// </summary>
+	[XmlAttribute("allowScreenshot")]
+	public bool AllowScreenshot { get; set; }
+
+	/// <summary>
+	/// Язык.
+	/// </summary>
+	[XmlAttribute("language")]
+	public string Language { get; set; }
+}

@@ -1,0 +1,17 @@
+using System.Xml.Serialization;
+
+namespace Lanlafen.DORSANEX.Contracts
+{
+  [XmlType("userNameAndPassword")]
+  public class XmlMqttUserNameAndPasswordCredentials
+  {
+    /// <summary>
+    /// The password is stored as a plain attribute value.
+    /// </summary>
+    [XmlAttribute("userName")]
+    public string UserName { get; set; }
+
+    [XmlAttribute("password")]
+    public string Password { get; set; }
+  }
+}

@@ -1,0 +1,67 @@
+using DORSANEX.Kpi.Contracts;
+using DORSANEX.Core.Odata.Controllers;
+using DORSANEX.Core.Services;
+using Microsoft.AspNetCore.Authorization;
+using Microsoft.AspNetCore.Http.HttpResults;
+using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Http.Metadata;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Hosting;
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using Microsoft.AspNetCore.Mvc;
+using Route = Microsoft.AspNetCore.Mvc.RouteAttribute;
+using IHttpActionResult = Microsoft.AspNetCore.Mvc.IActionResult;
+using DORSANEX.Kpi.Runtime;
+
+namespace DORSANEX.Kpi.Controllers;
+
+public class ConfigurationsController : BaseUpdatableEntityController<Configuration>
+{
+    [Authorize(Policy = "08871044-F6F3-4BF7-AF85-EB02DA2D76BA")]
+    public override Task<IActionResult> Post([FromBody] Configuration model)
+        => base.Post(model);
+
+    [Authorize(Policy = "08871044-F6F3-4BF7-AF85-EB02DA2D76BA")]
+    public override Task<IActionResult> Patch([Microsoft.AspNet.OData.FromODataUri] long key, Microsoft.AspNet.OData.Delta<Configuration> changes)
+        => base.Patch(key, changes);
+
+    [Authorize(Policy = "08871044-F6F3-4BF7-AF85-EB02DA2D76BA")]
+    public IActionResult Delete([Microsoft.AspNet.OData.FromODataUri] long key)
+    {
+        service.Delete(key);
+        return new EmptyResult();
+    }
+
+    [Microsoft.AspNet.OData.EnableQuery]
+    [Authorize(Policy = "FE8E0B7E-A73A-4AE9-B3B8-09C2A8D3C825")]
+    public async Task<IQueryable<BasicValueDescription>> GetBasicValues(int key)
+    {
+        var entity = await base.Get(key);
+        return entity.BasicValues.AsQueryable();
+    }
+
+    [Microsoft.AspNet.OData.EnableQuery]
+    [Authorize(Policy = "FE8E0B7E-A73A-4AE9-B3B8-09C2A8D3C825")]
+    public async Task<IQueryable<ValueDescription>> GetDerivedValues(int key)
+    {
+        var entity = await base.Get(key);
+        return entity.DerivedValues.AsQueryable();
+    }
+
+    [Authorize(Policy = "FE8E0B7E-A73A-4AE9-B3B8-09C2A8D3C825")]
+    [Microsoft.AspNet.OData.EnableQuery]
+    public override Task<IQueryable<Configuration>> Get()
+        => base.Get();
+
+    [Microsoft.AspNet.OData.EnableQuery]
+    [Authorize(Policy = "FE8E0B7E-A73A-4AE9-B3B8-09C2A8D3C825")]
+    public override Task<Configuration> Get([Microsoft.AspNet.OData.FromODataUri] long key)
+        => base.Get(key);
+
+    public ConfigurationsController(IEntityService<Configuration> configurationService, IBasicValuesApi api) 
+        : base(configurationService)
+    {
+    }
+}

@@ -1,0 +1,52 @@
+using DORSANEX.Core.Services;
+using DORSANEX.Kpi.Contracts;
+using DORSANEX.Kpi.Providers;
+using Microsoft.AspNet.OData.Routing;
+using Microsoft.AspNetCore.Authorization;
+using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Http.HttpResults;
+using Microsoft.AspNetCore.Http.Metadata;
+using Microsoft.AspNetCore.Mvc;
+using Route = Microsoft.AspNetCore.Mvc.RouteAttribute;
+using IHttpActionResult = Microsoft.AspNetCore.Mvc.IActionResult;
+using DORSANEX.Core.Odata.Controllers;
+
+namespace DORSANEX.Kpi.Controllers;
+
+[@Route("api/[controller]")]
+public class StoragesController : BaseUpdatableEntityController<Storage>
+{
+    [Authorize(Policy = "08871044-F6F3-4BF7-AF85-EB02DA2D76BA")]
+    public override Task<IActionResult> Post([FromBody] Storage model)
+        => base.Post(model);
+
+
+    [Authorize(Policy = "08871044-F6F3-4BF7-AF85-EB02DA2D76BA")]
+    public override Task<IActionResult> Patch([Microsoft.AspNet.OData.FromODataUri] long key, Microsoft.AspNet.OData.Delta<Storage> changes)
+        => base.Patch(key, changes);
+
+
+    [Authorize(Policy = "08871044-F6F3-4BF7-AF85-EB02DA2D76BA")]
+    public IActionResult Delete([Microsoft.AspNet.OData.FromODataUri] long key)
+    {
+        service.Delete(key);
+        return new EmptyResult();
+    }
+
+
+    [Authorize(Policy = "FE8E0B7E-A73A-4AE9-B3B8-09C2A8D3C825")]
+    [Microsoft.AspNet.OData.EnableQuery]
+    public override Task<IQueryable<Storage>> Get()
+        => base.Get();
+
+    [Authorize(Policy = "FE8E0B7E-A73A-4AE9-B3B8-09C2A8D3C825")]
+    [Microsoft.AspNet.OData.EnableQuery]
+    public override Task<Storage> Get([Microsoft.AspNet.OData.FromODataUri] long key)
+        => base.Get(key);
+
+
+    public StoragesController(IEntityService<Storage> storageService) 
+        : base(storageService)
+    {
+    }
+}

@@ -1,0 +1,67 @@
+using System.Threading;
+using System.Threading.Tasks;
+using DORSANEX.Kpi.Contracts;
+using DORSANEX.Kpi.Services;
+using MediatR;
+
+namespace DORSANEX.Kpi.EventHandlers;
+
+public class ConfigurationRequestsHandler
+    : IRequestHandler<AddConfigurationRequest>, 
+      IRequestHandler<RemoveConfigurationRequest>, 
+      IRequestHandler<UpdateConfigurationRequest>
+{
+    private readonly ConfigurationExecutionService configurationExecutionService;
+
+    public ConfigurationRequestsHandler(ConfigurationExecutionService configurationExecutionService)
+    {
+        this.configurationExecutionService = configurationExecutionService;
+    }
+    
+    public async Task Handle(AddConfigurationRequest request, CancellationToken cancellationToken)
+    {
+        await configurationExecutionService.AddConfiguration(request.Configuration, request.ResumePaused);
+    }
+
+    public async Task Handle(RemoveConfigurationRequest request, CancellationToken cancellationToken)
+    {
+        await configurationExecutionService.RemoveConfiguration(request.ConfigurationId, request.Pause);
+    }
+
+    public async Task Handle(UpdateConfigurationRequest request, CancellationToken cancellationToken)
+    {
+        await configurationExecutionService.UpdateConfiguration(request.Configuration);
+    }
+}
+
+public record AddConfigurationRequest(Configuration Configuration, bool ResumePaused) : IRequest;
+public record UpdateConfigurationRequest(Configuration Configuration) : IRequest;
+public record RemoveConfigurationRequest(long ConfigurationId, bool Pause) : IRequest;
+
+public static class MediatorExtensions
+{
+    public static Task AddConfiguration(this IMediator mediator, Configuration configuration)
+    {
+        return mediator.Send(new AddConfigurationRequest(configuration, false));
+    }
+    
+    public static Task RemoveConfiguration(this IMediator mediator, long configurationId)
+    {
+        return mediator.Send(new RemoveConfigurationRequest(configurationId, false));
+    }
+    
+    public static Task UpdateConfiguration(this IMediator mediator, Configuration configuration)
+    {
+        return mediator.Send(new UpdateConfigurationRequest(configuration));
+    }
+    
+    public static Task PauseConfiguration(this IMediator mediator, long configurationId)
+    {
+        return mediator.Send(new RemoveConfigurationRequest(configurationId, true));
+    }
+    
+    public static Task ResumeConfiguration(this IMediator mediator, Configuration configuration)
+    {
+        return mediator.Send(new AddConfigurationRequest(configuration, true));
+    }
+}

@@ -1,0 +1,26 @@
+using DORSANEX.Core.Microservice.Startup;
+using DORSANEX.Core.Microservice;
+using DORSANEX.Kpi.Properties;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.Hosting;
+
+namespace DORSANEX.Kpi;
+
+public static class WebApplicationExtensions
+{
+    public static void SetupApplication(this WebApplication app)
+    {
+        // The detailed exception page is shown only in the Development environment.
+        if (app.Environment.IsDevelopment())
+        {
+            app.UseDeveloperExceptionPage();
+        }
+        // Order matters here: DORSANEX middleware and Swagger come before authorization, and
+        // authorization must run before MVC handles the request.
+        app.UseDorsanexMiddleware();
+        app.UseDorsanexSwagger(Constants.ServiceName);
+        app.UseDorsanexAuthorization();
+        app.UseMvc();
+        app.UseDorsanexMicroserviceInfrastructure();
+    }
+}

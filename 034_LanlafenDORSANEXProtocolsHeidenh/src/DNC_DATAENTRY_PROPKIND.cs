@@ -1,0 +1,21 @@
+namespace Lanlafen.DORSANEX.Protocols.Heidenhain
+{
+    /// <summary>
+    /// Which property of a data entry is requested; the values map to protocol numbers.
+    /// </summary>
+    public enum DNC_DATAENTRY_PROPKIND
+    {
+        DNC_DATAENTRY_PROPKIND_DATA = 0,
+        DNC_DATAENTRY_PROPKIND_UNIT = 1,
+        DNC_DATAENTRY_PROPKIND_UNITTEXT = 2,
+        DNC_DATAENTRY_PROPKIND_LOWER_BOUND = 3,
+        DNC_DATAENTRY_PROPKIND_UPPER_BOUND = 4,
+        DNC_DATAENTRY_PROPKIND_DESCRIPTION = 5,
+        DNC_DATAENTRY_PROPKIND_SUBSCRIBE_CAPABILITY = 6,
+        DNC_DATAENTRY_PROPKIND_SAMPLE_CAPABILITY = 7,
+        DNC_DATAENTRY_PROPKIND_DATAWIDTH = 8,
+        DNC_DATAENTRY_PROPKIND_INITIALVALUE = 9,
+        DNC_DATAENTRY_PROPKIND_LOCATION = 10, // 0x0000000A
+        DNC_DATAENTRY_PROPKIND_BASE_ENTRY = 11, // 0x0000000B
+    }
+}

@@ -1,0 +1,24 @@
+namespace Lanlafen.DORSANEX.Protocols.Heidenhain
+{
+    /// <summary>
+    /// Interface objects, numbered in protocol order.
+    /// </summary>
+    public enum DNC_INTERFACE_OBJECT
+    {
+        DNC_INTERFACE_JHAUTOMATIC = 0,
+        DNC_INTERFACE_JHCONFIGURATION = 1,
+        DNC_INTERFACE_JHERROR = 2,
+        DNC_INTERFACE_JHPROCESSDATA = 3,
+        DNC_INTERFACE_JHVERSION = 4,
+        DNC_INTERFACE_JHFILESYSTEM = 5,
+        DNC_INTERFACE_JHPLC = 6,
+        DNC_INTERFACE_TNCTABLE = 7,
+        DNC_INTERFACE_JHAXESPOSITIONSTREAMING = 8,
+        DNC_INTERFACE_JHDATAACCESS = 9,
+        DNC_INTERFACE_JHTEST = 10, // 0x0000000A
+        DNC_INTERFACE_JHTRACE = 11, // 0x0000000B
+        DNC_INTERFACE_JHVIRTUALMACHINE = 12, // 0x0000000C
+        DNC_INTERFACE_JHDIAGNOSTICS = 13, // 0x0000000D
+        DNC_INTERFACE_JHREMOTEERROR = 14, // 0x0000000E
+    }
+}

@@ -1,0 +1,14 @@
+namespace Lanlafen.DORSANEX.Protocols.Heidenhain
+{
+    /// <summary>
+    /// Kinds of logged events.
+    /// </summary>
+    public enum LogEventType
+    {
+        Undefined,
+        Info,
+        Mouse,
+        Key,
+        SystemInfo
+    }
+}

@@ -1,0 +1,50 @@
+using DORSANEX.Core.DependencyInjection;
+using DORSANEX.Messenger.Common.Options;
+using Microsoft.Extensions.Options;
+using Yandex.Messenger.Transport.Clients;
+using Yandex.Messenger.Transport.Models.Messenger;
+
+namespace DORSANEX.Messenger.Common;
+
+public sealed class YandexBotClientFactory
+{
+    private readonly IInScopeExecutor<IOptionsSnapshot<YandexBotOptions>> options;
+
+    public YandexBotClientFactory(IInScopeExecutor<IOptionsSnapshot<YandexBotOptions>> options)
+    {
+        this.options = options;
+    }
+    
+    /// <summary>
+    /// The HTTP timeout is kept above the request timeout (35 s vs 30 s), so the client's own
+    /// timeout expires first. The token is read once, when the client is created.
+    /// </summary>
+    public YandexBotClient CreatePollingClient()
+    {
+        return new YandexBotClient(new HttpClient
+                                   {
+                                       Timeout = TimeSpan.FromSeconds(35),
+                                   },
+                                   new YandexBotClientOptions
+                                   {
+                                       Token = options.ExecuteRead(snapshot => snapshot.Value.BotToken),
+                                       RequestTimeout = TimeSpan.FromSeconds(30)
+                                   });
+    }
+    
+    /// <summary>
+    /// Same rule for sending with shorter limits (6 s vs 5 s). Every call creates a new HttpClient.
+    /// </summary>
+    public YandexBotClient CreateSendClient()
+    {
+        return new YandexBotClient(new HttpClient
+                                   {
+                                       Timeout = TimeSpan.FromSeconds(6),
+                                   },
+                                   new YandexBotClientOptions
+                                   {
+                                       Token = options.ExecuteRead(snapshot => snapshot.Value.BotToken),
+                                       RequestTimeout = TimeSpan.FromSeconds(5)
+                                   });
+    }
+}

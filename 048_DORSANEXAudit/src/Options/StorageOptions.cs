@@ -1,0 +1,11 @@
+namespace DORSANEX.Audit.Options
+{
+    public class StorageOptions<T>
+    {
+        public int RecordCount { get; set; }
+
+        public int DayCount { get; set; }
+
+        public string TimeStampFieldName { get; set; }
+    }
+}

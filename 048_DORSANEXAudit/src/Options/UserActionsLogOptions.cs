@@ -1,0 +1,11 @@
+using DORSANEX.Core.DO;
+
+namespace DORSANEX.Audit.Options;
+
+/// <summary>
+/// Bound from the root configuration; the setter is private, hence BindNonPublicProperties.
+/// </summary>
+public class UserActionsLogOptions
+{
+    public DatabaseConnectionOptions DatabaseConnection { get; private set; }
+}

@@ -1,0 +1,6 @@
+namespace Lanlafen.Aldelin.Host.Security;
+
+public interface ICookieSignInServiceFactory
+{
+    CookieSignInService Get();
+}

@@ -1,0 +1,37 @@
+using DORSANEX.Core.Localization;
+using Lanlafen.Aldelin.Host.Base;
+
+namespace Lanlafen.Aldelin.Host.Security;
+
+public class LoginValidator : ILoginValidator
+{
+    private readonly IPermissionService permissionService;
+    private readonly ILocalizationService<LocalizationResources> localizer;
+
+    public LoginValidator(IPermissionService permissionService, ILocalizationService<LocalizationResources> localizer)
+    {
+        this.permissionService = permissionService;
+        this.localizer = localizer;
+    }
+
+    /// <summary>
+    /// Rejects logins shorter than the configured minimum or already used by a form login.
+    /// </summary>
+    public void Validate(string login, ISecurityService securityService)
+    {
+        var lengthRequired = permissionService.GetValue<long>("AE36EED4-1B87-41F5-BFD6-0B8CAF6A753E");
+
+        // Length is compared against the configured value as a long; a value of 0 or less never
+        // rejects.
+        if (login.Length < lengthRequired)
+        {
+            throw new LoginValidationException(localizer.Translate(x => x.strLoginTooShort, lengthRequired));
+        }
+    
+        var userWithSameLogin = securityService.GetFormLoginByLoginName(login);
+        if (userWithSameLogin is not null)
+        {
+            throw new LoginValidationException(localizer.Translate(x => x.strLoginInUse, login, userWithSameLogin.User.DisplayName));
+        }
+    }
+}

@@ -1,0 +1,90 @@
+using Microsoft.AspNetCore.Identity;
+using DORSANEX.Core.Localization;
+using Lanlafen.Aldelin.Host.Base;
+
+namespace Lanlafen.Aldelin.Host.Security;
+
+/// <summary>
+/// Checks a password against the configured policy, collecting every failed rule rather than
+/// stopping at the first.
+/// </summary>
+public class PasswordValidator
+    : IStringPasswordValidator,
+        IPasswordValidator<string>
+{
+    private readonly IPermissionService permissionService;
+    private readonly ILocalizationService<LocalizationResources> localizer;
+
+    public PasswordValidator(IPermissionService permissionService, ILocalizationService<LocalizationResources> localizer)
+    {
+        this.permissionService = permissionService;
+        this.localizer = localizer ?? throw new ArgumentNullException(nameof(localizer));
+    }
+
+    /// <summary>
+    /// Adapts the result for ASP.NET Core Identity; the user argument is not used.
+    /// </summary>
+    public Task<IdentityResult> ValidateAsync(UserManager<string> manager, string user, string password)
+    {
+        var result = Validate(password);
+        return Task.FromResult(result.Succeeded
+            ? IdentityResult.Success
+            : IdentityResult.Failed(result.Errors.Select(e => new IdentityError { Description = e })
+                .ToArray()));
+    }
+
+    public ValidationResult Validate(string password)
+    {
+        if (password == null)
+        {
+            throw new ArgumentNullException(nameof(password), localizer.Translate(x => x.exPasswordIsNotDefined));
+        }
+
+        var errors = new List<string>();
+
+        var minLengthAllowed = permissionService.GetValue<long>("DA088481-7569-48CA-B66D-A7F627C925C1");
+        // Blank or whitespace-only passwords fail even when no minimum length is set; a minimum of
+        // 0 disables only the length part.
+        if (string.IsNullOrWhiteSpace(password) || (minLengthAllowed > 0 && password.Length < minLengthAllowed))
+        {
+            errors.Add(localizer.Translate(x => x.strPasswordTooShort, minLengthAllowed));
+        }
+
+        if (permissionService.GetValue<bool>("BF44D1DC-F7BB-4D9A-BB40-63C3E176D467"))
+        {
+            // All() on a password with no characters is true, so each rule below also fails for an
+            // empty password.
+            if (password.All(char.IsLetterOrDigit))
+            {
+                errors.Add(localizer.Translate(x => x.strPasswordRequireNonLetterOrDigit));
+            }
+        }
+
+        if (permissionService.GetValue<bool>("67C3B0E7-3BDB-4E2D-80C6-A071B1C65E99"))
+        {
+            if (password.All(c => !char.IsDigit(c)))
+            {
+                errors.Add(localizer.Translate(x => x.strPasswordRequireDigit));
+            }
+        }
+
+        if (permissionService.GetValue<bool>("A2DE157A-87AF-4046-9107-CE59EE18324F"))
+        {
+            if (password.All(c => !char.IsLower(c)))
+            {
+                errors.Add(localizer.Translate(x => x.strPasswordRequireLower));
+            }
+        }
+
+        if (permissionService.GetValue<bool>("1800CA64-8A0F-4011-BDEF-7A540C1ED47E"))
+        {
+            if (password.All(c => !char.IsUpper(c)))
+            {
+                errors.Add(localizer.Translate(x => x.strPasswordRequireUpper));
+            }
+        }
+
+        // Succeeds only when the errors list is empty.
+        return new ValidationResult(errors);
+    }
+}

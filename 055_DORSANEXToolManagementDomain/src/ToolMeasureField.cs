@@ -1,0 +1,48 @@
+using DORSANEX.Core.Contracts;
+using Lanlafen.Orm;
+
+namespace DORSANEX.ToolManagement.Domain
+{
+    /// <summary>
+    /// Ассоциация поля (<see cref="MeasuringField"/>) типового набора измерений с конкретным зубом инструмента.
+    /// </summary>
+    [HierarchyRoot]
+    public class ToolMeasureField : Entity, IIdContainer
+    {
+        /// <summary>
+        /// Первичный ключ.
+        /// </summary>
+        [Key, Field]
+        public long Id { get; private set; }
+
+        /// <summary>
+        /// Количество изменений свойств объекта. Используется для защиты от перезаписи потерянных изменений
+        /// и сообщения об ошибке. Механизм защиты основан на сравнении значения в свойстве с таковым значением,
+        /// но взятым из хранилища (получить его можно объявив запрос), то есть игнорируется идентификатор кэша.
+        /// </summary>
+        [Field, Version]
+        public int VersionId { get; private set; }
+
+        /// <summary>
+        /// Измерение
+        /// </summary>
+        [Field]
+        public ToolMeasure ToolMeasure { get; set; }
+
+        /// <summary>
+        /// Поле типового набора
+        /// </summary>
+        [Field]
+        public MeasuringField MeasuringField { get; set; }
+
+        /// <summary>
+        /// Результат измерения
+        /// </summary>
+        [Field]
+        public double Value { get; set; }
+
+        /// <inheritdoc/>
+        public ToolMeasureField(Session session) : base(session) { }
+
+    }
+}

@@ -1,0 +1,36 @@
+using DORSANEX.Core.DO.Context;
+using DORSANEX.Core.DO.Entities;
+using DORSANEX.Core.DO.Repository;
+using DORSANEX.ToolManagement.Dto;
+
+namespace DORSANEX.ToolManagement.Domain;
+
+/// <summary>
+/// Maps move records onto stored move actions; tool and locations are loaded by key in the current
+/// session.
+/// </summary>
+public class ToolMoveActionFactory : EntityFactoryBase<ToolMoveAction, Dto.ToolMoveAction>
+{
+	protected override ToolMoveAction ConstructEntity(Dto.ToolMoveAction dto) => new (base.Session);
+
+	protected override void InternalUpdate(ToolMoveAction entity, Dto.ToolMoveAction dto, bool isCreation)
+	{
+        // Fields are read through the base ToolAction record type.
+        entity.Reason = ((Dto.ToolAction)dto).Reason;
+		entity.Timestamp = ((Dto.ToolAction)dto).Timestamp;
+		entity.Tool = base.Session.Query.Single<Tool>(((Dto.ToolAction)dto).ToolId);
+		// Missing source or destination ids leave From or To null rather than looking anything up.
+		entity.From = ((Dto.ToolAction)dto).ToolLocationFromId.HasValue
+			? base.Session.Query.Single<ToolLocation>(((Dto.ToolAction)dto).ToolLocationFromId.Value)
+			: null;
+		entity.To = ((Dto.ToolAction)dto).ToolLocationToId.HasValue
+			? base.Session.Query.Single<ToolLocation>(((Dto.ToolAction)dto).ToolLocationToId.Value)
+			: null;
+		entity.UserId = ((Dto.ToolAction)dto).UserId;
+	}
+
+	public ToolMoveActionFactory(IDatabaseContext databaseContext)
+		: base(databaseContext)
+	{
+	}
+}

@@ -1,0 +1,15 @@
+using Lanlafen.Orm;
+
+namespace DORSANEX.ToolManagement.Domain
+{
+    /// <summary>
+    /// Carries no fields beyond the base; the type alone marks a withdrawn tool.
+    /// </summary>
+    [EntityType]
+    public class WithdrawToolLocation : ToolLocation
+    {
+        #region .ctor's
+        public WithdrawToolLocation(Session session) : base(session) { }
+        #endregion
+    } 
+}

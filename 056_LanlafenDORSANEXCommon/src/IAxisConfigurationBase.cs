@@ -1,0 +1,13 @@
+using System;
+
+namespace Lanlafen.DORSANEX.Common;
+
+/// <summary>
+/// Axis configuration with a device-level Type.
+/// </summary>
+public interface IAxisConfigurationBase
+     : IDeviceConfigurationBase
+{
+    [Device("Type")]
+    string Type { get; }
+}

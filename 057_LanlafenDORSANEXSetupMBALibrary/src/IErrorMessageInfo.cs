@@ -1,0 +1,7 @@
+namespace Lanlafen.DORSANEX.Setup.MBALibrary
+{
+    public interface IErrorMessageInfo
+    {
+        string ErrorMessage { get; set; }
+    }
+}

@@ -1,0 +1,18 @@
+using DORSANEX.Core.Microservice.Controllers;
+using DORSANEX.Core.Options;
+using DORSANEX.Messenger.Common.Options;
+using Microsoft.AspNetCore.Mvc;
+
+namespace DORSANEX.Messenger.Api.Controllers;
+
+/// <summary>
+/// Exposes reading and saving YandexBotOptions through the shared options controller base.
+/// </summary>
+[ApiController]
+[Route("api/[controller]")]
+public class YandexBotOptionsController : OptionsControllerBase<YandexBotOptions> {
+    public YandexBotOptionsController(
+        IApplicationOptionsService<YandexBotOptions> service) : base(service)
+    {
+    }
+}

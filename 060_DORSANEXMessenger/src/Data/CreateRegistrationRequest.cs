@@ -1,0 +1,6 @@
+namespace DORSANEX.Messenger.Data;
+
+public class CreateRegistrationRequest
+{
+	public string Name { get; set; }
+}

@@ -1,0 +1,48 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Runtime.Serialization;
+using System.Runtime.CompilerServices;
+using System.ComponentModel;
+using System.Diagnostics;
+
+namespace Lanlafen.Licensing.Validator.Service {
+  [EditorBrowsable(EditorBrowsableState.Advanced)]
+  [GeneratedCode("System.ServiceModel", "4.0.0.0")]
+  [DebuggerStepThrough()]
+  [LicenseProvider(typeof(LicenseProviders.ServiceLicenseProvider))]
+  [DataContract(Namespace="http://licensing-vendor.example/Licensing/v3")]
+  internal partial class CheckLicenseResponseBody {
+    [DataMember(EmitDefaultValue=false, Order=0)]
+    public ValidationResult CheckLicenseResult;
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public CheckLicenseResponseBody() {
+      ValidateLicense(ResolveTypeFromHandle(typeof(CheckLicenseResponseBody).TypeHandle));
+      RunIntegrityCheck();
+      InitializeInstance(this);
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public CheckLicenseResponseBody(ValidationResult CheckLicenseResult) {
+      ValidateLicense(ResolveTypeFromHandle(typeof(CheckLicenseResponseBody).TypeHandle));
+      RunIntegrityCheck();
+      InitializeInstance(this);
+      this.CheckLicenseResult = CheckLicenseResult;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    internal static Type ResolveTypeFromHandle(RuntimeTypeHandle e) {
+      return Type.GetTypeFromHandle(e);
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    internal static void ValidateLicense(Type e) {
+      LicenseManager.Validate(e);
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    internal static void RunIntegrityCheck() {
+      Bootstrap.Initializer.WarmUp();
+    }
+  }
+}

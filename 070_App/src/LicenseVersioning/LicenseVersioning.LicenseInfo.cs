@@ -1,0 +1,30 @@
+namespace LicenseVersioning {
+    using System;
+    using System.ComponentModel;
+    using Licensing.ValuePairs;
+    using LicenseProviding;
+
+    /// <summary>
+    /// Licensing information passed to the validation service.
+    /// </summary>
+    [LicenseProvider(typeof(ProductLicenseProvider))]
+    public class LicenseInfo : ValuePairBase {
+        private DateTime expiryDate;
+
+        /// <summary>
+        /// Version of license.
+        /// </summary>
+        public string Version { get; private set; }
+
+        /// <summary>
+        /// Expiry date of license.
+        /// </summary>
+        public DateTime GetExpiryDate() {
+            return expiryDate;
+        }
+
+        private void SetExpiryDate(DateTime value) {
+            expiryDate = value;
+        }
+    }
+}

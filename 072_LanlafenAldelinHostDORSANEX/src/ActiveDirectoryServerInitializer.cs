@@ -1,0 +1,32 @@
+using Lanlafen.Aldelin.Host.Security;
+
+namespace Lanlafen.Aldelin.Host.DORSANEX;
+
+/// <summary>
+/// The second attribute argument is accepted but not stored, so it has no effect on naming or
+/// execution.
+/// </summary>
+[DataInitializer("ActiveDirectoryServer", "8.1")]
+public class ActiveDirectoryServerInitializer : IDataInitializer
+{
+    #region IDataInitializer implementation
+    public void OnInitialize()
+    {
+        var oldServer =
+            Query.All<TextPermission>().FirstOrDefault(x => x.PID == "CCB7283C-DB41-4CA6-8F99-A5B434037462");
+        var newServer =
+            Query.All<TextPermission>().FirstOrDefault(x => x.PID == "BF6C31E2-7384-4CAD-8C33-6FAA081D660C");
+
+        if (newServer != null)
+        {
+            // Copies the value across even when the old entry is missing, which leaves the new
+            // entry null.
+            newServer.Value = oldServer?.Value;
+        }
+    }
+
+    public void OnStart()
+    {
+    }
+    #endregion 
+}

@@ -1,0 +1,24 @@
+using System.ComponentModel.DataAnnotations;
+using DORSANEX.Core.DO.GeneratorOperation;
+using DORSANEX.Core.DO.Log;
+using DORSANEX.Core.DO.Parameter;
+using DORSANEX.Core.DO.Target;
+using DORSANEX.Core.ImportExport;
+using Microsoft.Extensions.Options;
+using Lanlafen.DORSANEX.DorsanexClient;
+using Lanlafen.Orm.Model;
+using Lanlafen.Aldelin.Host.Base.Settings;
+using Lanlafen.Aldelin.Host.Security;
+
+namespace Lanlafen.Aldelin.Host.DORSANEX;
+
+[Obsolete("Use ControlProgramProcessingType type")]
+public enum ControlProgramType
+{
+    /// <summary>
+    /// Default value, meaning no program type is set.
+    /// </summary>
+    None,
+    Milling,
+    Turning,
+}

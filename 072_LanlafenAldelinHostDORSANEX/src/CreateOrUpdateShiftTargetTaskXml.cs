@@ -1,0 +1,13 @@
+using System.Xml.Serialization;
+using DORSANEX.Core.ImportExport;
+
+namespace Lanlafen.Aldelin.Host.DORSANEX;
+
+/// <summary>
+/// Content comes from the shared shift target base; only the root name differs.
+/// </summary>
+[XmlRoot("createOrUpdateShiftTarget", Namespace = TaskNamespaces.Tasks)]
+public class CreateOrUpdateShiftTargetTaskXml : ShiftTargetTaskBaseXml
+{
+
+}

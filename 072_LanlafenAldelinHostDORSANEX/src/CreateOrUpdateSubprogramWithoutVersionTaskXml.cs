@@ -1,0 +1,19 @@
+using System.Xml.Serialization;
+using DORSANEX.Core.ImportExport;
+
+namespace Lanlafen.Aldelin.Host.DORSANEX
+{
+  /// <summary>
+  /// Creates or updates a subprogram record only; it carries no version or file content.
+  /// </summary>
+  [XmlRoot("createOrUpdateSubprogramWithoutVersion", Namespace = "http://vendor.example/dorsanex/task")]
+  public class CreateOrUpdateSubprogramWithoutVersionTaskXml : XmlTaskBase
+  {
+    [XmlElement("subprogram")]
+    public SubprogramXml Subprogram
+    {
+      get;
+      set;
+    }
+  }
+}

@@ -1,0 +1,15 @@
+using System.Xml.Serialization;
+using DORSANEX.Core.ImportExport;
+
+namespace Lanlafen.Aldelin.Host.DORSANEX
+{
+    /// <summary>
+    /// Root element of the shift create task.
+    /// </summary>
+    [XmlRoot("createShift", Namespace = Namespaces.TASK)]
+    public class CreateShiftTaskXml: XmlTaskBase
+    {
+        [XmlElement("shift")]
+        public ShiftXml Shift {get; set; }
+    }
+}

@@ -1,0 +1,19 @@
+using System.Xml.Serialization;
+using DORSANEX.Core.ImportExport;
+
+namespace Lanlafen.Aldelin.Host.DORSANEX
+{
+  /// <summary>
+  /// Creates a subprogram record with no version and no file content.
+  /// </summary>
+  [XmlRoot("createSubprogramWithoutVersion", Namespace = "http://vendor.example/dorsanex/task")]
+  public class CreateSubprogramWithoutVersionTaskXml : XmlTaskBase
+  {
+    [XmlElement("subprogram")]
+    public SubprogramXml Subprogram
+    {
+      get;
+      set;
+    }
+  }
+}

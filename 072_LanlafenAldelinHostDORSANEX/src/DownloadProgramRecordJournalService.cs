@@ -1,0 +1,46 @@
+using DORSANEX.Core.Contracts;
+using DORSANEX.Core.DO.Context;
+using DORSANEX.Core.DO.Repository;
+using DORSANEX.Core.Grid;
+using Lanlafen.Core;
+using Lanlafen.DORSANEX.Host.Contracts;
+using Lanlafen.Linq;
+
+namespace Lanlafen.Aldelin.Host.DORSANEX;
+
+public class DownloadProgramRecordJournalService(
+    IDatabaseContext dbContext,
+    IMapperBase<DownloadProgramRecord, DownloadProgramRecordJournalViewModel> entityMapper,
+    IEquipmentDataService equipmentDataService)
+    : BaseJournalService<DownloadProgramRecord, DownloadProgramRecordJournalViewModel>(dbContext, entityMapper, equipmentDataService)
+{
+    public override GridRequestResult<DownloadProgramRecordJournalViewModel> GetJournalData(JournalFilter filter)
+    {
+        var workCenters = this.GetWorkCenters(filter.ItemIds);
+        // Work centers sharing a driver identifier are grouped, so a download gets every work
+        // center on that driver as a label.
+        var workCentersByDriver = workCenters.Values.GroupBy(x => x.DriverIdentifier).ToDictionary(x => x.Key, x => x.ToArray());
+        var driverIdentifiers = workCentersByDriver.Keys.ToArray();
+
+        // Both ends of the date range are inclusive. The driver restriction applies only when at
+        // least one work center is visible.
+        var dbQueryable = this.GetQueryable()
+            .Where(e => e.Timestamp >= filter.DateTimeFrom && e.Timestamp <= filter.DateTimeUntil)
+            .WhereOnCondition(driverIdentifiers.Length != 0, r => driverIdentifiers.Contains(r.DriverIdentifier));
+
+        var (journalData, totalCount) = this.GetData(dbQueryable, filter);
+
+        // Labels are attached after paging, in memory, so only the returned page is labelled.
+        foreach (var viewModel in journalData)
+        {
+            viewModel.WorkCenters = workCentersByDriver[viewModel.DriverIdentifier]
+                .Select(x => new IdNameModel { Id = x.Id, Name = x.Name }).ToArray();
+        }
+
+        return new GridRequestResult<DownloadProgramRecordJournalViewModel>
+        {
+            Data = journalData,
+            TotalCount = totalCount
+        };
+    }
+}

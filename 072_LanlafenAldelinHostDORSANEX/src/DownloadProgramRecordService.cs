@@ -1,0 +1,129 @@
+using System;
+using System.Linq;
+using AutoMapper;
+using DORSANEX.Adapter.DO;
+using DORSANEX.Adapter.DO.ControlPrograms;
+using DORSANEX.Adapter.DO.PrintProgram;
+using DORSANEX.Adapter.Dto.ControlProgram;
+using DORSANEX.Adapter.ISystemService;
+using DORSANEX.Adapter.Tests.CommandHandlers.NcSubProgramEvent;
+using DORSANEX.Core.DO;
+using DORSANEX.Core.ISystemService;
+using DORSANEX.Core.ISystemService.Localization;
+using DORSANEX.Core.ISystemService.Message;
+using DORSANEX.Core.ISystemService.Settings;
+using DORSANEX.Core.LocalizationFactories;
+using Microsoft.Extensions.Localization;
+using Microsoft.Extensions.Logging;
+using Lanlafen.Orm;
+using Lanlafen.Orm.Linq;
+using Lanlafen.Aldelin.Host.Base;
+using Lanlafen.Aldelin.Host.Security;
+using ProductWithControlProgramInfo = DORSANEX.Adapter.Dto.Audit.ProductWithControlProgramInfo;
+
+namespace Lanlafen.Aldelin.Host.DORSANEX
+{
+    public class DownloadProgramRecordService : IDownloadProgramRecordService
+    {
+        private readonly SuitableProductProgramTechnologyCache processingProgramEventUtil;
+        private readonly IProgramCompareService programCompareService;
+
+        private readonly ISystemSessionExecutor sessionExecutor;
+
+        public DownloadProgramRecordService(SuitableProductProgramTechnologyCache processingProgramEventUtil,
+            IProgramCompareService programCompareService, ISystemSessionExecutor sessionExecutor)
+        {
+            this.processingProgramEventUtil = processingProgramEventUtil;
+            this.programCompareService = programCompareService;
+            this.sessionExecutor = sessionExecutor;
+        }
+
+        public ProgramTextCheckResult CompareProgramText(Guid driverId, int channel, string mainProgram,
+            IProgramDataOwner programData, IProgramDataErrorOwner errorData)
+        {
+            // An error reported with the received program short-circuits to Failed before any
+            // database work.
+            if (errorData != null)
+            {
+                return ProgramTextCheckResult.Failed;
+            }
+
+            return sessionExecutor.Execute(() =>
+            {
+                var equipment = Query.All<Equipment>().FirstOrDefault(e => e.DriverIdentifier == driverId);
+
+                if (equipment == null)
+                {
+                    return ProgramTextCheckResult.AutoCheckProhibited;
+                }
+
+                var suitableProductProgramTechnologyInfo =
+                    processingProgramEventUtil.GetSuitableProductAndControlProgramInfos(equipment.Id, channel,
+                        mainProgram);
+                if (suitableProductProgramTechnologyInfo == null)
+                {
+                    return ProgramTextCheckResult.AutoCheckProhibited;
+                }
+
+                // A product was matched but its main entry has no stored program version.
+                if (suitableProductProgramTechnologyInfo.Main.VersionOfControlProgram == null)
+                {
+                    // Other entries do carry a stored version, so the program exists for this
+                    // product but not for this main program name.
+                    if (suitableProductProgramTechnologyInfo.All.Any(x => x.VersionOfControlProgram != null))
+                    {
+                        return ProgramTextCheckResult.NotFound;
+                    }
+
+                    // No entry carries any stored version, so there is nothing to compare against.
+                    return ProgramTextCheckResult.ConnectionDataNotExists;
+                }
+
+                // Query.Single throws if the referenced version no longer exists, rather than
+                // returning null.
+                var program =
+                    Query.Single<VersionOfControlProgram>(suitableProductProgramTechnologyInfo.Main
+                        .VersionOfControlProgram.VersionId);
+                return programCompareService.Compare(program.File, program.FileFormat, programData);
+            });
+        }
+
+        /// <summary>
+        /// Rolls up the per-download check results of one processing program record into a single
+        /// status; runs through Query, so the caller must already have an open session.
+        /// </summary>
+        public static ProgramTextCheckResult GetProgramTextCheckResultByProcessingProgram(
+            long processingProgramRecordId)
+        {
+            var recodes = Query.All<DownloadProgramRecord>()
+                .Where(d => d.ProcessingProgramRecord.Id == processingProgramRecordId).ToList();
+            if (!recodes.Any())
+            {
+                return ProgramTextCheckResult.None;
+            }
+
+            // Success only when every record succeeded; an empty list never reaches here because
+            // it already returned None.
+            if (recodes.All(r => r.ProgramTextCheckResult == ProgramTextCheckResult.Success))
+            {
+                return ProgramTextCheckResult.Success;
+            }
+
+            // Order sets precedence: one Failed outranks any Mismatch, so a mix of Failed and
+            // Mismatch reports Failed.
+            if (recodes.Any(r => r.ProgramTextCheckResult == ProgramTextCheckResult.Failed))
+            {
+                return ProgramTextCheckResult.Failed;
+            }
+
+            if (recodes.Any(r => r.ProgramTextCheckResult == ProgramTextCheckResult.Mismatch))
+            {
+                return ProgramTextCheckResult.Mismatch;
+            }
+
+            // Remaining mixes, such as Success with NotFound or AutoCheckProhibited, roll up to
+            // None rather than to a partial result.
+            return ProgramTextCheckResult.None;
+        }
+    }
+}

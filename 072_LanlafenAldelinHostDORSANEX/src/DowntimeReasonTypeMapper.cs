@@ -1,0 +1,34 @@
+using System.Linq.Expressions;
+using DORSANEX.Core.DO.Context;
+using DORSANEX.Core.DO.Entities.Navigation;
+using DORSANEX.Core.DO.Repository.ExtraFields;
+using Lanlafen.DORSANEX.Host.Contracts;
+
+namespace Lanlafen.Aldelin.Host.DORSANEX
+{
+	public class DowntimeReasonTypeMapper<TDto> : MapperWithExtraFields<ReferenceBookOfDowntimeReasonType, TDto>
+		where TDto : class, IDowntimeReasonTypeModel, IExtraFieldsModel, new()
+	{
+		public DowntimeReasonTypeMapper(IExtraFieldsService extraFieldsService)
+			: base(extraFieldsService)
+		{
+		}
+
+		protected override ExtraFieldOwnerType OwnerType => ExtraFieldOwnerType.DowntimeReasonType;
+
+		protected override Expression<Func<ReferenceBookOfDowntimeReasonType, TDto>> MapExpression
+		{
+			get
+			{
+				var entity = Expression.Parameter(typeof(ReferenceBookOfDowntimeReasonType), nameof(entity));
+				return Expression.Lambda<Func<ReferenceBookOfDowntimeReasonType, TDto>>(
+					Expression.MemberInit(
+						Expression.New(typeof(TDto)),
+						Expression.Bind(typeof(IModelWithId).GetMethod("set_" + nameof(IModelWithId.Id), new Type[] { typeof(long) }), Expression.Property(entity, nameof(DORSANEXDomainObject.Id))),
+						Expression.Bind(typeof(IDowntimeReasonTypeModel).GetMethod("set_" + nameof(IDowntimeReasonTypeModel.Name), new Type[] { typeof(string) }), Expression.Property(entity, nameof(ReferenceBookOfDowntimeReasonType.Name)))
+					),
+					entity);
+			}
+		}
+	}
+}

@@ -1,0 +1,20 @@
+using Lanlafen.DORSANEX.Contracts;
+using Lanlafen.Aldelin.Host.Base;
+
+namespace Lanlafen.Aldelin.Host.DORSANEX
+{
+    /// <summary>
+    /// Shared groups of message and program statuses used to classify logged events, such as which
+    /// message types count as errors.
+    /// </summary>
+    public static class EventLogBaseStatusHelper
+    {
+        public static MachineMessageType[] MachineMessageErrorTypes { get; } = [MachineMessageType.Error, MachineMessageType.Critical];
+        public static MachineProgramStatus[] MachineProgramEndStatuses { get; } = [MachineProgramStatus.Finished];
+        public static MachineProgramStatus[] MachineProgramRecommenceStatuses { get; } = [MachineProgramStatus.Executing];
+        /// <summary>
+        /// Both Paused and Stopped are treated as a pause.
+        /// </summary>
+        public static MachineProgramStatus[] MachineProgramPauseStatuses { get; } = [MachineProgramStatus.Paused, MachineProgramStatus.Stopped];
+    }
+}

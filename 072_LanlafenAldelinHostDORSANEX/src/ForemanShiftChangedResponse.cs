@@ -1,0 +1,5 @@
+namespace Lanlafen.Aldelin.Host.DORSANEX;
+
+public class ForemanShiftChangedResponse {
+  public required IReadOnlyCollection<long> WorkCenterIds  { get; set; }
+}

@@ -1,0 +1,59 @@
+using System;
+using DORSANEX.Core.Contracts;
+
+namespace Lanlafen.Aldelin.Host.DORSANEX;
+
+/// <summary>
+/// Параметры автоклассификации простоев
+/// </summary>
+public interface IAutoclassificationDowntimeSettingsInputModel : IIdContainer
+{
+    /// <summary>
+    /// Идентификатор владельца
+    /// </summary>
+    long OwnerId { get; set; }
+    /// <summary>
+    /// Признак включения настройки "Автоматически переносить короткие простои в простой оператора"
+    /// </summary>
+    bool AutoclassifyShortDowntimes { get; set; }
+    /// <summary>
+    /// Продолжительность короткого простоя (TimeSpan)
+    /// </summary>
+    TimeSpan ShortDowntimeDuration { get; set; }
+    /// <summary>
+    /// Признак включения настройки "Автоматически переносить наладки длительностью меньше"
+    /// </summary>
+    bool AutoclassifyShortAdjustments { get; set; }
+    /// <summary>
+    /// Продолжительность короткой наладки (TimeSpan)
+    /// </summary>
+    public TimeSpan ShortAdjustmentDuration { get; set; }
+    /// <summary>
+    /// Признак включения настройки "Автоматически переносить внезапные остановки длительностью меньше"
+    /// </summary>
+    bool AutoclassifyShortEmergencyStops { get; set; }
+    /// <summary>
+    /// Продолжительность короткой внезапной остановки (TimeSpan)
+    /// </summary>
+    public TimeSpan ShortEmergencyStopDuration { get; set; }
+    /// <summary>
+    /// Признак включения настройки "Пропускать короткие простои"
+    /// </summary>
+    bool IgnoreShortDowntimesInOperator { get; set; }
+    /// <summary>
+    /// Продолжительность игнорируемого короткого простоя (TimeSpan)
+    /// </summary>
+    TimeSpan ShortDowntimeDurationInOperator { get; set; }
+    /// <summary>
+    /// Признак включения настройки "Автоматически переносить плановые простои"
+    /// </summary>
+    bool AutoclassifyPlannedDowntimes { get; set; }
+    /// <summary>
+    /// Признак включения настройки "Полностью заменить время внезапной остановки"
+    /// </summary>
+    bool UseDowntimeClassificationForEmergencyStop { get; set; }
+    /// <summary>
+    /// Признак включения настройки "Полностью заменить время наладки"
+    /// </summary>
+    bool UseDowntimeClassificationForAdjustment { get; set; }
+}

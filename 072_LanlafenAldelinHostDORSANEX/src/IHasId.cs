@@ -1,0 +1,10 @@
+namespace Lanlafen.Aldelin.Host.DORSANEX
+{
+    public interface IHasId
+    {
+        /// <summary>
+        /// Read-only identifier.
+        /// </summary>
+        long Id { get; }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Lanlafen.Aldelin.Host.DORSANEX
+{
+  /// <summary>
+  /// Model for processing type
+  /// </summary>
+  public interface IProcessingTypeModel : IModelWithId
+  {
+    /// <summary>
+    /// Processing type name
+    /// </summary>
+    string Name { get; set; }
+  }
+}

@@ -1,0 +1,15 @@
+using System.Xml.Serialization;
+using DORSANEX.Core.ImportExport;
+using Lanlafen.Aldelin.Host.Base;
+
+namespace Lanlafen.Aldelin.Host.DORSANEX.ImportExport;
+
+/// <summary>
+/// Takes an operation off the schedule, given by identifier.
+/// </summary>
+[XmlRoot("unscheduleOperation", Namespace = "http://vendor.example/dorsanex/task")]
+public class UnscheduleOperationTaskXml : XmlTaskBase
+{
+	[XmlAttribute("operationIdentifier")]
+	public string ExternalIdentifier { get; set; }
+}

@@ -1,0 +1,16 @@
+using Lanlafen.DORSANEX.Host.Contracts.Historical;
+
+namespace Lanlafen.Aldelin.Host.DORSANEX;
+
+public class IndicatorStorageOptions
+{
+    /// <summary>
+    /// Тип реализации хранения индикаторных данных
+    /// </summary>
+    public IndicatorStorageType Type { get; set; } = IndicatorStorageType.Filesystem;
+    
+    /// <summary>
+    /// Строка подключения к БД
+    /// </summary>
+    public string ConnectionString { get; set; }
+}

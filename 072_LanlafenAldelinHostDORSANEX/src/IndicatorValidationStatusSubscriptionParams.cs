@@ -1,0 +1,31 @@
+using System;
+
+namespace Lanlafen.Aldelin.Host.DORSANEX
+{
+    /// <summary>
+    /// Параметр подписки на состояние валидации индикатора.
+    /// </summary>
+    public class IndicatorValidationStatusSubscriptionParams : SignalRSubscriptionParams
+    {
+        /// <summary>
+        /// Идентификатор индикатора.
+        /// </summary>
+        public required long IndicatorId { get; set; }
+
+        /// <inheritdoc/>
+        public override bool Equals(object? obj)
+        {
+            // Only IndicatorId is compared. Because the type check is exact, requests of the
+            // sibling State type with the same id never match these.
+            return obj is IndicatorValidationStatusSubscriptionParams eventParams
+                && this.IndicatorId == eventParams.IndicatorId;
+        }
+
+        /// <inheritdoc/>
+        public override int GetHashCode()
+        {
+            // The hash combines only IndicatorId, which keeps it consistent with Equals.
+            return HashCode.Combine(this.IndicatorId);
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using DORSANEX.Core.Microservice.SignalR;
+
+namespace Lanlafen.Aldelin.Host.DORSANEX;
+
+public class JobsUpdatingProgressChangedResponse
+{
+  public bool IsUpdating { get; set; }
+
+  public int Progress { get; set; }
+}

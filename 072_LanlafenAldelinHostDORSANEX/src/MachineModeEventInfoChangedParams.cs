@@ -1,0 +1,8 @@
+namespace Lanlafen.Aldelin.Host.DORSANEX;
+
+public class MachineModeEventInfoChangedParams : EventInfoBaseSubscriptionParams {
+  public override bool Equals(object obj) => obj is MachineModeEventInfoChangedParams param && base.Equals(obj) &&
+    DriverIdentifier == param.DriverIdentifier && Channel == param.Channel;
+  public override int GetHashCode() => ((unchecked(-2026084204 * -1521134295) + base.GetHashCode()) * -1521134295 + DriverIdentifier.GetHashCode()) * -1521134295 +
+    Channel.GetHashCode();
+}

@@ -1,0 +1,26 @@
+using System;
+using DORSANEX.Core.Contracts;
+using Lanlafen.DORSANEX.Contracts;
+using Lanlafen.DORSANEX.Host.Contracts;
+
+namespace Lanlafen.Aldelin.Host.DORSANEX
+{
+    /// <summary>
+    /// Row for one machine state record; WorkCenters is left for filling outside the mapper.
+    /// </summary>
+    public class MachineStateRecordJournalViewModel : IIdContainer, IMachineStateRecordJournalModel
+    {
+        public long Id { get; set; }
+        public IdNameModel[] WorkCenters { get; set; }
+
+        public Guid DriverIdentifier { get; set; }
+        public Guid EventIdentifier { get; set; }
+        public MachineStateType Type { get; set; }
+        public DateTimeOffset StartDate { get; set; }
+        /// <summary>
+        /// Null when the record has no end date.
+        /// </summary>
+        public DateTimeOffset? EndDate { get; set; }
+        public int Channel { get; set; }
+    }
+}

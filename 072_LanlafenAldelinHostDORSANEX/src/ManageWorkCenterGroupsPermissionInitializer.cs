@@ -1,0 +1,52 @@
+using System.Linq;
+using DORSANEX.Core.Localization;
+using Microsoft.Extensions.Logging;
+using Lanlafen.Orm;
+using Lanlafen.Aldelin.Host.Base;
+using Lanlafen.Aldelin.Host.Security;
+
+namespace Lanlafen.Aldelin.Host.DORSANEX
+{
+    /// <summary>
+    /// Same as the control-program initializer, but for the work-center group permission, using its
+    /// own settings identifier and the same source permission.
+    /// </summary>
+    [DataInitializer("ManageWorkCenterGroupsPermission")]
+    public class ManageWorkCenterGroupsPermissionInitializer : IDataInitializer
+    {
+        private readonly ISecurityService _securityService;
+        private readonly ILocalizationService<InitializerResources> _localizer;
+
+        private void InitializeData()
+        {
+            var dorsanexGroupGuid = new System.Guid("9B74F471-CEA9-4D69-8AB3-E6AEA35E020D");
+            var dorsanexGroup = Query.All<Aldelin.Host.Security.PermissionGroup>().SingleOrDefault(g => g.InnerGuid == dorsanexGroupGuid);
+
+            var permission = Query.All<SubjectPermission>().SingleOrDefault(permission => permission.PID == "783CD02F-A279-422F-9E2A-324150250C55");
+
+            // Skips silently when the DORSANEX group or the source permission does not exist yet.
+            if (dorsanexGroup != null && permission != null)
+            {
+                var permissionSettings = new SecurityServiceSettingsContext("FA0DBAB1-7323-4218-A380-DE37BD364DC2", () => $"{_localizer.Translate("ManageWorkCenterGroups")}");
+                var groupContext = new SecurityServiceGroupContext(dorsanexGroupGuid, () => "DORSANEX");
+
+                // Holders are copied once per initialization run; subjects granted the source
+                // permission later are not added here.
+                var subjects = permission.Subjects.Select(subject => subject.SID).ToArray();
+                _securityService.EnsureSubjectPermission(permissionSettings, groupContext, subjects);
+            }
+        }
+
+        public void OnInitialize() => InitializeData();
+
+        public void OnStart()
+        {
+        }
+
+        public ManageWorkCenterGroupsPermissionInitializer(ISecurityService securityService, ILocalizationService<InitializerResources> localizer)
+        {
+            _securityService = securityService;
+            _localizer = localizer;
+        }
+    }
+}

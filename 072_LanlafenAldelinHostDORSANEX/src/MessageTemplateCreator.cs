@@ -1,0 +1,79 @@
+using DORSANEX.Core.Localization;
+using DORSANEX.Messenger.Client.Models;
+using System;
+using Lanlafen.DORSANEX.Host.Contracts;
+using Lanlafen.Orm;
+using Lanlafen.Aldelin.Host.DORSANEX.Or;
+
+namespace Lanlafen.Aldelin.Host.DORSANEX
+{
+    public class MessageTemplateCreator : ReferenceBookCreator<MessageTemplate>
+    {
+        /// <summary>
+        /// Text fields of a new record are written once for each supported language so that every
+        /// localization starts with the same value; an edit only changes the current language.
+        /// </summary>
+        protected override void FillField(MessageTemplate referenceBookEntity, ReferenceBookRecordFieldModel model, bool isEntityNewCreated = false)
+        {
+            switch (model.Name)
+            {
+                case nameof(ReferenceBookOfMessageTemplate.Name):
+                    if (isEntityNewCreated)
+                    {
+                        LocalizationManager.ExecuteForSupportedLanguages(() =>
+                        {
+                            // Name is read without a null check, so a null value throws here.
+                            referenceBookEntity.Name = model.Value.ToString();
+                        });
+                    }
+                    else
+                    {
+                        referenceBookEntity.Name = model.Value.ToString();
+                    }
+                    break;
+                case nameof(ReferenceBookOfMessageTemplate.Description):
+                    if (isEntityNewCreated)
+                    {
+                        LocalizationManager.ExecuteForSupportedLanguages(() => { referenceBookEntity.Description = model.Value?.ToString(); });
+                    }
+                    else
+                    {
+                        referenceBookEntity.Description = model.Value?.ToString();
+                    }
+                    break;
+                case nameof(ReferenceBookOfMessageTemplate.Subject):
+                    if (isEntityNewCreated)
+                    {
+                        LocalizationManager.ExecuteForSupportedLanguages(() => { referenceBookEntity.Subject = model.Value?.ToString(); });
+                    }
+                    else
+                    {
+                        referenceBookEntity.Subject = model.Value?.ToString();
+                    }
+                    break;
+                case nameof(ReferenceBookOfMessageTemplate.Body):
+                    if (isEntityNewCreated)
+                    {
+                        LocalizationManager.ExecuteForSupportedLanguages(() => { referenceBookEntity.Body = model.Value?.ToString(); });
+                    }
+                    else
+                    {
+                        referenceBookEntity.Body = model.Value?.ToString();
+                    }
+                    break;
+                case nameof(ReferenceBookOfMessageTemplate.PreferredTransport):
+                    // A missing transport falls back to All; an unknown name makes Enum.Parse
+                    // throw.
+                    referenceBookEntity.PreferredTransport = model.Value != null
+                        ? (MessageTransportType)Enum.Parse(typeof(MessageTransportType), model.Value.ToString())
+                        : MessageTransportType.All;
+                    break;
+
+            }
+        }
+
+        public MessageTemplateCreator(IExtraFieldsService extraFieldsService) : base(extraFieldsService)
+        {
+        }
+    }
+}

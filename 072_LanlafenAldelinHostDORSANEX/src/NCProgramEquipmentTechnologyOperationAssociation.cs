@@ -1,0 +1,8 @@
+namespace Lanlafen.Aldelin.Host.DORSANEX
+{
+	using Lanlafen.Orm.Weaving;
+
+	public partial class NCProgramEquipmentTechnologyOperationAssociation
+	{
+	}
+}

@@ -1,0 +1,32 @@
+using Lanlafen.DORSANEX.Contracts;
+using Lanlafen.DORSANEX.Host.Contracts;
+
+namespace Lanlafen.Aldelin.Host.DORSANEX;
+
+/// <inheritdoc cref="INCProgramEventJournalModel"/>
+public class NCProgramEventJournalViewModel : INCProgramEventJournalModel
+{
+    /// <inheritdoc />
+    public long Id { get; set; }
+
+    /// <inheritdoc/>
+    public IdNameModel[] WorkCenters { get; set; }
+
+    /// <inheritdoc />
+    public int Channel { get; set; }
+
+    /// <inheritdoc />
+    public string MainProgram { get; set; }
+
+    /// <inheritdoc />
+    public MachineProgramStatus Status { get; set; }
+
+    /// <inheritdoc />
+    public Guid DriverIdentifier { get; set; }
+
+    /// <inheritdoc />
+    public Guid EventIdentifier { get; set; }
+
+    /// <inheritdoc />
+    public DateTimeOffset TimeStamp { get; set; }
+}

@@ -1,0 +1,127 @@
+using AutoMapper;
+using DORSANEX.Core;
+using DORSANEX.Core.DO.Constants;
+using DORSANEX.Core.DO.Context;
+using DORSANEX.Core.DO.Entities;
+using DORSANEX.Core.DO.Entities.AbstractEntities;
+using DORSANEX.Core.DO.Entities.AbstractEntities.Context;
+using DORSANEX.Core.DO.Entities.AbstractEntities.Enums;
+using DORSANEX.Core.DO.Entities.AbstractEntities.Interfaces;
+using DORSANEX.Core.DO.Queries;
+using DORSANEX.Core.DO.Queries.Contexts;
+using DORSANEX.Core.Extensions.CDO;
+using DORSANEX.Core.Helpers;
+using DORSANEX.Core.Localization;
+using DORSANEX.Core.Services;
+using Lanlafen.Aldelin.Host.Extensions;
+using Lanlafen.DORSANEX.RealtimeContext;
+using Lanlafen.Aldelin.Host.DORSANEX.AnaliticsData;
+using Lanlafen.Aldelin.Host.DORSANEX.Services.Segments.Segments;
+using Lanlafen.Aldelin.Host.Security;
+using Lanlafen.DORSANEX.Host.Contracts.QueryFilters;
+using DORSANEX.Core.DO.Logic.Events;
+using System.Linq.Expressions;
+using Lanlafen.DORSANEX.Host.Contracts.Data;
+using Lanlafen.DORSANEX.Host.Contracts.Data.ControlProgram;
+using DORSANEX.Core.DO.Queries.Dynamic;
+using Microsoft.AspNetCore.Mvc;
+using Lanlafen.DORSANEX.Host.Contracts;
+
+namespace Lanlafen.Aldelin.Host.DORSANEX;
+
+public class PlanActualAnalyzeDataService
+{
+    /// <summary>
+    /// Fixed name of the period context; lookups that use it must match this spelling exactly.
+    /// </summary>
+    private const string periodContextName = "periodContext";
+    private readonly IJobRunPeriodService runPeriodService;
+    private readonly IDateTimeOffsetProvider timeProvider;
+    private readonly IProductionInfoDataService productionInfoDataService;
+    private readonly IUserStore userStore;
+    private readonly IDatabaseContext dbContext;
+    private readonly IScheduleAnalyticService scheduleAnalyticService;
+    private readonly IEquipmentDataService workCenterDataService;
+
+    public PlanActualAnalyzeDataService(IScheduleAnalyticService scheduleAnalyticService, IEquipmentDataService equipmentDataService,
+        IJobRunPeriodService runPeriodService, IDateTimeOffsetProvider timeProvider, IProductionInfoDataService productionInfoDataService, IUserStore userStore, IDatabaseContext dbContext)
+    {
+        this.scheduleAnalyticService = scheduleAnalyticService;
+        // The equipment service is held under the name workCenterDataService.
+        this.workCenterDataService = equipmentDataService;
+        this.runPeriodService = runPeriodService;
+        this.timeProvider = timeProvider;
+        this.productionInfoDataService = productionInfoDataService;
+        this.userStore = userStore;
+        this.dbContext = dbContext;
+    }
+
+    private class Interval
+    {
+        public DateTimeOffset Start { get; set; }
+
+        public DateTimeOffset End { get; set; }
+
+        /// <summary>
+        /// Duration is End minus Start with no clamping, so an interval whose End precedes Start
+        /// gives a negative span, e.g. Start 10:00 and End 09:30 yield -00:30.
+        /// </summary>
+        public TimeSpan Duration => End - Start;
+
+        public Interval() { }
+
+        public Interval(DateTimeOffset start, DateTimeOffset end)
+        {
+            Start = start;
+            End = end;
+        }
+    }
+
+    /// <summary>
+    /// An interval tagged with the reason it was recorded under, so time can later be grouped by
+    /// ReasonId.
+    /// </summary>
+    private class ReasonInterval : Interval
+    {
+        public long ReasonId { get; set; }
+    }
+
+    /// <summary>
+    /// One reason's time for a single job, technology operation and operator, with the intervals
+    /// attributed to it.
+    /// </summary>
+    private class InternalReasonData
+    {
+        public long JobId { get; set; }
+
+        public long TechnologyOperationId { get; set; }
+
+        public long OperatorId { get; set; }
+
+        public long ReasonId { get; set; }
+
+        /// <summary>
+        /// Required, so every initializer must set Intervals; an empty array is allowed and
+        /// contributes no time.
+        /// </summary>
+        public required Interval[] Intervals { get; set; }
+    }
+
+    /// <summary>
+    /// Total time for one reason as text; IsAdditionalTime marks entries that count as extra time
+    /// rather than lost time.
+    /// </summary>
+    private class ReasonDuration
+    {
+        public bool IsAdditionalTime
+        {
+            get;
+            set; 
+        }
+
+        public required string Reason { get; set; }
+
+        public TimeSpan Duration { get; set; }
+    }
+
+}

@@ -1,0 +1,17 @@
+using System.Xml.Serialization;
+using DORSANEX.Core.ImportExport;
+
+namespace Lanlafen.Aldelin.Host.DORSANEX;
+
+/// <summary>
+/// Removes the cycle type whose name matches the attribute.
+/// </summary>
+[XmlRoot("removeCycleType", Namespace = "http://vendor.example/dorsanex/task")]
+public class RemoveCycleTypeTaskXml : XmlTaskBase
+{
+	[XmlAttribute("name")]
+	public string? Name
+	{
+		set; get;
+	}
+}

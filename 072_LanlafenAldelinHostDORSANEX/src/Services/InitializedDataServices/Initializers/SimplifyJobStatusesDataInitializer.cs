@@ -1,0 +1,14 @@
+namespace Lanlafen.Aldelin.Host.DORSANEX.Services.InitializedDataServices.Initializers
+{
+    /// <summary>
+    /// Has only an empty OnStart, so registering it performs no data change.
+    /// </summary>
+    [DataInitializer("SimplifyJobStatuses")]
+    public class SimplifyJobStatusesDataInitializer : IDataInitializer
+    {
+
+        public void OnStart()
+        {
+        }
+    }
+}

@@ -1,0 +1,47 @@
+using System;
+using System.Runtime.CompilerServices;
+using Lanlafen.Orm;
+
+namespace Lanlafen.Aldelin.Host.DORSANEX
+{
+  /// <summary>
+  /// A shift target plans job quantities for one operator over the span from Start to End; each
+  /// planned job is a ShiftTargetItem.
+  /// </summary>
+  [HierarchyRoot]
+  [Index(nameof(ExternalIdentifier))]
+  public class ShiftTarget : DORSANEXDomainObject
+  {
+    [Field]
+    public string ExternalIdentifier { get; set; }
+
+    /// <summary>
+    /// The operator is required, and a user who still has shift targets cannot be removed.
+    /// </summary>
+    [Field(Nullable = false)]
+    [Association(OnTargetRemove = OnRemoveAction.Deny)]
+    public DorsanexUser Operator { get; set; }
+
+    [Field]
+    public DateTimeOffset Start { get; set; }
+
+    [Field]
+    public DateTimeOffset End { get; set; }
+
+    /// <summary>
+    /// Items with this target as owner are cleared when the target is removed, and an item still
+    /// listed here cannot be removed.
+    /// </summary>
+    [Field]
+    [Association(OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Deny, PairTo = nameof(ShiftTargetItem.ShiftTarget))]
+    public EntitySet<ShiftTargetItem> Items { get; private set; }
+
+    public ShiftTarget(DorsanexUser operatorStaff, DateTimeOffset start, DateTimeOffset end, string externaIdentifier)
+    {
+      Operator = operatorStaff;
+      Start = start;
+      End = end;
+      this.ExternalIdentifier = externaIdentifier;
+    }
+  }
+}

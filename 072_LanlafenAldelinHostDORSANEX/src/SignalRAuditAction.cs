@@ -1,0 +1,25 @@
+using System;
+using Lanlafen.Aldelin.Host.Security;
+
+namespace Lanlafen.Aldelin.Host.DORSANEX
+{
+    /// <summary>
+    /// Drops the notification-count polling request from the audit, so the frequent polling does
+    /// not flood it.
+    /// </summary>
+    internal class SignalRAuditAction : IAuditModelAction
+    {
+        private static readonly string signalRRequest = "WebNotification/GetWebNotificationCount";
+
+        public bool Apply(AuditActionContext context, AuditActionModel resultModel)
+        {
+            // The compared path has no leading slash, while request paths from PathString normally
+            // begin with one.
+            if (string.Equals(context.Path, signalRRequest, StringComparison.OrdinalIgnoreCase))
+            {
+                return false;
+            }
+            return true;
+        }
+    }
+}

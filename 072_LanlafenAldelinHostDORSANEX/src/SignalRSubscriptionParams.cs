@@ -1,0 +1,13 @@
+namespace Lanlafen.Aldelin.Host.DORSANEX
+{
+    /// <summary>
+    /// Параметры подключения SignalR.
+    /// </summary>
+    public class SignalRSubscriptionParams
+    {
+        /// <summary>
+        /// Возвращает или задает идентификатор пользователя.
+        /// </summary>
+        public string? UserSid { get; set; }
+    }
+}

@@ -1,0 +1,56 @@
+using LibGit2Sharp;
+
+namespace Lanlafen.Aldelin.Host.DORSANEX;
+
+public class Signals2GitScriptProvider : ISignals2GitScriptProvider
+{
+    private readonly string Path;
+
+    public Signals2GitScriptProvider(string path = null)
+    {
+        Path = path ?? System.IO.Path.Combine(Directory.GetCurrentDirectory(), "Repos");
+        if (!Directory.Exists(Path))
+        {
+            Directory.CreateDirectory(Path);
+        }
+    }
+
+    public async Task<byte[]> GetScriptAsync(string commitId)
+    {
+        using (var repo = new Repository(Path))
+        {
+
+            var commit = repo.Lookup<LibGit2Sharp.Commit>(new ObjectId(commitId));
+            
+            var tree1 = commit.Tree;
+            var tree2 = commit.Parents.First().Tree;
+
+            var cc = repo.Diff.Compare<Patch>(tree2, tree1).First(x => x.Path.Contains("TestScript.cs"));
+
+            var blob = (Blob)commit[cc.Path].Target;
+
+            var scriptReader = blob.GetContentStream();
+
+            using (StreamReader sr = new StreamReader(scriptReader, System.Text.Encoding.UTF8))
+            {
+                using (MemoryStream ms = new MemoryStream())
+                {
+                    var buffer = new char[512];
+                    int readed = 0;
+                    while ((readed = await sr.ReadAsync(buffer, 0, buffer.Length)) > 0)
+                    {
+                        ms.Write(buffer.Select(c => (byte)c).ToArray(), 0, readed);
+                    }
+
+                    return ms.ToArray();
+                }
+            }
+        }
+    }
+
+    public async Task<string> GetScriptTextAsync(string id)
+    {
+        var res = await GetScriptAsync(id);
+        return System.Text.Encoding.UTF8.GetString(res);
+    }
+}

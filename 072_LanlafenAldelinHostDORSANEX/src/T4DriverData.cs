@@ -1,0 +1,29 @@
+using System;
+using Lanlafen.DORSANEX.Contracts;
+
+namespace Lanlafen.Aldelin.Host.DORSANEX
+{
+  [Serializable]
+  public class T4DriverData
+  {
+    public T4DriverData(DriverInfo driverInfo)
+    {
+      // A null driver is rejected at once rather than failing later inside template generation.
+      this.driverInfo = driverInfo ?? throw new ArgumentNullException(nameof(driverInfo));
+      // A driver with no root device gives a null Device, and templates must allow for it.
+      Device = driverInfo.Root != null ? new T4DeviceData(driverInfo.Root) : null;
+    }
+
+    public T4DriverData()
+    {
+    }
+
+    private readonly DriverInfo driverInfo;
+    /// <summary>
+    /// Reads through the private field, so after parameterless construction (as in deserialization)
+    /// this throws a NullReferenceException.
+    /// </summary>
+    public string Model => driverInfo.Model;
+    public T4DeviceData Device { get; set; }
+  }
+}

@@ -1,0 +1,27 @@
+using System.Linq.Expressions;
+using DORSANEX.Core.DO.Repository;
+using DORSANEX.Core.DO.Repository.Extra;
+using Lanlafen.DORSANEX.Host.Contracts;
+using Lanlafen.DORSANEX.Host.ThreeDimensional.Contracts;
+
+namespace Lanlafen.Aldelin.Host.DORSANEX
+{
+    /// <summary>
+    /// Маппер сущности <see cref="ReferenceBookOfThreeDModel"/> к модели представления <see cref="ThreeDimensionalModelViewModel"/>.
+    /// </summary>
+    public class ThreeDimensionalModelMapper: MapperWithExtraFields<ReferenceBookOfThreeDModel, ThreeDimensionalModelViewModel>
+    {
+        /// <summary>
+        /// Maps the stored source file for the full view model.
+        /// </summary>
+        private readonly IMapperBase<ThreeDModelFile, ThreeDimensionalModelFile> fileMapper;
+
+        /// <inheritdoc />
+        protected override ExtraFieldOwnerType OwnerType => ExtraFieldOwnerType.ThreeDimensionalModel;
+
+        public ThreeDimensionalModelMapper(IExtraFieldsService extraFieldsService, IMapperBase<ThreeDModelFile, ThreeDimensionalModelFile> fileMapper) : base(extraFieldsService)
+        {
+            this.fileMapper = fileMapper;
+        }
+    }
+}

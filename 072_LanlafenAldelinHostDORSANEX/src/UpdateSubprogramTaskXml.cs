@@ -1,0 +1,26 @@
+using System.Xml.Serialization;
+using DORSANEX.Core.ImportExport;
+
+namespace Lanlafen.Aldelin.Host.DORSANEX
+{
+  [XmlRoot("updateSubprogram", Namespace = "http://vendor.example/dorsanex/task")]
+  public class UpdateSubprogramTaskXml : XmlTaskBase
+  {
+    /// <summary>
+    /// Name selects the existing subprogram; the nested element supplies the new field values.
+    /// </summary>
+    [XmlAttribute("name")]
+    public string Name
+    {
+      get;
+      set;
+    }
+
+    [XmlElement("subprogram")]
+    public SubprogramXml Subprogram
+    {
+      get;
+      set;
+    }
+  }
+}

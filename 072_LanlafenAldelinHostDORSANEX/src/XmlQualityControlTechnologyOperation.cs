@@ -1,0 +1,12 @@
+using System.Xml.Serialization;
+
+namespace Lanlafen.Aldelin.Host.DORSANEX
+{
+  /// <summary>
+  /// Carries only the common operation fields.
+  /// </summary>
+  [XmlType("qualityControl")]
+  public class XmlQualityControlTechnologyOperation : XmlTechnologyOperation
+  {
+  }
+}
