@@ -6,6 +6,13 @@ public enum RuntimeState
     /// Default state before Start.
     /// </summary>
     None = 0,
+    NotStarted = None,
 
-    Started = 1
+    Started = 1,
+    Running = Started,
+
+    /// <summary>
+    /// Set by services that tell a stopped run from one never started.
+    /// </summary>
+    Stopped = 2
 }

@@ -16,3 +16,10 @@ public interface ILocalizationService
     string Translate(string key, params object[] parameters);
     bool TryTranslate(string key, [NotNullWhen(true)] out string? result, params object[] parameters);
 }
+
+/// <summary>
+/// Translates with the keys of the resource type T first, then with the common table.
+/// </summary>
+public interface ILocalizationService<T> : ILocalizationService
+{
+}

@@ -10,3 +10,11 @@ public interface IRepositoryCacheInitializer
     /// </summary>
     void InitializeCache(long[] idList);
 }
+
+/// <summary>
+/// The cache initializer of the entities of type T; the repository adapter resolves it by the cache
+/// owner type.
+/// </summary>
+public interface IRepositoryCacheInitializer<T> : IRepositoryCacheInitializer
+{
+}

@@ -6,7 +6,7 @@ using DORSANEX.Core.Contracts;
 
 namespace DORSANEX.Core.Services
 {
-    public class BaseEntityService<TDto> : IEntityService<TDto> where TDto : IEntity
+    public class BaseEntityService<TDto> : IEntityService<TDto> where TDto : IIdContainer
     {
         protected readonly IRepository<TDto> repository;
         protected readonly INotificationService<TDto> notificationService;

@@ -7,7 +7,7 @@ namespace DORSANEX.Core.Services
     /// Contract for entity access; write operations in the base implementation also raise change
     /// notifications.
     /// </summary>
-    public interface IEntityService<TDto> where TDto : IEntity
+    public interface IEntityService<TDto> where TDto : IIdContainer
     {
         TDto Add(TDto dto);
         void Delete(long id);

@@ -500,7 +500,7 @@ namespace DORSANEX.Core.Pipeline.Blocks
 
 			public IDisposable SetLink(Link<T> link)
 			{
-				var s = link.Source;
+				var s = ((ILinkSource<T>)link).Source;
 				var trans = new LinkData(link.Predicate, transformer);
 				// Several links from the same source add to one entry, each with its own
 				// predicate.
