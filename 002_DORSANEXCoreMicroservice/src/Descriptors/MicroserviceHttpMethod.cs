@@ -12,5 +12,13 @@ public enum MicroserviceHttpMethod
     Put = 4,
     Patch = 8,
     Delete = 0x10,
-    Any = 0x1F
+    Any = 0x1F,
+    All = Any,
+
+    /// <summary>
+    /// Who may call the route, given beside the methods.
+    /// </summary>
+    AllowAnonymous = 0x20,
+    AllowAuthenticated = 0x40,
+    AllowInner = 0x80
 }

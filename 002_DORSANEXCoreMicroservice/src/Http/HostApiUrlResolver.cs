@@ -12,7 +12,7 @@ namespace DORSANEX.Core.Microservice.Http
     /// </summary>
     public class HostApiUrlResolver : IHostApiUrlResolver
     {
-        private readonly IOptions<MicroserviceOptions> microserviceOptions;
+        private readonly IOptions<Options.MicroserviceOptions> microserviceOptions;
         private readonly IInScopeExecutor<IOptionsSnapshot<GatewayOptions>> gatewayOptions;
 
         /// <inheritdoc />
@@ -25,7 +25,7 @@ namespace DORSANEX.Core.Microservice.Http
         }
 
         /// <summary />
-        public HostApiUrlResolver(IOptions<MicroserviceOptions> microserviceOptions, 
+        public HostApiUrlResolver(IOptions<Options.MicroserviceOptions> microserviceOptions, 
             IInScopeExecutor<IOptionsSnapshot<GatewayOptions>> gatewayOptions)
         {
             this.microserviceOptions = microserviceOptions;

@@ -17,12 +17,17 @@ namespace DORSANEX.Core.Microservice.MicroserviceOptions
         public string Name { get; } = @"UnknownMicroservice";
         public Guid Guid { get; }
         public IReadOnlyCollection<BaseRouteDescriptor> RootRoutes { get; }
+        /// <summary>
+        /// The settings types exposed through OptionsController&lt;T&gt;; null becomes an empty list.
+        /// </summary>
+        public ReadonlyOptionsControllers OptionsControllers { get; }
 
-        public DorsanexMicroserviceOptions(string name, Guid guid, BaseRouteDescriptor[]? rootRoutes = null)
+        public DorsanexMicroserviceOptions(string name, Guid guid, BaseRouteDescriptor[]? rootRoutes = null, ReadonlyOptionsControllers optionsControllers = null)
         {
             Name = name ?? throw new ArgumentNullException(nameof(name));
             Guid = guid;
             RootRoutes = new ReadOnlyCollection<BaseRouteDescriptor>(rootRoutes ?? Array.Empty<BaseRouteDescriptor>());
+            OptionsControllers = optionsControllers ?? new ReadonlyOptionsControllers(null);
         }
     }
 }

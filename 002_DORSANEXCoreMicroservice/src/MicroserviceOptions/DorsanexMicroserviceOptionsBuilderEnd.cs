@@ -18,6 +18,7 @@ public class DorsanexMicroserviceOptionsBuilderEnd
     /// </summary>
     private HashSet<BaseRouteDescriptor> rootRoutes = new ();
     private List<Action> Registrations = new ();
+    private OptionsControllers optionsControllers = new ();
 
     public DorsanexMicroserviceOptionsBuilderEnd(IServiceCollection services, Guid microserviceGuid, string microserviceName)
     {
@@ -53,6 +54,7 @@ public class DorsanexMicroserviceOptionsBuilderEnd
     public DorsanexMicroserviceOptionsBuilderEnd WithExposedOptions<T>() where T : class, new()
     {
         Registrations.Add(() => coreRegistration.RegisterOptionsInfrastructure<T>());
+        optionsControllers.TryAdd<T>();
         return this;
     }
 
@@ -62,8 +64,8 @@ public class DorsanexMicroserviceOptionsBuilderEnd
     /// </summary>
     internal virtual DorsanexMicroserviceOptions Build()
     {
-        var dto = new DorsanexMicroserviceOptions(microserviceName, microserviceGuid, rootRoutes.ToArray()
-        );
+        var dto = new DorsanexMicroserviceOptions(microserviceName, microserviceGuid, rootRoutes.ToArray(),
+            optionsControllers);
         Registrations.ForEach(registration => registration.Invoke());
 
         return dto;

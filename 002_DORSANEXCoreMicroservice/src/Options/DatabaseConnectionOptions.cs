@@ -1,5 +1,3 @@
-using Lanlafen.DORSANEX.LicenseManagement;
-
 namespace DORSANEX.Core.Microservice.Options
 {
     /// <summary>
@@ -13,6 +11,11 @@ namespace DORSANEX.Core.Microservice.Options
         public string Provider { get; private set; }
 
         public string ConnectionString { get; private set; }
+
+        /// <summary>
+        /// Used when ConnectionString is empty.
+        /// </summary>
+        public string ConnectionUrl { get; private set; }
 
         public DatabaseConnectionOptions()
         {

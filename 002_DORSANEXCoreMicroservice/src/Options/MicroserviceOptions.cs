@@ -1,5 +1,3 @@
-using Lanlafen.DORSANEX.LicenseManagement;
-
 namespace DORSANEX.Core.Microservice.Options
 {
     /// <summary>

@@ -35,6 +35,7 @@ namespace DORSANEX.Core.Microservice.Startup;
 public class DorsanexMicroserviceInfrastructureSetup
 {
     private readonly IServiceCollection services;
+    private readonly IMvcBuilder mvcBuilder;
 
     /// <summary>
     /// Only assemblies already loaded at this point become application parts, so controllers in
@@ -46,6 +47,11 @@ public class DorsanexMicroserviceInfrastructureSetup
 
         foreach (var assembly in assemblies)
             mvcBuilder.AddApplicationPart(assembly);
+
+        // The closed OptionsController<T> of each exposed settings type is not found by scanning
+        // the parts, so it is added as a controller type of its own.
+        mvcBuilder.ConfigureApplicationPartManager(manager => manager.FeatureProviders.Add(
+            new RuntimeContollersFeature(options.OptionsControllers.Select(x => x.OptionsController))));
 
         // Controllers are then built by the container, so their dependencies must be registered.
         mvcBuilder.AddControllersAsServices();
@@ -105,6 +111,16 @@ public class DorsanexMicroserviceInfrastructureSetup
         services.AddSingleton<IHostApiUrlResolver, HostApiUrlResolver>();
         
         this.services = services;
+        this.mvcBuilder = mvcBuilder;
+    }
+
+    /// <summary>
+    /// Runs further MVC setup, such as serializer settings, on the builder the constructor made.
+    /// </summary>
+    public DorsanexMicroserviceInfrastructureSetup WithMvcOptions(Action<IMvcBuilder> mvcOptionsBuilder)
+    {
+        mvcOptionsBuilder?.Invoke(mvcBuilder);
+        return this;
     }
 
     public DorsanexMicroserviceInfrastructureSetup WithDorsanexEvents()

@@ -9,6 +9,7 @@ namespace DORSANEX.Core.Odata.Controllers
     /// Adds creation on top of read access; the service decides what Add returns.
     /// </summary>
     public abstract class BaseCreatableEntityController<TDto> : BaseReadonlyEntityController<TDto>
+        where TDto : DORSANEX.Core.Contracts.IIdContainer
     {
         public BaseCreatableEntityController(IEntityService<TDto> service) : base(service)
         {

@@ -11,6 +11,7 @@ namespace DORSANEX.Core.Odata.Controllers
     /// </summary>
     /// <typeparam name="TDto">Entity Dto</typeparam>
     public abstract class BaseReadonlyEntityController<TDto> : ODataController
+        where TDto : DORSANEX.Core.Contracts.IIdContainer
     {
         /// <summary>
         /// Shared by every derived controller for reads and writes.

@@ -10,7 +10,7 @@ namespace DORSANEX.Core.Odata.Controllers
     /// The class constraint lets Delta track and apply changes to the Dto instance.
     /// </summary>
     public abstract class BaseUpdatableEntityController<TDto> : BaseCreatableEntityController<TDto>
-    where TDto: class
+    where TDto: class, DORSANEX.Core.Contracts.IIdContainer
     {
         public BaseUpdatableEntityController(IEntityService<TDto> service) : base(service)
         {
