@@ -12,7 +12,7 @@ public sealed class MessengerApiException : TransportApiException
     public MessengerApiException(
         HttpStatusCode statusCode,
         string description,
-        string responseBody,
+        string responseBody = null,
         Exception innerException = null)
         : base(
             description ?? $"Messenger Bot API request failed with HTTP {(int)statusCode}.",
