@@ -1,6 +1,5 @@
 using System.Net.Http.Json;
 using DORSANEX.Kpi.Configuration;
-using DORSANEX.Kpi.Runtime.DelayRules;
 using Microsoft.AspNetCore.WebUtilities;
 using Newtonsoft.Json;
 using JsonSerializer = System.Text.Json.JsonSerializer;

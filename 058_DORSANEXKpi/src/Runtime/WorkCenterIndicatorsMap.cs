@@ -27,8 +27,8 @@ namespace DORSANEX.Kpi.Runtime
 
       // Blocks on the async call. A work centre with no indicators gets no cache entry, so it is
       // requested again on every call.
-      var indicators = dorsanexApi.GetWorkCenterIndicatorsMap (cacheMissWcIds).GetAwaiter ().GetResult ();
-      foreach (IGrouping<long, IndicatorIdent> group in indicators.GroupBy (indicator => indicator.OwnerId))
+      var indicators = dorsanexApi.GetWorkCenterIndicatorItemsAsync (cacheMissWcIds).GetAwaiter ().GetResult ();
+      foreach (IGrouping<long, IndicatorItem> group in indicators.GroupBy (indicator => indicator.OwnerId))
       {
         var indicatorIds = group.Select (indicator => indicator.Id).ToArray ();
         indicatorsByWorkCenterCache[group.Key] = indicatorIds;

@@ -27,7 +27,7 @@ namespace DORSANEX.Kpi.Services {
 
 		public IEnumerable<long> Tags => values.Keys;
 
-		public double Get(long? tag) {
+		public double Get(long? tag = null) {
 			if(!tag.HasValue) {
 				return untaggedValue;
 			}

@@ -1,4 +1,3 @@
-using DORSANEX.Kpi.Configuration.Basics;
 using DORSANEX.Kpi.Runtime;
 using DORSANEX.Kpi.Runtime.Dataflow;
 using DORSANEX.Kpi.Runtime.Dataflow.Primitives;

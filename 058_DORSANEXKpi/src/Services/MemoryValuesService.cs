@@ -17,12 +17,8 @@ namespace DORSANEX.Kpi.Services
 
         public Task<AggregateValuesResult> GetTotalValueOfAsync(AggregateValuesRequest aggregateValuesRequest)
         {
-            // Every calculated value is NaN and quality is null, so totals over this service carry
-            // no number.
-            return Task.FromResult(AggregateValuesResult.Create(
-                valueCalculation: (Func<double, double>)(_ => double.NaN),
-                valueQualityGetter: _ => null,
-                valueCreator: (Func<double, double>)(_ => double.NaN)));
+            // The total is NaN, so totals over this service carry no number.
+            return Task.FromResult(AggregateValuesResult.Constant(double.NaN));
         }
     }
 }

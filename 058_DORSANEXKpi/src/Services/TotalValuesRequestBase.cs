@@ -109,7 +109,7 @@ namespace DORSANEX.Kpi.Services
                     }
                 });
 
-                return (() =>
+                return (Func<EvaluationResult>)(() =>
                 {
                     try
                     {

@@ -3,7 +3,6 @@ using DORSANEX.Kpi.Contracts;
 using DORSANEX.Kpi.Runtime;
 using DORSANEX.Kpi.Runtime.Parsing;
 using DORSANEX.Kpi.Runtime.Dataflow.Primitives;
-using DORSANEX.Kpi.Services.TotalValues;
 using System.Threading.Tasks;
 using DORSANEX.Kpi.Services;
 

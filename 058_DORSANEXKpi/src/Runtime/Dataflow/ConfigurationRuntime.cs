@@ -98,7 +98,7 @@ namespace DORSANEX.Kpi.Runtime.Dataflow
 
                 // The returned task is not awaited inside the semaphore, so the lock is released
                 // once the run starts, not when it ends.
-                return fabric.RunDefaultAsync(this.Configuration.StartingPoint);
+                return fabric.RunDefaultAsync(this.Configuration.StartingPoint, DateTimeOffset.MaxValue);
             }
             catch (Exception e)
             {

@@ -8,7 +8,7 @@ namespace DORSANEX.Kpi.Runtime.Dataflow
             public int WidthSeconds { get; }
             public int StepSeconds { get; }
 
-            protected DataSourceBaseWindowTransformation(Either<string, DataSourceTransformationBase> argumentTransformation, double widthFracMinutes, double? stepFracMinutes) : base(argumentTransformation)
+            protected DataSourceBaseWindowTransformation(Either<string, DataSourceTransformationBase> argumentTransformation, double widthFracMinutes, double? stepFracMinutes) : base([argumentTransformation])
             {
                 WidthSeconds = FracMinutesToSeconds(widthFracMinutes);
                 // With no step the windows are back to back, neither overlapping nor leaving gaps.

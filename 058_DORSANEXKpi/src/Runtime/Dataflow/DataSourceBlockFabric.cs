@@ -101,7 +101,7 @@ public class DataSourceBlockFabric : NodeFabric<DataSourceBlock, DataSourceTrans
                     }
 
                     fetchLogger.LogTrace("Basic value {name} equipment={equipmentId} fetched {count} intervals", basicValue.Name, equipmentId, intervals.Intervals.Length);
-                    ds.AddFrames(IntervalDataFrame.Create(intervals.Intervals));
+                    ds.AddFrames([IntervalDataFrame.Create(intervals.Intervals)]);
                 };
 
                 fetchLogger.LogTrace("Adding fetch task for {name} equipment={equipmentId} originalRange={originalRange} subscriptionStart={subscriptionStart}.", basicValue.Name, equipmentId, range, subscriptionStart);
@@ -373,13 +373,13 @@ public class DataSourceBlockFabric : NodeFabric<DataSourceBlock, DataSourceTrans
     private static void Connect(IFunctionBlock<double, double> functionBlock, DataSource<DateTimeOffset, IntervalDataFrame> ds)
     {
         var computationStoreBlock = new ActionBlock<Interval<double>[]>(
-            intervals => ds.AddFrames(IntervalDataFrame.Create(intervals)));
+            intervals => ds.AddFrames([IntervalDataFrame.Create(intervals)]));
         computationStoreBlock.Completion.ContinueWith(_ => ds.Complete());
 
         functionBlock.Result.LinkWithCompletionTo(computationStoreBlock);
     }
 
-    private ILogger Logger => LoggerFactory?.CreateLogger<ConfigurationRuntime>() ?? NullLogger.Instance;
+    private ILogger Logger => LoggerFactory?.CreateLogger<ConfigurationRuntime>() ?? NullLogger<ConfigurationRuntime>.Instance;
 
     /// <summary>
     /// For unsaved values, replaces the stored data with a single NaN interval from the first

@@ -23,11 +23,12 @@ public class TransformExpression : IInterpretator<IExpression>
         if (!Utility.TryPickStatefulFunction(functionName, args.Length, out _))
             return new Function(functionName, Array.ConvertAll(args, Substitute));
 
-        // The name is taken before the arguments are substituted, so an outer call gets a smaller
-        // index than the calls nested inside it.
+        // The name is taken and held before the arguments are substituted, so an outer call gets a
+        // smaller index than the calls nested inside it.
         var placeholder = GetNewVariableName();
         if (args.Skip(1).SelectMany(Utility.GetVariables).Any())
             throw new AggregationFunctionInvocationException(functionName);
+        Placeholders[placeholder] = null;
 
         Placeholders[placeholder] = new Function(functionName, Array.ConvertAll(args, Substitute));
         return new Variable(placeholder);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DORSANEX.Kpi.Services;
+using DORSANEX.Kpi.Runtime.Evaluating;
 
 namespace DORSANEX.Kpi.Runtime.Parsing;
 
@@ -302,7 +303,7 @@ public class Evaluator
                 // errors.
                 if ((definition.minArgs ?? int.MinValue) <= args.Length && args.Length <= (definition.maxArgs ?? int.MaxValue))
                 {
-                    return EvaluationResult.Apply(variableName, args.Select(a => a.GetValue(this)), definition.method);
+                    return EvaluationResult.Apply(variableName, args.Select(a => a.GetValue(this)).ToArray(), definition.method);
                 }
             }
 
