@@ -76,7 +76,7 @@ namespace Lanlafen.DORSANEX.Setup.MBALibrary
 			{
 				// Windows sign-in needs no credentials; any other mode needs a login and a
 				// non-empty password in the view's password box.
-				return AuthType == DbAuthType.Windows || !string.IsNullOrEmpty(Login) && View != null &&
+				return AuthType == DbAuthType.Integrated || !string.IsNullOrEmpty(Login) && View != null &&
 				!string.IsNullOrEmpty(Login) && !string.IsNullOrEmpty(View.PbPassword.Password);
 			}));
 

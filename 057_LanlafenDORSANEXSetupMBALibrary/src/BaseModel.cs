@@ -91,8 +91,8 @@ namespace Lanlafen.DORSANEX.Setup.MBALibrary
     }
 
     /// <inheritdoc />
-    public bool IsRemovable => (ActionsMaskByLaunchMode & (int) SetupAction.Uninstall) ==
-                               (int) SetupAction.Uninstall;
+    public bool IsRemovable => (ActionsMaskByLaunchMode & (int) SetupAction.Remove) ==
+                               (int) SetupAction.Remove;
 
     /// <inheritdoc />
     public bool IsSkippable => (ActionsMaskByLaunchMode & (int) SetupAction.Skip) ==
@@ -107,8 +107,8 @@ namespace Lanlafen.DORSANEX.Setup.MBALibrary
                                (int) SetupAction.Update;
 
     /// <inheritdoc />
-    public bool IsModifiable => (ActionsMaskByLaunchMode & (int) SetupAction.Modify) ==
-                                (int) SetupAction.Modify;
+    public bool IsModifiable => (ActionsMaskByLaunchMode & (int) SetupAction.Reinstall) ==
+                                (int) SetupAction.Reinstall;
 
     /// <inheritdoc />
     public string NameFontStyle
@@ -116,14 +116,14 @@ namespace Lanlafen.DORSANEX.Setup.MBALibrary
       // Unlike IsInstalled, Superseded also shows in bold.
       get => (State == PackageState.Present || State == PackageState.Superseded ||
               State == PackageState.Obsolete)
-        ? nameof(FontStyles.Bold)
+        ? nameof(FontWeights.Bold)
         : nameof(FontStyles.Normal);
     }
 
     /// <inheritdoc />
     public bool IsConfigurable =>
       Action == (int) SetupAction.Update ||
-      Action == (int) SetupAction.Modify ||
+      Action == (int) SetupAction.Reinstall ||
       Action == (int) SetupAction.Install;
 
     /// <inheritdoc />
@@ -151,11 +151,11 @@ namespace Lanlafen.DORSANEX.Setup.MBALibrary
       {
       case (long) SetupAction.Install:
         return Strings.Str_Install;
-      case (long) SetupAction.Uninstall:
+      case (long) SetupAction.Remove:
         return Strings.Str_Delete;
       case (long) SetupAction.Update:
         return Strings.Str_Update;
-      case (long) SetupAction.Modify:
+      case (long) SetupAction.Reinstall:
         return Strings.Str_Reinstall;
       case (long) SetupAction.Skip:
         return model.IsInstalled ? Strings.Str_Skip_Installed : Strings.Str_Skip;

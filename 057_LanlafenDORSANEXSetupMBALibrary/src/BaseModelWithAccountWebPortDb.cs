@@ -109,7 +109,7 @@ namespace Lanlafen.DORSANEX.Setup.MBALibrary
         public DbProviderType DatabaseProvider
         {
             // Parsing ignores case because the setter stores the lowercase member name: a provider
-            // set as Sqlserver is stored as "sqlserver". An empty or unknown value makes
+            // set as SqlServer is stored as "sqlserver". An empty or unknown value makes
             // Enum.Parse throw, so the constructor writes a parsable value first.
             get => (DbProviderType)Enum.Parse(typeof(DbProviderType), engine.ReadStringSafe(DatabaseProviderKey, ""), true);
             set => engine.StringVariables[DatabaseProviderKey] = value.ToString("G").ToLowerInvariant();
@@ -359,14 +359,14 @@ namespace Lanlafen.DORSANEX.Setup.MBALibrary
             IsNewDatabase = engine.ReadStringSafe(IsNewDatabaseKey, "") == "1";
 
             str = engine.ReadStringSafe(DatabaseProviderKey, "");
-            // The parse ignores case and falls back to Sqlserver. The setter then stores the
+            // The parse ignores case and falls back to SqlServer. The setter then stores the
             // lowercase name, so "SQLSERVER" becomes "sqlserver".
-            DatabaseProvider = Enum.TryParse(str, true, out DbProviderType provider) ? provider : DbProviderType.Sqlserver;
+            DatabaseProvider = Enum.TryParse(str, true, out DbProviderType provider) ? provider : DbProviderType.SqlServer;
 
             str = engine.ReadStringSafe(DatabaseAuthTypeKey, "");
-            // Falls back to Windows. Writing through the setter stores the exact-case name that
-            // the case-sensitive getter needs, so "windows" is stored as "Windows".
-            DatabaseAuthType = Enum.TryParse(str, true, out DbAuthType authType) ? authType : DbAuthType.Windows;
+            // Falls back to Integrated. Writing through the setter stores the exact-case name that
+            // the case-sensitive getter needs, so "integrated" is stored as "Integrated".
+            DatabaseAuthType = Enum.TryParse(str, true, out DbAuthType authType) ? authType : DbAuthType.Integrated;
 
             str = engine.ReadStringSafe(DatabasePoolingKey, "");
             // Only an exact "0" or "1" is kept. Text such as "true", or a blank value, is replaced

@@ -61,15 +61,15 @@ public class HostModel : BaseModelWithAccountWebPortDb
 
   /// <summary>
   /// Normalizes the database settings read from installer variables. An unknown or empty provider
-  /// becomes MSSQL, an unknown auth type becomes Windows, and host-specific values win over the
+  /// becomes SqlServer, an unknown auth type becomes Integrated, and host-specific values win over the
   /// shared ones.
   /// </summary>
   private void FixProps()
   {
     var str1 = engine.ReadStringSafe("HostDatabaseProvider", "");
-    DatabaseProvider = System.Enum.TryParse<DbProviderType>(str1, true, out var result1) ? result1 : DbProviderType.MSSQL;
+    DatabaseProvider = System.Enum.TryParse<DbProviderType>(str1, true, out var result1) ? result1 : DbProviderType.SqlServer;
     var str2 = engine.ReadStringSafe("HostDatabaseAuthType", engine.ReadStringSafe("DatabaseAuthType", ""));
-    DatabaseAuthType = System.Enum.TryParse<DbAuthType>(str2, true, out var result2) ? result2 : DbAuthType.Windows;
+    DatabaseAuthType = System.Enum.TryParse<DbAuthType>(str2, true, out var result2) ? result2 : DbAuthType.Integrated;
     DatabaseAuthUserName = engine.ReadStringSafe("HostDatabaseAuthUserName", engine.ReadStringSafe("DatabaseAuthUserName", ""));
     DatabaseAuthUserPassword = engine.ReadStringSafe("HostDatabaseAuthUserPassword", engine.ReadStringSafe("DatabaseAuthUserPassword", ""));
     // Writing the resolved locale back stores it under "HostSystemLocale", so later reads no

@@ -21,7 +21,7 @@ public class InstallationParameter
   /// </summary>
   public object Value { get; private set; }
 
-  public InstallationParameter(int level, string title, object value)
+  public InstallationParameter(int level, string title, object value = null)
   {
     Level = level;
     Title = title;

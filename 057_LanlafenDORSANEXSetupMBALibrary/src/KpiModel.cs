@@ -138,7 +138,7 @@ namespace Lanlafen.DORSANEX.Setup.MBALibrary
     protected override string DatabaseAuthTypeKey
     {
       // Must hold an exact DbAuthType member name, because the base getter parses it
-      // case-sensitively. The base constructor writes Windows when the stored text is unparsable.
+      // case-sensitively. The base constructor writes Integrated when the stored text is unparsable.
       get { return "KpiDatabaseAuthType"; }
     }
 

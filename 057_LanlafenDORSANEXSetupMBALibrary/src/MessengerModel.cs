@@ -136,7 +136,7 @@ namespace Lanlafen.DORSANEX.Setup.MBALibrary
     protected override string DatabaseAuthTypeKey
     {
       // Must match a DbAuthType name exactly, because the base getter is case-sensitive.
-      // Unparsable text is replaced with Windows at construction.
+      // Unparsable text is replaced with Integrated at construction.
       get { return "MessengerDatabaseAuthType"; }
     }
 

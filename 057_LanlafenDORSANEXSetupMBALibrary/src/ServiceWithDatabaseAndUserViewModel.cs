@@ -318,7 +318,7 @@ namespace Lanlafen.DORSANEX.Setup.MBALibrary
                 Wizard.model.Host
             };
 
-            return list.Any(x => ReferenceEquals(x, Model) == false && x.DatabaseInstance + x.DatabaseName != instanceAndDbName);
+            return list.All(x => ReferenceEquals(x, Model) || x.DatabaseInstance + x.DatabaseName != instanceAndDbName);
         }
     }
 }

@@ -84,12 +84,12 @@ namespace Lanlafen.DORSANEX.Setup.MBALibrary
         // Windows auth shows the full Windows user name; otherwise it shows the database login,
         // labelled by provider.
         yield return new InstallationParameter(1, Strings.Str_Auth,
-          (wizardModel.DatabaseAuthType == DbAuthType.Windows
+          (wizardModel.DatabaseAuthType == DbAuthType.Integrated
             ? Strings.Str_IntegratedAuth
             : wizardModel.DatabaseProvider == DbProviderType.PostgreSQL
               ? Strings.Str_PostgreSqlAuth
               : Strings.Str_SqlServerAuth) + " (" +
-          (wizardModel.DatabaseAuthType == DbAuthType.Windows ? wizardModel.UserNameFull : wizardModel.DatabaseAuthUserName) + ")");
+          (wizardModel.DatabaseAuthType == DbAuthType.Integrated ? wizardModel.UserNameFull : wizardModel.DatabaseAuthUserName) + ")");
       }
     }
 

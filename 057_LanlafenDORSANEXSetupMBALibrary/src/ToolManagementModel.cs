@@ -128,7 +128,7 @@ namespace Lanlafen.DORSANEX.Setup.MBALibrary
     protected override string DatabaseAuthTypeKey
     {
       // The stored text must exactly match a DbAuthType name, since the base getter parses it
-      // case-sensitively. Unparsable text becomes Windows at construction.
+      // case-sensitively. Unparsable text becomes Integrated at construction.
       get { return "ToolManagementDatabaseAuthType"; }
     }
 

@@ -6,7 +6,7 @@ using System.Text;
 using System.Xml.Linq;
 using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
 using Lanlafen.DORSANEX.Setup.MBALibrary.Common;
-using Lanlafen.DORSANEX.Setup.MBALibrary.Services;
+using Lanlafen.Aldelin.Host.DORSANEX.Services.InitializedDataServices.Initializers;
 
 namespace Lanlafen.DORSANEX.Setup.MBALibrary.Helpers
 {

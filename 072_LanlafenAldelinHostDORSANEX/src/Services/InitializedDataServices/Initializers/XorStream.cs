@@ -1,11 +1,6 @@
 using System;
 using System.IO;
 using System.Security.Cryptography;
-using Lanlafen.DORSANEX.Host.Resources.Controllers;
-using Lanlafen.Orm.Providers;
-using Lanlafen.Sql.Compiler;
-using DORSANEX.Core.Security;
-using Lanlafen.Aldelin.Host.Security;
 namespace Lanlafen.Aldelin.Host.DORSANEX.Services.InitializedDataServices.Initializers;
 //Временный поток симметричного шифрования
 public class XorStream : Stream {
