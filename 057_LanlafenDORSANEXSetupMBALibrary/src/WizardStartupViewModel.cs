@@ -39,14 +39,15 @@ namespace Lanlafen.DORSANEX.Setup.MBALibrary
         selectedLocale = value;
         Strings.Culture = value.CultureInfo;
         Thread.CurrentThread.CurrentUICulture = value.CultureInfo;
-        // Texts bound through the resource provider and the step titles are read again.
-        if (Wizard.model.View?.TryFindResource("ResourceProvider") is ResourceProvider provider)
-          provider.Resources = null;
+        // The step titles and this page's texts are read again; later pages load in the new language.
         foreach (var step in Wizard.WizardSteps.Values)
           step.UpdateShortTitleForLocalization();
         OnPropertyChanged(nameof(SelectedLocale));
         OnPropertyChanged(nameof(StepTitle));
         OnPropertyChanged(nameof(StepDescription));
+        OnPropertyChanged(nameof(NextTitle));
+        OnPropertyChanged(nameof(BackTitle));
+        OnPropertyChanged(nameof(CancelTitle));
       }
     }
 
