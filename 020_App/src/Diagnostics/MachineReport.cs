@@ -6,6 +6,21 @@ namespace Diagnostics
         private string summary;
 
         /// <summary>
+        /// The title is this machine's name; the service gets it with the licence and hardware id.
+        /// </summary>
+        public MachineReport(string license, string hardwareId)
+            : base(license, hardwareId)
+        {
+            SetTitle(System.Environment.MachineName);
+        }
+
+        public MachineReport(string license, string hardwareId, string summary)
+            : this(license, hardwareId)
+        {
+            SetSummary(summary);
+        }
+
+        /// <summary>
         /// Title and summary are assignable only inside this class, so these return null until set.
         /// </summary>
         public string ReadTitle()

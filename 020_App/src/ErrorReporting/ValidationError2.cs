@@ -9,7 +9,7 @@ namespace ErrorReporting
         /// <summary>
         /// HasError ignores code, so a code with empty errorText still reports no error.
         /// </summary>
-        public ValidationError2(string errorText, string code)
+        public ValidationError2(string code, string errorText)
             : base(errorText)
         {
             SetCode(code);

@@ -11,7 +11,7 @@ using ErrorReporting;
 using LicenseValidation;
 using Licensing;
 using ResourceStrings;
-using TextEditing;
+using TextInputDialogs;
 using Validation;
 using ValidationModels;
 using Versioning;
@@ -304,7 +304,7 @@ namespace LicenseManager
 			{
 				return null;
 			}
-			return (string)dialog.InputText();
+			return (string)dialog.GetText();
 		}
 
 		private void InstallKey(string key)

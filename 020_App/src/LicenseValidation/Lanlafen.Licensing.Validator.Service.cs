@@ -48,7 +48,9 @@ namespace LicenseValidation {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]     
         [System.Runtime.CompilerServices.SpecialName]
         private static global::System.ServiceModel.EndpointAddress CreateEndpointAddress() {
-            return new System.ServiceModel.EndpointAddress(new System.Uri(global::ResourceStrings.StringTable.oKmsK9LhMR(4918)), new System.ServiceModel.Channels.AddressHeader[0]);
+            // The LicenseServiceAddress setting (App.config) names the service; the built-in address is the fallback.
+            string address = global::System.Configuration.ConfigurationManager.AppSettings["LicenseServiceAddress"];
+            return new System.ServiceModel.EndpointAddress(new System.Uri(address ?? global::ResourceStrings.StringTable.oKmsK9LhMR(4918)), new System.ServiceModel.Channels.AddressHeader[0]);
         }
         
         /// <summary>

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using App.Licensing2;
+using App.Extensions;
 
 namespace Licensing
 {
@@ -609,6 +610,12 @@ namespace Licensing
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void ResetLicenseState()
+        {
+            Bootstrap.Bootstrapper.Initialize();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static void InitializeInstance(object e)
         {
             Bootstrap.Bootstrapper.Initialize();
         }

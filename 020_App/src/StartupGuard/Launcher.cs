@@ -8,7 +8,7 @@ using System.Runtime.CompilerServices;
 using System.ComponentModel;
 using Licensing;
 using LicenseProviders;
-using LicenseActivation;
+using LicenseManager;
 using Initialization;
 
 namespace StartupGuard
@@ -35,12 +35,12 @@ namespace StartupGuard
             // copy and exits.
             if (NotifyRunningInstance()) return;
 
-            LicenseFile licenseFile = new LicenseFile(typeof(Launcher).Assembly.Location);
+            LicenseManager2 licenseFile = new LicenseManager2(typeof(Launcher).Assembly.Location);
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            LicenseManager.Validate(typeof(Launcher));
+            System.ComponentModel.LicenseManager.Validate(typeof(Launcher));
             ComponentInitializer.Prepare();
-            Application.Run(new ActivationForm(licenseFile));
+            Application.Run(new LicenseForm(licenseFile));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -7,6 +7,14 @@ namespace Versioning {
 
         private string version;
 
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public LicenseVersionInfo(string license, global::System.DateTime expiryDate, string version, string hardwareId) :
+                base(license, hardwareId) {
+            InitializeStaticState();
+            SetExpiryDate(expiryDate);
+            Version = version;
+        }
+
         public string Version {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]            get {
                 return this.version;

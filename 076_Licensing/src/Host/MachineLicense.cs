@@ -10,6 +10,14 @@ namespace Host {
         /// </summary>
         private string label;
         
+        /// <summary>
+        /// The label is this machine's name; the service gets it with the licence and hardware id.
+        /// </summary>
+        public MachineLicense(string name, string value) : base(name, value) {
+            Initialize();
+            SetLabel((string) GetMachineName());
+        }
+
         public string GetLabel() {
             return this.label;
         }

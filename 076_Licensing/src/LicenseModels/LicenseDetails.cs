@@ -26,7 +26,7 @@ namespace LicenseModels
     public System.DateTime ExpiryDate;
     public int MaxUsers;
     public int MaxCores;
-    public object Tag;
+    public string Tag;
 
     public bool IsValid
     {

@@ -7,6 +7,11 @@ namespace Messages {
         /// </summary>
         private string _;
         
+        public ValidatedEntry(string title, string errorText) : base(errorText) {
+            ClearState();
+            SetTitle(title);
+        }
+
         public string GetTitle() {
             return this._;
         }

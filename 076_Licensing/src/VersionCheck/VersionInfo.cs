@@ -11,11 +11,22 @@ namespace VersionCheck
   public class VersionInfo : LicenseBase
   {
     /// <summary>
-    /// Neither field is assigned outside this class, and no constructor is shown, so version stays
-    /// null and checkedAt stays DateTime.MinValue unless the private setters run.
+    /// Neither field is assigned outside this class; the constructor sets both through the private
+    /// setters.
     /// </summary>
     private string version;
     private DateTime checkedAt;
+
+    /// <summary>
+    /// Initializes a new instance of the <see cref="VersionInfo"/> class for a licence and hardware id.
+    /// </summary>
+    public VersionInfo(string license, DateTime checkedAt, string version, string hardwareId)
+      : base(license, hardwareId)
+    {
+      Reset();
+      SetCheckedAt(checkedAt);
+      Version = version;
+    }
 
     /// <summary>
     /// Gets the version.

@@ -17,5 +17,14 @@ namespace App.Extensions
 			}
 			return result;
 		}
+
+		/// <summary>
+		/// The same lookup under the name LicenseManager2 calls it by.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static TValue y9y0OElnB4<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, object key, object fallback)
+		{
+			return GetValueOrFallback<TKey, TValue>(dictionary, key, fallback);
+		}
 	}
 }

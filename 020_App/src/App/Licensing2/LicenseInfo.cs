@@ -81,5 +81,11 @@ namespace App.Licensing2
         {
             Bootstrap.Bootstrapper.Initialize();
         }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static void InitializeInstance(object instance)
+        {
+            Bootstrap.Bootstrapper.Initialize();
+        }
     }
 }

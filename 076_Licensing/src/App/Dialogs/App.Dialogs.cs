@@ -28,6 +28,11 @@ namespace App.Dialogs
             IsBusy = isBusy;
         }
 
+        private static void AttachInstance(object instance)
+        {
+            App.Bootstrap.Bootstrapper.EmptyHook();
+        }
+
         /// <summary> 
         /// Clean up any resources being used.
         /// </summary>

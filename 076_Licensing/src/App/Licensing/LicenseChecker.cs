@@ -7,6 +7,7 @@ using System.Reflection;
 using Extensions;
 using LicenseModels;
 using Lanlafen.Licensing;
+using v;
 
 namespace App.Licensing
 {
@@ -249,6 +250,11 @@ namespace App.Licensing
       }
       ProtectionStatus.LoadLicense(bytes);
       AppendMessageIfFalse(license, ProtectionStatus.IsLicensed(), string.Format(ResourceKeys.GetString(4812), source));
+    }
+
+    private static void InitializeInstance(object instance)
+    {
+      App.Bootstrap.Bootstrapper.EmptyHook();
     }
 
     private static string GetDefaultLicenseDirectory()

@@ -6,7 +6,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using App.Dialogs;
 using App.Licensing;
-using App.Strings;
+using v;
 using Host;
 using Messages;
 using Lanlafen.Licensing.Manager.Properties;
@@ -117,7 +117,7 @@ namespace Licensing.Activation
       TextViewerDialog info = new TextViewerDialog(statisctics);
       DialogResult dialogResult = info.ShowDialog(this);
       if (dialogResult == DialogResult.OK)
-        return (string)info.GetContentText();
+        return (string)info.ContentText;
 			return null;
     }
 
@@ -234,6 +234,11 @@ namespace Licensing.Activation
       this.InitializeComponent();
     }
     
+    private static void PrepareForm(object form)
+    {
+      App.Bootstrap.Bootstrapper.EmptyHook();
+    }
+
     protected override void Dispose(bool disposing)
     {
       if (disposing && components != null)

@@ -134,6 +134,30 @@ namespace Lanlafen.Licensing.Manager.Properties {
             }
         }
         
+        internal static string StatusActivated {
+            get {
+                return ((string)(ResourceManager.GetString("StatusActivated", resourceCulture)));
+            }
+        }
+        
+        internal static string StatusKeyIsInvalid {
+            get {
+                return ((string)(ResourceManager.GetString("StatusKeyIsInvalid", resourceCulture)));
+            }
+        }
+        
+        internal static string StatusNotActivated {
+            get {
+                return ((string)(ResourceManager.GetString("StatusNotActivated", resourceCulture)));
+            }
+        }
+        
+        internal static string StatusNotInstalled {
+            get {
+                return ((string)(ResourceManager.GetString("StatusNotInstalled", resourceCulture)));
+            }
+        }
+        
         internal static string TheVersionIsOutdated {
             get {
                 return ((string)(ResourceManager.GetString("TheVersionIsOutdated", resourceCulture)));
@@ -170,9 +194,15 @@ namespace Lanlafen.Licensing.Manager.Properties {
             }
         }
         
-        internal static string YourSubscriptionIsABoutToExpireInXDays {
+        internal static string YourSubscriptionIsAboutToExpireInXDays {
             get {
                 return ((string)(ResourceManager.GetString("YourSubscriptionIsABoutToExpireInXDays", resourceCulture)));
+            }
+        }
+        
+        internal static string YourSubscriptionIsValid {
+            get {
+                return ((string)(ResourceManager.GetString("YourSubscriptionIsValid", resourceCulture)));
             }
         }
         
