@@ -20,9 +20,9 @@ internal sealed class IpcLink : IAsyncDisposable
   {
     var packet = await transport.ReceivePacketAsync();
     return packet.Type switch {
-        PacketType.Exception => throw IpcException.FromBytes(packet.Data),
-        PacketType.Payload   => TPayload.FromBytes(packet.Data),
-        _                    => throw new IpcException { ErrorMessage = "Unexpected packet type." }
+        PacketType.Exception => throw IpcException.Create(packet.Data),
+        PacketType.Payload   => TPayload.Create(packet.Data),
+        _                    => throw new IpcException(new InvalidDataException("Unexpected packet type."))
     };
   }
 
