@@ -118,7 +118,7 @@ using System;/**/
 
 namespace " + nspace + @"
 {
-    public class " + name + @"
+    public partial class " + name + @"
     {
 " + content + @"
     }
