@@ -48,7 +48,7 @@ public static class ServiceCollectionExtensions
       x => {
         x.RouteTemplate = SwaggerConstants.RouteTemplate;
         // Serves OpenAPI 3 rather than Swagger 2.0.
-        x.SerializeAsV2 = false;
+        x.OpenApiVersion = Microsoft.OpenApi.OpenApiSpecVersion.OpenApi3_0;
       });
     app.UseSwaggerUI(
       x => {
