@@ -1,0 +1,43 @@
+using System.Collections.Concurrent;
+using DORSANEX.Core.MessageQueues.RabbitMQ;
+using Xunit;
+
+namespace LeafLibrariesB.Tests;
+
+/// <summary>
+/// Needs a RabbitMQ broker on 127.0.0.1:5672 with the default guest account (.ci/run starts one).
+/// </summary>
+public class MessageQueuesTests
+{
+  public sealed class Note
+  {
+    public string Text { get; set; }
+    public int Number { get; set; }
+  }
+
+  [Fact]
+  public async Task ProducerAndConsumerPassMessagesThroughTheBrokerAndAFailedHandlerDropsItsMessage()
+  {
+    var queue = "leafb-test-" + Guid.NewGuid().ToString("N");
+    using var consumer = new RabbitMQConsumer<Note>("127.0.0.1", queue);
+    using var producer = new RabbitMQProducer("127.0.0.1", queue);
+    var received = new ConcurrentQueue<Note>();
+    var good = new TaskCompletionSource<Note>(TaskCreationOptions.RunContinuationsAsynchronously);
+    consumer.ReceiveMessage += (_, note) => {
+      received.Enqueue(note);
+      if (note.Text == "bad")
+        throw new InvalidOperationException("handler failed");
+      good.TrySetResult(note);
+    };
+    consumer.StartListen();
+
+    producer.SendMessage(new Note { Text = "bad", Number = 1 });
+    producer.SendMessage(new Note { Text = "good", Number = 2 });
+
+    var note = await good.Task.WaitAsync(TimeSpan.FromSeconds(20));
+    Assert.Equal(2, note.Number);
+    // The failed message is rejected without requeue, so it is not delivered a second time.
+    await Task.Delay(500);
+    Assert.Equal(["bad", "good"], received.Select(x => x.Text));
+  }
+}
