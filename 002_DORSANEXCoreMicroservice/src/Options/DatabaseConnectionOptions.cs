@@ -1,3 +1,5 @@
+using Lanlafen.DORSANEX.LicenseManagement;
+
 namespace DORSANEX.Core.Microservice.Options
 {
     /// <summary>

@@ -1,0 +1,8 @@
+namespace Lanlafen.DORSANEX.LicenseManagement;
+
+public enum ValidationStatus
+{
+    Valid,
+    Warning,
+    Error
+}
