@@ -61,17 +61,27 @@ public class MicroserviceTests
     }
 
     [Fact]
-    public async Task Exposed_options_start_at_defaults_and_updates_reach_options_monitor()
+    public async Task Exposed_options_are_read_and_patched_under_odata_core()
     {
         await using var service = TestService.Start();
         var monitor = service.Services.GetRequiredService<IOptionsMonitor<TestOptions>>();
-        var optionsService = service.Services.GetRequiredService<IApplicationOptionsService<TestOptions>>();
 
-        Assert.Equal("default", monitor.CurrentValue.Value);
-        optionsService.Update(new TestOptions { Value = "changed" });
+        var read = new HttpRequestMessage(HttpMethod.Get, "odata/core/TestOptions");
+        read.Headers.Authorization = new AuthenticationHeaderValue("Bearer", GatewayToken(CorePermissions.ManageMicroservices));
+        var response = await service.Client.SendAsync(read);
+        response.EnsureSuccessStatusCode();
+        using (var options = JsonDocument.Parse(await response.Content.ReadAsStringAsync()))
+            Assert.Equal("default", options.RootElement.GetProperty("Value").GetString());
+
+        var patch = new HttpRequestMessage(HttpMethod.Patch, "odata/core/TestOptions")
+        {
+            Content = new StringContent("{\"Value\":\"changed\"}", System.Text.Encoding.UTF8, "application/json")
+        };
+        patch.Headers.Authorization = new AuthenticationHeaderValue("Bearer", GatewayToken(CorePermissions.ManageMicroservices));
+        (await service.Client.SendAsync(patch)).EnsureSuccessStatusCode();
 
         Assert.Equal("changed", monitor.CurrentValue.Value);
-        Assert.Equal("changed", optionsService.Get().Value);
+        Assert.Equal("changed", service.Services.GetRequiredService<IApplicationOptionsService<TestOptions>>().Get().Value);
     }
 
     [Fact]

@@ -16,6 +16,7 @@ using DORSANEX.Core.Options;
 using DORSANEX.Core.Security;
 using DORSANEX.Core.Services;
 using Microsoft.AspNetCore.Authentication.JwtBearer;
+using Microsoft.AspNet.OData.Extensions;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.ApplicationParts;
@@ -86,6 +87,8 @@ public class DorsanexMicroserviceInfrastructureSetup
             x.EnableEndpointRouting = false;
             x.Filters.Add<TransactionCompletionFilterAttribute>();
         });
+
+        services.AddOData();
 
         // Caller's MVC setup runs before the application parts are added.
         if (mvcOptionsBuilder != null)

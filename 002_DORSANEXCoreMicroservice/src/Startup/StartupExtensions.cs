@@ -102,7 +102,10 @@ public static class StartupExtensions
             throw new ArgumentNullException(nameof(builder));
         }
 
-        builder.UseMvc();
+        // The settings and the descriptor are served as OData under "odata/core", where the host
+        // routes "<service>/odata/core".
+        var options = builder.ApplicationServices.GetRequiredService<MicroserviceOptions.DorsanexMicroserviceOptions>();
+        builder.UseMvc(routes => new ODataCoreRouteSetup(new OData.CoreOdataModelBuilder(options)).Configure(routes));
     }
 
     public static void ConfigureBaseOptions(this WebApplicationBuilder builder)
