@@ -1,0 +1,360 @@
+// Stands in for Lanlafen.Orm's Session (with SessionScope, SessionBound, DomainBound and the session's service
+// and extension containers): the unit of work over a Domain's in-memory store, with transactions that commit
+// (validating constraints and unique indexes) or roll back (restoring what they touched).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using Lanlafen.Orm.Configuration;
+using Lanlafen.Orm.Internals;
+using Lanlafen.Orm.Validation;
+using IsolationLevel = System.Transactions.IsolationLevel;
+
+namespace Lanlafen.Orm
+{
+  /// <summary>Something that belongs to a domain.</summary>
+  public abstract class DomainBound
+  {
+    public Domain Domain { get; }
+
+    protected DomainBound(Domain domain)
+    {
+      Domain = domain;
+    }
+  }
+
+  /// <summary>Something that belongs to a session.</summary>
+  public abstract class SessionBound
+  {
+    public Session Session { get; }
+
+    protected SessionBound(Session session)
+    {
+      Session = session;
+    }
+  }
+
+  /// <summary>Makes a session the current one until disposed.</summary>
+  public sealed class SessionScope : IDisposable
+  {
+    private readonly Session previous;
+    private readonly Session session;
+    private bool disposed;
+
+    internal SessionScope(Session session)
+    {
+      this.session = session;
+      previous = Session.CurrentSlot.Value;
+      Session.CurrentSlot.Value = session;
+    }
+
+    public void Dispose()
+    {
+      if (disposed)
+        return;
+      disposed = true;
+      if (ReferenceEquals(Session.CurrentSlot.Value, session))
+        Session.CurrentSlot.Value = previous;
+    }
+  }
+
+  public class Session : DomainBound, IDisposable
+  {
+    internal static readonly AsyncLocal<Session> CurrentSlot = new AsyncLocal<Session>();
+
+    private readonly SessionScope autoActivation;
+    private readonly object sync = new object();
+
+    public static Session Current
+    {
+      get {
+        var session = CurrentSlot.Value;
+        return session == null || session.IsDisposed ? null : session;
+      }
+    }
+
+    /// <summary>The current session; throws when there is none.</summary>
+    public static Session Demand() => Current ?? throw new InvalidOperationException("Session is not active.");
+
+    public Guid Guid { get; } = Guid.NewGuid();
+
+    public string Name => Configuration.Name;
+
+    public SessionConfiguration Configuration { get; }
+
+    public QueryEndpoint Query { get; }
+
+    public SessionEventAccessor Events { get; }
+
+    public SessionEventAccessor SystemEvents { get; }
+
+    public ServiceContainer Services { get; }
+
+    public ExtensionCollection Extensions { get; } = new ExtensionCollection();
+
+    public Transaction Transaction { get; private set; }
+
+    public bool IsDisposed { get; private set; }
+
+    public bool IsActive => ReferenceEquals(Current, this);
+
+    internal Session(Domain domain, SessionConfiguration configuration)
+      : base(domain)
+    {
+      Configuration = configuration;
+      Query = new QueryEndpoint(this);
+      Events = new SessionEventAccessor(this);
+      SystemEvents = new SessionEventAccessor(this);
+      Services = new ServiceContainer(this);
+      autoActivation = new SessionScope(this);
+    }
+
+    public SessionScope Activate() => new SessionScope(this);
+
+    #region Transactions
+
+    public TransactionScope OpenTransaction() => OpenTransaction(TransactionOpenMode.Default, IsolationLevel.Unspecified);
+
+    public TransactionScope OpenTransaction(TransactionOpenMode mode) => OpenTransaction(mode, IsolationLevel.Unspecified);
+
+    public TransactionScope OpenTransaction(IsolationLevel isolationLevel) => OpenTransaction(TransactionOpenMode.Default, isolationLevel);
+
+    public TransactionScope OpenTransaction(TransactionOpenMode mode, IsolationLevel isolationLevel)
+    {
+      EnsureNotDisposed();
+      lock (sync) {
+        if (Transaction != null && mode == TransactionOpenMode.Default)
+          return new TransactionScope(Transaction, false);
+        var transaction = new Transaction(this, Transaction, isolationLevel);
+        RaiseBoth(e => e.OnTransactionOpening(transaction));
+        if (Transaction != null)
+          Transaction.Inner = transaction;
+        Transaction = transaction;
+        return new TransactionScope(transaction, true);
+      }
+    }
+
+    public Task<TransactionScope> OpenTransactionAsync(CancellationToken token = default)
+      => Task.FromResult(OpenTransaction());
+
+    public Task<TransactionScope> OpenTransactionAsync(TransactionOpenMode mode, CancellationToken token = default)
+      => Task.FromResult(OpenTransaction(mode));
+
+    internal void Commit(Transaction transaction)
+    {
+      EndInnerTransactions(transaction);
+      if (!transaction.IsNested) {
+        try {
+          Domain.Store.FlushPairs();
+          CheckBeforeCommit(transaction);
+        }
+        catch {
+          Rollback(transaction);
+          throw;
+        }
+        foreach (var entity in transaction.Snapshots.Keys)
+          if (!entity.IsRemoved)
+            entity.PersistenceState = PersistenceState.Synchronized;
+      }
+      else {
+        foreach (var (entity, snapshot) in transaction.Snapshots)
+          transaction.Outer.Snapshots.TryAdd(entity, snapshot);
+      }
+      transaction.State = TransactionState.Committed;
+      Close(transaction);
+      RaiseBoth(e => e.OnTransactionCommitted(transaction));
+    }
+
+    internal void Rollback(Transaction transaction)
+    {
+      EndInnerTransactions(transaction);
+      foreach (var (entity, snapshot) in transaction.Snapshots.Reverse())
+        snapshot.Restore(entity, Domain.Store);
+      transaction.Snapshots.Clear();
+      transaction.State = TransactionState.RolledBack;
+      Close(transaction);
+      RaiseBoth(e => e.OnTransactionRollbacked(transaction));
+    }
+
+    private void EndInnerTransactions(Transaction transaction)
+    {
+      while (transaction.Inner != null && transaction.Inner.IsActive)
+        Rollback(transaction.Inner);
+    }
+
+    private void Close(Transaction transaction)
+    {
+      lock (sync) {
+        if (ReferenceEquals(Transaction, transaction))
+          Transaction = transaction.Outer;
+        if (transaction.Outer != null && ReferenceEquals(transaction.Outer.Inner, transaction))
+          transaction.Outer.Inner = null;
+      }
+    }
+
+    /// <summary>Validates the constraints of what the transaction changed, raises versions and checks unique indexes.</summary>
+    private void CheckBeforeCommit(Transaction transaction)
+    {
+      var dirty = transaction.Snapshots
+        .Where(p => !p.Key.IsRemoved && p.Value.IsDirty(p.Key))
+        .Select(p => p.Key)
+        .ToArray();
+      var errors = dirty.SelectMany(Validator.Validate).ToList();
+      if (errors.Count > 0)
+        throw new ValidationFailedException(errors);
+      UniqueIndexChecker.Check(Domain.Store, dirty);
+      foreach (var entity in dirty) {
+        var version = entity.TypeInfo.VersionField;
+        if (version == null || transaction.Snapshots[entity].Created)
+          continue;
+        var value = Convert.ToInt64(version.GetRaw(entity)) + 1;
+        version.SetRaw(entity, Convert.ChangeType(value, version.ValueType));
+      }
+    }
+
+    /// <summary>Logs the entity's state in the running transaction the first time it is touched there.</summary>
+    internal void Log(Entity entity, bool created)
+    {
+      var transaction = Transaction;
+      if (transaction == null)
+        return;
+      lock (transaction.Snapshots)
+        if (!transaction.Snapshots.ContainsKey(entity))
+          transaction.Snapshots[entity] = EntitySnapshot.Take(entity, created);
+    }
+
+    #endregion
+
+    /// <summary>Brings paired references in step and checks unique indexes of what the running transaction changed.</summary>
+    public void SaveChanges()
+    {
+      Domain.Store.FlushPairs();
+      if (Transaction == null)
+        return;
+      var dirty = Transaction.Outermost.Snapshots.Where(p => !p.Key.IsRemoved && p.Value.IsDirty(p.Key)).Select(p => p.Key).ToArray();
+      UniqueIndexChecker.Check(Domain.Store, dirty);
+    }
+
+    /// <summary>Constraint errors of the entities the running transaction changed.</summary>
+    public IList<EntityErrorInfo> ValidateAndGetErrors()
+    {
+      if (Transaction == null)
+        return new List<EntityErrorInfo>();
+      return Transaction.Outermost.Snapshots
+        .Where(p => !p.Key.IsRemoved && p.Value.IsDirty(p.Key))
+        .SelectMany(p => Validator.Validate(p.Key))
+        .ToList();
+    }
+
+    public void Validate()
+    {
+      var errors = ValidateAndGetErrors();
+      if (errors.Count > 0)
+        throw new ValidationFailedException(errors);
+    }
+
+    /// <summary>Removes the entities together, applying their association rules.</summary>
+    public void Remove<T>(IEnumerable<T> entities) where T : IEntity
+      => Runtime.Remove(this, entities.Cast<Entity>());
+
+    #region Events
+
+    private void RaiseBoth(Action<SessionEventAccessor> raise)
+    {
+      raise(SystemEvents);
+      raise(Events);
+    }
+
+    internal void RaiseEntityCreated(Entity entity) => RaiseBoth(e => e.OnEntityCreated(entity));
+
+    internal void RaiseEntityRemoving(Entity entity) => RaiseBoth(e => e.OnEntityRemoving(entity));
+
+    internal void RaiseFieldValueSetCompleted(Entity entity, Model.FieldInfo field, object oldValue, object newValue, Exception error)
+    {
+      var args = new EntityFieldValueSetCompletedEventArgs(entity, field, oldValue, newValue, error);
+      RaiseBoth(e => e.OnEntityFieldValueSetCompleted(args));
+    }
+
+    internal void RaiseEntitySetItemAdding(EntitySetBase set, Entity item)
+    {
+      var args = new EntitySetItemEventArgs(set, item);
+      RaiseBoth(e => e.OnEntitySetItemAdding(args));
+    }
+
+    internal void RaiseEntitySetItemRemoving(EntitySetBase set, Entity item)
+    {
+      var args = new EntitySetItemEventArgs(set, item);
+      RaiseBoth(e => e.OnEntitySetItemRemoving(args));
+    }
+
+    internal void RaiseEntitySetClearing(EntitySetBase set)
+    {
+      var args = new EntitySetEventArgs(set);
+      RaiseBoth(e => e.OnEntitySetClearing(args));
+    }
+
+    #endregion
+
+    private void EnsureNotDisposed()
+    {
+      if (IsDisposed)
+        throw new ObjectDisposedException(ToString());
+    }
+
+    /// <summary>Rolls back what is still open, raises Disposing and stops being current.</summary>
+    public void Dispose()
+    {
+      if (IsDisposed)
+        return;
+      var transaction = Transaction;
+      while (transaction?.Outer != null)
+        transaction = transaction.Outer;
+      if (transaction != null && transaction.IsActive)
+        Rollback(transaction);
+      RaiseBoth(e => e.OnDisposing());
+      IsDisposed = true;
+      autoActivation.Dispose();
+    }
+
+    public override string ToString() => $"{Name}, #{Guid:N}";
+  }
+
+  /// <summary>Services a session offers; the in-memory store has no SQL services, so asking for them fails.</summary>
+  public sealed class ServiceContainer
+  {
+    private readonly Session session;
+
+    internal ServiceContainer(Session session)
+    {
+      this.session = session;
+    }
+
+    public T Get<T>() where T : class
+    {
+      if (typeof(T) == typeof(Services.DirectSqlAccessor))
+        return (T)(object)new Services.DirectSqlAccessor(session);
+      if (typeof(T) == typeof(Services.QueryBuilder))
+        return (T)(object)new Services.QueryBuilder(session);
+      throw new NotSupportedException($"The in-memory store offers no service {typeof(T).Name}.");
+    }
+  }
+
+  /// <summary>Objects attached to a session, one per type.</summary>
+  public sealed class ExtensionCollection
+  {
+    private readonly Dictionary<Type, object> items = new Dictionary<Type, object>();
+
+    public T Get<T>() where T : class
+    {
+      lock (items)
+        return items.TryGetValue(typeof(T), out var value) ? (T)value : null;
+    }
+
+    public void Set<T>(T value) where T : class
+    {
+      lock (items)
+        items[typeof(T)] = value;
+    }
+  }
+}
