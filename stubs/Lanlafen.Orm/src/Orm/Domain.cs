@@ -134,3 +134,33 @@ namespace Lanlafen.Orm
     public void Dispose() => IsDisposed = true;
   }
 }
+
+namespace Lanlafen.Orm
+{
+  /// <summary>Names the ORM knows.</summary>
+  public static class WellKnown
+  {
+    public static class Provider
+    {
+      public const string SqlServer = "sqlserver";
+      public const string PostgreSql = "postgresql";
+    }
+  }
+
+  /// <summary>A value computed once and valid only while the transaction it was made in is running.</summary>
+  public sealed class TransactionalValue<T>
+  {
+    private readonly Transaction transaction;
+    private readonly Lazy<T> value;
+
+    public TransactionalValue(Session session, Func<T> calculator)
+    {
+      transaction = session.Transaction;
+      value = new Lazy<T>(calculator);
+    }
+
+    public bool IsActual => transaction != null && transaction.IsActive;
+
+    public T Value => value.Value;
+  }
+}

@@ -78,4 +78,13 @@ namespace Lanlafen.Orm
     {
     }
   }
+
+  /// <summary>Thrown inside a reprocessable execution to roll its transaction back quietly.</summary>
+  public class RollbackTransactionException : Exception
+  {
+    public RollbackTransactionException()
+      : base("The transaction is rolled back on request.")
+    {
+    }
+  }
 }

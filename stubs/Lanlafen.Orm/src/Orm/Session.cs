@@ -83,6 +83,9 @@ namespace Lanlafen.Orm
 
     public SessionConfiguration Configuration { get; }
 
+    /// <summary>The session's own connection data, else the domain's.</summary>
+    public ConnectionInfo ConnectionInfo => Configuration.ConnectionInfo ?? Domain.Configuration.ConnectionInfo;
+
     public QueryEndpoint Query { get; }
 
     public SessionEventAccessor Events { get; }

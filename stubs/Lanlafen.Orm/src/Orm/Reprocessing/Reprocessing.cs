@@ -66,6 +66,9 @@ namespace Lanlafen.Orm.Reprocessing
             return result;
           }
         }
+        catch (RollbackTransactionException) {
+          return default;
+        }
         catch (Exception e) {
           if (attempt >= Attempts || !HandleException(new ExecuteErrorEventArgs(e, session, transaction, attempt)))
             throw;
