@@ -111,7 +111,7 @@ public sealed class DataObjectsEntityFactory<TEntity, TDto> : IDataObjectsEntity
             bindings.Add(
                 Expression.Bind(
                     // ReSharper disable once PossibleInvalidOperationException
-                    property: property.Property,
+                    member: property.Property,
                     expression: entityPropertyVariable));
         }
 

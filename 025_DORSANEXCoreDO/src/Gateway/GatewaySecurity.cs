@@ -1,6 +1,5 @@
 using DORSANEX.Core.Contracts;
 using DORSANEX.Core.Grid;
-using DORSANEX.Core.Grid.Attributes;
 using System;
 using System.Linq.Expressions;
 using Lanlafen.Orm;

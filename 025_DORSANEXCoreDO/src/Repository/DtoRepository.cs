@@ -62,6 +62,11 @@ namespace DORSANEX.Core.DO.Repository
             return mapper.MapToDto(entityRepository.Get(id));
         }
 
+        public virtual TDto[] Get(long[] idArray)
+        {
+            return entityRepository.Get(idArray).Select(x => mapper.MapToDto(x)).ToArray();
+        }
+
         public virtual bool TryGet(long id, out TDto dto)
         {
             dto = default;

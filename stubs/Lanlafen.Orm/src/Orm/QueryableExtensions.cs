@@ -1,4 +1,4 @@
-// Stands in for the query extensions of Lanlafen.Orm (LeftJoin, In, Prefetch, the async terminators) and of
+// Stands in for the query extensions of Lanlafen.Orm (In, Prefetch, the async terminators; LeftJoin is .NET's own) and of
 // Lanlafen.Orm.BulkOperations (Set/Update, Delete), all running over the in-memory store.
 using System;
 using System.Collections.Generic;
@@ -12,40 +12,6 @@ namespace Lanlafen.Orm
 {
   public static class QueryableExtensions
   {
-    /// <summary>Every outer item with each matching inner item, or with null when none matches.</summary>
-    public static IQueryable<TResult> LeftJoin<TOuter, TInner, TKey, TResult>(this IQueryable<TOuter> outer, IEnumerable<TInner> inner,
-      Expression<Func<TOuter, TKey>> outerKeySelector, Expression<Func<TInner, TKey>> innerKeySelector,
-      Expression<Func<TOuter, TInner, TResult>> resultSelector)
-    {
-      var grouped = outer.GroupJoin(inner, outerKeySelector, innerKeySelector, (o, items) => new LeftJoinGroup<TOuter, TInner> { Outer = o, Items = items });
-      var group = Expression.Parameter(typeof(LeftJoinGroup<TOuter, TInner>), "g");
-      var item = Expression.Parameter(typeof(TInner), "i");
-      var body = new ParameterReplacer(resultSelector.Parameters[0], Expression.Property(group, nameof(LeftJoinGroup<TOuter, TInner>.Outer)))
-        .Visit(new ParameterReplacer(resultSelector.Parameters[1], item).Visit(resultSelector.Body));
-      return grouped.SelectMany(g => g.Items.DefaultIfEmpty(), Expression.Lambda<Func<LeftJoinGroup<TOuter, TInner>, TInner, TResult>>(body, group, item));
-    }
-
-    public sealed class LeftJoinGroup<TOuter, TInner>
-    {
-      public TOuter Outer { get; set; }
-
-      public IEnumerable<TInner> Items { get; set; }
-    }
-
-    private sealed class ParameterReplacer : ExpressionVisitor
-    {
-      private readonly ParameterExpression from;
-      private readonly Expression to;
-
-      public ParameterReplacer(ParameterExpression from, Expression to)
-      {
-        this.from = from;
-        this.to = to;
-      }
-
-      protected override Expression VisitParameter(ParameterExpression node) => node == from ? to : node;
-    }
-
     /// <summary>True when the value equals one of the values.</summary>
     public static bool In<T>(this T value, params T[] values) => values != null && values.Contains(value);
 
