@@ -30,6 +30,12 @@ namespace DORSANEX.Core.Settings.Service
             Query.All<T>().SingleOrDefault(x => x.SID == sid);
 
         /// <summary>
+        /// The settings of kind T whose SID is one of the given ones.
+        /// </summary>
+        private IQueryable<T> Get<T>(Guid[] sids) where T : Entity.Setting =>
+            Query.All<T>().Where(x => sids.Contains(x.SID));
+
+        /// <summary>
         /// Gets simple settings from the database based on the provided SIDs.
         /// </summary>
         /// <param name="sids">The SIDs of the settings to retrieve.</param>
@@ -328,6 +334,20 @@ namespace DORSANEX.Core.Settings.Service
         /// new model, so later calls with other defaults or names for the same SID get the first
         /// model.
         /// </summary>
+        /// <summary>
+        /// Removes the stored settings of every kind with these SIDs and forgets their models, so
+        /// a later GetOrCreate call creates them anew.
+        /// </summary>
+        public void DeleteSettings(Guid[] sids)
+        {
+            var entities = Get<Entity.Setting>(sids).ToArray();
+            Session.Demand().Remove(entities);
+            foreach (var sid in sids)
+            {
+                settings.Remove(sid);
+            }
+        }
+
         private T GetOrCreateSettingInternal<T, TE>(Guid sid, Func<TE> entityCreator, Func<TE, T> modelCreator)
             where T : Model.Setting
             where TE : Entity.Setting
