@@ -7,13 +7,10 @@ using DORSANEX.Core;
 using DORSANEX.Core.Grid;
 using DORSANEX.Core.Localization;
 using Lanlafen.DORSANEX.Host.Contracts;
-using Lanlafen.DORSANEX.InstallerContracts;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Aldelin.Host.Security;
 using DORSANEX.Core.Settings;
 using Lanlafen.Orm;
-using DORSANEX.Configuration;
-using Lanlafen.DORSANEX.CommonSolution;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 

@@ -1,5 +1,4 @@
 using System.Xml.Serialization;
-using Lanlafen.DORSANEX.Catalog;
 using DORSANEX.Core.ImportExport;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX

@@ -2,15 +2,11 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
-using DORSANEX.Common.Host.Contracts.Services.Grid;
 using DORSANEX.Core.Contracts;
 using DORSANEX.Core.DependencyInjection;
-using DORSANEX.Core.DomainObjects;
 using DORSANEX.Core.Localization;
-using DORSANEX.Core.Ontology;
 using DORSANEX.Core.Settings;
 using DORSANEX.Core.Settings.Model;
-using DORSANEX.DomainObjects.Core.Model.Ontology;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 

@@ -2,7 +2,6 @@ using DORSANEX.Core.Cleaning;
 using DORSANEX.Core.DependencyInjection;
 using DORSANEX.Core.DO;
 using DORSANEX.Core.DO.Context;
-using DORSANEX.Core.Localization.Extensions;
 using DORSANEX.Core.Services;
 using DORSANEX.Core.Settings;
 using DORSANEX.Core.TaskSchedule;

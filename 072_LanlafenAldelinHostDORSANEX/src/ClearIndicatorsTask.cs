@@ -1,10 +1,8 @@
-using DORSANEX.Audit.DomainObjects;
 using DORSANEX.Core.Cleaning;
 using DORSANEX.Core.DependencyInjection;
 using DORSANEX.Core.DO.Context;
 using DORSANEX.Core.Services;
 using DORSANEX.Core.Settings;
-using DORSANEX.Core.Settings.Validation;
 using DORSANEX.Core.TaskSchedule;
 
 using Microsoft.Extensions.Localization;

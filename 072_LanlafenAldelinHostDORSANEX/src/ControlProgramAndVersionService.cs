@@ -6,12 +6,9 @@ using DORSANEX.Core.DO.Exceptions;
 using DORSANEX.Core.DO.Repository;
 using DORSANEX.Core.Localization;
 using Lanlafen.DORSANEX.Common;
-using Lanlafen.DORSANEX.FileManager;
 using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.Orm;
-using Lanlafen.Aldelin.Host.DORSANEX.Dto.ControlProgram;
-using Lanlafen.Aldelin.Host.DORSANEX.Dto.ControlProgram.Model;
-using File = Lanlafen.DORSANEX.Entities.File;
+using File = Lanlafen.Aldelin.Host.DORSANEX.File;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 public class ControlProgramAndVersionService : IControlProgramService

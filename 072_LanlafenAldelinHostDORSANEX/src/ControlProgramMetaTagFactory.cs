@@ -1,7 +1,6 @@
 using DORSANEX.Core.Contracts;
 using DORSANEX.Core.DO.Context;
 using DORSANEX.Core.DO.Repository;
-using DORSANEX.Core.Factories.ControlPrograms;
 using Lanlafen.DORSANEX.Host.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX

@@ -1,7 +1,6 @@
 using System;
 using System.Linq.Expressions;
 using DORSANEX.Core.DO.Repository;
-using DORSANEX.Core.Mappers.ControlPrograms;
 using Lanlafen.DORSANEX.Host.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX

@@ -1,6 +1,5 @@
 using DORSANEX.Core.Contracts;
 using DORSANEX.Core.Mapping.Dto;
-using DORSANEX.Core.Validation;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 

@@ -5,7 +5,6 @@ using DORSANEX.Core.Contracts;
 using DORSANEX.Core.DO.Context;
 using DORSANEX.Core.Localization;
 using DORSANEX.Core.Repository;
-using Lanlafen.DORSANEX.Connector;
 using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.Orm;
 

@@ -1,13 +1,8 @@
 using System.ComponentModel.DataAnnotations;
-using DORSANEX.Core.DO.GeneratorOperation;
-using DORSANEX.Core.DO.Log;
-using DORSANEX.Core.DO.Parameter;
-using DORSANEX.Core.DO.Target;
 using DORSANEX.Core.ImportExport;
 using Microsoft.Extensions.Options;
 using Lanlafen.DORSANEX.DorsanexClient;
 using Lanlafen.Orm.Model;
-using Lanlafen.Aldelin.Host.Base.Settings;
 using Lanlafen.Aldelin.Host.Security;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;

@@ -2,7 +2,6 @@ using System;
 using System.Linq.Expressions;
 using DORSANEX.Core.DO;
 using DORSANEX.Core.DO.Repository;
-using DORSANEX.Core.Mappers.ControlPrograms;
 using Lanlafen.Aldelin.Host.DORSANEX;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX

@@ -1,6 +1,5 @@
 using System.Xml.Serialization;
 using DORSANEX.Core.ImportExport;
-using Lanlafen.DORSANEX.Catalog;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

@@ -3,7 +3,6 @@ using Newtonsoft.Json.Linq;
 using System;
 using System.Linq;
 using System.Linq.Expressions;
-using Lanlafen.DORSANEX.Host.Contracts.Kpi;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

@@ -1,13 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
 using DORSANEX.Core.DO;
-using DORSANEX.Core.DO.Linq;
 using DORSANEX.Core.Grid;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
-using Lanlafen.DORSANEX.DorsanexClient.Data.ServiceApi;
 using Lanlafen.DORSANEX.Host.Contracts;
-using Lanlafen.DORSANEX.Host.Contracts.SortEventManager.FilterModels;
 using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Aldelin.Host.Security;

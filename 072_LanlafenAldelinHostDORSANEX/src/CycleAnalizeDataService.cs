@@ -5,11 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using Lanlafen.DORSANEX.Contracts;
-using Lanlafen.DORSANEX.EventManager.StateType;
-using Lanlafen.Front.Transform;
 using Lanlafen.Orm;
-using Lanlafen.Aldelin.Contracts;
-using Lanlafen.Aldelin.Host.Base.Components;
 using Lanlafen.Aldelin.Host.DORSANEX.PredefinedData;
 using Lanlafen.Aldelin.Host.DORSANEX.Services.Segments.Segments;
 

@@ -1,4 +1,3 @@
-using DORSANEX.Core.DO.Dependencies;
 using System.Linq;
 using Lanlafen.Orm;
 

@@ -22,7 +22,6 @@ using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Aldelin.Host.Contracts;
 using Lanlafen.Aldelin.Host.DORSANEX.AnaliticsData;
 using Lanlafen.Aldelin.Host.DORSANEX.Analytics;
-using Lanlafen.Aldelin.Host.DORSANEX.DatabaseScheme;
 using Lanlafen.Aldelin.Host.DORSANEX.JobEquipmentMonitoring;
 using Lanlafen.Aldelin.Host.DORSANEX.Model.ViewModel;
 using Lanlafen.Aldelin.Host.DORSANEX.WorkCenterMonitoring;

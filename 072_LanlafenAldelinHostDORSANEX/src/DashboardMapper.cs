@@ -4,9 +4,6 @@ using System.Linq;
 using AutoMapper;
 using AutoMapper.Internal;
 using Lanlafen.Aldelin.Host.Security;
-using Lanlafen.Aldelin.Host.Common;
-using Lanlafen.Aldelin.Host.Dashboards;
-using Lanlafen.Aldelin.Host.Common.Mapping;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

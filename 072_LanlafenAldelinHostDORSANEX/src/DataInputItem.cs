@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
-using Lanlafen.DORSANEX.Host.Base;
 using Lanlafen.Orm;
 using Lanlafen.Orm.Weaving;
 using Lanlafen.Aldelin.Host.Security;

@@ -1,6 +1,5 @@
 using DORSANEX.Core.Mapping;
 using DORSANEX.Core.Contracts;
-using DORSANEX.Core.Extensions;
 using DORSANEX.Core.Exceptions;
 using DORSANEX.Core.Mapping.Dto;
 

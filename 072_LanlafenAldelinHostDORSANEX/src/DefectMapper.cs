@@ -1,7 +1,6 @@
 using DORSANEX.Core.Mapping;
 using DORSANEX.Core.Contracts;
 using DORSANEX.Core.Exceptions;
-using DORSANEX.Core.Extensions;
 using DORSANEX.Core.Mapping.Dto;
 using DORSANEX.Core.Repository;
 

@@ -4,7 +4,6 @@ using AutoMapper;
 using Lanlafen.Orm;
 using Lanlafen.Orm.Linq;
 using Lanlafen.Aldelin.Host.Security;
-using Lanlafen.Aldelin.Host.DORSANEX.Models;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

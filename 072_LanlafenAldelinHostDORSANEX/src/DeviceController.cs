@@ -6,7 +6,6 @@ using DORSANEX.Core.Security;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Lanlafen.Aldelin.Host.Contracts;
-using Lanlafen.Aldelin.Host.DORSANEX.EquipmentContexts;
 using Lanlafen.Aldelin.Host.Security;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;

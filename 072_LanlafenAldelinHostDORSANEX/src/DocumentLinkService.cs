@@ -1,12 +1,10 @@
 using System.Linq.Expressions;
-using DORSANEX.Audit.Common.DO;
 using DORSANEX.Core.DO;
 using DORSANEX.Core.DO.Context;
 using DORSANEX.Core.Grid;
 using Microsoft.AspNetCore.Http.HttpResults;
 using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.DORSANEX.Host.Contracts;
-using Lanlafen.DORSANEX.Host.Contracts.Exceptions;
 using Lanlafen.Aldelin.Host.Base;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;

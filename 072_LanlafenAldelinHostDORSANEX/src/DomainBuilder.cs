@@ -7,7 +7,6 @@ using DORSANEX.Core.Cleaning;
 using DORSANEX.Core.DO.Context;
 using DORSANEX.Core.Settings.Model;
 using Microsoft.Extensions.Options;
-using Lanlafen.Collections;
 using Lanlafen.Core;
 using Lanlafen.DORSANEX.Host.Localization;
 using Lanlafen.Orm;

@@ -1,4 +1,3 @@
-using Lanlafen.DORSANEX.Host.Contracts.Historical;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 

@@ -3,7 +3,6 @@ using DORSANEX.Core.Microservice;
 using DORSANEX.Core.Microservice.SignalR;
 using Microsoft.AspNetCore.SignalR;
 using Microsoft.Extensions.Logging;
-using Lanlafen.Aldelin.Host.Localization;
 using Lanlafen.Aldelin.Host.Security;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;

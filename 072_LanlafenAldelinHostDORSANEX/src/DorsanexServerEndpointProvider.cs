@@ -1,4 +1,3 @@
-using DORSANEX.Core.DO.Entities.Navigation;
 using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Aldelin.Host.Security;

@@ -7,17 +7,12 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using NJsonSchema.NewtonsoftJson;
 using NJsonSchema.NewtonsoftJson.Generation;
-using Lanlafen.DORSANEX.Localization;
-using Lanlafen.DORSANEX.UserAccounts.Permissions;
-using Lanlafen.DORSANEX.UserAccounts.Permissions.Implementation;
 using Lanlafen.Orm;
-using Lanlafen.Orm.ImportExport;
 using Lanlafen.Orm.Model;
 using Lanlafen.Orm.Upgrade;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Aldelin.Host.DORSANEX.Upgrade.Extensions;
 using Lanlafen.Aldelin.Host.Security;
-using Lanlafen.Aldelin.Host.Security.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 

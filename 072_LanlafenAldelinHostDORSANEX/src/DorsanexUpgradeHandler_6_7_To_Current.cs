@@ -1,12 +1,10 @@
 using System;
 using DORSANEX.Core;
-using DORSANEX.Core.DataImportAndExport;
 using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Aldelin.Host.Base.Attributes;
 using Lanlafen.Aldelin.Host.DORSANEX.Upgrade.Extensions;
 using Lanlafen.Aldelin.Host.DORSANEX.Upgrade;
-using Lanlafen.Aldelin.Host.Upgrade;
 
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;

@@ -1,11 +1,9 @@
 using System;
 using DORSANEX.Adapter.Tests.CommandHandlers.NcSubProgramEvent;
 using DORSANEX.Core.Cleaning;
-using DORSANEX.Core.Events;
 using Lanlafen.DORSANEX.EventManager;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Aldelin.Host.DORSANEX.Analitycs;
-using Lanlafen.Aldelin.Host.DORSANEX.ReferenceBook;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

@@ -1,25 +1,15 @@
 using System;
 using System.Linq;
 using AutoMapper;
-using DORSANEX.Adapter.DO;
-using DORSANEX.Adapter.DO.ControlPrograms;
-using DORSANEX.Adapter.DO.PrintProgram;
-using DORSANEX.Adapter.Dto.ControlProgram;
-using DORSANEX.Adapter.ISystemService;
 using DORSANEX.Adapter.Tests.CommandHandlers.NcSubProgramEvent;
 using DORSANEX.Core.DO;
-using DORSANEX.Core.ISystemService;
-using DORSANEX.Core.ISystemService.Localization;
-using DORSANEX.Core.ISystemService.Message;
-using DORSANEX.Core.ISystemService.Settings;
-using DORSANEX.Core.LocalizationFactories;
 using Microsoft.Extensions.Localization;
 using Microsoft.Extensions.Logging;
 using Lanlafen.Orm;
 using Lanlafen.Orm.Linq;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Aldelin.Host.Security;
-using ProductWithControlProgramInfo = DORSANEX.Adapter.Dto.Audit.ProductWithControlProgramInfo;
+using ProductWithControlProgramInfo = Lanlafen.Aldelin.Host.DORSANEX.ProductWithControlProgramInfo;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using Lanlafen.DORSANEX.FileManager;
 using Lanlafen.Orm;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX

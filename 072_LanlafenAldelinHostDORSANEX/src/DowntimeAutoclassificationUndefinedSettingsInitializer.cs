@@ -1,5 +1,4 @@
 using System;
-using Lanlafen.DORSANEX.Services.DataInitialization;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using DORSANEX.Core.Context;
 using DORSANEX.Core.DO.Context;
 using DORSANEX.Core.DO.Repository;
 using DORSANEX.Core.Grid;

@@ -1,7 +1,6 @@
 using System.Text.RegularExpressions;
 using DORSANEX.Core.Contracts;
 using DORSANEX.Core.DO.Context;
-using DORSANEX.Core.DO.Entities.Navigation;
 using DORSANEX.Core.DO.Repository;
 using Lanlafen.Orm;
 

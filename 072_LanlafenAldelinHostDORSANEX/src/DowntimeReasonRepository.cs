@@ -1,6 +1,5 @@
 using DORSANEX.Core.Contracts;
 using DORSANEX.Core.DO.Context;
-using DORSANEX.Core.DO.Entities.Navigation;
 using DORSANEX.Core.DO.Repository;
 using DORSANEX.Core.Notification;
 

@@ -1,15 +1,10 @@
-using DORSANEX.Core.Collections;
-using DORSANEX.Core.Extensions;
 using DORSANEX.Core.Localization;
-using DORSANEX.Core.Reporting;
 using DORSANEX.Core.Security;
 using DORSANEX.Core.Settings;
-using DORSANEX.Core.Targets;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
-using DORSANEX.Adapter.Contracts.Services;
 using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Aldelin.Host.Security;

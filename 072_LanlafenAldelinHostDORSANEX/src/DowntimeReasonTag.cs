@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
-using Lanlafen.DORSANEX.Host.Contracts.Kpi;
 using Lanlafen.Orm;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX

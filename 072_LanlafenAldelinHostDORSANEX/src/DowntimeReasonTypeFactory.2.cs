@@ -1,7 +1,5 @@
 using DORSANEX.Core.Contracts;
 using DORSANEX.Core.DO.Context;
-using DORSANEX.Core.DO.Repository.ExtraFields;
-using DORSANEX.Core.DO.Entities.Navigation;
 using DORSANEX.Core.DO.Repository;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX

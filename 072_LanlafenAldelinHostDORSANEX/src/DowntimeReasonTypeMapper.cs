@@ -1,7 +1,5 @@
 using System.Linq.Expressions;
 using DORSANEX.Core.DO.Context;
-using DORSANEX.Core.DO.Entities.Navigation;
-using DORSANEX.Core.DO.Repository.ExtraFields;
 using Lanlafen.DORSANEX.Host.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX

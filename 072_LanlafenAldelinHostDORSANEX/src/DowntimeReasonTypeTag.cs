@@ -1,11 +1,9 @@
 using DORSANEX.Adapter.Contracts;
 using DORSANEX.Core.Localization;
-using KpiAdapter.Dtos;
 using System.Linq.Expressions;
 using Lanlafen.DORSANEX.Contracts;
-using Lanlafen.DORSANEX.Contracts.Dtos;
 using Lanlafen.Orm;
-using Interval = KpiAdapter.Dtos.Interval<double>;
+using Interval = Lanlafen.Aldelin.Host.DORSANEX.Interval<double>;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 

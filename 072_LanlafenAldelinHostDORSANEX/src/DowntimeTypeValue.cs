@@ -4,7 +4,6 @@ using System;
 using System.Linq;
 using System.Linq.Expressions;
 using Lanlafen.DORSANEX.Contracts;
-using Lanlafen.DORSANEX.Host.Contracts.Kpi;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

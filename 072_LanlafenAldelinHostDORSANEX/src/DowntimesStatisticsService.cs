@@ -2,7 +2,6 @@ using System.Runtime.CompilerServices;
 using DORSANEX.Adapter.Contracts;
 using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.DORSANEX.Host.Contracts;
-using Lanlafen.Aldelin.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 

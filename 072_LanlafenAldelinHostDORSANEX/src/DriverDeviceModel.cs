@@ -1,5 +1,3 @@
-using DORSANEX.Core.Microservice.DO;
-using DORSANEX.Core.Microservice.DO.ComplexIndicators;
 using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.Base;

@@ -1,7 +1,6 @@
 #region using directive
 
 using System;
-using DORSANEX.Core.Messenger;
 
 #endregion
 

@@ -1,14 +1,6 @@
 using DORSANEX.Core.DO.Repository;
-using DORSANEX.Core.Extensions;
 using DORSANEX.Core.Services;
 using System.Runtime.CompilerServices;
-using Lanlafen.Aldelin.Host.Base.Repository.OData;
-using Lanlafen.Aldelin.Host.Base.Services;
-using Lanlafen.Aldelin.Host.Base.View;
-using Lanlafen.Aldelin.RealtimeContext.Contracts.EquipmentNotification;
-using Lanlafen.Aldelin.RealtimeContext.DO;
-using Lanlafen.Aldelin.RealtimeContext.DO.Repository.Filters;
-using Lanlafen.Aldelin.RealtimeContext.Repository.Filters;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 

@@ -6,9 +6,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using DORSANEX.Core;
 using DORSANEX.Core.Localization;
-using DORSANEX.Core.Metadata;
 using Lanlafen.Orm;
-using DORSANEX.Host.DORSANEX.Models;
 using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.DORSANEX.Host.Contracts;
 

@@ -2,7 +2,6 @@ using DORSANEX.Core.Microservice;
 using DORSANEX.Core.Contracts;
 using DORSANEX.Core.DO;
 using DORSANEX.Core.DO.Context;
-using DORSANEX.Core.DO.Entities;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using System;

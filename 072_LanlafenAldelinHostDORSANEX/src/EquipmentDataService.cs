@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using DORSANEX.Core.Security;
-using Lanlafen.DORSANEX.Kernel;
 using Lanlafen.Orm;
 using Lanlafen.Orm.Linq;
 using Lanlafen.Aldelin.Host.Base;

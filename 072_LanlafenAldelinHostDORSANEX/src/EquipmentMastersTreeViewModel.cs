@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Linq.Expressions;
 using Lanlafen.DORSANEX.Host.Contracts;
-using Lanlafen.DORSANEX.Host.Contracts.Dto;
 using Lanlafen.Orm;
 using EquipmentStaffRole = Lanlafen.Aldelin.Host.DORSANEX.EquipmentStaffRole;
 

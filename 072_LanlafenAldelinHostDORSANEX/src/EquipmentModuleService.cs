@@ -1,6 +1,4 @@
 using System;
-using DORSANEX.Host.DORSANEX.Services;
-using DORSANEX.Host.DORSANEX;
 using Microsoft.Extensions.Logging;
 using Lanlafen.Orm;
 

@@ -1,5 +1,4 @@
 using Lanlafen.DORSANEX.Host.Contracts;
-using Lanlafen.DORSANEX.Host.ReleaseCounting;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

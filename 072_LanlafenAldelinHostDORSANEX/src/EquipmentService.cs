@@ -7,7 +7,7 @@ using Lanlafen.Orm;
 using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.DORSANEX.Host.WorkCenterContext;
-using Server = DORSANEX.Core.Server;
+using Server = Lanlafen.Aldelin.Host.DORSANEX.Server;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 

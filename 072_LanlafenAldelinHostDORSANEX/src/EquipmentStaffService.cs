@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using AutoMapper.QueryableExtensions;
 using DORSANEX.Core.Localization;
-using DORSANEX.Core.Service;
 using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.Security;
 

@@ -1,5 +1,4 @@
 using System;
-using DORSANEX.Core.Entities;
 using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.Aldelin.Host.Base;
 

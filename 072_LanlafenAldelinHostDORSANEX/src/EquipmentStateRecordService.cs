@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Lanlafen.DORSANEX.Host.EquipmentModels;
 using Lanlafen.Orm;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX

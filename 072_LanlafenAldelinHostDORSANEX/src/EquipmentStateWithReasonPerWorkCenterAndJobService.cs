@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Lanlafen.DORSANEX.Contracts;
-using Lanlafen.DORSANEX.EventManager.Contracts.Private.Events.TimeLines;
 using Lanlafen.Aldelin.Host.DORSANEX.Analitycs;
 using Lanlafen.Aldelin.Host.DORSANEX.Analitycs.EquipmentStateByStaffReport;
 using Lanlafen.Aldelin.Host.DORSANEX.Services.Segments.Segments;

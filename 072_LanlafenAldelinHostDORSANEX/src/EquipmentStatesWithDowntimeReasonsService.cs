@@ -8,7 +8,7 @@ using System.Reactive.Linq;
 using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.DORSANEX.Analitycs.EquipmentStatesWithReasonsReport;
-using ScheduleSegment = Lanlafen.Aldelin.Host.DORSANEX.Analitycs.ScheduleSegment;
+using ScheduleSegment = Lanlafen.Aldelin.Host.DORSANEX.ScheduleSegment;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

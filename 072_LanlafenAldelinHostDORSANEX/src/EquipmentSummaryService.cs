@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Lanlafen.DORSANEX.Contracts;
-using Lanlafen.DORSANEX.Host.EquipmentModels;
 using Lanlafen.Orm;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX

@@ -5,7 +5,6 @@ using DORSANEX.Core;
 using DORSANEX.Core.Localization;
 using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.DORSANEX.Host.Contracts;
-using Lanlafen.DORSANEX.Localization.Proto;
 using Lanlafen.Orm;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;

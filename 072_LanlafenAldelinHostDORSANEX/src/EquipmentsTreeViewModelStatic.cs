@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using DORSANEX.Core.Localization;
 using Lanlafen.DORSANEX.Host.Contracts;
-using Lanlafen.DORSANEX.Localization.Proto;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 

@@ -3,9 +3,7 @@ using DORSANEX.Audit.Common;
 using DORSANEX.Core;
 using DORSANEX.Core.Cleaning;
 using DORSANEX.Core.ImportExport;
-using DORSANEX.Core.Models;
 using DORSANEX.Core.Settings;
-using DORSANEX.Messenger.Client.Contracts;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -16,7 +14,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Lanlafen.DORSANEX.Common.PerformanceCounters;
 using Lanlafen.DORSANEX.Contracts;
-using Lanlafen.DORSANEX.Services;
 using Lanlafen.Orm;
 using LanlafenDorsanexUtility = Lanlafen.DORSANEX.Contracts.XmlDorsanexUtility<DORSANEX.Core.ImportExport.NcProgramFinishedExport>;
 using RenishawExportUtility = Lanlafen.DORSANEX.Contracts.XmlDorsanexUtility<DORSANEX.Core.ImportExport.RenishawExport>;
@@ -24,7 +21,6 @@ using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Aldelin.Host.Security;
 using Microsoft.Extensions.Logging;
 using DORSANEX.Core.Services;
-using DORSANEX.Core.Enums;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using Lanlafen.DORSANEX.EventManager;
-using Lanlafen.DORSANEX.Localization;
-using Lanlafen.Aldelin.Host.Common;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

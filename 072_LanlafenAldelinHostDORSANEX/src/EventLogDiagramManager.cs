@@ -2,12 +2,10 @@ using System.Linq.Expressions;
 using System.Reactive.Linq;
 using DORSANEX.Adapter.Contracts;
 using DORSANEX.Core.Grid;
-using DORSANEX.Core.Models;
 using DORSANEX.Core.Services;
-using DORSANEX.Core.Services.Grid;
 using Newtonsoft.Json;
 using Lanlafen.Orm;
-using ProductionConfirmRecordModel = Lanlafen.Aldelin.Host.Base.ProductionConfirmRecordModel;
+using ProductionConfirmRecordModel = Lanlafen.Aldelin.Host.DORSANEX.ProductionConfirmRecordModel;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

@@ -1,4 +1,3 @@
-using DORSANEX.Core.DO.Entities;
 using DORSANEX.Core.DO.Repository;
 using DORSANEX.Core.Grid;
 using Microsoft.AspNetCore.Authorization;

@@ -12,7 +12,6 @@ using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.DORSANEX.Host.Localization;
 
 using Lanlafen.Aldelin.Host.Base;
-using Lanlafen.Aldelin.Host.Base.Localization;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

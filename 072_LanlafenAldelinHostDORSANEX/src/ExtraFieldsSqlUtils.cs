@@ -5,7 +5,6 @@ using System.Data.Common;
 using Microsoft.Extensions.Logging;
 using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.Orm;
-using Lanlafen.Orm.Metadata;
 using Lanlafen.Orm.Upgrade;
 using Lanlafen.Sql;
 using Lanlafen.Sql.Compiler;

@@ -1,4 +1,3 @@
-using DORSANEX.Core.DO.Entities;
 using DORSANEX.Core.Grid;
 using DORSANEX.Core.Security;
 using Microsoft.AspNetCore.Authorization;

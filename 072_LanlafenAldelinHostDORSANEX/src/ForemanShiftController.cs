@@ -3,10 +3,7 @@ using DORSANEX.Core.Security;
 using DORSANEX.Core.Services;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
-using Lanlafen.DORSANEX.Contracts.Shift.ForemanShift;
 using Lanlafen.DORSANEX.Host.Contracts;
-using Lanlafen.DORSANEX.Host.DO;
-using Lanlafen.DORSANEX.Host.DTO;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

@@ -1,5 +1,4 @@
 using DORSANEX.Core.DO.Context;
-using DORSANEX.Core.DO.Models;
 using System;
 using System.Threading;
 using System.Threading.Tasks;

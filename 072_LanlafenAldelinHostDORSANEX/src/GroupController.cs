@@ -4,7 +4,6 @@ using System.Linq;
 using DORSANEX.Core;
 using DORSANEX.Core.DO.Context;
 using DORSANEX.Core.DO.Repository;
-using DORSANEX.Core.Dto;
 using DORSANEX.Core.Grid;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;

@@ -1,6 +1,5 @@
 using System.Threading.Tasks;
 
-using ControllerUtils;
 
 using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.DORSANEX.Host.Contracts;

@@ -1,4 +1,3 @@
-using DORSANEX.Core.Exceptions.Resources;
 using Lanlafen.Aldelin.Host.Security;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX

@@ -1,4 +1,3 @@
-using DORSANEX.Core.DO.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 

@@ -2,8 +2,6 @@ using DORSANEX.Core;
 using DORSANEX.Core.ImportExport;
 using DORSANEX.Interface.Kafka.Contracts;
 using Lanlafen.Aldelin.Host.DORSANEX.Exceptions;
-using Lanlafen.Aldelin.Host.DORSANEX.Extensions;
-using Lanlafen.Aldelin.Host.DORSANEX.ReferenceBook;
 using IJobData = DORSANEX.Core.ImportExport.IJobData;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX

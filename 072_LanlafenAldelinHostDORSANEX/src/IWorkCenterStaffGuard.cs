@@ -1,5 +1,4 @@
 using DORSANEX.Core.DO;
-using DORSANEX.Core.Security.Services;
 using System;
 using Lanlafen.Orm;
 using Lanlafen.Orm.Linq;

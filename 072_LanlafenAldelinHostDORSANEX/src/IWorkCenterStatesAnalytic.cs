@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using Lanlafen.Aldelin.Host.Base.Data;
-using Lanlafen.Aldelin.Host.Base.Services;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 

@@ -6,7 +6,6 @@ using System.Threading;
 using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.DORSANEX.Services;
-using Lanlafen.Aldelin.Host.DORSANEX.Services.Segments.SegmentExtensions;
 using Lanlafen.Aldelin.Host.DORSANEX.Services.Segments.Segments;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;

@@ -6,7 +6,6 @@ using Microsoft.AspNetCore.Mvc;
 using DORSANEX.Core.DO.Context;
 using DORSANEX.Core.Grid;
 using Lanlafen.DORSANEX.Contracts;
-using Lanlafen.DORSANEX.Host.DO;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

@@ -1,17 +1,10 @@
 using AutoMapper;
 using DORSANEX.Core;
-using DORSANEX.Core.DataAccess.Domain;
 using DORSANEX.Core.DependencyInjection;
 using DORSANEX.Core.DO;
 using DORSANEX.Core.DO.Context;
 using DORSANEX.Core.Exceptions;
 using DORSANEX.Core.Settings;
-using DORSANEX.Host.Contracts;
-using DORSANEX.Host.Contracts.Calibration;
-using DORSANEX.Host.Contracts.Localization;
-using DORSANEX.Host.Event.Storage;
-using DORSANEX.Host.Service.WorkCenterContext;
-using Dorsanex.Utils.Extensions;
 using Lanlafen.DORSANEX.Host.WorkCenterContext;
 using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.Base;

@@ -6,7 +6,6 @@ using System.Threading;
 using DORSANEX.Core.Services;
 using Microsoft.Extensions.Logging;
 using Lanlafen.Aldelin.Host.Security;
-using Lanlafen.Aldelin.Host.Security.Interfaces;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

@@ -1,13 +1,8 @@
 using System.Collections.Concurrent;
-using Databooster.Services.IndicatorValidation;
 using DORSANEX.Core.DependencyInjection;
-using Lanlafen.DORSANEX.DomainModel.Entities;
-using Lanlafen.DORSANEX.EventManager.Entities;
 using Lanlafen.DORSANEX.Host.Contracts;
-using Lanlafen.DORSANEX.Host.Models;
-using Lanlafen.DORSANEX.Host.Services.Signal;
 using DriverDeviceClass = Lanlafen.DORSANEX.Contracts.DriverDeviceClass;
-using ThresholdSeverity = Lanlafen.DORSANEX.Host.Models.ThresholdSeverity;
+using ThresholdSeverity = Lanlafen.Aldelin.Host.DORSANEX.ThresholdSeverity;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 

@@ -1,5 +1,4 @@
 using System.Collections.Concurrent;
-using Databooster.Services.IndicatorValidation;
 using Microsoft.Extensions.Logging;
 using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.DORSANEX.Host.WorkCenterContext;

@@ -1,6 +1,5 @@
 using System.Linq;
 using DORSANEX.Core.Localization;
-using Lanlafen.DORSANEX.Localization.Proto;
 using Lanlafen.Orm;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;

@@ -1,5 +1,4 @@
 using DORSANEX.Adapter.Contracts;
-using DORSANEX.Core.Indicators;
 using Microsoft.Extensions.Logging;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;

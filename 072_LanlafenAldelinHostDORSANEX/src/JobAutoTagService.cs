@@ -7,7 +7,6 @@ using Lanlafen.Aldelin.Host.DORSANEX;
 using Lanlafen.Aldelin.Host.DORSANEX.Planning;
 using System.Linq;
 using DORSANEX.Core.Services;
-using DORSANEX.Core.Planning;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX {

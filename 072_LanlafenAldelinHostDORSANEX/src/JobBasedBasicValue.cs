@@ -1,6 +1,5 @@
 using DORSANEX.Adapter.Contracts;
 using DORSANEX.Core.Localization;
-using KpiAdapter.Dtos;
 using Newtonsoft.Json.Linq;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;

@@ -1,6 +1,5 @@
 using DORSANEX.Adapter.Contracts;
 using DORSANEX.Adapter.Dto;
-using KpiAdapter.Dtos;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 

@@ -1,5 +1,4 @@
 using Lanlafen.Orm;
-using Lanlafen.Orm.Collections;
 using Lanlafen.Orm.Providers;
 using Lanlafen.Orm.Validation;
 

@@ -1,6 +1,5 @@
 using System;
 using Lanlafen.Orm;
-using Lanlafen.Orm.Collections;
 using Lanlafen.Orm.Providers;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX

@@ -1,7 +1,6 @@
 using AutoMapper.QueryableExtensions;
 using AutoMapper;
 using DORSANEX.Core.DO.Context;
-using DORSANEX.Core.DO.Model;
 using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.Orm;
 using DORSANEX.Core.Services;

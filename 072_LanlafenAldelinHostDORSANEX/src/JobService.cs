@@ -1,24 +1,17 @@
 using AutoMapper.QueryableExtensions;
-using DORSANEX.Adapter.Dto.Extensions;
 using DORSANEX.Core.Cleaning;
 using DORSANEX.Core.DO.Context;
 using DORSANEX.Core.DO.Exceptions;
 using DORSANEX.Core.Grid;
 using DORSANEX.Core.Security;
 using DORSANEX.Core.Services;
-using DORSANEX.RealtimeContext.Core.DomainObjects.Improvements;
-using DORSANEX.Utils.Helpers;
 using Microsoft.Extensions.Logging;
 using Lanlafen.Core;
 using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.DORSANEX.Host.Contracts;
-using Lanlafen.DORSANEX.Host.Contracts.Analytics;
-using Lanlafen.DORSANEX.Host.Contracts.Settings;
 using Lanlafen.Orm;
 using Lanlafen.Orm.Linq;
 using Lanlafen.Aldelin.Host.Base;
-using Lanlafen.Aldelin.Host.Base.Analytics;
-using Lanlafen.Aldelin.Host.Base.Utils;
 using Lanlafen.Aldelin.Host.Security;
 using ControlProgramInfo = Lanlafen.DORSANEX.Host.Contracts.ControlProgramInfo;
 using ControlProgramSource = Lanlafen.DORSANEX.Host.Contracts.ControlProgramSource;
@@ -34,7 +27,7 @@ using MediaInfoDto = Lanlafen.DORSANEX.Host.Contracts.MediaInfoDto;
 using ProductionType = Lanlafen.DORSANEX.Host.Contracts.ProductionType;
 using Quantity = Lanlafen.DORSANEX.Host.Contracts.Data.ControlProgram.Quantity;
 using QuantityModel = Lanlafen.DORSANEX.Host.Contracts.QuantityModel;
-using Status = Lanlafen.DORSANEX.Host.Contracts.Status;
+using Status = Lanlafen.Aldelin.Host.DORSANEX.Status;
 using User = Lanlafen.Aldelin.Host.Security.User;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX

@@ -9,7 +9,6 @@ using DORSANEX.Core.Grid;
 using DORSANEX.Core.Security;
 using DORSANEX.Core.Services;
 using DORSANEX.Core.Settings;
-using DORSANEX.Localization;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Lanlafen.DORSANEX.Host.Contracts;

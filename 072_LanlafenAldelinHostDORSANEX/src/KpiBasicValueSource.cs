@@ -3,8 +3,6 @@ using System;
 using System.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using DORSANEX.Common;
-using DORSANEX.Common.Advanced;
 using Lanlafen.Orm;
 
 

@@ -11,12 +11,10 @@ using System.Threading.Tasks;
 using AutoMapper;
 using DORSANEX.Core.Contracts;
 using DORSANEX.Core.DependencyInjection;
-using DORSANEX.Core.Microservice.ImplCore.Http;
 using DORSANEX.Core.Settings;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Lanlafen.Orm;
-using Lanlafen.Aldelin.Host.DORSANEX.DataAccess;
 using Lanlafen.Aldelin.Host.Base;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX

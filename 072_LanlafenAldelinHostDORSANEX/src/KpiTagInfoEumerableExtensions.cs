@@ -1,4 +1,3 @@
-using KpiAdapter.Dtos;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 

@@ -7,7 +7,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     using global::DORSANEX.Core.Grid;
     using System.Linq.Expressions;
     using System.Threading;
-    using global::DORSANEX.Core.Extensions;
     using global::DORSANEX.Core.Services;
     using global::DORSANEX.Core;
     using global::Lanlafen.DORSANEX.Host.Contracts;

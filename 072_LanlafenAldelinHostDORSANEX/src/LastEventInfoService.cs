@@ -5,7 +5,6 @@ using DORSANEX.Adapter.Contracts;
 using DORSANEX.Adapter.Tests.CommandHandlers.NcSubProgramEvent;
 using DORSANEX.Core.DependencyInjection;
 using DORSANEX.Core.DO.Context;
-using DORSANEX.Core.DO.Records;
 using Lanlafen.DORSANEX.EventManager;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;

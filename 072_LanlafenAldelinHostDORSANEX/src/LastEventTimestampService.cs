@@ -6,7 +6,6 @@ using DORSANEX.Core.DO;
 using Microsoft.Extensions.Logging;
 using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.DORSANEX.EventManager;
-using Lanlafen.DORSANEX.Host.Contracts.Logging;
 using Lanlafen.Orm;
 using Lanlafen.Orm.BulkOperations;
 

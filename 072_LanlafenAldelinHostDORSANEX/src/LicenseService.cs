@@ -8,7 +8,6 @@ using Newtonsoft.Json;
 using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.DORSANEX.LicenseManagement;
 using Lanlafen.Orm;
-using DORSANEX.Core.Localization.Extensions;
 using Lanlafen.Aldelin.Host.Security;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;

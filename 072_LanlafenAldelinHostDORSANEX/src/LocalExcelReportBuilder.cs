@@ -6,20 +6,11 @@ using System.Threading.Tasks;
 using DocumentFormat.OpenXml.Spreadsheet;
 using DORSANEX.Core;
 using DORSANEX.Core.DependencyInjection;
-using DORSANEX.Core.Facades;
 using DORSANEX.Core.Repository;
-using DORSANEX.Core.Rpc;
-using DORSANEX.Core.Rpc.SelectorIdDtos;
-using DORSANEX.Core.Utils;
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
 using Lanlafen.DORSANEX.Host.Contracts;
-using Lanlafen.DORSANEX.Host.Contracts.Interfaces;
-using Lanlafen.DORSANEX.Host.Contracts.Localization;
-using Lanlafen.DORSANEX.Host.Contracts.Workflow;
-using Lanlafen.DORSANEX.Host.Services;
-using Lanlafen.DORSANEX.Host.Services.Filters;
-using ParameterType = Lanlafen.DORSANEX.Host.Contracts.ParameterType;
+using ParameterType = Lanlafen.Aldelin.Host.DORSANEX.ParameterType;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

@@ -1,12 +1,10 @@
 using DORSANEX.Core;
 using DORSANEX.Core.DO.Context;
-using DORSANEX.Core.DO.Settings;
 using DORSANEX.Core.Grid;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Options;
 using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.Security;
-using DORSANEX.Core.DO.Properties;
 using DORSANEX.Core.Localization;
 using DORSANEX.Core.DO;
 

@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Xml.Serialization;
 using DORSANEX.Core.ImportExport;
-using DORSANEX.Core.ImportExport.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

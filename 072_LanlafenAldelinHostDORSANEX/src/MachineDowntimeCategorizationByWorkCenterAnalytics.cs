@@ -2,13 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using DORSANEX.Core.Contracts.Extensions;
-using DORSANEX.Core.DO.DowntimeEvents;
-using DORSANEX.Core.DO.Messages;
 using DORSANEX.Core.Services;
 using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.DORSANEX.Host.Contracts;
-using Lanlafen.DORSANEX.MachineAdapter.Contracts.Extensions;
 using Lanlafen.Aldelin.Host.Base;
 using MachineStateType = Lanlafen.DORSANEX.Contracts.MachineStateType;
 

@@ -1,7 +1,5 @@
 using Lanlafen.Orm;
-using Lanlafen.Aldelin.Host.DORSANEX.CacheContext;
-using Lanlafen.Aldelin.Host.DORSANEX.Models;
-using ContextKey = Lanlafen.Aldelin.Host.DORSANEX.CacheContext.ContextKey;
+using ContextKey = Lanlafen.Aldelin.Host.DORSANEX.ContextKey;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

@@ -3,11 +3,9 @@ using DORSANEX.Adapter.Dto;
 using DORSANEX.Core.Localization;
 using DORSANEX.Core.Microservice;
 using DORSANEX.Core.Repository;
-using KpiAdapter.Dtos;
 using Newtonsoft.Json.Linq;
 using Lanlafen.DORSANEX.Contracts;
-using Lanlafen.DORSANEX.Contracts.Dtos;
-using Interval = KpiAdapter.Dtos.Interval<double>;
+using Interval = Lanlafen.Aldelin.Host.DORSANEX.Interval<double>;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 

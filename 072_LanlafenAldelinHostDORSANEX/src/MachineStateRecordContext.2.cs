@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Runtime.Caching;
-using DORSANEX.Adapter.ProcedureEngine.Interfaces;
-using DORSANEX.Adapter.ProcedureEngine.Interfaces.Enumerations;
 using DORSANEX.Core.Services;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Orm;

@@ -3,10 +3,7 @@ using DORSANEX.Core.Grid;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Lanlafen.DORSANEX.Host.Contracts;
-using Lanlafen.DORSANEX.Host.Contracts.EventManager.EventDashboard;
 using Lanlafen.Aldelin.Host.Base;
-using Lanlafen.Aldelin.Host.Search;
-using Lanlafen.Aldelin.Host.Services;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

@@ -1,9 +1,7 @@
 using Lanlafen.DORSANEX.RealtimeContext;
 using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.Orm;
-using Lanlafen.Orm.Operations;
 using Lanlafen.Aldelin.Host.Security;
-using Lanlafen.Aldelin.Model;
 using System;
 using System.Linq;
 

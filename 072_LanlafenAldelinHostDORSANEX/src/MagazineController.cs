@@ -1,8 +1,6 @@
 using DORSANEX.Core;
 using DORSANEX.Core.DO;
 using DORSANEX.Core.DO.Context;
-using DORSANEX.Core.DO.Grid.Filters;
-using DORSANEX.Core.DO.Service.Authentication;
 using DORSANEX.Core.Grid;
 using DORSANEX.Core.Settings;
 using Microsoft.AspNetCore.Authorization;
@@ -14,7 +12,6 @@ using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.Security;
 using Lanlafen.DORSANEX.Contracts;
-using DORSANEX.Core.Monitoring.Model;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Linq.Expressions;
 using DORSANEX.Core.DO.Repository;
-using DORSANEX.Core.ImportExport.Options;
 using Lanlafen.DORSANEX.Host.Contracts.Data.User;
 using Lanlafen.DORSANEX.RealtimeContext;
 using Lanlafen.Aldelin.Host.Security;

@@ -1,6 +1,4 @@
 using System.Linq;
-using DORSANEX.Core.Abstractions;
-using Lanlafen.DORSANEX.Ext.Grids;
 using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.Orm;
 

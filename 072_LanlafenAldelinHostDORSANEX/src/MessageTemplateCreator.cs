@@ -3,7 +3,6 @@ using DORSANEX.Messenger.Client.Models;
 using System;
 using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.Orm;
-using Lanlafen.Aldelin.Host.DORSANEX.Or;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

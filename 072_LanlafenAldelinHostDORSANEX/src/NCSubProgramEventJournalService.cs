@@ -2,7 +2,6 @@ using Lanlafen.DORSANEX.RealtimeContext;
 using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.Security;
-using Lanlafen.Aldelin.Model;
 using System;
 using System.Linq;
 

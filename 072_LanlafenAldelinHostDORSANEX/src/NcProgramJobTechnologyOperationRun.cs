@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
-using Lanlafen.DORSANEX.Host.Base;
 using Lanlafen.Orm;
 using Lanlafen.Orm.Weaving;
 using Lanlafen.Aldelin.Host.Security;

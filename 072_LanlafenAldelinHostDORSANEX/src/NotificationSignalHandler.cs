@@ -1,6 +1,5 @@
 using System;
 using DORSANEX.Messenger.Client.Models;
-using Lanlafen.Tuples;
 using DORSANEX.Adapter.Dto;
 using DORSANEX.Core.DO;
 using Lanlafen.Orm;

@@ -1,10 +1,8 @@
 using System.Linq;
 using Microsoft.Extensions.Logging;
-using Lanlafen.DORSANEX.Host.Contracts.Logging;
 using Lanlafen.Orm;
 using Lanlafen.Orm.Providers;
 using Lanlafen.Orm.Upgrade;
-using Lanlafen.Aldelin.Host.Security.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 

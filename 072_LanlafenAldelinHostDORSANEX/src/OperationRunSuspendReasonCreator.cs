@@ -2,9 +2,6 @@ using DORSANEX.Core.Localization;
 using DORSANEX.Core.Services;
 using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.Orm;
-using Lanlafen.Aldelin.Host.Audit.Support;
-using Lanlafen.Aldelin.Host.DORSANEX.Audit;
-using Lanlafen.Aldelin.Host.DORSANEX.Settings;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using DORSANEX.Core.Services;
 using Microsoft.Extensions.Logging;
 using Lanlafen.Core;
-using Lanlafen.DORSANEX.CoreExtensions;
 using Lanlafen.Orm;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX

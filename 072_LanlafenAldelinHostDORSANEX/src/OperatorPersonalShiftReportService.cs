@@ -8,7 +8,6 @@ using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.Security;
-using Lanlafen.Aldelin.Host.Services;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

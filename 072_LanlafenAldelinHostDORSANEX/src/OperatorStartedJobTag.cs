@@ -1,7 +1,6 @@
 using DORSANEX.Adapter.Contracts;
-using KpiAdapter.Dtos;
 using Lanlafen.Aldelin.Host.Security;
-using Interval = KpiAdapter.Dtos.Interval<double>;
+using Interval = Lanlafen.Aldelin.Host.DORSANEX.Interval<double>;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using DORSANEX.Core.Security;
 using System.Linq;
 using System.Text.Json;
-using DORSANEX.Core.Enums;
 using DORSANEX.Core;
 using Lanlafen.Core;
 using DORSANEX.Core.ImportExport;

@@ -1,7 +1,6 @@
 using System.Linq;
 using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.Orm;
-using Lanlafen.Aldelin.Host.Audit.Support;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

@@ -1,4 +1,3 @@
-using DORSANEX.Core.Cleaning.Extensions;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Aldelin.Host.Security;
 

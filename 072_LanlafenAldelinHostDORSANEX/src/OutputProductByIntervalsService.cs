@@ -8,15 +8,7 @@ using DORSANEX.Messenger.Client;
 using Microsoft.Extensions.Logging;
 using Lanlafen.Core;
 using Lanlafen.DORSANEX.Host.Contracts;
-using Lanlafen.DORSANEX.Host.Localization.Resources;
-using Lanlafen.Aldelin.Host.DORSANEX.ApplicationModels;
-using Lanlafen.Aldelin.Host.DORSANEX.Contracts;
-using Lanlafen.Aldelin.Host.DORSANEX.Enums;
-using Lanlafen.Aldelin.Host.DORSANEX.Extensions;
-using Lanlafen.Aldelin.Host.DORSANEX.Messenger;
-using Lanlafen.Aldelin.Host.DORSANEX.Models;
 using Lanlafen.Aldelin.Host.Security;
-using Lanlafen.Aldelin.Host.Security.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

@@ -1,7 +1,5 @@
 using DORSANEX.Core.Contracts;
-using DORSANEX.Core.Contracts.Graph;
 using DORSANEX.Core.DO.Context;
-using DORSANEX.Core.DO.Utils.Pagination;
 using DORSANEX.Core.DO.Repository;
 using DORSANEX.Core.Exceptions;
 using System;

@@ -3,10 +3,7 @@ using DORSANEX.Audit.Common;
 using Microsoft.Extensions.Logging;
 using System.Runtime.CompilerServices;
 using Lanlafen.Orm;
-using Lanlafen.Aldelin.Host.DORSANEX.Extensions;
-using Lanlafen.Aldelin.Host.DORSANEX.Models;
 using Lanlafen.Aldelin.Host.Security;
-using Lanlafen.Aldelin.Host.Security.Contracts.ApplicationModels;
 using DORSANEX.Core.DO.Context;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX

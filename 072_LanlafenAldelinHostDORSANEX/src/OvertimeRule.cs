@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Lanlafen.DORSANEX.Host.Base;
 using Lanlafen.DORSANEX.Host.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX

@@ -1,12 +1,10 @@
 using DORSANEX.Core.Cleaning;
-using DORSANEX.Core.Contracts.Queries;
 using DORSANEX.Core.DO;
 using DORSANEX.Core.DO.Context;
 using DORSANEX.Core.ImportExport;
 using DORSANEX.Core.Localization;
 using DORSANEX.Core.Settings;
 using DORSANEX.Messenger.Client.Services;
-using DORSANEX.Messenger.Client.Services.Builder;
 using Microsoft.Extensions.Localization;
 using System;
 using System.Collections.Generic;
@@ -19,7 +17,6 @@ using Lanlafen.Aldelin.Host.Security;
 using System.ComponentModel;
 using Lanlafen.DORSANEX.EventManager;
 using Lanlafen.Aldelin.Host.Base;
-using Lanlafen.DORSANEX.Host.Base.Modules.ControlPrograms.Models;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

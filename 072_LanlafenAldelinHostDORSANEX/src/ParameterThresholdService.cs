@@ -1,11 +1,7 @@
 using System.ComponentModel.DataAnnotations;
-using DORSANEX.Core.DO.GeneratorOperation;
-using DORSANEX.Core.DO.Log;
-using DORSANEX.Core.DO.Target;
 using DORSANEX.Core.ImportExport;
 using Microsoft.Extensions.Options;
 using Lanlafen.DORSANEX.DorsanexClient;
-using Lanlafen.Aldelin.Host.Base.Settings;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 

@@ -1,4 +1,3 @@
-using DORSANEX.Core.DO.Naming;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

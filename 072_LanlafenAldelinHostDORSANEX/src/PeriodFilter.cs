@@ -1,4 +1,3 @@
-using DORSANEX.CleaningData;
 using Lanlafen.Aldelin.Host.Security;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX

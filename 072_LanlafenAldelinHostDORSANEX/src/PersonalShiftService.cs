@@ -5,7 +5,6 @@ using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.DORSANEX.Host.Localization;
 using Lanlafen.Aldelin.Host.Base;
-using Lanlafen.Aldelin.Host.DORSANEX.Events;
 using Lanlafen.Aldelin.Host.Security;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;

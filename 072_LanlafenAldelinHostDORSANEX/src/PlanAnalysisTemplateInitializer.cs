@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using Lanlafen.DORSANEX.Services.DataInitialization;
-using Lanlafen.DORSANEX.Services.ExcelTemplate;
 using Lanlafen.Aldelin.Host.DORSANEX.PredefinedData;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX

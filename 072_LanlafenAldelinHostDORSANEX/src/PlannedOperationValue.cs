@@ -1,7 +1,6 @@
 using DORSANEX.Adapter.Contracts;
 using DORSANEX.Core.Localization;
-using KpiAdapter.Dtos;
-using Interval = KpiAdapter.Dtos.Interval<double>;
+using Interval = Lanlafen.Aldelin.Host.DORSANEX.Interval<double>;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 

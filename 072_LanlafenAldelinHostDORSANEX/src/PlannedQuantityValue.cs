@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using DORSANEX.Core;
-using DORSANEX.Core.Session;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

@@ -3,7 +3,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 using System.Reflection;
 using Lanlafen.DORSANEX.Contracts;
 using Base;
-using global::DORSANEX.Core.DTO;
 using global::DORSANEX.Core.DO.Context;
 using global::DORSANEX.Core.Services;
 using Lanlafen.DORSANEX.EventManager;

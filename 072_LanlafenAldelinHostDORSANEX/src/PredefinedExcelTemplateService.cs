@@ -1,6 +1,5 @@
 using System.Reflection;
 using DORSANEX.Core.Contracts;
-using DORSANEX.Core.Extensions;
 using DORSANEX.Core.Localization;
 using Lanlafen.Orm;
 

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
-using Lanlafen.DORSANEX.Host.Common;
-using Lanlafen.DORSANEX.Localization;
 using Lanlafen.Orm;
 using Resources = Lanlafen.Aldelin.Host.Localization.Resources;
 

@@ -1,6 +1,5 @@
 #nullable enable
 using DORSANEX.Core.Microservice;
-using DORSANEX.Core.Settings.EquipmentGroup;
 using Microsoft.Extensions.Logging;
 using Lanlafen.DORSANEX.Contracts;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Lanlafen.DORSANEX.Contracts;
-using Lanlafen.DORSANEX.Core.BusinessModel;
 using Lanlafen.Aldelin.Host.Base;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX

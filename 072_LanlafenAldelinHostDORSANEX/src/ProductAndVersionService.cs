@@ -4,7 +4,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using DORSANEX.Core.DO;
 using DORSANEX.Core.DO.Context;
-using DORSANEX.Core.DO.Extensions;
 using DORSANEX.Core.DO.Repository;
 using DORSANEX.Core.Grid;
 using DORSANEX.Core.ImportExport;

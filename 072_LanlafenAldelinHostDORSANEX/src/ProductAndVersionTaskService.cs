@@ -1,6 +1,5 @@
 using System.Linq;
 using DORSANEX.Core.DO;
-using DORSANEX.Core.DO.Extensions;
 using DORSANEX.Core.ImportExport;
 using DORSANEX.Core.Localization;
 

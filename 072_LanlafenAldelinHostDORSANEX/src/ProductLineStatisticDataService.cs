@@ -8,12 +8,8 @@ using DORSANEX.Core.DO.Context;
 using Microsoft.AspNetCore.Mvc;
 using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.DORSANEX.Analitycs;
-using DORSANEX.Lib.Common;
-using Lanlafen.DORSANEX.RealtimeContext.Workplaces;
 using System.Reactive;
-using DORSANEX.Lib.DataStores;
 using Lanlafen.Aldelin.Host.DORSANEX.Services.Segments.Segments;
-using Lanlafen.DORSANEX.RealtimeContext.Statesets;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 

@@ -3,10 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using DORSANEX.Core.Localization;
 using DORSANEX.Core.Services;
-using Lanlafen.DORSANEX.Common.Kpi;
-using Lanlafen.ParkInfo.ReferenceBookLookup.ParkInfoReferenceBookProducts;
-using Lanlafen.ProductProduction;
-using Lanlafen.WorkSchedule;
 using Lanlafen.Orm.Linq;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX

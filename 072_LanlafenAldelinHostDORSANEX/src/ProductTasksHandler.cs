@@ -2,7 +2,6 @@ using System;
 using DORSANEX.Core.ImportExport;
 using Lanlafen.Orm;
 using AutoMapper;
-using Lanlafen.Aldelin.Host.Tasks;
 using DORSANEX.Core;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;

@@ -1,11 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
-using DORSANEX.Core.DO.Contracts;
-using DORSANEX.Core.DO.GridDto;
 using DORSANEX.Core.DO.Repository;
 using DORSANEX.Core.Grid;
-using DORSANEX.Core.SaveManager;
-using DORSANEX.Core.SaveManager.DTO;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Lanlafen.DORSANEX.Host.Contracts;

@@ -1,9 +1,6 @@
 using System.Collections.Generic;
-using DORSANEX.Core.DO.Contracts;
 using DORSANEX.Core.DO.Repository;
 using DORSANEX.Core.Grid;
-using DORSANEX.Core.SaveManager;
-using DORSANEX.Core.SaveManager.DTO;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Lanlafen.DORSANEX.Host.Contracts;

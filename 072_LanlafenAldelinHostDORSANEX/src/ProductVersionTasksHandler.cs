@@ -1,6 +1,5 @@
 using System;
 using DORSANEX.Core.ImportExport;
-using Lanlafen.Aldelin.Host.Tasks;
 using System.Linq;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using Lanlafen.DORSANEX.Host.Contracts.Configuration;
 using Lanlafen.DORSANEX.Host.Contracts.Data.ControlProgram;
 using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.Security;

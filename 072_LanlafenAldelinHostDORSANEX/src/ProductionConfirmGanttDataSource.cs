@@ -1,9 +1,6 @@
 using Lanlafen.Orm.Model;
 using Lanlafen.Orm;
-using Lanlafen.P109.Model;
-using Lanlafen.P109.Host.Localization;
 using DORSANEX.Core.DO;
-using DORSANEX.Core.DO.Organizational;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Lanlafen.Aldelin.Host.Base.Allocator;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

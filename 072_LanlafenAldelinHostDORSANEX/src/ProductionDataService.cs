@@ -3,12 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using DORSANEX.Adapter.Dto;
 using DORSANEX.Audit.Common;
-using DORSANEX.Core.DO.Enums;
-using DORSANEX.Core.DO.NavigationTypes;
-using DORSANEX.Core.DO.Technology;
 using DORSANEX.Core.Services;
 using Lanlafen.Orm;
-using VersionOfControlProgram = DORSANEX.Core.DO.NavigationTypes.NCProgram.VersionOfControlProgram;
+using VersionOfControlProgram = Lanlafen.Aldelin.Host.DORSANEX.VersionOfControlProgram;
 using VersionOfPart = DORSANEX.Audit.Common.VersionOfPart;
 
 

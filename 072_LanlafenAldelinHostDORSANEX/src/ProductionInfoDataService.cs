@@ -5,7 +5,6 @@ using DORSANEX.Core.Services;
 using Lanlafen.Core;
 using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.Orm;
-using Lanlafen.Aldelin.Host.DORSANEX.Or;
 using Lanlafen.Aldelin.Host.Base;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DORSANEX.Core.Services;
-using DORSANEX.Core.Session;
-using Lanlafen.Aldelin.Host.Base.Allocator;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

@@ -1,5 +1,4 @@
 using System;
-using Lanlafen.Aldelin.Host.Base.Allocator;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

@@ -4,9 +4,7 @@ using System.Net;
 using AutoMapper;
 using DORSANEX.Core.DO.Context;
 using DORSANEX.Core.Grid;
-using DORSANEX.Core.Grid.Dto;
 using DORSANEX.Core.Localization;
-using DORSANEX.Core.SaveManager;
 using DORSANEX.Core.Settings;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Http;
@@ -15,7 +13,6 @@ using Newtonsoft.Json;
 using Lanlafen.Core;
 using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.Base;
-using Lanlafen.Aldelin.Host.Files;
 using WorkcenterPart = DORSANEX.Core.Contracts.ImportExport.WorkcenterGroup.WorkcenterPart;
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

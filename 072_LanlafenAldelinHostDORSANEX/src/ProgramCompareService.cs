@@ -1,6 +1,5 @@
 using DORSANEX.Adapter.Tests.CommandHandlers;
 using Lanlafen.DORSANEX.Contracts;
-using Lanlafen.DORSANEX.FileManager;
 using Lanlafen.Orm;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Lanlafen.DORSANEX.Contracts;
-using Lanlafen.DORSANEX.FileManager;
 using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.Base;
 

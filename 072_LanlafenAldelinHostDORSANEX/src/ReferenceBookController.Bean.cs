@@ -13,7 +13,6 @@ using Lanlafen.Orm.BulkOperations;
 using Lanlafen.Orm.Upgrade;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Aldelin.Host.Contracts;
-using Lanlafen.Aldelin.Host.DORSANEX.Entities;
 using Lanlafen.Aldelin.Host.Security;
 using Lanlafen.Reflection;
  

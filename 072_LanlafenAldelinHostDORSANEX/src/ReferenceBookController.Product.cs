@@ -6,7 +6,6 @@ using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.Orm;
 using Lanlafen.Orm.BulkOperations;
 using Lanlafen.Aldelin.Host.Base;
-using Lanlafen.Aldelin.Host.DORSANEX.Entities;
 using Lanlafen.Aldelin.Host.Security;
  
 namespace Lanlafen.Aldelin.Host.DORSANEX

@@ -4,7 +4,6 @@ using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Options;
 using Lanlafen.DORSANEX.EventManager;
-using Lanlafen.DORSANEX.EventManager.Events;
 using Lanlafen.Aldelin.Host.Base;
  
 namespace Lanlafen.Aldelin.Host.DORSANEX

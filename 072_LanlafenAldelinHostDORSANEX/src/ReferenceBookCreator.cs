@@ -7,7 +7,6 @@ using System.Text.RegularExpressions;
 using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.Orm;
 using Lanlafen.Orm.Validation;
-using Lanlafen.Aldelin.Host.DORSANEX.Or;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

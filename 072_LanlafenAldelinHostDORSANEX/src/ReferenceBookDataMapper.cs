@@ -1,6 +1,5 @@
 using AutoMapper;
 using DORSANEX.Core.Localization;
-using Lanlafen.DORSANEX.FileManager;
 using Lanlafen.DORSANEX.Host.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX

@@ -3,7 +3,6 @@ using DORSANEX.Core.DO.Context;
 using DORSANEX.Core.DO.Repository;
 using DORSANEX.Core.Exceptions;
 using DORSANEX.Core.Localization;
-using DORSANEX.Core.Utils;
 using Lanlafen.Orm;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;

@@ -1,7 +1,6 @@
 using DORSANEX.Core.Localization;
 using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.Orm;
-using Lanlafen.Aldelin.Host.DORSANEX.Or;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

@@ -2,7 +2,6 @@ using Lanlafen.Core;
 using Lanlafen.Orm;
 using Lanlafen.Orm.Validation;
 using Lanlafen.Aldelin.Host.Base;
-using Lanlafen.DORSANEX.Contracts.ControlPrograms;
 using Lanlafen.DORSANEX.Host.Localization;
 using UI_DataType = Lanlafen.DORSANEX.Host.Contracts.ControlPrograms.UI_DataType;
 

@@ -2,7 +2,6 @@ using DORSANEX.Core.Localization;
 using DORSANEX.Core.Services;
 using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.Orm;
-using Lanlafen.Aldelin.Host.Audit.Support;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

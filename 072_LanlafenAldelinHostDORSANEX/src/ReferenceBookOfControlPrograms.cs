@@ -1,13 +1,9 @@
 using Lanlafen.Core;
-using Lanlafen.DORSANEX.Contracts.ControlPrograms;
-using Lanlafen.DORSANEX.Core.DO.Department;
 using Lanlafen.Orm;
 using Lanlafen.Orm.Validation;
 using Lanlafen.Aldelin.Host.Base;
-using Lanlafen.DORSANEX.Contracts.Versioned;
 using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.DORSANEX.Host.Localization;
-using Lanlafen.DORSANEX.Host.Utility;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 

@@ -1,7 +1,4 @@
-using DORSANEX.Core.DO.Dependencies;
-using DORSANEX.Core.DO.Migrations;
 using DORSANEX.Core.Localization;
-using DORSANEX.Core.Models;
 using System.Xml.Serialization;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;

@@ -2,7 +2,6 @@ using Lanlafen.Core;
 using Lanlafen.Orm;
 using Lanlafen.Orm.Validation;
 using UI_DataType = Lanlafen.DORSANEX.Host.Contracts.ControlPrograms.UI_DataType;
-using Lanlafen.Aldelin.Core.Localization;
 using Lanlafen.DORSANEX.Host.Localization;
 using Lanlafen.Aldelin.Host.Base;
 

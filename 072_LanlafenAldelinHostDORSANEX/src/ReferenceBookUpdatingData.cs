@@ -1,9 +1,6 @@
 #nullable enable
 using System;
 using DORSANEX.Core.Localization;
-using DORSANEX.Core.Microservice.DO;
-using DORSANEX.Core.Microservice.DO.ComplexIndicatorNames;
-using DORSANEX.Core.Settings.EquipmentGroup;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Localization;

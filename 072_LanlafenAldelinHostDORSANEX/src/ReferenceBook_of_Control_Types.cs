@@ -1,6 +1,5 @@
 using System.ComponentModel.DataAnnotations;
 using Lanlafen.DORSANEX.Host.Contracts;
-using Lanlafen.DORSANEX.Host.Contracts.Localization;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

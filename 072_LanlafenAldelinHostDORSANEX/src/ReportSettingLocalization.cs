@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using Lanlafen.DORSANEX.Host.Localization;
 using Lanlafen.Orm;
-using Lanlafen.Orm.Localization;
 using Lanlafen.Orm.Validation;
 using Lanlafen.Aldelin.Host.Base;
 

@@ -1,6 +1,5 @@
 using DORSANEX.Core.DO;
 using DORSANEX.Core.DO.Context;
-using DORSANEX.Core.DO.Migration;
 using DORSANEX.Core.DO.Repository;
 using DORSANEX.Core.Grid;
 using DORSANEX.Core.Localization;

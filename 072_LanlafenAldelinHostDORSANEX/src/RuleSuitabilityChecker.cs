@@ -3,7 +3,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 using Lanlafen.DORSANEX.Contracts;
 using Base;
 using Lanlafen.DORSANEX.EventManager;
-using Device = CollectorSettings.Device;
+using Device = Lanlafen.Aldelin.Host.DORSANEX.Device;
 
 /// <summary>
 /// Decides whether an incoming event should be evaluated against a rule. It checks the event's

@@ -1,47 +1,19 @@
 using System.CodeDom.Compiler;
 using System.Collections.Concurrent;
 using System.Diagnostics.CodeAnalysis;
-using DORSANEX.Core.Contracts.ExportContracts;
 using DORSANEX.Core.DO;
-using DORSANEX.Core.Logic;
-using DORSANEX.Core.Microservice.Settings;
 using DORSANEX.Core.Services;
-using Lanlafen.DORSANEX.Analytics;
-using Lanlafen.DORSANEX.Analytics.Contracts.RequestContracts.TileDataRequests;
-using Lanlafen.DORSANEX.Host.Contracts.Dto.OeeFunctionalities;
-using Lanlafen.DORSANEX.Host.DORSANEX.Analytics.Dto;
 using Lanlafen.DORSANEX.Host.Localization;
-using Lanlafen.DORSANEX.Host.OperatorWebUiContracts.FilterTreeContracts;
-using Lanlafen.DORSANEX.Reports.Contracts.RequestContracts.TileDataRequests;
-using Lanlafen.Aldelin.Host.Base.BusinessLogic;
-using Lanlafen.Aldelin.Host.Base.Contracts.Dto.Security;
-using Lanlafen.Aldelin.Host.Base.Controllers.VerifyReport;
-using Lanlafen.Aldelin.Host.Base.Contracts.Dto.SupportData;
-using Lanlafen.Aldelin.Host.Base.Helpers;
 using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.DORSANEX;
 using Lanlafen.Aldelin.Host.DORSANEX.Analytics.Dto;
-using Lanlafen.Aldelin.Host.Base.BusinessLogic.Validators;
-using Lanlafen.Aldelin.Host.Base.Contracts;
 using Lanlafen.DORSANEX.EventManager;
-using Lanlafen.DORSANEX.Host.HierarchyDataFilterContracts;
-using Lanlafen.DORSANEX.Host.Security.PolicyInterfaces;
 using Lanlafen.DORSANEX.RealtimeContext;
-using Lanlafen.Aldelin.Host.Base.Contracts.ExportContracts;
-using Lanlafen.Aldelin.Host.Base.FilterData.Helpers;
-using Lanlafen.Aldelin.Host.Base.Mapper;
-using Lanlafen.Aldelin.Host.Base.ReportData;
-using Lanlafen.Aldelin.Host.Base.SupportData;
-using Lanlafen.Aldelin.Host.Base.TimeConverters;
-using Lanlafen.Aldelin.Host.Security.EventHandler;
 using ShiftBreak = DORSANEX.Core.DO.ShiftBreak;
-using Enterprise = Lanlafen.Aldelin.Host.Base.SupportData.Enterprise;
+using Enterprise = Lanlafen.Aldelin.Host.DORSANEX.Enterprise;
 using Region = DORSANEX.Core.DO.Region;
 using WorkPlace = Lanlafen.Aldelin.Host.Base.SupportData.WorkPlace;
-using Lanlafen.Aldelin.Host.Base.Constants;
-using DORSANEX.Core.Contracts.AnalyticModelEntities;
 using Microsoft.Extensions.Primitives;
-using Lanlafen.DORSANEX.Host.Services;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

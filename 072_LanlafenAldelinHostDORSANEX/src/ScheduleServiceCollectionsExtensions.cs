@@ -1,6 +1,5 @@
 using DORSANEX.Core.DO.Repository;
 using Microsoft.Extensions.DependencyInjection;
-using Lanlafen.Aldelin.Host.DORSANEX.ScheduleTemplates;
 using DORSANEX.Core;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;

@@ -1,5 +1,4 @@
 using Lanlafen.Orm;
-using Lanlafen.Aldelin.Host.DORSANEX.GroupingExtensions;
 using Lanlafen.DORSANEX.Host.Contracts;
 using System.Collections.Generic;
 using System.Linq;

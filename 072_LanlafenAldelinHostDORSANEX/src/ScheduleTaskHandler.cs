@@ -1,6 +1,4 @@
 using DORSANEX.Core.ImportExport;
-using DORSANEX.Core.Microservice.ImportExport;
-using DORSANEX.Core.Microservice.ImportExport.Xml;
 using DORSANEX.Core.Services;
 using Microsoft.Extensions.Logging;
 using System;

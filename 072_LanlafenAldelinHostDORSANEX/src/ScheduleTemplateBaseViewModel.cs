@@ -1,5 +1,4 @@
 using DORSANEX.Core.Contracts;
-using DORSANEX.Core.Schedule.Contracts;
 using Lanlafen.DORSANEX.Host.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX

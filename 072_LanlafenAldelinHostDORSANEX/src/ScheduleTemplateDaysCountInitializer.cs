@@ -1,4 +1,3 @@
-using Lanlafen.DORSANEX.Services.DataInitialization;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

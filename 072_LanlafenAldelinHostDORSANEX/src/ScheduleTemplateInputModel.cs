@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using DORSANEX.Core.Contracts;
-using DORSANEX.Core.Schedule.Contracts;
 using Lanlafen.DORSANEX.Host.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX

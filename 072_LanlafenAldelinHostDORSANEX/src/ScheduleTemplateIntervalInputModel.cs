@@ -1,5 +1,4 @@
 using System;
-using DORSANEX.Core.Schedule.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

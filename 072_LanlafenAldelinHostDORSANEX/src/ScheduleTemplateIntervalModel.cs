@@ -1,6 +1,5 @@
 using System;
 using System.Text.Json.Serialization;
-using DORSANEX.Core.Schedule.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Collections.Generic;
-using DORSANEX.Core.Schedule.Contracts;
 using Lanlafen.DORSANEX.Host.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX

@@ -1,7 +1,5 @@
 using System.Linq;
 using DORSANEX.Core.ImportExport;
-using DORSANEX.Model.Common.Entities;
-using Lanlafen.Aldelin.Host.Common;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

@@ -3,8 +3,6 @@ using System.Linq;
 using System.Reactive.Linq;
 using Lanlafen.Orm;
 using DORSANEX.Core.Localization;
-using DORSANEX.Core.Reactivity;
-using DORSANEX.Shared;
 using Lanlafen.Aldelin.Host.DORSANEX.PredefinedData;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;

@@ -1,9 +1,6 @@
 using DORSANEX.Audit.Common;
 using DORSANEX.Audit.Common.Models;
-using DORSANEX.Audit.Common.WebHooks;
-using DORSANEX.Audit.Contracts;
 using DORSANEX.Audit.Entities;
-using DORSANEX.Core.Models;
 using DORSANEX.Core.Microservice;
 using DORSANEX.Core.Security;
 using DORSANEX.Core.Services;

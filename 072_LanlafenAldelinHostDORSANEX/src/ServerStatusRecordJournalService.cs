@@ -1,7 +1,6 @@
 using Lanlafen.DORSANEX.RealtimeContext;
 using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.Security;
-using Lanlafen.Aldelin.Model;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -2,7 +2,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 
 using System.Collections.Concurrent;
 using System.Linq;
-using global::DORSANEX.Core.Models;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using Lanlafen.DORSANEX.Contracts;

@@ -2,11 +2,8 @@ using AutoMapper.Configuration.Annotations;
 using DORSANEX.Core.DO;
 using DORSANEX.Core.DO.Context;
 using DORSANEX.Core.DO.Exceptions;
-using DORSANEX.Core.Helpers;
 using DORSANEX.Core.Security;
 using DORSANEX.Core.Settings;
-using DORSANEX.Core.Validation;
-using DORSANEX.Core.Verification;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,7 +12,7 @@ using System.Text;
 using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.Aldelin.Host.Security;
-using JobOperation = DORSANEX.Core.DO.Job;
+using JobOperation = Lanlafen.Aldelin.Host.DORSANEX.Job;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

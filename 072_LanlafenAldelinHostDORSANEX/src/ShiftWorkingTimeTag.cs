@@ -4,8 +4,6 @@ using System.Linq;
 using DORSANEX.Core.Localization;
 using DORSANEX.Core.Services;
 using Newtonsoft.Json.Linq;
-using Lanlafen.DORSANEX.Common.Kpi;
-using Lanlafen.WorkSchedule;
 using Lanlafen.Orm;
 using Lanlafen.Orm.Linq;
 

@@ -4,9 +4,7 @@ using DORSANEX.Core.Localization;
 using DORSANEX.Core.Services;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Lanlafen.DORSANEX.Common.Kpi;
 using Lanlafen.Orm;
-using Lanlafen.WorkSchedule;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

@@ -2,10 +2,8 @@ using System;
 using System.Linq;
 using DORSANEX.Core.Localization;
 using DORSANEX.Core.Services;
-using Lanlafen.DORSANEX.Common.Kpi;
 using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.DORSANEX.Analytics.Dto;
-using Lanlafen.WorkSchedule;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

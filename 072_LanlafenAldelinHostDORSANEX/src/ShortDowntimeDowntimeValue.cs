@@ -1,4 +1,3 @@
-using Lanlafen.DORSANEX.Host.Contracts.Kpi;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

@@ -1,6 +1,5 @@
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
-using CollectorSettings;
 
 /// <summary>
 /// Device names keyed by device identifier, within a single device class.

@@ -1,6 +1,4 @@
-using DORSANEX.Core.Evt.Param.ValueObjects;
 using DORSANEX.Core.Localization;
-using DORSANEX.Core.Machines;
 using Lanlafen.DORSANEX.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;

@@ -1,12 +1,10 @@
 using DORSANEX.Core.DependencyInjection;
 using DORSANEX.Core.DO.Context;
-using DORSANEX.Core.Extensions;
 using Microsoft.Extensions.Localization;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
-using Lanlafen.DORSANEX.Host.EquipmentEventInfoProduction;
 using Lanlafen.DORSANEX.Host.IndicatorValidation;
 using Lanlafen.Orm;
 

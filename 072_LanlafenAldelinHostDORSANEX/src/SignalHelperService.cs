@@ -1,10 +1,6 @@
 using System;
-using DORSANEX.Core.Contracts.Interfaces;
-using DORSANEX.Core.Contracts.EntityModels;
-using DORSANEX.Core.Contracts.Constants;
 using AutoMapper;
 using Lanlafen.Reflection;
-using Lanlafen.DORSANEX.Host.Contracts.Signal;
 using Lanlafen.Core;
 using System.Collections.Generic;
 using Lanlafen.DORSANEX.Contracts;
@@ -13,7 +9,6 @@ using System.Reflection;
 using System.Linq;
 using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.Orm;
-using Lanlafen.DORSANEX.Host.Contracts.Localization;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

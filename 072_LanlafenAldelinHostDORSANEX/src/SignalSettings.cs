@@ -4,9 +4,6 @@ using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.Orm;
 using Lanlafen.Orm.Weaving;
 using Lanlafen.Aldelin.Host.Base;
-using Lanlafen.Aldelin.Host.Base.Helpers;
-using Lanlafen.Aldelin.Host.Base.Settings;
-using Lanlafen.Aldelin.Host.Models.Tasks;
 using Lanlafen.Aldelin.Host.Security;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Lanlafen.Aldelin.Host.Base;
-using Lanlafen.Aldelin.Host.DO;
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {
   /// <summary>

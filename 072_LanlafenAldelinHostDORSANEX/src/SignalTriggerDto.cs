@@ -1,5 +1,4 @@
 using Lanlafen.DORSANEX.Host.Contracts;
-using DORSANEX.Core.Contracts.Filters;
 using System;
 using System.Linq;
 

@@ -3,7 +3,6 @@ using System.ComponentModel.DataAnnotations;
 using DORSANEX.Core.DO.Exceptions;
 using DORSANEX.Core.Localization;
 using Lanlafen.Orm;
-using DORSANEX.Core.DO.Query;
 using Lanlafen.Aldelin.Host.Base;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;

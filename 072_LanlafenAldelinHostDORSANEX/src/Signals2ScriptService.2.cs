@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using Microsoft.Extensions.Logging;
 using Npgsql;
 using Lanlafen.DORSANEX.Common;
-using Lanlafen.DORSANEX.FileManager;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 

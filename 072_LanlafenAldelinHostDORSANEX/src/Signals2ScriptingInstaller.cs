@@ -11,9 +11,6 @@ using Lanlafen.DORSANEX.RealtimeContext;
 using Lanlafen.Orm;
 using Lanlafen.Orm.Weaving;
 using Lanlafen.Aldelin.Host.Base;
-using Lanlafen.Aldelin.Host.Base.Signals;
-using Lanlafen.Aldelin.Host.Base.Signals.Enums;
-using Lanlafen.Aldelin.Host.Models.Signals2;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

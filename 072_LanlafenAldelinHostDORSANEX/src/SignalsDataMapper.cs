@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using DORSANEX.Core.ServiceContracts.Notification;
 using Lanlafen.DORSANEX.EventManager;
 using Lanlafen.Aldelin.Host.Base;
-using Lanlafen.Aldelin.Host.Localization;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

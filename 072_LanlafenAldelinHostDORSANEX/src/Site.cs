@@ -3,9 +3,7 @@ using Lanlafen.Orm;
 using Lanlafen.Orm.Validation;
 using Lanlafen.Orm.Weaving;
 using Lanlafen.Aldelin.Host.Base;
-using Lanlafen.Aldelin.Host.Models.Tasks;
 using Lanlafen.Aldelin.Host.Security;
-using Lanlafen.Tuples;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

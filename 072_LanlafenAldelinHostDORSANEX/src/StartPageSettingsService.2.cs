@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DORSANEX.Core.DO.Context;
-using DORSANEX.Core.DOExtensions;
 using DORSANEX.Core.Security;
 using Microsoft.AspNetCore.Mvc;
 using Lanlafen.Aldelin.Host.Base;

@@ -1,8 +1,6 @@
 using DORSANEX.Core.Services;
 using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.DORSANEX.Host.Contracts;
-using Lanlafen.Aldelin.Host.Common;
-using Lanlafen.Aldelin.Host.DORSANEX.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 

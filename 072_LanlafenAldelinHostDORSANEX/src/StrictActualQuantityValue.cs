@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Lanlafen.DORSANEX.Host.Contracts.Kpi;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using DORSANEX.Core.DO.DTO;
 using DORSANEX.Core.Grid;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Http;
@@ -8,7 +7,6 @@ using Microsoft.AspNetCore.Mvc;
 using Lanlafen.Aldelin.Host.DORSANEX;
 using Lanlafen.Aldelin.Host.DORSANEX.Analytics;
 using Lanlafen.Aldelin.Host.DORSANEX.Analytics.Dto;
-using Lanlafen.Aldelin.Host.Management.History;
 using Lanlafen.Aldelin.Host.Security;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX

@@ -1,7 +1,6 @@
 using System.Security;
 using DORSANEX.Core.DO.Context;
 using DORSANEX.Core.DO.Repository;
-using DORSANEX.Core.DO.Repository.Extra;
 using DORSANEX.Core.Localization;
 using DORSANEX.Core.Notification;
 using Lanlafen.Aldelin.Host.Security;

@@ -5,10 +5,7 @@ using DORSANEX.Core.Repository;
 using DORSANEX.Core.DO.Repository;
 using Microsoft.AspNetCore.Mvc.ModelBinding;
 using Lanlafen.DORSANEX.Host.Localization;
-using DORSANEX.Core.DO.Extensions;
 using Lanlafen.Orm;
-using DORSANEX.Core.DO.Repository.Mapping;
-using Lanlafen.DORSANEX.FileManager;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

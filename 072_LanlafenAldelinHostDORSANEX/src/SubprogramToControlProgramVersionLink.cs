@@ -4,7 +4,6 @@ using Lanlafen.Orm.Linq;
 using System;
 using Lanlafen.Orm.Validation;
 using Lanlafen.Aldelin.Host.Base;
-using Lanlafen.DORSANEX.Audit.Common;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

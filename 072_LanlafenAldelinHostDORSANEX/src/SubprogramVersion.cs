@@ -3,7 +3,6 @@ using Lanlafen.Orm.Weaving;
 using Lanlafen.Orm.Linq;
 using Lanlafen.Orm.Validation;
 using Lanlafen.Aldelin.Host.Base;
-using Lanlafen.DORSANEX.Audit.Common;
 using Lanlafen.Core;
 using Lanlafen.DORSANEX.Contracts;
 

@@ -1,12 +1,9 @@
 using DORSANEX.Core.DO.Context;
 using DORSANEX.Core.Repository;
 using DORSANEX.Core.DO.Repository;
-using DORSANEX.Core.Repository.Mapping;
 using Lanlafen.DORSANEX.Host.Contracts;
-using Lanlafen.DORSANEX.FileManager;
 using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.Base;
-using Lanlafen.DORSANEX.Common.Contracts;
 using DORSANEX.Core.Security;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX

@@ -1,7 +1,4 @@
 using DORSANEX.Core.ImportExport;
-using DORSANEX.Model.Common.Entities;
-using Lanlafen.Aldelin.Host.Common;
-using Lanlafen.Aldelin.Libs.Localization;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

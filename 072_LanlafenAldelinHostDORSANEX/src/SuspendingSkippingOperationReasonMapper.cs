@@ -1,5 +1,4 @@
 using System.Linq.Expressions;
-using DORSANEX.Core.DO.Repository.Extra;
 using Lanlafen.DORSANEX.Host.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX

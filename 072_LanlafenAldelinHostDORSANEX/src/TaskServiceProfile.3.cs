@@ -1,8 +1,4 @@
 using AutoMapper;
-using DORSANEX.Core.DO.Work;
-using DORSANEX.Core.DO.Plan;
-using DORSANEX.Core.DO.Scenario;
-using DORSANEX.Core.DO.Defect;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

@@ -3,7 +3,6 @@ using System.Linq;
 using AutoMapper;
 using AutoMapper.Internal;
 using Lanlafen.DORSANEX.Host.Contracts;
-using Lanlafen.Aldelin.Host.Base.IoC;
 using Lanlafen.Aldelin.Host.DORSANEX.Technologies.Component;
 using IMapper = AutoMapper.IMapper;
 

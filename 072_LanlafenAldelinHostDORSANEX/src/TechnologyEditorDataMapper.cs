@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using DORSANEX.Core.Localization;
 using Lanlafen.DORSANEX.Host.Contracts;
-using Lanlafen.Aldelin.Host.Base.IoC;
 using Lanlafen.Aldelin.Host.DORSANEX.Technologies.Component;
 using Lanlafen.Orm;
 

@@ -1,7 +1,4 @@
 using System.Linq;
-using DORSANEX.Core.Abstractions;
-using Lanlafen.Aldelin.Host.Operational;
-using Lanlafen.DORSANEX.Ext.Grids;
 using Lanlafen.Orm;
 
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Lanlafen.Aldelin.Host.DORSANEX.Entities;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

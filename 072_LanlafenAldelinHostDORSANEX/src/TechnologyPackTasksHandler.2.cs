@@ -1,8 +1,6 @@
 using System.Collections.Concurrent;
 using DORSANEX.Adapter.Dto;
 using DORSANEX.Core.ImportExport;
-using DORSANEX.Localization;
-using DORSANEX.Resources;
 using Microsoft.Extensions.Localization;
 using Microsoft.Extensions.Logging;
 using System.Xml;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DORSANEX.Core.MediaCatalog;
 using Lanlafen.Orm;
 using Lanlafen.Core;
 using Lanlafen.DORSANEX.Host;

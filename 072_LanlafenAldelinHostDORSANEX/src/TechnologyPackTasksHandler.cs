@@ -6,7 +6,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
   using global::DORSANEX.Core.DO;
   using global::DORSANEX.Core.Contracts;
   using global::DORSANEX.Core.ImportExport;
-  using global::DORSANEX.Core.ImportExport.XmlSchemas;
   using global::DORSANEX.Core.Services;
   using global::AutoMapper;
   using Lanlafen.Orm;

@@ -2,10 +2,8 @@ using System.Linq;
 using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.Orm;
 using DORSANEX.Core.Services;
-using DORSANEX.Core.Helpers;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
-using Zenvalix.PPS.Service.Infrastructure;
 using AutoMapper;
 using DORSANEX.Core.Localization;
 

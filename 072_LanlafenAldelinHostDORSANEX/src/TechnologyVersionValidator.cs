@@ -3,7 +3,6 @@ using System;
 using System.Linq;
 using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.Orm;
-using Zenvalix.PPS.Service.Infrastructure;
 using Lanlafen.Aldelin.Host.Base;
 
 using static Lanlafen.Aldelin.Host.Base.ResourceManager;

@@ -1,7 +1,5 @@
 using System.Linq.Expressions;
-using DORSANEX.Core.DO.Repository.Extra;
 using Lanlafen.DORSANEX.Host.Contracts;
-using Lanlafen.DORSANEX.Host.ThreeDimensional.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

@@ -1,7 +1,6 @@
 using DORSANEX.Core.DO.Context;
 using DORSANEX.Core.DO.Repository;
 using Newtonsoft.Json;
-using Lanlafen.DORSANEX.Host.ThreeDimensional.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

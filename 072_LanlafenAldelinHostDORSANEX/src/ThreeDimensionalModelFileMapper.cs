@@ -1,6 +1,5 @@
 using System.Linq.Expressions;
 using DORSANEX.Core.DO.Repository;
-using Lanlafen.DORSANEX.Host.ThreeDimensional.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

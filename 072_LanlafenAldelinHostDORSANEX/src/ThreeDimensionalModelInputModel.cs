@@ -1,5 +1,4 @@
 using Lanlafen.DORSANEX.Host.Contracts;
-using Lanlafen.DORSANEX.Host.ThreeDimensional.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

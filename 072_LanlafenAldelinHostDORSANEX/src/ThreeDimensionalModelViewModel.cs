@@ -1,4 +1,3 @@
-using Lanlafen.DORSANEX.Host.ThreeDimensional.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

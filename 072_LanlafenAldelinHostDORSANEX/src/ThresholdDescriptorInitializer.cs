@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using DORSANEX.Core.Localization;
-using DORSANEX.Core.Models;
 using Microsoft.Extensions.Localization;
 using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.DORSANEX.PredefinedData;

@@ -1,6 +1,5 @@
 using System;
 using Lanlafen.Orm;
-using Lanlafen.Orm.Building.Definitions;
 using Lanlafen.Orm.Validation;
 using Lanlafen.Orm.Weaving;
 using DORSANEX.Core.Localization;

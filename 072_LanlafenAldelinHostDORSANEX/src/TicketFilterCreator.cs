@@ -1,4 +1,3 @@
-using DORSANEX.Core.Attributes;
 using DORSANEX.Core.Localization;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Orm;

@@ -1,6 +1,5 @@
 using System;
 
-using Lanlafen.DORSANEX.Host.BusinessModel;
 using Lanlafen.Orm;
 using Lanlafen.Orm.Validation;
 using Lanlafen.Aldelin.Host.Base;

@@ -1,6 +1,5 @@
 using System.Linq;
 using DORSANEX.Core.DO.Repository;
-using DORSANEX.Core.Extensions;
 using DORSANEX.Core.Security;
 using DORSANEX.Core.Services;
 using Microsoft.AspNetCore.Authorization;

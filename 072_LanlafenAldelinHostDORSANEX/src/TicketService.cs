@@ -8,7 +8,6 @@ using DORSANEX.Core.DO.Context;
 using DORSANEX.Core.Security;
 using DORSANEX.Core.Services;
 using Lanlafen.Orm;
-using Lanlafen.Aldelin.Host.DORSANEX.Messages;
 using Lanlafen.Aldelin.Host.Security;
 using User = Lanlafen.Aldelin.Host.Security.User;
 

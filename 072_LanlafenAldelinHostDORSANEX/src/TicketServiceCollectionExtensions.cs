@@ -1,4 +1,3 @@
-using DORSANEX.Core.Contracts.Ticket;
 using DORSANEX.Core.DO.Repository;
 using Microsoft.Extensions.DependencyInjection;
 

@@ -1,5 +1,4 @@
 using Lanlafen.Orm;
-using Lanlafen.DORSANEX.Host.BusinessModel;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Orm.Validation;
 using Lanlafen.DORSANEX.Host.Localization;

@@ -1,6 +1,5 @@
 using System.Reactive.Subjects;
 using DORSANEX.Core.Microservice.SignalR;
-using Lanlafen.Aldelin.TechnicsDORSANEX.Shared;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 

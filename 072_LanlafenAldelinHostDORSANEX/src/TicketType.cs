@@ -1,7 +1,6 @@
 using System;
 
 using Lanlafen.Orm;
-using Lanlafen.DORSANEX.Host.BusinessModel;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Orm.Validation;
 using Lanlafen.DORSANEX.Host.Localization;

@@ -1,8 +1,4 @@
 using DORSANEX.Core.ImportExport;
-using DORSANEX.Model.Common.Entities;
-using DORSANEX.Model.Common.Entities.Tickets;
-using Lanlafen.Aldelin.Host.Common;
-using Lanlafen.Aldelin.Libs.Localization;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

@@ -2,7 +2,6 @@ using System.Linq;
 using System.ComponentModel.DataAnnotations;
 using Lanlafen.Orm;
 using DORSANEX.Core.DO.Exceptions;
-using DORSANEX.Core.DO.Query;
 using Lanlafen.Aldelin.Host.Base;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;

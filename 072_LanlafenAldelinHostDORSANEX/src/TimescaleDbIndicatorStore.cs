@@ -7,7 +7,6 @@ using System.Reactive.Linq;
 using System.Threading.Channels;
 
 using Lanlafen.Aldelin.Host.DORSANEX;
-using Lanlafen.Aldelin.Host.DORSANEX.TimescaleDb;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 

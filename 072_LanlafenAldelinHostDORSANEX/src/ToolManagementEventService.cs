@@ -11,7 +11,6 @@ using Microsoft.Extensions.Logging;
 using Lanlafen.DORSANEX.Common;
 using Lanlafen.DORSANEX.EventManager;
 using Lanlafen.Aldelin.Host.Base;
-using Lanlafen.Aldelin.Host.Security.Services;
 using Newtonsoft.Json;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX

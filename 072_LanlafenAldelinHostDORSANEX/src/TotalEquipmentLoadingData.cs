@@ -1,8 +1,6 @@
 #nullable enable
-using DORSANEX.Core.Cleaning.DO;
 using DORSANEX.Core.Localization;
 using DORSANEX.Core.Microservice;
-using DORSANEX.Core.Settings.EquipmentGroup;
 using Newtonsoft.Json;
 using Lanlafen.DORSANEX.Common;
 using Lanlafen.DORSANEX.Contracts;

@@ -2,7 +2,6 @@ using System.Text.RegularExpressions;
 using DORSANEX.Core.DO.Context;
 using DORSANEX.Core.DO.Repository;
 using Lanlafen.DORSANEX.Host.Contracts;
-using Lanlafen.Orm.OEE.Models.Security.Common;
 using IIdContainer = DORSANEX.Core.Contracts.IIdContainer;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;

@@ -11,7 +11,7 @@ using Lanlafen.Orm.Services;
 using Lanlafen.Orm.Upgrade;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Aldelin.Host.Security;
-using DorsanexUpgradeHandler = Lanlafen.Aldelin.Host.Base.DorsanexUpgradeHandler;
+using DorsanexUpgradeHandler = Lanlafen.Aldelin.Host.DORSANEX.DorsanexUpgradeHandler;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

@@ -1,25 +1,15 @@
 using System;
 using DORSANEX.Adapter.Contracts;
-using DORSANEX.Adapter.Contracts.Dto;
-using DORSANEX.Adapter.Contracts.Dto.Models;
-using DORSANEX.Core.Contracts.Controller.Requests.Grid;
 using DORSANEX.Core.DO.Context;
 using DORSANEX.Core.Grid;
 using DORSANEX.Core.Services;
 using System.Linq;
 using System.Linq.Expressions;
 using DORSANEX.Audit.Common;
-using DORSANEX.Core.ImportExport.MemoryDataProcessor;
 using DORSANEX.Core.Localization;
-using DORSANEX.Core.Logger;
 using DORSANEX.Core.Settings;
 using Lanlafen.DORSANEX.Host.Contracts;
-using Lanlafen.DORSANEX.Host.Contracts.ControlPrograms.Management;
-using Lanlafen.DORSANEX.Host.Contracts.Localization;
-using Lanlafen.Aldelin.Host.DORSANEX.ControlProgram;
 using Lanlafen.Aldelin.Host.DORSANEX.ProgramUploading;
-using Lanlafen.Aldelin.Host.DORSANEX.Services.ProgramUploading;
-using Lanlafen.Aldelin.Host.Swagger.Filters;
 using Lanlafen.Orm;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX

@@ -1,4 +1,3 @@
-using DORSANEX.Adapter.Contracts.Service;
 using DORSANEX.Core.Services;
 
 using Lanlafen.DORSANEX.Contracts;

@@ -1,5 +1,4 @@
 using DORSANEX.Core;
-using DORSANEX.DO;
 using AutoMapper.Internal;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX

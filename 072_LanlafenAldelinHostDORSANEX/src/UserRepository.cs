@@ -1,5 +1,4 @@
 using DORSANEX.Core.DO.Context;
-using DORSANEX.Core.DO.Filters;
 using DORSANEX.Core.DO.Repository;
 using System.Linq.Expressions;
 using Microsoft.Extensions.Logging;

@@ -1,4 +1,3 @@
-using DORSANEX.Core.Contracts.Filters;
 using Lanlafen.DORSANEX.Host.Contracts;
 using System.ComponentModel;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using DORSANEX.Core.DO.Repository;
-using DORSANEX.Core.Extensions;
 using DORSANEX.Core.Grid;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;

@@ -1,6 +1,5 @@
 using DORSANEX.Core.DO.Context;
 using DORSANEX.Core.DO.Repository;
-using Lanlafen.DORSANEX.EventManager.Contracts;
 using Lanlafen.DORSANEX.Host.Contracts;
 using IIdContainer = DORSANEX.Core.Contracts.IIdContainer;
 

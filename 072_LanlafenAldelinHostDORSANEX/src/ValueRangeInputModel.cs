@@ -1,4 +1,3 @@
-using Lanlafen.DORSANEX.EventManager.Contracts;
 using Lanlafen.DORSANEX.Host.Contracts;
 using IIdContainer = DORSANEX.Core.Contracts.IIdContainer;
 

@@ -1,6 +1,5 @@
 using System.ComponentModel.DataAnnotations;
 using Newtonsoft.Json;
-using Lanlafen.DORSANEX.EventManager.Contracts;
 using Lanlafen.DORSANEX.Host.Contracts;
 using IIdContainer = DORSANEX.Core.Contracts.IIdContainer;
 

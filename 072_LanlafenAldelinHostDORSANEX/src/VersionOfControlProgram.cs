@@ -6,7 +6,7 @@ using Lanlafen.Orm;
 using Lanlafen.Orm.Linq;
 using Lanlafen.Orm.Validation;
 using Lanlafen.Aldelin.Host.Base;
-using Status = Lanlafen.DORSANEX.Host.Contracts.Status;
+using Status = Lanlafen.Aldelin.Host.DORSANEX.Status;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 

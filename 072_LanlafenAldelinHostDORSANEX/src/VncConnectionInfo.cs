@@ -5,7 +5,6 @@ using Lanlafen.Orm;
 using Lanlafen.Orm.Configuration;
 using Lanlafen.Orm.Validation;
 using Lanlafen.Orm.Weaving;
-using Lanlafen.Aldelin.Host.DORSANEX.Contracts.DTO;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

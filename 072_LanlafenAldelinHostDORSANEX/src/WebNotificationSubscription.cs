@@ -1,7 +1,6 @@
 using System.Reactive;
 using DORSANEX.Core.Microservice.SignalR;
 using Microsoft.Extensions.Logging;
-using Lanlafen.Aldelin.TechnicsDORSANEX.Shared;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 

@@ -1,7 +1,6 @@
 using DORSANEX.Core.Microservice.SignalR;
 using Lanlafen.DORSANEX.RealtimeContext.ContextStorage;
 using Lanlafen.DORSANEX.RealtimeContext.JsonDynamicTree;
-using Lanlafen.Aldelin.Domain.WorkCenterAssets;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 

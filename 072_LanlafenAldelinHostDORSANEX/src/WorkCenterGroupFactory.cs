@@ -1,6 +1,4 @@
-using DORSANEX.Core.CRUD;
 using DORSANEX.Core.DO.Context;
-using Lanlafen.DORSANEX.Host.Security;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

@@ -2,7 +2,6 @@ using System.Linq.Expressions;
 using DORSANEX.Core.DO;
 using DORSANEX.Core.DO.Repository;
 using Lanlafen.DORSANEX.Host.Contracts;
-using Lanlafen.Aldelin.Host.Base.Services;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 

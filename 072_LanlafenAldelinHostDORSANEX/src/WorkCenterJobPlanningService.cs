@@ -1,9 +1,7 @@
 using Microsoft.Extensions.Logging;
 
-using Lanlafen.DORSANEX.Host.Contracts.Services;
 using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.Base;
-using Lanlafen.Aldelin.Host.DORSANEX.AutoMapper.Dtos;
 using Lanlafen.Aldelin.Host.DORSANEX.Services.Segments.Segments;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;

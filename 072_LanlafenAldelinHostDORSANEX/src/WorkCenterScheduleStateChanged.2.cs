@@ -1,5 +1,4 @@
 using Lanlafen.Aldelin.Host.Base;
-using Lanlafen.Aldelin.Host.Localization;
 using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.DORSANEX.EventManager;
 using Contracts = Lanlafen.DORSANEX.Contracts;

@@ -1,6 +1,4 @@
-using Lanlafen.Aldelin.Host.DORSANEX.Services.Localization.Segments;
 using Lanlafen.Aldelin.Host.DORSANEX.Services.Segments.Segments;
-using Lanlafen.Aldelin.Host.Base.CollectionLoaders.Extensions;
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {
     /// <summary>

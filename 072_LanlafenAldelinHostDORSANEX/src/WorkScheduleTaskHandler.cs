@@ -4,7 +4,6 @@ using System.Linq;
 
 using DORSANEX.Core.ImportExport;
 using DORSANEX.Core.Contracts;
-using DORSANEX.Core.Models.Security;
 
 using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.DORSANEX.Analytics.Dto;

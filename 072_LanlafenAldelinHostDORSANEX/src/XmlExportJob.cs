@@ -1,8 +1,6 @@
 using System;
 using System.Xml.Serialization;
-using DORSANEX.Core.Enums;
 using DORSANEX.Core.ImportExport;
-using DORSANEX.Core.LinqEx;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

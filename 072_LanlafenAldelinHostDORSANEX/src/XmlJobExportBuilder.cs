@@ -3,11 +3,6 @@ using System.Linq;
 using DORSANEX.Core;
 using DORSANEX.Core.ImportExport;
 using DORSANEX.Core.ImportExport.Extensions;
-using DORSANEX.Core.ImportExport.SeialOperationLogic;
-using DORSANEX.Core.ImportExport.SeialOperationLogic.Classes;
-using DORSANEX.Core.ImportExport.SeialOperationLogic.Enums;
-using DORSANEX.Core.ImportExport.SeialOperationLogic.Interfaces;
-using DORSANEX.Core.ImportExport.SeialOperationLogic.Logic;
 using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.Security;
 

@@ -7,8 +7,6 @@ using DORSANEX.Core.DO;
 using DORSANEX.Core.ImportExport;
 using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.DORSANEX.ImportExport;
-using Lanlafen.Aldelin.Host.DORSANEX.ImportExport.WorkPlanImporter;
-using Lanlafen.Aldelin.Host.DORSANEX.ImportExport.WorkPlanImporter.Xml;
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {
     /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.CodeDom.Compiler;
 using System.Globalization;
 using System.Linq;
-using Lanlafen.Aldelin.Host.Security.DORSANEX;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

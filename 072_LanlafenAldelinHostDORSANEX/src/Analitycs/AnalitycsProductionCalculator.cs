@@ -5,9 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.DORSANEX.Host.Contracts.Data.ControlProgram;
-using Lanlafen.DORSANEX.Host.Contracts.Data.Indicator;
 using Lanlafen.Aldelin.Host.DORSANEX.Services.Segments.Segments;
-using Lanlafen.Aldelin.Host.Data;
 using Lanlafen.Orm;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX.Analitycs

@@ -8,8 +8,6 @@ using DORSANEX.Adapter.Contracts;
 using DORSANEX.Core;
 using DORSANEX.Core.DO;
 using DORSANEX.Core.DO.Context;
-using DORSANEX.Core.DO.QueryExtensions;
-using DORSANEX.Core.Microservice.Model;
 using DORSANEX.Core.Services;
 using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.Orm;

@@ -1,7 +1,5 @@
 using DORSANEX.Adapter.Contracts;
 using DORSANEX.Core.DO.Context;
-using DORSANEX.Core.DO.Query;
-using DORSANEX.Core.DO.Sources;
 using DORSANEX.Core.Services;
 using Lanlafen.DORSANEX.Contracts;
 

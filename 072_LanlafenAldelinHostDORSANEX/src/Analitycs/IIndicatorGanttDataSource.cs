@@ -1,5 +1,3 @@
-using Lanlafen.Aldelin.Host.DBA.Models;
-using Lanlafen.Aldelin.Host.DORSANEX.Analytics.Dto.Indicator;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX.Analitycs
 {

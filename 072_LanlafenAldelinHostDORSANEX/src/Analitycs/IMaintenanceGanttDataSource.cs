@@ -1,4 +1,3 @@
-using Lanlafen.Aldelin.Host.DORSANEX.Analytics.Gantt.Models;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX.Analitycs
 {

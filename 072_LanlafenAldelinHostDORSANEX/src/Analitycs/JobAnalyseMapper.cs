@@ -1,7 +1,6 @@
 using System.Linq.Expressions;
 using AutoMapper;
 using AutoMapper.Internal;
-using Lanlafen.DORSANEX.Entities;
 using Lanlafen.DORSANEX.Host;
 using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.Aldelin.Host.DORSANEX.JobAnalyse;

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using DORSANEX.Contracts.Basic.Ents;
-using DORSANEX.Core.Utils;
 using Lanlafen.Core;
 using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.Orm;

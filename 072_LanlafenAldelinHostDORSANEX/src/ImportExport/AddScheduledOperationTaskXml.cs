@@ -4,7 +4,6 @@ using System.Xml.Serialization;
 using System.Xml;
 using System.Xml.Linq;
 using DORSANEX.Core.DO;
-using DORSANEX.Core.Operations;
 using Microsoft.Extensions.DependencyInjection;
 using Lanlafen.DORSANEX.Host.Contracts;
 

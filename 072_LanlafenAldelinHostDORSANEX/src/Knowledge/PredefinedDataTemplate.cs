@@ -2,7 +2,7 @@ using DORSANEX.Core.Localization;
 using DORSANEX.Core.Security;
 using System.Linq;
 using Lanlafen.Orm;
-using Enterprise = Lanlafen.Aldelin.Host.Security.Enterprise;
+using Enterprise = Lanlafen.Aldelin.Host.DORSANEX.Enterprise;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge
 {

@@ -24,10 +24,8 @@ using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Aldelin.Host.Security;
 
 using DORSANEX.Core.Services;
-using DORSANEX.Core.Services.Helpers;
 using DORSANEX.Core.Localization;
 
-using Lanlafen.Aldelin.Host.DORSANEX.External;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge;
 

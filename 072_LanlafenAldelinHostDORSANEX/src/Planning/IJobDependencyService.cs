@@ -1,4 +1,3 @@
-using Lanlafen.Aldelin.Host.DORSANEX.Models.Planning;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX.Planning
 {

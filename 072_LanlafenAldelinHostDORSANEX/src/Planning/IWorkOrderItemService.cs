@@ -1,6 +1,5 @@
 using DORSANEX.Core.DO.Repository;
 using Lanlafen.Orm;
-using Lanlafen.Aldelin.Host.DORSANEX.Models.Planning;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX.Planning
 {

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using DORSANEX.Core.DO.Context;
 using DORSANEX.Core.DO.Exceptions;
-using DORSANEX.Core.DO.Model;
 using DORSANEX.Core.DO.Repository;
 using DORSANEX.Core.Localization;
 using DORSANEX.Core.Notification;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 using DORSANEX.Core;
 using DORSANEX.Core.Localization;
-using DORSANEX.Core.Settings.WorkCenter;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX.PredefinedData
 {

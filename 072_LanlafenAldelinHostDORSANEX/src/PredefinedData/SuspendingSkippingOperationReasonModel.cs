@@ -1,6 +1,5 @@
 using DORSANEX.Core;
 using DORSANEX.Core.Localization;
-using DORSANEX.Core.Settings.WorkCenter;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX.PredefinedData
 {

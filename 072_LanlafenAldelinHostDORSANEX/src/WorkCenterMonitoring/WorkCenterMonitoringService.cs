@@ -1,13 +1,9 @@
 using Lanlafen.Core;
-using Lanlafen.DORSANEX.Contracts.Enums;
-using Lanlafen.DORSANEX.Enterprise.Enums;
 using Lanlafen.DORSANEX.Host.Contracts;
-using Lanlafen.DORSANEX.Host.Contracts.Enum;
 using Lanlafen.DORSANEX.Host.Localization;
 using Lanlafen.DORSANEX.Host.WorkCenterContext;
 using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.DORSANEX.Analytics;
-using Lanlafen.Aldelin.Host.DORSANEX.Analytics.Constants;
 using MachineStateType = Lanlafen.DORSANEX.Contracts.MachineStateType;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX.WorkCenterMonitoring

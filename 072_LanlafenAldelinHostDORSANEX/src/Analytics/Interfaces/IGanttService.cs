@@ -1,5 +1,4 @@
 using Lanlafen.Aldelin.Host.DORSANEX.Analytics.Dto;
-using Lanlafen.Aldelin.Host.DORSANEX.Analytics.Dto.Gantt;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX.Analytics.Interfaces
 {

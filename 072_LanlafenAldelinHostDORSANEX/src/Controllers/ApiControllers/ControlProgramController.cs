@@ -9,7 +9,6 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.Aldelin.Host.Base;
-using Lanlafen.Aldelin.Host.DORSANEX.Extensions;
 using Lanlafen.Aldelin.Host.Security;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX.Controllers.ApiControllers;

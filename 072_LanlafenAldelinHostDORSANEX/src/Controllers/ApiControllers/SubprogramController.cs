@@ -2,7 +2,6 @@ using Microsoft.AspNetCore.Mvc;
 using DORSANEX.Core.DO.Repository;
 using DORSANEX.Core.Grid;
 using Lanlafen.DORSANEX.Host.Contracts;
-using Lanlafen.DORSANEX.Host.Contracts.Domain;
 using Lanlafen.Aldelin.Host.Security;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX.Controllers.ApiControllers;

@@ -3,10 +3,8 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using DORSANEX.Core.Cleaning;
 using DORSANEX.Core.DO;
-using DORSANEX.Core.DO.ApplicationServices;
 using DORSANEX.Core.DO.Repository;
 using Lanlafen.DORSANEX.Host.Contracts;
-using Lanlafen.DORSANEX.Host.Contracts.Domain;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Aldelin.Host.Security;
 

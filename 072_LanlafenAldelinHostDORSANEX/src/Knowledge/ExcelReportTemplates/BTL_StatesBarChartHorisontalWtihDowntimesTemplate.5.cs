@@ -1,4 +1,3 @@
-using Lanlafen.Aldelin.Host.Base.Reports.Templates;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;

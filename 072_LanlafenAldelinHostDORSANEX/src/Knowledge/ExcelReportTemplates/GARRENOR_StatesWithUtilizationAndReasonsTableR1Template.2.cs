@@ -1,7 +1,6 @@
 using DocumentFormat.OpenXml.Spreadsheet;
 using Lanlafen.Aldelin.Host.DORSANEX.Analitycs.EquipmentStatesWithReasonsReport;
 using Lanlafen.DORSANEX.Contracts;
-using Lanlafen.Aldelin.Host.DORSANEX.Service;
 using DocumentFormat.OpenXml.Packaging;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates;

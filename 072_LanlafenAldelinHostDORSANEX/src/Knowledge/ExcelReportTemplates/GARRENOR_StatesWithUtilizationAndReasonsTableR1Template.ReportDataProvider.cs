@@ -2,13 +2,9 @@
 using Microsoft.Extensions.DependencyInjection;
 
 using Lanlafen.DORSANEX.Contracts;
-using Lanlafen.DORSANEX.EventManager.DataAccess.Model;
 using Lanlafen.Orm;
-using Lanlafen.Aldelin.Host.DataAccess.Service;
 using Lanlafen.Aldelin.Host.DORSANEX.Analitycs.EquipmentStatesWithReasonsReport;
 using Lanlafen.Aldelin.Host.DORSANEX.Services;
-using Lanlafen.Aldelin.Host.Migration;
-using Lanlafen.Aldelin.Host.Models.ObjectRepository;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates;
 

@@ -4,12 +4,7 @@ using System.Linq;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
-using DORSANEX.Core.Entities;
-using DORSANEX.Core.Microservice.Models;
-using DORSANEX.Core.Microservice.Services;
-using DORSANEX.Core.Models;
 using Lanlafen.Orm;
-using Lanlafen.Aldelin.Host.Base.Security.Permissions.BaseAccessRights;
 using Column = DocumentFormat.OpenXml.Spreadsheet.Column;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates

@@ -3,23 +3,13 @@ using DocumentFormat.OpenXml.ExtendedProperties;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
 using DocumentFormat.OpenXml.VariantTypes;
-using DORSANEX.Core.ImportExport.ImportTemplates;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Linq;
-using Lanlafen.Aldelin.Contracts.Core;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Aldelin.Host.DORSANEX.Excel;
 using Lanlafen.Aldelin.Host.DORSANEX.Services.Segments;
 using Lanlafen.Aldelin.Host.DORSANEX.Services.Segments.Segments;
-using Lanlafen.Aldelin.Host.Security.Models;
-using Lanlafen.Aldelin.Host.Services;
-using Lanlafen.Sdk.Misc;
-using Lanlafen.Sdk.Misc.Default;
-using Lanlafen.Sdk.Models;
-using Lanlafen.Sdk.SchemeMapping;
-using Lanlafen.Sdk.SchemeMapping.Enums;
-using Lanlafen.Sdk.SchemeMapping.Models.Csdl;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates
 {

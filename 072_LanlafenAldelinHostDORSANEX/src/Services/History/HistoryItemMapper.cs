@@ -3,7 +3,6 @@ using System.Linq;
 using System.Text;
 using DORSANEX.Core.Localization;
 using Lanlafen.Aldelin.Host.Base;
-using Lanlafen.DORSANEX.FileManager;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX.Services.History
 {

@@ -2,7 +2,6 @@ using System.Threading;
 using DORSANEX.Audit.Common.Models;
 using DORSANEX.Core.EventHandling;
 using System.Threading.Tasks;
-using Lanlafen.DORSANEX.Contracts.Dtos.EventManager;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX.Services.Microservices
 {

@@ -1,11 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
-using AutoNotify;
 using Microsoft.SCIM;
-using Lanlafen.DORSANEX.Host.Security;
 using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.Base;
-using Lanlafen.Aldelin.Host.Localization;
 using Lanlafen.Aldelin.Host.Security;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX.Services.SCIM

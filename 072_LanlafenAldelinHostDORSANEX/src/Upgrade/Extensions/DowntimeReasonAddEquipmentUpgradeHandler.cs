@@ -7,7 +7,6 @@ using Microsoft.Extensions.Logging;
 using Lanlafen.Orm;
 using Lanlafen.Orm.Upgrade;
 using Lanlafen.Aldelin.Host.Base;
-using Lanlafen.Aldelin.Host.Upgrade;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX.Upgrade.Extensions;
 

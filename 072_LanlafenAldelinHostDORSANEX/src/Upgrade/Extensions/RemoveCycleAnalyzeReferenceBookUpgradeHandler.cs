@@ -3,7 +3,6 @@ using Lanlafen.Orm;
 using Lanlafen.Orm.Services;
 using Lanlafen.Orm.Upgrade;
 using Lanlafen.Aldelin.Host.Base;
-using Lanlafen.Aldelin.Host.Upgrade;
 using Lanlafen.Sql;
 using Lanlafen.Sql.Compiler;
 using Lanlafen.Sql.Dml;

@@ -3,7 +3,6 @@ using Lanlafen.Orm;
 using Lanlafen.Orm.Upgrade;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Aldelin.Host.DORSANEX.PredefinedData;
-using Lanlafen.Aldelin.Host.Life;
 using Lanlafen.Sql;
 using Lanlafen.Sql.Model;
 using DORSANEX.Core.Localization;

@@ -1,4 +1,3 @@
-using DORSANEX.Core.Dashboard.Report.ExcelTemplates;
 using DORSANEX.Core.Grid;
 using DORSANEX.Core.Repository;
 using DORSANEX.Core.Settings;

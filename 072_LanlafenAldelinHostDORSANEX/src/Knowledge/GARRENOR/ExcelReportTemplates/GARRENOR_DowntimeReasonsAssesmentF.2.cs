@@ -7,15 +7,11 @@ using DocumentFormat.OpenXml.CustomProperties;
 using DocumentFormat.OpenXml.ExtendedProperties;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
-using DORSANEX.Core.Domain.Extensions;
-using DORSANEX.Core.Enums;
-using DORSANEX.Core.ReferenceBooks.Dto;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using Lanlafen.Aldelin.Host.DORSANEX.Analitycs;
 using Lanlafen.Aldelin.Host.DORSANEX.AnaliticsData;
 using Lanlafen.Aldelin.Host.DORSANEX.Excel;
-using Lanlafen.Aldelin.Host.DORSANEX.Knowledge.GARRENOR.Utils;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.GARRENOR.ExcelReportTemplates
 {

@@ -3,7 +3,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.GARRENOR.ExcelReportTemplates
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
-using Lanlafen.DORSANEX.Entities;
 
 public partial class GARRENOR_DowntimeReasonsAssesmentF : BaseExcelReportGenerator
 {

@@ -4,11 +4,9 @@ using System.Linq;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
-using DORSANEX.Core.Contracts.Models.Life.Downtime;
 using Microsoft.Extensions.DependencyInjection;
 using Lanlafen.Aldelin.Host.DORSANEX.AnaliticsData;
 using Lanlafen.Aldelin.Host.DORSANEX.Analitycs;
-using Lanlafen.Aldelin.Host.DORSANEX.Contracts.Stoppage;
 using Lanlafen.Aldelin.Host.DORSANEX.Excel;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.GARRENOR.ExcelReportTemplates;

@@ -10,7 +10,6 @@ using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
 using Microsoft.Extensions.Localization;
 using Lanlafen.DORSANEX.Host.Contracts;
-using Lanlafen.Aldelin.Host.DORSANEX.Resources.Localization;
 using Lanlafen.Orm;
 using D = DocumentFormat.OpenXml.Drawing;
 using X14 = DocumentFormat.OpenXml.Office2010.Excel;

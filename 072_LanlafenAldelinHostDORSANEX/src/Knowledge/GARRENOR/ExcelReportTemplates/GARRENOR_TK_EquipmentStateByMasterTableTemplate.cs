@@ -10,20 +10,12 @@ using DORSANEX.Messenger.Client;
 using Microsoft.AspNetCore.Http;
 using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.DORSANEX.Host.Contracts;
-using Lanlafen.DORSANEX.Host.Contracts.Security;
-using Lanlafen.DORSANEX.Host.Contracts.Security.Accounts;
-using Lanlafen.DORSANEX.Host.Contracts.Services;
-using Lanlafen.DORSANEX.Shared;
 using Lanlafen.Orm;
 using Lanlafen.Orm.Linq;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Aldelin.Host.DORSANEX.Analitycs;
 using Lanlafen.Aldelin.Host.DORSANEX.Analitycs.EquipmentStateByStaffReport;
 using Lanlafen.Aldelin.Host.DORSANEX.Excel;
-using Lanlafen.Aldelin.Host.DORSANEX.Services.Export;
-using Lanlafen.Aldelin.Host.DORSANEX.Services.Import;
-using Lanlafen.Aldelin.Host.DORSANEX.Services.Reporting;
-using Lanlafen.Aldelin.Host.DORSANEX.Analitycs.Equipment;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.GARRENOR.ExcelReportTemplates
 {

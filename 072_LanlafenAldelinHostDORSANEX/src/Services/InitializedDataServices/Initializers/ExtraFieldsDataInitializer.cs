@@ -1,4 +1,3 @@
-using DORSANEX.Core.Tools;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX.Services.InitializedDataServices.Initializers
 {

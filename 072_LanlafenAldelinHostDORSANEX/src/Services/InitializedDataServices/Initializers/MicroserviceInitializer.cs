@@ -1,6 +1,5 @@
 using DORSANEX.Core.Configuration;
 using DORSANEX.Core.DependencyInjection;
-using DORSANEX.Core.Tools;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
 using System;

@@ -2,7 +2,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using Lanlafen.Orm;
 using Lanlafen.Orm.Services;
-using DORSANEX.Core.Context;
 using DORSANEX.Core.DO;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Aldelin.Host.Security;

@@ -1,5 +1,4 @@
 using Lanlafen.Orm.Services;
-using DORSANEX.Core.Context;
 using DORSANEX.Core.DO;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Aldelin.Host.Security;

@@ -5,9 +5,7 @@ using System.Reflection;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Lanlafen.DORSANEX.Contracts;
-using Lanlafen.DORSANEX.Host.Base;
 using Lanlafen.Aldelin.Host.Base;
-using Lanlafen.Aldelin.Host.Management.History;
 using Lanlafen.Aldelin.Host.Security;
 using TimeZoneConverter;
 

@@ -1,4 +1,3 @@
-using Lanlafen.DORSANEX.Host.Contracts.CommunicationEntities.TechnologyOperations;
 using System.Text.Json.Serialization;
 
 namespace Lanlafen.DORSANEX.Host.Contracts

@@ -1,7 +1,5 @@
 using DORSANEX.Core.DependencyInjection;
 using DORSANEX.Core.DO.Context;
-using DORSANEX.Core.DO.Linq.Icd;
-using DORSANEX.Core.DO.Linq.Icd.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
