@@ -15,7 +15,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// reports as available, so unavailable machines are dropped silently unless a method says
     /// otherwise.
     /// </summary>
-    public class EventLogDiagramManager
+    public partial class EventLogDiagramManager
     {
         private readonly ControlProgramDataService controlProgramDataService;
         private readonly IJobService operatorEquipmentJobService;

@@ -13,7 +13,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     using PredefinedData;
     using global::Lanlafen.DORSANEX.Contracts;
 
-    public class ProcessingProgramAnalyticService
+    public partial class ProcessingProgramAnalyticService
     {
         private readonly IDatabaseContext dbContext;
         private readonly SuitableProductProgramTechnologyCache processingProgramEventUtil;

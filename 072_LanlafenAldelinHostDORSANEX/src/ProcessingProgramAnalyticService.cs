@@ -11,7 +11,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 	/// Summarises time spent per processing program, with duration-weighted efficiency, quality and
 	/// a combined score.
 	/// </summary>
-	public class ProcessingProgramAnalyticService
+	public partial class ProcessingProgramAnalyticService
 	{
 		public List<ProgramDurationSummaryModel> GetDiagramData<T>(IEnumerable<T> models)
 			where T : ProcessingProgramRecordModel

@@ -6,7 +6,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 /// <summary>
 /// Результат аналитики загрузки станков + простоев с причинами на периоде.
 /// </summary>
-public class WorkloadWithDowntimeReasonsAnalyticResult
+public partial class WorkloadWithDowntimeReasonsAnalyticResult
 {
 	/// <summary>
 	/// Список рабочих центров.

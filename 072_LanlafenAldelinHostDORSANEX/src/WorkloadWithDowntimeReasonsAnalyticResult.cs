@@ -80,7 +80,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// item carries only ids.
     /// </summary>
     [JsonExcludeTypeInfo]
-    public class WorkloadWithDowntimeReasonsAnalyticResult
+    public partial class WorkloadWithDowntimeReasonsAnalyticResult
     {
         /// <summary>
         /// Downtime reasons data for all selected work centers

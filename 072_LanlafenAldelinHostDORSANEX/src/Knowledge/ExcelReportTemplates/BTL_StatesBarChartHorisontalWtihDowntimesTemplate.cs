@@ -17,7 +17,7 @@ using Index = DocumentFormat.OpenXml.Drawing.Charts.Index;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates
 {
-	public class BTL_StatesBarChartHorisontalWtihDowntimesTemplate : BaseExcelReportGenerator
+	public partial class BTL_StatesBarChartHorisontalWtihDowntimesTemplate : BaseExcelReportGenerator
 	{
 		private EquipmentStateWithReasonPerEquipmentAndJobService equipmentStateWithReasonPerEquipmentAndJobService;
 		private string dataColumn;

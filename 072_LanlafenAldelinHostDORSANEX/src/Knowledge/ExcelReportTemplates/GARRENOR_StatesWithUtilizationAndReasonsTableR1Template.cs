@@ -9,7 +9,7 @@ using Column = DocumentFormat.OpenXml.Spreadsheet.Column;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates
 {
-    public class GARRENOR_StatesWithUtilizationAndReasonsTableR1Template : BaseExcelReportGenerator
+    public partial class GARRENOR_StatesWithUtilizationAndReasonsTableR1Template : BaseExcelReportGenerator
     {
         private IServiceProvider services;
 
