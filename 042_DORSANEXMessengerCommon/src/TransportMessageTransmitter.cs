@@ -34,7 +34,7 @@ public class TransportMessageTransmitter : IMessageTransmitter
         var sw = new Stopwatch();
         try
         {
-            var transport = transportProviderFactory.GetTransport(transportName: recipient.Transport);
+            var transport = transportProviderFactory.GetTransport(messageTransportType: recipient.Transport);
 
             // The clock starts only after the transport lookup. If the lookup throws, the failed
             // result reports zero elapsed time.

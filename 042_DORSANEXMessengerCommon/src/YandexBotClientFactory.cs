@@ -25,11 +25,11 @@ public sealed class YandexBotClientFactory
                                    {
                                        Timeout = TimeSpan.FromSeconds(35),
                                    },
-                                   new YandexBotClientOptions
+                                   WithBaseAddress(new YandexBotClientOptions
                                    {
                                        Token = options.ExecuteRead(snapshot => snapshot.Value.BotToken),
                                        RequestTimeout = TimeSpan.FromSeconds(30)
-                                   });
+                                   }));
     }
     
     /// <summary>
@@ -41,10 +41,19 @@ public sealed class YandexBotClientFactory
                                    {
                                        Timeout = TimeSpan.FromSeconds(6),
                                    },
-                                   new YandexBotClientOptions
+                                   WithBaseAddress(new YandexBotClientOptions
                                    {
                                        Token = options.ExecuteRead(snapshot => snapshot.Value.BotToken),
                                        RequestTimeout = TimeSpan.FromSeconds(5)
-                                   });
+                                   }));
+    }
+
+    /// <summary>
+    /// A configured BaseAddress replaces the client's default address.
+    /// </summary>
+    private YandexBotClientOptions WithBaseAddress(YandexBotClientOptions clientOptions)
+    {
+        var baseAddress = options.ExecuteRead(snapshot => snapshot.Value.BaseAddress);
+        return string.IsNullOrEmpty(baseAddress) ? clientOptions : clientOptions with { BaseAddress = new Uri(baseAddress) };
     }
 }

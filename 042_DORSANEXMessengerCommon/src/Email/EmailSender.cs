@@ -54,7 +54,7 @@ namespace DORSANEX.Messenger.Common.Email
             {
                 await smtpClient.AuthenticateAsync(emailInfo.UserName, emailInfo.Password);
             }
-            await smtpClient.SendAsync(new SmtpSendRequest(emailMessage));
+            await smtpClient.SendAsync(emailMessage);
             // true sends QUIT so the server closes the session cleanly; the timeout argument is
             // never applied.
             await smtpClient.DisconnectAsync(true);

@@ -4,6 +4,7 @@ using System.Net.Http.Json;
 using System.Text;
 using System.Text.Json.Serialization;
 using DORSANEX.Messenger.Common.Options;
+using HttpMethod = System.Net.Http.HttpMethod;
 
 namespace DORSANEX.Messenger.Common.Sms
 {

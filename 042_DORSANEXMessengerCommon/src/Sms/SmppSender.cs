@@ -1,5 +1,3 @@
-using Aberrant.SmppClient;
-using Aberrant.SmppClient.Encodings;
 using Microsoft.Extensions.Logging;
 
 namespace DORSANEX.Messenger.Common.Sms;
