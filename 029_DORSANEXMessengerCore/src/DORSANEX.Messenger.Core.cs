@@ -96,7 +96,7 @@ namespace DORSANEX.Messenger.Core
             
             var deliveries = this.messageDeliveryRepository.Get()
                 .Where(x => x.MessageId == messageId)
-                .Where(x => x.DeliveryStatus == DeliveryStatus.NotSent)
+                .Where(x => x.DeliveryStatus == DeliveryStatus.Queued)
                 .ToArray();
 
             var attachments = this.messageAttachementRepository.Get()
@@ -171,8 +171,8 @@ namespace DORSANEX.Messenger.Core
         private async Task<SendMessageResult> ForwardAsync(MessageWithAttachments message)
         {
             var forwardableRecipients = message.Message.Recipients
-                .Where(x => x.Transport != MessageTransportType.WebNotification)
-                .Where(x => x.Transport != MessageTransportType.YandexMessage)
+                .Where(x => x.Transport != MessageTransportType.Web)
+                .Where(x => x.Transport != MessageTransportType.Yandex)
                 .ToArray();
 
             if (!forwardableRecipients.Any())
@@ -216,7 +216,7 @@ namespace DORSANEX.Messenger.Core
         {
             var nonForwardableRecipients = message.Message.Recipients
                 .Where(x =>
-                    x.Transport is MessageTransportType.WebNotification or MessageTransportType.YandexMessage)
+                    x.Transport is MessageTransportType.Web or MessageTransportType.Yandex)
                 .ToArray();
 
             var webDeliveries = new List<DeliveryResult>();
@@ -229,8 +229,8 @@ namespace DORSANEX.Messenger.Core
                 try
                 {
                     var transport = recipient.Transport switch {
-                        MessageTransportType.WebNotification => (IMessageTransport) webNotificationTransport,
-                        MessageTransportType.YandexMessage => yandexTransport,
+                        MessageTransportType.Web => (IMessageTransport) webNotificationTransport,
+                        MessageTransportType.Yandex => yandexTransport,
                         
                         _ => throw new Exception($"Unexpected {nameof(recipient.Transport)} value: {recipient.Transport}")
                     };
@@ -243,7 +243,7 @@ namespace DORSANEX.Messenger.Core
                         message.Message.Metadata,
                         message.Message.Id);
 
-                    webDeliveries.Add(DeliveryResult.Ok(recipient, DeliveryStatus.Sent, sw.Elapsed));
+                    webDeliveries.Add(DeliveryResult.Ok(recipient, DeliveryStatus.Delivered, sw.Elapsed));
                 }
                 catch (Exception e)
                 {
@@ -519,7 +519,6 @@ namespace DORSANEX.Messenger.Core.TelegramWorker
     using System.Threading;
     using Telegram.Bot;
     using Telegram.Bot.Types;
-    using Telegram.Bot.Types.Enums;
     using Telegram.Bot.Types.InputFiles;
     using Message = Telegram.Bot.Types.Message;
 

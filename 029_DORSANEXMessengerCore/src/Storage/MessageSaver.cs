@@ -1,14 +1,11 @@
 using System.Linq;
-using DORSANEX.Core.DataProcessing;
-using DORSANEX.Core.DataProcessing.Extensions;
 using DORSANEX.Core.DO;
 using DORSANEX.Core.DO.Repository;
-using DORSANEX.Core.DO.SessionDO;
 using DORSANEX.Messenger.Client.Models;
-using DORSANEX.Messenger.Domain;
 using DORSANEX.Messenger.Dto;
 using Lanlafen.Core;
 using Attachment = DORSANEX.Messenger.Client.Models.Attachment;
+using Message = DORSANEX.Messenger.Dto.Message;
 using DORSANEX.Core.Services;
 
 namespace DORSANEX.Messenger.Core.Storage;

@@ -19,8 +19,6 @@ using DORSANEX.Messenger.Common;
 using DORSANEX.Messenger.Common.Email;
 using DORSANEX.Messenger.Common.Options;
 using DORSANEX.Messenger.Common.TelegramWorker;
-using DORSANEX.Messenger.Common.Topics;
-using DORSANEX.Messenger.Common.Topics.Marks;
 using DORSANEX.Messenger.Core;
 using DORSANEX.Messenger.Core.ApiClients;
 using DORSANEX.Messenger.Core.Infrastructure;
