@@ -5,6 +5,7 @@ using DORSANEX.Core.DependencyInjection;
 using DORSANEX.Core.DO.Repository;
 using DORSANEX.Messenger.Client.Models;
 using DORSANEX.Messenger.Dto;
+using Message = DORSANEX.Messenger.Dto.Message;
 
 namespace DORSANEX.Messenger.Core.Queue;
 

@@ -1,3 +1,4 @@
+using DORSANEX.All.ServiceDefaults;
 using DORSANEX.Core.Services;
 using DORSANEX.Messenger.Startup;
 using Microsoft.AspNetCore.Builder;

@@ -36,7 +36,7 @@ public static class WebApplicationBuilderExtensions
 		var folderProvider = new DefaultServiceFolderProvider(Constants.FullServiceName);
 		_ = builder.Services.AddServiceFolderProvider(folderProvider);
 
-		_ = builder.Configuration.AddPersistedAppSettingsJson(folderProvider.Folder);
+		builder.Configuration.AddPersistedAppSettingsJson(folderProvider.Folder);
 		_ = builder.Configuration.AddEnvironmentVariables();
 		_ = builder.Configuration.AddCommandLine(args);
 		_ = builder.Services.AddDorsanexMicroserviceInfrastructure(x =>
@@ -67,7 +67,7 @@ public static class WebApplicationBuilderExtensions
 			.WithDataObjectsOptionsStorage<TelegramBotOptions>()
 			.WithDataObjectsOptionsStorage<YandexBotOptions>();
 
-		_ = builder.ConfigureBaseOptions();
+		builder.ConfigureBaseOptions();
 
 		_ = builder.Services.AddMessenger();
 

@@ -9,12 +9,12 @@ public static class WebApplicationExtensions
 	public static void SetupApplication(
 		this WebApplication app)
 	{
-		_ = app.UseDorsanexMiddleware();
-		_ = app.UseDorsanexAuthorization();
+		app.UseDorsanexMiddleware();
+		app.UseDorsanexAuthorization();
 
 		_ = app.UseMvc();
 
-		_ = app.UseDorsanexMicroserviceInfrastructure();
+		app.UseDorsanexMicroserviceInfrastructure();
 
 		_ = app.UseDorsanexSwagger("Messenger");
 	}

@@ -2,7 +2,6 @@ using System.Linq;
 using DORSANEX.Core.DO.Context;
 using DORSANEX.Core.DO.Repository;
 using DORSANEX.Core.Grid;
-using DORSANEX.Core.Microservice.JsonContractResolver;
 using DORSANEX.Core.Microservice.Permissions;
 using DORSANEX.Messenger.Domain;
 using Microsoft.AspNetCore.Mvc;
