@@ -1,5 +1,6 @@
 using DORSANEX.Core.DependencyInjection;
 using DORSANEX.Messenger.Common.Options;
+using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Options;
 using Yandex.Messenger.Transport.Clients;
 using Yandex.Messenger.Transport.Models.Messenger;
@@ -9,10 +10,16 @@ namespace DORSANEX.Messenger.Common;
 public sealed class YandexBotClientFactory
 {
     private readonly IInScopeExecutor<IOptionsSnapshot<YandexBotOptions>> options;
+    private readonly string baseAddress;
 
-    public YandexBotClientFactory(IInScopeExecutor<IOptionsSnapshot<YandexBotOptions>> options)
+    /// <summary>
+    /// The setting "Yandex:BaseAddress" points the clients at another bot API server (HTTPS, e.g.
+    /// one on this machine); without it the client's public default is used.
+    /// </summary>
+    public YandexBotClientFactory(IInScopeExecutor<IOptionsSnapshot<YandexBotOptions>> options, IConfiguration configuration)
     {
         this.options = options;
+        baseAddress = configuration["Yandex:BaseAddress"];
     }
     
     /// <summary>
@@ -48,12 +55,8 @@ public sealed class YandexBotClientFactory
                                    }));
     }
 
-    /// <summary>
-    /// A configured BaseAddress replaces the client's default address.
-    /// </summary>
     private YandexBotClientOptions WithBaseAddress(YandexBotClientOptions clientOptions)
     {
-        var baseAddress = options.ExecuteRead(snapshot => snapshot.Value.BaseAddress);
         return string.IsNullOrEmpty(baseAddress) ? clientOptions : clientOptions with { BaseAddress = new Uri(baseAddress) };
     }
 }

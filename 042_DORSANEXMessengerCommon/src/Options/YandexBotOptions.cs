@@ -7,8 +7,4 @@ public class YandexBotOptions
     /// </summary>
     public string BotName { get; set; }
     public string BotToken { get; set; }
-    /// <summary>
-    /// The bot API address (HTTPS); unset, the client's public default is used.
-    /// </summary>
-    public string BaseAddress { get; set; }
 }
