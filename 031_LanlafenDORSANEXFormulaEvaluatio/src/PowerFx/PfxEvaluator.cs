@@ -1,5 +1,4 @@
 using Microsoft.PowerFx;
-using Microsoft.PowerFx.Core.Localization;
 using Microsoft.PowerFx.Types;
 
 namespace Lanlafen.DORSANEX.FormulaEvaluations.PowerFx;

@@ -1,6 +1,5 @@
 using System.Collections.Concurrent;
 using Microsoft.PowerFx;
-using Microsoft.PowerFx.Core.Localization;
 using System;
 
 namespace Lanlafen.DORSANEX.FormulaEvaluations.PowerFx;
