@@ -13,7 +13,7 @@ public class ParserOptions
   public CultureInfo Culture { get; set; }
 }
 
-public class RecalcEngine
+public partial class RecalcEngine
 {
   public RecalcEngine(PowerFxConfig powerFxConfig = null)
   {
