@@ -1,5 +1,5 @@
 using Lanlafen.Core;
-using Lanlafen.Storage;
+using Lanlafen.Orm;
 
 namespace DO4_Introduction.Model
 {
