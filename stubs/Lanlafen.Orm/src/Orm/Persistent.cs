@@ -211,6 +211,11 @@ namespace Lanlafen.Orm
       throw new NotSupportedException("The in-memory store does not materialize entities.");
     }
 
+    protected Entity(EntityState state)
+    {
+      throw new NotSupportedException("The in-memory store does not materialize entities.");
+    }
+
     protected Entity(SerializationInfo info, StreamingContext context)
     {
       throw new NotSupportedException("The in-memory store does not deserialize entities.");
