@@ -1,6 +1,7 @@
 // Starts the messenger's loopback stand-ins for a try: Telegram Bot API, Yandex bot API (HTTPS) and
-// SMS HTTP gateway on 127.0.0.1, on the ports given (defaults 5081, 5082, 5083). The Yandex
-// stand-in's certificate is written with the system's CA bundle to the file given as the fourth
+// SMS HTTP gateway and the host's Telegram approval on 127.0.0.1, on the ports given (defaults 5081,
+// 5082, 5083, 5084). The Yandex
+// stand-in's certificate is written with the system's CA bundle to the file given as the fifth
 // argument, for the messenger's SSL_CERT_FILE.
 namespace MessengerLoopback;
 
@@ -13,8 +14,9 @@ public static class Program
         await using var telegram = await TelegramBotApiServer.StartAsync(Port(0, 5081));
         await using var yandex = await YandexBotApiServer.StartAsync(Port(1, 5082));
         await using var sms = await SmsGatewayServer.StartAsync(Port(2, 5083));
+        await using var host = await HostApiServer.StartAsync(Port(3, 5084));
 
-        var bundle = args.Length > 3 ? args[3] : Path.Combine(Path.GetTempPath(), "messenger-loopback-ca.pem");
+        var bundle = args.Length > 4 ? args[4] : Path.Combine(Path.GetTempPath(), "messenger-loopback-ca.pem");
         var systemBundle = "/etc/ssl/certs/ca-certificates.crt";
         await File.WriteAllTextAsync(bundle,
             (File.Exists(systemBundle) ? await File.ReadAllTextAsync(systemBundle) : "") + yandex.Certificate.ExportCertificatePem() + "\n");
@@ -22,6 +24,7 @@ public static class Program
         Console.WriteLine($"Telegram Bot API: {telegram.BaseAddress}");
         Console.WriteLine($"Yandex bot API:   {yandex.BaseAddress} (certificate bundle: {bundle})");
         Console.WriteLine($"SMS gateway:      {sms.BaseAddress}");
+        Console.WriteLine($"Host API:         {host.BaseAddress}");
 
         var stopped = new TaskCompletionSource();
         Console.CancelKeyPress += (_, e) => { e.Cancel = true; stopped.TrySetResult(); };
