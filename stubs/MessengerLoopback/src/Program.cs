@@ -1,8 +1,14 @@
-// Starts the messenger's loopback stand-ins for a try: Telegram Bot API, Yandex bot API (HTTPS) and
-// SMS HTTP gateway and the host's Telegram approval on 127.0.0.1, on the ports given (defaults 5081,
-// 5082, 5083, 5084). The Yandex
-// stand-in's certificate is written with the system's CA bundle to the file given as the fifth
-// argument, for the messenger's SSL_CERT_FILE.
+// Starts the messenger's loopback stand-ins for a try: Telegram Bot API, Yandex bot API (HTTPS), SMS
+// HTTP gateway and the host's Telegram approval, on 127.0.0.1 at the ports given (defaults 5081,
+// 5082, 5083, 5084). The Yandex stand-in's certificate is written with the system's CA bundle to
+// the file given as the fifth argument, for the messenger's SSL_CERT_FILE. It also prints a token as
+// the host's gateway hands it to microservices, with the messenger's and the options' permissions.
+using System.Security.Claims;
+using DORSANEX.Core.Microservice;
+using DORSANEX.Core.Security;
+using Microsoft.IdentityModel.JsonWebTokens;
+using Microsoft.IdentityModel.Tokens;
+
 namespace MessengerLoopback;
 
 public static class Program
@@ -25,6 +31,17 @@ public static class Program
         Console.WriteLine($"Yandex bot API:   {yandex.BaseAddress} (certificate bundle: {bundle})");
         Console.WriteLine($"SMS gateway:      {sms.BaseAddress}");
         Console.WriteLine($"Host API:         {host.BaseAddress}");
+        Console.WriteLine("Gateway token:    " + new JsonWebTokenHandler().CreateToken(new SecurityTokenDescriptor
+        {
+            Issuer = "DORSANEX gateway",
+            Audience = "Any DORSANEX microservice",
+            Subject = new ClaimsIdentity([
+                new Claim("9F76728B-F590-4F21-A6EA-CA87084BA67A", "true"), // the messenger's EditSettings
+                new Claim(CorePermissions.ManageMicroservices, "true")
+            ]),
+            Expires = DateTime.UtcNow.AddDays(1),
+            SigningCredentials = new SigningCredentials(JsonWebTokenSigningKey.Key, SecurityAlgorithms.HmacSha256)
+        }));
 
         var stopped = new TaskCompletionSource();
         Console.CancelKeyPress += (_, e) => { e.Cancel = true; stopped.TrySetResult(); };
