@@ -3,7 +3,6 @@ using System.Linq;
 using PostSharp.Sdk.AspectWeaver;
 using PostSharp.Sdk.AspectWeaver.Transformations;
 using PostSharp.Sdk.CodeModel;
-using PostSharp.Sdk.CodeModel.Collections;
 using PostSharp.Sdk.CodeWeaver;
 using PostSharp.Sdk.Collections;
 using PostSharp.Sdk.AspectInfrastructure;
@@ -46,15 +45,15 @@ namespace AspectWeaving
 
         // Only Basic and the default license type are checked; a null license skips both checks
         // entirely.
-        if (license != null && new[] { LicenseType.Basic, default(LicenseType) }.Contains(license.Type))
+        if (license != null && new[] { LicenseType.Basic, default(LicenseType) }.Contains(license.LicenseType))
         {
           // The default license type turns these messages into important notices, Basic into build
           // errors.
-          SeverityType severity = license.Type == default(LicenseType) ? SeverityType.ImportantInfo : SeverityType.Error;
+          SeverityType severity = license.LicenseType == default(LicenseType) ? SeverityType.ImportantInfo : SeverityType.Error;
 
           // Types with generic parameters are reported, yet weaving continues below.
           if (typeDef.GenericParameters.Count > 0) {
-            errorMessage = String.Format("An error has occurred. The aspect applied to the constructor of '{0}' type is unable to generate code for the constructor for this type, because its static generic type. You can contact <a href=\"http://vendor.example\">the vendor</a> and ask for a feature, or to rewrite the aspect for your task.", license.Type, typeDef.Name);
+            errorMessage = String.Format("An error has occurred. The aspect applied to the constructor of '{0}' type is unable to generate code for the constructor for this type, because its static generic type. You can contact <a href=\"http://vendor.example\">the vendor</a> and ask for a feature, or to rewrite the aspect for your task.", license.LicenseType, typeDef.Name);
             // Each distinct message is logged once per plug-in run, even when several types hit
             // the same condition.
             if (!PlugIn.ErrorMessages.Contains(errorMessage)) {
@@ -73,7 +72,7 @@ namespace AspectWeaving
               // interface itself.
               ITypeSignature entityInterface = baseInterfaces.FirstOrDefault(t => !t.MatchesReference(iEntity) && t.IsAssignableTo(iEntity));
               if (entityInterface != null) {
-                errorMessage = String.Format("An error has occurred. This feature is available only with '{0}'. You can try to upgrade your license to other types. Visit {1} to change your license.", license.Type, ((NamedMetadataDeclaration)entityInterface).Name);
+                errorMessage = String.Format("An error has occurred. This feature is available only with '{0}'. You can try to upgrade your license to other types. Visit {1} to change your license.", license.LicenseType, ((NamedMetadataDeclaration)entityInterface).Name);
                 if (!PlugIn.ErrorMessages.Contains(errorMessage)) {
                   PlugIn.ErrorMessages.Add(errorMessage);
                   ErrorLog.Write(severity, errorMessage, new object[0]);

@@ -31,7 +31,7 @@ namespace AspectWeaving2
       public override void ProvideAspectTransformations(PostSharp.Sdk.AspectWeaver.AspectWeaverTransformationAdder e) {
         // Attaches a per-target instance of the shared transformation to this aspect's target
         // type.
-        e.Add((PostSharp.Sdk.CodeModel.IMetadataDeclaration)(TargetElement), (PostSharp.Sdk.AspectWeaver.AspectWeaverTransformationInstance)(((TypeAspectWeaver)(parentWeaver)).factoryMethodTransformation.CreateTransformationInstance(this)));
+        e.Add((PostSharp.Sdk.CodeModel.IMetadataDeclaration)(TargetElement), (PostSharp.Sdk.AspectWeaver.AspectWeaverTransformationInstance)(((TypeAspectWeaver)(AspectWeaver)).factoryMethodTransformation.CreateTransformationInstance(this)));
       }
     }
   }

@@ -47,7 +47,7 @@ namespace AspectWeaving3 {
                 // Registers the throwing body for this target method, taking the shared
                 // transformation from the owning weaver.
                 adder.Add(TargetElement,
-                          ((NotSupportedAspectWeaver)DNsFUcghH).transformation.CreateTransformationInstance(this));
+                          ((NotSupportedAspectWeaver)AspectWeaver).transformation.CreateTransformationInstance(this));
             }
         }
     }

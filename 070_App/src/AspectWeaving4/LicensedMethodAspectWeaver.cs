@@ -3,6 +3,7 @@ using LicenseProviding;
 using PostSharp.Sdk.AspectWeaver;
 using PostSharp.Sdk.AspectWeaver.AspectWeavers;
 using PostSharp.Sdk.CodeModel;
+using App.Aspects.AutoPropertyReplacement;
 
 namespace AspectWeaving4
 {
@@ -13,13 +14,13 @@ namespace AspectWeaving4
     /// Created once per weaver in Initialize and shared by every instance, so all target methods
     /// get transformations from the same factory.
     /// </summary>
-    private TransformationFactory transformationFactory;
+    private ReplaceAutoPropertyTransformation transformationFactory;
 
     /// <inheritdoc />
     protected override void Initialize()
     {
       base.Initialize();
-      transformationFactory = new TransformationFactory(this);
+      transformationFactory = new ReplaceAutoPropertyTransformation(this);
       // Runs after the factory exists, since it receives it.
       ApplyWaivedEffects(transformationFactory);
       // No aspect object, initialization or reflection object is needed at run time; only the
@@ -42,7 +43,7 @@ namespace AspectWeaving4
       {
         // Weaver is cast back to this class to reach the shared factory.
         adder.Add((IMetadataDeclaration) TargetElement,
-          ((LicensedMethodAspectWeaver) Weaver).transformationFactory.CreateTransformationInstance(this));
+          ((LicensedMethodAspectWeaver) AspectWeaver).transformationFactory.CreateTransformationInstance(this));
       }
 
       public LicensedMethodWeaverInstance(LicensedMethodAspectWeaver aspectWeaver, AspectInstanceInfo aspectInstanceInfo)

@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 using PostSharp.Sdk.AspectWeaver;
 using PostSharp.Sdk.AspectWeaver.AspectWeavers;
 using PostSharp.Sdk.CodeModel;
-using ConstructorEpilogueWeaving;
+using ConstructorEpilogueAspects;
 using LicenseProviding;
 
 
@@ -155,7 +155,7 @@ namespace AspectWeaving
       private static object CreateTransformation(object transformation, object o)
       {
         // Binds the shared transformation to this aspect instance.
-        return ((ConstructorEpilogueTransformation) transformation).CreateInstance((AspectWeaverInstance) o);
+        return ((ConstructorEpilogueTransformation) transformation).CreateTransformationInstance((AspectWeaverInstance) o);
       }
 
       [MethodImpl(MethodImplOptions.NoInlining)]

@@ -5,6 +5,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using a3esVxTeSupvYo2ZKt;
 using Bootstrap;
 using LicenseProviders;
 using StringTable;
@@ -88,15 +89,15 @@ namespace LicenseManagement
       // This must run before SetupLicenseDictionary, which reads the data of the key loaded here.
       bool isValid = VerifyLicense(license, licenseCode, ResourceStrings.Get(2228));
       Dictionary<string, string> licenseData = SetupLicenseDictionary();
-      string userName = DictionaryExtensions.GetValueOrDefault(licenseData,
+      string userName = DictionaryExtensions.GetValueOrFallback(licenseData,
         ResourceStrings.Get(2246), ResourceStrings.Get(2274));
-      string expirationDateText = DictionaryExtensions.GetValueOrDefault(licenseData,
+      string expirationDateText = DictionaryExtensions.GetValueOrFallback(licenseData,
         ResourceStrings.Get(2284), ResourceStrings.Get(2328));
       // Parse throws on malformed text. The date is read and kept as UTC.
       DateTime expirationDate = DateTime.Parse(expirationDateText,
           DateTimeFormatInfo.InvariantInfo, DateTimeStyles.AdjustToUniversal
       | DateTimeStyles.AssumeUniversal);
-      string licenseTypeText = DictionaryExtensions.GetValueOrDefault(licenseData,
+      string licenseTypeText = DictionaryExtensions.GetValueOrFallback(licenseData,
         ResourceStrings.Get(2352), ResourceStrings.Get(2380));
       // This throws if the text is not a LicenseType member name.
       LicenseType licenseType = (LicenseType)Enum.Parse(typeof(LicenseType), licenseTypeText);

@@ -49,8 +49,11 @@ namespace LicenseValidation {
         }
 
         private static EndpointAddress GetEndpointAddress() {
+            // The LicenseServiceAddress setting (the host's configuration file) names the service; the
+            // built-in address is the fallback.
+            string address = System.Configuration.ConfigurationManager.AppSettings["LicenseServiceAddress"];
             return
-            new EndpointAddress(new Uri("http://validator.lanlafen.net/Service.asmx"),
+            new EndpointAddress(new Uri(address ?? "http://validator.lanlafen.net/Service.asmx"),
                 new AddressHeader[0]);
         }
 

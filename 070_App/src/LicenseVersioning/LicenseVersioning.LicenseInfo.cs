@@ -12,6 +12,15 @@ namespace LicenseVersioning {
         private DateTime expiryDate;
 
         /// <summary>
+        /// Licence key, its expiry date and product version, and the hardware id of this machine.
+        /// </summary>
+        public LicenseInfo(string license, DateTime expiryDate, string version, string hardwareId)
+          : base(license, hardwareId) {
+            SetExpiryDate(expiryDate);
+            Version = version;
+        }
+
+        /// <summary>
         /// Version of license.
         /// </summary>
         public string Version { get; private set; }

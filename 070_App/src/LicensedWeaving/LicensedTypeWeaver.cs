@@ -19,7 +19,7 @@ namespace LicensedWeaving
             {
                 // The factory must exist before line 24, which passes it on. Line 86 also reads it
                 // later for every aspect instance, so it is set only once per weaver.
-                gp4iuEFbb = new mQV4f49rAy0FDlyPpP.TransformationFactory(this);
+                gp4iuEFbb = new AspectWeaving.ConstructorImplementationTransformation(this);
                 ApplyWaivedEffectsTo(this, gp4iuEFbb);
                 SetRequiresRuntimeInstance(this, false);
             }
@@ -92,7 +92,7 @@ namespace LicensedWeaving
                 // The factory read here is the field set in Initialize. If Initialize skipped it,
                 // CreateTransformation would call a method on null and throw
                 // NullReferenceException.
-                AddTransformation(e, GetTargetElement(this), CreateTransformation(((LicensedTypeWeaver)Eutgrdo2M).gp4iuEFbb, this));
+                AddTransformation(e, GetTargetElement(this), CreateTransformation(((LicensedTypeWeaver)AspectWeaver).gp4iuEFbb, this));
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             internal static object GetTargetElement(object e)
@@ -104,7 +104,7 @@ namespace LicensedWeaving
             {
                 // The casts throw InvalidCastException unless the first argument is the factory
                 // and the second is an AspectWeaverInstance.
-                return ((mQV4f49rAy0FDlyPpP.TransformationFactory)e).Tr8cEuqv8((AspectWeaverInstance)o);
+                return ((AspectWeaving.ConstructorImplementationTransformation)e).CreateTransformationInstance((AspectWeaverInstance)o);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             internal static void AddTransformation(object e, object o, object r)

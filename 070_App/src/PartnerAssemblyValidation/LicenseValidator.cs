@@ -15,6 +15,8 @@ namespace PartnerAssemblyValidation
   using Lanlafen.Aspects;
   using Lanlafen.Aspects.Weaver;
   using Lanlafen.Licensing;
+  using LicenseManagement;
+  using LicenseValidation;
 
   internal sealed partial class LicenseValidator
   {
@@ -52,22 +54,23 @@ namespace PartnerAssemblyValidation
         return true;
       if (IsPartnerReferencePresent())
         return true;
-      var candidate = new ReferenceCandidate(assemblyLocation);
-      var license = candidate.ReadLicense();
+      var candidate = new LicenseHandler(assemblyLocation);
+      var license = candidate.GetLicense();
       if (!IsLicenseCheckPassed(candidate, license))
         return false;
       if (!DemoCheckPassed(license))
         return false;
       // This is only reached after the license and demo checks both pass.
-      isCommunity = license.Type==LicenseType.Community;
+      isCommunity = license.LicenseType==LicenseType.Community;
+      PlugIn.CurrentLicense = license;
       return true;
     }
 
-    private bool IsLicenseCheckPassed([NotNull] ReferenceCandidate candidate, [NotNull] LicenseInfo license)
+    private bool IsLicenseCheckPassed([NotNull] LicenseHandler candidate, [NotNull] LicenseInfo license)
     {
       // The online check only runs for a license that is locally valid, and it can clear IsValid
       // through IsActive.
-      if (license.IsValid && candidate.RequiresOnlineCheck())
+      if (license.IsValid && candidate.IsCheckRequired())
         CheckOnline(candidate, license);
       if (license.IsValid)
         return true;
@@ -75,22 +78,22 @@ namespace PartnerAssemblyValidation
       return false;
     }
 
-    private void CheckOnline([NotNull] ReferenceCandidate candidate, [NotNull] LicenseInfo license)
+    private void CheckOnline([NotNull] LicenseHandler candidate, [NotNull] LicenseInfo license)
     {
-      // No key is sent when the license type is Invalid, but expiry, user name and company are
+      // No key is sent when the license type is Trial, but expiry, user name and company are
       // still sent.
-      string licenseKey = license.Type==LicenseType.Invalid ? null : candidate.GetLicenseKey();
-      var request = new LicenseVersioning.LicenseInfo(licenseKey, license.ExpireOn, candidate.UserName, candidate.Company);
+      string licenseKey = license.LicenseType==LicenseType.Trial ? null : candidate.GetLicenseCode();
+      var request = new LicenseVersioning.LicenseInfo(licenseKey, license.ExpirationDate, (string) candidate.AssemblyVersion, (string) candidate.ProductName);
       var result = (LicenseResults.LicenseCheckResult) ValidatorClientFactory.ValidateLicense(request);
       // A null result counts as confirmation: only an explicit false invalidates the candidate and
       // deactivates the license.
       bool? isValid = result.IsValid;
       if (isValid==false) {
-        candidate.Invalidate();
-        license.IsActive = false;
+        candidate.RemoveLicenseFile();
+        license.IsActivated = false;
       }
       else
-        candidate.Confirm();
+        candidate.MarkChecked();
     }
 
     private bool DemoCheckPassed([NotNull] LicenseInfo license)
@@ -107,8 +110,8 @@ namespace PartnerAssemblyValidation
       // The newest build date among the referenced components decides, so one recent component is
       // enough to reject an older license.
       DateTime latest = supportedAssemblyReferences.Select(reference => GetAssemblyBuildDate(reference.GetSystemAssembly())).Max();
-      if (license.ExpireOn < latest) {
-        HandleError(Strings.ExpiredVersion, license.ExpireOn.ToLongDateString(), Strings.UrlGetLastVersion);
+      if (license.ExpirationDate < latest) {
+        HandleError(Strings.ExpiredVersion, license.ExpirationDate.ToLongDateString(), Strings.UrlGetLastVersion);
         return false;
       }
       return true;

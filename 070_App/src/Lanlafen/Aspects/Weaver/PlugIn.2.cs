@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using PostSharp.Sdk;
@@ -25,6 +26,17 @@ namespace Lanlafen.Aspects.Weaver
   [LicenseProvider(typeof(ProductLicenseProvider))]
   public sealed class PlugIn: AspectWeaverPlugIn
   {
+    /// <summary>
+    /// The licence the validator accepted for this build; null when it read none (the project is the
+    /// vendor's own or references a partner's assembly). The transformations check its edition.
+    /// </summary>
+    internal static Lanlafen.Licensing.LicenseInfo CurrentLicense { get; set; }
+
+    /// <summary>
+    /// Licence messages already written in this run, so each is written once.
+    /// </summary>
+    internal static readonly List<string> ErrorMessages = new List<string>();
+
     [MethodImpl(MethodImplOptions.NoInlining)]
     protected override void Initialize()
     {
