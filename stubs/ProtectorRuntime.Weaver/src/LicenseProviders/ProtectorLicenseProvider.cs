@@ -20,7 +20,7 @@ namespace ProtectorRuntime
             if (granted)
                 return new ProtectorLicense(type.FullName);
             if (allowExceptions)
-                throw new LicenseException(type, instance);
+                throw instance == null ? new LicenseException(type) : new LicenseException(type, instance);
             return null;
         }
 
