@@ -3,8 +3,6 @@ using System.ComponentModel.DataAnnotations;
 using System.Threading;
 using System.Xml.Serialization;
 using Newtonsoft.Json;
-using Lanlafen.DORSANEX.Contracts.Common.Configuration.ExtendedTypeCustomization;
-using Lanlafen.DORSANEX.Contracts.Common.Configuration.TypeCustomization;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Lanlafen.DORSANEX.Contracts.Common;

@@ -51,5 +51,13 @@ namespace Lanlafen.DORSANEX.Contracts
             SecurityPolicies = newСonfigurationInfo .SecurityPolicies;
             base.Upgrade(newСonfigurationInfo);
         }
+
+        public CertificateInfo GetCertificateInfo() => CertificateInfo;
+
+        public System.Threading.Tasks.Task SetCertificateInfoAsync(CertificateInfo certificate, System.Threading.CancellationToken cancellationToken)
+        {
+            CertificateInfo = certificate;
+            return System.Threading.Tasks.Task.CompletedTask;
+        }
     }
 }

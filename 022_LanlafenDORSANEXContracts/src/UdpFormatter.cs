@@ -238,7 +238,7 @@ public static class UdpFormatter
     public static void Serialize(object? value, byte[] buffer, ref int offset)
     {
         if (value is null) {
-            buffer[offset++] = (byte) UdpValueType.Null;
+            buffer[offset++] = (byte) UdpValueType.None;
             return;
         }
         // Exceptions are sent as a TypeMask tag followed by two strings, the full type name and
@@ -262,7 +262,7 @@ public static class UdpFormatter
         // The tag is consumed before it is checked, so an unsupported tag still advances the
         // offset by one byte.
         var type = (UdpValueType)buffer[offset++];
-        if (type == UdpValueType.Null)
+        if (type == UdpValueType.None)
             return null;
         if (type == UdpValueType.TypeMask) {
             // Typed exception

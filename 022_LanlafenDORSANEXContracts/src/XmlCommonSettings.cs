@@ -25,4 +25,10 @@ public class XmlCommonSettings
 	/// </summary>
 	[XmlAttribute("language")]
 	public string Language { get; set; }
+
+	/// <summary>
+	/// Old activity flag of the driver, read from files written before it moved to the driver; absent means active.
+	/// </summary>
+	[XmlAttribute("isActive")]
+	public bool ObsoletIsActive { get; set; } = true;
 }

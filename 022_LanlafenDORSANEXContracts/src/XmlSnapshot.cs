@@ -1,6 +1,4 @@
 using System.Xml.Serialization;
-using Lanlafen.DORSANEX.Contracts.Common.Configuration.TypeCustomization;
-using Lanlafen.DORSANEX.Contracts.Common.Configuration.ExtendedTypeCustomization;
 using System;
 namespace Lanlafen.DORSANEX.Contracts;
 
