@@ -9,7 +9,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 /// <summary>
 /// Zero is None, so an unset or unknown stop kind deserializes as None.
 /// </summary>
-[Display(Name = "Вид останова", Description = "Перечисление. Вид останова, представлен в виде тайтл кейсов, примечание_ используется в тегме классификация останова")]
 [SwaggerSchema(Description = "Вид останова. Перечисление. Вид останова, представлен в виде тайтл кейсов, примечание_ используется в тегме классификация останова")]
 [DataContract]
 public enum DowntimeStopClass
