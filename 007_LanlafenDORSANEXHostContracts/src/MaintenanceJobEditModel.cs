@@ -14,4 +14,6 @@ public class MaintenanceJobEditModel
     /// Причина  обслуживания
     /// </summary>
     public string MaintenanceCause { get; set; }
+
+    public IdNameModel MaintenanceRuleVersion { get; set; }
 }

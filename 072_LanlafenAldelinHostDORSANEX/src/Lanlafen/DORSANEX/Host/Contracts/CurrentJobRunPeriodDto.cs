@@ -7,7 +7,7 @@ namespace Lanlafen.DORSANEX.Host.Contracts
     /// Every member is required, so the suspend reason and comment must also be set, even with
     /// null, when the period is not suspended.
     /// </summary>
-    [System.Text.Json.Serialization.JsonExcludeTypeInfo]
+    [JsonExcludeTypeInfo]
     public class CurrentJobRunPeriodDto
     {
         public required long Id { get; set; }

@@ -6,7 +6,7 @@ namespace Lanlafen.DORSANEX.Host.Contracts
     /// <summary>
     /// Describes common job card.
     /// </summary>
-    [System.Text.Json.Serialization.JsonExcludeTypeInfo()]
+    [JsonExcludeTypeInfo()]
     public class JobCardDto
     {
         public required long Id { get; set; }
@@ -71,7 +71,7 @@ namespace Lanlafen.DORSANEX.Host.Contracts
         public JobRunPeriodsDurationInfo RunPeriodsDuration { get; set; }
     }
 
-    [System.Text.Json.Serialization.JsonExcludeTypeInfo()]
+    [JsonExcludeTypeInfo()]
     public class JobCardMaintenanceDto
     {
         public required MaintenanceType Type { get; set; }
@@ -81,7 +81,7 @@ namespace Lanlafen.DORSANEX.Host.Contracts
         public required MaintenancePeriodMode Mode { get; set; }
     }
 
-    [System.Text.Json.Serialization.JsonExcludeTypeInfo()]
+    [JsonExcludeTypeInfo()]
     public class JobCardPoolInfoDto
     {
         public required long Id { get; set; }
@@ -93,7 +93,7 @@ namespace Lanlafen.DORSANEX.Host.Contracts
         public required long[] WorkCenterIds { get; set; }
     }
 
-    [System.Text.Json.Serialization.JsonExcludeTypeInfo()]
+    [JsonExcludeTypeInfo()]
     public class JobCardProductionDto
     {
         public required decimal PlannedCount { get; set; }
@@ -187,7 +187,7 @@ namespace Lanlafen.DORSANEX.Host.Contracts
         public string Link { get; set; }
     }
 
-    [System.Text.Json.Serialization.JsonExcludeTypeInfo()]
+    [JsonExcludeTypeInfo()]
     public class JobGridDto
     {
         public long Id { get; set; }
@@ -250,7 +250,7 @@ namespace Lanlafen.DORSANEX.Host.Contracts
         public DateTimeOffset? EndNotLaterThan { get; set; }
     }
 
-    [System.Text.Json.Serialization.JsonExcludeTypeInfo()]
+    [JsonExcludeTypeInfo()]
     public class JobHasDocumentationDto
     {
         public bool DesignDocumentation { get; set; }
@@ -262,7 +262,7 @@ namespace Lanlafen.DORSANEX.Host.Contracts
         public bool AdjustmentMap { get; set; }
     }
 
-    [System.Text.Json.Serialization.JsonExcludeTypeInfo]
+    [JsonExcludeTypeInfo]
     public class JobOperationRunSuspendReasonDto
     {
         public required long Id { get; set; }
@@ -285,7 +285,7 @@ namespace Lanlafen.DORSANEX.Host.Contracts
         public required DateTimeOffset PostponedAt { get; set; }
     }
 
-    [System.Text.Json.Serialization.JsonExcludeTypeInfo()]
+    [JsonExcludeTypeInfo()]
     public class JobRunPeriodsDurationInfo
     {
         public double Running { get; set; }
@@ -293,7 +293,7 @@ namespace Lanlafen.DORSANEX.Host.Contracts
         public double Suspended { get; set; }
     }
 
-    [System.Text.Json.Serialization.JsonExcludeTypeInfo()]
+    [JsonExcludeTypeInfo()]
     public class JobStateDto
     {
         public long Id { get; set; }
@@ -318,7 +318,7 @@ namespace Lanlafen.DORSANEX.Host.Contracts
         public int Progress { get; set; }
     }
 
-    [System.Text.Json.Serialization.JsonExcludeTypeInfo()]
+    [JsonExcludeTypeInfo()]
     public class JobTagDto
     {
         public required long Id { get; set; }
@@ -341,7 +341,7 @@ namespace Lanlafen.DORSANEX.Host.Contracts
         public required PersonnelInfoDto ApprovedBy { get; set; }
     }
 
-    [System.Text.Json.Serialization.JsonExcludeTypeInfo]
+    [JsonExcludeTypeInfo]
     public class JobUnderproductionReasonDto
     {
         public required long Id { get; set; }
