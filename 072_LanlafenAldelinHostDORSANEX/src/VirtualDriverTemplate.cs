@@ -394,8 +394,8 @@ namespace Lanlafen.DORSANEX.DriverManager
 						.Where(t => t != ToolMonitoringType.Disabled && monType.HasFlag(t)).ToArray();
 					var place = new XmlToolEvent {
 						PlaceNumber = placeId[i],
-						Number = int.Parse(dict[""TNum""]),
-						Ident = dict[""Ident""],
+						ToolNumber = int.Parse(dict[""TNum""]),
+						ToolId = dict[""Ident""],
 						State = int.Parse(dict[""State""]),
 						Edges = new XmlToolEdgeEvent[int.Parse(dict[""Edges""])],
 					};
