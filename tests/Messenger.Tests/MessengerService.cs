@@ -29,7 +29,28 @@ public sealed class MessengerService : IAsyncLifetime
 
     private readonly Action<IServiceCollection> configureServices;
     private WebApplicationFactory<DORSANEX.Messenger.Api.Program> factory;
-    private X509Certificate2 trustedCertificate;
+    /// <summary>
+    /// The Yandex client takes HTTPS only and builds its own HttpClient, so the stand-ins' one
+    /// certificate is trusted for this user while the tests run (once, before any handshake).
+    /// </summary>
+    private static readonly Lazy<X509Certificate2> YandexCertificate = new(() =>
+    {
+        var certificate = LoopbackServer.CreateCertificate();
+        var trusted = X509CertificateLoader.LoadCertificate(certificate.RawData);
+        using (var store = new X509Store(StoreName.Root, StoreLocation.CurrentUser))
+        {
+            store.Open(OpenFlags.ReadWrite);
+            store.Add(trusted);
+        }
+
+        AppDomain.CurrentDomain.ProcessExit += (_, _) =>
+        {
+            using var store = new X509Store(StoreName.Root, StoreLocation.CurrentUser);
+            store.Open(OpenFlags.ReadWrite);
+            store.Remove(trusted);
+        };
+        return certificate;
+    });
 
     public TelegramBotApiServer Telegram { get; private set; }
     public YandexBotApiServer Yandex { get; private set; }
@@ -51,19 +72,10 @@ public sealed class MessengerService : IAsyncLifetime
     public async Task InitializeAsync()
     {
         Telegram = await TelegramBotApiServer.StartAsync();
-        Yandex = await YandexBotApiServer.StartAsync();
+        Yandex = await YandexBotApiServer.StartAsync(certificate: YandexCertificate.Value);
         Sms = await SmsGatewayServer.StartAsync();
         Host = await HostApiServer.StartAsync();
         Smtp = new SmtpServer();
-
-        // The Yandex client takes HTTPS only and builds its own HttpClient: the stand-in's
-        // certificate is trusted for this user while the service runs.
-        trustedCertificate = X509CertificateLoader.LoadCertificate(Yandex.Certificate.RawData);
-        using (var store = new X509Store(StoreName.Root, StoreLocation.CurrentUser))
-        {
-            store.Open(OpenFlags.ReadWrite);
-            store.Add(trustedCertificate);
-        }
 
         factory = new WebApplicationFactory<DORSANEX.Messenger.Api.Program>().WithWebHostBuilder(builder =>
         {
@@ -167,13 +179,6 @@ public sealed class MessengerService : IAsyncLifetime
         Client?.Dispose();
         if (factory != null)
             await factory.DisposeAsync();
-        using (var store = new X509Store(StoreName.Root, StoreLocation.CurrentUser))
-        {
-            store.Open(OpenFlags.ReadWrite);
-            store.Remove(trustedCertificate);
-        }
-
-        trustedCertificate?.Dispose();
         Smtp?.Dispose();
         await Telegram.DisposeAsync();
         await Yandex.DisposeAsync();

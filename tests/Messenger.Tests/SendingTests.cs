@@ -112,7 +112,7 @@ public class SendingTests(MessengerService service) : IClassFixture<MessengerSer
 
         var result = await service.SendAsync(To(MessageTransportType.Yandex, "master@plant.test"), Report());
         var delivery = await service.DeliveredAsync(result.DeliveryResults.Single().Recipient.Id);
-        Assert.Equal((int)DeliveryStatus.Delivered, delivery.GetProperty("deliveryStatus").GetInt32());
+        Assert.True((int)DeliveryStatus.Delivered == delivery.GetProperty("deliveryStatus").GetInt32(), delivery.ToString());
 
         var sent = await MessengerService.RequestAsync(service.Yandex, x => x.Path == "/bot/v1/messages/sendText/");
         Assert.Equal(("OAuth yandex-token", "master@plant.test", "**Spindle stopped**\nMachine 7 is idle"),

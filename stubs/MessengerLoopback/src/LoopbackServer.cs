@@ -28,6 +28,7 @@ public sealed record RecordedFile(string FileName, string ContentType, byte[] Da
 public abstract class LoopbackServer : IAsyncDisposable
 {
     private WebApplication app;
+    private bool ownsCertificate;
 
     /// <summary>
     /// Every request the stand-in's API answered, in arrival order (control requests excluded).
@@ -44,11 +45,13 @@ public abstract class LoopbackServer : IAsyncDisposable
     protected abstract Task HandleAsync(HttpContext context, RecordedRequest request);
 
     /// <summary>
-    /// Listens on 127.0.0.1 (port 0: any free port). "GET /_requests" lists what was recorded.
+    /// Listens on 127.0.0.1 (port 0: any free port). "GET /_requests" lists what was recorded. An
+    /// HTTPS stand-in uses the certificate given, or makes one.
     /// </summary>
-    protected async Task StartAsync(int port, bool https)
+    protected async Task StartAsync(int port, bool https, X509Certificate2 certificate = null)
     {
-        Certificate = https ? CreateCertificate() : null;
+        Certificate = https ? certificate ?? CreateCertificate() : null;
+        ownsCertificate = certificate == null;
         var builder = WebApplication.CreateSlimBuilder();
         builder.Logging.SetMinimumLevel(LogLevel.Warning);
         builder.WebHost.ConfigureKestrel(k => k.Listen(IPAddress.Loopback, port, o =>
@@ -107,7 +110,7 @@ public abstract class LoopbackServer : IAsyncDisposable
         return new RecordedRequest(request.Method, request.Path, request.Headers.Authorization.ToString(), fields, files);
     }
 
-    private static X509Certificate2 CreateCertificate()
+    public static X509Certificate2 CreateCertificate()
     {
         using var key = RSA.Create(2048);
         var request = new CertificateRequest("CN=127.0.0.1", key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
@@ -128,7 +131,8 @@ public abstract class LoopbackServer : IAsyncDisposable
             await app.DisposeAsync();
         }
 
-        Certificate?.Dispose();
+        if (ownsCertificate)
+            Certificate?.Dispose();
         GC.SuppressFinalize(this);
     }
 }

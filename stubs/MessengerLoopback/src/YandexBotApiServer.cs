@@ -1,6 +1,7 @@
 // Loopback stand-in for the Yandex messenger bot API, over HTTPS with a self-signed certificate:
 // "POST /bot/v1/..." for self/update, messages/getUpdates, messages/sendText and messages/sendFile,
 // with "Authorization: OAuth <token>"; "POST /_updates" hands the bot an incoming update.
+using System.Security.Cryptography.X509Certificates;
 using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
@@ -13,10 +14,10 @@ public sealed class YandexBotApiServer : LoopbackServer
 
     public UpdateQueue Updates { get; } = new();
 
-    public static async Task<YandexBotApiServer> StartAsync(int port = 0)
+    public static async Task<YandexBotApiServer> StartAsync(int port = 0, X509Certificate2 certificate = null)
     {
         var server = new YandexBotApiServer();
-        await server.StartAsync(port, https: true);
+        await server.StartAsync(port, https: true, certificate);
         return server;
     }
 
