@@ -72,9 +72,6 @@ namespace Lanlafen.Orm
       return domain;
     }
 
-    public static Task<Domain> BuildAsync(DomainConfiguration configuration, CancellationToken token = default)
-      => Task.FromResult(Build(configuration));
-
     private void RunUpgrade()
     {
       var context = new UpgradeContext(Configuration);

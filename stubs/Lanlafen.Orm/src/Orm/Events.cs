@@ -89,20 +89,17 @@ namespace Lanlafen.Orm
     public Session Session { get; }
 
     public event EventHandler<TransactionEventArgs> TransactionOpening;
-    public event EventHandler<TransactionEventArgs> TransactionOpened;
-    public event EventHandler<TransactionEventArgs> TransactionCommitting;
     public event EventHandler<TransactionEventArgs> TransactionCommitted;
-    public event EventHandler<TransactionEventArgs> TransactionRollbacking;
     public event EventHandler<TransactionEventArgs> TransactionRollbacked;
     public event EventHandler<EventArgs> Disposing;
     public event EventHandler<EntityEventArgs> EntityCreated;
-    public event EventHandler<EntityEventArgs> EntityMaterialized;
     public event EventHandler<EntityEventArgs> EntityRemoving;
     public event EventHandler<EntityFieldValueSetCompletedEventArgs> EntityFieldValueSetCompleted;
     public event EventHandler<EntitySetItemEventArgs> EntitySetItemAdding;
     public event EventHandler<EntitySetItemEventArgs> EntitySetItemRemoving;
     public event EventHandler<EntitySetEventArgs> EntitySetClearing;
-#pragma warning disable CS0067 // no database commands run in memory
+#pragma warning disable CS0067 // nothing is materialized and no database commands run in memory
+    public event EventHandler<EntityEventArgs> EntityMaterialized;
     public event EventHandler<DbCommandEventArgs> DbCommandExecuting;
     public event EventHandler<DbCommandEventArgs> DbCommandExecuted;
 #pragma warning restore CS0067
@@ -113,10 +110,7 @@ namespace Lanlafen.Orm
     }
 
     internal void OnTransactionOpening(Transaction t) => TransactionOpening?.Invoke(this, new TransactionEventArgs(t));
-    internal void OnTransactionOpened(Transaction t) => TransactionOpened?.Invoke(this, new TransactionEventArgs(t));
-    internal void OnTransactionCommitting(Transaction t) => TransactionCommitting?.Invoke(this, new TransactionEventArgs(t));
     internal void OnTransactionCommitted(Transaction t) => TransactionCommitted?.Invoke(this, new TransactionEventArgs(t));
-    internal void OnTransactionRollbacking(Transaction t) => TransactionRollbacking?.Invoke(this, new TransactionEventArgs(t));
     internal void OnTransactionRollbacked(Transaction t) => TransactionRollbacked?.Invoke(this, new TransactionEventArgs(t));
     internal void OnDisposing() => Disposing?.Invoke(this, EventArgs.Empty);
     internal void OnEntityCreated(Entity e) => EntityCreated?.Invoke(this, new EntityEventArgs(e));

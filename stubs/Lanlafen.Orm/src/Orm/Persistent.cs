@@ -55,11 +55,9 @@ namespace Lanlafen.Orm
 
     public object GetFieldValue(Model.FieldInfo field)
     {
-      OnGettingFieldValue(field);
       var value = field.GetRaw(this);
       if (value is Entity target)
         target.Touch();
-      OnGetFieldValue(field, value);
       return value;
     }
 
@@ -74,7 +72,6 @@ namespace Lanlafen.Orm
     public void SetFieldValue(Model.FieldInfo field, object value)
     {
       var oldValue = field.GetRaw(this);
-      OnSettingFieldValue(field, value);
       Exception error = null;
       try {
         Runtime.SetField(this, field, value);
@@ -88,18 +85,6 @@ namespace Lanlafen.Orm
         if (this is Entity entity)
           entity.Session?.RaiseFieldValueSetCompleted(entity, field, oldValue, value, error);
       }
-    }
-
-    protected virtual void OnGettingFieldValue(Model.FieldInfo field)
-    {
-    }
-
-    protected virtual void OnGetFieldValue(Model.FieldInfo field, object value)
-    {
-    }
-
-    protected virtual void OnSettingFieldValue(Model.FieldInfo field, object value)
-    {
     }
 
     protected virtual void OnSetFieldValue(Model.FieldInfo field, object oldValue, object newValue)
@@ -118,11 +103,9 @@ namespace Lanlafen.Orm
       CompleteInitialization();
     }
 
+    /// <summary>Woven constructors report a failure here before rethrowing it; nothing is left to undo in memory.</summary>
     protected void InitializationError(Type ctorType, Exception error)
     {
-      if (ctorType != GetType())
-        return;
-      OnInitializationError(error);
     }
 
     internal void CompleteInitialization()
@@ -131,10 +114,6 @@ namespace Lanlafen.Orm
     }
 
     protected virtual void OnInitialize()
-    {
-    }
-
-    protected virtual void OnInitializationError(Exception error)
     {
     }
 
@@ -186,7 +165,7 @@ namespace Lanlafen.Orm
 
     public bool IsRemoved { get; internal set; }
 
-    public PersistenceState PersistenceState { get; internal set; }
+    internal PersistenceState PersistenceState { get; set; }
 
     internal bool IsRegistered { get; set; }
 
@@ -245,7 +224,7 @@ namespace Lanlafen.Orm
     public override string ToString() => Key?.ToString() ?? GetType().Name;
   }
 
-  public enum PersistenceState
+  internal enum PersistenceState
   {
     Synchronized = 0,
     New = 1,
@@ -255,7 +234,6 @@ namespace Lanlafen.Orm
 
   public enum LockMode
   {
-    Shared = 0,
     Exclusive = 1,
     Update = 2,
   }
@@ -263,8 +241,6 @@ namespace Lanlafen.Orm
   public enum LockBehavior
   {
     Wait = 0,
-    ThrowIfLocked = 1,
-    Skip = 2,
   }
 
   /// <summary>A value object stored inside an entity field.</summary>
@@ -286,8 +262,6 @@ namespace Lanlafen.Orm
     public Type Hierarchy { get; }
 
     public long Value { get; }
-
-    public TypeInfo TypeReference => TypeInfo.GetTypeInfo(Hierarchy);
 
     internal Key(Type hierarchy, long value)
     {

@@ -44,13 +44,11 @@ namespace Lanlafen.Orm.Configuration
     Recreate = 2,
     Perform = 3,
     PerformSafely = 4,
-    Skip = 5,
   }
 
   [Flags]
   public enum SessionOptions
   {
-    None = 0,
     Default = 1,
     ServerProfile = 2,
     ClientProfile = 4,
@@ -66,9 +64,7 @@ namespace Lanlafen.Orm.Configuration
   public enum ReaderPreloadingPolicy
   {
     Default = 0,
-    Auto = 1,
     NoLazyLoading = 2,
-    Always = 3,
   }
 
   public class DomainConfiguration

@@ -46,9 +46,7 @@ namespace Lanlafen.Orm.Reprocessing
 
     public static readonly HandleReprocessableExceptionStrategy InstanceWithInfiniteAttempts = new HandleReprocessableExceptionStrategy { Attempts = int.MaxValue };
 
-    public int Attempts { get; set; } = 5;
-
-    public event EventHandler<ExecuteErrorEventArgs> Error;
+    private int Attempts { get; init; } = 5;
 
     public T Execute<T>(ExecutionContext<T> context)
     {
@@ -84,12 +82,8 @@ namespace Lanlafen.Orm.Reprocessing
     protected virtual bool HandleException(ExecuteErrorEventArgs eventArgs)
       => eventArgs.Exception is ReprocessableException && OnError(eventArgs);
 
-    /// <summary>Raises Error and says to run again.</summary>
-    protected virtual bool OnError(ExecuteErrorEventArgs eventArgs)
-    {
-      Error?.Invoke(this, eventArgs);
-      return true;
-    }
+    /// <summary>Says to run again.</summary>
+    protected virtual bool OnError(ExecuteErrorEventArgs eventArgs) => true;
   }
 
   /// <summary>What Domain.WithStrategy and its chain set up before Execute.</summary>

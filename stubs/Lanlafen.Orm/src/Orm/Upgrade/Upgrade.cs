@@ -79,7 +79,7 @@ namespace Lanlafen.Orm.Upgrade
 
     public UpgradeStage Stage => UpgradeStage.Final;
 
-    public ISet<UpgradeHint> Hints { get; } = new HashSet<UpgradeHint>();
+    internal ISet<UpgradeHint> Hints { get; } = new HashSet<UpgradeHint>();
 
     /// <summary>The model stored by an earlier run; the in-memory store never has one.</summary>
     public Model.Stored.StoredDomainModel ExtractedDomainModel => null;
