@@ -62,7 +62,9 @@ public static class WebApplicationBuilderExtensions
     builder.Services.AddTransient<IOptionsProvider<DORSANEX.Core.Gateway.GatewayOptions>, GatewaySecurityTokenProvider>();
     builder.Services.AddSingleton<WebSocketService>();
 
-    builder.Services.AddMvc();
+    // The descriptor goes out with Newtonsoft.Json, as in the other services: the host reads the
+    // derived route properties (IsSocket, HttpMethods) from it.
+    builder.Services.AddMvc().AddNewtonsoftJson();
     builder.Services.AddDorsanexSwagger(new OpenApiInfo() { Title = "VNC", Version = typeof(Program).Assembly.GetName().Version.ToString() });
 
     builder.Services.AddDorsanexLocalization();
