@@ -5,7 +5,7 @@ namespace Lanlafen.DORSANEX.Core.Startup;
 
 public static class PersistedAppSettingsJsonConfigurationExtensions
 {
-    public static void AddPersistedAppSettingsJson(this ConfigurationManager configuration, string configDir)
+    public static IConfigurationBuilder AddPersistedAppSettingsJson(this ConfigurationManager configuration, string configDir)
     {
         var jsonPath = Path.Combine(configDir, "appsettings.json");
         if (!File.Exists(jsonPath))
@@ -14,7 +14,7 @@ public static class PersistedAppSettingsJsonConfigurationExtensions
             File.WriteAllText(jsonPath, "{}");
         }
 
-        configuration.AddJsonFile(jsonPath, true, true);
+        return configuration.AddJsonFile(jsonPath, true, true);
     }
 
 }
