@@ -1,4 +1,5 @@
 using DORSANEX.Core.DO;
+using DORSANEX.Core.Microservice.Options;
 
 namespace DORSANEX.Audit.Options;
 

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Threading;
 using System.Collections.Concurrent;
+using DORSANEX.Core.Contracts;
 using DORSANEX.Core.DependencyInjection;
 using DORSANEX.Core.Services;
 
@@ -12,6 +13,7 @@ namespace DORSANEX.Audit.Services;
 /// at a time; reads are passed straight through without locking.
 /// </summary>
 public abstract class BaseThreadSafeEntityService<T> : IThreadSafeEntityService<T>, IEntityService<T>
+    where T : IIdContainer
 {
     private readonly IInScopeExecutor<IEntityService<T>> executor;
     private readonly IEntityService<T> entityService;

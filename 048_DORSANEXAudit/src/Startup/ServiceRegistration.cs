@@ -8,19 +8,17 @@ using DORSANEX.Audit.Mappings;
 using DORSANEX.Audit.Options;
 using DORSANEX.Audit.Services;
 using DORSANEX.Core.Cleaning;
-using DORSANEX.Core.Cleaning.Startup;
 using DORSANEX.Core.Configuration;
 using DORSANEX.Core.DependencyInjection;
 using DORSANEX.Core.DO;
-using DORSANEX.Core.DO.Startup;
 using DORSANEX.Core.Localization;
-using DORSANEX.Core.Localization.Configuration;
 using DORSANEX.Core.MessageQueues.RabbitMQ;
 using DORSANEX.Core.Microservice;
 using DORSANEX.Core.Microservice.Descriptors;
 using DORSANEX.Core.Microservice.Logging;
+using DORSANEX.Core.Microservice.Options;
 using DORSANEX.Core.Microservice.Startup;
-using DORSANEX.Core.RequestProcessing.RequestFilters.EnsureIsAuthenticated;
+using DORSANEX.Core.Services;
 using DORSANEX.Core.TaskSchedule;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
@@ -132,6 +130,7 @@ namespace DORSANEX.Audit.Startup
             builder.Services.AddScoped<ISaveService<UserActionModel>, UserActionService>();
             builder.Services.AddScoped<ISaveService<SecurityAuditActionModel>, SecurityAuditService>();
             builder.Services.AddScoped<ISaveService<UserSessionRecordModel>, UserSessionRecordService>();
+            builder.Services.AddScoped<IEntityService<UserSessionRecordModel>, UserSessionRecordService>();
             // Sessions are saved through the thread-safe service; the listener resolves this
             // interface for the session queue.
             builder.Services.AddScoped<IThreadSafeSaveService<UserSessionRecordModel>, ThreadSafeUserSessionService>();
