@@ -7,7 +7,6 @@ using Lanlafen.Core;
 using System.Reflection;
 using DORSANEX.Core.Contracts;
 using System.Linq;
-using PropertyAttribute = Lanlafen.Orm.Weaving.PropertyAttribute;
 using Lanlafen.Aldelin.Host.Security;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX

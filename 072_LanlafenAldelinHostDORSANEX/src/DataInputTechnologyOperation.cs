@@ -10,7 +10,6 @@ using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.DORSANEX.Host.Contracts;
 using FieldAttribute = Lanlafen.Orm.FieldAttribute;
 using HierarchyRootAttribute = Lanlafen.Orm.HierarchyRootAttribute;
-using KeyGeneratorAttribute = Lanlafen.Orm.KeyGeneratorAttribute;
 namespace Lanlafen.Aldelin.Host.DORSANEX {
 
   [TitleAttribute("title_dataInputTechnologyOperation")]

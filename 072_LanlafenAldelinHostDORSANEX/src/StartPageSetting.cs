@@ -8,7 +8,6 @@ using Lanlafen.Core;
 using Lanlafen.Orm.Weaving;
 using FieldAttribute = Lanlafen.Orm.FieldAttribute;
 using HierarchyRootAttribute = Lanlafen.Orm.HierarchyRootAttribute;
-using KeyGeneratorAttribute = Lanlafen.Orm.KeyGeneratorAttribute;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Aldelin.Host.Security;
 namespace Lanlafen.Aldelin.Host.DORSANEX {

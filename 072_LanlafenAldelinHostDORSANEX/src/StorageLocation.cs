@@ -10,7 +10,6 @@ using Lanlafen.Orm.Validation;
 using Lanlafen.Aldelin.Host.Base;
 using FieldAttribute = Lanlafen.Orm.FieldAttribute;
 using HierarchyRootAttribute = Lanlafen.Orm.HierarchyRootAttribute;
-using KeyGeneratorAttribute = Lanlafen.Orm.KeyGeneratorAttribute;
 namespace Lanlafen.Aldelin.Host.DORSANEX {
   /// <summary>
   /// A location is the lowest level and always belongs to a storage unit, which validation

@@ -10,7 +10,6 @@ using Lanlafen.Orm.Validation;
 using Lanlafen.Aldelin.Host.Base;
 using FieldAttribute = Lanlafen.Orm.FieldAttribute;
 using HierarchyRootAttribute = Lanlafen.Orm.HierarchyRootAttribute;
-using KeyGeneratorAttribute = Lanlafen.Orm.KeyGeneratorAttribute;
 namespace Lanlafen.Aldelin.Host.DORSANEX {
   /// <summary>
   /// Middle level: every unit belongs to one zone and owns its locations.
