@@ -28,6 +28,15 @@ public static class ResourceManager
     {
         return GetString(name, []);
     }
+
+    /// <summary>
+    /// An enum member's key is its type name and member name, each with a lowercase first letter,
+    /// joined by an underscore: JobStatus.New is looked up as "jobStatus_new".
+    /// </summary>
+    public static string GetString(Type type, string name)
+    {
+        return GetString($"{char.ToLowerInvariant(type.Name[0])}{type.Name[1..]}_{char.ToLowerInvariant(name[0])}{name[1..]}");
+    }
     
     public static string NormalizeString(string str)
     {

@@ -1,5 +1,5 @@
 using Microsoft.Extensions.Logging;
-using System.Transactions;
+using IsolationLevel = System.Transactions.IsolationLevel;
 using Lanlafen.Orm;
 using Lanlafen.Orm.Reprocessing;
 

@@ -8,13 +8,13 @@ public enum TransactionMode
   /// <summary>
   /// Транзакционное выполнение операции.
   /// </summary>
-  Transactionally,
+  Normal,
   /// <summary>
   /// Без транзакции.
   /// </summary>
-  NonTransactionally,
+  NonTransactional,
   /// <summary>
   /// Транзакционное выполнение операции с возможностью ее перезапуска.
   /// </summary>
-  TransactionallyWithReprocessing
+  TransactionalWithReprocessing
 }
