@@ -1,5 +1,4 @@
 using System.Linq;
-using Lanlafen.Aldelin.Host.Security.Models;
 
 namespace Lanlafen.Aldelin.Host.Security;
 

@@ -286,6 +286,6 @@ namespace Lanlafen.Aldelin.Host.Security
         /// </summary>
         /// <param name="validation">Validation of the settings.</param>
         /// <returns>Return <see cref="SecurityService"/> configuration service.</returns>
-        ISecurityServiceFluentRegistration WithValidation(DORSANEX.Core.Settings.ISettingValidation validation);
+        ISecurityServiceFluentRegistration WithValidation(global::DORSANEX.Core.Settings.ISettingValidation validation);
     }
 }

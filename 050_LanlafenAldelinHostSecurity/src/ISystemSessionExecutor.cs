@@ -15,7 +15,7 @@ namespace Lanlafen.Aldelin.Host.Security
         /// <param name="action">The action.</param>
         /// <param name="mode">The transaction mode.</param>
         /// <param name="failureHandlingStrategy">The strategy for handling transactions failure.</param>
-        void Execute(Action action, TransactionMode mode = TransactionMode.AlwaysNew, HandleReprocessableExceptionStrategy? failureHandlingStrategy = null);
+        void Execute(Action action, TransactionMode mode = TransactionMode.Normal, HandleReprocessableExceptionStrategy? failureHandlingStrategy = null);
 
         /// <summary>
         ///  Execute operation with returning result.
@@ -25,7 +25,7 @@ namespace Lanlafen.Aldelin.Host.Security
         /// <param name="mode">The transaction mode.</param>
         /// <param name="failureHandlingStrategy">The strategy for handling transactions failure.</param>
         /// <returns></returns>
-        TResult Execute<TResult>(Func<TResult> action, TransactionMode mode = TransactionMode.AlwaysNew, HandleReprocessableExceptionStrategy? failureHandlingStrategy = null);
+        TResult Execute<TResult>(Func<TResult> action, TransactionMode mode = TransactionMode.Normal, HandleReprocessableExceptionStrategy? failureHandlingStrategy = null);
 
         /// <summary>
         /// Execute action operation without returning any result.
@@ -33,7 +33,7 @@ namespace Lanlafen.Aldelin.Host.Security
         /// <param name="action">The action.</param>
         /// <param name="mode">The transaction mode.</param>
         /// <param name="failureHandlingStrategy">The strategy for handling transactions failure.</param>
-        Task ExecuteAsync(Func<Task> action, TransactionMode mode = TransactionMode.AlwaysNew, HandleReprocessableExceptionStrategy? failureHandlingStrategy = null);
+        Task ExecuteAsync(Func<Task> action, TransactionMode mode = TransactionMode.Normal, HandleReprocessableExceptionStrategy? failureHandlingStrategy = null);
 
         /// <summary>
         /// Execute operation with returning result.
@@ -42,7 +42,7 @@ namespace Lanlafen.Aldelin.Host.Security
         /// <param name="action">The action.</param>
         /// <param name="mode">The transaction mode.</param>
         /// <param name="failureHandlingStrategy">The strategy for handling transactions failure.</param>
-        Task<TResult> ExecuteAsync<TResult>(Func<Task<TResult>> action, TransactionMode mode = TransactionMode.AlwaysNew, HandleReprocessableExceptionStrategy? failureHandlingStrategy = null);
+        Task<TResult> ExecuteAsync<TResult>(Func<Task<TResult>> action, TransactionMode mode = TransactionMode.Normal, HandleReprocessableExceptionStrategy? failureHandlingStrategy = null);
 
     }
 }

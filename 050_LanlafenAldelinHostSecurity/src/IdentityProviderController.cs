@@ -1,6 +1,6 @@
 namespace Lanlafen.Aldelin.Host.Security;
 
-using DORSANEX.Core.Grid;
+using global::DORSANEX.Core.Grid;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 

@@ -25,13 +25,13 @@ public class LoginValidator : ILoginValidator
         // rejects.
         if (login.Length < lengthRequired)
         {
-            throw new LoginValidationException(localizer.Translate(x => x.strLoginTooShort, lengthRequired));
+            throw new LoginValidationException(localizer.Translate(LocalizationResources.strLoginTooShort, lengthRequired));
         }
     
         var userWithSameLogin = securityService.GetFormLoginByLoginName(login);
         if (userWithSameLogin is not null)
         {
-            throw new LoginValidationException(localizer.Translate(x => x.strLoginInUse, login, userWithSameLogin.User.DisplayName));
+            throw new LoginValidationException(localizer.Translate(LocalizationResources.strLoginInUse, login, userWithSameLogin.User.DisplayName));
         }
     }
 }

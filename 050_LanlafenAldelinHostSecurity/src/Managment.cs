@@ -1,22 +1,14 @@
 using DORSANEX.Audit.Common;
-using DORSANEX.Core.DO.AuditLog.Service;
-using DORSANEX.Core.DO.ObjectState;
 using DORSANEX.Core.Localization;
-using DORSANEX.Core.Contracts.Security.Account;
 using DORSANEX.Core.Grid;
 using DORSANEX.Core.Security;
-using DORSANEX.Core.Security.Settings;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Security.Claims;
-using Lanlafen.DORSANEX.Host.Contracts.Daemons;
 using Lanlafen.Aldelin.Host.Base;
-using Lanlafen.Aldelin.Host.Security.Users;
-using Lanlafen.DORSANEX.Host.Contracts.Service;
-using Lanlafen.Aldelin.Host.Security.SecurityService;
 using Lanlafen.Orm;
 
 namespace Lanlafen.Aldelin.Host.Security

@@ -5,7 +5,7 @@ using System.Linq;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 
-using DORSANEX.Core.Security;
+using global::DORSANEX.Core.Security;
 
 using Lanlafen.Aldelin.Host.Security;
 

@@ -37,7 +37,7 @@ public class PasswordValidator
     {
         if (password == null)
         {
-            throw new ArgumentNullException(nameof(password), localizer.Translate(x => x.exPasswordIsNotDefined));
+            throw new ArgumentNullException(nameof(password), localizer.Translate(LocalizationResources.exPasswordIsNotDefined));
         }
 
         var errors = new List<string>();
@@ -47,7 +47,7 @@ public class PasswordValidator
         // 0 disables only the length part.
         if (string.IsNullOrWhiteSpace(password) || (minLengthAllowed > 0 && password.Length < minLengthAllowed))
         {
-            errors.Add(localizer.Translate(x => x.strPasswordTooShort, minLengthAllowed));
+            errors.Add(localizer.Translate(LocalizationResources.strPasswordTooShort, minLengthAllowed));
         }
 
         if (permissionService.GetValue<bool>("BF44D1DC-F7BB-4D9A-BB40-63C3E176D467"))
@@ -56,7 +56,7 @@ public class PasswordValidator
             // empty password.
             if (password.All(char.IsLetterOrDigit))
             {
-                errors.Add(localizer.Translate(x => x.strPasswordRequireNonLetterOrDigit));
+                errors.Add(localizer.Translate(LocalizationResources.strPasswordRequireNonLetterOrDigit));
             }
         }
 
@@ -64,7 +64,7 @@ public class PasswordValidator
         {
             if (password.All(c => !char.IsDigit(c)))
             {
-                errors.Add(localizer.Translate(x => x.strPasswordRequireDigit));
+                errors.Add(localizer.Translate(LocalizationResources.strPasswordRequireDigit));
             }
         }
 
@@ -72,7 +72,7 @@ public class PasswordValidator
         {
             if (password.All(c => !char.IsLower(c)))
             {
-                errors.Add(localizer.Translate(x => x.strPasswordRequireLower));
+                errors.Add(localizer.Translate(LocalizationResources.strPasswordRequireLower));
             }
         }
 
@@ -80,7 +80,7 @@ public class PasswordValidator
         {
             if (password.All(c => !char.IsUpper(c)))
             {
-                errors.Add(localizer.Translate(x => x.strPasswordRequireUpper));
+                errors.Add(localizer.Translate(LocalizationResources.strPasswordRequireUpper));
             }
         }
 

@@ -4,11 +4,10 @@ namespace Lanlafen.Aldelin.Host.Security
     using System.Collections.Concurrent;
     using System.Collections.Generic;
     using System.Linq;
-    using DORSANEX.Core.Localization;
+    using global::DORSANEX.Core.Localization;
     using Microsoft.AspNetCore.Identity;
     using Microsoft.IdentityModel.Tokens;
     using Lanlafen.Orm;
-    using Lanlafen.Orm.Tracking;
     using Lanlafen.DORSANEX.Host.Contracts;
     using Lanlafen.Aldelin.Host.Base;
 
@@ -208,7 +207,7 @@ namespace Lanlafen.Aldelin.Host.Security
             var formLogin = Query.Single<FormLogin>(loginId);
             var hasher = new PasswordHasher<string>(null);
             var newPassword = hasher.HashPassword(formLogin.Login, passwordToHash);
-            formLogin.Update(newPassword, DateTimeOffset.Now);
+            formLogin.Update(newPassword, DateTimeOffset.Now, formLogin.PasswordMustBeChanged);
         }
 
         /// <summary>
@@ -402,6 +401,15 @@ namespace Lanlafen.Aldelin.Host.Security
             this.userStore.Invalidate();
         }
 
+        /// <summary>
+        /// Grants to the subjects that carry one of the SIDs; a SID no subject has is passed over.
+        /// </summary>
+        public void Grant(string permissionId, params string[] sids)
+        {
+            var permission = GetPermission<SubjectPermission>(permissionId);
+            Grant(permission, sids == null ? null : Query.All<Subject>().Where(s => sids.Contains(s.SID)).ToArray());
+        }
+
         public void Revoke(string permissionId, string subjectId)
         {
             var permission = GetPermission<SubjectPermission>(permissionId);
@@ -490,7 +498,7 @@ namespace Lanlafen.Aldelin.Host.Security
         {
             var user = this.userFactory.CreateUser(model, Guid.NewGuid().ToString(), userStore.GetUsersQuery<User>(false));
 
-            var subjectPermission = this.GetPermission<SubjectPermission>("31BFC457-E8EB-4E4C-9133-B62AC973E215");
+            var subjectPermission = GetPermission<SubjectPermission>("31BFC457-E8EB-4E4C-9133-B62AC973E215");
             foreach (var subject in subjectPermission.Subjects)
             {
                 if (subject is Group group)

@@ -1,4 +1,3 @@
-using Lanlafen.Aldelin.Host.Security.Model;
 
 namespace Lanlafen.Aldelin.Host.Security
 {

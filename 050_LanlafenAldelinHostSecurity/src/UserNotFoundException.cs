@@ -1,6 +1,6 @@
 namespace Lanlafen.Aldelin.Host.Security;
 
-using DORSANEX.Core.Exceptions;
+using global::DORSANEX.Core.Exceptions;
 
 /// <summary>
 /// Raised as a business error, so the identifier appears in the message text.

@@ -50,12 +50,12 @@ public sealed class UserStore : IUserStore
 
     public T GetUser<T>(long id, bool includeDeleted = false) where T : User
     {
-        return TryGetUser(id, out T? user, includeDeleted) ? user : throw new InvalidOperationException(localizationService.Translate(x => x.userNotFound));
+        return TryGetUser(id, out T? user, includeDeleted) ? user : throw new InvalidOperationException(localizationService.Translate(LocalizationResources.userNotFound));
     }
 
     public T GetUserBySid<T>(string userSid, bool includeDeleted = false) where T : User
     {
-        return TryGetUserBySid(userSid, out T? user, includeDeleted) ? user : throw new InvalidOperationException(localizationService.Translate(x => x.user0NotFound, userSid));
+        return TryGetUserBySid(userSid, out T? user, includeDeleted) ? user : throw new InvalidOperationException(localizationService.Translate(LocalizationResources.user0NotFound, userSid));
     }
 
     public bool TryGetUserInfo(long id, [NotNullWhen(true)] out UserInfo? userInfo, bool includeDeleted = false, Session? externalSession = null)
@@ -93,12 +93,12 @@ public sealed class UserStore : IUserStore
 
     public UserInfo GetUserInfo(long id, bool includeDeleted = false, Session? externalSession = null)
     {
-        return TryGetUserInfo(id, out var userInfo, includeDeleted, externalSession) ? userInfo : throw new InvalidOperationException(localizationService.Translate(x => x.userNotFound));
+        return TryGetUserInfo(id, out var userInfo, includeDeleted, externalSession) ? userInfo : throw new InvalidOperationException(localizationService.Translate(LocalizationResources.userNotFound));
     }
 
     public UserInfo GetUserInfoBySid(string userSid, bool includeDeleted = false, Session? externalSession = null)
     {
-        return TryGetUserInfoBySid(userSid, out var userInfo, includeDeleted, externalSession) ? userInfo : throw new InvalidOperationException(localizationService.Translate(x => x.user0NotFound, userSid));
+        return TryGetUserInfoBySid(userSid, out var userInfo, includeDeleted, externalSession) ? userInfo : throw new InvalidOperationException(localizationService.Translate(LocalizationResources.user0NotFound, userSid));
     }
 
     /// <summary>

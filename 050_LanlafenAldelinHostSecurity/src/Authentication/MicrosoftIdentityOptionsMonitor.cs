@@ -11,7 +11,6 @@ using Microsoft.Identity.Web.Resource;
 using Microsoft.IdentityModel.Tokens;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Aldelin.Host.Security.IdentityProviders;
-using Lanlafen.Aldelin.Host.Security.Models;
 
 namespace Lanlafen.Aldelin.Host.Security.Authentication;
 

@@ -1,6 +1,5 @@
 using System.Linq.Expressions;
 using DORSANEX.Core;
-using DORSANEX.Core.Contracts.Services;
 using DORSANEX.Core.Grid;
 using DORSANEX.Core.Localization;
 using DORSANEX.Core.Services;
