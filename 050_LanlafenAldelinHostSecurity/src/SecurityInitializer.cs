@@ -1,5 +1,6 @@
 using DORSANEX.Core.Localization;
 using DORSANEX.Core.Settings;
+using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Aldelin.Host.Security.IdentityProviders;
 
@@ -37,6 +38,98 @@ namespace Lanlafen.Aldelin.Host.Security
       this.securitySigningKeyProvider = securitySigningKeyProvider;
       this.applicationUidProvider = applicationUidProvider;
       this.identityProviderService = identityProviderService;
+    }
+
+    /// <summary>
+    /// Ensures the Administrators and Users groups and registers the sign-in, password and
+    /// directory settings and the security permissions with their defaults; what is already
+    /// stored keeps its value and its grants. Runs inside the caller's session and transaction.
+    /// </summary>
+    public void EnsureSubjectPermission()
+    {
+      if (Query.All<Group>().SingleOrDefault(g => g.SID == Group.Administrators) == null)
+      {
+        new Group(Group.Administrators)
+        {
+          Name = localizer.Translate("administratorsGroupName")
+        };
+      }
+
+      if (Query.All<Group>().SingleOrDefault(g => g.SID == Group.Users) == null)
+      {
+        new Group(Group.Users)
+        {
+          Name = localizer.Translate("usersGroupName")
+        };
+      }
+
+      // Forms sign-in is on by default, so a new system can be entered with a login and password.
+      securityWrapper.AddGroup("8E9ACF08-9279-475D-BEBA-A4A02E5F816C",
+          () => localizer.Translate("menuGroupEntrance"))
+        .AddSettingsDefaultValue(SystemPermission.FormsAuthenticationEnabled,
+          () => localizer.Translate("formsAuthenticationEnabled"), true)
+        .AddSettingsDefaultValue(SystemPermission.WindowsAuthenticationEnabled,
+          () => localizer.Translate("windowsAuthenticationEnabled"), false)
+        .AddSettingsDefaultValue(SystemPermission.BarcodeAuthEnabled,
+          () => localizer.Translate("barcodeAuthEnabled"), false)
+        .AddSettingsDefaultValue(SystemPermission.LoginMinLength,
+          () => localizer.Translate("loginMinLength"), 0L);
+
+      // Zero length and zero days switch the length and age checks off.
+      securityWrapper.AddGroup("9E7DE2A5-09E9-4047-BB91-077FD2A5296C",
+          () => localizer.Translate("menuGroupPasswords"))
+        .AddSettingsDefaultValue(SystemPermission.PasswordMinLength,
+          () => localizer.Translate("passwordMinLength"), 0L)
+        .AddSettingsDefaultValue(SystemPermission.PasswordNumsRequered,
+          () => localizer.Translate("passwordNumsRequered"), false)
+        .AddSettingsDefaultValue(SystemPermission.PasswordLowerCaseRequered,
+          () => localizer.Translate("passwordLowerCaseRequered"), false)
+        .AddSettingsDefaultValue(SystemPermission.PasswordUpperCaseRequered,
+          () => localizer.Translate("passwordUpperCaseRequered"), false)
+        .AddSettingsDefaultValue(SystemPermission.PasswordOtherRequered,
+          () => localizer.Translate("passwordOtherRequered"), false)
+        .AddSettingsDefaultValue(SystemPermission.PasswordExpiredAt,
+          () => localizer.Translate("passwordExpiredAt"), 0L);
+
+      securityWrapper.AddGroup("2CC28AD7-221E-4234-BA20-4D13E8325F23",
+          () => localizer.Translate("activeDirectory"))
+        .AddSettingsDefaultValue(SystemPermission.ActiveDirectory,
+          () => localizer.Translate("activeDirectory"), string.Empty)
+        .AddSettingsDefaultValue(SystemPermission.ActiveDirectoryServer,
+          () => localizer.Translate("activeDirectoryServer"), string.Empty)
+        .AddSettingsDefaultValue(SystemPermission.ActiveDirectoryUser,
+          () => localizer.Translate("activeDirectoryUser"), string.Empty)
+        .AddSettingsSecretValue(SystemPermission.ActiveDirectoryPassword,
+          () => localizer.Translate("activeDirectoryPassword"), string.Empty)
+        .AddSettingsDefaultValue(SystemPermission.ActiveDirectoryUseSSL,
+          () => localizer.Translate("activeDirectoryUseSSL"), false);
+
+      // The security permissions go to the Administrators group; new users join the groups that
+      // hold DefaultGroupsFroNewUser, the Users group at first.
+      securityWrapper.AddGroup("3E348DF6-BE92-4114-8E8F-6EE1F81E58DC",
+          () => localizer.Translate("menuGroupSecurity"))
+        .AddDefaultPermission(SubjectPermission.ViewSecurity,
+          () => localizer.Translate("viewSecurity"), Group.Administrators)
+        .AddDefaultPermission(SubjectPermission.CreateUser,
+          () => localizer.Translate("createUser"), Group.Administrators)
+        .AddDefaultPermission(SubjectPermission.EditUser,
+          () => localizer.Translate("editUser"), Group.Administrators)
+        .AddDefaultPermission(SubjectPermission.DropUser,
+          () => localizer.Translate("dropUser"), Group.Administrators)
+        .AddDefaultPermission(SubjectPermission.CreateGroup,
+          () => localizer.Translate("createGroup"), Group.Administrators)
+        .AddDefaultPermission(SubjectPermission.EditGroup,
+          () => localizer.Translate("editGroup"), Group.Administrators)
+        .AddDefaultPermission(SubjectPermission.DropGroup,
+          () => localizer.Translate("dropGroup"), Group.Administrators)
+        .AddDefaultPermission(SubjectPermission.GrantRevoke,
+          () => localizer.Translate("grantRevoke"), Group.Administrators)
+        .AddDefaultPermission(SubjectPermission.Inheritance,
+          () => localizer.Translate("inheritance"), Group.Administrators)
+        .AddDefaultPermission(SubjectPermission.SetUserPassword,
+          () => localizer.Translate("setUserPassword"), Group.Administrators)
+        .AddDefaultPermission(SubjectPermission.DefaultGroupsFroNewUser,
+          () => localizer.Translate("defaultGroupsForNewUser"), Group.Users);
     }
 
     public void RegisterRoutes(IRouteManager routeManager)

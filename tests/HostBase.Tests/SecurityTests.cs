@@ -1,0 +1,103 @@
+using System.Net;
+using System.Net.Http.Json;
+using Lanlafen.Aldelin.Host.Base;
+using Lanlafen.Aldelin.Host.Security;
+using Microsoft.Extensions.DependencyInjection;
+using Xunit;
+
+namespace HostBase.Tests;
+
+[Collection(nameof(SessionManager))]
+public class SecurityTests
+{
+    private static long CreateUserWithLogin(SecurityHost host, string login, string password, bool administrator)
+        => host.Execute(services =>
+        {
+            var securityService = services.GetRequiredService<ISecurityService>();
+            var userId = securityService.CreateUser(new UserModel { DisplayName = login, Name = login });
+            services.GetRequiredService<ISecurityManagmentService>().AddFormLogin(userId, login, password);
+            if (administrator)
+            {
+                var user = services.GetRequiredService<IUserStore>().GetUser<User>(userId);
+                securityService.Include(user, Lanlafen.Orm.Query.All<Group>().Single(g => g.SID == Group.Administrators));
+            }
+            return userId;
+        });
+
+    private static Task<HttpResponseMessage> LogInAsync(HttpClient client, string login, string password)
+        => client.PostAsJsonAsync("api/Account/Login", new { UserName = login, Password = password });
+
+    private static HttpClient WithCookies(HttpResponseMessage login, SecurityHost host)
+    {
+        var client = host.CreateClient();
+        foreach (var cookie in login.Headers.GetValues("Set-Cookie"))
+            client.DefaultRequestHeaders.Add("Cookie", cookie.Split(';')[0]);
+        return client;
+    }
+
+    [Fact]
+    public async Task A_created_user_logs_in_with_the_right_password_only()
+    {
+        await using var host = await SecurityHost.StartAsync();
+        CreateUserWithLogin(host, "anna", "secret-1", administrator: false);
+        var client = host.CreateClient();
+
+        var refused = await LogInAsync(client, "anna", "wrong");
+        var accepted = await LogInAsync(client, "anna", "secret-1");
+
+        Assert.Equal(HttpStatusCode.Unauthorized, refused.StatusCode);
+        Assert.False(refused.Headers.Contains("Set-Cookie"));
+        Assert.Equal(HttpStatusCode.OK, accepted.StatusCode);
+        Assert.True((await accepted.Content.ReadFromJsonAsync<SecuritySignInResult>()).IsAuth);
+        // The issued cookie signs the next request in; without it the API answers 401.
+        Assert.Equal(HttpStatusCode.OK, (await WithCookies(accepted, host).GetAsync("api/SecurityManagment/getLoginOptions")).StatusCode);
+        Assert.Equal(HttpStatusCode.Unauthorized, (await client.GetAsync("api/SecurityManagment/getLoginOptions")).StatusCode);
+    }
+
+    [Fact]
+    public async Task Demand_lets_a_user_holding_the_permission_through_and_refuses_one_without_it()
+    {
+        await using var host = await SecurityHost.StartAsync();
+        var adminLoginId = 0L;
+        CreateUserWithLogin(host, "admin1", "admin-pass", administrator: true);
+        CreateUserWithLogin(host, "user1", "user-pass", administrator: false);
+        var client = host.CreateClient();
+        var admin = WithCookies(await LogInAsync(client, "admin1", "admin-pass"), host);
+        var user = WithCookies(await LogInAsync(client, "user1", "user-pass"), host);
+        adminLoginId = host.Execute(_ => Lanlafen.Orm.Query.All<FormLogin>().Single(l => l.Login == "admin1").Id);
+
+        // loginGet demands ViewSecurity (or user create/edit/drop), granted to Administrators.
+        var allowed = await admin.GetAsync($"api/SecurityManagment/loginGet/{adminLoginId}");
+        var denied = await user.GetAsync($"api/SecurityManagment/loginGet/{adminLoginId}");
+
+        Assert.Equal(HttpStatusCode.OK, allowed.StatusCode);
+        Assert.Equal(HttpStatusCode.Forbidden, denied.StatusCode);
+    }
+
+    [Fact]
+    public async Task The_microservice_api_token_scheme_accepts_the_token_the_host_issued_only()
+    {
+        await using var host = await SecurityHost.StartAsync();
+        var token = host.Execute(services =>
+        {
+            var applicationLogins = services.GetRequiredService<IApplicationLoginService>();
+            applicationLogins.AddApplicationLogin(new ApplicationDescriptor
+            {
+                ApplicationId = 7,
+                ApplicationGuid = Guid.NewGuid(),
+                ApplicationType = "Microservice",
+                ApplicationName = "Audit",
+                ApplicationDescription = "Audit service"
+            });
+            return applicationLogins.BuildNewSecurityTokenForApplication(7);
+        });
+
+        var issued = host.CreateClient();
+        issued.DefaultRequestHeaders.Add("apiToken", token.ToString());
+        var other = host.CreateClient();
+        other.DefaultRequestHeaders.Add("apiToken", Guid.NewGuid().ToString());
+
+        Assert.Equal(HttpStatusCode.OK, (await issued.GetAsync("api/SecurityManagment/getLoginOptions")).StatusCode);
+        Assert.Equal(HttpStatusCode.Unauthorized, (await other.GetAsync("api/SecurityManagment/getLoginOptions")).StatusCode);
+    }
+}
