@@ -7,7 +7,8 @@ using Lanlafen.Orm;
 using Lanlafen.Orm.Configuration;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
-using Microsoft.AspNetCore.TestHost;
+using Microsoft.AspNetCore.Hosting.Server;
+using Microsoft.AspNetCore.Hosting.Server.Features;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
 
@@ -56,7 +57,7 @@ public class TestSecurityDataService : ISecurityDataService
 }
 
 /// <summary>
-/// A minimal in-process web host around 050: its controllers, AddSecurityServices, 066's
+/// A minimal in-process web host on 127.0.0.1 around 050: its controllers, AddSecurityServices, 066's
 /// AddCommonServices, an in-memory domain with the security entities, and one ORM session per
 /// request impersonating the signed-in user (as the web host's session middlewares do).
 /// </summary>
@@ -66,22 +67,27 @@ public sealed class SecurityHost : IAsyncDisposable
 
     public IServiceProvider Services => host.Services;
 
-    public HttpClient CreateClient() => host.GetTestClient();
+    private readonly Uri address;
+
+    public HttpClient CreateClient() => new() { BaseAddress = address };
 
     private SecurityHost(IHost host)
     {
         this.host = host;
+        address = new Uri(host.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>().Addresses.First());
     }
 
     public static async Task<SecurityHost> StartAsync()
     {
         var builder = new HostBuilder().ConfigureWebHost(web => web
-            .UseTestServer()
+            // Kestrel rather than TestServer: the Negotiate scheme needs a real connection.
+            .UseKestrel()
+            .UseUrls("http://127.0.0.1:0")
             .ConfigureServices(services =>
             {
                 services.AddLogging();
                 services.AddRouting();
-                services.AddControllers().AddApplicationPart(typeof(SecurityInitializer).Assembly);
+                services.AddControllersWithViews().AddApplicationPart(typeof(SecurityInitializer).Assembly);
                 services.AddDorsanexLocalization();
                 services.AddSingleton(typeof(ILocalizationService<>), typeof(CoreLocalizer<>));
                 services.AddSingleton<ILocalizationService, CommonLocalizer<LocalizationResources>>();
@@ -96,6 +102,8 @@ public sealed class SecurityHost : IAsyncDisposable
                 services.AddCommonServices();
                 services.AddSecurityServices();
                 // What the web host (072) registers besides AddSecurityServices.
+                services.AddSingleton<Microsoft.Extensions.Logging.ILogger>(x => x.GetRequiredService<Microsoft.Extensions.Logging.ILoggerFactory>().CreateLogger("DORSANEX"));
+                services.AddSingleton<DORSANEX.Core.Services.IDateTimeOffsetProvider, DORSANEX.Core.Services.DateTimeOffsetProvider>();
                 services.AddSingleton<IPermissionMapper, PermissionMapper>();
                 services.AddSingleton<IPermissionService, PermissionService>();
                 services.AddSingleton<IUserFactory, TestUserFactory>();
@@ -125,7 +133,11 @@ public sealed class SecurityHost : IAsyncDisposable
                     }
                 });
                 app.UseAuthorization();
-                app.UseEndpoints(endpoints => endpoints.MapControllers());
+                app.UseEndpoints(endpoints =>
+                {
+                    endpoints.MapControllers();
+                    endpoints.MapDefaultControllerRoute();
+                });
             }));
         var host = await builder.StartAsync();
         var domainProvider = host.Services.GetRequiredService<DORSANEX.Core.DO.Domain.IDomainProvider>();
@@ -135,8 +147,15 @@ public sealed class SecurityHost : IAsyncDisposable
         {
             session.ExecuteTransactionally(() => host.Services.GetRequiredService<ISecurityService>().EnsureSystemUserExist());
         }
-        host.Services.GetRequiredService<IUpdateSessionExecutor>().ExecuteTransactionally(
-            () => host.Services.GetRequiredService<SecurityInitializer>().EnsureSubjectPermission());
+        // As the web host starts: permissions, routes, then the signing key, application id and
+        // identity providers.
+        host.Services.GetRequiredService<IUpdateSessionExecutor>().ExecuteTransactionally(() =>
+        {
+            var securityInitializer = host.Services.GetRequiredService<SecurityInitializer>();
+            securityInitializer.EnsureSubjectPermission();
+            securityInitializer.RegisterRoutes(host.Services.GetRequiredService<IRouteManager>());
+            securityInitializer.Start();
+        });
         return new SecurityHost(host);
     }
 

@@ -27,16 +27,15 @@ public class SecurityTests
     private static Task<HttpResponseMessage> LogInAsync(HttpClient client, string login, string password)
         => client.PostAsJsonAsync("api/Account/Login", new { UserName = login, Password = password });
 
-    private static HttpClient WithCookies(HttpResponseMessage login, SecurityHost host)
+    private static async Task<HttpClient> LoggedInClientAsync(SecurityHost host, string login, string password)
     {
         var client = host.CreateClient();
-        foreach (var cookie in login.Headers.GetValues("Set-Cookie"))
-            client.DefaultRequestHeaders.Add("Cookie", cookie.Split(';')[0]);
+        Assert.Equal(HttpStatusCode.OK, (await LogInAsync(client, login, password)).StatusCode);
         return client;
     }
 
     [Fact]
-    public async Task A_created_user_logs_in_with_the_right_password_only()
+    public async Task A_created_user_logs_in_with_the_right_password_only_and_logs_out()
     {
         await using var host = await SecurityHost.StartAsync();
         CreateUserWithLogin(host, "anna", "secret-1", administrator: false);
@@ -49,22 +48,28 @@ public class SecurityTests
         Assert.False(refused.Headers.Contains("Set-Cookie"));
         Assert.Equal(HttpStatusCode.OK, accepted.StatusCode);
         Assert.True((await accepted.Content.ReadFromJsonAsync<SecuritySignInResult>()).IsAuth);
-        // The issued cookie signs the next request in; without it the API answers 401.
-        Assert.Equal(HttpStatusCode.OK, (await WithCookies(accepted, host).GetAsync("api/SecurityManagment/getLoginOptions")).StatusCode);
+        // The issued cookie signs the client's next request in; without it the API answers 401.
+        Assert.Equal(HttpStatusCode.OK, (await client.GetAsync("api/SecurityManagment/getLoginOptions")).StatusCode);
+        Assert.Equal(HttpStatusCode.Unauthorized, (await host.CreateClient().GetAsync("api/SecurityManagment/getLoginOptions")).StatusCode);
+
+        // Logging out drops the cookie; a page asked for then sends the browser to the login page.
+        await client.PostAsync("api/Account/Logout", null);
         Assert.Equal(HttpStatusCode.Unauthorized, (await client.GetAsync("api/SecurityManagment/getLoginOptions")).StatusCode);
+        var page = await client.GetAsync("Account/LogOut");
+        Assert.Equal(HttpStatusCode.OK, page.StatusCode);
+        Assert.Equal("/Account/Login", page.RequestMessage.RequestUri.AbsolutePath);
+        Assert.Contains("api/Account/Login", await page.Content.ReadAsStringAsync());
     }
 
     [Fact]
     public async Task Demand_lets_a_user_holding_the_permission_through_and_refuses_one_without_it()
     {
         await using var host = await SecurityHost.StartAsync();
-        var adminLoginId = 0L;
         CreateUserWithLogin(host, "admin1", "admin-pass", administrator: true);
         CreateUserWithLogin(host, "user1", "user-pass", administrator: false);
-        var client = host.CreateClient();
-        var admin = WithCookies(await LogInAsync(client, "admin1", "admin-pass"), host);
-        var user = WithCookies(await LogInAsync(client, "user1", "user-pass"), host);
-        adminLoginId = host.Execute(_ => Lanlafen.Orm.Query.All<FormLogin>().Single(l => l.Login == "admin1").Id);
+        var admin = await LoggedInClientAsync(host, "admin1", "admin-pass");
+        var user = await LoggedInClientAsync(host, "user1", "user-pass");
+        var adminLoginId = host.Execute(_ => Lanlafen.Orm.Query.All<FormLogin>().Single(l => l.Login == "admin1").Id);
 
         // loginGet demands ViewSecurity (or user create/edit/drop), granted to Administrators.
         var allowed = await admin.GetAsync($"api/SecurityManagment/loginGet/{adminLoginId}");

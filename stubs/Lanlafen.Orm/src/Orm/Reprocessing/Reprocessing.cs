@@ -46,7 +46,7 @@ namespace Lanlafen.Orm.Reprocessing
 
     public static readonly HandleReprocessableExceptionStrategy InstanceWithInfiniteAttempts = new HandleReprocessableExceptionStrategy { Attempts = int.MaxValue };
 
-    private int Attempts { get; init; } = 5;
+    public int Attempts { get; init; } = 5;
 
     public T Execute<T>(ExecutionContext<T> context)
     {
