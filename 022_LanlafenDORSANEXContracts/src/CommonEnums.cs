@@ -141,7 +141,32 @@ public enum DorsanexDriverType : short
     /// <summary>
     /// Driver for OPC UA machines
     /// </summary>
-    OPCUA = 36
+    OPCUA = 36,
+
+    /// <summary>
+    /// Driver for BaltSystem controllers (files in a watched folder)
+    /// </summary>
+    BaltSystem = 37,
+
+    /// <summary>
+    /// Driver for Heidenhain controllers over the NCK interface
+    /// </summary>
+    HeidenhainNCK = 38,
+
+    /// <summary>
+    /// Driver for Heidenhain iTNC controllers
+    /// </summary>
+    HeidenhainITNC = 39,
+
+    /// <summary>
+    /// Driver for Mayak controllers
+    /// </summary>
+    Mayak = 40,
+
+    /// <summary>
+    /// Driver for Mitsubishi machines of the Pro line (shares the Mitsubishi configuration)
+    /// </summary>
+    MitsubishiPro = 41
 }
 
 /// <summary>
@@ -242,7 +267,32 @@ public enum DorsanexSnapshotType : short
     /// <summary>
     /// OPC UA subscription snapshot type.
     /// </summary>
-    OpcUaSubscription = 37
+    OpcUaSubscription = 37,
+
+    /// <summary>
+    /// BaltSystem snapshot
+    /// </summary>
+    BaltSystem = 38,
+
+    /// <summary>
+    /// Heidenhain data snapshot
+    /// </summary>
+    HeidenhainData = 39,
+
+    /// <summary>
+    /// Heidenhain function snapshot
+    /// </summary>
+    HeidenhainFunction = 40,
+
+    /// <summary>
+    /// Mayak snapshot
+    /// </summary>
+    Mayak = 41,
+
+    /// <summary>
+    /// Okuma snapshot read through the Operate components (as SiemensOperate)
+    /// </summary>
+    OkumaMtconnect = 42
 }
 
 
@@ -677,7 +727,12 @@ public enum FanucMtType
     /// <summary>
     /// Represents Wire cut electrical discharge machine.
     /// </summary>
-    W
+    W,
+
+    /// <summary>
+    /// Not set.
+    /// </summary>
+    None
 }
 
 /// <summary>

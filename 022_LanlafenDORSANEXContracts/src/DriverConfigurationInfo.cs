@@ -21,6 +21,7 @@ namespace Lanlafen.DORSANEX.Contracts;
 [KnownType(typeof(MazakDriverConfigurationInfo))]
 [KnownType(typeof(MayerAndCieDriverConfigurationInfo))]
 [KnownType(typeof(OpcUaDriverConfigurationInfo))]
+[KnownType(typeof(BaltSystemDriverConfigurationInfo))]
 [JsonConverter(typeof(JsonInheritanceConverter))]
 public class DriverConfigurationInfo
 {

@@ -46,6 +46,7 @@ namespace Lanlafen.DORSANEX.Contracts
   {
     public string Name { get; set; }
     public string Formula { get; set; }
+    public SnapshotItemInfo SnapshotItem { get; set; }
   }
 
   /// <summary>

@@ -30,12 +30,17 @@ namespace Lanlafen.DORSANEX.Contracts
     public bool Publish { get; set; }
 
     public string Group { get; set; }
+
+    public Guid StateIdentifier { get; set; }
+
+    public string ExternalIdentifier { get; set; }
   }
 
   public class NameSnapshotItemPairInfo
   {
     public string Name { get; set; }
     public string Formula { get; set; }
+    public SnapshotItemInfo SnapshotItem { get; set; }
   }
 
   /// <summary>

@@ -21,5 +21,7 @@ public class XmlCSharpScript : IXmlSerializable
 
     public void WriteXml(XmlWriter writer) => writer.WriteCData(script);
 
+    public string Text => script;
+
     public override string ToString() => script;
 };

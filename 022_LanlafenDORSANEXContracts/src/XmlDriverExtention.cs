@@ -85,4 +85,22 @@ public class XmlDriverExtention
 	/// </summary>
 	[XmlElement("ifm")]
 	public XmlIfmDriverExtension Ifm { get; set; }
+
+	/// <summary>
+	/// Configuration of the driver for Heidenhain controllers.
+	/// </summary>
+	[XmlElement("heidenhain")]
+	public XmlHeidenhainDriverExtention Heidenhain { get; set; }
+
+	/// <summary>
+	/// Configuration of the driver for BaltSystem controllers.
+	/// </summary>
+	[XmlElement("baltSystem")]
+	public XmlBaltSystemDriverExtention BaltSystem { get; set; }
+
+	/// <summary>
+	/// Configuration of the driver for Mayak controllers.
+	/// </summary>
+	[XmlElement("mayak")]
+	public XmlMayakDriverExtention Mayak { get; set; }
 }

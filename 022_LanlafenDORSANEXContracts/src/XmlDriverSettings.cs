@@ -13,4 +13,18 @@ public class XmlDriverSettings
 	/// </summary>
 	[XmlElement("driver")]
 	public XmlDriver Driver { get; set; }
+
+	/// <summary>
+	/// States the driver states refer to.
+	/// </summary>
+	[XmlArray("states")]
+	[XmlArrayItem(typeof(XmlState), ElementName = "state")]
+	public XmlState[] States { get; set; }
+
+	/// <summary>
+	/// States of the driver.
+	/// </summary>
+	[XmlArray("driverStates")]
+	[XmlArrayItem(typeof(XmlDriverState), ElementName = "driverState")]
+	public XmlDriverState[] DriverStates { get; set; }
 }

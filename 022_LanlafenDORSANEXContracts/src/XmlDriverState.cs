@@ -62,4 +62,22 @@ public class XmlDriverState
 	/// </summary>
 	[XmlAttribute("group")]
 	public string Group { get; set; }
+
+	/// <summary>
+	/// Identifier of the driver the state belongs to.
+	/// </summary>
+	[XmlAttribute("driverIdentifier")]
+	public Guid DriverIdentifier { get; set; }
+
+	/// <summary>
+	/// Identifier of the server state this driver state fills.
+	/// </summary>
+	[XmlAttribute("stateIdentifier")]
+	public Guid StateIdentifier { get; set; }
+
+	/// <summary>
+	/// Identifier of the driver state in an outside system.
+	/// </summary>
+	[XmlAttribute("externalIdentifier")]
+	public string ExternalIdentifier { get; set; }
 }

@@ -13,5 +13,10 @@ namespace Lanlafen.DORSANEX.Contracts
 
     [XmlAttribute("password")]
     public string Password { get; set; }
+
+    /// <summary>
+    /// Credentials are usable when a user name is given.
+    /// </summary>
+    public bool IsValid() => !string.IsNullOrWhiteSpace(UserName);
   }
 }

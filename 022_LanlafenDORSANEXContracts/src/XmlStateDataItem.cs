@@ -19,4 +19,10 @@ public class XmlStateDataItem
 	/// </summary>
 	[XmlAttribute("formula")]
 	public string Formula { get; set; }
+
+	/// <summary>
+	/// Snapshot item the data item reads.
+	/// </summary>
+	[XmlElement("snapshotItem")]
+	public XmlSnapshotItem SnapshotItem { get; set; }
 }

@@ -15,6 +15,8 @@ public class XmlTimeSpan : IXmlSerializable
     public static implicit operator XmlTimeSpan(TimeSpan value) => new() {timeSpan = value.ToString()};
     public static implicit operator TimeSpan(XmlTimeSpan value) => value == null ? TimeSpan.Zero : TimeSpan.Parse(value.timeSpan);
 
+    public double TotalMilliseconds => ((TimeSpan)this).TotalMilliseconds;
+
     public XmlSchema GetSchema() => null;
 
     /// <summary>

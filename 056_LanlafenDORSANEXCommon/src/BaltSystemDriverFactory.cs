@@ -113,7 +113,7 @@ public class BaltSystemDriverFactory : CommonDriverFactoryBase
         new XmlSnapshotItemDescriptor()
         {
           Name      = i.Name,
-          Converter = SnapshotItemConverterType.None
+          Converter = SnapshotItemConverterType.NotDefined
         })
         .ToArray(),
       ReadPeriod                    = (XmlTimeSpan)snapshotConfigurationInfo.ReadPeriod,

@@ -50,7 +50,7 @@ namespace Lanlafen.DORSANEX.Common
             // background requests can collapse into one enable.
             var taskStrategy = new SingleElementWithValueTaskStrategy<bool>(EnableInBackground,
                 logger,
-                equals: AllItemsAreSame);
+                comparator: AllItemsAreSame);
 
             channelManager = new ChannelManager<bool>(taskStrategy, logger);
         }

@@ -64,7 +64,7 @@ public abstract class CommonDriverFactoryBase : ICommonDriverFactory
     switch (driverType) {
       case DorsanexDriverType.BaltSystem:
         return new BaltSystemDriverConfigurationInfo();
-      case DorsanexDriverType.HaasMNet:
+      case DorsanexDriverType.HaasMnet:
         return new HaasMnetDriverConfigurationInfo();
       case DorsanexDriverType.HaasSerial:
         return new HaasSerialDriverConfigurationInfo();
@@ -76,11 +76,11 @@ public abstract class CommonDriverFactoryBase : ICommonDriverFactory
         return new HeidenhainITNCDriverConfigurationInfo();
       case DorsanexDriverType.Mayak:
         return new MayakDriverConfigurationInfo();
-      case DorsanexDriverType.SiemensOperateSl:
+      case DorsanexDriverType.SiemensOperateSLD:
         return new SiemensOperateSldDriverConfigurationInfo();
-      case DorsanexDriverType.SiemensOperateSl7:
+      case DorsanexDriverType.SiemensOperateSL7:
         return new SiemensOperateSl7DriverConfigurationInfo();
-      case DorsanexDriverType.Okuma:
+      case DorsanexDriverType.OkumaDock:
         return new OkumaDriverConfigurationInfo();
       case DorsanexDriverType.Virtual:
         return new VirtualDriverConfigurationInfo();
@@ -95,7 +95,7 @@ public abstract class CommonDriverFactoryBase : ICommonDriverFactory
         return new MitsubishiDriverConfigurationInfo {
           Type = driverType
         };
-      case DorsanexDriverType.Mazak:
+      case DorsanexDriverType.MazakDock:
         return new MazakDriverConfigurationInfo();
       case DorsanexDriverType.Dornier:
         return new DornierDriverConfigurationInfo();
@@ -103,7 +103,7 @@ public abstract class CommonDriverFactoryBase : ICommonDriverFactory
         return new IfmDriverConfigurationInfo();
       case DorsanexDriverType.MayerAndCie:
         return new MayerAndCieDriverConfigurationInfo();
-      case DorsanexDriverType.OpcUa:
+      case DorsanexDriverType.OPCUA:
         return new OpcUaDriverConfigurationInfo();
       default:
         throw new NotSupportedException(string.Format(Resources.DriverType0IsNotSupported, driverType));
@@ -118,37 +118,37 @@ public abstract class CommonDriverFactoryBase : ICommonDriverFactory
   protected static object CastConstantValue(string value, TypedValueTypeInfo valueType)
   {
     switch (valueType) {
-      case TypedValueTypeInfo.BooleanType:
+      case TypedValueTypeInfo.Boolean:
         return bool.Parse(value);
-      case TypedValueTypeInfo.ByteType:
+      case TypedValueTypeInfo.Byte:
         return byte.Parse(value);
-      case TypedValueTypeInfo.SByteType:
+      case TypedValueTypeInfo.Sbyte:
         return sbyte.Parse(value);
-      case TypedValueTypeInfo.Int16Type:
+      case TypedValueTypeInfo.Short:
         return short.Parse(value);
-      case TypedValueTypeInfo.UInt16Type:
+      case TypedValueTypeInfo.Ushort:
         return ushort.Parse(value);
-      case TypedValueTypeInfo.Int32Type:
+      case TypedValueTypeInfo.Int:
         return int.Parse(value);
-      case TypedValueTypeInfo.UInt32Type:
+      case TypedValueTypeInfo.Uint:
         return uint.Parse(value);
-      case TypedValueTypeInfo.Int64Type:
+      case TypedValueTypeInfo.Long:
         return long.Parse(value);
-      case TypedValueTypeInfo.UInt64Type:
+      case TypedValueTypeInfo.Ulong:
         return ulong.Parse(value);
-      case TypedValueTypeInfo.SingleType:
+      case TypedValueTypeInfo.Float:
         return float.Parse(value);
-      case TypedValueTypeInfo.DoubleType:
+      case TypedValueTypeInfo.Double:
         return double.Parse(value);
-      case TypedValueTypeInfo.DecimalType:
+      case TypedValueTypeInfo.Decimal:
         return decimal.Parse(value);
-      case TypedValueTypeInfo.StringType:
+      case TypedValueTypeInfo.String:
         return value;
-      case TypedValueTypeInfo.DateTimeType:
+      case TypedValueTypeInfo.DateTime:
         return DateTime.Parse(value);
-      case TypedValueTypeInfo.TimeSpanType:
+      case TypedValueTypeInfo.TimeSpan:
         return TimeSpan.Parse(value);
-      case TypedValueTypeInfo.UnknownType:
+      case TypedValueTypeInfo.Object:
         throw new InvalidDataException(Enum.GetName(typeof(TypedValueTypeInfo), valueType));
       default:
         throw new ArgumentOutOfRangeException();

@@ -18,25 +18,25 @@ public class CommonDriverFactoryProvider
     // NotImplementedException.
     return dorsanexDriverType switch {
       DorsanexDriverType.BaltSystem => serviceProvider.Resolve<BaltSystemDriverFactory>(),
-      DorsanexDriverType.HaasMNet => serviceProvider.Resolve<HaasMnetDriverFactory>(),
+      DorsanexDriverType.HaasMnet => serviceProvider.Resolve<HaasMnetDriverFactory>(),
       DorsanexDriverType.HaasSerial => serviceProvider.Resolve<HaasSerialDriverFactory>(),
       DorsanexDriverType.HaasNextGeneration => serviceProvider.Resolve<HaasNextGenerationDriverFactory>(),
       DorsanexDriverType.HeidenhainNCK => serviceProvider.Resolve<HeidenhainNCKDriverFactory>(),
       DorsanexDriverType.HeidenhainITNC => serviceProvider.Resolve<HeidenhainITNCDriverFactory>(),
       DorsanexDriverType.Mayak => serviceProvider.Resolve<MayakDriverFactory>(),
-      DorsanexDriverType.SiemensOperateSl => serviceProvider.Resolve<SiemensOperateSldDriverFactory>(),
-      DorsanexDriverType.SiemensOperateSl7 => serviceProvider.Resolve<SiemensOperateSl7DriverFactory>(),
-      DorsanexDriverType.Okuma => serviceProvider.Resolve<OkumaDockDriverFactory>(),
+      DorsanexDriverType.SiemensOperateSLD => serviceProvider.Resolve<SiemensOperateSldDriverFactory>(),
+      DorsanexDriverType.SiemensOperateSL7 => serviceProvider.Resolve<SiemensOperateSl7DriverFactory>(),
+      DorsanexDriverType.OkumaDock => serviceProvider.Resolve<OkumaDockDriverFactory>(),
       DorsanexDriverType.Virtual => serviceProvider.Resolve<VirtualDriverFactory>(),
       DorsanexDriverType.MtConnect => serviceProvider.Resolve<MtConnectDriverFactory>(),
       DorsanexDriverType.Fanuc => serviceProvider.Resolve<FanucDriverFactory>(),
       DorsanexDriverType.MitsubishiPro => serviceProvider.Resolve<MitsubishiDriverFactory>(),
       DorsanexDriverType.Mitsubishi => serviceProvider.Resolve<MitsubishiDriverFactory>(),
-      DorsanexDriverType.Mazak => serviceProvider.Resolve<MazakDockDriverFactory>(),
+      DorsanexDriverType.MazakDock => serviceProvider.Resolve<MazakDockDriverFactory>(),
       DorsanexDriverType.Dornier => serviceProvider.Resolve<DornierDriverFactory>(),
       DorsanexDriverType.Ifm => serviceProvider.Resolve<IfmDriverFactory>(),
       DorsanexDriverType.MayerAndCie => serviceProvider.Resolve<MayerAndCieDriverFactory>(),
-      DorsanexDriverType.OpcUa => serviceProvider.Resolve<OpcUaDriverFactory>(),
+      DorsanexDriverType.OPCUA => serviceProvider.Resolve<OpcUaDriverFactory>(),
       _ => throw new NotImplementedException()
     };
   }

@@ -161,7 +161,7 @@ namespace Lanlafen.DORSANEX.Common {
 				.IncludeBase<XmlTransport, EventTransportInfo>()
 				.ForMember(x => x.IpAddress, opt => opt.MapFrom(xml => xml.GrpcEntension.IpAddress))
 				.ForMember(x => x.Port, opt => opt.MapFrom(xml => xml.GrpcEntension.Port))
-				.ForAllMembers(x => x.Condition(xml => xml.Type == EventTransportType.Grpc));
+				.ForAllMembers(x => x.Condition(xml => xml.Type == EventTransportType.GrpcTransport));
 
         }
 
@@ -204,7 +204,7 @@ namespace Lanlafen.DORSANEX.Common {
 		public class EventTransportConverter : ITypeConverter<XmlTransport, EventTransportInfo> {
 			public EventTransportInfo Convert(XmlTransport source, EventTransportInfo destination, ResolutionContext context) {
 				switch (source.Type) {
-					case EventTransportType.Grpc:
+					case EventTransportType.GrpcTransport:
 						return context.Mapper.Map<GrpcEventTransportInfo>(source);
 					default:
 						// Only gRPC transports are accepted; any other transport type fails the

@@ -23,7 +23,7 @@ public class DornierDriverFactory : CommonDriverFactoryBase
 		driverConfigurationInfo.Name = xmlDriver.Name;
 		// The type is fixed by this factory, not read from the XML, so a mismatched stored type is
 		// overwritten.
-		driverConfigurationInfo.Type = DorsanexDriverType.DornierDriver;
+		driverConfigurationInfo.Type = DorsanexDriverType.Dornier;
 		// Each snapshot is converted by the private XmlSnapshot overload; an empty snapshot list
 		// yields an empty array.
 		driverConfigurationInfo.Snapshots = xmlDriver.Snapshots.Select((XmlSnapshot x) => Get(x)).ToArray();
@@ -52,7 +52,7 @@ public class DornierDriverFactory : CommonDriverFactoryBase
 		snapshotConfigurationInfo.Identifier = xmlSnapshot.SnapshotIdentifier;
 		snapshotConfigurationInfo.Name = xmlSnapshot.Name;
 		snapshotConfigurationInfo.Group = xmlSnapshot.Group;
-		snapshotConfigurationInfo.Type = DorsanexSnapshotType.DornierSnapshot;
+		snapshotConfigurationInfo.Type = DorsanexSnapshotType.Dornier;
 		// A snapshot without a configuration block cannot be read, so loading stops instead of
 		// leaving period and items unset.
 		if (xmlSnapshot.Configuration == null)

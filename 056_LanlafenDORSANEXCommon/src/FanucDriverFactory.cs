@@ -21,7 +21,7 @@ internal class FanucDriverFactory : CommonDriverFactoryBase
 	{
 		driverConfigurationInfo.Identifier = xmlDriver.DriverIdentifier;
 		driverConfigurationInfo.Name = xmlDriver.Name;
-		driverConfigurationInfo.Type = DorsanexDriverType.FanucDriver;
+		driverConfigurationInfo.Type = DorsanexDriverType.Fanuc;
 		driverConfigurationInfo.Snapshots = xmlDriver.Snapshots.Select(Get).ToArray();
 		driverConfigurationInfo.Host = xmlDriver.Device.IpAddress;
 		driverConfigurationInfo.Port = xmlDriver.Device.Port;
@@ -55,7 +55,7 @@ internal class FanucDriverFactory : CommonDriverFactoryBase
 		snapshotConfigurationInfo.Identifier = xmlSnapshot.SnapshotIdentifier;
 		snapshotConfigurationInfo.Name = xmlSnapshot.Name;
 		snapshotConfigurationInfo.Group = xmlSnapshot.Group;
-		snapshotConfigurationInfo.Type = DorsanexSnapshotType.FanucSnapshot;
+		snapshotConfigurationInfo.Type = DorsanexSnapshotType.Fanuc;
 		if (xmlSnapshot.Configuration == null)
 		{
 			// Loading fails with a named exception when the snapshot has no configuration block.

@@ -25,7 +25,7 @@ namespace Lanlafen.DORSANEX.Common
         {
             driverConfigurationInfo.Identifier = xmlDriver.DriverIdentifier;
             driverConfigurationInfo.Name       = xmlDriver.Name;
-            driverConfigurationInfo.Type = Contracts.DorsanexDriverType.HaasMnetDriver;
+            driverConfigurationInfo.Type = Contracts.DorsanexDriverType.HaasMnet;
             driverConfigurationInfo.Snapshots = xmlDriver.Snapshots.
                 Select(x => this.Get(x)).ToArray();
             driverConfigurationInfo.IpAddress = xmlDriver.Device.IpAddress;
@@ -43,7 +43,7 @@ namespace Lanlafen.DORSANEX.Common
             snapshotConfigurationInfo.Identifier                  = xmlSnapshot.SnapshotIdentifier;
             snapshotConfigurationInfo.Name                        = xmlSnapshot.Name;
             snapshotConfigurationInfo.Group                       = xmlSnapshot.Group;
-            snapshotConfigurationInfo.Type                        = DorsanexSnapshotType.HaasMnetSnapshot;
+            snapshotConfigurationInfo.Type                        = DorsanexSnapshotType.HaasMnet;
 
             // A snapshot without a configuration block cannot be read, so loading fails rather
             // than producing a snapshot with no period or items.

@@ -19,7 +19,7 @@ namespace Lanlafen.DORSANEX.Common
             var info = new HaasNextGenerationDriverConfigurationInfo {
               Identifier                 = xmlDriver.DriverIdentifier,
               Name                       = xmlDriver.Name,
-              Type                       = Contracts.DorsanexDriverType.HaasNextGenerationDriver,
+              Type                       = Contracts.DorsanexDriverType.HaasNextGeneration,
               Snapshots                  = xmlDriver.Snapshots.
                 Select(x => this.Get(x)).
                   ToArray(),
@@ -41,7 +41,7 @@ namespace Lanlafen.DORSANEX.Common
               Identifier                 = xmlSnapshot.SnapshotIdentifier,
               Name                       = xmlSnapshot.Name,
               Group                      = xmlSnapshot.Group,
-              Type                       = Contracts.DorsanexSnapshotType.HaasNextGenerationSnapshot,
+              Type                       = Contracts.DorsanexSnapshotType.HaasNextGeneration,
               ReadPeriod                 = xmlSnapshot.Configuration.ReadPeriod,
               Items                      = xmlSnapshot.Configuration.Items.
                 Select(i => new HaasNextGenerationSnapshotItemDescriptorInfo {

@@ -21,7 +21,7 @@ namespace Lanlafen.DORSANEX.Common
         {
             driverConfigurationInfo.Identifier                    = xmlDriver.DriverIdentifier;
             driverConfigurationInfo.Name                          = xmlDriver.Name;
-            driverConfigurationInfo.Type                          = DorsanexDriverType.HaasSerialDriver;
+            driverConfigurationInfo.Type                          = DorsanexDriverType.HaasSerial;
             driverConfigurationInfo.Snapshots                     = xmlDriver.Snapshots
                 .Select(x => this.Get(x)).ToArray();
 
@@ -31,7 +31,7 @@ namespace Lanlafen.DORSANEX.Common
             {
                 driverConfigurationInfo.Port                      = xmlDriver.Device.Port;
                 driverConfigurationInfo.IpAddress                 = xmlDriver.Device.IpAddress;
-                driverConfigurationInfo.ConnectionType            = SerialConnectionType.Tcp;
+                driverConfigurationInfo.ConnectionType            = SerialConnectionType.MoxaSerial;
             }
 
             // With neither block present, connection fields keep the defaults of the new
@@ -63,7 +63,7 @@ namespace Lanlafen.DORSANEX.Common
             snapshotConfigurationInfo.Identifier                  = xmlSnapshot.SnapshotIdentifier;
             snapshotConfigurationInfo.Name                        = xmlSnapshot.Name;
             snapshotConfigurationInfo.Group                       = xmlSnapshot.Group;
-            snapshotConfigurationInfo.Type                        = DorsanexSnapshotType.HaasSerialSnapshot;
+            snapshotConfigurationInfo.Type                        = DorsanexSnapshotType.HaasSerial;
 
             // A snapshot without a configuration block is rejected instead of being loaded with no
             // items.

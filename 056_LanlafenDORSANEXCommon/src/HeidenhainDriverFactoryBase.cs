@@ -112,7 +112,7 @@ public abstract class HeidenhainDriverFactoryBase: CommonDriverFactoryBase
                     ReadPeriod = heidenhainDataSnapshotConfigurationInfo.ReadPeriod,
                     ReadTimeout = heidenhainDataSnapshotConfigurationInfo.ReadTimeout,
                     Items = heidenhainDataSnapshotConfigurationInfo.Items
-                        .Select(i => new XmlSnapshotItemDescriptor { Name = i.Name, Converter = SnapshotItemConverterType.None })
+                        .Select(i => new XmlSnapshotItemDescriptor { Name = i.Name, Converter = SnapshotItemConverterType.NotDefined })
                         .ToArray()
                 };
                 break;

@@ -13,8 +13,8 @@ public class HeidenhainITNCDriverFactory : HeidenhainDriverFactoryBase
         driverConfigurationInfo.Type = DorsanexDriverType.HeidenhainITNC;
         // An unknown controller type falls back to m640, so a read never produces the reserved
         // value.
-        driverConfigurationInfo.CncType = xmlDriver.Device.Heidenhain.CncType == HeidenhainCncType.ReservedOrUnknown
-            ? HeidenhainCncType.m640
+        driverConfigurationInfo.CncType = xmlDriver.Device.Heidenhain.CncType == HeidenhainCncType.Unknown
+            ? HeidenhainCncType.TNC6xx_NCK
             : xmlDriver.Device.Heidenhain.CncType;
         driverConfigurationInfo.Host = xmlDriver.Device.IpAddress;
         driverConfigurationInfo.Snapshots = xmlDriver.Snapshots.Select(Get).ToArray();
@@ -57,7 +57,7 @@ public class HeidenhainITNCDriverFactory : HeidenhainDriverFactoryBase
         {
             DefaultProgramsFolder = cncDriverConfigurationInfo.DefaultProgramsFolder,
             PlcPassword = cncDriverConfigurationInfo.PlcPassword,
-            CncType = cncDriverConfigurationInfo.CncType ?? HeidenhainCncType.m640,
+            CncType = cncDriverConfigurationInfo.CncType ?? HeidenhainCncType.TNC6xx_NCK,
             SnapshotLocations = cncDriverConfigurationInfo.SnapshotLocations?.Select(s => new XmlHeidenhainSnapshotLocation
             {
                 Name = s.Name,

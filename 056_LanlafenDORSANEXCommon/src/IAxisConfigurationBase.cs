@@ -8,6 +8,6 @@ namespace Lanlafen.DORSANEX.Common;
 public interface IAxisConfigurationBase
      : IDeviceConfigurationBase
 {
-    [Device("Type")]
+    [DeviceAttribute("Type")]
     string Type { get; }
 }

@@ -8,18 +8,18 @@ namespace Lanlafen.DORSANEX.Common;
 public interface ICNCConfigurationBase :
     IDeviceConfigurationBase
 {
-    [Device("Spindle count")]
+    [DeviceAttribute("Spindle count")]
     int SpindleCount { get; }
 
-    [Device("Axis count")]
+    [DeviceAttribute("Axis count")]
     int AxisCount { get; }
 
-    [Device("Model")]
+    [DeviceAttribute("Model")]
     string Model { get; }
 
-    [Device("Multi channel")]
+    [DeviceAttribute("Multi channel")]
     string MultiChannel { get; }
 
-    [Device("Language")]
+    [DeviceAttribute("Language")]
     string Language { get; }
 }

@@ -161,27 +161,27 @@ public static class SnapshotItemConverterUtilies
     public static ISnapshotItemConverter? BuildSnapshotItemConverter(SnapshotItemConverterType converterType)
     {
         // None yields null, meaning no conversion; the None arm in the switch is never reached.
-        if (converterType == SnapshotItemConverterType.None)
+        if (converterType == SnapshotItemConverterType.NotDefined)
             return null;
 
         return converterType switch {
-            SnapshotItemConverterType.None => null,
-            SnapshotItemConverterType.Guid => new StrToGuidConverter(),
-            SnapshotItemConverterType.Bool => new StrToBoolConverter(),
-            SnapshotItemConverterType.Byte => new StrToByteConverter(),
-            SnapshotItemConverterType.Sbyte => new StrToSbyteConverter(),
-            SnapshotItemConverterType.Short => new StrToShortConverter(),
-            SnapshotItemConverterType.Ushort => new StrToUshortConverter(),
-            SnapshotItemConverterType.Int => new StrToIntConverter(),
-            SnapshotItemConverterType.Uint => new StrToUintConverter(),
-            SnapshotItemConverterType.Long => new StrToLongConverter(),
-            SnapshotItemConverterType.Ulong => new StrToUlongConverter(),
-            SnapshotItemConverterType.Float => new StrToFloatConverter(),
-            SnapshotItemConverterType.Double => new StrToDoubleConverter(),
-            SnapshotItemConverterType.Decimal => new StrToDecimalConverter(),
-            SnapshotItemConverterType.String => new EmptyConverter(),
-            SnapshotItemConverterType.Datetime => new StrToDateTimeConverter(),
-            SnapshotItemConverterType.Timespan => new StrToTimeSpanConverter(),
+            SnapshotItemConverterType.NotDefined => null,
+            SnapshotItemConverterType.StrToGuid => new StrToGuidConverter(),
+            SnapshotItemConverterType.StrToBool => new StrToBoolConverter(),
+            SnapshotItemConverterType.StrToByte => new StrToByteConverter(),
+            SnapshotItemConverterType.StrToSbyte => new StrToSbyteConverter(),
+            SnapshotItemConverterType.StrToShort => new StrToShortConverter(),
+            SnapshotItemConverterType.StrToUshort => new StrToUshortConverter(),
+            SnapshotItemConverterType.StrToInt => new StrToIntConverter(),
+            SnapshotItemConverterType.StrToUint => new StrToUintConverter(),
+            SnapshotItemConverterType.StrToLong => new StrToLongConverter(),
+            SnapshotItemConverterType.StrToUlong => new StrToUlongConverter(),
+            SnapshotItemConverterType.StrToFloat => new StrToFloatConverter(),
+            SnapshotItemConverterType.StrToDouble => new StrToDoubleConverter(),
+            SnapshotItemConverterType.StrToDecimal => new StrToDecimalConverter(),
+            SnapshotItemConverterType.StrToStr => new EmptyConverter(),
+            SnapshotItemConverterType.StrToDateTime => new StrToDateTimeConverter(),
+            SnapshotItemConverterType.StrToTimeSpan => new StrToTimeSpanConverter(),
             _ => throw new NotSupportedException(),
         };
     }

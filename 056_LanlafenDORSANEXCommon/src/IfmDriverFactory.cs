@@ -12,7 +12,7 @@ namespace Lanlafen.DORSANEX.Common
             var ifmDriverConfigurationInfo = new IfmDriverConfigurationInfo();
             ifmDriverConfigurationInfo.Identifier = xmlDriver.DriverIdentifier;
             ifmDriverConfigurationInfo.Name = xmlDriver.Name;
-            ifmDriverConfigurationInfo.Type = DorsanexDriverType.IfmI2Md;
+            ifmDriverConfigurationInfo.Type = DorsanexDriverType.Ifm;
             // Snapshots are mapped through the static overload taking XmlSnapshot, so a snapshot
             // without a Configuration makes the whole driver load throw.
             ifmDriverConfigurationInfo.Snapshots = xmlDriver.Snapshots.Select(Get).ToArray();
@@ -94,7 +94,7 @@ namespace Lanlafen.DORSANEX.Common
                     Items = ifmSnapshotConfigurationInfo.Items.Select(i => new XmlSnapshotItemDescriptor
                     {
                         Name = i.Name,
-                        Converter = SnapshotItemConverterType.None
+                        Converter = SnapshotItemConverterType.NotDefined
                     }).ToArray(),
                     ReadPeriod = ifmSnapshotConfigurationInfo.ReadPeriod,
                     ReadTimeout = ifmSnapshotConfigurationInfo.ReadTimeout

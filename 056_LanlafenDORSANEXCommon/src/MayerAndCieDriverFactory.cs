@@ -22,7 +22,7 @@ namespace Lanlafen.DORSANEX.Common
             mayerAndCieConfigurationInfo.Identifier = xmlDriver.DriverIdentifier;
             mayerAndCieConfigurationInfo.Name = xmlDriver.Name;
             // Type is always MayerAndCieMb1, regardless of the stored XML type.
-            mayerAndCieConfigurationInfo.Type = DorsanexDriverType.MayerAndCieMb1;
+            mayerAndCieConfigurationInfo.Type = DorsanexDriverType.MayerAndCie;
             // A snapshot without Configuration throws InvalidOperationException from Fill, which
             // aborts the whole driver load.
             mayerAndCieConfigurationInfo.Snapshots = xmlDriver.Snapshots.Select(x => Get(x)).ToArray();
@@ -46,7 +46,7 @@ namespace Lanlafen.DORSANEX.Common
             snapshotConfigurationInfo.Identifier = xmlSnapshot.SnapshotIdentifier;
             snapshotConfigurationInfo.Name = xmlSnapshot.Name;
             snapshotConfigurationInfo.Group = xmlSnapshot.Group;
-            snapshotConfigurationInfo.Type = DorsanexSnapshotType.MayerAndCieMb1;
+            snapshotConfigurationInfo.Type = DorsanexSnapshotType.MayerAndCie;
             if (xmlSnapshot.Configuration == null)
                 throw new InvalidOperationException();
 

@@ -12,7 +12,7 @@ public class MazakDockDriverFactory : CommonDriverFactoryBase {
   {
     return new MazakDriverConfigurationInfo {
       Name = xmlDriver.Name,
-      Type = DorsanexDriverType.DockMazak,
+      Type = DorsanexDriverType.MazakDock,
       Identifier = xmlDriver.DriverIdentifier,
       AgentHost = xmlDriver.Device.IpAddress,
       AgentPort = xmlDriver.Device.Port,
@@ -25,11 +25,11 @@ public class MazakDockDriverFactory : CommonDriverFactoryBase {
 
     // Only the table snapshot type is accepted; any other stored type aborts loading the whole
     // driver with an ArgumentException.
-    if (xmlSnapshot.Type == DorsanexSnapshotType.DockMazakTableSnapshot)
+    if (xmlSnapshot.Type == DorsanexSnapshotType.Mazak)
       return new MazakSnapshotConfigurationInfo {
         Name = xmlSnapshot.Name,
         Group = xmlSnapshot.Group,
-        Type = DorsanexSnapshotType.DockMazakTableSnapshot,
+        Type = DorsanexSnapshotType.Mazak,
         Identifier = xmlSnapshot.SnapshotIdentifier,
         ReadPeriod = xmlSnapshot.Configuration.ReadPeriod,
         Items = xmlSnapshot.Configuration.Items.Select (Get).ToArray ()
@@ -56,7 +56,7 @@ public class MazakDockDriverFactory : CommonDriverFactoryBase {
       return null;
     return new XmlDriver {
       Name = driverConfigInfo.Name,
-      Type = DorsanexDriverType.DockMazak,
+      Type = DorsanexDriverType.MazakDock,
       DriverIdentifier = driverConfigInfo.Identifier,
       Device = new XmlDriverExtention { IpAddress = driverConfigInfo.AgentHost, Port = driverConfigInfo.AgentPort },
       Snapshots = driverConfigInfo.Snapshots.Select (Get).ToArray ()
@@ -73,7 +73,7 @@ public class MazakDockDriverFactory : CommonDriverFactoryBase {
         Name = snapshot.Name,
         Group = snapshot.Group,
         SnapshotIdentifier = snapshot.Identifier,
-        Type = DorsanexSnapshotType.DockMazakTableSnapshot,
+        Type = DorsanexSnapshotType.Mazak,
         Configuration = new XmlMazakSnapshotExtension {
           ReadPeriod = snapshotConfiguration.ReadPeriod,
           Items = snapshotConfiguration.Items.Select (Get).ToArray ()

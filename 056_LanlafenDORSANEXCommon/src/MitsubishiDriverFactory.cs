@@ -27,7 +27,7 @@ public class MitsubishiDriverFactory : CommonDriverFactoryBase {
     return new MitsubishiSnapshotConfigurationInfo {
       Name = xml.Name,
       Group = xml.Group,
-      Type = DorsanexSnapshotType.CncMitsubishiSnapshot,
+      Type = DorsanexSnapshotType.Mitsubishi,
       Identifier = xml.SnapshotIdentifier,
       ReadPeriod = xml.Configuration.ReadPeriod,
       Items = xml.Configuration.Items.Select (Get).ToArray ()
@@ -61,7 +61,7 @@ public class MitsubishiDriverFactory : CommonDriverFactoryBase {
       return new XmlSnapshot {
         Name = snapshotConfiguration.Name,
         Group = snapshotConfiguration.Group,
-        Type = DorsanexSnapshotType.CncMitsubishiSnapshot,
+        Type = DorsanexSnapshotType.Mitsubishi,
         SnapshotIdentifier = snapshotConfiguration.Identifier,
         Configuration = new XmlSnapshotExtention {
           ReadPeriod = snapshotConfiguration.ReadPeriod,

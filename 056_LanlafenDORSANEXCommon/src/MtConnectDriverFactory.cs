@@ -20,7 +20,7 @@ public class MtConnectDriverFactory : CommonDriverFactoryBase {
   {
     driverConfigurationInfo.Identifier = xmlDriver.DriverIdentifier;
     driverConfigurationInfo.Name = xmlDriver.Name;
-    driverConfigurationInfo.Type = DorsanexDriverType.Mtconnect;
+    driverConfigurationInfo.Type = DorsanexDriverType.MtConnect;
 
     driverConfigurationInfo.Snapshots = xmlDriver.Snapshots.Select (x => Get (x)).ToArray ();
     // The agent URI is kept in the device IpAddress field; no port is read or written for this
@@ -34,13 +34,13 @@ public class MtConnectDriverFactory : CommonDriverFactoryBase {
 
     // Snapshot types other than the two MTConnect kinds produce a null entry rather than an error.
     switch (xmlSnapshot.Type) {
-      case DorsanexSnapshotType.MtConnectSnapshot: {
+      case DorsanexSnapshotType.MtConnect: {
           var configuration = new MtConnectSnapshotConfigurationInfo ();
           Fill (configuration, xmlSnapshot);
           result = configuration;
           break;
         }
-      case DorsanexSnapshotType.MtConnectSubscriptionSnapshot: {
+      case DorsanexSnapshotType.MtConnectSubscription: {
           var configuration = new MtConnectSubscriptionSnapshotConfigurationInfo ();
           Fill (configuration, xmlSnapshot);
           result = configuration;
@@ -54,7 +54,7 @@ public class MtConnectDriverFactory : CommonDriverFactoryBase {
     snapshotConfigurationInfo.Identifier = xmlSnapshot.SnapshotIdentifier;
     snapshotConfigurationInfo.Name = xmlSnapshot.Name;
     snapshotConfigurationInfo.Group = xmlSnapshot.Group;
-    snapshotConfigurationInfo.Type = DorsanexSnapshotType.MtConnectSnapshot;
+    snapshotConfigurationInfo.Type = DorsanexSnapshotType.MtConnect;
 
     // Throws here after the identity fields have already been written to the target object.
     if (xmlSnapshot.Configuration == null)
@@ -72,7 +72,7 @@ public class MtConnectDriverFactory : CommonDriverFactoryBase {
     snapshotConfigurationInfo.Identifier = xmlSnapshot.SnapshotIdentifier;
     snapshotConfigurationInfo.Name = xmlSnapshot.Name;
     snapshotConfigurationInfo.Group = xmlSnapshot.Group;
-    snapshotConfigurationInfo.Type = DorsanexSnapshotType.MtConnectSubscriptionSnapshot;
+    snapshotConfigurationInfo.Type = DorsanexSnapshotType.MtConnectSubscription;
 
     if (xmlSnapshot.Configuration == null)
       throw new InvalidOperationException ();
@@ -142,7 +142,7 @@ public class MtConnectDriverFactory : CommonDriverFactoryBase {
       Items = snapshotConfigurationInfo.Items.Cast<MtConnectSnapshotItemDescriptorInfo> ().Select (i => new XmlSnapshotItemDescriptor {
         Name = i.Name,
         Item = i.Item,
-        Converter = SnapshotItemConverterType.None
+        Converter = SnapshotItemConverterType.NotDefined
       }).ToArray (),
       ReadPeriod = snapshotConfigurationInfo.ReadPeriod,
       ReadTimeout = snapshotConfigurationInfo.ReadTimeout
@@ -160,7 +160,7 @@ public class MtConnectDriverFactory : CommonDriverFactoryBase {
       Items = snapshotConfigurationInfo.Items.Cast<MtConnectSnapshotItemDescriptorInfo> ().Select (i => new XmlSnapshotItemDescriptor {
         Name = i.Name,
         Item = i.Item,
-        Converter = SnapshotItemConverterType.None
+        Converter = SnapshotItemConverterType.NotDefined
       }).ToArray (),
       MinRefreshPeriod = TimeSpan.FromMilliseconds (snapshotConfigurationInfo.Interval),
       MaxRefreshPeriod = TimeSpan.FromMilliseconds (snapshotConfigurationInfo.Heartbeat),

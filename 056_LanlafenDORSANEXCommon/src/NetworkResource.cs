@@ -1,3 +1,4 @@
+using System.Runtime.InteropServices;
 using System.Runtime.Versioning;
 
 namespace Lanlafen.DORSANEX.Common
@@ -36,5 +37,21 @@ namespace Lanlafen.DORSANEX.Common
     RESOURCE_REMEMBERED,
     RESOURCE_RECENT,
     RESOURCE_CONTEXT
+  }
+
+  /// <summary>
+  /// The NETRESOURCE structure that WNetAddConnection2 takes, field for field.
+  /// </summary>
+  [StructLayout(LayoutKind.Sequential)]
+  public class NetResource
+  {
+    public ResourceScope dwScope;
+    public ResourceType dwType;
+    public int dwDisplayType;
+    public ResourceUsage dwUsage;
+    public string lpLocalName;
+    public string lpRemoteName;
+    public string lpComment;
+    public string lpProvider;
   }
 }

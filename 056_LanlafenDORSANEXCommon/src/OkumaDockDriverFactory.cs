@@ -48,13 +48,13 @@ namespace Lanlafen.DORSANEX.Common
             // Each item string is stored as "ValueType:Url", so "int:/path/x" yields ValueType
             // "int" and Url "/path/x". A string with no colon throws IndexOutOfRangeException, and
             // anything after a second colon is dropped.
-            if (xmlSnapshot.Type == DorsanexSnapshotType.OkumaDock)
+            if (xmlSnapshot.Type == DorsanexSnapshotType.Okuma)
                 return new OkumaSnapshotConfigurationInfo()
                 {
                     Identifier = xmlSnapshot.SnapshotIdentifier,
                     Name = xmlSnapshot.Name,
                     Group = xmlSnapshot.Group,
-                    Type = DorsanexSnapshotType.OkumaDock,
+                    Type = DorsanexSnapshotType.Okuma,
                     ReadPeriod = xmlSnapshot.Configuration.ReadPeriod,
                     ReadTimeout = xmlSnapshot.Configuration.ReadTimeout,
                     Items = xmlSnapshot.Configuration.Items.Select(i => new DockSnapshotItemDescriptorInfo()

@@ -45,7 +45,7 @@ namespace Lanlafen.DORSANEX.Common
             {
                 Identifier = xmlDriver.DriverIdentifier,
                 Name = xmlDriver.Name,
-                Type = DorsanexDriverType.OpcUa,
+                Type = DorsanexDriverType.OPCUA,
                 Snapshots = _mapper.Map<OpcUaSnapshotConfigurationInfo[]>(xmlDriver.Snapshots),
                 Endpoint = new OpcUaEndpointDescriptor()
                 {
@@ -84,7 +84,7 @@ namespace Lanlafen.DORSANEX.Common
             {
                 DriverIdentifier = config.Identifier,
                 Name = config.Name,
-                Type = DorsanexDriverType.OpcUa,
+                Type = DorsanexDriverType.OPCUA,
                 Snapshots = _mapper.Map<XmlSnapshot[]>(driverConfigurationInfo.Snapshots.Cast<OpcUaSnapshotConfigurationInfo>()),
                 Device = new XmlDriverExtention
                 {

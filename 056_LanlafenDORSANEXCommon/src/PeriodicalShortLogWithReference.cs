@@ -8,7 +8,7 @@ public class PeriodicalShortLogWithReference : ILogStrategy<ExceptionLogReferenc
     private readonly ushort shortLogThreshold;
     private readonly ushort fullLogThreshold;
 
-    public ExceptionLogReference BuildInfo(LogEntryKey exKey)
+    public ExceptionLogReference BuildInfo(LogEntryKey exKey, DateTimeOffset timeStamp)
     {
         ArgumentNullException.ThrowIfNull(exKey);
 
@@ -29,11 +29,11 @@ public class PeriodicalShortLogWithReference : ILogStrategy<ExceptionLogReferenc
         {
             // The running count goes after the caller's arguments to match the order of the
             // template's placeholders.
-            logger.LogError(exKey.Exception, logInfo.Template, [.. exKey.args, logInfo.Reference, logInfo.FirstAppearenceTime, logInfo.CurrentCounter]);
+            logger.LogError((exKey as LogExceptionEntryKey)?.Exception, logInfo.Template, [.. exKey.Args, logInfo.Reference, logInfo.FirstAppearenceTime, logInfo.CurrentCounter]);
             return;
         }
         if (alreadyExisted && logInfo.CurrentCounter % shortLogThreshold == 0)
-            logger.LogError(logInfo.Template, [.. exKey.args, logInfo.Reference, logInfo.FirstAppearenceTime, logInfo.CurrentCounter]);
+            logger.LogError(logInfo.Template, [.. exKey.Args, logInfo.Reference, logInfo.FirstAppearenceTime, logInfo.CurrentCounter]);
     }
 
     public void Resolve(ILogger logger, LogEntryKey exceptionKey, ExceptionLogReference logInfo)

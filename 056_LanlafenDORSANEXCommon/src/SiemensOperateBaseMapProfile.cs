@@ -31,6 +31,6 @@ public class SiemensOperateBaseMapProfile: Profile
       .IncludeBase<XmlSnapshot, SnapshotConfigurationBaseInfo>()
       .ForMember(x => x.Items, opt => opt.MapFrom<SnapshotItemsResolver>())
       .ForMember(x => x.ReadPeriod, opt => opt.MapFrom(xml => xml.Configuration.ReadPeriod))
-      .ForAllMembers(x => x.Condition(xml => xml.Type == SiemensOperateParameter));
+      .ForAllMembers(x => x.Condition(xml => xml.Type == SiemensParameterRequest));
   }
 }

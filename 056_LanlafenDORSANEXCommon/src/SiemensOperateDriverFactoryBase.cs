@@ -18,7 +18,7 @@ namespace Lanlafen.DORSANEX.Common
             SnapshotConfigurationBaseInfo configurationBaseInfo = null;
             switch (xmlSnapshot.Type)
             {
-                case DorsanexSnapshotType.SimensOperateComponents:
+                case DorsanexSnapshotType.SiemensOperate:
                 case DorsanexSnapshotType.OkumaMtconnect:
                     var operateConfigurationBaseInfo = new SiemensOperateSnapshotConfigurationInfo();
 
@@ -87,7 +87,7 @@ namespace Lanlafen.DORSANEX.Common
 
             switch (snapshotConfigurationInfo.Type)
             {
-                case DorsanexSnapshotType.SimensOperateComponents:
+                case DorsanexSnapshotType.SiemensOperate:
                 case DorsanexSnapshotType.OkumaMtconnect:
                 {
                     // Throws InvalidCastException if a snapshot carries one of these types but is

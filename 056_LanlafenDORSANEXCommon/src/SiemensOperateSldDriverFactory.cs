@@ -44,7 +44,7 @@ public class SiemensOperateSldDriverFactory: CommonDriverFactoryBase
         result = snapshotConfigurationInfo;
         break;
       }
-      case SiemensParameter: {
+      case SiemensParameterRequest: {
         var snapshotConfigurationInfo = new SiemensParameterSnapshotConfigurationInfo();
         Fill(snapshotConfigurationInfo, xmlSnapshot);
         result = snapshotConfigurationInfo;
@@ -74,7 +74,7 @@ public class SiemensOperateSldDriverFactory: CommonDriverFactoryBase
     snapshotConfigurationInfo.Identifier = xmlSnapshot.SnapshotIdentifier;
     snapshotConfigurationInfo.Name = xmlSnapshot.Name;
     snapshotConfigurationInfo.Group = xmlSnapshot.Group;
-    snapshotConfigurationInfo.Type = SiemensParameter;
+    snapshotConfigurationInfo.Type = SiemensParameterRequest;
     snapshotConfigurationInfo.ReadPeriod = xmlSnapshot.Configuration.ReadPeriod;
     snapshotConfigurationInfo.ReadTimeout = xmlSnapshot.Configuration.ReadTimeout;
     snapshotConfigurationInfo.Items = xmlSnapshot.Configuration.Items.Select(Get).ToArray();
@@ -89,10 +89,10 @@ public class SiemensOperateSldDriverFactory: CommonDriverFactoryBase
     SiemensAdvancedSnapshotItemDescriptorInfo info;
     switch (xmlSnapshotItemDescriptor.Type)
     {
-      case Basic:
+      case SiemensPredefined:
         info = new SiemensAdvancedSnapshotItemDescriptorInfo();
         break;
-      case UserDefined:
+      case SiemensUserDefined:
         info = new SiemensAdvancedUserDefinedSnapshotItemDescriptorInfo {
           ValueType = xmlSnapshotItemDescriptor.ValueType,
           Service = xmlSnapshotItemDescriptor.Service,
@@ -180,7 +180,7 @@ public class SiemensOperateSldDriverFactory: CommonDriverFactoryBase
         };
         break;
       }
-      case SiemensParameter: {
+      case SiemensParameterRequest: {
         var info = (SiemensParameterSnapshotConfigurationInfo)snapshotConfigurationInfo;
         xml.Configuration = new XmlSnapshotExtention
         {
@@ -204,13 +204,13 @@ public class SiemensOperateSldDriverFactory: CommonDriverFactoryBase
       Item = siemensAdvancedSnapshotItemDescriptorInfo.Item
     };
     if (siemensAdvancedSnapshotItemDescriptorInfo is SiemensAdvancedUserDefinedSnapshotItemDescriptorInfo userDefined) {
-      xml.Type = UserDefined;
+      xml.Type = SiemensUserDefined;
       xml.ValueType = userDefined.ValueType;
       xml.Service = userDefined.Service;
       xml.Topic = userDefined.Topic;
       return xml;
     }
-    xml.Type = Basic;
+    xml.Type = SiemensPredefined;
     return xml;
   }
 }

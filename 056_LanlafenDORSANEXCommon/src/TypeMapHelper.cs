@@ -18,7 +18,7 @@ namespace Lanlafen.DORSANEX.Common
       // Only exact type matches count. Nullable, derived or other array and collection types fall
       // through to default.
       if(type == typeof(bool)) {
-        return TypedValueTypeInfo.Bool;
+        return TypedValueTypeInfo.Boolean;
       }
 
       if(type == typeof(byte)) {
@@ -26,7 +26,7 @@ namespace Lanlafen.DORSANEX.Common
       }
 
       if(type == typeof(sbyte)) {
-        return TypedValueTypeInfo.SByte;
+        return TypedValueTypeInfo.Sbyte;
       }
 
       if(type == typeof(short)) {
@@ -34,7 +34,7 @@ namespace Lanlafen.DORSANEX.Common
       }
 
       if(type == typeof(ushort)) {
-        return TypedValueTypeInfo.UShort;
+        return TypedValueTypeInfo.Ushort;
       }
 
       if(type == typeof(int)) {
@@ -42,7 +42,7 @@ namespace Lanlafen.DORSANEX.Common
       }
 
       if(type == typeof(uint)) {
-        return TypedValueTypeInfo.UInt;
+        return TypedValueTypeInfo.Uint;
       }
 
       if(type == typeof(long)) {
@@ -50,7 +50,7 @@ namespace Lanlafen.DORSANEX.Common
       }
 
       if(type == typeof(ulong)) {
-        return TypedValueTypeInfo.ULong;
+        return TypedValueTypeInfo.Ulong;
       }
 
       if(type == typeof(float)) {
@@ -78,7 +78,7 @@ namespace Lanlafen.DORSANEX.Common
       }
 
       if(type == typeof(bool[])) {
-        return TypedValueTypeInfo.BoolArray;
+        return TypedValueTypeInfo.BooleanArray;
       }
 
       if(type == typeof(byte[])) {
@@ -86,7 +86,7 @@ namespace Lanlafen.DORSANEX.Common
       }
 
       if(type == typeof(sbyte[])) {
-        return TypedValueTypeInfo.SByteArray;
+        return TypedValueTypeInfo.SbyteArray;
       }
 
       if(type == typeof(short[])) {
@@ -94,7 +94,7 @@ namespace Lanlafen.DORSANEX.Common
       }
 
       if(type == typeof(ushort[])) {
-        return TypedValueTypeInfo.UShortArray;
+        return TypedValueTypeInfo.UshortArray;
       }
 
       if(type == typeof(int[])) {
@@ -102,7 +102,7 @@ namespace Lanlafen.DORSANEX.Common
       }
 
       if(type == typeof(uint[])) {
-        return TypedValueTypeInfo.UIntArray;
+        return TypedValueTypeInfo.UintArray;
       }
 
       if(type == typeof(long[])) {
@@ -110,7 +110,7 @@ namespace Lanlafen.DORSANEX.Common
       }
 
       if(type == typeof(ulong[])) {
-        return TypedValueTypeInfo.ULongArray;
+        return TypedValueTypeInfo.UlongArray;
       }
 
       if(type == typeof(float[])) {

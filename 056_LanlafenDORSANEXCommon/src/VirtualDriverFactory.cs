@@ -98,14 +98,14 @@ public class VirtualDriverFactory: CommonDriverFactoryBase
   private static VirtualDriverSnapshotType GetSnapshotTypeByName(string name)
   {
     if (string.IsNullOrEmpty(name))
-      return VirtualDriverSnapshotType.None;
+      return VirtualDriverSnapshotType.Undefinded;
 
     var snapshotNameTokens = name.Split('/');
     switch (snapshotNameTokens.Length) {
       case 2:
         return snapshotNameTokens[0].ToLowerInvariant() == "magazine"
-          ? VirtualDriverSnapshotType.ToolMagazine
-          : VirtualDriverSnapshotType.MainSpindle;
+          ? VirtualDriverSnapshotType.Magazine
+          : VirtualDriverSnapshotType.Main;
 
       // With three parts only the last one decides, so "a/b/Message" gives Message.
       case 3:
@@ -120,7 +120,7 @@ public class VirtualDriverFactory: CommonDriverFactoryBase
             return VirtualDriverSnapshotType.MachineStatistics;
 
           default:
-            return VirtualDriverSnapshotType.None;
+            return VirtualDriverSnapshotType.Undefinded;
         }
 
       // With four parts the third decides, so "c/1/axis/2" gives Axis.
@@ -133,11 +133,11 @@ public class VirtualDriverFactory: CommonDriverFactoryBase
             return VirtualDriverSnapshotType.Axis;
 
           default:
-            return VirtualDriverSnapshotType.None;
+            return VirtualDriverSnapshotType.Undefinded;
         }
 
       default:
-        return VirtualDriverSnapshotType.None;
+        return VirtualDriverSnapshotType.Undefinded;
     }
   }
 

@@ -28,7 +28,7 @@ namespace Lanlafen.DORSANEX.Common.ExternalInterfaceFactory
 
             // Add further interface types by chaining another Add call with their key.
             return builder
-                .Add<OpcUaInterfaceFactory>(DorsanexExternalInterfaceType.OpcUA)
+                .Add<OpcUaInterfaceFactory>(DorsanexExternalInterfaceType.OPCUA)
                 ;
         }
         #endregion

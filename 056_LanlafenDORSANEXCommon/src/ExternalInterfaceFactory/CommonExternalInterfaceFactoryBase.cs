@@ -60,7 +60,7 @@ namespace Lanlafen.DORSANEX.Common.ExternalInterfaceFactory
         {
             switch (type)
             {
-                case DorsanexExternalInterfaceType.OpcUA:
+                case DorsanexExternalInterfaceType.OPCUA:
                     return new OpcUaInterfaceConfigurationInfo();
             }
             throw new NotSupportedException(string.Format("External interface type ({0}) is not supported", type));

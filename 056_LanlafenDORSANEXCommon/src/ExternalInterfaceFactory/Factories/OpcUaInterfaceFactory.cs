@@ -72,7 +72,7 @@ namespace Lanlafen.DORSANEX.Common.ExternalInterfaceFactory.Factories
             }
 
             var availablePolicies = externalInterfaceService
-                .GetAvailableSecurityPolicies(DorsanexExternalInterfaceType.OpcUA, result.CertificateInfo != null);
+                .GetAvailableSecurityPolicies(DorsanexExternalInterfaceType.OPCUA, result.CertificateInfo != null);
 
             // Union keeps the configured policies first and appends host policies not already
             // present, using SecurityPolicy's equality; if the XML had no SecurityPolicies node,
