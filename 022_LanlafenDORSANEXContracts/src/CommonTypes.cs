@@ -213,6 +213,12 @@ public interface IDriverService
     /// </summary>
     DriverLocalizationInfo GetDriverLocalizationInfo(Guid driverIdentifier);
 
+    string[] GetPortNames();
+
+    string[] GetAvailableOpcServerUrls();
+
+    string GetDorsanexServerVersion();
+
     #endregion
 
     /// <summary>
@@ -362,6 +368,8 @@ public interface IDriverStateConfigurationService
     /// Removes one trigger from a state.
     /// </summary>
     void RemoveDriverStateTrigger(Guid driverIdentifier, Guid driverStateIdentifier, Guid triggerIdentifier);
+
+    void SetStateProvider(Guid driverIdentifier, Guid driverStateIdentifier, StateProviderInfo stateProviderInfo);
 
     /// <summary>
     /// Activation and publishing are separate calls with separate reversing calls.

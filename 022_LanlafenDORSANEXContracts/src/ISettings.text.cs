@@ -17,5 +17,13 @@ namespace Lanlafen.DORSANEX.Contracts
     /// fetching the driver again.
     /// </summary>
     DriverDescription RenameDriver(System.Guid driverIdentifier, string newName);
+
+    DriverConfigurationInfo GetDriverByText(string xmlDriverImport);
+
+    string GetContractDescription();
+
+    DiagnosticData GetDiagnostic();
+
+    void Restart();
   }
 }

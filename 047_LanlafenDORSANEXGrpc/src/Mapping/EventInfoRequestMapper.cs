@@ -33,7 +33,7 @@ namespace Lanlafen.DORSANEX.Grpc.Mapping
                         DriverStateIdentifier = evt.DriverStateIdentifier.ToString(),
                         StateName = evt.StateName,
                         Error = evt.Error ?? "",
-                        Class = evt.Class,
+                        Class = (DriverDeviceClassEnum)evt.Class,
                         Number = evt.Number,
                         TimeStamp = Timestamp.FromDateTimeOffset(evt.TimeStamp)
                     };

@@ -9,9 +9,9 @@ namespace Lanlafen.DORSANEX.Grpc.Mapping;
 /// wrapper carries a single set slot that names the concrete vendor type, so the type survives the
 /// trip.
 /// </summary>
-public class ProtoMappingProfile : Profile
+public partial class ProtoMappingProfile : Profile
 {
-	public ProtoMappingProfile()
+	private void DriverConfigurationInfoMapping()
 	{
 		// The map goes from the contract base type to the one-of wrapper. Callers pass the base
 		// type, and the runtime subtype picks the slot.
@@ -76,38 +76,6 @@ public class ProtoMappingProfile : Profile
 		// As with the forward map, the converter replaces member mapping, so members are ignored
 		// to keep validation from flagging them.
 		oneOfToConfiguration
-			.ForAllMembers(x => x.Ignore());
-
-		// Structure descriptions use the same wrapping scheme as configurations, with their own
-		// slot list.
-		var structureToOneOf = CreateMap<Contracts.DriverStructureInfo, DriverStructureInfoOneOf>();
-		// Arm order follows the same rule as the configuration map: subtypes first, generic slot
-		// after, null last. The vendor set differs from the configuration one. Siemens has a
-		// single structure slot instead of the Sl7 and Sld pair, there is a Vse slot, and there is
-		// no Virtual slot. Adding a vendor means adding it to each switch separately.
-		structureToOneOf
-			.ConvertUsing((s, _, ctx) => s switch {
-				Contracts.DornierDriverStructureInfo dornier => new DriverStructureInfoOneOf {DornierDriverStructureInfo = ctx.Mapper.Map<ProtoContracts.DornierDriverStructureInfo>(dornier)},
-				Contracts.FanucDriverStructureInfo fanuc => new DriverStructureInfoOneOf {FanucDriverStructureInfo = ctx.Mapper.Map<ProtoContracts.FanucDriverStructureInfo>(fanuc)},
-				Contracts.HaasMnetDriverStructureInfo haasMnet => new DriverStructureInfoOneOf {HaasMnetDriverStructureInfo = ctx.Mapper.Map<ProtoContracts.HaasMnetDriverStructureInfo>(haasMnet)},
-				Contracts.HaasNextGenerationDriverStructureInfo haasNextGeneration => new DriverStructureInfoOneOf {HaasNextGenerationDriverStructureInfo = ctx.Mapper.Map<ProtoContracts.HaasNextGenerationDriverStructureInfo>(haasNextGeneration)},
-				Contracts.HaasSerialDriverStructureInfo haasSerial => new DriverStructureInfoOneOf {HaasSerialDriverStructureInfo = ctx.Mapper.Map<ProtoContracts.HaasSerialDriverStructureInfo>(haasSerial)},
-				Contracts.IfmDriverStructureInfo ifm => new DriverStructureInfoOneOf {IfmDriverStructureInfo = ctx.Mapper.Map<ProtoContracts.IfmDriverStructureInfo>(ifm)},
-				Contracts.MayerAndCieDriverStructureInfo mayerAndCie => new DriverStructureInfoOneOf {MayerAndCieDriverStructureInfo = ctx.Mapper.Map<ProtoContracts.MayerAndCieDriverStructureInfo>(mayerAndCie)},
-				Contracts.MazakDriverStructureInfo mazak => new DriverStructureInfoOneOf {MazakDriverStructureInfo = ctx.Mapper.Map<ProtoContracts.MazakDriverStructureInfo>(mazak)},
-				Contracts.MitsubishiDriverStructureInfo mitsubishi => new DriverStructureInfoOneOf {MitsubishiDriverStructureInfo = ctx.Mapper.Map<ProtoContracts.MitsubishiDriverStructureInfo>(mitsubishi)},
-				Contracts.MtConnectDriverStructureInfo mtConnect => new DriverStructureInfoOneOf {MtConnectDriverStructureInfo = ctx.Mapper.Map<ProtoContracts.MtConnectDriverStructureInfo>(mtConnect)},
-				Contracts.OkumaDriverStructureInfo okuma => new DriverStructureInfoOneOf {OkumaDriverStructureInfo = ctx.Mapper.Map<ProtoContracts.OkumaDriverStructureInfo>(okuma)},
-				Contracts.OpcUaDriverStructureInfo opcUa => new DriverStructureInfoOneOf {OpcUaDriverStructureInfo = ctx.Mapper.Map<ProtoContracts.OpcUaDriverStructureInfo>(opcUa)},
-				Contracts.SiemensDriverStructureInfo siemens => new DriverStructureInfoOneOf {SiemensDriverStructureInfo = ctx.Mapper.Map<ProtoContracts.SiemensDriverStructureInfo>(siemens)},
-				Contracts.VseDriverStructureInfo vse => new DriverStructureInfoOneOf {VseDriverStructureInfo = ctx.Mapper.Map<ProtoContracts.VseDriverStructureInfo>(vse)},
-				not null => new DriverStructureInfoOneOf {DriverStructureInfo = ctx.Mapper.Map<ProtoContracts.DriverStructureInfo>(s)},
-				_ => throw new NotImplementedException(
-					$@"Mapping 'base->OneOf' is not supported for type: {nameof(Contracts.DriverStructureInfo)}"),
-			});
-		// Members are ignored because the converter produces the whole one-of message, so
-		// validation has nothing to check per member.
-		structureToOneOf
 			.ForAllMembers(x => x.Ignore());
 	}
 }

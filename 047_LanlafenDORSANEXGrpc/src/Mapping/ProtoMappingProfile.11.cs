@@ -8,32 +8,25 @@ namespace Lanlafen.DORSANEX.Grpc.Mapping
     public partial class ProtoMappingProfile : Profile
     {
         [SuppressMessage("ReSharper", "UnusedType.Local", Justification = "Done by design.")]
-        public ProtoMappingProfile()
+        private void ExtensionOneOfMapping()
         {
             #region OneOf Mappings
             // The type switch puts exactly one variant into the oneof. Only
-            // ProgramRenameByScriptConfig is accepted. Any other subclass, or a null source,
+            // ProgramRenameSkipConfig is accepted. Any other subclass, or a null source,
             // reaches the discard arm and throws, because a null never matches a type pattern.
             CreateMap<ProgramRenameConfigExtension, ProtoContracts.ProgramRenameConfigExtensionOneOf>()
                 .ForMember(x=>x.ValueCase, x=>x.Ignore())
                 .ConvertUsing((s, _, ctx) => s switch {
-                    ProgramRenameByScriptConfig cfg => new ProtoContracts.ProgramRenameConfigExtensionOneOf {
-                        ProgramRenameByScriptConfig = ctx.Mapper.Map<ProtoContracts.ProgramRenameByScriptConfig>(cfg)
+                    ProgramRenameSkipConfig cfg => new ProtoContracts.ProgramRenameConfigExtensionOneOf {
+                        ProgramRenameSkipConfig = ctx.Mapper.Map<ProtoContracts.ProgramRenameSkipConfig>(cfg)
                     },
                     _ => throw new NotImplementedException($"Mapping 'base->OneOf' is not supported for type: {nameof(ProgramRenameConfigExtension)}")
                 });
-            // These members are ignored because ConvertUsing builds the whole result. Without the
-            // ignores, configuration validation would report them as unmapped destination members.
+            // ConvertUsing builds the whole result.
             CreateMap<ProtoContracts.ProgramRenameConfigExtensionOneOf, ProgramRenameConfigExtension>()
-                .ForMember(x => x.NameStringFormat, x => x.Ignore())
-                .ForMember(x=>x.Id, x=>x.Ignore())
-                .ForMember(x=>x.InterfaceType, x=>x.Ignore())
-                .ForMember(x=>x.Version, x=>x.Ignore())
-                .ForMember(x=>x.RenameConfigExtensionSpecificDef, x=>x.Ignore())
-                .ForMember(x=>x.RenameConfigExtensionSpecificDefinition, x=>x.Ignore())
                 .ConvertUsing((s, _, ctx) => s.ValueCase switch {
-                    ProtoContracts.ProgramRenameConfigExtensionOneOf.ValueOneofCase.ProgramRenameByScriptConfig =>
-                        ctx.Mapper.Map<ProgramRenameByScriptConfig>(s.ProgramRenameByScriptConfig),
+                    ProtoContracts.ProgramRenameConfigExtensionOneOf.ValueOneofCase.ProgramRenameSkipConfig =>
+                        ctx.Mapper.Map<ProgramRenameSkipConfig>(s.ProgramRenameSkipConfig),
                     _ => throw new NotImplementedException($"Mapping OneOf->base is not supported for type: {nameof(ProgramRenameConfigExtension)}")
                 });
 

@@ -10,7 +10,7 @@ namespace Lanlafen.DORSANEX.Grpc.Mapping;
 /// object. Every `ctx.Mapper.Map` call inside them needs a map for its concrete type pair in the
 /// same configuration, or it fails at runtime.
 /// </summary>
-public class ProtoMappingProfile : Profile
+public partial class ProtoMappingProfile : Profile
 {
     /// <summary>
     /// All six families follow one pattern. A subtype gets its own oneof slot, any other non-null
@@ -190,5 +190,14 @@ public class ProtoMappingProfile : Profile
                     _ => throw new NotImplementedException("Mapping OneOf->base is not supported for type: ProgramExtraInfo"),
                 })
             .ForAllMembers(x=>x.Ignore());
+
+        // The other parts of this profile.
+        DriverConfigurationInfoMapping();
+        ExtensionOneOfMapping();
+        StateProviderBaseSettingsInfo().StateProviderInfo().StateTriggerBaseSettingsInfo().StateTriggerInfo();
+        OneOfMapping();
+        ValueMapping();
+        ContractMessageMapping();
+        SubtypeMessageMapping();
     }
 }

@@ -68,25 +68,25 @@ public class DriverServiceGrpc(
     }
 
     /// <summary>
-    /// Methods that return VoidResponse still complete only after the synchronous service call has
+    /// Methods that return VoidResponse still complete only after the service call has
     /// returned, so a client that receives the reply knows the change has already been applied.
     /// </summary>
-    public override Task<VoidResponse> DriverChangeEnableState(DriverServiceDriverChangeEnableStateRequest request, ServerCallContext context)
+    public override async Task<VoidResponse> DriverChangeEnableState(DriverServiceDriverChangeEnableStateRequest request, ServerCallContext context)
     {
-        service.DriverChangeEnableState(mapper.Map<Guid>(request.DriverIdentifier), mapper.Map<bool>(request.Enabled));
-        return Task.FromResult(new VoidResponse());
+        await service.DriverChangeEnableStateAsync(mapper.Map<Guid>(request.DriverIdentifier), mapper.Map<bool>(request.Enabled), context.CancellationToken);
+        return new VoidResponse();
     }
 
     /// <summary>
     /// The install result is mapped to a plain string rather than NullableString, so the response
     /// field carries whatever the string mapping produces for a missing value.
     /// </summary>
-    public override Task<DriverServiceInstallDriverResponse> InstallDriver(DriverServiceInstallDriverRequest request, ServerCallContext context)
+    public override async Task<DriverServiceInstallDriverResponse> InstallDriver(DriverServiceInstallDriverRequest request, ServerCallContext context)
     {
-        var result = service.InstallDriver(mapper.Map<Contracts.DriverConfigurationInfo>(request.DriverConfigurationInfo));
-        return Task.FromResult(new DriverServiceInstallDriverResponse {
+        var result = await service.InstallDriverAsync(mapper.Map<Contracts.DriverConfigurationInfo>(request.DriverConfigurationInfo), context.CancellationToken);
+        return new DriverServiceInstallDriverResponse {
             Result = mapper.Map<string>(result)
-        });
+        };
     }
 
     /// <summary>
@@ -111,10 +111,10 @@ public class DriverServiceGrpc(
         return Task.FromResult(new VoidResponse());
     }
 
-    public override Task<VoidResponse> RemoveDriverSnapshot(DriverServiceRemoveDriverSnapshotRequest request, ServerCallContext context)
+    public override async Task<VoidResponse> RemoveDriverSnapshot(DriverServiceRemoveDriverSnapshotRequest request, ServerCallContext context)
     {
-        service.RemoveDriverSnapshot(mapper.Map<Guid>(request.DriverIdentifier),mapper.Map<Guid>(request.SnapshotIdentifier));
-        return Task.FromResult(new VoidResponse());
+        await service.RemoveDriverSnapshotAsync(mapper.Map<Guid>(request.DriverIdentifier),mapper.Map<Guid>(request.SnapshotIdentifier), context.CancellationToken);
+        return new VoidResponse();
     }
 
     /// <summary>
@@ -144,8 +144,8 @@ public class DriverServiceGrpc(
 
     /// <summary>
     /// This is one of the async methods that pass context.CancellationToken down, so a client
-    /// cancelling or hitting its deadline can stop the browse in progress. The synchronous methods
-    /// do not observe cancellation.
+    /// cancelling or hitting its deadline can stop the browse in progress. The methods that pass no
+    /// token do not observe cancellation.
     /// </summary>
     public override async Task<DriverServiceBrowseResponse> Browse(DriverServiceBrowseRequest request, ServerCallContext context)
     {
@@ -219,7 +219,8 @@ public class DriverServiceGrpc(
     {
         var result = await service.SelectProgramAsync(
             mapper.Map<Guid>(request.DriverIdentifier),
-            mapper.Map<Contracts.ProgramInfo>(request.Program));
+            mapper.Map<Contracts.ProgramInfo>(request.Program),
+            CancellationToken.None);
 
         return new DriverServiceSelectProgramResponse() {
             Result = mapper.Map<SelectProgramResponseInfo>(result)
@@ -297,10 +298,10 @@ public class DriverServiceGrpc(
     /// The driver to reconfigure is identified only inside the mapped configuration info; there is
     /// no separate identifier parameter here, unlike ChangeCommonDriverSettings.
     /// </summary>
-    public override Task<VoidResponse> ReconfigureDriver(DriverServiceReconfigureDriverRequest request, ServerCallContext context)
+    public override async Task<VoidResponse> ReconfigureDriver(DriverServiceReconfigureDriverRequest request, ServerCallContext context)
     {
-        service.ReconfigureDriver(mapper.Map<Contracts.DriverConfigurationInfo>(request.DriverConfigurationInfo));
-        return Task.FromResult(new VoidResponse());
+        await service.ReconfigureDriverAsync(mapper.Map<Contracts.DriverConfigurationInfo>(request.DriverConfigurationInfo), context.CancellationToken);
+        return new VoidResponse();
     }
 
     public override Task<VoidResponse> ChangeCommonDriverSettings(DriverServiceChangeCommonDriverSettingsRequest request, ServerCallContext context)
@@ -340,20 +341,20 @@ public class DriverServiceGrpc(
         return new VoidResponse();
     }
 
-    public override Task<DriverServiceGetOpcUaEndpointsResponse> GetOpcUaEndpoints(DriverServiceGetOpcUaEndpointsRequest request, ServerCallContext context)
+    public override async Task<DriverServiceGetOpcUaEndpointsResponse> GetOpcUaEndpoints(DriverServiceGetOpcUaEndpointsRequest request, ServerCallContext context)
     {
-        var result = service.GetOpcUaEndpoints(mapper.Map<Contracts.OpcUaEndpointsQuery>(request.Query));
-        return Task.FromResult(new DriverServiceGetOpcUaEndpointsResponse {
+        var result = await service.GetOpcUaEndpointsAsync(mapper.Map<Contracts.OpcUaEndpointsQuery>(request.Query), context.CancellationToken);
+        return new DriverServiceGetOpcUaEndpointsResponse {
             Result = { mapper.Map<RepeatedField<OpcUaEndpointDescriptor>>(result) }
-        });
+        };
     }
 
-    public override Task<DriverServiceGetOpcUaEndpointsByUriResponse> GetOpcUaEndpointsByUri(DriverServiceGetOpcUaEndpointsByUriRequest request, ServerCallContext context)
+    public override async Task<DriverServiceGetOpcUaEndpointsByUriResponse> GetOpcUaEndpointsByUri(DriverServiceGetOpcUaEndpointsByUriRequest request, ServerCallContext context)
     {
-        var result = service.GetOpcUaEndpointsByUri(mapper.Map<string>(request.DiscoveryUri));
-        return Task.FromResult(new DriverServiceGetOpcUaEndpointsByUriResponse {
+        var result = await service.GetOpcUaEndpointsByUriAsync(mapper.Map<string>(request.DiscoveryUri), context.CancellationToken);
+        return new DriverServiceGetOpcUaEndpointsByUriResponse {
             Result = { mapper.Map<RepeatedField<OpcUaEndpointDescriptor>>(result) }
-        });
+        };
     }
 
     /// <summary>
@@ -397,92 +398,97 @@ public class DriverServiceGrpc(
     /// endpoint or identity supplied. Those requests use DriverId where most requests use
     /// DriverIdentifier.
     /// </summary>
-    public override Task<DriverServiceGetOpcUaDeviceConfigurationResponse> GetOpcUaDeviceConfigurationFromDriver(DriverServiceGetOpcUaDeviceConfigurationRequestFromDriver request, ServerCallContext context)
+    public override async Task<DriverServiceGetOpcUaDeviceConfigurationResponse> GetOpcUaDeviceConfigurationFromDriver(DriverServiceGetOpcUaDeviceConfigurationRequestFromDriver request, ServerCallContext context)
     {
-        var result = service.GetOpcUaDeviceConfigurationFromDriver(
+        var result = await service.GetOpcUaDeviceConfigurationFromDriverAsync(
             mapper.Map<Guid>(request.DriverId),
-            mapper.Map<string>(request.Script));
+            mapper.Map<string>(request.Script),
+            context.CancellationToken);
 
-        return Task.FromResult(new DriverServiceGetOpcUaDeviceConfigurationResponse() {
+        return new DriverServiceGetOpcUaDeviceConfigurationResponse() {
             Result = mapper.Map<DriverDevice>(result)
-        });
+        };
     }
 
-    public override Task<DriverServiceGetOpcUaDeviceConfigurationResponse> GetOpcUaMultiInstanceDeviceConfigurationFromDriver(DriverServiceGetOpcUaMultiInstanceDeviceConfigurationRequestFromDriver request, ServerCallContext context)
+    public override async Task<DriverServiceGetOpcUaDeviceConfigurationResponse> GetOpcUaMultiInstanceDeviceConfigurationFromDriver(DriverServiceGetOpcUaMultiInstanceDeviceConfigurationRequestFromDriver request, ServerCallContext context)
     {
-        var result = service.GetOpcUaDeviceConfigurationFromDriver(
+        var result = await service.GetOpcUaDeviceConfigurationFromDriverAsync(
             mapper.Map<Guid>(request.DriverId),
             mapper.Map<string>(request.InstanceName),
-            mapper.Map<string>(request.Script));
+            mapper.Map<string>(request.Script),
+            context.CancellationToken);
 
-        return Task.FromResult(new DriverServiceGetOpcUaDeviceConfigurationResponse() {
+        return new DriverServiceGetOpcUaDeviceConfigurationResponse() {
             Result = mapper.Map<DriverDevice>(result)
-        });
+        };
     }
 
-    public override Task<DriverServiceReadOpcUaNodeFromDriverResponse> ReadOpcUaNodeFromDriver(DriverServiceReadOpcUaNodeFromDriverRequest request, ServerCallContext context)
+    public override async Task<DriverServiceReadOpcUaNodeFromDriverResponse> ReadOpcUaNodeFromDriver(DriverServiceReadOpcUaNodeFromDriverRequest request, ServerCallContext context)
     {
-        var result = service.ReadOpcUaNodeFromDriver(
+        var result = await service.ReadOpcUaNodeFromDriverAsync(
             mapper.Map<Guid>(request.DriverId),
-            mapper.Map<Contracts.OpcUaNodeQuery>(request.Query));
+            mapper.Map<Contracts.OpcUaNodeQuery>(request.Query),
+            context.CancellationToken);
 
-        return Task.FromResult(new DriverServiceReadOpcUaNodeFromDriverResponse {
+        return new DriverServiceReadOpcUaNodeFromDriverResponse {
             Result = { mapper.Map<RepeatedField<OpcUaNodeAttribute>>(result) }
-        });
+        };
     }
 
     /// <summary>
     /// The licence bytes come from the protobuf bytes field through mapper.Map&lt;byte[]&gt;, and
     /// the result is reported as a communication status instead of a thrown error.
     /// </summary>
-    public override Task<DriverServiceUpgradeOpcUaLicenseResponse> UpgradeOpcUaDriverLicense(DriverServiceUpgradeOpcUaLicenseRequest request, ServerCallContext context)
+    public override async Task<DriverServiceUpgradeOpcUaLicenseResponse> UpgradeOpcUaDriverLicense(DriverServiceUpgradeOpcUaLicenseRequest request, ServerCallContext context)
     {
-        var result = service.UpgradeOpcUaDriverLicense(
+        var result = await service.UpgradeOpcUaDriverLicenseAsync(
             mapper.Map<Guid>(request.DriverIdentifier),
-            mapper.Map<byte[]>(request.LicenseData));
+            mapper.Map<byte[]>(request.LicenseData),
+            context.CancellationToken);
 
-        return Task.FromResult(new DriverServiceUpgradeOpcUaLicenseResponse() {
+        return new DriverServiceUpgradeOpcUaLicenseResponse() {
             Result = mapper.Map<OpcUaLicenseCommunicationStatus>(result)
-        });
+        };
     }
 
-    public override Task<DriverServiceGetOpcUaLicenseInfoResponse> GetOpcUaDriverLicenseInfo(DriverServiceGetOpcUaLicenseInfoRequest request, ServerCallContext context)
+    public override async Task<DriverServiceGetOpcUaLicenseInfoResponse> GetOpcUaDriverLicenseInfo(DriverServiceGetOpcUaLicenseInfoRequest request, ServerCallContext context)
     {
-        var result = service.GetOpcUaDriverLicenseInfo(mapper.Map<Guid>(request.DriverIdentifier));
-        return Task.FromResult(new DriverServiceGetOpcUaLicenseInfoResponse() {
+        var result = await service.GetOpcUaDriverLicenseInfoAsync(mapper.Map<Guid>(request.DriverIdentifier), context.CancellationToken);
+        return new DriverServiceGetOpcUaLicenseInfoResponse() {
             Result = mapper.Map<OpcUaDriverLicenseInfo>(result)
-        });
+        };
     }
 
-    public override Task<DriverServiceGetPathToNodeFromOpcUaDriverResponse> GetPathToNodeFromOpcUaDriver(DriverServiceGetPathToNodeFromOpcUaDriverRequest request, ServerCallContext context)
+    public override async Task<DriverServiceGetPathToNodeFromOpcUaDriverResponse> GetPathToNodeFromOpcUaDriver(DriverServiceGetPathToNodeFromOpcUaDriverRequest request, ServerCallContext context)
     {
-        var result = service.GetPathToNodeFromOpcUaDriver(
+        var result = await service.GetPathToNodeFromOpcUaDriverAsync(
             mapper.Map<Guid>(request.DriverId),
-            mapper.Map<string>(request.NodeId));
+            mapper.Map<string>(request.NodeId),
+            context.CancellationToken);
 
-        return Task.FromResult(new DriverServiceGetPathToNodeFromOpcUaDriverResponse() {
+        return new DriverServiceGetPathToNodeFromOpcUaDriverResponse() {
             Result = mapper.Map<DriverStructureInfoOneOf>(result)
-        });
+        };
     }
 
     /// <summary>
     /// Download and upload field lists share the OpcUaDriverNcTransferFieldsResponse message and
     /// fill Fields instead of Result.
     /// </summary>
-    public override Task<OpcUaDriverNcTransferFieldsResponse> GetOpcUaProgramDownloadFields(DriverServiceDriverIdRequest request, ServerCallContext context)
+    public override async Task<OpcUaDriverNcTransferFieldsResponse> GetOpcUaProgramDownloadFields(DriverServiceDriverIdRequest request, ServerCallContext context)
     {
-        var result = service.GetOpcUaProgramDownloadFields(mapper.Map<Guid>(request.DriverIdentifier));
-        return Task.FromResult(new OpcUaDriverNcTransferFieldsResponse() {
+        var result = await service.GetOpcUaProgramDownloadFieldsAsync(mapper.Map<Guid>(request.DriverIdentifier), context.CancellationToken);
+        return new OpcUaDriverNcTransferFieldsResponse() {
             Fields = { mapper.Map<RepeatedField<string>>(result) }
-        });
+        };
     }
 
-    public override Task<OpcUaDriverNcTransferFieldsResponse> GetOpcUaProgramUploadFields(DriverServiceDriverIdRequest request, ServerCallContext context)
+    public override async Task<OpcUaDriverNcTransferFieldsResponse> GetOpcUaProgramUploadFields(DriverServiceDriverIdRequest request, ServerCallContext context)
     {
-        var result = service.GetOpcUaProgramUploadFields(mapper.Map<Guid>(request.DriverIdentifier));
-        return Task.FromResult(new OpcUaDriverNcTransferFieldsResponse() {
+        var result = await service.GetOpcUaProgramUploadFieldsAsync(mapper.Map<Guid>(request.DriverIdentifier), context.CancellationToken);
+        return new OpcUaDriverNcTransferFieldsResponse() {
             Fields = { mapper.Map<RepeatedField<string>>(result) }
-        });
+        };
     }
 
     public override async Task<DriverServiceBrowseOpcUaFromEndpointResponse> BrowseOpcUaFromEndpoint(DriverServiceBrowseOpcUaFromEndpointRequest request, ServerCallContext context)
@@ -513,26 +519,27 @@ public class DriverServiceGrpc(
     /// The RPC is named for user token policies, but it calls GetAvailableOpcUaIdentityPolicies,
     /// identifying the server by discovery URI and endpoint name.
     /// </summary>
-    public override Task<DriverServiceGetAvailableUserTokenPoliciesResponse> GetAvailableUserTokenPolicies(DriverServiceGetAvailableUserTokenPoliciesRequest request, ServerCallContext context)
+    public override async Task<DriverServiceGetAvailableUserTokenPoliciesResponse> GetAvailableUserTokenPolicies(DriverServiceGetAvailableUserTokenPoliciesRequest request, ServerCallContext context)
     {
-        var result = service.GetAvailableOpcUaIdentityPolicies(
+        var result = await service.GetAvailableOpcUaIdentityPoliciesAsync(
             mapper.Map<string>(request.DiscoveryUri),
-            mapper.Map<string>(request.EndpointName));
+            mapper.Map<string>(request.EndpointName),
+            context.CancellationToken);
         
         var mapped = mapper.Map<Google.Protobuf.Collections.RepeatedField<OpcUaUserTokenPolicy>>(result);
 
-        return Task.FromResult(new DriverServiceGetAvailableUserTokenPoliciesResponse() {
+        return new DriverServiceGetAvailableUserTokenPoliciesResponse() {
             Result = { mapped }
-        });
+        };
     }
 
     /// <summary>
     /// The whole endpoint change, including which driver it targets, is carried in the mapped query
     /// object.
     /// </summary>
-    public override Task<VoidResponse> SetOpcUaDriverEndpoint(DriverServiceSetOpcUaDriverEndpointRequest request, ServerCallContext context)
+    public override async Task<VoidResponse> SetOpcUaDriverEndpoint(DriverServiceSetOpcUaDriverEndpointRequest request, ServerCallContext context)
     {
-        service.SetOpcUaDriverEndpoint(mapper.Map<Contracts.OpcUaSetDriverEndpointQuery>(request.Query));
-        return Task.FromResult(new VoidResponse());
+        await service.SetOpcUaDriverEndpointAsync(mapper.Map<Contracts.OpcUaSetDriverEndpointQuery>(request.Query), context.CancellationToken);
+        return new VoidResponse();
     }
 }

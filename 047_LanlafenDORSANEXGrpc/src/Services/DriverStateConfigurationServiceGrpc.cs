@@ -33,14 +33,14 @@ namespace Lanlafen.DORSANEX.Grpc.Services
 
     public override Task<ProtoContracts.VoidResponse> AddStateTrigger(ProtoContracts.DriverStateConfigurationServiceAddStateTriggerRequest request, ServerCallContext context)
     {
-      service.AddStateTrigger(mapper.Map<Guid>(request.DriverIdentifier), mapper.Map<Guid>(request.DriverStateIdentifier), mapper.Map<StateTriggerInfo>(request.StateTriggerInfo));
+      service.AddDriverStateTrigger(mapper.Map<Guid>(request.DriverIdentifier), mapper.Map<Guid>(request.DriverStateIdentifier), mapper.Map<StateTriggerInfo>(request.StateTriggerInfo));
 
       return Task.FromResult(new ProtoContracts.VoidResponse());
     }
 
     public override Task<ProtoContracts.VoidResponse> RemoveStateTrigger(ProtoContracts.DriverStateConfigurationServiceRemoveStateTriggerRequest request, ServerCallContext context)
     {
-      service.RemoveStateTrigger(mapper.Map<Guid>(request.DriverIdentifier), mapper.Map<Guid>(request.DriverStateIdentifier), mapper.Map<Guid>(request.TriggerIdentifier));
+      service.RemoveDriverStateTrigger(mapper.Map<Guid>(request.DriverIdentifier), mapper.Map<Guid>(request.DriverStateIdentifier), mapper.Map<Guid>(request.TriggerIdentifier));
 
       return Task.FromResult(new ProtoContracts.VoidResponse());
     }
@@ -75,7 +75,7 @@ namespace Lanlafen.DORSANEX.Grpc.Services
 
     public override Task<ProtoContracts.VoidResponse> DontPublishDriverState(ProtoContracts.DriverStateConfigurationServiceActivityRequest request, ServerCallContext context)
     {
-      service.DontPublishDriverState(mapper.Map<Guid>(request.DriverIdentifier), mapper.Map<Guid>(request.DriverStateIdentifier));
+      service.UnpublishDriverState(mapper.Map<Guid>(request.DriverIdentifier), mapper.Map<Guid>(request.DriverStateIdentifier));
 
       return Task.FromResult(new ProtoContracts.VoidResponse());
     }

@@ -37,13 +37,14 @@ namespace Lanlafen.DORSANEX.Grpc.Services
         #region SettingsService
 
         /// <inheritdoc />
-        public override Task<VoidResponse> ImportDriverSettings(SettingsServiceImportDriverSettingsRequest request, ServerCallContext context)
+        public override async Task<VoidResponse> ImportDriverSettings(SettingsServiceImportDriverSettingsRequest request, ServerCallContext context)
         {
-            service.ImportDriverSettings(
+            await service.ImportDriverSettingsAsync(
                   mapper.Map<System.Guid>(request.DriverIdentifier), 
-                  mapper.Map<string>(request.XmlDriverImport));
+                  mapper.Map<string>(request.XmlDriverImport),
+                  context.CancellationToken);
 
-            return Task.FromResult(new VoidResponse());
+            return new VoidResponse();
         }
 
         /// <inheritdoc />
