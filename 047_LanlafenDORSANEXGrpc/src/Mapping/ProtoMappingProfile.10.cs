@@ -41,11 +41,6 @@ public partial class ProtoMappingProfile : Profile
 				_ => throw new NotImplementedException(
 					$@"Mapping 'base->OneOf' is not supported for type: {nameof(Contracts.DriverConfigurationInfo)}"),
 			});
-		// The converter builds the whole result, so member-by-member mapping never runs. Ignoring
-		// all members keeps configuration validation from reporting the one-of properties as
-		// unmapped.
-		configurationToOneOf
-			.ForAllMembers(x => x.Ignore());
 
 		// This is the reverse of the map above. The set slot, not a type check, decides which
 		// contract subtype is created.
@@ -73,9 +68,5 @@ public partial class ProtoMappingProfile : Profile
 				_ => throw new NotImplementedException(
 					$@"Mapping OneOf->base is not supported for type: {nameof(Contracts.DriverConfigurationInfo)}"),
 			});
-		// As with the forward map, the converter replaces member mapping, so members are ignored
-		// to keep validation from flagging them.
-		oneOfToConfiguration
-			.ForAllMembers(x => x.Ignore());
 	}
 }

@@ -47,9 +47,6 @@ namespace Lanlafen.DORSANEX.Grpc.Mapping
                         ProgramTransformConfigExtension = ctx.Mapper.Map<ProtoContracts.ProgramTransformConfigExtension>(c) },
                     _ => throw new NotImplementedException($"Mapping 'base->OneOf' is not supported for type: {nameof(ProgramTransformConfigExtension)}"),
                 });
-            // ConvertUsing replaces per-member mapping, so all members are ignored to keep
-            // configuration validation from flagging the oneof properties as unmapped.
-            transformToOneOf.ForAllMembers(x => x.Ignore());
             var transformFromOneOf = CreateMap<ProtoContracts.ProgramTransformConfigExtensionOneOf, ProgramTransformConfigExtension>();
             // Each case maps the one populated field back to its matching concrete type. The
             // nested Map calls go through ctx.Mapper, so each pair needs its own map in this
@@ -66,9 +63,6 @@ namespace Lanlafen.DORSANEX.Grpc.Mapping
                         ctx.Mapper.Map<ProgramTransformConfigExtension>(s.ProgramTransformConfigExtension),
                     _ => throw new NotImplementedException($"Mapping OneOf->base is not supported for type: {nameof(ProgramTransformConfigExtension)}")
                 });
-            // Ignoring all members leaves ConvertUsing as the only path and keeps validation quiet
-            // about unmapped base members.
-            transformFromOneOf.ForAllMembers(x => x.Ignore());
 
             var uploadToOneOf = CreateMap<ProgramUploadConfigExtension, ProtoContracts.ProgramUploadConfigExtensionOneOf>();
             // As with transform, the specific upload variants are listed before the
@@ -85,8 +79,6 @@ namespace Lanlafen.DORSANEX.Grpc.Mapping
                         ProgramUploadConfigExtension = ctx.Mapper.Map<ProtoContracts.ProgramUploadConfigExtension>(c) },
                     _ => throw new NotImplementedException($"Mapping 'base->OneOf' is not supported for type: {nameof(ProgramUploadConfigExtension)}"),
                 });
-            // Every member is ignored because the converter above sets the result on its own.
-            uploadToOneOf.ForAllMembers(x => x.Ignore());
             var uploadFromOneOf = CreateMap<ProtoContracts.ProgramUploadConfigExtensionOneOf, ProgramUploadConfigExtension>();
             // Each case restores the concrete upload type from the populated oneof field. An unset
             // oneof (None) throws rather than producing an empty base object.
@@ -101,9 +93,6 @@ namespace Lanlafen.DORSANEX.Grpc.Mapping
                         ctx.Mapper.Map<ProgramUploadConfigExtension>(s.ProgramUploadConfigExtension),
                     _ => throw new NotImplementedException($"Mapping OneOf->base is not supported for type: {nameof(ProgramUploadConfigExtension)}")
                 });
-            // This keeps configuration validation from reporting the destination's members as
-            // unmapped, since ConvertUsing builds the result.
-            uploadFromOneOf.ForAllMembers(x => x.Ignore());
 
             var availableItemToOneOf = CreateMap<SnapshotAvailableItemInfo, ProtoContracts.SnapshotAvailableItemInfoOneOf>();
             // The vendor-specific item-info variants come first. The SnapshotAvailableItemInfo arm
@@ -120,8 +109,6 @@ namespace Lanlafen.DORSANEX.Grpc.Mapping
                         SnapshotAvailableItemInfo = ctx.Mapper.Map<ProtoContracts.SnapshotAvailableItemInfo>(c)},
                     _ => throw new NotImplementedException($"Mapping 'base->OneOf' is not supported for type: {nameof(SnapshotAvailableItemInfo)}"),
                 });
-            // Members are ignored because the converter builds the whole oneof message.
-            availableItemToOneOf.ForAllMembers(x => x.Ignore());
             var availableItemFromOneOf = CreateMap<ProtoContracts.SnapshotAvailableItemInfoOneOf, SnapshotAvailableItemInfo>();
             // The populated oneof case picks the concrete item-info type to build. A message with
             // nothing set (None) throws.
@@ -136,9 +123,6 @@ namespace Lanlafen.DORSANEX.Grpc.Mapping
                         ctx.Mapper.Map<SnapshotAvailableItemInfo>(s.SnapshotAvailableItemInfo),
                     _ => throw new NotImplementedException($"Mapping OneOf->base is not supported for type: {nameof(SnapshotAvailableItemInfo)}")
                 });
-            // ConvertUsing covers every member, so all are ignored to satisfy configuration
-            // validation.
-            availableItemFromOneOf.ForAllMembers(x => x.Ignore());
 
             var snapshotConfigurationToOneOf = CreateMap<SnapshotConfigurationBaseInfo, ProtoContracts.SnapshotConfigurationBaseInfoOneOf>();
             // The switch has one arm per concrete snapshot configuration type, with
@@ -188,9 +172,6 @@ namespace Lanlafen.DORSANEX.Grpc.Mapping
                         SnapshotConfigurationBaseInfo = ctx.Mapper.Map<ProtoContracts.SnapshotConfigurationBaseInfo>(c)},
                     _ => throw new NotImplementedException($"Mapping 'base->OneOf' is not supported for type: {nameof(SnapshotConfigurationBaseInfo)}"),
                 });
-            // All members are ignored because the converter above sets the single oneof field
-            // itself.
-            snapshotConfigurationToOneOf.ForAllMembers(x => x.Ignore());
             #endregion
         }
     }

@@ -47,9 +47,6 @@ public partial class ProtoMappingProfile : Profile
          }
          throw new NotImplementedException("Mapping 'base->OneOf' is not supported for type: StateProviderBaseSettingsInfo");
        });
-     // ConvertUsing builds the whole result, so member mappings are never used. Ignoring them
-     // keeps configuration validation from reporting the wrapper's members as unmapped.
-     toOneOf.ForAllMembers(x => x.Ignore());
 
      var fromOneOf = CreateMap<ProtoContracts.StateProviderBaseSettingsInfoOneOf, StateProviderBaseSettingsInfo>();
      // Each arm reads the one field the wrapper's ValueCase says is set. A wrapper with no field
@@ -65,8 +62,6 @@ public partial class ProtoMappingProfile : Profile
          _ => throw new NotImplementedException(
             "Mapping OneOf->base is not supported for type: StateProviderBaseSettingsInfo")
        });
-     // As above, member mappings are ignored because the converter builds the result itself.
-     fromOneOf.ForAllMembers(x => x.Ignore());
 
      return this;
    }
@@ -113,7 +108,6 @@ public partial class ProtoMappingProfile : Profile
          }
          throw new NotImplementedException("Mapping 'base->OneOf' is not supported for type: StateProviderInfo");
        });
-     toOneOf.ForAllMembers(x => x.Ignore());
 
      var fromOneOf = CreateMap<ProtoContracts.StateProviderInfoOneOf, StateProviderInfo>();
      // An unset wrapper (ValueCase None) throws.
@@ -128,7 +122,6 @@ public partial class ProtoMappingProfile : Profile
          _ => throw new NotImplementedException(
             "Mapping OneOf->base is not supported for type: StateProviderInfo")
        });
-     fromOneOf.ForAllMembers(x => x.Ignore());
 
      return this;
    }
@@ -179,7 +172,6 @@ public partial class ProtoMappingProfile : Profile
          }
          throw new NotImplementedException("Mapping 'base->OneOf' is not supported for type: StateTriggerBaseSettingsInfo");
        });
-     toOneOf.ForAllMembers(x => x.Ignore());
 
      var fromOneOf = CreateMap<ProtoContracts.StateTriggerBaseSettingsInfoOneOf, StateTriggerBaseSettingsInfo>();
      // An unset wrapper (ValueCase None) throws.
@@ -195,7 +187,6 @@ public partial class ProtoMappingProfile : Profile
        < StateTriggerBaseSettingsInfo > (s.StateTriggerBaseSettingsInfo),
          _ => throw new NotImplementedException("Mapping OneOf->base is not supported for type: StateTriggerBaseSettingsInfo")
        });
-     fromOneOf.ForAllMembers(x => x.Ignore());
 
      return this;
    }
@@ -244,7 +235,6 @@ public partial class ProtoMappingProfile : Profile
          }
          throw new NotImplementedException("Mapping 'base->OneOf' is not supported for type: StateTriggerInfo");
        });
-     toOneOf.ForAllMembers(x => x.Ignore());
 
      var fromOneOf = CreateMap<ProtoContracts.StateTriggerInfoOneOf, StateTriggerInfo>();
      // An unset wrapper (ValueCase None) throws.
@@ -260,7 +250,6 @@ public partial class ProtoMappingProfile : Profile
        < StateTriggerInfo > (s.StateTriggerInfo),
          _ => throw new NotImplementedException("Mapping OneOf->base is not supported for type: StateTriggerInfo")
        });
-     fromOneOf.ForAllMembers(x => x.Ignore());
 
      return this;
    }

@@ -18,6 +18,20 @@ namespace Lanlafen.DORSANEX.Grpc.Services
       });
     }
 
+    /// <summary>
+    /// The result of checking the installed licence, as JSON in the licence library's own settings,
+    /// which the client reads back with the same settings.
+    /// </summary>
+    public override Task<ProtoContracts.LicenseManagementServiceValidateLicenseResponse> ValidateLicense(ProtoContracts.LicenseManagementServiceValidateLicenseRequest request, ServerCallContext context)
+    {
+      ValidationResult result = licenseManager.ValidateLicense();
+
+      return Task.FromResult(new ProtoContracts.LicenseManagementServiceValidateLicenseResponse
+      {
+        ValidationLicenceResponse = Newtonsoft.Json.JsonConvert.SerializeObject(result, LicenseManager.serializerSettings)
+      });
+    }
+
     public override Task<ProtoContracts.VoidResponse> InstallLicense(ProtoContracts.LicenseManagementServiceInstallLicenseRequest request, ServerCallContext context)
     {
       licenseManager.InstallLicenseAsync(request.License);
