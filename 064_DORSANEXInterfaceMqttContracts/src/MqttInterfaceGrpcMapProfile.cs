@@ -3,6 +3,7 @@ using AutoMapper;
 using AutoMapper.Extensions.EnumMapping;
 using DORSANEX.Interface.Mqtt.Contracts.Dto;
 using DORSANEX.Interface.Mqtt.Contracts.Grpc;
+using Lanlafen.DORSANEX.Common;
 
 namespace DORSANEX.Interface.Mqtt.Contracts;
 
