@@ -1,7 +1,9 @@
 // Stand-in for AutoMapper.Extensions.EnumMapping's ConvertUsingEnumMapping: an enum-to-enum map that
 // converts by member name (the callers' default, MapByName()) or, with MapByName(false), by the
-// member's number. Written from its callers in 064 and 071; the conversion itself is an AutoMapper
-// type converter.
+// member's number; a ReverseMap() chained after it converts the other way with the same setting.
+// Written from its callers in 064 and 071; the conversion itself is an AutoMapper type converter.
+using System.Reflection;
+
 namespace AutoMapper.Extensions.EnumMapping;
 
 public interface IEnumConfigurationExpression<TSource, TDestination>
@@ -26,7 +28,39 @@ public static class EnumMappingExpressionExtensions
     var configuration = new EnumConfiguration<TSource, TDestination>();
     options?.Invoke(configuration);
     mappingExpression.ConvertUsing(new EnumConverter<TSource, TDestination>(configuration.ByName));
-    return mappingExpression;
+    return ReversibleExpression<TSource, TDestination>.Create(mappingExpression, configuration.ByName);
+  }
+
+  /// <summary>
+  /// Hands every call on to the map's expression, except ReverseMap, whose reverse map gets the
+  /// converter of the other direction.
+  /// </summary>
+  public class ReversibleExpression<TSource, TDestination> : DispatchProxy
+    where TSource : struct, Enum
+    where TDestination : struct, Enum
+  {
+    private IMappingExpression<TSource, TDestination> inner;
+    private bool byName;
+
+    internal static IMappingExpression<TSource, TDestination> Create(IMappingExpression<TSource, TDestination> inner, bool byName)
+    {
+      var proxy = Create<IMappingExpression<TSource, TDestination>, ReversibleExpression<TSource, TDestination>>();
+      var reversible = (ReversibleExpression<TSource, TDestination>) (object) proxy;
+      reversible.inner = inner;
+      reversible.byName = byName;
+      return proxy;
+    }
+
+    protected override object Invoke(MethodInfo targetMethod, object[] args)
+    {
+      if (targetMethod.Name == nameof(IMappingExpression<TSource, TDestination>.ReverseMap)) {
+        var reverse = inner.ReverseMap();
+        reverse.ConvertUsing(new EnumConverter<TDestination, TSource>(byName));
+        return reverse;
+      }
+      var result = targetMethod.Invoke(inner, args);
+      return ReferenceEquals(result, inner) ? this : result;
+    }
   }
 
   private sealed class EnumConfiguration<TSource, TDestination> : IEnumConfigurationExpression<TSource, TDestination>
