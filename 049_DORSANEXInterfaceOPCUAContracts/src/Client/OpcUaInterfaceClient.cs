@@ -8,6 +8,14 @@ using DORSANEX.Interface.OPCUA.Contracts.Grpc;
 using DORSANEX.Interface.OPCUA.Contracts.Dto;
 using OpcUaInterfaceConfiguration = DORSANEX.Interface.OPCUA.Contracts.Dto.OpcUaInterfaceConfiguration;
 using SecurityPolicy = DORSANEX.Interface.OPCUA.Contracts.Dto.SecurityPolicy;
+using ExternalInterfaceState = Lanlafen.DORSANEX.Contracts.ExternalInterfaceState;
+using ExternalDriversStatesConfiguration = Lanlafen.DORSANEX.Contracts.ExternalDriversStatesConfiguration;
+using OpcUaInterfaceService = DORSANEX.Interface.OPCUA.Contracts.Grpc.OpcUaInterfaceService;
+using OpcUaInterfaceServiceChangeEnabledStateRequest = DORSANEX.Interface.OPCUA.Contracts.Grpc.OpcUaInterfaceServiceChangeEnabledStateRequest;
+using OpcUaInterfaceServiceUpdateRequest = DORSANEX.Interface.OPCUA.Contracts.Grpc.OpcUaInterfaceServiceUpdateRequest;
+using OpcUaInterfaceServiceGetRequest = DORSANEX.Interface.OPCUA.Contracts.Grpc.OpcUaInterfaceServiceGetRequest;
+using OpcUaInterfaceServiceGetSelfSignedCertificateNameRequest = DORSANEX.Interface.OPCUA.Contracts.Grpc.OpcUaInterfaceServiceGetSelfSignedCertificateNameRequest;
+using OpcUaInterfaceServiceGetAvailableSecurityPoliciesRequest = DORSANEX.Interface.OPCUA.Contracts.Grpc.OpcUaInterfaceServiceGetAvailableSecurityPoliciesRequest;
 
 /// <summary>
 /// Client for interacting with the OPC UA Interface configuration.
