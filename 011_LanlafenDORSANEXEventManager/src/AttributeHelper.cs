@@ -4,6 +4,7 @@ using System.Reflection;
 using Lanlafen.Orm.Upgrade;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Reflection;
+using JetBrains.Annotations;
 
 namespace Lanlafen.DORSANEX.EventManager
 {

@@ -125,7 +125,7 @@ namespace Lanlafen.DORSANEX.EventManager;
 
         public static (MachineMode Result, string Error) GetMachineModeResultValue(this Lanlafen.DORSANEX.Contracts.EventInfo eventInfo, string fieldName)
         {
-            MachineMode val = MachineMode.None;
+            MachineMode val = MachineMode.Undefined;
             (int val2, string err2) = eventInfo.GetIntResultValue(fieldName);
             try
             {
@@ -144,7 +144,7 @@ namespace Lanlafen.DORSANEX.EventManager;
 
         public static (MachineStateType Result, string Error) GetMachineStateTypeResultValue(this Lanlafen.DORSANEX.Contracts.EventInfo eventInfo, string fieldName)
         {
-            MachineStateType val = MachineStateType.None;
+            MachineStateType val = MachineStateType.Undefined;
             (int val2, string err2) = eventInfo.GetIntResultValue(fieldName);
             try
             {
@@ -163,7 +163,7 @@ namespace Lanlafen.DORSANEX.EventManager;
 
         public static (MachineProgramStatus Result, string Error) GetMachineProgramStatusResultValue(this Lanlafen.DORSANEX.Contracts.EventInfo eventInfo, string fieldName)
         {
-            MachineProgramStatus val = MachineProgramStatus.None;
+            MachineProgramStatus val = MachineProgramStatus.Undefined;
             (int val2, string err2) = eventInfo.GetIntResultValue(fieldName);
             try
             {

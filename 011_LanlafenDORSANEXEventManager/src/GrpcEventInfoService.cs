@@ -21,7 +21,7 @@ public class GrpcEventInfoService(
     {
         var eventInfo = new Contracts.EventInfo
         {
-            Class = grpcEventInfo.Class,
+            Class = (Contracts.DriverDeviceClass)grpcEventInfo.Class,
             Error = grpcEventInfo.Error,
             DriverIdentifier = Guid.Parse(grpcEventInfo.DriverIdentifier),
             DriverStateIdentifier = Guid.Parse(grpcEventInfo.DriverStateIdentifier),

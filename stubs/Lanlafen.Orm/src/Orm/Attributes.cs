@@ -61,12 +61,6 @@ namespace Lanlafen.Orm
   {
   }
 
-  /// <summary>Marks a type or field kept only for upgrade; the stand-in treats it as ordinary.</summary>
-  [AttributeUsage(AttributeTargets.Class | AttributeTargets.Property, AllowMultiple = false, Inherited = false)]
-  public sealed class RecycledAttribute : Attribute
-  {
-  }
-
   /// <summary>What happens to the other side of an association when one side is removed.</summary>
   public enum OnRemoveAction
   {

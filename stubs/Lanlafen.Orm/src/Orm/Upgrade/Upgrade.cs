@@ -9,6 +9,12 @@ using Lanlafen.Orm.Configuration;
 
 namespace Lanlafen.Orm.Upgrade
 {
+  /// <summary>Marks a type or field kept only for upgrade; the stand-in treats it as ordinary.</summary>
+  [AttributeUsage(AttributeTargets.Class | AttributeTargets.Property, AllowMultiple = false, Inherited = false)]
+  public sealed class RecycledAttribute : Attribute
+  {
+  }
+
   public enum UpgradeStage
   {
     Upgrading = 0,
