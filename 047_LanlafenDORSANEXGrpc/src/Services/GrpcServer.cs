@@ -61,7 +61,7 @@ namespace Lanlafen.DORSANEX.Grpc.Services
 
           Ports =
         {
-          new ServerPort("0.0.0.0", port, ServerCredentials.Insecure)
+          new ServerPort(grpcServerOptions.Host, port, ServerCredentials.Insecure)
         }
         };
         adapters.ForEach(adapter => server.Services.Add(adapter.BindService().Intercept(interceptor)));
