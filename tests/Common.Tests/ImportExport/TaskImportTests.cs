@@ -148,6 +148,10 @@ public class TaskImportTests(ImportHost host) : IClassFixture<ImportHost>
   [Fact]
   public void TaskFileDroppedIntoInIsValidatedHandledAndMovedToDoneAndAnInvalidOneToErrorWithItsReason()
   {
+    // The shipped transform (a copy-through one) in the task folder's Config is loaded and applied.
+    Directory.CreateDirectory(Path.Combine(host.TaskFolder, "Config"));
+    File.Copy(Path.Combine(AppContext.BaseDirectory, "Config", "transformSchema.xslt"),
+      Path.Combine(host.TaskFolder, "Config", "transformSchema.xslt"));
     host.Set((StringSetting)host.Settings.Import.FileSystemTaskFolder, (s, x) => s.SetValue(x, host.TaskFolder));
     host.Services.GetRequiredService<FileSystemTaskSource>().Start();
     StartTaskService();
