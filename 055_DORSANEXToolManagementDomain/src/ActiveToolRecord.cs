@@ -1,6 +1,7 @@
 using DORSANEX.Core.Contracts;
 using System;
 using Lanlafen.Orm;
+using Lanlafen.Orm.Weaving;
 
 namespace DORSANEX.ToolManagement.Domain
 {

@@ -5,7 +5,6 @@ using System.Transactions;
 using Lanlafen.Orm;
 using Lanlafen.Orm.Configuration;
 using Lanlafen.Orm.Weaving;
-using Lanlafen.Orm.Rse.Providers;
   using Lanlafen.Orm.Providers;
 namespace DORSANEX.ToolManagement.Domain
 {

@@ -1,5 +1,6 @@
 using System;
 using Lanlafen.Orm;
+using Lanlafen.Orm.Weaving;
 
 namespace DORSANEX.ToolManagement.Domain
 {

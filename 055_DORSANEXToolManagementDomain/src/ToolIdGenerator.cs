@@ -1,6 +1,7 @@
 using DORSANEX.Core.Contracts;
 using System;
 using Lanlafen.Orm;
+using Lanlafen.Orm.Weaving;
 using DORSANEX.Core.DO;
 
 namespace DORSANEX.ToolManagement.Domain

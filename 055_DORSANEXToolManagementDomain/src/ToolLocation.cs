@@ -2,6 +2,7 @@ using DORSANEX.Core.Contracts;
 using DORSANEX.ToolManagement.Dto;
 using System;
 using Lanlafen.Orm;
+using Lanlafen.Orm.Weaving;
 using Lanlafen.Orm.Model;
 
 namespace DORSANEX.ToolManagement.Domain

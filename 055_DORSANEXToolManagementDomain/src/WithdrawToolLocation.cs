@@ -1,4 +1,5 @@
 using Lanlafen.Orm;
+using Lanlafen.Orm.Weaving;
 
 namespace DORSANEX.ToolManagement.Domain
 {

@@ -1,5 +1,4 @@
 using DORSANEX.Core.DO.Context;
-using DORSANEX.Core.DO.Entities;
 using DORSANEX.Core.DO.Repository;
 using DORSANEX.ToolManagement.Dto;
 
