@@ -20,7 +20,7 @@ public class EquipmentToolData : IIdContainer
     public ToolIdStrategyType ToolIdStrategy { get; set; }
     
     /// <summary>
-    /// Used only together with the Prefix strategy.
+    /// Used only together with the GeneratedID strategy.
     /// </summary>
     public string? ToolIdPrefix { get; set; }
 }

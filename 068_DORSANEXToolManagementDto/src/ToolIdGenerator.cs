@@ -238,10 +238,20 @@ public class ToolIdGeneratorDefaultRule : ToolIdGeneratorBaseRule
 public enum IsoClassType
 {
     Unknown = 0,
-    Cutting = 2,
-    Tool = 3,
-    Adaptive = 4,
-    Assembly = 5
+    CuttingItemClass = 2,
+    ToolItemClass = 3,
+    AdaptiveItemClass = 4,
+    AssemblyClass = 5,
+    Mill = 6,
+    DrillingMill = 7,
+    DrillingMillingChamferCutter = 8,
+    Drill = 9,
+    CountersinkingCutter = 10,
+    Reamer = 11,
+    Thread = 12,
+    CenterDrill = 13,
+    TurningInsert = 14,
+    ToolHolder = 15
 }
 
 /// <summary>

@@ -3,13 +3,16 @@ using DORSANEX.Core.Contracts;
 namespace DORSANEX.ToolManagement.Dto;
 
 /// <summary>
-/// None, Equal or Prefix. Prefix uses EquipmentToolData.ToolIdPrefix.
+/// Unset, RFID (the ident read from the tool is its generated id), GeneratedID (the ident with
+/// EquipmentToolData.ToolIdPrefix in front is its generated id) or OnlyToolId (the ident is kept as
+/// text and names no tool).
 /// </summary>
 public enum ToolIdStrategyType
 {
-    None,
-    Equal,
-    Prefix
+    Unset,
+    RFID,
+    GeneratedID,
+    OnlyToolId
 }
 
 /// <summary>
@@ -19,9 +22,10 @@ public enum ToolIdStrategyType
 public enum ToolTypeKind
 {
     Unknown = 0,
-    ISO = 2,
-    GTC = 3,
-    ImportedFromGTC = 4
+    Iso = 2,
+    Gtc = 3,
+    PhotoKit = 4,
+    GtcClassesElectroTechnology = 5
 }
 
 /// <summary>
