@@ -1,6 +1,5 @@
 using DORSANEX.Core.DO.Repository;
 using DORSANEX.ISO13399.BSU;
-using DORSANEX.ToolManagement.Domain.Models;
 using DORSANEX.ToolManagement.Dto;
 
 namespace DORSANEX.ToolManagement.Core.Services;
@@ -31,12 +30,12 @@ public class EditablePropertyService
     }
 
     /// <summary>
-    /// Default kinds return the stored properties as they are. Iso and Gtc kinds return the full
+    /// PhotoKit kinds return the stored properties as they are. Iso and Gtc kinds return the full
     /// catalogue list with stored Id and Value filled in. Any other kind gives an empty array.
     /// </summary>
     public EditableProperty[] GetForProperties(ToolTypeComponentProperty[] properties, string componentCode, ToolTypeKind kind, string locale)
     {
-        if (kind == ToolTypeKind.Default)
+        if (kind == ToolTypeKind.PhotoKit)
         {
             return GetForImportedGtc(properties).ToArray();
         }

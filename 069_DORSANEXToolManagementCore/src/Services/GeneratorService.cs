@@ -162,7 +162,41 @@ public class GeneratorService
             case IsoClassType.AssemblyClass:
                 return GetToolTypeComponentByClassType(toolType, AssemblyItems.Classes);
         }
+        // A tool kind names one class of the dictionary: a component of that class or of a class
+        // derived from it is the root item.
+        if (RootItemClassCodes.TryGetValue(rootItemClassType, out var classCode))
+        {
+            return GetToolTypeComponentByClassType(toolType, bsuClassDictionary.Values
+                .Where(c => IsClassOrDescendantOf(c, classCode))
+                .ToArray());
+        }
         throw new InvalidOperationException("Неизвестный тип класса BSU");
+    }
+
+    private static readonly Dictionary<IsoClassType, string> RootItemClassCodes = new()
+    {
+        [IsoClassType.Mill] = "TI_MILL",
+        [IsoClassType.DrillingMill] = "TI_DRML",
+        [IsoClassType.DrillingMillingChamferCutter] = "TI_DRMLCH",
+        [IsoClassType.Drill] = "TI_DRL",
+        [IsoClassType.CountersinkingCutter] = "TI_CSNK",
+        [IsoClassType.Reamer] = "TI_RMR",
+        [IsoClassType.Thread] = "TI_THRD",
+        [IsoClassType.CenterDrill] = "TI_CDRL",
+        [IsoClassType.TurningInsert] = "71D1AA6C8FC75",
+        [IsoClassType.ToolHolder] = "TI_TRNH",
+    };
+
+    private static bool IsClassOrDescendantOf(BSU_Class bsuClass, string ancestorBSUClassCode)
+    {
+        for (var @class = bsuClass; @class is not null; @class = @class.BaseClass)
+        {
+            if (@class.BSU == ancestorBSUClassCode)
+            {
+                return true;
+            }
+        }
+        return false;
     }
     
     private ToolTypeComponentFull? GetToolTypeComponentByClassType(ToolTypeFull toolType, IReadOnlyCollection<BSU_Class> rootItemClassType)

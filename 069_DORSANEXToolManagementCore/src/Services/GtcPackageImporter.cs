@@ -8,6 +8,7 @@ using System.Linq;
 using DORSANEX.StepFile.Parser;
 using DORSANEX.ToolManagement.Core.Exceptions;
 using DORSANEX.Core.Services;
+using Tool = DORSANEX.StepFile.Parser.Tool;
 
 namespace DORSANEX.ToolManagement.Core.Services
 {

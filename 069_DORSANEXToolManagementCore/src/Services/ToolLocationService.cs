@@ -1,17 +1,10 @@
 using System;
 using System.Linq;
 using System.Linq.Expressions;
-using DORSANEX.Core.DO.Common;
-using DORSANEX.Core.DO.Condition;
 using DORSANEX.Core.DO.Context;
-using DORSANEX.Core.DO.Extended;
 using DORSANEX.Core.DO.Repository;
-using DORSANEX.Core.DTO;
-using DORSANEX.ISO13399.TD.DO.Factory;
-using DORSANEX.ToolManagement.Common.Notifications;
 using DORSANEX.ToolManagement.Core.Models;
 using DORSANEX.ToolManagement.Dto;
-using DORSANEX.ToolManagement.Model;
 
 namespace DORSANEX.ToolManagement.Core.Services
 {

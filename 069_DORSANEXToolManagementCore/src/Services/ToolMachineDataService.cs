@@ -4,7 +4,6 @@ using System.Linq;
 using Microsoft.Extensions.Caching.Memory;
 using Microsoft.Extensions.Options;
 using DORSANEX.Core.DO.Context;
-using DORSANEX.Core.DO.Extensions;
 using DORSANEX.ToolManagement.Domain;
 using DORSANEX.ToolManagement.Dto;
 using MagazineRecordDto = DORSANEX.ToolManagement.Dto.MagazineRecord;
@@ -13,6 +12,13 @@ using ToolEdgeParamsDto = DORSANEX.ToolManagement.Dto.ToolEdgeParams;
 using MagazineRecord = DORSANEX.ToolManagement.Domain.MagazineRecord;
 using ToolEdgeLife = DORSANEX.ToolManagement.Domain.ToolEdgeLife;
 using ToolEdgeParams = DORSANEX.ToolManagement.Domain.ToolEdgeParams;
+using EquipmentToolData = DORSANEX.ToolManagement.Domain.EquipmentToolData;
+using ToolGeneratedId = DORSANEX.ToolManagement.Domain.ToolGeneratedId;
+using ActiveToolRecord = DORSANEX.ToolManagement.Domain.ActiveToolRecord;
+using ToolType = DORSANEX.ToolManagement.Domain.ToolType;
+using Tool = DORSANEX.ToolManagement.Domain.Tool;
+using ToolParams = DORSANEX.ToolManagement.Domain.ToolParams;
+using ToolEdgeParametersPreset = DORSANEX.ToolManagement.Domain.ToolEdgeParametersPreset;
 
 namespace DORSANEX.ToolManagement.Core.Services;
 
