@@ -13,7 +13,6 @@ using DORSANEX.ToolManagement.Common;
 using DORSANEX.ToolManagement.Core;
 using DORSANEX.ToolManagement.Core.Interfaces;
 using DORSANEX.ToolManagement.Core.Services;
-using DORSANEX.ToolManagement.Core.Services.Parsers;
 using DORSANEX.ToolManagement.Domain;
 using NSwag.Generation.AspNetCore;
 using Microsoft.AspNetCore.Http.Features;
@@ -26,6 +25,7 @@ using Lanlafen.DORSANEX.Core.Startup;
 using Lanlafen.DORSANEX.LicenseManagement;
 using Lanlafen.Orm;
 using Lanlafen.Orm.Configuration;
+using SessionOptions = Lanlafen.Orm.Configuration.SessionOptions;
 
 namespace DORSANEX.ToolManagement.Startup;
 

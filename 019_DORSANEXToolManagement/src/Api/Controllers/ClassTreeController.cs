@@ -1,4 +1,5 @@
 using DORSANEX.ISO13399;
+using BSU = DORSANEX.ISO13399.BSU;
 using DORSANEX.ToolManagement.Core.Services;
 using DORSANEX.ToolManagement.Dto;
 using Gtc.Models;
@@ -105,9 +106,9 @@ public class ClassTreeController(
         
         switch (kind)
         {
-            case ToolTypeKind.DorsanexIsoClasses:
+            case ToolTypeKind.Iso:
                 return GetIsoTree(locale);
-            case ToolTypeKind.GtcClasses:
+            case ToolTypeKind.Gtc:
             // Both GTC kinds return the same tree.
             case ToolTypeKind.GtcClassesElectroTechnology:
                 return GetGtcTree();

@@ -8,7 +8,6 @@ using Microsoft.AspNetCore.Mvc.ModelBinding;
 using System.ComponentModel.DataAnnotations;
 using Microsoft.AspNetCore.Http;
 using Lanlafen.Orm;
-using Lanlafen.Orm.Rse.Providers;
 
 namespace DORSANEX.ToolManagement.Api.Controllers;
 
@@ -97,7 +96,7 @@ public class ToolEdgeTypesPresetController(
 					MediaType = storage.MediaType,
 				});
 			}));
-		foreach (var edgeParametersPresetFromRequest in presetDtoFromRequest.EdgeParametersPresets)
+		foreach (var edgeParametersPresetFromRequest in presetDtoFromRequest.EdgeParameters)
 		{
 			// UploadedIcon is expected as "length|name", for example "2048|icon.png"; any other
 			// shape matches no file.

@@ -20,7 +20,7 @@ public class ToolPropertyController : ControllerBase
     }
 
     /// <summary>
-    /// Cutter classes are read from the ISO catalogue and mounting classes from GTC; any other kind
+    /// Iso classes are read from the ISO catalogue and Gtc classes from GTC; any other kind
     /// yields an empty array, not an error.
     /// </summary>
     [HttpGet("{kind}/{classCode}")]
@@ -30,11 +30,11 @@ public class ToolPropertyController : ControllerBase
         var locale = localeProvider.GetLocale(HttpContext);
         switch (kind)
         {
-            case ToolTypeKind.Cutter:
+            case ToolTypeKind.Iso:
                 var properties = isoProvider.GetProperties(classCode);
                 return properties.Select(prop => new ToolProperty
                 {
-                    Kind = ToolTypeKind.Cutter,
+                    Kind = ToolTypeKind.Iso,
                     ClassCode = classCode,
                     Code = prop.BSU,
                     Name = isoProvider.GetLocalizedString(prop.Name, locale),
@@ -51,13 +51,13 @@ public class ToolPropertyController : ControllerBase
                         Description = isoProvider.GetLocalizedString(x.Description, locale),
                     }).ToArray() ?? Array.Empty<ToolPropertyCode>()
                 }).ToArray();
-            case ToolTypeKind.Mounting:
+            case ToolTypeKind.Gtc:
                 var gtcProperties = gtcProvider.GetProperties(classCode);
                 // GTC properties have no localized text, type, format or measure, so those fields
                 // are null and the short name repeats the name.
                 return gtcProperties.Select(prop => new ToolProperty
                 {
-                    Kind = ToolTypeKind.Mounting,
+                    Kind = ToolTypeKind.Gtc,
                     ClassCode = classCode,
                     Code = prop.PlibPropertyCode,
                     Symbol = prop.PropertySymbol,

@@ -25,7 +25,7 @@ public class ToolTypeComponentPropertyController : ControllerBase
     }
     
     /// <summary>
-    /// Cutter classes use the ISO catalogue and mounting classes use GTC; any other kind returns an
+    /// Iso classes use the ISO catalogue and Gtc classes use GTC; any other kind returns an
     /// empty array.
     /// </summary>
     [HttpGet("GetForClass/{kind}/{classCode}")]
@@ -35,9 +35,9 @@ public class ToolTypeComponentPropertyController : ControllerBase
 
         switch (kind)
         {
-            case ToolTypeKind.Cutter:
+            case ToolTypeKind.Iso:
                 return editablePropertyService.GetForIso(classCode, locale).ToArray();
-            case ToolTypeKind.Mounting:
+            case ToolTypeKind.Gtc:
                 return editablePropertyService.GetForGtc(classCode, locale).ToArray();
             default:
                 return Array.Empty<EditableProperty>();
