@@ -54,12 +54,12 @@ namespace Lanlafen.Orm.Linq
       protected override Expression VisitConstant(ConstantExpression node)
       {
         if (node.Value is IQueryRoot root)
-          return Expression.Constant(root.Source, typeof(IEnumerable<>).MakeGenericType(root.ElementType));
+          return Expression.Constant(System.Linq.Queryable.AsQueryable((IEnumerable)root.Source), typeof(IQueryable<>).MakeGenericType(root.ElementType));
         if (node.Value is EntitySetBase set && node.Type.IsGenericType) {
           var itemType = ElementTypeOf(node.Type);
           var items = typeof(Enumerable).GetMethod(nameof(Enumerable.Cast))!.MakeGenericMethod(itemType)
             .Invoke(null, new object[] { set.Snapshot() });
-          return Expression.Constant(items, typeof(IEnumerable<>).MakeGenericType(itemType));
+          return Expression.Constant(System.Linq.Queryable.AsQueryable((IEnumerable)items), typeof(IQueryable<>).MakeGenericType(itemType));
         }
         return base.VisitConstant(node);
       }
