@@ -34,9 +34,9 @@ namespace Lanlafen.Orm.Linq
     private Func<object> Compile(Expression expression)
     {
       Session?.Domain.Store.FlushPairs();
-      var rewritten = new NullSafeRewriter().Visit(new SourceRewriter().Visit(expression));
+      var rewritten = new NullSafeRewriter().Visit(new SpanRewriter().Visit(new SourceRewriter().Visit(expression)));
       var body = Expression.Convert(new EnumerableRewriter().Visit(rewritten), typeof(object));
-      return Expression.Lambda<Func<object>>(body).Compile(true);
+      return Expression.Lambda<Func<object>>(body).Compile();
     }
 
     internal static Type ElementTypeOf(Type sequenceType)
@@ -54,14 +54,43 @@ namespace Lanlafen.Orm.Linq
       protected override Expression VisitConstant(ConstantExpression node)
       {
         if (node.Value is IQueryRoot root)
-          return Expression.Constant(System.Linq.Queryable.AsQueryable((IEnumerable)root.Source), typeof(IQueryable<>).MakeGenericType(root.ElementType));
+          return AsQueryable(root.Source, root.ElementType);
         if (node.Value is EntitySetBase set && node.Type.IsGenericType) {
           var itemType = ElementTypeOf(node.Type);
           var items = typeof(Enumerable).GetMethod(nameof(Enumerable.Cast))!.MakeGenericMethod(itemType)
             .Invoke(null, new object[] { set.Snapshot() });
-          return Expression.Constant(System.Linq.Queryable.AsQueryable((IEnumerable)items), typeof(IQueryable<>).MakeGenericType(itemType));
+          return AsQueryable(items, itemType);
         }
         return base.VisitConstant(node);
+      }
+    }
+
+    private static Expression AsQueryable(object sequence, Type elementType)
+    {
+      var queryable = System.Linq.Queryable.AsQueryable((IEnumerable)sequence);
+      return Expression.Constant(queryable, typeof(IQueryable<>).MakeGenericType(elementType));
+    }
+
+    /// <summary>
+    /// Turns MemoryExtensions calls on an array made into a span (as C# binds <c>array.Contains(x)</c>) back into
+    /// Enumerable calls, which expression trees can run.
+    /// </summary>
+    private sealed class SpanRewriter : ExpressionVisitor
+    {
+      protected override Expression VisitMethodCall(MethodCallExpression node)
+      {
+        if (node.Method.DeclaringType == typeof(MemoryExtensions) && node.Arguments.Count >= 2
+          && node.Arguments[0] is MethodCallExpression { Method.Name: "op_Implicit" } conversion
+          && conversion.Arguments.Count == 1) {
+          var source = Visit(conversion.Arguments[0]);
+          var elementType = ElementTypeOf(source.Type);
+          var method = typeof(Enumerable).GetMethods()
+            .FirstOrDefault(m => m.Name == node.Method.Name && m.GetParameters().Length == node.Arguments.Count);
+          if (method != null && elementType != source.Type)
+            return Expression.Call(method.MakeGenericMethod(elementType),
+              new[] { source }.Concat(node.Arguments.Skip(1).Select(Visit)));
+        }
+        return base.VisitMethodCall(node);
       }
     }
 
