@@ -136,8 +136,13 @@ namespace Lanlafen.Orm.Internals
           var pair = field.Association.PairField;
           if (oldTarget != null && !oldTarget.IsRemoved && ReferenceEquals(Runtime.GetReference(oldTarget, pair), entity))
             Runtime.SetRawTracked(oldTarget, pair, null);
-          if (current != null && !ReferenceEquals(Runtime.GetReference(current, pair), entity))
+          if (current != null && !ReferenceEquals(Runtime.GetReference(current, pair), entity)) {
+            // The new partner's former partner lets go of it, as a woven setter does.
+            var previous = Runtime.GetReference(current, pair);
+            if (previous != null && !previous.IsRemoved && ReferenceEquals(Runtime.GetReference(previous, field), current))
+              Runtime.SetRawTracked(previous, field, null);
             Runtime.SetRawTracked(current, pair, entity);
+          }
         }
       }
     }
