@@ -23,13 +23,13 @@ public class ToolEdgeCorrectorsService
 
     /// <summary>
     /// The parameter columns of the chosen readings: each parameter of their presets once, in
-    /// preset and parameter order, titled by its symbol. Without any parameter the error tells
-    /// that there is nothing to show.
+    /// preset and parameter order, named by its symbol and titled by the symbol's system name.
+    /// Without any parameter the error tells that there is nothing to show.
     /// </summary>
     public ToolsParamsInfo GetEdgeCorrectionsParameters(long[] instanceIds, EquipmentAndTimeDto locationDto)
     {
         var paramsInfo = GetSymbols(GetEvents(instanceIds, locationDto))
-            .Select(x => new ToolsParamInfo { Name = x.SymbolName, Title = x.Symbol })
+            .Select(x => new ToolsParamInfo { Name = x.Symbol, Title = x.SymbolName })
             .ToArray();
 
         return new ToolsParamsInfo
@@ -44,7 +44,7 @@ public class ToolEdgeCorrectorsService
     /// <summary>
     /// The rows of the chosen readings, newest first, built as a type made at run time: the
     /// reading's fields plus one column per parameter, typed by the symbol's data type and read
-    /// from the reading's JSON values by the parameter name.
+    /// from the reading's JSON values by the symbol.
     /// </summary>
     public (IQueryable<object> data, Type dtoType) LoadEdgeCorrectionsData(long[] instanceIds, EquipmentAndTimeDto locationDto)
     {
@@ -56,11 +56,11 @@ public class ToolEdgeCorrectorsService
         var parameterTypes = new Dictionary<string, Type>();
         foreach (var symbol in symbols)
         {
-            if (properties.ContainsKey(symbol.SymbolName))
+            if (properties.ContainsKey(symbol.Symbol))
                 continue;
             var type = GetParameterType(symbol.Type);
-            properties[symbol.SymbolName] = type;
-            parameterTypes[symbol.SymbolName] = type;
+            properties[symbol.Symbol] = type;
+            parameterTypes[symbol.Symbol] = type;
         }
 
         var converter = D2OConverterFactory.GetConverter(properties);
@@ -125,7 +125,7 @@ public class ToolEdgeCorrectorsService
             .ThenBy(x => x.Id)
             .ToArray()
             .Select(x => (x.Symbol.Symbol, x.Name ?? x.Symbol.SystemName, x.Symbol.Type))
-            .DistinctBy(x => x.Item2)
+            .DistinctBy(x => x.Item1)
             .ToArray();
     }
 
