@@ -137,6 +137,11 @@ public class GtcPackageImportTests
         Assert.Equal("Business", (string)body["exceptionGroup"]);
         await ToolManagementService.FailureAsync(service.Client.PostAsync("api/ToolTypeFull/Import", Upload([1, 2, 3])));
 
+        // A request without a file imports nothing and answers no type.
+        var empty = await service.Client.PostAsync("api/ToolTypeFull/Import", new MultipartFormDataContent { { new StringContent("x"), "note" } });
+        Assert.True(empty.IsSuccessStatusCode);
+        Assert.Equal("", await empty.Content.ReadAsStringAsync());
+
         Assert.Empty(await service.GetAsync("api/ToolType"));
     }
 }

@@ -25,12 +25,17 @@ public class FileService
     }
 
     /// <summary>
-    /// The hash is computed over the whole byte array and stored with the file. The return value is
-    /// the added record without its data.
+    /// The hash is computed over the whole byte array and stored with the file. A file already
+    /// stored with the same hash and name is returned instead of a new one; either way the return
+    /// value is the record without its data.
     /// </summary>
     public FileStorageWithoutData GetOrCreate(byte[] data, string name, string mediaType)
     {
         var hash = fnvHashCodeBuilder.Build(data);
+
+        var stored = repository.Get().FirstOrDefault(x => x.Hash == hash && x.Name == name);
+        if (stored != null)
+            return Map(stored);
 
         return Map(repository.Add(new FileStorage
         {
