@@ -14,11 +14,11 @@ public class ConfigurationRepository : IRepository<Configuration>
 {
 	private readonly IRepository<Configuration> wrappedRepository;
 
-	private readonly IInScopeExecutor<IEntityService<StorageOperation>> storageOperationServiceExecutor;
+	private readonly IInScopeExecutor<IEntityService<Contracts.StorageOperation>> storageOperationServiceExecutor;
 
 	public ConfigurationRepository(
 		IRepository<Configuration> wrappedRepository,
-		IInScopeExecutor<IEntityService<StorageOperation>> storageOperationServiceExecutor)
+		IInScopeExecutor<IEntityService<Contracts.StorageOperation>> storageOperationServiceExecutor)
 	{
 		this.wrappedRepository = wrappedRepository;
 		this.storageOperationServiceExecutor = storageOperationServiceExecutor;
@@ -85,4 +85,18 @@ public class ConfigurationRepository : IRepository<Configuration>
 		var result = wrappedRepository.Update(entity);
 		return result;
 	}
+
+	public bool TryGet(long id, out Configuration entity) => wrappedRepository.TryGet(id, out entity);
+
+	public Configuration[] Get(long[] idArray) => wrappedRepository.Get(idArray);
+
+	public Configuration[] Update(Configuration[] dtoArray) => wrappedRepository.Update(dtoArray);
+
+	public void Delete(long[] idList)
+	{
+		foreach (var id in idList)
+			Delete(id);
+	}
+
+	public void Delete(Configuration[] entities) => Delete(entities.Select(e => e.Id).ToArray());
 }

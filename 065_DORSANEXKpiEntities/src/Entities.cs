@@ -30,7 +30,7 @@ namespace DORSANEX.Kpi.Entities
   /// Базовая функция поставляющая входное значение
   /// </summary>
   [EntityType]
-  public class BasicValue : Function
+  public class BasicValue : MeasurementFunction
   {
     /// <summary>
     /// Используется для передачи данных в DPAS.
@@ -121,7 +121,7 @@ namespace DORSANEX.Kpi.Entities
   }
 
   [EntityType]
-  public class DerivedValue : Function
+  public class DerivedValue : MeasurementFunction
   {
     [Field(Length = int.MaxValue), NotNullOrEmptyConstraint]
     public string Name { get; set; }

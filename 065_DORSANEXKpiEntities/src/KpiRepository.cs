@@ -73,7 +73,7 @@ public class KpiRepository : IKpiRepository, IRepositoryWriter
                     config.BasicValues.Add(valueDescription);
                 }
 
-                long equipment = (long)value.EquipmentProvider.Invoke(equipmentId);
+                long equipment = (long)equipmentId;
 
                 DerivedValue req = new ValuesRequest(
                         config.Id,
@@ -84,9 +84,9 @@ public class KpiRepository : IKpiRepository, IRepositoryWriter
 
                 bool intervalsErased = false;
                 
-                // A collection whose count can't be read without enumerating is treated like an
-                // empty one, so stored intervals are not reloaded into it.
-                if (!Enumerable.TryGetNonEnumeratedCount(basicValue, out var intervalsCount) || intervalsCount == 0)
+                // An empty collection holds nothing loaded yet, so stored intervals are not
+                // reloaded into it.
+                if (basicValue.IsEmpty)
                 {
                     intervalsErased = true;
                 }
@@ -182,7 +182,7 @@ public class KpiRepository : IKpiRepository, IRepositoryWriter
             }
             
             // When LastIntervalEnd is null there is nothing to rewind to.
-            foreach (var i in intervals.Cut(rewind: info.LastIntervalEnd))
+            foreach (var i in intervals.Cut(info.LastIntervalEnd))
             {
                 double? value = AdjustValue(i.Value);
                 if (JoinIntervals)

@@ -1,6 +1,5 @@
 using System;
 using Lanlafen.Orm;
-using Lanlafen.Orm.Providers;
 using DORSANEX.Core.Contracts;
 using Lanlafen.Orm.Model;
 using Lanlafen.Orm.Validation;

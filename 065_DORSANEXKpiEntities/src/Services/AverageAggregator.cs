@@ -1,4 +1,3 @@
-using DORSANEX.Kpi.Entities.Extensions;
 using System.Linq.Expressions;
 
 namespace DORSANEX.Kpi.Entities.Services;

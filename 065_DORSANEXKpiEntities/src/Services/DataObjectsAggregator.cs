@@ -32,7 +32,7 @@ abstract class DataObjectsAggregator
     public static DataObjectsAggregator Create(Aggregation aggregation, CancellationToken cancellationToken) =>
         aggregation switch
         {
-            Aggregation.Avarage => new AverageAggregator { CancellationToken = cancellationToken },
+            Aggregation.Average => new AverageAggregator { CancellationToken = cancellationToken },
             Aggregation.Sum => new SumAggregator { CancellationToken = cancellationToken },
             Aggregation.Duration => new DurationAggregator { CancellationToken = cancellationToken },
             _ => throw new NotImplementedException($"Aggregation type {aggregation} not implemented")

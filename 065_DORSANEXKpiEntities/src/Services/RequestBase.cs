@@ -55,6 +55,12 @@ internal abstract class RequestBase
         }
     }
 
+    /// <summary>
+    /// Lets the query through while it holds no more than max elements.
+    /// </summary>
+    private static IQueryable<T> GuardQuery<T>(IQueryable<T> query, int count, int max) =>
+        count <= max ? query : throw new ArgumentOutOfRangeException(nameof(count), count, $"At most {max} elements are allowed");
+
     protected abstract IQueryable<IntervalValue> BuildResult(Session session, IQueryable<Period> periodsQry,
         IQueryable<Function> values);
 }

@@ -112,6 +112,7 @@ namespace Lanlafen.Orm
 
     public string Name { get; set; }
 
+    public bool Clustered { get; set; }
 
     public IndexAttribute(string keyField, params string[] keyFields)
     {

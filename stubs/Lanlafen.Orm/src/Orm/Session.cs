@@ -59,7 +59,7 @@ namespace Lanlafen.Orm
     }
   }
 
-  public class Session : DomainBound, IDisposable
+  public class Session : DomainBound, IDisposable, IAsyncDisposable
   {
     internal static readonly AsyncLocal<Session> CurrentSlot = new AsyncLocal<Session>();
 
@@ -318,6 +318,12 @@ namespace Lanlafen.Orm
       RaiseBoth(e => e.OnDisposing());
       IsDisposed = true;
       autoActivation.Dispose();
+    }
+
+    public ValueTask DisposeAsync()
+    {
+      Dispose();
+      return default;
     }
 
     public override string ToString() => $"{Name}, #{Guid:N}";
