@@ -1,4 +1,5 @@
 using System.Runtime.CompilerServices;
+using DORSANEX.Kpi.Services;
 using Microsoft.Extensions.Logging;
 
 namespace DORSANEX.Kpi.InfluxStorage;

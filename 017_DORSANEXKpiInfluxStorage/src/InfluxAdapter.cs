@@ -441,13 +441,13 @@ namespace DORSANEX.Kpi.InfluxStorage
             await ResetOnErrorAsync(FlushImplAsync);
         }
 
-        public Task<double> RequestSumAsync(long descriptionId, long[] equipmentIds, Period period)
+        public Task<double> RequestSumAsync(long descriptionId, long[] equipmentIds, Contracts.Period period)
         {
             var request = new InfluxRequest(this, descriptionId, equipmentIds, period);
             return request.RequestSumAsync();
         }
 
-        public Task<double> RequestDurationAsync(long descriptionId, long[] equipmentIds, Period period)
+        public Task<double> RequestDurationAsync(long descriptionId, long[] equipmentIds, Contracts.Period period)
         {
             var request = new InfluxRequest(this, descriptionId, equipmentIds, period);
             return request.RequestDurationAsync();

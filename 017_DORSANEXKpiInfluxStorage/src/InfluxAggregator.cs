@@ -70,9 +70,9 @@ internal abstract class InfluxAggregator
     /// </summary>
     internal static InfluxAggregator CreateFor(Aggregation aggregation, InfluxAdapter client, long descriptionId) => aggregation switch
     {
-        Aggregation.Avg => new AvgAggregator(descriptionId, client),
+        Aggregation.Average => new AvgAggregator(descriptionId, client),
         Aggregation.Sum => new SumAggregator(descriptionId, client),
-        Aggregation.Dur => new DurAggregator(descriptionId, client),
+        Aggregation.Duration => new DurAggregator(descriptionId, client),
 
         _ => throw new NotImplementedException($"Unknown aggregation {aggregation}")
     };
