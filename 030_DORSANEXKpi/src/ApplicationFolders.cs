@@ -1,7 +1,6 @@
 using System.IO;
 
 using DORSANEX.Core.Configuration;
-using DORSANEX.Kpi.Configuration.Options;
 
 using Microsoft.Extensions.Logging;
 

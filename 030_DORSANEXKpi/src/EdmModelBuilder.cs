@@ -35,13 +35,13 @@ public class EdmModelBuilder : IOdataModelBuilder
     builder.AddComplexType(typeof(FunctionHint));
     builder.AddComplexType(typeof(ReportTaskOptions));
     builder.AddComplexType(typeof(Dictionary<string, string>));
-    builder.EntitySet<Configuration>("Configurations");
+    builder.EntitySet<Contracts.Configuration>("Configurations");
     builder.EntitySet<ConfigurationSummary>("ConfigurationSummaries");
     builder.EntitySet<Value>("Values");
     builder.EntitySet<Interval>("Intervals");
     builder.EntitySet<Storage>("Storages");
     builder.EntitySet<StorageOperation>("StorageOperation");
-    builder.EntitySet<LogMessage>("LogMessages");
+    builder.EntitySet<Contracts.LogMessage>("LogMessages");
     AddTotalValueFunctions(builder);
     AddDiagnosticFunctions(builder);
     builder.Function("GetRunningOperations").Returns<long[]>();

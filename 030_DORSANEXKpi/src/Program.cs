@@ -2,7 +2,6 @@ using DORSANEX.Core;
 using DORSANEX.Core.Contracts;
 using DORSANEX.Core.DO;
 using DORSANEX.Core.Services;
-using DORSANEX.Kpi.Configuration.Options;
 
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Diagnostics;

@@ -7,6 +7,7 @@ using DORSANEX.Core.Microservice.Http;
 using DORSANEX.Core.Microservice.MicroserviceOptions;
 using DORSANEX.Core.Microservice.Options;
 using DORSANEX.Core.Microservice.Startup;
+using DORSANEX.Core.Microservice;
 using DORSANEX.Kpi.Configuration;
 using DORSANEX.Kpi.Contracts;
 using DORSANEX.Kpi.EventHandlers;
@@ -59,7 +60,7 @@ public static class WebApplicationBuilderExtensions
 
         builder.Services.AddScoped<ConfigurationsService>();
 
-        builder.AddSerilog(Constants.FullServiceName,loggerPrefix: "DorsanexKpi");
+        builder.AddSerilog(Constants.FullServiceName,logFileName: "DorsanexKpi");
 
         var serviceFolderProvider = new DefaultServiceFolderProvider(Constants.FullServiceName);
         services.AddServiceFolderProvider(serviceFolderProvider);

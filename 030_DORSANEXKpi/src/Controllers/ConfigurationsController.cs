@@ -17,14 +17,14 @@ using DORSANEX.Kpi.Runtime;
 
 namespace DORSANEX.Kpi.Controllers;
 
-public class ConfigurationsController : BaseUpdatableEntityController<Configuration>
+public class ConfigurationsController : BaseUpdatableEntityController<Contracts.Configuration>
 {
     [Authorize(Policy = "08871044-F6F3-4BF7-AF85-EB02DA2D76BA")]
-    public override Task<IActionResult> Post([FromBody] Configuration model)
+    public override Task<IActionResult> Post([FromBody] Contracts.Configuration model)
         => base.Post(model);
 
     [Authorize(Policy = "08871044-F6F3-4BF7-AF85-EB02DA2D76BA")]
-    public override Task<IActionResult> Patch([Microsoft.AspNet.OData.FromODataUri] long key, Microsoft.AspNet.OData.Delta<Configuration> changes)
+    public override Task<IActionResult> Patch([Microsoft.AspNet.OData.FromODataUri] long key, Microsoft.AspNet.OData.Delta<Contracts.Configuration> changes)
         => base.Patch(key, changes);
 
     [Authorize(Policy = "08871044-F6F3-4BF7-AF85-EB02DA2D76BA")]
@@ -52,15 +52,15 @@ public class ConfigurationsController : BaseUpdatableEntityController<Configurat
 
     [Authorize(Policy = "FE8E0B7E-A73A-4AE9-B3B8-09C2A8D3C825")]
     [Microsoft.AspNet.OData.EnableQuery]
-    public override Task<IQueryable<Configuration>> Get()
+    public override Task<IQueryable<Contracts.Configuration>> Get()
         => base.Get();
 
     [Microsoft.AspNet.OData.EnableQuery]
     [Authorize(Policy = "FE8E0B7E-A73A-4AE9-B3B8-09C2A8D3C825")]
-    public override Task<Configuration> Get([Microsoft.AspNet.OData.FromODataUri] long key)
+    public override Task<Contracts.Configuration> Get([Microsoft.AspNet.OData.FromODataUri] long key)
         => base.Get(key);
 
-    public ConfigurationsController(IEntityService<Configuration> configurationService, IBasicValuesApi api) 
+    public ConfigurationsController(IEntityService<Contracts.Configuration> configurationService, IBasicValuesApi api) 
         : base(configurationService)
     {
     }

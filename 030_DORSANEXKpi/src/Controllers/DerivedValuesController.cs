@@ -5,7 +5,6 @@ using Microsoft.AspNetCore.Mvc;
 using Newtonsoft.Json;
 using DORSANEX.Kpi.Contracts;
 using DORSANEX.Core.Odata.Controllers;
-using DORSANEX.Core.DO.Security;
 using DORSANEX.Kpi.Services;
 using DORSANEX.Core.Services;
 using Microsoft.AspNetCore.Authorization;
@@ -34,7 +33,7 @@ public class DerivedValuesController : BaseReadonlyEntityController<ValueDescrip
 
     [HttpGet]
     [ODataRoute("GetIntervalsFor(descriptionId={descriptionId},equipmentId={equipmentId},period={periodRequestString})", RouteName = "odata")]
-    public IQueryable<Interval> GetIntervalsFor(long descriptionId, long equipmentId, string periodRequestString)
+    public async Task<IQueryable<Interval>> GetIntervalsFor(long descriptionId, long equipmentId, string periodRequestString)
     {
         var period = JsonConvert.DeserializeObject<Period>(periodRequestString);
 
@@ -43,16 +42,16 @@ public class DerivedValuesController : BaseReadonlyEntityController<ValueDescrip
             top = 1000;
         }
 
-        return intervalService
+        return (await intervalService
             .GetValueServiceForDescription(serviceProvider, descriptionId)
-            .GetIntervalsFor(descriptionId, equipmentId, period, top);
+            .GetIntervalsForAsync(descriptionId, equipmentId, period, top)).AsQueryable();
     }
 
     [HttpPost]
     [ODataRoute("GetTotalValues", RouteName = "odata")]
     public async Task<IQueryable<TotalValue>> GetTotalValues(ODataActionParameters parameters, CancellationToken cancellationToken)
     {
-        var values = await totalValuesService.GetTotalValues(FillValuesRequestParameters(parameters, cancellationToken));
+        var values = await totalValuesService.GetTotalValuesAsync(FillValuesRequestParameters(parameters, cancellationToken));
         return values.ToArray().AsQueryable();
     }
 
@@ -60,7 +59,7 @@ public class DerivedValuesController : BaseReadonlyEntityController<ValueDescrip
     [ODataRoute("GetGrandTotalValues", RouteName = "odata")]
     public async Task<IQueryable<TotalValue>> GetGrandTotalValues(ODataActionParameters parameters, CancellationToken cancellationToken)
     {
-        var values = await totalValuesService.GetGrandTotalValues(FillValuesRequestParameters(parameters, cancellationToken));
+        var values = await totalValuesService.GetGrandTotalValuesAsync(FillValuesRequestParameters(parameters, cancellationToken));
         return values.ToArray().AsQueryable();
     }
 
@@ -73,11 +72,11 @@ public class DerivedValuesController : BaseReadonlyEntityController<ValueDescrip
         this.totalValuesService = totalValuesService;
     }
 
-    private static ValuesRequest FillValuesRequestParameters(ODataActionParameters parameters, CancellationToken cancellationToken)
+    private static Runtime.ValuesRequest FillValuesRequestParameters(ODataActionParameters parameters, CancellationToken cancellationToken)
     {
         var descriptionIds = ((IEnumerable<long>)parameters["descriptionIds"]!).ToArray();
         var tagId = parameters.TryGetValue("tagId", out object? result) ? (long?)result : default;
         var aggregationRanges = ((IEnumerable<string>)parameters["aggregationRange"]!).Select(JsonConvert.DeserializeObject<AggregationRange>).ToArray();
-        return new ValuesRequest(descriptionIds, aggregationRanges!, tagId, cancellationToken);
+        return new Runtime.ValuesRequest(descriptionIds, aggregationRanges!, tagId, cancellationToken);
     }
 }

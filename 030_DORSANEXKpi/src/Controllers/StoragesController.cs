@@ -1,6 +1,5 @@
 using DORSANEX.Core.Services;
 using DORSANEX.Kpi.Contracts;
-using DORSANEX.Kpi.Providers;
 using Microsoft.AspNet.OData.Routing;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Http;

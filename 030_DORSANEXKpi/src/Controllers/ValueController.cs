@@ -14,11 +14,11 @@ namespace DORSANEX.Kpi.Controllers
 	[Authorize(Policy = Permissions.ViewKPI)]
 	public class ValueController : ControllerBase
 	{
-		private readonly IReadRepository<Configuration> configurationRepository;
+		private readonly IReadRepository<Contracts.Configuration> configurationRepository;
 		private readonly IReadRepository<ValueDescription> valueDescriptionRepository;
 		private readonly IReadRepository<Value> valueRepository;
 
-		public ValueController(IReadRepository<Configuration> configurationRepository, IReadRepository<ValueDescription> valueDescriptionRepository, IReadRepository<Value> valueRepository)
+		public ValueController(IReadRepository<Contracts.Configuration> configurationRepository, IReadRepository<ValueDescription> valueDescriptionRepository, IReadRepository<Value> valueRepository)
 		{
 			this.configurationRepository = configurationRepository;
 			this.valueDescriptionRepository = valueDescriptionRepository;
@@ -46,7 +46,7 @@ namespace DORSANEX.Kpi.Controllers
 		}
 
 		[HttpGet("{id}/configuration")]
-		public Configuration GetConfiguration(long id)
+		public Contracts.Configuration GetConfiguration(long id)
 		{
 			return configurationRepository.Get(valueRepository.Get(id).ConfigurationId);
 		}

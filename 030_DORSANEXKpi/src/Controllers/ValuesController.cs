@@ -1,7 +1,6 @@
 using Microsoft.AspNetCore.Mvc;
 using DORSANEX.Kpi.Contracts;
 using DORSANEX.Core.Odata.Controllers;
-using DORSANEX.Core.DO.Security;
 using DORSANEX.Kpi.Services;
 using DORSANEX.Core.Services;
 using Microsoft.AspNetCore.Authorization;
@@ -21,7 +20,7 @@ public class ValuesController : BaseReadonlyEntityController<Value>
     }
 
     [Microsoft.AspNet.OData.EnableQuery]
-    public Configuration GetConfiguration(long key)
+    public Contracts.Configuration GetConfiguration(long key)
     {
         return configurationService.Get(Get(key).Result.ConfigurationId);
     }

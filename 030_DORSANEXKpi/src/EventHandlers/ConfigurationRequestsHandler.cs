@@ -20,27 +20,27 @@ public class ConfigurationRequestsHandler
     
     public async Task Handle(AddConfigurationRequest request, CancellationToken cancellationToken)
     {
-        await configurationExecutionService.AddConfiguration(request.Configuration, request.ResumePaused);
+        await configurationExecutionService.AddConfigurationAsync(request.Configuration, request.ResumePaused);
     }
 
     public async Task Handle(RemoveConfigurationRequest request, CancellationToken cancellationToken)
     {
-        await configurationExecutionService.RemoveConfiguration(request.ConfigurationId, request.Pause);
+        await configurationExecutionService.RemoveConfigurationAsync(request.ConfigurationId, request.Pause);
     }
 
     public async Task Handle(UpdateConfigurationRequest request, CancellationToken cancellationToken)
     {
-        await configurationExecutionService.UpdateConfiguration(request.Configuration);
+        await configurationExecutionService.UpdateConfigurationAsync(request.Configuration);
     }
 }
 
-public record AddConfigurationRequest(Configuration Configuration, bool ResumePaused) : IRequest;
-public record UpdateConfigurationRequest(Configuration Configuration) : IRequest;
+public record AddConfigurationRequest(Contracts.Configuration Configuration, bool ResumePaused) : IRequest;
+public record UpdateConfigurationRequest(Contracts.Configuration Configuration) : IRequest;
 public record RemoveConfigurationRequest(long ConfigurationId, bool Pause) : IRequest;
 
 public static class MediatorExtensions
 {
-    public static Task AddConfiguration(this IMediator mediator, Configuration configuration)
+    public static Task AddConfiguration(this IMediator mediator, Contracts.Configuration configuration)
     {
         return mediator.Send(new AddConfigurationRequest(configuration, false));
     }
@@ -50,7 +50,7 @@ public static class MediatorExtensions
         return mediator.Send(new RemoveConfigurationRequest(configurationId, false));
     }
     
-    public static Task UpdateConfiguration(this IMediator mediator, Configuration configuration)
+    public static Task UpdateConfiguration(this IMediator mediator, Contracts.Configuration configuration)
     {
         return mediator.Send(new UpdateConfigurationRequest(configuration));
     }
@@ -60,7 +60,7 @@ public static class MediatorExtensions
         return mediator.Send(new RemoveConfigurationRequest(configurationId, true));
     }
     
-    public static Task ResumeConfiguration(this IMediator mediator, Configuration configuration)
+    public static Task ResumeConfiguration(this IMediator mediator, Contracts.Configuration configuration)
     {
         return mediator.Send(new AddConfigurationRequest(configuration, true));
     }

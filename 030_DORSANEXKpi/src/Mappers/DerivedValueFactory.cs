@@ -25,7 +25,7 @@ namespace DORSANEX.Kpi.Mappers
       entity.Name = dto.Name;
       ((Entities.Function)entity).EquipmentId = dto.EquipmentId;
       ((Entities.Function)entity).Description = Session.Query.Single<ValueDescription>(dto.DescriptionId!);
-      ((Entities.Function)entity).Configuration = Session.Query.Single<Configuration>(dto.ConfigurationId);
+      ((Entities.Function)entity).Configuration = Session.Query.Single<Entities.Configuration>(dto.ConfigurationId);
     }
 
     public DerivedValueFactory(IDatabaseContext databaseContext) : base(databaseContext)

@@ -28,7 +28,7 @@ public class StorageOperationFactory : EntityFactoryBase<StorageOperation, Contr
     // Single fails when the id matches no stored entity, so both referenced records must exist
     // before an operation can be saved.
     entity.Storage = Session.Query.Single<Storage>(dto.StorageId);
-    entity.Configuration = Session.Query.Single<Configuration>(dto.ConfigurationId);
+    entity.Configuration = Session.Query.Single<Entities.Configuration>(dto.ConfigurationId);
   }
 
   public StorageOperationFactory(IDatabaseContext databaseContext) : base(databaseContext)

@@ -209,7 +209,7 @@ public class PdfReportBuilder
     private async Task WaitForRendering(IPage page, CancellationToken cancellationToken)
     {
         await Task.Delay(5000, cancellationToken); // Wait before starting screenshotting
-        await page.AddStyleTagAsync(new()
+        await page.AddStyleTagAsync(new AddTagOptions
         {
             Content = @".dorsanex-navbar {display: none} .dorsanex-analytics-toolbar_float-right {display: none }",
         });
@@ -314,15 +314,15 @@ public class PdfReportBuilder
             await Log("Deleting working directory");
             var policy = Retry<bool>
                 .On<Exception>(
-                    retryCount: 5,
-                    afterEachRetry: (e, i) =>
+                    times: 5,
+                    onExceptionCallback: (e, i) =>
                     {
                         Log($"Error deleting directory {workingDirectory}: {e.Message}. Retry #{i}").Wait();
                         Thread.Sleep(5_000);
                     })
                 .Build();
 
-            await policy.Execute(() =>
+            await policy.ExecuteAsync(() =>
             {
                 Directory.Delete(workingDirectory, recursive: true);
                 return true;
@@ -347,35 +347,8 @@ public class PdfReportBuilder
                 Path = chromePath,
             });
 
-            var nextPercentage = 0;
-            var progressLock = new object();
-
-            fetcher.DownloadProgressChanged += (object? _, DownloadProgressChangedEventArgs e) =>
-            {
-                if (e.ProgressPercentage <= nextPercentage)
-                {
-                    return;
-                }
-
-                lock (progressLock)
-                {
-                    if (nextPercentage < e.ProgressPercentage)
-                    {
-                        logger.LogInformation(
-                            "Downloading browser progress {percentage}. Total bytes received: {bytes}",
-                            e.ProgressPercentage,
-                            e.BytesReceived);
-
-                        while (nextPercentage < e.ProgressPercentage)
-                        {
-                            nextPercentage += 10;
-                        }
-                    }
-                }
-            };
-
             var revisionInfo = await fetcher.DownloadAsync();
-            this.chromeExecutablePath = revisionInfo.ExecutablePath;
+            this.chromeExecutablePath = revisionInfo.GetExecutablePath();
 
             logger.LogInformation("Browser downloaded to {path}", chromeExecutablePath);
         }

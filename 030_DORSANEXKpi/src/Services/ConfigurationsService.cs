@@ -11,16 +11,16 @@ namespace DORSANEX.Kpi.Services;
 /// </summary>
 public class ConfigurationsService
 {
-    private readonly IRepositoryBase<Configuration, Configuration> repository;
+    private readonly IRepositoryBase<Contracts.Configuration, Contracts.Configuration> repository;
     private readonly IBasicValuesApi basicValuesApi;
 
-    public ConfigurationsService(IRepositoryBase<Configuration, Configuration> repository, IBasicValuesApi basicValuesApi)
+    public ConfigurationsService(IRepositoryBase<Contracts.Configuration, Contracts.Configuration> repository, IBasicValuesApi basicValuesApi)
     {
         this.repository = repository;
         this.basicValuesApi = basicValuesApi;
     }
 
-    private void EnsureConfigurationIsCorrect(Configuration configuration)
+    private void EnsureConfigurationIsCorrect(Contracts.Configuration configuration)
     {
         // Equipment is enumerated once, and the same array supplies the IDs for the indicator
         // lookup.
@@ -44,7 +44,7 @@ public class ConfigurationsService
         }
     }
 
-    public Configuration Add(Configuration dto)
+    public Contracts.Configuration Add(Contracts.Configuration dto)
     {
         // Resets every ID to -1, including nested values, so a client-supplied ID is never reused
         // and the repository assigns fresh ones.
@@ -62,7 +62,7 @@ public class ConfigurationsService
         return repository.Add(dto);
     }
 
-    public List<Configuration> GetList()
+    public List<Contracts.Configuration> GetList()
     {
         var configurations = repository.Get().ToList(); 
         foreach (var configuration in configurations)
@@ -72,7 +72,7 @@ public class ConfigurationsService
         return configurations;
     }
 
-    public GridRequestResult<Configuration> GetGrid(GridRequestOptions gridRequestOptions)
+    public GridRequestResult<Contracts.Configuration> GetGrid(GridRequestOptions gridRequestOptions)
     {
         // Normalization runs after paging, so only the rows on the returned page are processed.
         var result = repository.Get().ToGridRequestResult(gridRequestOptions);
@@ -83,7 +83,7 @@ public class ConfigurationsService
         return result;
     }
 
-    public Configuration Get(long id)
+    public Contracts.Configuration Get(long id)
     {
         var configuration = repository.Get(id);
         EnsureConfigurationIsCorrect(configuration);
@@ -95,7 +95,7 @@ public class ConfigurationsService
         repository.Delete(id);
     }
 
-    public Configuration Update(Configuration configuration)
+    public Contracts.Configuration Update(Contracts.Configuration configuration)
     {
         return repository.Update(configuration);
     }

@@ -1,6 +1,7 @@
 using DORSANEX.Kpi.Contracts;
 using NLog;
 using NLog.Targets;
+using LogLevel = NLog.LogLevel;
 using System;
 using System.Collections.Generic;
 using System.Linq;

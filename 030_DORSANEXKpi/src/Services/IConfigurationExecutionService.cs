@@ -10,11 +10,11 @@ namespace DORSANEX.Kpi.Services
         /// resumePaused and pause work as a pair; the pause flag on removal is meant to let a later
         /// add resume the configuration.
         /// </summary>
-        Task AddConfigurationAsync(Configuration configuration, bool resumePaused = false);
+        Task AddConfigurationAsync(Contracts.Configuration configuration, bool resumePaused = false);
 
         Task RemoveConfigurationAsync(long configurationId, bool pause = false);
 
-        Task UpdateConfigurationAsync(Configuration configuration);
+        Task UpdateConfigurationAsync(Contracts.Configuration configuration);
 
         /// <summary>
         /// Registers the callback, given the configuration id, that runs when a configuration

@@ -1,6 +1,5 @@
 using DORSANEX.Core.DO.Context;
 using DORSANEX.Core.DO.Repository;
-using DORSANEX.Core.DO.Retryable;
 using DORSANEX.Kpi.Contracts;
 
 namespace DORSANEX.Kpi.Services

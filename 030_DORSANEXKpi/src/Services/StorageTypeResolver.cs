@@ -1,7 +1,6 @@
 using DORSANEX.Core.DependencyInjection;
 using DORSANEX.Core.DO.Context;
 using DORSANEX.Core.DO.Repository;
-using DORSANEX.Core.DO.Retryable;
 using DORSANEX.Kpi.Contracts;
 using Microsoft.AspNetCore.Mvc;
 using System;

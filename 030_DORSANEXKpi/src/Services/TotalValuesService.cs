@@ -1,6 +1,5 @@
 using DORSANEX.Core.DependencyInjection;
 using DORSANEX.Core.DO.Repository;
-using DORSANEX.Core.DO.Retryable;
 using DORSANEX.Kpi.Contracts;
 using DORSANEX.Kpi.Entities;
 using DORSANEX.Kpi.Runtime.Dataflow;
@@ -14,12 +13,20 @@ namespace DORSANEX.Kpi.Services
     {
         private readonly IReadRepository<Contracts.ValueDescription> valuesDescriptionsRepository;
         private readonly IReadRepository<Contracts.Configuration> configurationsRepository;
-        /// <summary>
-        /// The two repositories are stored but not read by the members shown; only the resolver and
-        /// provider take part in the lookup.
-        /// </summary>
         private readonly IValuesServiceResolver valuesServiceResolver;
         private readonly IServiceProvider serviceProvider;
+
+        /// <summary>
+        /// Configurations owning any of the descriptions, each once.
+        /// </summary>
+        protected override Contracts.Configuration[] GetConfigurationsOfDescriptions(long[] descriptionIds) =>
+            valuesDescriptionsRepository.Get()
+                .Where(d => descriptionIds.Contains(d.Id) && d.OwnedConfiguration != null)
+                .Select(d => d.OwnedConfiguration.Id)
+                .ToArray()
+                .Distinct()
+                .Select(configurationsRepository.Get)
+                .ToArray();
 
         /// <summary>
         /// The storage is resolved anew on each call from the configuration's connection string.
