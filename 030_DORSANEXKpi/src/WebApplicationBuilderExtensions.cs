@@ -16,6 +16,8 @@ using DORSANEX.Kpi.Infrastructure;
 using DORSANEX.Kpi.Mappers;
 using DORSANEX.Kpi.Options;
 using DORSANEX.Kpi.Properties;
+using DORSANEX.Kpi.Reports;
+using DORSANEX.Core.Odata.ModelFactory;
 using DORSANEX.Kpi.Runtime;
 using DORSANEX.Kpi.Services;
 using DORSANEX.Kpi.Entities.Services;
@@ -211,9 +213,27 @@ public static class WebApplicationBuilderExtensions
         services.AddSingleton<ConfigurationEventsHandler>();
         services.AddSingleton<StorageOperationEventsHandler>();
 
+        services.AddSingleton<IReportsRepository, ReportsRepository>();
+        services.AddSingleton<PdfReportBuilder>();
+        services.AddSingleton(serviceProvider => new DorsanexReportsClient(serviceProvider.GetService<IReportsRepository>(),
+            CreateDorsanexAddressAccessor(serviceProvider), serviceProvider.GetService<IHttpClientFactory>()));
+        services.AddSingleton(serviceProvider => new LocalReportBuilder(serviceProvider.GetRequiredService<DorsanexReportsClient>(),
+            serviceProvider.GetRequiredService<IOptionsMonitor<ReportOptions>>(), Constants.ModuleGuid));
+
+        services.AddMediatR(config => config.RegisterServicesFromAssemblyContaining<ConfigurationRequestsHandler>());
+
+        // Open generic tuples let a handler take a tuple of services as one dependency.
+        services.AddTransient(typeof(Tuple<,>));
+        services.AddTransient(typeof(Tuple<,,>));
+        services.AddTransient(typeof(Tuple<,,,>));
+
+        // The OData model of the controllers under the "odata" route.
+        services.AddSingleton<IOdataModelBuilder, EdmModelBuilder>();
+
         // Hosted services start in registration order, so KpiWorker starts before StorageWorker.
         services.AddHostedService<KpiWorker>();
         services.AddHostedService<StorageWorker>();
+        services.AddHostedService<ReportsNotificationWorker>();
         
         return services;
     }        

@@ -2,6 +2,8 @@ using DORSANEX.Core.Microservice.Startup;
 using DORSANEX.Core.Microservice;
 using DORSANEX.Kpi.Properties;
 using Microsoft.AspNetCore.Builder;
+using DORSANEX.Core.Odata.ModelFactory;
+using Microsoft.AspNet.OData.Extensions;
 using Microsoft.Extensions.Hosting;
 
 namespace DORSANEX.Kpi;
@@ -20,7 +22,10 @@ public static class WebApplicationExtensions
         app.UseDorsanexMiddleware();
         app.UseDorsanexSwagger(Constants.ServiceName);
         app.UseDorsanexAuthorization();
-        app.UseMvc();
+        // The KPI controllers' OData model is served under "odata", the route their ODataRoute
+        // attributes name.
+        app.UseMvc(routes => routes.MapODataServiceRoute("odata", "odata",
+            new OdataModelFactory().Build(app.Services.GetRequiredService<IOdataModelBuilder>())));
         app.UseDorsanexMicroserviceInfrastructure();
     }
 }

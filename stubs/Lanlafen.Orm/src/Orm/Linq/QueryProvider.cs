@@ -53,15 +53,25 @@ namespace Lanlafen.Orm.Linq
     {
       protected override Expression VisitConstant(ConstantExpression node)
       {
+        // The sequences stay typed as queries, so the Queryable calls around them keep valid arguments
+        // until EnumerableRewriter turns those calls into Enumerable ones.
         if (node.Value is IQueryRoot root)
-          return Expression.Constant(root.Source, typeof(IEnumerable<>).MakeGenericType(root.ElementType));
+          return AsQuery(root.Source, root.ElementType);
         if (node.Value is EntitySetBase set && node.Type.IsGenericType) {
           var itemType = ElementTypeOf(node.Type);
           var items = typeof(Enumerable).GetMethod(nameof(Enumerable.Cast))!.MakeGenericMethod(itemType)
             .Invoke(null, new object[] { set.Snapshot() });
-          return Expression.Constant(items, typeof(IEnumerable<>).MakeGenericType(itemType));
+          return AsQuery(items, itemType);
         }
         return base.VisitConstant(node);
+      }
+
+      private static Expression AsQuery(object source, Type elementType)
+      {
+        var typed = typeof(System.Linq.Queryable).GetMethods()
+          .First(m => m.Name == nameof(System.Linq.Queryable.AsQueryable) && m.IsGenericMethodDefinition)
+          .MakeGenericMethod(elementType).Invoke(null, new[] { source });
+        return Expression.Constant(typed, typeof(IQueryable<>).MakeGenericType(elementType));
       }
     }
 
