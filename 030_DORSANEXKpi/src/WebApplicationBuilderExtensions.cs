@@ -210,6 +210,9 @@ public static class WebApplicationBuilderExtensions
 
         services.AddScoped<ConfigurationEventsHandlerRepositories>();
 
+        // The OData controllers reach their entities through an entity service.
+        services.AddScoped(typeof(DORSANEX.Core.Services.IEntityService<>), typeof(EntityService<>));
+
         services.AddSingleton<ConfigurationEventsHandler>();
         services.AddSingleton<StorageOperationEventsHandler>();
 

@@ -23,9 +23,13 @@ public static class WebApplicationExtensions
         app.UseDorsanexSwagger(Constants.ServiceName);
         app.UseDorsanexAuthorization();
         // The KPI controllers' OData model is served under "odata", the route their ODataRoute
-        // attributes name.
-        app.UseMvc(routes => routes.MapODataServiceRoute("odata", "odata",
-            new OdataModelFactory().Build(app.Services.GetRequiredService<IOdataModelBuilder>())));
+        // attributes name, with the query options their EnableQuery actions take.
+        app.UseMvc(routes =>
+        {
+            routes.Select().Filter().OrderBy().Expand().Count().MaxTop(null);
+            routes.MapODataServiceRoute("odata", "odata",
+                new OdataModelFactory().Build(app.Services.GetRequiredService<IOdataModelBuilder>()));
+        });
         app.UseDorsanexMicroserviceInfrastructure();
     }
 }

@@ -27,6 +27,10 @@ namespace DORSANEX.Core.DO.Gateway
 		[Key()]
 		[Field()]
 		public long Id { get; set; }
+
+		internal GatewaySecurity(Session session) : base(session)
+		{
+		}
 	}
 
 
