@@ -23,7 +23,7 @@ public class ConfigurationTests : IAsyncLifetime
     }
 
     internal static object Configuration(string name, long storageId = 0, bool stopped = true, DateTimeOffset? start = null,
-        string pollingInterval = "00:00:01") => new
+        string pollingInterval = "00:00:01", string derived = "a * 2") => new
     {
         name,
         runOnStartup = true,
@@ -33,7 +33,7 @@ public class ConfigurationTests : IAsyncLifetime
         storageId,
         equipment = new[] { new { id = 1L } },
         basicValues = new[] { new { name = "a", save = true, pollingInterval, content = "power", metadata = new { color = "red" } } },
-        derivedValues = new[] { new { name = "b", save = true, content = "a * 2", metadata = new { color = "blue" } } }
+        derivedValues = new[] { new { name = "b", save = true, content = derived, metadata = new { color = "blue" } } }
     };
 
     [Fact]

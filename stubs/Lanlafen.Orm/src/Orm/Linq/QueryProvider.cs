@@ -36,7 +36,14 @@ namespace Lanlafen.Orm.Linq
       Session?.Domain.Store.FlushPairs();
       var rewritten = new NullSafeRewriter().Visit(new SourceRewriter().Visit(expression));
       var body = Expression.Convert(new EnumerableRewriter().Visit(rewritten), typeof(object));
-      return Expression.Lambda<Func<object>>(body).Compile(true);
+      var lambda = Expression.Lambda<Func<object>>(body);
+      try {
+        return lambda.Compile(true);
+      }
+      catch (ArgumentException) {
+        // The interpreter can't hold spans, which C# 14 puts into expression trees for array.Contains(x).
+        return lambda.Compile();
+      }
     }
 
     internal static Type ElementTypeOf(Type sequenceType)
