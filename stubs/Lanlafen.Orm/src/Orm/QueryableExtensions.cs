@@ -112,12 +112,15 @@ namespace Lanlafen.Orm.BulkOperations
     public static Updatable<T> Set<T, TValue>(this IQueryable<T> source, Expression<Func<T, TValue>> field, Expression<Func<T, TValue>> value) where T : class, IEntity
       => new Updatable<T>(source).Set(field, value);
 
-    /// <summary>Removes every entity of the query (with their association rules); returns how many.</summary>
+    /// <summary>
+    /// Removes every entity of the query as one bulk statement does: the rows alone, without running
+    /// association rules or OnRemoving; returns how many.
+    /// </summary>
     public static int Delete<T>(this IQueryable<T> source) where T : class, IEntity
     {
       var entities = source.ToArray().Cast<Entity>().ToArray();
       if (entities.Length > 0)
-        Runtime.Remove(entities[0].Session, entities);
+        Runtime.RemoveRows(entities[0].Session, entities);
       return entities.Length;
     }
   }

@@ -192,6 +192,19 @@ namespace Lanlafen.Orm.Internals
         entity.CallOnRemove();
     }
 
+    /// <summary>Removes the entities alone, as a bulk delete does: no association rule runs.</summary>
+    public static void RemoveRows(Session session, IEnumerable<Entity> entities)
+    {
+      var store = session.Domain.Store;
+      store.FlushPairs();
+      foreach (var entity in entities.Where(e => e != null && !e.IsRemoved).Distinct().ToList()) {
+        Touch(entity);
+        store.Unregister(entity);
+        entity.IsRemoved = true;
+        entity.PersistenceState = PersistenceState.Removed;
+      }
+    }
+
     /// <summary>References (and listed entity sets) of live entities that point at any of the targets.</summary>
     private static IEnumerable<(Entity owner, Model.FieldInfo field, Entity target)> FindReferrers(Store store, HashSet<Entity> targets)
     {
