@@ -1,0 +1,50 @@
+using System.Net;
+using Xunit;
+
+namespace Kpi.Tests;
+
+public class SyntaxTests : IAsyncLifetime
+{
+    private HostResponder host;
+    private KpiService service;
+
+    public Task InitializeAsync()
+    {
+        host = new HostResponder();
+        service = new KpiService(host);
+        return Task.CompletedTask;
+    }
+
+    public async Task DisposeAsync()
+    {
+        await service.DisposeAsync();
+        await host.DisposeAsync();
+    }
+
+    [Fact]
+    public async Task Syntax_help_lists_functions_and_suffixes_and_orders_formulas_by_dependency()
+    {
+        var functions = (await service.CallAsync(HttpMethod.Get, "api/Syntax/functions"))!.AsArray();
+        var kinds = functions.Select(f => ((string)f!["name"]!, (string)f["type"]!)).ToList();
+        Assert.Contains(("abs", "f"), kinds);
+        Assert.Contains(("avgWin", "f"), kinds);
+        Assert.Equal("agg", kinds[0].Item2);
+
+        var suffixes = (await service.CallAsync(HttpMethod.Get, "api/Syntax/getSuffixes"))!.AsArray();
+        Assert.Equal(["sec", "hr", "min"], suffixes.Select(s => (string)s!["name"]!));
+
+        var sorted = await service.CallAsync(HttpMethod.Post, "api/Syntax/toposort", new[]
+        {
+            new { name = "c", formula = "b + 1" },
+            new { name = "b", formula = "a * 2" },
+            new { name = "x", formula = "y + 1" },
+            new { name = "y", formula = "x - 1" }
+        });
+        Assert.Equal(["a"], sorted!["independentVariables"]!.AsArray().Select(v => (string)v!));
+        Assert.Equal(["b", "c"], sorted["sortedDependentVariables"]!.AsArray().Select(v => (string)v!));
+        Assert.Equal(["x", "y"], sorted["cyclicDependencies"]![0]!.AsArray().Select(v => (string)v!));
+
+        var unparsable = await service.SendAsync(HttpMethod.Post, "api/Syntax/toposort", new[] { new { name = "c", formula = "b +" } });
+        Assert.Equal(HttpStatusCode.InternalServerError, unparsable.StatusCode);
+    }
+}
