@@ -92,6 +92,9 @@ public class DerivedValueTests : IAsyncLifetime
         Assert.Equal(1, hours[10], 3);
         Assert.Equal(1, hours[6], 3);
         Assert.Single(await IntervalsAsync(service, b, 1, T0, T0.AddHours(2), "?$top=1"));
+        var stored = Assert.Single((await service.CallAsync(HttpMethod.Get, $"get?descriptionId={b}&equipmentId=1"))!.AsArray());
+        Assert.Equal("b", (string)stored!["name"]!);
+        Assert.Equal("line", (string)(await service.CallAsync(HttpMethod.Get, $"{(long)stored["id"]!}/configuration"))!["name"]!);
 
         var totals = await TotalsAsync(service, "GetTotalValues", b, [1, 2], T0, T0.AddHours(2));
         Assert.Equal([8d, 2d], totals.OrderBy(t => (long)t!["equipment"]!).Select(t => Math.Round((double)t!["value"]!, 6)));

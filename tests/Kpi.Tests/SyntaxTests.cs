@@ -47,4 +47,15 @@ public class SyntaxTests : IAsyncLifetime
         var unparsable = await service.SendAsync(HttpMethod.Post, "api/Syntax/toposort", new[] { new { name = "c", formula = "b +" } });
         Assert.Equal(HttpStatusCode.InternalServerError, unparsable.StatusCode);
     }
+
+    [Fact]
+    public async Task Log_level_change_is_logged_and_an_unknown_level_is_refused()
+    {
+        await service.CallAsync(HttpMethod.Post, "odata/SetLogLevel", new { logLevel = "Info" });
+
+        var messages = (await service.CallAsync(HttpMethod.Get, "odata/LogMessages"))!["value"]!.AsArray();
+        Assert.Contains(messages, m => (string)m!["message"]! == "Log level changed to Info");
+        Assert.Equal(HttpStatusCode.InternalServerError,
+            (await service.SendAsync(HttpMethod.Post, "odata/SetLogLevel", new { logLevel = "loud" }, KpiService.ManageKpi)).StatusCode);
+    }
 }
