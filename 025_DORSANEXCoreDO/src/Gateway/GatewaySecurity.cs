@@ -28,7 +28,7 @@ namespace DORSANEX.Core.DO.Gateway
 		[Field()]
 		public long Id { get; set; }
 
-		internal GatewaySecurity(Session session) : base(session)
+		public GatewaySecurity(Session session) : base(session)
 		{
 		}
 	}

@@ -34,16 +34,9 @@ namespace Lanlafen.Orm.Linq
     private Func<object> Compile(Expression expression)
     {
       Session?.Domain.Store.FlushPairs();
-      var rewritten = new NullSafeRewriter().Visit(new SourceRewriter().Visit(expression));
+      var rewritten = new NullSafeRewriter().Visit(new SpanRewriter().Visit(new SourceRewriter().Visit(expression)));
       var body = Expression.Convert(new EnumerableRewriter().Visit(rewritten), typeof(object));
-      var lambda = Expression.Lambda<Func<object>>(body);
-      try {
-        return lambda.Compile(true);
-      }
-      catch (ArgumentException) {
-        // The interpreter can't hold spans, which C# 14 puts into expression trees for array.Contains(x).
-        return lambda.Compile();
-      }
+      return Expression.Lambda<Func<object>>(body).Compile();
     }
 
     internal static Type ElementTypeOf(Type sequenceType)
@@ -60,25 +53,44 @@ namespace Lanlafen.Orm.Linq
     {
       protected override Expression VisitConstant(ConstantExpression node)
       {
-        // The sequences stay typed as queries, so the Queryable calls around them keep valid arguments
-        // until EnumerableRewriter turns those calls into Enumerable ones.
         if (node.Value is IQueryRoot root)
-          return AsQuery(root.Source, root.ElementType);
+          return AsQueryable(root.Source, root.ElementType);
         if (node.Value is EntitySetBase set && node.Type.IsGenericType) {
           var itemType = ElementTypeOf(node.Type);
           var items = typeof(Enumerable).GetMethod(nameof(Enumerable.Cast))!.MakeGenericMethod(itemType)
             .Invoke(null, new object[] { set.Snapshot() });
-          return AsQuery(items, itemType);
+          return AsQueryable(items, itemType);
         }
         return base.VisitConstant(node);
       }
+    }
 
-      private static Expression AsQuery(object source, Type elementType)
+    private static Expression AsQueryable(object sequence, Type elementType)
+    {
+      var queryable = System.Linq.Queryable.AsQueryable((IEnumerable)sequence);
+      return Expression.Constant(queryable, typeof(IQueryable<>).MakeGenericType(elementType));
+    }
+
+    /// <summary>
+    /// Turns MemoryExtensions calls on an array made into a span (as C# binds <c>array.Contains(x)</c>) back into
+    /// Enumerable calls, which expression trees can run.
+    /// </summary>
+    private sealed class SpanRewriter : ExpressionVisitor
+    {
+      protected override Expression VisitMethodCall(MethodCallExpression node)
       {
-        var typed = typeof(System.Linq.Queryable).GetMethods()
-          .First(m => m.Name == nameof(System.Linq.Queryable.AsQueryable) && m.IsGenericMethodDefinition)
-          .MakeGenericMethod(elementType).Invoke(null, new[] { source });
-        return Expression.Constant(typed, typeof(IQueryable<>).MakeGenericType(elementType));
+        if (node.Method.DeclaringType == typeof(MemoryExtensions) && node.Arguments.Count >= 2
+          && node.Arguments[0] is MethodCallExpression { Method.Name: "op_Implicit" } conversion
+          && conversion.Arguments.Count == 1) {
+          var source = Visit(conversion.Arguments[0]);
+          var elementType = ElementTypeOf(source.Type);
+          var method = typeof(Enumerable).GetMethods()
+            .FirstOrDefault(m => m.Name == node.Method.Name && m.GetParameters().Length == node.Arguments.Count);
+          if (method != null && elementType != source.Type)
+            return Expression.Call(method.MakeGenericMethod(elementType),
+              new[] { source }.Concat(node.Arguments.Skip(1).Select(Visit)));
+        }
+        return base.VisitMethodCall(node);
       }
     }
 
