@@ -81,6 +81,16 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     {
     }
 
+    protected DORSANEXDomainObject(Session session, EntityState state)
+      : base(session, state)
+    {
+    }
+
+    protected DORSANEXDomainObject(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+      : base(info, context)
+    {
+    }
+
     protected override void OnInitialize()
     {
       base.OnInitialize();

@@ -111,12 +111,12 @@ public class VersionOfControlProgram : Version
   /// Если новый статус неактивный, то с версии снимается пометка isAccepted.
   /// </summary>
   /// <param name="newVersionStatus">Новый статус версии.</param>
-  public override void SetVersionStatus(Lanlafen.DORSANEX.Host.Contracts.Status newVersionStatus)
+  public override void SetVersionStatus(Status newVersionStatus)
   {
     // The base call runs status validation first. If that throws, the acceptance mark stays
     // untouched.
     base.SetVersionStatus(newVersionStatus);
-    if (newVersionStatus == Lanlafen.DORSANEX.Host.Contracts.Status.Inactive) {
+    if (newVersionStatus == Status.Inactive) {
       IsAccepted = false;
     }
   }
