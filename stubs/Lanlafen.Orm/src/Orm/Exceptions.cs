@@ -39,18 +39,18 @@ namespace Lanlafen.Orm
 
   public class ReferentialIntegrityException : StorageException
   {
-    /// <summary>The entity that could not be removed.</summary>
-    public Entity ReferencedObject { get; }
+    /// <summary>The key of the entity that could not be removed.</summary>
+    public Key ReferencedObject { get; }
 
-    /// <summary>The entity whose Deny rule kept it.</summary>
-    public Entity ReferencingObject { get; }
+    /// <summary>The key of the entity whose Deny rule kept it.</summary>
+    public Key ReferencingObject { get; }
 
     internal ReferentialIntegrityException(Entity owner, Model.FieldInfo field, Entity target)
       : base($"Referential integrity violation: '{target.Key}' is referenced by '{owner.Key}' through {field}, whose rule is Deny.",
           new StorageExceptionInfo(owner.TypeInfo, field.ToString(), target.Key.ToString()))
     {
-      ReferencedObject = target;
-      ReferencingObject = owner;
+      ReferencedObject = target.Key;
+      ReferencingObject = owner.Key;
     }
   }
 

@@ -266,12 +266,16 @@ namespace Lanlafen.Orm
   {
     public Type Hierarchy { get; }
 
-    public long Value { get; }
+    /// <summary>The key's values; keys of the in-memory store have exactly one, the long id.</summary>
+    public KeyValueTuple Value { get; }
+
+    internal long Id { get; }
 
     internal Key(Type hierarchy, long value)
     {
       Hierarchy = hierarchy;
-      Value = value;
+      Id = value;
+      Value = new KeyValueTuple(value);
     }
 
     public static Key Create<T>(Domain domain, params object[] values) where T : IEntity
@@ -284,16 +288,33 @@ namespace Lanlafen.Orm
       return new Key(TypeInfo.GetTypeInfo(type).HierarchyRoot, Convert.ToInt64(values[0]));
     }
 
-    public bool Equals(Key other) => other is not null && other.Hierarchy == Hierarchy && other.Value == Value;
+    public bool Equals(Key other) => other is not null && other.Hierarchy == Hierarchy && other.Id == Id;
 
     public override bool Equals(object obj) => Equals(obj as Key);
 
-    public override int GetHashCode() => HashCode.Combine(Hierarchy, Value);
+    public override int GetHashCode() => HashCode.Combine(Hierarchy, Id);
 
     public static bool operator ==(Key left, Key right) => left is null ? right is null : left.Equals(right);
 
     public static bool operator !=(Key left, Key right) => !(left == right);
 
-    public override string ToString() => $"{Hierarchy.Name}, ({Value})";
+    public override string ToString() => $"{Hierarchy.Name}, ({Id})";
+  }
+
+  /// <summary>The values of a key, read by position.</summary>
+  public sealed class KeyValueTuple
+  {
+    private readonly object[] values;
+
+    internal KeyValueTuple(params object[] values)
+    {
+      this.values = values;
+    }
+
+    public int Count => values.Length;
+
+    public T GetValue<T>(int fieldIndex) => (T)Convert.ChangeType(values[fieldIndex], Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T));
+
+    public override string ToString() => string.Join(", ", values);
   }
 }

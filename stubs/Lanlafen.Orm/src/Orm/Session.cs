@@ -59,7 +59,7 @@ namespace Lanlafen.Orm
     }
   }
 
-  public class Session : DomainBound, IDisposable
+  public class Session : DomainBound, IDisposable, IAsyncDisposable
   {
     internal static readonly AsyncLocal<Session> CurrentSlot = new AsyncLocal<Session>();
 
@@ -239,6 +239,20 @@ namespace Lanlafen.Orm
       UniqueIndexChecker.Check(Domain.Store, dirty);
     }
 
+    /// <summary>
+    /// Holds back saving the entity ahead of queries while the scope lasts. The in-memory store saves
+    /// nothing ahead of a query (fields are in the store at once and are checked at commit), so there is
+    /// nothing to hold back.
+    /// </summary>
+    public IDisposable DisableSaveChanges(IEntity target) => new SaveChangesHoldback();
+
+    private sealed class SaveChangesHoldback : IDisposable
+    {
+      public void Dispose()
+      {
+      }
+    }
+
     /// <summary>Constraint errors of the entities the running transaction changed.</summary>
     public IList<EntityErrorInfo> ValidateAndGetErrors()
     {
@@ -318,6 +332,12 @@ namespace Lanlafen.Orm
       RaiseBoth(e => e.OnDisposing());
       IsDisposed = true;
       autoActivation.Dispose();
+    }
+
+    public ValueTask DisposeAsync()
+    {
+      Dispose();
+      return default;
     }
 
     public override string ToString() => $"{Name}, #{Guid:N}";

@@ -28,7 +28,7 @@ namespace Lanlafen.Orm.Internals
       entity.AssignKey(key);
       foreach (var field in typeInfo.Fields) {
         if (field.IsPrimaryKey)
-          field.SetRaw(entity, Convert.ChangeType(key.Value, Nullable.GetUnderlyingType(field.ValueType) ?? field.ValueType));
+          field.SetRaw(entity, Convert.ChangeType(key.Id, Nullable.GetUnderlyingType(field.ValueType) ?? field.ValueType));
         else if (field.IsEntitySet)
           field.SetRaw(entity, Activator.CreateInstance(field.ValueType, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic,
             null, new object[] { entity, field }, null));
@@ -61,7 +61,7 @@ namespace Lanlafen.Orm.Internals
       lock (sync) {
         if (!byType.TryGetValue(entity.GetType(), out var entities))
           byType[entity.GetType()] = entities = new SortedDictionary<long, Entity>();
-        entities[entity.Key.Value] = entity;
+        entities[entity.Key.Id] = entity;
         byKey[entity.Key] = entity;
         if (entity.TypeInfo.Fields.Any() && entity.TypeInfo.HasReferencePairs && !pairedReferences.ContainsKey(entity))
           pairedReferences[entity] = ReadPairs(entity);
@@ -74,7 +74,7 @@ namespace Lanlafen.Orm.Internals
     {
       lock (sync) {
         if (byType.TryGetValue(entity.GetType(), out var entities))
-          entities.Remove(entity.Key.Value);
+          entities.Remove(entity.Key.Id);
         byKey.Remove(entity.Key);
         pairedReferences.Remove(entity);
         entity.IsRegistered = false;
@@ -99,7 +99,7 @@ namespace Lanlafen.Orm.Internals
         return Array.Empty<Entity>();
       if (parts.Count == 1)
         return parts[0];
-      return parts.SelectMany(p => p).OrderBy(e => e.Key.Hierarchy.FullName).ThenBy(e => e.Key.Value).ToArray();
+      return parts.SelectMany(p => p).OrderBy(e => e.Key.Hierarchy.FullName).ThenBy(e => e.Key.Id).ToArray();
     }
 
     /// <summary>The concrete types that have stored entities.</summary>
@@ -136,8 +136,13 @@ namespace Lanlafen.Orm.Internals
           var pair = field.Association.PairField;
           if (oldTarget != null && !oldTarget.IsRemoved && ReferenceEquals(Runtime.GetReference(oldTarget, pair), entity))
             Runtime.SetRawTracked(oldTarget, pair, null);
-          if (current != null && !ReferenceEquals(Runtime.GetReference(current, pair), entity))
+          if (current != null && !ReferenceEquals(Runtime.GetReference(current, pair), entity)) {
+            // The new partner's former partner lets go of it, as a woven setter does.
+            var previous = Runtime.GetReference(current, pair);
+            if (previous != null && !previous.IsRemoved && ReferenceEquals(Runtime.GetReference(previous, field), current))
+              Runtime.SetRawTracked(previous, field, null);
             Runtime.SetRawTracked(current, pair, entity);
+          }
         }
       }
     }

@@ -24,7 +24,7 @@ namespace Lanlafen.Orm.Internals
               if (fields.Select(f => otherInfo.Fields[f.Name].GetRaw(other)).SequenceEqual(key)) {
                 var name = index.Name ?? $"{declaring.Name}.IX_{string.Join("_", index.KeyFields)}";
                 throw new UniqueConstraintViolationException(TypeInfo.GetTypeInfo(declaring), name,
-                  "(" + string.Join(", ", key.Select(k => k is Entity e ? e.Key.Value.ToString() : k?.ToString() ?? "NULL")) + ")");
+                  "(" + string.Join(", ", key.Select(k => k is Entity e ? e.Key.Id.ToString() : k?.ToString() ?? "NULL")) + ")");
               }
             }
           }

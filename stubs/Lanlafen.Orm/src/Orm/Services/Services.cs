@@ -21,5 +21,7 @@ namespace Lanlafen.Orm.Services
       : base(session)
     {
     }
+
+    public Lanlafen.Sql.Compiler.SqlCompilationResult CompileQuery(Lanlafen.Sql.Dml.ISqlCompileUnit statement) => throw new NotSupportedException("The in-memory store compiles no SQL.");
   }
 }
