@@ -1,5 +1,6 @@
 // Stands in for the mapping attributes of the Lanlafen.Orm library: entity hierarchies, fields, keys,
-// associations, indexes and versions, as the entity classes in this tree declare them.
+// associations, indexes, versions and key generators, as the entity classes in this tree declare them, and the
+// upgrade's Recycled marker.
 using System;
 
 namespace Lanlafen.Orm
@@ -61,9 +62,9 @@ namespace Lanlafen.Orm
   {
   }
 
-  /// <summary>Marks a type or field kept only for upgrade; the stand-in treats it as ordinary.</summary>
-  [AttributeUsage(AttributeTargets.Class | AttributeTargets.Property, AllowMultiple = false, Inherited = false)]
-  public sealed class RecycledAttribute : Attribute
+  /// <summary>Names how keys of a hierarchy are generated; the in-memory store counts long keys per hierarchy itself.</summary>
+  [AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = true)]
+  public sealed class KeyGeneratorAttribute : Attribute
   {
   }
 
@@ -104,7 +105,7 @@ namespace Lanlafen.Orm
   [AttributeUsage(AttributeTargets.Class | AttributeTargets.Interface, AllowMultiple = true, Inherited = true)]
   public sealed class IndexAttribute : Attribute
   {
-    public string[] KeyFields { get; }
+    public string[] KeyFields { get; set; }
 
     public string[] IncludedFields { get; set; }
 
@@ -122,7 +123,13 @@ namespace Lanlafen.Orm
       KeyFields = all;
     }
   }
+}
 
-
-
+namespace Lanlafen.Orm.Upgrade
+{
+  /// <summary>Marks a type or field kept only for upgrade; the stand-in stores it like any other.</summary>
+  [AttributeUsage(AttributeTargets.Class | AttributeTargets.Property, AllowMultiple = false, Inherited = false)]
+  public sealed class RecycledAttribute : Attribute
+  {
+  }
 }

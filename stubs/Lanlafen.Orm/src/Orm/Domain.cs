@@ -128,6 +128,8 @@ namespace Lanlafen.Orm
 
     public Task<Session> OpenSessionAsync(SessionType type, CancellationToken token = default) => Task.FromResult(OpenSession(type));
 
+    public Task<Session> OpenSessionAsync(SessionConfiguration configuration, CancellationToken token = default) => Task.FromResult(OpenSession(configuration));
+
     public void Dispose() => IsDisposed = true;
   }
 }

@@ -154,6 +154,13 @@ namespace Lanlafen.Orm
 
     void ICollection<TItem>.Add(TItem item) => Add(item);
 
+    /// <summary>Adds each item that is not in the set yet.</summary>
+    public void AddRange(IEnumerable<TItem> items)
+    {
+      foreach (var item in items.ToArray())
+        Add(item);
+    }
+
     public IEnumerable<TItem> AsEnumerable() => Snapshot().Cast<TItem>();
 
     public IQueryable<TItem> AsQueryable() => this;

@@ -91,7 +91,7 @@ namespace Lanlafen.Orm
     public event EventHandler<TransactionEventArgs> TransactionOpening;
     public event EventHandler<TransactionEventArgs> TransactionCommitted;
     public event EventHandler<TransactionEventArgs> TransactionRollbacked;
-    public event EventHandler<EventArgs> Disposing;
+    public event EventHandler Disposing;
     public event EventHandler<EntityEventArgs> EntityCreated;
     public event EventHandler<EntityEventArgs> EntityRemoving;
     public event EventHandler<EntityFieldValueSetCompletedEventArgs> EntityFieldValueSetCompleted;

@@ -53,6 +53,14 @@ namespace Lanlafen.Orm
 
     public object GetFieldValue(string fieldName) => GetFieldValue(TypeInfo.Fields[fieldName]);
 
+    /// <summary>Reads a property of the object by name, persistent or not.</summary>
+    public T GetProperty<T>(string propertyName)
+    {
+      var property = GetType().GetProperty(propertyName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic)
+        ?? throw new ArgumentException($"Property '{propertyName}' is not found in {GetType().Name}.", nameof(propertyName));
+      return (T)property.GetValue(this);
+    }
+
     public object GetFieldValue(Model.FieldInfo field)
     {
       var value = field.GetRaw(this);
@@ -271,11 +279,15 @@ namespace Lanlafen.Orm
 
     internal long Id { get; }
 
-    internal Key(Type hierarchy, long value)
+    /// <summary>The type the key was made for: the entity's own class, or the type a caller named in Create.</summary>
+    public TypeInfo TypeInfo { get; }
+
+    internal Key(Type hierarchy, long value, Type type)
     {
       Hierarchy = hierarchy;
       Id = value;
       Value = new KeyValueTuple(value);
+      TypeInfo = TypeInfo.GetTypeInfo(type);
     }
 
     public static Key Create<T>(Domain domain, params object[] values) where T : IEntity
@@ -285,7 +297,7 @@ namespace Lanlafen.Orm
     {
       if (values == null || values.Length != 1)
         throw new ArgumentException("Keys of the in-memory store have exactly one long value.", nameof(values));
-      return new Key(TypeInfo.GetTypeInfo(type).HierarchyRoot, Convert.ToInt64(values[0]));
+      return new Key(TypeInfo.GetTypeInfo(type).HierarchyRoot, Convert.ToInt64(values[0]), type);
     }
 
     public bool Equals(Key other) => other is not null && other.Hierarchy == Hierarchy && other.Id == Id;

@@ -5,6 +5,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
 using Lanlafen.Orm.Linq;
 
 namespace Lanlafen.Orm
@@ -85,5 +87,17 @@ namespace Lanlafen.Orm
     public static T Single<T>(params object[] keyValues) where T : class, IEntity => Session.Demand().Query.Single<T>(keyValues);
 
     public static T SingleOrDefault<T>(params object[] keyValues) where T : class, IEntity => Session.Demand().Query.SingleOrDefault<T>(keyValues);
+
+    public static Task<T> SingleOrDefaultAsync<T>(object[] keyValues, CancellationToken cancellationToken = default) where T : class, IEntity
+    {
+      cancellationToken.ThrowIfCancellationRequested();
+      return Task.FromResult(SingleOrDefault<T>(keyValues));
+    }
+  }
+
+  /// <summary>Query entry point of one type over the current session.</summary>
+  public static class Query<T> where T : class, IEntity
+  {
+    public static IQueryable<T> All => Query.All<T>();
   }
 }

@@ -22,40 +22,73 @@ namespace Lanlafen.Orm
 
     public static IEnumerable<T> Prefetch<T, TField>(this IEnumerable<T> source, Expression<Func<T, TField>> selector) => source;
 
-    public static Task<T[]> ToArrayAsync<T>(this IQueryable<T> source, CancellationToken token = default)
+    public static Task<T[]> ToArrayAsync<T>(this IQueryable<T> source, CancellationToken cancellationToken = default)
     {
-      token.ThrowIfCancellationRequested();
+      cancellationToken.ThrowIfCancellationRequested();
       return Task.FromResult(source.ToArray());
     }
 
-    public static Task<List<T>> ToListAsync<T>(this IQueryable<T> source, CancellationToken token = default)
+    public static Task<List<T>> ToListAsync<T>(this IQueryable<T> source, CancellationToken cancellationToken = default)
     {
-      token.ThrowIfCancellationRequested();
+      cancellationToken.ThrowIfCancellationRequested();
       return Task.FromResult(source.ToList());
     }
 
-    public static Task<T> FirstOrDefaultAsync<T>(this IQueryable<T> source, CancellationToken token = default)
+    public static Task<T> FirstOrDefaultAsync<T>(this IQueryable<T> source, CancellationToken cancellationToken = default)
     {
-      token.ThrowIfCancellationRequested();
+      cancellationToken.ThrowIfCancellationRequested();
       return Task.FromResult(source.FirstOrDefault());
     }
 
-    public static Task<T> SingleOrDefaultAsync<T>(this IQueryable<T> source, CancellationToken token = default)
+    public static Task<T> SingleOrDefaultAsync<T>(this IQueryable<T> source, CancellationToken cancellationToken = default)
     {
-      token.ThrowIfCancellationRequested();
+      cancellationToken.ThrowIfCancellationRequested();
       return Task.FromResult(source.SingleOrDefault());
     }
 
-    public static Task<T> SingleOrDefaultAsync<T>(this IQueryable<T> source, Expression<Func<T, bool>> predicate, CancellationToken token = default)
+    public static Task<T> SingleOrDefaultAsync<T>(this IQueryable<T> source, Expression<Func<T, bool>> predicate, CancellationToken cancellationToken = default)
     {
-      token.ThrowIfCancellationRequested();
+      cancellationToken.ThrowIfCancellationRequested();
       return Task.FromResult(source.SingleOrDefault(predicate));
     }
 
-    public static Task<bool> AnyAsync<T>(this IQueryable<T> source, CancellationToken token = default)
+    public static Task<bool> AnyAsync<T>(this IQueryable<T> source, CancellationToken cancellationToken = default)
     {
-      token.ThrowIfCancellationRequested();
+      cancellationToken.ThrowIfCancellationRequested();
       return Task.FromResult(source.Any());
+    }
+
+    public static Task<bool> AnyAsync<T>(this IQueryable<T> source, Expression<Func<T, bool>> predicate, CancellationToken cancellationToken = default)
+    {
+      cancellationToken.ThrowIfCancellationRequested();
+      return Task.FromResult(source.Any(predicate));
+    }
+
+    public static Task<Dictionary<TKey, T>> ToDictionaryAsync<T, TKey>(this IQueryable<T> source, Func<T, TKey> keySelector,
+      CancellationToken cancellationToken = default)
+    {
+      cancellationToken.ThrowIfCancellationRequested();
+      return Task.FromResult(source.AsEnumerable().ToDictionary(keySelector));
+    }
+
+    public static Task<Dictionary<TKey, TValue>> ToDictionaryAsync<T, TKey, TValue>(this IQueryable<T> source, Func<T, TKey> keySelector,
+      Func<T, TValue> valueSelector, CancellationToken cancellationToken = default)
+    {
+      cancellationToken.ThrowIfCancellationRequested();
+      return Task.FromResult(source.AsEnumerable().ToDictionary(keySelector, valueSelector));
+    }
+
+    public static Task<HashSet<T>> ToHashSetAsync<T>(this IQueryable<T> source, CancellationToken cancellationToken = default)
+    {
+      cancellationToken.ThrowIfCancellationRequested();
+      return Task.FromResult(source.AsEnumerable().ToHashSet());
+    }
+
+    /// <summary>The query's results as an async stream; the query runs when the stream is first read.</summary>
+    public static async IAsyncEnumerable<T> AsAsyncEnumerable<T>(this IQueryable<T> source)
+    {
+      foreach (var item in await Task.FromResult(source.AsEnumerable()))
+        yield return item;
     }
   }
 }

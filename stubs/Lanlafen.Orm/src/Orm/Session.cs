@@ -66,10 +66,15 @@ namespace Lanlafen.Orm
     private readonly SessionScope autoActivation;
     private readonly object sync = new object();
 
+    /// <summary>Finds the current session where none is activated in this flow (e.g. the session of a web request).</summary>
+    public static Func<Session> Resolver { get; set; }
+
     public static Session Current
     {
       get {
         var session = CurrentSlot.Value;
+        if (session == null || session.IsDisposed)
+          session = Resolver?.Invoke();
         return session == null || session.IsDisposed ? null : session;
       }
     }
@@ -114,6 +119,18 @@ namespace Lanlafen.Orm
     }
 
     public SessionScope Activate() => new SessionScope(this);
+
+    /// <summary>Marks the generated factory methods a serializer may build entities with.</summary>
+    [AttributeUsage(AttributeTargets.Method, AllowMultiple = false, Inherited = false)]
+    public sealed class RegisterDeserializerMethodAttribute : Attribute
+    {
+    }
+
+    /// <summary>
+    /// Sets the command timeout for the session until the returned object is disposed. The in-memory store runs no
+    /// database commands, so there is no timeout to change.
+    /// </summary>
+    public IDisposable OverrideCommandTimeout(int? timeout) => new NothingToUndo();
 
     #region Transactions
 
@@ -244,9 +261,9 @@ namespace Lanlafen.Orm
     /// nothing ahead of a query (fields are in the store at once and are checked at commit), so there is
     /// nothing to hold back.
     /// </summary>
-    public IDisposable DisableSaveChanges(IEntity target) => new SaveChangesHoldback();
+    public IDisposable DisableSaveChanges(IEntity target) => new NothingToUndo();
 
-    private sealed class SaveChangesHoldback : IDisposable
+    private sealed class NothingToUndo : IDisposable
     {
       public void Dispose()
       {

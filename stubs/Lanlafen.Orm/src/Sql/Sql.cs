@@ -1,7 +1,9 @@
 // Stands in for Lanlafen.Sql (the SQL DOM: SqlDml, SqlExpression, SqlType, the schema model, drivers and
 // their factories) and the ORM's LINQ member-compiler attributes. Callers build SQL statements and schema
-// lookups with them for code that alters an existing database; the in-memory store has no SQL database,
-// so the statements can be built but connecting and compiling fail loudly.
+// lookups with them for code that alters an existing database. The in-memory store has no SQL database:
+// its own driver (provider "memory") opens a connection to the store and reports an empty schema, as a
+// fresh database has; running or compiling SQL, and connecting through the SQL Server and PostgreSQL
+// drivers, fail loudly.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -37,41 +39,121 @@ namespace Lanlafen.Sql
     Guid,
   }
 
-  /// <summary>A connection of a driver; the in-memory store has no database to open.</summary>
-  public sealed class SqlConnection : IDisposable
+  /// <summary>A connection of a driver.</summary>
+  public class SqlConnection : IDisposable
   {
-    internal SqlConnection()
+    public SqlDriver Driver { get; }
+
+    /// <summary>The transaction BeginTransaction started, or null.</summary>
+    public DbTransaction ActiveTransaction => null;
+
+    internal SqlConnection(SqlDriver driver)
     {
+      Driver = driver;
     }
 
-    public void Open() => throw new NotSupportedException("The in-memory store has no SQL database.");
+    public virtual void Open() => throw Driver.NoDatabase();
 
-    public DbCommand CreateCommand(string commandText) => throw new NotSupportedException("The in-memory store has no SQL database.");
+    public void BeginTransaction() => throw Driver.NoSql();
+
+    public void BeginTransaction(System.Data.IsolationLevel isolationLevel) => throw Driver.NoSql();
+
+    public DbCommand CreateCommand(string commandText) => throw Driver.NoSql();
+
+    public DbCommand CreateCommand(ISqlCompileUnit statement) => throw Driver.NoSql();
 
     public void Dispose()
     {
     }
   }
 
+  /// <summary>Reads and writes values of one .NET type in the provider's storage format.</summary>
+  public sealed class TypeMapping
+  {
+    private readonly SqlDriver driver;
+
+    public Type Type { get; }
+
+    internal TypeMapping(SqlDriver driver, Type type)
+    {
+      this.driver = driver;
+      Type = type;
+    }
+
+    public object ReadValue(DbDataReader reader, int index) => throw driver.NoSql();
+  }
+
+  public sealed class TypeMappingRegistry
+  {
+    private readonly SqlDriver driver;
+
+    internal TypeMappingRegistry(SqlDriver driver)
+    {
+      this.driver = driver;
+    }
+
+    public TypeMapping this[Type type] => new TypeMapping(driver, type);
+  }
+
   public abstract class SqlDriver
   {
     public ConnectionInfo ConnectionInfo { get; }
 
+    public TypeMappingRegistry TypeMappings { get; }
+
+    /// <summary>The database's name, for messages.</summary>
+    protected abstract string DatabaseKind { get; }
+
     protected SqlDriver(ConnectionInfo connectionInfo)
     {
       ConnectionInfo = connectionInfo;
+      TypeMappings = new TypeMappingRegistry(this);
     }
 
-    public SqlConnection CreateConnection() => new SqlConnection();
+    public virtual SqlConnection CreateConnection() => new SqlConnection(this);
 
-    public Schema ExtractDefaultSchema(SqlConnection connection) => throw new NotSupportedException("The in-memory store has no SQL schema.");
+    public virtual Schema ExtractDefaultSchema(SqlConnection connection) => throw NoDatabase();
 
-    public SqlCompilationResult Compile(ISqlCompileUnit statement) => throw new NotSupportedException("The in-memory store compiles no SQL.");
+    public SqlCompilationResult Compile(ISqlCompileUnit statement) => throw NoSql();
+
+    internal Exception NoDatabase()
+      => new NotSupportedException($"The in-memory ORM stand-in has no {DatabaseKind} database to connect to ({ConnectionInfo}).");
+
+    internal Exception NoSql()
+      => new NotSupportedException($"The in-memory ORM stand-in runs and compiles no SQL ({DatabaseKind}, {ConnectionInfo}).");
   }
 
   public abstract class SqlDriverFactory
   {
     public abstract SqlDriver GetDriver(ConnectionInfo connectionInfo);
+  }
+
+  /// <summary>Builds SQL statements and expressions.</summary>
+  public static class SqlDml
+  {
+    public static SqlTableRef TableRef(DataTable table) => new SqlTableRef(table);
+
+    public static SqlUpdate Update(SqlTableRef table) => new SqlUpdate(table);
+
+    public static SqlSelect Select(SqlTableRef from) => new SqlSelect(from);
+
+    public static SqlDelete Delete(SqlTableRef table) => new SqlDelete(table);
+
+    public static SqlLiteral Literal(object value) => new SqlLiteral(value);
+
+    public static SqlExpression And(SqlExpression left, SqlExpression right) => new SqlBinary("AND", left, right);
+
+    public static SqlExpression Or(SqlExpression left, SqlExpression right) => new SqlBinary("OR", left, right);
+
+    public static SqlExpression Equals(SqlExpression left, SqlExpression right) => new SqlBinary("=", left, right);
+
+    public static SqlExpression In(SqlExpression operand, SqlSelect subquery) => new SqlBinary("IN", operand, new SqlSubQuery(subquery));
+
+    public static SqlExpression BitAnd(SqlExpression left, SqlExpression right) => new SqlBinary("&", left, right);
+
+    public static SqlExpression Cast(SqlExpression operand, SqlType type) => new SqlCast(operand, type);
+
+    public static SqlExpression DateTimeToDateTimeOffset(SqlExpression operand) => new SqlCast(operand, SqlType.DateTimeOffset);
   }
 }
 
@@ -87,6 +169,8 @@ namespace Lanlafen.Sql.Drivers.SqlServer
         : base(connectionInfo)
       {
       }
+
+      protected override string DatabaseKind => "SQL Server";
     }
   }
 }
@@ -101,6 +185,47 @@ namespace Lanlafen.Sql.Drivers.PostgreSql
     {
       public Driver(ConnectionInfo connectionInfo)
         : base(connectionInfo)
+      {
+      }
+
+      protected override string DatabaseKind => "PostgreSQL";
+    }
+  }
+}
+
+namespace Lanlafen.Sql.Drivers.Memory
+{
+  /// <summary>
+  /// The driver of the in-memory store (provider "memory"): its connection opens, and its schema is that of a
+  /// fresh database, with no tables, since the store keeps entities, not tables. SQL still can't run.
+  /// </summary>
+  public sealed class DriverFactory : SqlDriverFactory
+  {
+    public override SqlDriver GetDriver(ConnectionInfo connectionInfo) => new Driver(connectionInfo);
+
+    private sealed class Driver : SqlDriver
+    {
+      public Driver(ConnectionInfo connectionInfo)
+        : base(connectionInfo)
+      {
+      }
+
+      protected override string DatabaseKind => "in-memory";
+
+      public override SqlConnection CreateConnection() => new Connection(this);
+
+      public override Schema ExtractDefaultSchema(SqlConnection connection)
+        => new Schema { Catalog = new Catalog { DbName = ConnectionInfo?.ConnectionString ?? ConnectionInfo?.ConnectionUrl } };
+    }
+
+    private sealed class Connection : SqlConnection
+    {
+      public Connection(SqlDriver driver)
+        : base(driver)
+      {
+      }
+
+      public override void Open()
       {
       }
     }
@@ -153,10 +278,14 @@ namespace Lanlafen.Sql.Model
     public IList<TableColumn> Columns { get; } = new List<TableColumn>();
   }
 
-  public sealed class Table
+  /// <summary>A table or view of a schema.</summary>
+  public abstract class DataTable
   {
     public string Name { get; set; }
+  }
 
+  public sealed class Table : DataTable
+  {
     public IList<TableColumn> TableColumns { get; } = new List<TableColumn>();
 
     public IList<TableConstraint> TableConstraints { get; } = new List<TableConstraint>();
@@ -194,6 +323,8 @@ namespace Lanlafen.Sql.Dml
   public class SqlExpression
   {
     public static implicit operator SqlExpression(int value) => new SqlLiteral(value);
+
+    public static implicit operator SqlExpression(long value) => new SqlLiteral(value);
 
     public static implicit operator SqlExpression(string value) => new SqlLiteral(value);
 
@@ -245,6 +376,17 @@ namespace Lanlafen.Sql.Dml
     }
   }
 
+  /// <summary>A select used as an operand (e.g. of IN).</summary>
+  public sealed class SqlSubQuery : SqlExpression
+  {
+    public SqlSelect Query { get; }
+
+    public SqlSubQuery(SqlSelect query)
+    {
+      Query = query;
+    }
+  }
+
   public sealed class SqlTableColumn : SqlExpression
   {
     public SqlTableRef Table { get; }
@@ -277,16 +419,17 @@ namespace Lanlafen.Sql.Dml
 
   public sealed class SqlTableRef
   {
-    public Table DataTable { get; }
+    public DataTable DataTable { get; }
 
     public SqlTableColumnCollection Columns { get; }
 
     public SqlTableColumn this[string name] => Columns[name];
 
-    internal SqlTableRef(Table table)
+    internal SqlTableRef(DataTable table)
     {
       DataTable = table;
-      Columns = new SqlTableColumnCollection(table.TableColumns.Select(c => new SqlTableColumn(this, c.Name)));
+      var columns = table is Table t ? t.TableColumns : (IEnumerable<TableColumn>)Array.Empty<TableColumn>();
+      Columns = new SqlTableColumnCollection(columns.Select(c => new SqlTableColumn(this, c.Name)));
     }
   }
 
@@ -304,6 +447,18 @@ namespace Lanlafen.Sql.Dml
     }
   }
 
+  public sealed class SqlDelete : ISqlCompileUnit
+  {
+    public SqlTableRef Delete { get; }
+
+    public SqlExpression Where { get; set; }
+
+    internal SqlDelete(SqlTableRef table)
+    {
+      Delete = table;
+    }
+  }
+
   public sealed class SqlSelect : ISqlCompileUnit
   {
     public SqlTableRef From { get; }
@@ -317,24 +472,19 @@ namespace Lanlafen.Sql.Dml
       From = from;
     }
   }
-
-  public static class SqlDml
-  {
-    public static SqlTableRef TableRef(Table table) => new SqlTableRef(table);
-
-    public static SqlUpdate Update(SqlTableRef table) => new SqlUpdate(table);
-
-    public static SqlSelect Select(SqlTableRef from) => new SqlSelect(from);
-
-    public static SqlExpression BitAnd(SqlExpression left, SqlExpression right) => new SqlBinary("&", left, right);
-
-    public static SqlExpression Cast(SqlExpression operand, SqlType type) => new SqlCast(operand, type);
-  }
 }
 
 namespace Lanlafen.Orm
 {
-  /// <summary>Marks a class whose static methods translate .NET members into SQL expressions of the given type.</summary>
+  /// <summary>What a LINQ member compiler translates.</summary>
+  public enum TargetKind
+  {
+    Method = 0,
+    PropertyGet = 1,
+    Operator = 2,
+  }
+
+  /// <summary>Marks a class whose static methods translate .NET members into expressions of the given type.</summary>
   [AttributeUsage(AttributeTargets.Class)]
   public sealed class CompilerContainerAttribute : Attribute
   {
@@ -346,7 +496,10 @@ namespace Lanlafen.Orm
     }
   }
 
-  /// <summary>Marks the method translating the named member of the given type; LINQ here runs in memory, so nothing reads it.</summary>
+  /// <summary>
+  /// Marks the method translating the named member of the given type. LINQ runs in memory here, where the
+  /// member itself is evaluated, so nothing reads it.
+  /// </summary>
   [AttributeUsage(AttributeTargets.Method)]
   public sealed class CompilerAttribute : Attribute
   {
@@ -354,10 +507,30 @@ namespace Lanlafen.Orm
 
     public string TargetMember { get; }
 
+    public TargetKind TargetKind { get; }
+
     public CompilerAttribute(Type targetType, string targetMember)
+      : this(targetType, targetMember, TargetKind.Method)
+    {
+    }
+
+    public CompilerAttribute(Type targetType, string targetMember, TargetKind targetKind)
     {
       TargetType = targetType;
       TargetMember = targetMember;
+      TargetKind = targetKind;
+    }
+  }
+
+  /// <summary>Names the .NET type a compiler parameter stands for.</summary>
+  [AttributeUsage(AttributeTargets.Parameter)]
+  public sealed class TypeAttribute : Attribute
+  {
+    public Type Value { get; }
+
+    public TypeAttribute(Type value)
+    {
+      Value = value;
     }
   }
 }

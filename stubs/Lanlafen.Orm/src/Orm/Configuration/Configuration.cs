@@ -1,5 +1,5 @@
 // Stands in for Lanlafen.Orm.Configuration (DomainConfiguration, SessionConfiguration and their enums) and
-// Lanlafen.Orm.ConnectionInfo. The in-memory store keeps the connection data only to report it back.
+// Lanlafen.Orm.ConnectionInfo and DomainUpgradeMode. The in-memory store keeps the connection data only to report it back.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -33,10 +33,7 @@ namespace Lanlafen.Orm
 
     public override string ToString() => ConnectionUrl ?? $"{Provider}: {ConnectionString}";
   }
-}
 
-namespace Lanlafen.Orm.Configuration
-{
   public enum DomainUpgradeMode
   {
     Default = 0,
@@ -45,7 +42,10 @@ namespace Lanlafen.Orm.Configuration
     Perform = 3,
     PerformSafely = 4,
   }
+}
 
+namespace Lanlafen.Orm.Configuration
+{
   [Flags]
   public enum SessionOptions
   {
@@ -125,6 +125,9 @@ namespace Lanlafen.Orm.Configuration
 
     public bool Contains(Type type) => known.Contains(type);
 
+    /// <summary>The registered entity and structure classes.</summary>
+    public IEnumerable<Type> PersistentTypes => types.Where(t => typeof(Persistent).IsAssignableFrom(t));
+
     public IEnumerator<Type> GetEnumerator() => types.GetEnumerator();
 
     IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
@@ -141,6 +144,12 @@ namespace Lanlafen.Orm.Configuration
     public IsolationLevel DefaultIsolationLevel { get; set; } = IsolationLevel.RepeatableRead;
 
     public ReaderPreloadingPolicy ReaderPreloading { get; set; }
+
+    /// <summary>Kept only to report back: the in-memory store sends no batches.</summary>
+    public int BatchSize { get; set; }
+
+    /// <summary>Kept only to report back: the in-memory store saves changes as they are made.</summary>
+    public int EntityChangeRegistrySize { get; set; }
 
     public ConnectionInfo ConnectionInfo { get; set; }
 

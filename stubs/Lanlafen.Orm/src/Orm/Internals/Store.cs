@@ -23,7 +23,7 @@ namespace Lanlafen.Orm.Internals
       lock (sync) {
         counters.TryGetValue(typeInfo.HierarchyRoot, out var last);
         counters[typeInfo.HierarchyRoot] = ++last;
-        key = new Key(typeInfo.HierarchyRoot, last);
+        key = new Key(typeInfo.HierarchyRoot, last, typeInfo.UnderlyingType);
       }
       entity.AssignKey(key);
       foreach (var field in typeInfo.Fields) {

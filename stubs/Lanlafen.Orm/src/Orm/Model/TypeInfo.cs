@@ -10,6 +10,13 @@ using Lanlafen.Orm.Validation;
 
 namespace Lanlafen.Orm.Model
 {
+  /// <summary>Traits of a persistent field.</summary>
+  [Flags]
+  public enum FieldAttributes
+  {
+    None = 0,
+  }
+
   /// <summary>Describes one persistent type (entity, entity interface or structure).</summary>
   public sealed class TypeInfo
   {
@@ -405,6 +412,14 @@ namespace Lanlafen.Orm.Model
     public bool TryGetValue(Type type, out TypeInfo typeInfo)
     {
       typeInfo = Contains(type) ? TypeInfo.GetTypeInfo(type) : null;
+      return typeInfo != null;
+    }
+
+    /// <summary>The registered type of that name (the class name without namespace).</summary>
+    public bool TryGetValue(string name, out TypeInfo typeInfo)
+    {
+      lock (list)
+        typeInfo = list.FirstOrDefault(t => t.Name == name);
       return typeInfo != null;
     }
 
