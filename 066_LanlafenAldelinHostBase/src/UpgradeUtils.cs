@@ -339,7 +339,7 @@ namespace Lanlafen.Aldelin.Host.Base
     }
 
     /// <summary>
-    /// A new driver is built on every call. Any provider other than the two known ones throws.
+    /// A new driver is built on every call. Any provider other than the two known ones and the in-memory store throws.
     /// </summary>
     public static SqlDriver GetDriver()
     {
@@ -349,6 +349,7 @@ namespace Lanlafen.Aldelin.Host.Base
           return new Lanlafen.Sql.Drivers.SqlServer.DriverFactory().GetDriver(UpgradeContext.Current.Configuration.ConnectionInfo);
         case UpgradeQueryUtil.PgSqlProvider:
           return new Lanlafen.Sql.Drivers.PostgreSql.DriverFactory().GetDriver(UpgradeContext.Current.Configuration.ConnectionInfo);
+        case "memory": return new Lanlafen.Sql.Drivers.Memory.DriverFactory().GetDriver(UpgradeContext.Current.Configuration.ConnectionInfo);
       }
       throw new InvalidOperationException();
     }

@@ -1,5 +1,5 @@
 // Stands in for the mapping attributes of the Lanlafen.Orm library: entity hierarchies, fields, keys,
-// associations, indexes, versions and key generators, as the entity classes in this tree declare them, and the
+// associations, indexes and versions, as the entity classes in this tree declare them, and the
 // upgrade's Recycled marker.
 using System;
 
@@ -59,12 +59,6 @@ namespace Lanlafen.Orm
   /// <summary>Marks a field whose value is raised on each committed change of its entity.</summary>
   [AttributeUsage(AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
   public sealed class VersionAttribute : Attribute
-  {
-  }
-
-  /// <summary>Names how keys of a hierarchy are generated; the in-memory store counts long keys per hierarchy itself.</summary>
-  [AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = true)]
-  public sealed class KeyGeneratorAttribute : Attribute
   {
   }
 

@@ -17,6 +17,8 @@ namespace Lanlafen.Orm.Model.Stored
   {
     public string Name { get; }
 
+    public string MappingName { get; }
+
     /// <summary>Full name of the CLR type.</summary>
     public string UnderlyingType { get; }
 

@@ -10,13 +10,6 @@ using Lanlafen.Orm.Validation;
 
 namespace Lanlafen.Orm.Model
 {
-  /// <summary>Traits of a persistent field.</summary>
-  [Flags]
-  public enum FieldAttributes
-  {
-    None = 0,
-  }
-
   /// <summary>Describes one persistent type (entity, entity interface or structure).</summary>
   public sealed class TypeInfo
   {

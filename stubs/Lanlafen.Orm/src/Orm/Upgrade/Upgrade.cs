@@ -213,5 +213,10 @@ namespace Lanlafen.Orm.Upgrade
       TargetType = targetType;
       TargetField = targetField;
     }
+
+    public MoveFieldHint(Type sourceType, string sourceField, Type targetType, string targetField)
+      : this(sourceType.FullName, sourceField, targetType, targetField)
+    {
+    }
   }
 }

@@ -23,9 +23,4 @@ namespace Lanlafen.Orm.Weaving
   public sealed class EntityInterfaceAttribute : Attribute
   {
   }
-
-  [AttributeUsage(AttributeTargets.Property, AllowMultiple = false, Inherited = false)]
-  public sealed class PropertyAttribute : Attribute
-  {
-  }
 }
