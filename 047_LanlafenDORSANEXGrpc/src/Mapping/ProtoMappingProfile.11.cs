@@ -8,32 +8,25 @@ namespace Lanlafen.DORSANEX.Grpc.Mapping
     public partial class ProtoMappingProfile : Profile
     {
         [SuppressMessage("ReSharper", "UnusedType.Local", Justification = "Done by design.")]
-        public ProtoMappingProfile()
+        private void ExtensionOneOfMapping()
         {
             #region OneOf Mappings
             // The type switch puts exactly one variant into the oneof. Only
-            // ProgramRenameByScriptConfig is accepted. Any other subclass, or a null source,
+            // ProgramRenameSkipConfig is accepted. Any other subclass, or a null source,
             // reaches the discard arm and throws, because a null never matches a type pattern.
             CreateMap<ProgramRenameConfigExtension, ProtoContracts.ProgramRenameConfigExtensionOneOf>()
                 .ForMember(x=>x.ValueCase, x=>x.Ignore())
                 .ConvertUsing((s, _, ctx) => s switch {
-                    ProgramRenameByScriptConfig cfg => new ProtoContracts.ProgramRenameConfigExtensionOneOf {
-                        ProgramRenameByScriptConfig = ctx.Mapper.Map<ProtoContracts.ProgramRenameByScriptConfig>(cfg)
+                    ProgramRenameSkipConfig cfg => new ProtoContracts.ProgramRenameConfigExtensionOneOf {
+                        ProgramRenameSkipConfig = ctx.Mapper.Map<ProtoContracts.ProgramRenameSkipConfig>(cfg)
                     },
                     _ => throw new NotImplementedException($"Mapping 'base->OneOf' is not supported for type: {nameof(ProgramRenameConfigExtension)}")
                 });
-            // These members are ignored because ConvertUsing builds the whole result. Without the
-            // ignores, configuration validation would report them as unmapped destination members.
+            // ConvertUsing builds the whole result.
             CreateMap<ProtoContracts.ProgramRenameConfigExtensionOneOf, ProgramRenameConfigExtension>()
-                .ForMember(x => x.NameStringFormat, x => x.Ignore())
-                .ForMember(x=>x.Id, x=>x.Ignore())
-                .ForMember(x=>x.InterfaceType, x=>x.Ignore())
-                .ForMember(x=>x.Version, x=>x.Ignore())
-                .ForMember(x=>x.RenameConfigExtensionSpecificDef, x=>x.Ignore())
-                .ForMember(x=>x.RenameConfigExtensionSpecificDefinition, x=>x.Ignore())
                 .ConvertUsing((s, _, ctx) => s.ValueCase switch {
-                    ProtoContracts.ProgramRenameConfigExtensionOneOf.ValueOneofCase.ProgramRenameByScriptConfig =>
-                        ctx.Mapper.Map<ProgramRenameByScriptConfig>(s.ProgramRenameByScriptConfig),
+                    ProtoContracts.ProgramRenameConfigExtensionOneOf.ValueOneofCase.ProgramRenameSkipConfig =>
+                        ctx.Mapper.Map<ProgramRenameSkipConfig>(s.ProgramRenameSkipConfig),
                     _ => throw new NotImplementedException($"Mapping OneOf->base is not supported for type: {nameof(ProgramRenameConfigExtension)}")
                 });
 
@@ -54,9 +47,6 @@ namespace Lanlafen.DORSANEX.Grpc.Mapping
                         ProgramTransformConfigExtension = ctx.Mapper.Map<ProtoContracts.ProgramTransformConfigExtension>(c) },
                     _ => throw new NotImplementedException($"Mapping 'base->OneOf' is not supported for type: {nameof(ProgramTransformConfigExtension)}"),
                 });
-            // ConvertUsing replaces per-member mapping, so all members are ignored to keep
-            // configuration validation from flagging the oneof properties as unmapped.
-            transformToOneOf.ForAllMembers(x => x.Ignore());
             var transformFromOneOf = CreateMap<ProtoContracts.ProgramTransformConfigExtensionOneOf, ProgramTransformConfigExtension>();
             // Each case maps the one populated field back to its matching concrete type. The
             // nested Map calls go through ctx.Mapper, so each pair needs its own map in this
@@ -73,9 +63,6 @@ namespace Lanlafen.DORSANEX.Grpc.Mapping
                         ctx.Mapper.Map<ProgramTransformConfigExtension>(s.ProgramTransformConfigExtension),
                     _ => throw new NotImplementedException($"Mapping OneOf->base is not supported for type: {nameof(ProgramTransformConfigExtension)}")
                 });
-            // Ignoring all members leaves ConvertUsing as the only path and keeps validation quiet
-            // about unmapped base members.
-            transformFromOneOf.ForAllMembers(x => x.Ignore());
 
             var uploadToOneOf = CreateMap<ProgramUploadConfigExtension, ProtoContracts.ProgramUploadConfigExtensionOneOf>();
             // As with transform, the specific upload variants are listed before the
@@ -92,8 +79,6 @@ namespace Lanlafen.DORSANEX.Grpc.Mapping
                         ProgramUploadConfigExtension = ctx.Mapper.Map<ProtoContracts.ProgramUploadConfigExtension>(c) },
                     _ => throw new NotImplementedException($"Mapping 'base->OneOf' is not supported for type: {nameof(ProgramUploadConfigExtension)}"),
                 });
-            // Every member is ignored because the converter above sets the result on its own.
-            uploadToOneOf.ForAllMembers(x => x.Ignore());
             var uploadFromOneOf = CreateMap<ProtoContracts.ProgramUploadConfigExtensionOneOf, ProgramUploadConfigExtension>();
             // Each case restores the concrete upload type from the populated oneof field. An unset
             // oneof (None) throws rather than producing an empty base object.
@@ -108,9 +93,6 @@ namespace Lanlafen.DORSANEX.Grpc.Mapping
                         ctx.Mapper.Map<ProgramUploadConfigExtension>(s.ProgramUploadConfigExtension),
                     _ => throw new NotImplementedException($"Mapping OneOf->base is not supported for type: {nameof(ProgramUploadConfigExtension)}")
                 });
-            // This keeps configuration validation from reporting the destination's members as
-            // unmapped, since ConvertUsing builds the result.
-            uploadFromOneOf.ForAllMembers(x => x.Ignore());
 
             var availableItemToOneOf = CreateMap<SnapshotAvailableItemInfo, ProtoContracts.SnapshotAvailableItemInfoOneOf>();
             // The vendor-specific item-info variants come first. The SnapshotAvailableItemInfo arm
@@ -127,8 +109,6 @@ namespace Lanlafen.DORSANEX.Grpc.Mapping
                         SnapshotAvailableItemInfo = ctx.Mapper.Map<ProtoContracts.SnapshotAvailableItemInfo>(c)},
                     _ => throw new NotImplementedException($"Mapping 'base->OneOf' is not supported for type: {nameof(SnapshotAvailableItemInfo)}"),
                 });
-            // Members are ignored because the converter builds the whole oneof message.
-            availableItemToOneOf.ForAllMembers(x => x.Ignore());
             var availableItemFromOneOf = CreateMap<ProtoContracts.SnapshotAvailableItemInfoOneOf, SnapshotAvailableItemInfo>();
             // The populated oneof case picks the concrete item-info type to build. A message with
             // nothing set (None) throws.
@@ -143,9 +123,6 @@ namespace Lanlafen.DORSANEX.Grpc.Mapping
                         ctx.Mapper.Map<SnapshotAvailableItemInfo>(s.SnapshotAvailableItemInfo),
                     _ => throw new NotImplementedException($"Mapping OneOf->base is not supported for type: {nameof(SnapshotAvailableItemInfo)}")
                 });
-            // ConvertUsing covers every member, so all are ignored to satisfy configuration
-            // validation.
-            availableItemFromOneOf.ForAllMembers(x => x.Ignore());
 
             var snapshotConfigurationToOneOf = CreateMap<SnapshotConfigurationBaseInfo, ProtoContracts.SnapshotConfigurationBaseInfoOneOf>();
             // The switch has one arm per concrete snapshot configuration type, with
@@ -195,9 +172,6 @@ namespace Lanlafen.DORSANEX.Grpc.Mapping
                         SnapshotConfigurationBaseInfo = ctx.Mapper.Map<ProtoContracts.SnapshotConfigurationBaseInfo>(c)},
                     _ => throw new NotImplementedException($"Mapping 'base->OneOf' is not supported for type: {nameof(SnapshotConfigurationBaseInfo)}"),
                 });
-            // All members are ignored because the converter above sets the single oneof field
-            // itself.
-            snapshotConfigurationToOneOf.ForAllMembers(x => x.Ignore());
             #endregion
         }
     }
