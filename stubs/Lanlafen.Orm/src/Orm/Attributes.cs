@@ -1,6 +1,5 @@
 // Stands in for the mapping attributes of the Lanlafen.Orm library: entity hierarchies, fields, keys,
-// associations, indexes and versions, as the entity classes in this tree declare them, and the
-// upgrade's Recycled marker.
+// associations, indexes and versions, as the entity classes in this tree declare them.
 using System;
 
 namespace Lanlafen.Orm
@@ -117,13 +116,7 @@ namespace Lanlafen.Orm
       KeyFields = all;
     }
   }
-}
 
-namespace Lanlafen.Orm.Upgrade
-{
-  /// <summary>Marks a type or field kept only for upgrade; the stand-in stores it like any other.</summary>
-  [AttributeUsage(AttributeTargets.Class | AttributeTargets.Property, AllowMultiple = false, Inherited = false)]
-  public sealed class RecycledAttribute : Attribute
-  {
-  }
+
+
 }
