@@ -4,6 +4,7 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Reflection;
 using Lanlafen.DORSANEX.EventManager;
+using EventInfo = Lanlafen.DORSANEX.EventManager.EventInfo;
 
 namespace DORSANEX.Adapter.Contracts.Compare
 {
@@ -92,6 +93,9 @@ namespace DORSANEX.Adapter.Contracts.Compare
 
             return SpecificPropertiesAreEquals(left, right);
         }
+
+        bool IEventInfoComparator.AreEqual(EventInfo x, EventInfo y) =>
+            AreEqual((TClientEvent)x, (TClientEvent)y);
 
         public EventInfoComparator()
             : this(propertiesToCompare: Array.Empty<string>())
