@@ -14,11 +14,11 @@ namespace DORSANEX.Adapter.Dto
         public long Id { get; private set; }
 
         /// <summary>
-        /// A null record is rejected; StopClass starts as Unknown until classified.
+        /// A null record is rejected; StopClass starts as None (not determined) until classified.
         /// </summary>
         public DowntimeInfoDto(EquipmentStateDto record) {
             this.Record = record ?? throw new ArgumentNullException(nameof(record));
-            this.StopClass = DowntimeStopClass.Unknown;
+            this.StopClass = DowntimeStopClass.None;
         }
 
         /// <summary>
