@@ -98,7 +98,7 @@ namespace Lanlafen.Orm
   [AttributeUsage(AttributeTargets.Class | AttributeTargets.Interface, AllowMultiple = true, Inherited = true)]
   public sealed class IndexAttribute : Attribute
   {
-    public string[] KeyFields { get; }
+    public string[] KeyFields { get; set; }
 
     public string[] IncludedFields { get; set; }
 

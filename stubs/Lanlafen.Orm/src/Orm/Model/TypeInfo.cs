@@ -408,6 +408,14 @@ namespace Lanlafen.Orm.Model
       return typeInfo != null;
     }
 
+    /// <summary>The registered type of that name (the class name without namespace).</summary>
+    public bool TryGetValue(string name, out TypeInfo typeInfo)
+    {
+      lock (list)
+        typeInfo = list.FirstOrDefault(t => t.Name == name);
+      return typeInfo != null;
+    }
+
     public IEnumerator<TypeInfo> GetEnumerator()
     {
       lock (list)
