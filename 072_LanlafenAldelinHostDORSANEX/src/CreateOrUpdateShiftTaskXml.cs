@@ -1,5 +1,6 @@
 using System.Xml.Serialization;
 using DORSANEX.Core.ImportExport;
+using Lanlafen.DORSANEX.Catalog;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

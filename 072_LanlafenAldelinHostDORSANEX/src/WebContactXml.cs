@@ -7,6 +7,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public class WebContactXml : ContactBaseXml
     {
         [XmlIgnore]
-        public override ContactType Type => ContactType.Web;
+        public override ContactType Type => ContactType.WebSite;
     }
 }

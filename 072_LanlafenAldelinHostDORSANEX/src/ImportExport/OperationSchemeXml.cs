@@ -78,8 +78,8 @@ public class ProductionOperationXml : OperationXml
 
 		// Scheduled times are printed only for these statuses, where the code expects both values
 		// to be set.
-		if (Status == JobStatus.Planned
-		    || Status == JobStatus.Running
+		if (Status == JobStatus.Scheduled
+		    || Status == JobStatus.Started
 		    || Status == JobStatus.Completed)
 		{
 			result.AppendLine($"\tScheduled time: {ScheduledStartTime.Value} - {ScheduledEndTime.Value}");
