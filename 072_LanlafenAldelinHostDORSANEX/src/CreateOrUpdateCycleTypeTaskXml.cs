@@ -6,7 +6,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 /// <summary>
 /// Task root that creates the cycle type or updates an existing one.
 /// </summary>
-[XmlRoot("createOrUpdateCycleType", Namespace = "http://vendor.example/dorsanex/task")]
+[XmlRoot("createOrUpdateCycleType", Namespace = "http://x-tensive.com/dorsanex/task")]
 public class CreateOrUpdateCycleTypeTaskXml : XmlTaskBase
 {
 	[XmlElement("cycleType")]

@@ -5,7 +5,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
   /// <summary>
   /// Creates or updates a subprogram together with one version and its file.
   /// </summary>
-  [XmlRoot("createOrUpdateSubprogramWithVersion", Namespace = "http://vendor.example/dorsanex/task")]
+  [XmlRoot("createOrUpdateSubprogramWithVersion", Namespace = "http://x-tensive.com/dorsanex/task")]
   public class CreateOrUpdateSubprogramWithVersionTaskXml : SubprogramWithVersionTaskBaseXml
   {
   }

@@ -6,7 +6,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
   /// <summary>
   /// Creates or updates a subprogram record only; it carries no version or file content.
   /// </summary>
-  [XmlRoot("createOrUpdateSubprogramWithoutVersion", Namespace = "http://vendor.example/dorsanex/task")]
+  [XmlRoot("createOrUpdateSubprogramWithoutVersion", Namespace = "http://x-tensive.com/dorsanex/task")]
   public class CreateOrUpdateSubprogramWithoutVersionTaskXml : XmlTaskBase
   {
     [XmlElement("subprogram")]

@@ -6,7 +6,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
   /// <summary>
   /// Creates or updates only the header of a technology, with no stages, operations or media.
   /// </summary>
-  [XmlRoot("createOrUpdateTechnologyWithoutVersion", Namespace = "http://vendor.example/dorsanex/task")]
+  [XmlRoot("createOrUpdateTechnologyWithoutVersion", Namespace = "http://x-tensive.com/dorsanex/task")]
   public class CreateOrUpdateTechnologyWithoutVersionXmlTask : XmlTaskBase
   {
     [XmlElement("technologyInfo")]

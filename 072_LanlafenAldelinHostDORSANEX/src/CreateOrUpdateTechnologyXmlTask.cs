@@ -8,7 +8,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
   /// <summary>
   /// Creates or updates a full technology including stages, operations and media files.
   /// </summary>
-  [XmlRoot("createOrUpdateTechnology", Namespace = "http://vendor.example/dorsanex/task")]
+  [XmlRoot("createOrUpdateTechnology", Namespace = "http://x-tensive.com/dorsanex/task")]
   public class CreateOrUpdateTechnologyXmlTask : XmlTaskBase
   {
     [XmlElement("technology")]

@@ -6,7 +6,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
   /// <summary>
   /// Creates a subprogram record with no version and no file content.
   /// </summary>
-  [XmlRoot("createSubprogramWithoutVersion", Namespace = "http://vendor.example/dorsanex/task")]
+  [XmlRoot("createSubprogramWithoutVersion", Namespace = "http://x-tensive.com/dorsanex/task")]
   public class CreateSubprogramWithoutVersionTaskXml : XmlTaskBase
   {
     [XmlElement("subprogram")]

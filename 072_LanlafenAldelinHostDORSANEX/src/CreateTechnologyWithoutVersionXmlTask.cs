@@ -6,7 +6,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
   /// <summary>
   /// Creates only the header of a technology, with no stages, operations or media.
   /// </summary>
-  [XmlRoot("createTechnologyWithoutVersion", Namespace = "http://vendor.example/dorsanex/task")]
+  [XmlRoot("createTechnologyWithoutVersion", Namespace = "http://x-tensive.com/dorsanex/task")]
   public class CreateTechnologyWithoutVersionXmlTask : XmlTaskBase
   {
     [XmlElement("technologyInfo")]

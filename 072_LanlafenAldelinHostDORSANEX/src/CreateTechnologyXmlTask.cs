@@ -5,7 +5,7 @@ using System.Xml.Serialization;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {
-  [XmlRoot("createTechnology", Namespace = "http://vendor.example/dorsanex/task")]
+  [XmlRoot("createTechnology", Namespace = "http://x-tensive.com/dorsanex/task")]
   public class CreateTechnologyXmlTask : XmlTaskBase
   {
     [XmlElement("technology")]

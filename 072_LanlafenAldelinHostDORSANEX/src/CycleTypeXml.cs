@@ -6,7 +6,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 /// <summary>
 /// Imported cycle type; the name attribute is its identity and its value.
 /// </summary>
-[XmlType("cycleType", Namespace = "http://vendor.example/dorsanex/catalog")]
+[XmlType("cycleType", Namespace = "http://x-tensive.com/dorsanex/catalog")]
 public class CycleTypeXml : ExtraFieldContainerXml
 {
 	[XmlAttribute("name")]

@@ -8,7 +8,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// Root of the exported event-logging settings; element names and the namespace form the XML
     /// contract, so renaming them breaks files already written.
     /// </summary>
-    [XmlRoot("root", Namespace = "http://vendor.example/dorsanex/driver-config")]
+    [XmlRoot("root", Namespace = "http://x-tensive.com/dorsanex/driver-config")]
     public class XmlLogConfiguration
     {
         [XmlArray("eventStorages")]

@@ -6,7 +6,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 /// <summary>
 /// Removes the cycle type whose name matches the attribute.
 /// </summary>
-[XmlRoot("removeCycleType", Namespace = "http://vendor.example/dorsanex/task")]
+[XmlRoot("removeCycleType", Namespace = "http://x-tensive.com/dorsanex/task")]
 public class RemoveCycleTypeTaskXml : XmlTaskBase
 {
 	[XmlAttribute("name")]

@@ -6,7 +6,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
   /// <summary>
   /// Removes a subprogram, identified only by its name attribute.
   /// </summary>
-  [XmlRoot("removeSubprogram", Namespace = "http://vendor.example/dorsanex/task")]
+  [XmlRoot("removeSubprogram", Namespace = "http://x-tensive.com/dorsanex/task")]
   public class RemoveSubprogramTaskXml : XmlTaskBase
   {
     [XmlAttribute("name")]

@@ -3,7 +3,7 @@ using System.Xml.Serialization;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {
-  [XmlRoot("removeTechnology", Namespace = "http://vendor.example/dorsanex/task")]
+  [XmlRoot("removeTechnology", Namespace = "http://x-tensive.com/dorsanex/task")]
   public class RemoveTechnologyXmlTask : XmlTaskBase
   {
     /// <summary>

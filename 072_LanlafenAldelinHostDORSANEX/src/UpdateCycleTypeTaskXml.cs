@@ -7,7 +7,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 /// Name selects the cycle type to update; CycleType carries the new values, which may include a new
 /// name.
 /// </summary>
-[XmlRoot("updateCycleType", Namespace = "http://vendor.example/dorsanex/task")]
+[XmlRoot("updateCycleType", Namespace = "http://x-tensive.com/dorsanex/task")]
 public class UpdateCycleTypeTaskXml : XmlTaskBase
 {
 	[XmlAttribute("name")]

@@ -3,7 +3,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 /// <summary>
 /// XML обновления документов операции
 /// </summary>
-[XmlRoot("updateOperationDocuments", Namespace = "http://vendor.example/dorsanex/task")]
+[XmlRoot("updateOperationDocuments", Namespace = "http://x-tensive.com/dorsanex/task")]
 public class UpdateOperationDocumentsTaskXml : XmlTaskBase
 {
     /// <summary>

@@ -3,7 +3,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 /// <summary>
 /// XML обновления тегов операции
 /// </summary>
-[XmlRoot("updateOperationTags", Namespace = "http://vendor.example/dorsanex/task")]
+[XmlRoot("updateOperationTags", Namespace = "http://x-tensive.com/dorsanex/task")]
 public class UpdateOperationTagsTaskXml : XmlTaskBase
 {
     /// <summary>

@@ -3,7 +3,7 @@ using DORSANEX.Core.ImportExport;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {
-  [XmlRoot("updateSubprogram", Namespace = "http://vendor.example/dorsanex/task")]
+  [XmlRoot("updateSubprogram", Namespace = "http://x-tensive.com/dorsanex/task")]
   public class UpdateSubprogramTaskXml : XmlTaskBase
   {
     /// <summary>

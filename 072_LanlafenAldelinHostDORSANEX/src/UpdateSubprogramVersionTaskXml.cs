@@ -2,7 +2,7 @@ using System.Xml.Serialization;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {
-  [XmlRoot("updateSubprogramVersion", Namespace = "http://vendor.example/dorsanex/task")]
+  [XmlRoot("updateSubprogramVersion", Namespace = "http://x-tensive.com/dorsanex/task")]
   public class UpdateSubprogramVersionTaskXml : SubprogramVersionTaskBaseXml
   {
     /// <summary>

@@ -8,7 +8,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
   /// <summary>
   /// Replaces the technology selected by identifier and name with the nested technology.
   /// </summary>
-  [XmlRoot("updateTechnology", Namespace = "http://vendor.example/dorsanex/task")]
+  [XmlRoot("updateTechnology", Namespace = "http://x-tensive.com/dorsanex/task")]
   public class UpdateTechnologyXmlTask : XmlTaskBase
   {
     [XmlAttribute("technologyIdentifier")]

@@ -5,7 +5,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 {
     public static class XSDHelper
     {
-        private static readonly string internalNamespacePath = "http://schemas.example/dorsanex/";
+        private static readonly string internalNamespacePath = "http://x-tensive.com/dorsanex/";
 
         public static XmlSchema[] GetReferencedSchemas<T>(XmlSchema schema) => GetReferencedSchemas(typeof(T), schema);
         

@@ -6,7 +6,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
   /// <summary>
   /// Представляет пакет обмена XML, который применяет интервалы рабочего графика к оборудованию.
   /// </summary>
-  [XmlRoot("applyScheduleIntervalsToEquipment", Namespace = "http://vendor.example/dorsanex/task")]
+  [XmlRoot("applyScheduleIntervalsToEquipment", Namespace = "http://x-tensive.com/dorsanex/task")]
   public class ApplyScheduleIntervalsToEquipmentTaskXml : XmlTaskBase
   {
     /// <summary>
@@ -19,7 +19,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// Возвращает или устанавливает коллекцию интервалы расписания.
     /// </summary>
     [XmlArray("intervals")]
-    [XmlArrayItem(ElementName = "interval", Type = typeof(WorkScheduleIntervalXml), Namespace = "http://vendor.example/dorsanex/catalog")]
+    [XmlArrayItem(ElementName = "interval", Type = typeof(WorkScheduleIntervalXml), Namespace = "http://x-tensive.com/dorsanex/catalog")]
     public WorkScheduleIntervalXml[] Intervals { get; set; }
 
     /// <summary>
@@ -52,7 +52,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
   /// <summary>
   /// Представляет пакет обмена XML, который применяет интервалы рабочего графика к указанному расписанию.
   /// </summary>
-  [XmlRoot("applyScheduleIntervalsToSchedule", Namespace = "http://vendor.example/dorsanex/task")]
+  [XmlRoot("applyScheduleIntervalsToSchedule", Namespace = "http://x-tensive.com/dorsanex/task")]
   public class ApplyScheduleIntervalsToScheduleTaskXml : XmlTaskBase
   {
     /// <summary>
@@ -65,7 +65,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// Возвращает или устанавливает коллекцию интервалы расписания.
     /// </summary>
     [XmlArray("intervals")]
-    [XmlArrayItem(ElementName = "interval", Type = typeof(WorkScheduleIntervalXml), Namespace = "http://vendor.example/dorsanex/catalog")]
+    [XmlArrayItem(ElementName = "interval", Type = typeof(WorkScheduleIntervalXml), Namespace = "http://x-tensive.com/dorsanex/catalog")]
     public WorkScheduleIntervalXml[] Intervals { get; set; }
 
     /// <summary>

@@ -8,7 +8,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
   /// <summary>
   /// Full technology with its own XML namespace; media file bodies are filled in after loading.
   /// </summary>
-  [XmlType("technology", Namespace = "http://vendor.example/dorsanex/technology")]
+  [XmlType("technology", Namespace = "http://x-tensive.com/dorsanex/technology")]
   public class XmlTechnology : ExtraFieldContainerXml, IMediaFilesContainerXml
   {
     [XmlAttribute("identifier")]
@@ -98,7 +98,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// Paths listed in the XML; item elements use the common namespace, not the technology one.
     /// </summary>
     [XmlArray("mediaFiles")]
-    [XmlArrayItem("filePath", Namespace = "http://vendor.example/dorsanex/common")]
+    [XmlArrayItem("filePath", Namespace = "http://x-tensive.com/dorsanex/common")]
     public string[] MediaFiles
     {
       get;

@@ -6,7 +6,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
   /// <summary>
   /// Technology header only, without stages, state, dates or media.
   /// </summary>
-  [XmlType("technologyInfo", Namespace = "http://vendor.example/dorsanex/technology")]
+  [XmlType("technologyInfo", Namespace = "http://x-tensive.com/dorsanex/technology")]
   public class XmlTechnologyInfo : ExtraFieldContainerXml
   {
     [XmlAttribute("identifier")]

@@ -86,7 +86,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// Item elements use the common namespace; bodies go into MediaFilesBody.
     /// </summary>
     [XmlArray("mediaFiles")]
-    [XmlArrayItem("filePath", Namespace = "http://vendor.example/dorsanex/common")]
+    [XmlArrayItem("filePath", Namespace = "http://x-tensive.com/dorsanex/common")]
     public string[] MediaFiles
     {
       get;

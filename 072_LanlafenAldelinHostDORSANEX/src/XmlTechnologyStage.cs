@@ -68,7 +68,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     } = [];
 
     [XmlArray("mediaFiles")]
-    [XmlArrayItem("filePath", Namespace = "http://vendor.example/dorsanex/common")]
+    [XmlArrayItem("filePath", Namespace = "http://x-tensive.com/dorsanex/common")]
     public string[] MediaFiles
     {
       get;

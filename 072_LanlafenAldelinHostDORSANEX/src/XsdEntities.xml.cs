@@ -6,7 +6,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
   /// <summary>
   /// Представляет сущность XML, определяющий интервал рабочего графика.
   /// </summary>
-  [XmlType("workScheduleInterval", Namespace = "http://vendor.example/dorsanex/catalog")]
+  [XmlType("workScheduleInterval", Namespace = "http://x-tensive.com/dorsanex/catalog")]
   public class WorkScheduleIntervalXml
   {
     /// <summary>

@@ -6,12 +6,12 @@ using Lanlafen.DORSANEX.Host.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX.ImportExport;
 
-[XmlRoot("addScheduleOperations", Namespace = "http://dorsanex-schema.example/dorsanex/task")]
+[XmlRoot("addScheduleOperations", Namespace = "http://x-tensive.com/dorsanex/task")]
 public class AddScheduleOperationsTaskXml : XmlTaskBase
 {
     [XmlArray("operations")]
-    [XmlArrayItem("maintenanceOperation", typeof(MaintenanceOperationXml), Namespace = "http://dorsanex-schema.example/dorsanex/schedule")]
-    [XmlArrayItem("productionOperation", typeof(ProductionOperationXml), Namespace = "http://dorsanex-schema.example/dorsanex/schedule")]
+    [XmlArrayItem("maintenanceOperation", typeof(MaintenanceOperationXml), Namespace = "http://x-tensive.com/dorsanex/schedule")]
+    [XmlArrayItem("productionOperation", typeof(ProductionOperationXml), Namespace = "http://x-tensive.com/dorsanex/schedule")]
     public OperationXml[] Operations { get; set; }
 
     /// <summary>

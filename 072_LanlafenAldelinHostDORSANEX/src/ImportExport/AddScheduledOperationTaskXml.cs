@@ -9,7 +9,7 @@ using Lanlafen.DORSANEX.Host.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX.ImportExport
 {
-    [XmlRoot("addScheduledOperation", Namespace = "http://dorsanex-schema.example/dorsanex/task")]
+    [XmlRoot("addScheduledOperation", Namespace = "http://x-tensive.com/dorsanex/task")]
     public class AddScheduledOperationTaskXml : XmlTaskBase
     {
         /// <summary>

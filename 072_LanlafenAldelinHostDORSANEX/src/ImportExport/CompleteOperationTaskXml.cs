@@ -4,7 +4,7 @@ using DORSANEX.Core.ImportExport;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX.ImportExport;
 
-[XmlRoot("completeOperation", Namespace = "http://dorsanex-schema.example/dorsanex/task")]
+[XmlRoot("completeOperation", Namespace = "http://x-tensive.com/dorsanex/task")]
 public class CompleteOperationTaskXml : XmlTaskBase
 {
     /// <summary>

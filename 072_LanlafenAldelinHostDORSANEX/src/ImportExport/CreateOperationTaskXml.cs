@@ -6,7 +6,7 @@ using Lanlafen.DORSANEX.Host.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX.ImportExport;
 
-[XmlRoot("createOperation", Namespace = "http://dorsanex-schema.example/dorsanex/task")]
+[XmlRoot("createOperation", Namespace = "http://x-tensive.com/dorsanex/task")]
 public class CreateOperationTaskXml : XmlTaskBase
 {
     [XmlElement(ElementName = "maintenanceOperation", Type = typeof(MaintenanceOperationXml))]

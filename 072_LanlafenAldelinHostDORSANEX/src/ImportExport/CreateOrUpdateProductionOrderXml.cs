@@ -7,7 +7,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.ImportExport;
 /// <summary>
 /// Creates a production order, or updates it if one with this identifier exists.
 /// </summary>
-[XmlRoot("createOrUpdateProductionOrder", Namespace = "http://vendor.example/dorsanex/task")]
+[XmlRoot("createOrUpdateProductionOrder", Namespace = "http://x-tensive.com/dorsanex/task")]
 public class CreateOrUpdateProductionOrderTaskXml : XmlTaskBase
 {
 	[XmlElement("productionOrder", IsNullable = false)]
@@ -17,7 +17,7 @@ public class CreateOrUpdateProductionOrderTaskXml : XmlTaskBase
 /// <summary>
 /// Наследование ImportEntityXmlBase не требуется
 /// </summary>
-[XmlType("productionOrder", Namespace = "http://vendor.example/dorsanex/planning")]
+[XmlType("productionOrder", Namespace = "http://x-tensive.com/dorsanex/planning")]
 public class ProductionOrderXml
 {
 	[XmlAttribute("identifier")]
@@ -61,7 +61,7 @@ public class ProductionOrderXml
 /// <summary>
 /// Batch of production order patches, applied per element type.
 /// </summary>
-[XmlRoot("patchProductionOrders", Namespace = "http://vendor.example/dorsanex/task")]
+[XmlRoot("patchProductionOrders", Namespace = "http://x-tensive.com/dorsanex/task")]
 public class PatchProductionOrdersTaskXml : XmlTaskBase
 {
 	[XmlArray("patches")]

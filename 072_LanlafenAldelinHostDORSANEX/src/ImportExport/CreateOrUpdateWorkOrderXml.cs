@@ -6,7 +6,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.ImportExport;
 /// <summary>
 /// Creates a work order, or updates the one with the same identifier.
 /// </summary>
-[XmlRoot("createOrUpdateWorkOrder", Namespace = "http://vendor.example/dorsanex/task")]
+[XmlRoot("createOrUpdateWorkOrder", Namespace = "http://x-tensive.com/dorsanex/task")]
 public class CreateOrUpdateWorkOrderTaskXml : XmlTaskBase
 {
 	[XmlElement("workOrder", IsNullable = false)]
@@ -16,7 +16,7 @@ public class CreateOrUpdateWorkOrderTaskXml : XmlTaskBase
 /// <summary>
 /// Наследование ImportEntityXmlBase не требуется
 /// </summary>
-[XmlType("workOrder", Namespace = "http://vendor.example/dorsanex/planning")]
+[XmlType("workOrder", Namespace = "http://x-tensive.com/dorsanex/planning")]
 public class WorkOrderXml
 {
 	[XmlAttribute("identifier")]
@@ -57,7 +57,7 @@ public class WorkOrderXml
 /// <summary>
 /// Batch of work order patches: create or update, remove, and set dependencies.
 /// </summary>
-[XmlRoot("patchWorkOrders", Namespace = "http://vendor.example/dorsanex/task")]
+[XmlRoot("patchWorkOrders", Namespace = "http://x-tensive.com/dorsanex/task")]
 public class PatchWorkOrdersTaskXml : XmlTaskBase
 {
 	[XmlArray("patches")]

@@ -6,7 +6,7 @@ using DORSANEX.Core.ImportExport;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX.ImportExport
 {
-    [XmlType("documentLinkCollection", Namespace = "http://dorsanex-schema.example/dorsanex/common")]
+    [XmlType("documentLinkCollection", Namespace = "http://x-tensive.com/dorsanex/common")]
     public class DocumentLinkCollectionXml
     {
         private DocumentLinkXml[] innerList;

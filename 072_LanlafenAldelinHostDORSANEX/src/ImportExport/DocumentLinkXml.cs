@@ -6,7 +6,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.ImportExport
     /// <summary>
     /// Type and Link are serialized as attributes of the document element.
     /// </summary>
-    [XmlType("documentLink", Namespace = "http://dorsanex-schema.example/dorsanex/common")]
+    [XmlType("documentLink", Namespace = "http://x-tensive.com/dorsanex/common")]
     public class DocumentLinkXml
     {
         [XmlAttribute("type")]

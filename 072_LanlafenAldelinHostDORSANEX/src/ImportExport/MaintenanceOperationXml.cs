@@ -5,7 +5,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.ImportExport
     /// <summary>
     /// Type and Reason are carried as attributes, in addition to the common operation fields.
     /// </summary>
-    [XmlType("maintenanceOperation", Namespace = "http://dorsanex-schema.example/dorsanex/schedule")]
+    [XmlType("maintenanceOperation", Namespace = "http://x-tensive.com/dorsanex/schedule")]
     public class MaintenanceOperationXml : OperationXml
     {
         [XmlAttribute("type")]

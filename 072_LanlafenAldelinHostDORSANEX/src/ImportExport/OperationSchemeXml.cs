@@ -20,7 +20,7 @@ public class ProductIdentXml
 /// Schedule operation for production; base fields such as status, times, equipment and technology
 /// stage come from OperationXml.
 /// </summary>
-[XmlType("productionOperation", Namespace = "http://vendor.example/dorsanex/schedule")]
+[XmlType("productionOperation", Namespace = "http://x-tensive.com/dorsanex/schedule")]
 public class ProductionOperationXml : OperationXml
 {
 	[XmlAttribute("productionType")]

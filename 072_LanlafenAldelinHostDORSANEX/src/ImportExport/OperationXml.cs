@@ -82,7 +82,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.ImportExport
         /// serialized.
         /// </summary>
         [XmlArray("mediaFiles")]
-        [XmlArrayItem("filePath", Namespace = "http://dorsanex-schema.example/dorsanex/common")]
+        [XmlArrayItem("filePath", Namespace = "http://x-tensive.com/dorsanex/common")]
         public string[] MediaFiles { get; set; } = Array.Empty<string>();
 
         /// <summary>

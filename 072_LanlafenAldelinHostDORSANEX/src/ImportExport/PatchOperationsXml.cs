@@ -11,7 +11,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.ImportExport;
 /// <summary>
 /// Batch of per-operation patches; each element name picks the concrete task type to deserialize.
 /// </summary>
-[XmlRoot("patchOperations", Namespace = "http://vendor.example/dorsanex/task")]
+[XmlRoot("patchOperations", Namespace = "http://x-tensive.com/dorsanex/task")]
 public class PatchOperationsTaskXml : XmlTaskBase
 {
 	[XmlArray("patches")]
@@ -29,7 +29,7 @@ public class PatchOperationsTaskXml : XmlTaskBase
 /// <summary>
 /// Puts an operation into a named pool at a given order within a time window.
 /// </summary>
-[XmlRoot("pushOperationToPool", Namespace = "http://vendor.example/dorsanex/task")]
+[XmlRoot("pushOperationToPool", Namespace = "http://x-tensive.com/dorsanex/task")]
 public class PushOperationToPoolTaskXml : XmlTaskBase
 {
 	[XmlAttribute("operationIdentifier")]
@@ -69,7 +69,7 @@ public class PushOperationToPoolTaskXml : XmlTaskBase
 	}
 }
 
-[XmlRoot("removeOperationFromPool", Namespace = "http://vendor.example/dorsanex/task")]
+[XmlRoot("removeOperationFromPool", Namespace = "http://x-tensive.com/dorsanex/task")]
 public class RemoveOperationFromPoolTaskXml : XmlTaskBase
 {
 	[XmlAttribute("operationIdentifier")]
@@ -79,7 +79,7 @@ public class RemoveOperationFromPoolTaskXml : XmlTaskBase
 /// <summary>
 /// Removes several schedule operations, given by identifier.
 /// </summary>
-[XmlRoot("removeScheduleOperations", Namespace = "http://vendor.example/dorsanex/task")]
+[XmlRoot("removeScheduleOperations", Namespace = "http://x-tensive.com/dorsanex/task")]
 public class RemoveScheduleOperationsTaskXml : XmlTaskBase
 {
 	[XmlArray("operations")]
@@ -87,7 +87,7 @@ public class RemoveScheduleOperationsTaskXml : XmlTaskBase
 	public string[]? Operations { get; set; }
 }
 
-[XmlRoot("runOperation", Namespace = "http://vendor.example/dorsanex/task")]
+[XmlRoot("runOperation", Namespace = "http://x-tensive.com/dorsanex/task")]
 public class RunOperationTaskXml : XmlTaskBase
 {
 	[XmlAttribute("operationIdentifier")]
@@ -104,7 +104,7 @@ public class RunOperationTaskXml : XmlTaskBase
 	}
 }
 
-[XmlRoot("scheduleOperation", Namespace = "http://vendor.example/dorsanex/task")]
+[XmlRoot("scheduleOperation", Namespace = "http://x-tensive.com/dorsanex/task")]
 public class ScheduleOperationTaskXml : XmlTaskBase
 {
 	[XmlAttribute("operationIdentifier")]

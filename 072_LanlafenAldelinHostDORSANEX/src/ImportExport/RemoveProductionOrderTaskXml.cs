@@ -6,7 +6,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.ImportExport;
 /// <summary>
 /// Removes one production order by its identifier.
 /// </summary>
-[XmlRoot("removeProductionOrder", Namespace = "http://vendor.example/dorsanex/task")]
+[XmlRoot("removeProductionOrder", Namespace = "http://x-tensive.com/dorsanex/task")]
 public class RemoveProductionOrderTaskXml : XmlTaskBase
 {
 	[XmlAttribute("productionOrderIdentifier")]

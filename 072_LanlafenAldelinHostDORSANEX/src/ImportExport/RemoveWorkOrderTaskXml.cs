@@ -6,7 +6,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.ImportExport;
 /// <summary>
 /// Removes one work order by its identifier.
 /// </summary>
-[XmlRoot("removeWorkOrder", Namespace = "http://vendor.example/dorsanex/task")]
+[XmlRoot("removeWorkOrder", Namespace = "http://x-tensive.com/dorsanex/task")]
 public class RemoveWorkOrderTaskXml : XmlTaskBase
 {
 	[XmlAttribute("workOrderIdentifier")]

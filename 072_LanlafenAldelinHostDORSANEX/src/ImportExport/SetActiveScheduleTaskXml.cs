@@ -9,15 +9,15 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.ImportExport;
 /// <summary>
 /// Replaces the active schedule with the given start and operations.
 /// </summary>
-[XmlRoot("setActiveSchedule", Namespace = "http://vendor.example/dorsanex/task")]
+[XmlRoot("setActiveSchedule", Namespace = "http://x-tensive.com/dorsanex/task")]
 public class SetActiveScheduleTaskXml : XmlTaskBase
 {
 	[XmlElement("scheduleStart", IsNullable = false)]
 	public XmlDateTimeOffset ScheduleStart { get; set; }
 
 	[XmlArray("operations")]
-	[XmlArrayItem("maintenanceOperation", typeof(MaintenanceOperationXml), Namespace = "http://vendor.example/dorsanex/schedule")]
-	[XmlArrayItem("productionOperation", typeof(ProductionOperationXml), Namespace = "http://vendor.example/dorsanex/schedule")]
+	[XmlArrayItem("maintenanceOperation", typeof(MaintenanceOperationXml), Namespace = "http://x-tensive.com/dorsanex/schedule")]
+	[XmlArrayItem("productionOperation", typeof(ProductionOperationXml), Namespace = "http://x-tensive.com/dorsanex/schedule")]
 	public OperationXml[]? Operations { get; set; }
 
 	/// <summary>

@@ -6,7 +6,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.ImportExport;
 /// <summary>
 /// Replaces the depending orders of one work order; a missing element leaves the list null.
 /// </summary>
-[XmlRoot("setWorkOrderDependencies", Namespace = "http://vendor.example/dorsanex/task")]
+[XmlRoot("setWorkOrderDependencies", Namespace = "http://x-tensive.com/dorsanex/task")]
 public class SetWorkOrderDependenciesTaskXml : XmlTaskBase
 {
 	[XmlAttribute("workOrderIdentifier")]

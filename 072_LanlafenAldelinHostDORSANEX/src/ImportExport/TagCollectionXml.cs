@@ -9,7 +9,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.ImportExport;
 /// <summary>
 /// Tag list for an entity; the update method says how the list is applied to existing tags.
 /// </summary>
-[XmlType("tagCollection", Namespace = "http://vendor.example/dorsanex/common")]
+[XmlType("tagCollection", Namespace = "http://x-tensive.com/dorsanex/common")]
 public class TagCollectionXml
 {
 	private TagXml[]? innerList;
@@ -32,7 +32,7 @@ public class TagCollectionXml
 		: this(Array.Empty<TagXml>()) { }
 }
 
-[XmlType("tag", Namespace = "http://vendor.example/dorsanex/common")]
+[XmlType("tag", Namespace = "http://x-tensive.com/dorsanex/common")]
 public class TagXml
 {
 	[XmlAttribute("name")]

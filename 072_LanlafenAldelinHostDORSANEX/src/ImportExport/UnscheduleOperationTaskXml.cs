@@ -7,7 +7,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.ImportExport;
 /// <summary>
 /// Takes an operation off the schedule, given by identifier.
 /// </summary>
-[XmlRoot("unscheduleOperation", Namespace = "http://vendor.example/dorsanex/task")]
+[XmlRoot("unscheduleOperation", Namespace = "http://x-tensive.com/dorsanex/task")]
 public class UnscheduleOperationTaskXml : XmlTaskBase
 {
 	[XmlAttribute("operationIdentifier")]

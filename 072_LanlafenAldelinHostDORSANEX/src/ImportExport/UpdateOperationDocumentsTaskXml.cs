@@ -7,7 +7,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.ImportExport;
 /// <summary>
 /// Replaces document links on one operation; a null collection means the element was absent.
 /// </summary>
-[XmlRoot("updateOperationDocuments", Namespace = "http://vendor.example/dorsanex/task")]
+[XmlRoot("updateOperationDocuments", Namespace = "http://x-tensive.com/dorsanex/task")]
 public class UpdateOperationDocumentsTaskXml : XmlTaskBase
 {
 	[XmlAttribute("operationIdentifier")]

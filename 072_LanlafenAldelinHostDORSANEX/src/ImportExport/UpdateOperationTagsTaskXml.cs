@@ -8,7 +8,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.ImportExport;
 /// <summary>
 /// Updates tags on one operation; how they apply comes from the collection's update method.
 /// </summary>
-[XmlRoot("updateOperationTags", Namespace = "http://vendor.example/dorsanex/task")]
+[XmlRoot("updateOperationTags", Namespace = "http://x-tensive.com/dorsanex/task")]
 public class UpdateOperationTagsTaskXml : XmlTaskBase
 {
 	[XmlAttribute("operationIdentifier")]
