@@ -1,0 +1,17 @@
+using System.Xml.Serialization;
+using DORSANEX.Core.ImportExport;
+
+namespace Lanlafen.Aldelin.Host.DORSANEX;
+
+/// <summary>
+/// Result of a product type task: the stored id and name.
+/// </summary>
+[XmlType("taskResultProductType")]
+public class XmlTaskResultProductType : XmlTaskResultBase
+{
+	[XmlAttribute("id")]
+	public long Id { get; set; }
+
+	[XmlAttribute("name")]
+	public string Name { get; set; }
+}

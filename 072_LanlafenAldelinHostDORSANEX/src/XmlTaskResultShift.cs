@@ -1,0 +1,20 @@
+using System.Xml.Serialization;
+using DORSANEX.Core.ImportExport;
+
+namespace Lanlafen.Aldelin.Host.DORSANEX;
+
+/// <summary>
+/// Result of a shift task: the stored id, name and color.
+/// </summary>
+[XmlType("taskResultShift")]
+public class XmlTaskResultShift : XmlTaskResultBase
+{
+	[XmlAttribute("id")]
+	public long Id { get; set; }
+
+	[XmlAttribute("name")]
+	public string Name { get; set; }
+
+	[XmlAttribute("color")]
+	public string Color { get; set; }
+}
