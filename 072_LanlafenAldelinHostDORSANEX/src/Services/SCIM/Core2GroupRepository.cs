@@ -86,13 +86,13 @@ public class Core2GroupRepository
 		foreach (var userToAdd in diff.Add)
 		{
 			// SIDs with no matching user are skipped without error.
-			userStore.TryGetUserBySid(userToAdd.Value, out var user);
+			userStore.TryGetUserBySid(userToAdd.Value, out User user);
 			if (user != null) { securityService.Include(user, nsgroup); }
 		}
 
 		foreach (var userToRemove in diff.Remove)
 		{
-			userStore.TryGetUserBySid(userToRemove.Value, out var user);
+			userStore.TryGetUserBySid(userToRemove.Value, out User user);
 			if (user != null) { securityService.Exclude(user, nsgroup); }
 		}
 	}

@@ -92,7 +92,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Services.SCIM
                         {
                             EmployeeNumber = x.Key.user.PersonnelNumber
                         },
-                        ElectronicMailAddresses = x.Where(y => y.contact.Type == ContactType.Mail)
+                        ElectronicMailAddresses = x.Where(y => y.contact.Type == ContactType.Email)
                             .Select(y => new ElectronicMailAddress
                             {
                                 ItemType = y.contact.Name,
@@ -147,7 +147,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Services.SCIM
             // diff against nothing and so removes every stored contact of that type.
             if (user.ElectronicMailAddresses != null)
             {
-                ProcessContacts(ContactType.Mail, existingContacts.Where(x => x.Type == ContactType.Mail), user.ElectronicMailAddresses);
+                ProcessContacts(ContactType.Email, existingContacts.Where(x => x.Type == ContactType.Email), user.ElectronicMailAddresses);
             }
 
             if (user.PhoneNumbers != null)
