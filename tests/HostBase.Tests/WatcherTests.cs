@@ -29,6 +29,10 @@ public class Employee : Person
         get => GetFieldValue<string>();
         set => SetFieldValue(value);
     }
+
+    // A plain auto-property, as most of the host's entities declare their fields.
+    [Field]
+    public int Grade { get; set; }
 }
 
 public class PersonWatcher : ICreateWatcher<Person>, IPropertyChangeWatcher<Person>
@@ -73,11 +77,13 @@ public class WatcherTests
                 employee = new Employee();
                 employee.Position = "Operator";
             });
+            session.ExecuteTransactionally(() => session.Query.All<Employee>().Single().Grade = 3);
         }
 
         Assert.Equal(2, watcher.Created.Count);
         Assert.Contains(watcher.Changes, c => c.Entity is not Employee && c.Field == nameof(Person.Name) && (string)c.OldValue == "Ann" && (string)c.NewValue == "Anna");
         Assert.Contains(watcher.Changes, c => c.Entity is Employee && c.Field == nameof(Employee.Position) && (string)c.NewValue == "Operator");
+        Assert.Contains(watcher.Changes, c => c.Field == nameof(Employee.Grade) && (int)c.OldValue == 0 && (int)c.NewValue == 3);
 
         provider.GetRequiredService<IWatcherManager>().UnRegisterWatcher(watcher);
         using (var session = domain.OpenSession())

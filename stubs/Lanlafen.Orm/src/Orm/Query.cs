@@ -35,6 +35,7 @@ namespace Lanlafen.Orm
     private IEnumerable<T> Enumerate<T>()
     {
       session.Domain.Store.FlushPairs();
+      session.ReportAutoPropertyChanges();
       foreach (var entity in session.Domain.Store.All(typeof(T))) {
         entity.Touch();
         yield return (T)(object)entity;

@@ -167,6 +167,7 @@ namespace Lanlafen.Orm
       if (!transaction.IsNested) {
         try {
           Domain.Store.FlushPairs();
+          ReportAutoPropertyChanges();
           CheckBeforeCommit(transaction);
         }
         catch {
@@ -250,6 +251,7 @@ namespace Lanlafen.Orm
     public void SaveChanges()
     {
       Domain.Store.FlushPairs();
+      ReportAutoPropertyChanges();
       if (Transaction == null)
         return;
       var dirty = Transaction.Outermost.Snapshots.Where(p => !p.Key.IsRemoved && p.Value.IsDirty(p.Key)).Select(p => p.Key).ToArray();
@@ -303,6 +305,40 @@ namespace Lanlafen.Orm
     internal void RaiseEntityCreated(Entity entity) => RaiseBoth(e => e.OnEntityCreated(entity));
 
     internal void RaiseEntityRemoving(Entity entity) => RaiseBoth(e => e.OnEntityRemoving(entity));
+
+    /// <summary>
+    /// Raises the field-change events of plain auto-properties, which the woven form raises as it sets them:
+    /// each value that differs from what the running transactions logged (or last reported) is reported once.
+    /// Runs where the ORM would save changes: before a query, on SaveChanges and at commit.
+    /// </summary>
+    internal void ReportAutoPropertyChanges()
+    {
+      var chain = new List<Transaction>();
+      for (var t = Transaction; t != null; t = t.Outer)
+        chain.Insert(0, t);
+      var seen = new HashSet<Entity>();
+      foreach (var transaction in chain) {
+        KeyValuePair<Entity, EntitySnapshot>[] logged;
+        lock (transaction.Snapshots)
+          logged = transaction.Snapshots.ToArray();
+        foreach (var (entity, snapshot) in logged) {
+          if (!seen.Add(entity) || entity.IsRemoved)
+            continue;
+          var fields = entity.TypeInfo.Fields.ToArray();
+          snapshot.Reported ??= (object[])snapshot.Values.Clone();
+          for (var i = 0; i < fields.Length; i++) {
+            if (!fields[i].IsAutoProperty || fields[i].IsEntitySet)
+              continue;
+            var value = fields[i].GetRaw(entity);
+            var oldValue = snapshot.Reported[i];
+            if (Equals(value, oldValue))
+              continue;
+            snapshot.Reported[i] = value;
+            RaiseFieldValueSetCompleted(entity, fields[i], oldValue, value, null);
+          }
+        }
+      }
+    }
 
     internal void RaiseFieldValueSetCompleted(Entity entity, Model.FieldInfo field, object oldValue, object newValue, Exception error)
     {

@@ -108,6 +108,8 @@ namespace Lanlafen.Orm.Internals
     public PersistenceState State;
     public object[] Values;
     public Entity[][] SetItems;
+    /// <summary>The auto-property values last reported by a field-change event (null: none reported yet).</summary>
+    public object[] Reported;
 
     public static EntitySnapshot Take(Entity entity, bool created)
     {

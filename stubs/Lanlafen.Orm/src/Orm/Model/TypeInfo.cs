@@ -274,6 +274,9 @@ namespace Lanlafen.Orm.Model
           BindingFlags.Instance | BindingFlags.NonPublic);
     }
 
+    /// <summary>A plain auto-property: set without the stand-in seeing it, so its changes are found by comparing.</summary>
+    internal bool IsAutoProperty => backingField != null;
+
     /// <summary>Reads the stored value: an auto-property's backing field, or the value kept by GetFieldValue/SetFieldValue.</summary>
     internal object GetRaw(Persistent owner)
     {
