@@ -20,7 +20,7 @@ public class ProductIdentXml
 /// Schedule operation for production; base fields such as status, times, equipment and technology
 /// stage come from OperationXml.
 /// </summary>
-[XmlType("productionOperation", Namespace = "http://vendor.example/dorsanex/schedule")]
+[XmlType("productionOperation", Namespace = "http://x-tensive.com/dorsanex/schedule")]
 public class ProductionOperationXml : OperationXml
 {
 	[XmlAttribute("productionType")]
@@ -78,8 +78,8 @@ public class ProductionOperationXml : OperationXml
 
 		// Scheduled times are printed only for these statuses, where the code expects both values
 		// to be set.
-		if (Status == JobStatus.Planned
-		    || Status == JobStatus.Running
+		if (Status == JobStatus.Scheduled
+		    || Status == JobStatus.Started
 		    || Status == JobStatus.Completed)
 		{
 			result.AppendLine($"\tScheduled time: {ScheduledStartTime.Value} - {ScheduledEndTime.Value}");
