@@ -1,6 +1,5 @@
 using DORSANEX.Adapter.Contracts;
 using Lanlafen.Aldelin.Host.Security;
-using Interval = Lanlafen.Aldelin.Host.DORSANEX.Interval<double>;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
@@ -13,11 +12,11 @@ public class OperatorStartedJobTag : KpiBasicValueSource, IKpiTagSource
 {
     private readonly UsersAsTargsProvider usersAsTargsProvider;
 
-    public override KpiAdapter.Dtos.Interval<double>[] GetValue(long equipment, DateTimeOffset start, DateTimeOffset end)
+    public override Interval<double>[] GetValue(long equipment, DateTimeOffset start, DateTimeOffset end)
     {
         var jobs = ActualProductionJobsOnEquipmentCrossed(equipment, start, end)
             .OrderBy(v => v.ActualStart)
-            .Select(v => new Interval(
+            .Select(v => new Interval<double>(
                 v.ActualStart.Value,
                 v.ActualEnd ?? end,
                 v.StartOperator.Id

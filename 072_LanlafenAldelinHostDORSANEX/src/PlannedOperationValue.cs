@@ -1,6 +1,5 @@
 using DORSANEX.Adapter.Contracts;
 using DORSANEX.Core.Localization;
-using Interval = Lanlafen.Aldelin.Host.DORSANEX.Interval<double>;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
@@ -10,7 +9,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 [KpiBasicValueSource(Order = 10)]
 public class PlannedOperationValue : JobBasedBasicValue
 {
-    private Interval[] GetValueInternal(JobType jobType, long equipment, DateTimeOffset start, DateTimeOffset end)
+    private Interval<double>[] GetValueInternal(JobType jobType, long equipment, DateTimeOffset start, DateTimeOffset end)
     {
         // Any type other than Production, including an out-of-range setting value, selects
         // maintenance jobs.
@@ -20,7 +19,7 @@ public class PlannedOperationValue : JobBasedBasicValue
 
         var result = jobs
             .OrderBy(v => v.PlannedStart)
-            .Select(p => new Interval(
+            .Select(p => new Interval<double>(
                 p.PlannedStart ?? start,
                 p.PlannedEnd,
                 1.0
@@ -41,10 +40,10 @@ public class PlannedOperationValue : JobBasedBasicValue
         return result;
     }
 
-    public override Interval[] GetValue(long equipment, DateTimeOffset start, DateTimeOffset end)
+    public override Interval<double>[] GetValue(long equipment, DateTimeOffset start, DateTimeOffset end)
         => GetValueInternal(JobType.Production, equipment, start, end);
    
-    public override Interval[] GetValue(SourceProviderSettings settings, long equipment, DateTimeOffset start, DateTimeOffset end)
+    public override Interval<double>[] GetValue(SourceProviderSettings settings, long equipment, DateTimeOffset start, DateTimeOffset end)
     {
         // Null settings mean production jobs; otherwise the stored int is cast straight to
         // JobType.

@@ -36,7 +36,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     [Association(OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Deny, PairTo = nameof(ShiftTargetItem.ShiftTarget))]
     public EntitySet<ShiftTargetItem> Items { get; private set; }
 
-    public ShiftTarget(DorsanexUser operatorStaff, DateTimeOffset start, DateTimeOffset end, string externaIdentifier)
+    public ShiftTarget(DorsanexUser operatorStaff, DateTimeOffset start, DateTimeOffset end, string externaIdentifier = null)
     {
       Operator = operatorStaff;
       Start = start;

@@ -41,7 +41,7 @@ public class ShiftTargetService
             .LeftJoin(Query.All<ShiftTargetItem>(),
             x => x,
             y => y.ShiftTarget,
-            (x, y) => new my<ShiftTarget, ShiftTargetItem>(x, y))
+            (x, y) => new { plan = x, item = y })
             .GroupBy(x => x.plan)
             .First();
 
@@ -72,17 +72,17 @@ public class ShiftTargetService
               Query.All<ShiftTargetItem>(),
                 x => x,
                 y => y.ShiftTarget,
-                (x, y) => new my<ShiftTarget, ShiftTargetItem>(x, y))
+                (x, y) => new { plan = x, item = y })
             .LeftJoin(
                 Query.All<ProductionJob>(),
                 x => x.item.Job,
                 y => y,
-                (x, y) => new mz<ShiftTarget, ShiftTargetItem, ProductionJob>(x.plan, x.item, y))
+                (x, y) => new { x.plan, x.item, job = y })
             .LeftJoin(
                 Query.All<OperatorEquipmentJobOutput>(),
                 x => x.item.Job,
                 y => y.Job,
-                (x, y) => new na<ShiftTarget, ShiftTargetItem, ProductionJob, OperatorEquipmentJobOutput>(x.plan, x.item, x.job, y))
+                (x, y) => new { x.plan, x.item, x.job, output = y })
             .GroupBy(x => x.plan)
             .Select(x => new
             {
@@ -94,8 +94,8 @@ public class ShiftTargetService
                 ActualQuantity = x.Select(y => y.output.Quantity.Accepted + y.output.Quantity.Undefined).Sum(),
                 IsImported = x.Key.ExternalIdentifier != null,
                 JobsCount = x.Select(y => y.job).Count(y => y != null),
-                StartedJobsCount = x.Count(y => y.job.Status == ProductionJobStatus.CheckedIn),
-                CompletedJobsCount = x.Count(y => y.job.Status == ProductionJobStatus.Completed),
+                StartedJobsCount = x.Count(y => y.job.Status == JobStatus.InProgress),
+                CompletedJobsCount = x.Count(y => y.job.Status == JobStatus.Completed),
             })
             .Select(x => new ShiftTargetGridItem
             {
@@ -124,7 +124,7 @@ public class ShiftTargetService
                     Query.All<ProductionJob>(),
                     x => x.Job,
                     y => y,
-                    (x, y) => new nc<ShiftTargetItem, ProductionJob>(x, y))
+                    (x, y) => new { item = x, job = y })
                 .Select(x => new JobForShiftTargetDto
                 {
                     Id = x.job.Id,
@@ -142,6 +142,35 @@ public class ShiftTargetService
         return GridRequestProcessor.ToGridRequestResult(jobsQuery, gridRequestOptions);
     }
 
+    public GridRequestResult<JobForShiftTargetDto> GetJobsForNewPlan(long[] excludeJobIds, GridRequestOptions gridRequestOptions)
+    {
+        var jobsQuery =
+            Query.All<ProductionJob>()
+                .Where(x => !excludeJobIds.Contains(x.Id))
+                .Select(x => new
+                {
+                    job = x,
+                    used = Query.All<ShiftTargetItem>().Where(y => y.Job == x).Sum(y => y.Quantity)
+                })
+                .Select(x => new JobForShiftTargetDto
+                {
+                    Id = x.job.Id,
+                    Name = x.job.Name,
+                    ProductionType = x.job.ProductionType,
+                    EquipmentId = (long?)x.job.Equipment.Id,
+                    TechnologyStageId = (long?)x.job.TechnologyStage.Id,
+                    PlannedStart = x.job.PlannedStart,
+                    PlannedEnd = x.job.PlannedEnd,
+                    ProductVersionId = (long?)x.job.ProductVersion.Id,
+                    ProductVersionName = x.job.ProductVersion.Name,
+                    PlannedQuantity = x.job.PlannedCount,
+                    UsedInOtherPlansQuantity = x.used,
+                    RemainingQuantity = x.job.PlannedCount - x.used
+                });
+
+        return GridRequestProcessor.ToGridRequestResult(jobsQuery, gridRequestOptions);
+    }
+
     public ShiftTargetItemWithJobDto[] GetItems(long shiftTargetId)
     {
         var jobsQuery =
@@ -151,7 +180,7 @@ public class ShiftTargetService
                     Query.All<ProductionJob>(),
                     x => x.Job,
                     y => y,
-                    (x, y) => new nc<ShiftTargetItem, ProductionJob>(x, y))
+                    (x, y) => new { item = x, job = y })
                 .Select(x => new ShiftTargetItemWithJobDto
                 {
                     Id = x.item.Id,

@@ -1,3 +1,5 @@
+using Lanlafen.Aldelin.Host.DORSANEX;
+
 namespace Lanlafen.DORSANEX.Host.Contracts
 {
     /// <summary>

@@ -3,7 +3,7 @@ namespace Lanlafen.DORSANEX.Host.Contracts
     /// <summary>
     /// DTO only for one job in pair with <see cref="JobCardDto"/>
     /// </summary>
-    [System.Text.Json.Serialization.JsonExcludeTypeInfo]
+    [JsonExcludeTypeInfo]
     public class JobDetailsDto
     {
         public required TechnologyStageDto TechnologyStage { get; set; }
