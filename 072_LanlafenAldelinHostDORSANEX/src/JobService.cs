@@ -16,8 +16,6 @@ using Lanlafen.Aldelin.Host.Security;
 using ControlProgramInfo = Lanlafen.DORSANEX.Host.Contracts.ControlProgramInfo;
 using ControlProgramSource = Lanlafen.DORSANEX.Host.Contracts.ControlProgramSource;
 using DriverDeviceClass = Lanlafen.DORSANEX.Contracts.DriverDeviceClass;
-using EventInfo = Lanlafen.DORSANEX.Host.Contracts.EventInfo;
-using EventInfoDto = Lanlafen.DORSANEX.Host.Contracts.EventInfoDto;
 using JobDocumentLinkDto = Lanlafen.DORSANEX.Host.Contracts.JobDocumentLinkDto;
 using JobStatus = Lanlafen.DORSANEX.Host.Contracts.JobStatus;
 using JobTagDto = Lanlafen.DORSANEX.Host.Contracts.JobTagDto;

@@ -20,7 +20,7 @@ public partial class PersonalShiftService(
 {
     private IQueryable<PersonalShiftDto> GetShifts()
     {
-        var query = dbContext.Session.Query.All<Data.PersonalShift>();
+        var query = dbContext.Session.Query.All<PersonalShift>();
         var result = personalShiftMapper.Map(query);
         return result;
     }
@@ -69,7 +69,7 @@ public partial class PersonalShiftService(
         }
 
         var openedShifts = dbContext.Session.Query
-            .All<Data.PersonalShift>()
+            .All<PersonalShift>()
             .Where(x => x.Equipment == workCenter && x.End == null)
             .ToArray();
 
@@ -98,7 +98,7 @@ public partial class PersonalShiftService(
             }
         }
 
-        var shift = new Data.PersonalShift(dbContext.Session, workCenter, operatorUser, openBy, timestamp);
+        var shift = new PersonalShift(dbContext.Session, workCenter, operatorUser, openBy, timestamp);
 
         return personalShiftMapper.Map(shift);
     }
@@ -107,7 +107,7 @@ public partial class PersonalShiftService(
     /// Closing your own shift needs the operator role; closing someone else's needs the foreman
     /// role.
     /// </summary>
-    private void CloseShiftInner(Data.PersonalShift personalShift, DorsanexUser closeBy, DateTimeOffset timestamp)
+    private void CloseShiftInner(PersonalShift personalShift, DorsanexUser closeBy, DateTimeOffset timestamp)
     {
         if (personalShift.Employee.Id == closeBy.Id)
         {
@@ -209,7 +209,7 @@ public partial class PersonalShiftService(
     public void MoveShift(long shiftId, long moveToWorkCenterId, long moveByUserId, DateTimeOffset timestamp)
     {
         // Single throws when the shift id does not exist.
-        var shift = dbContext.Session.Query.Single<Data.PersonalShift>(shiftId);
+        var shift = dbContext.Session.Query.Single<PersonalShift>(shiftId);
         var moveFromWorkCenterId = shift.Equipment.Id;
 
         var moveBy = userStore.GetUser<DorsanexUser>(moveByUserId);

@@ -1,3 +1,5 @@
+using DORSANEX.Core.DO.Repository;
+
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
 /// <summary>

@@ -1,3 +1,6 @@
+using DORSANEX.Core.DO.Context;
+using DORSANEX.Core.DO.Repository;
+using DORSANEX.Core.Repository;
 using Lanlafen.Core;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;

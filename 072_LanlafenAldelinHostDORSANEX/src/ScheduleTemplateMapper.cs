@@ -1,3 +1,5 @@
+using Lanlafen.DORSANEX.Host.Contracts;
+
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
 /// <summary>

@@ -1,7 +1,7 @@
 using DORSANEX.Core.DO.Repository;
 using DORSANEX.Core.Grid;
 using Lanlafen.Core;
-using static Lanlafen.Aldelin.Host.DORSANEX.Analytics.Dto;
+using Lanlafen.Aldelin.Host.DORSANEX.Analytics.Dto;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

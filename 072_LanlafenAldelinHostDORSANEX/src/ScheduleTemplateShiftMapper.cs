@@ -1,3 +1,4 @@
+using DORSANEX.Core.DO.Repository;
 using Lanlafen.Orm.Linq;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;

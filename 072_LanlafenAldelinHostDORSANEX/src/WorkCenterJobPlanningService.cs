@@ -1,4 +1,5 @@
 using Microsoft.Extensions.Logging;
+using DORSANEX.Core.DO.Context;
 
 using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.Base;
