@@ -4,6 +4,7 @@ using System.Linq;
 using AutoMapper.QueryableExtensions;
 using DORSANEX.Core.Localization;
 using Lanlafen.Orm;
+using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.Aldelin.Host.Security;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
@@ -65,6 +66,24 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                         select x;
 
             return query;
+        }
+
+        /// <summary>
+        /// Возвращает запрос всех назначений сотрудников
+        /// </summary>
+        public IQueryable<EquipmentStaff> GetEntities()
+        {
+            return GetQuery();
+        }
+
+        /// <summary>
+        /// Возвращает запрос назначений на оборудование, доступное указанному сотруднику (есть в группах доступа)
+        /// </summary>
+        /// <param name="userSid">SID пользователя</param>
+        private IQueryable<EquipmentStaff> GetEntitiesFor(string userSid)
+        {
+            var equipmentList = equipmentDataService.GetFor<EquipmentIdent>(userSid).Select(eq => eq.Id).ToArray();
+            return GetEntities().Where(es => equipmentList.Contains(es.Equipment.Id));
         }
 
         /// <summary>
@@ -518,6 +537,28 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             // The directly assigned ids, in queue order, are passed on. The final list and its
             // order come from the equipment data service.
             return equipmentDataService.GetAvailableWorkCenterIds(userSid, directAccessList, null).ToArray();
+        }
+
+        /// <summary>
+        /// Возвращает рабочие центры, переданные сотруднику в очередь, в порядке очереди
+        /// </summary>
+        /// <param name="staffRole">Роль сотрудника</param>
+        /// <param name="userSid">SID пользователя</param>
+        public IdNameModel[] GetWorkCenters(EquipmentStaffRole staffRole, string userSid)
+        {
+            var ids = GetWorkCenterIds(staffRole, userSid);
+            var names = Query.All<Equipment>().Where(x => ids.Contains(x.Id)).ToDictionary(x => x.Id, x => x.Name);
+            return ids.Where(names.ContainsKey).Select(id => new IdNameModel { Id = id, Name = names[id] }).ToArray();
+        }
+
+        /// <summary>
+        /// Возвращает сотрудников (без повторений), назначенных в указанной роли на любой из рабочих центров
+        /// </summary>
+        /// <param name="role">Роль сотрудника</param>
+        /// <param name="workCenterIds">Id рабочих центров</param>
+        public StaffDto[] GetUsers(EquipmentStaffRole role, IReadOnlyCollection<long> workCenterIds)
+        {
+            return Get(role).Where(x => workCenterIds.Contains(x.Equipment.Id)).Select(x => x.Staff).Distinct().ToArray();
         }
     }
 }

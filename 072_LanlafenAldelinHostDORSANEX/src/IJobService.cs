@@ -391,7 +391,7 @@ public interface IJobService
     MediaInfoDto[] GetMediaInfos(
         long jobId);
 
-    (long operatorStaffId, string operatorName)[] GetActiveOperatorNames(long[] workCenterIds);
+    (long jobId, string operatorName)[] GetActiveOperatorNames(long[] workCenterIds);
 
     /// <summary>
     /// Applies the adjustment request to a job.

@@ -69,6 +69,39 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             return true;
         }
 
+        /// <summary>
+        /// Adds the pool composition: one structure row per equipment and per group of work centers.
+        /// </summary>
+        private void AddStructure(JobPool jobPool, CreateOrEditJobPoolRequest request)
+        {
+            foreach (var equipmentId in request.EquipmentIds ?? [])
+            {
+                new JobPoolStructure(jobPool, dbContext.Session.Query.Single<Equipment>(equipmentId));
+            }
+
+            foreach (var groupId in request.EquipmentGroupIds ?? [])
+            {
+                new JobPoolStructure(jobPool, dbContext.Session.Query.Single<ReferenceBookOfGroupOfWorkingCenters>(groupId));
+            }
+        }
+
+        /// <summary>
+        /// Items of the pools whose composition holds one of the work centers, directly or through a
+        /// group of work centers.
+        /// </summary>
+        private IQueryable<JobPoolItem> GetJobPoolItemsByWorkCentersQuery(long[] workCenterIds)
+        {
+            var poolIds = dbContext.Session.Query.All<JobPoolStructure>()
+                .Where(c => (c.Equipment != null && workCenterIds.Contains(c.Equipment.Id))
+                    || (c.Group != null && c.Group.WorkCentres.Any(w => workCenterIds.Contains(w.Id))))
+                .Select(c => c.JobPool.Id)
+                .Distinct()
+                .ToArray();
+
+            return dbContext.Session.Query.All<JobPoolItem>()
+                .Where(c => poolIds.Contains(c.JobPool.Id));
+        }
+
         #endregion
 
 
@@ -125,6 +158,31 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             return jobPoolModel;
         }
 
+        public JobPool Create(CreateOrEditJobPoolRequest request)
+        {
+            var jobPool = new JobPool(request.Name);
+            AddStructure(jobPool, request);
+
+            return jobPool;
+        }
+
+        /// <summary>
+        /// Renames the pool and replaces its composition with the requested one; its items stay.
+        /// </summary>
+        public JobPool Update(long jobPoolId, CreateOrEditJobPoolRequest request)
+        {
+            var jobPool = dbContext.Session.Query.Single<JobPool>(jobPoolId);
+            jobPool.Name = request.Name;
+
+            foreach (var structurePart in jobPool.Structure.ToArray())
+            {
+                structurePart.Remove();
+            }
+            AddStructure(jobPool, request);
+
+            return jobPool;
+        }
+
         public void Remove(long jobPoolId)
         {
             var jobPool = dbContext.Session.Query.Single<JobPool>(jobPoolId);
@@ -174,6 +232,31 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             {
                 throw new InvalidOperationException("Adding job to job pool failed");
             }
+        }
+
+        /// <summary>
+        /// Appends the jobs to the end of the pool in the given order. Jobs already in a pool, and
+        /// jobs that may not enter one (see CheckCanAddJobToPool), are counted as failed.
+        /// </summary>
+        public AddJobsToPoolResponse AddJobsToPool(long jobPoolId, params long[] productionJobIds)
+        {
+            var jobPool = dbContext.Session.Query.Single<JobPool>(jobPoolId);
+            var jobIdsInPools = dbContext.Session.Query.All<JobPoolItem>()
+                .Where(c => productionJobIds.Contains(c.Job.Id))
+                .Select(c => c.Job.Id)
+                .ToArray();
+
+            var success = 0;
+            foreach (var jobId in productionJobIds.Except(jobIdsInPools))
+            {
+                var job = dbContext.Session.Query.Single<ProductionJob>(jobId);
+                if (CheckAndAddToPool(job, jobPool, null, null, null))
+                {
+                    success++;
+                }
+            }
+
+            return new AddJobsToPoolResponse(success, productionJobIds.Length - success);
         }
 
         public void RemoveJobsFromPool(long jobPoolId, params long[] productionJobIds)

@@ -1507,6 +1507,16 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             return InnerGetProduction();
         }
 
+        public IQueryable<Job> GetByEquipmentList(long[] equipmrntIdList)
+        {
+            return InnerGet().Where(j => j.Equipment != null && equipmrntIdList.Contains(j.Equipment.Id));
+        }
+
+        public IQueryable<ProductionJob> GetProduction(long[] equipmentId)
+        {
+            return InnerGetProduction().Where(p => p.Equipment != null && equipmentId.Contains(p.Equipment.Id));
+        }
+
         public IQueryable<ProductionJob> GetProduction(long equipmentId)
         {
             return InnerGetProduction().Where(p => p.Equipment.Id == equipmentId);
@@ -1534,6 +1544,23 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         public IQueryable<MaintenanceJob> GetMaintenance()
         {
             return InnerGetMaintenance();
+        }
+
+        public IQueryable<MaintenanceJob> GetMaintenance(long[] equipmentIdList)
+        {
+            return InnerGetMaintenance().Where(x => x.Equipment != null && equipmentIdList.Contains(x.Equipment.Id));
+        }
+
+        /// <summary>
+        /// Maintenance running now or planned to start within the period on the equipment, in planned
+        /// order.
+        /// </summary>
+        public IEnumerable<MaintenancePeriodDto> GetMaintenancePeriodsTable(IEnumerable<long> equipmentIds, DateTimeOffset start, DateTimeOffset end)
+        {
+            return GetCurrentForEquipment(InnerGetMaintenance(), equipmentIds.ToArray(), start, end)
+                .OrderBy(x => x.PlannedStart)
+                .ToArray()
+                .Select(jobMapper.MapToMaintenancePeriod);
         }
 
         public IQueryable<MaintenanceJob> GetActiveMaintenance(long[] equipmentIds)
@@ -1590,6 +1617,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             var query = InnerGetMaintenance()
                 .Where(x => x.Equipment.Id == equipmentId);
             return FilterRunningMaintenancePeriods(query, start, end);
+        }
+
+        public IEnumerable<StartedMaintenancePeriodDto> GetRunningMaintenancePeriods(long[] equipmentIdList, DateTimeOffset start, DateTimeOffset end)
+        {
+            return FilterRunningMaintenancePeriods(GetMaintenance(equipmentIdList), start, end);
         }
 
         private IEnumerable<StartedMaintenancePeriodDto> FilterRunningMaintenancePeriods(IQueryable<MaintenanceJob> query, DateTimeOffset start, DateTimeOffset end)
@@ -1808,7 +1840,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             return FilterRunningProductionPeriods(query, start, end);
         }
 
-        public (DateTimeOffset Start, DateTimeOffset End) GetJobsLoadPeriodHours(EquipmentStaffRole role, DateTimeOffset now)
+        public (DateTimeOffset start, DateTimeOffset end) GetJobsLoadPeriodHours(EquipmentStaffRole role, DateTimeOffset now)
         {
             switch (role)
             {
@@ -1824,6 +1856,26 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 default:
                     return (now, now);
             }
+        }
+
+        /// <summary>
+        /// For each job running on the work centers, the name of the operator who started its latest
+        /// run period.
+        /// </summary>
+        public (long jobId, string operatorName)[] GetActiveOperatorNames(long[] workCenterIds)
+        {
+            var activeJobIds = InnerGet()
+                .Where(j => j.Status == JobStatus.Started && j.Equipment != null && workCenterIds.Contains(j.Equipment.Id))
+                .Select(j => j.Id)
+                .ToArray();
+
+            return dbContext.Session.Query.All<JobRunPeriod>()
+                .Where(p => activeJobIds.Contains(p.Job.Id))
+                .ToArray()
+                .GroupBy(p => p.Job.Id)
+                .Select(g => g.OrderByDescending(p => p.Start).First())
+                .Select(p => (p.Job.Id, p.StartOperator?.DisplayName))
+                .ToArray();
         }
 
         public MediaInfoDto[] GetMediaInfos(long jobId)

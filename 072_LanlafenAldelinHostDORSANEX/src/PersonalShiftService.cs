@@ -135,6 +135,22 @@ public partial class PersonalShiftService(
         return GetShifts().Where(x => x.End == null);
     }
 
+    public PersonalShiftDto[] GetOpenShifts(long[] workCenterIds)
+    {
+        return GetOpenShifts()
+            .Where(x => workCenterIds.Contains(x.WorkCenter.Id))
+            .ToArray();
+    }
+
+    /// <summary>
+    /// Open shifts on the work centers where the user is an operator.
+    /// </summary>
+    public IQueryable<PersonalShiftDto> GetCurrentShiftsVisibleToOperator(string employeeSid)
+    {
+        var workCenterIds = equipmentStaffService.GetWorkCenterIds(EquipmentStaffRole.Operator, employeeSid);
+        return GetOpenShifts().Where(x => workCenterIds.Contains(x.WorkCenter.Id));
+    }
+
     public PersonalShiftDto[] GetOpenUserShifts(long userId)
     {
         return GetOpenShifts()
@@ -194,6 +210,23 @@ public partial class PersonalShiftService(
         // Subscribers are notified once for the whole batch, only after every shift has opened.
         personalShiftNotificationService.NotifyUpdatedOnWorkCenters(workCenterIds);
         return result;
+    }
+
+    public void CloseShifts(IReadOnlyCollection<long> shiftIds, long closeById, DateTimeOffset end)
+    {
+        var closeBy = userStore.GetUser<DorsanexUser>(closeById);
+        var shifts = dbContext.Session.Query
+            .All<PersonalShift>()
+            .Where(x => shiftIds.Contains(x.Id))
+            .ToArray();
+
+        foreach (var shift in shifts)
+        {
+            CloseShiftInner(shift, closeBy, end);
+        }
+
+        // As when opening, subscribers are notified once for the whole batch.
+        personalShiftNotificationService.NotifyUpdatedOnWorkCenters(shifts.Select(x => x.Equipment.Id).Distinct().ToArray());
     }
 
     public void CloseUserShifts(long userId, long closeByUserId, DateTimeOffset end)

@@ -151,4 +151,71 @@ public class WorkOrderItemService(
 
         return availableJobQuantity;
     }
+
+    /// <summary>
+    /// Production jobs of the work order's product version that are not in the order yet and still
+    /// have quantity to give; Quantity is what the job can still give (sized as in AddOrUpdate).
+    /// </summary>
+    public IQueryable<WorkOrderPossibleJobItem> GetAvailableOperations(long workOrderId)
+    {
+        var workOrder = Query.SingleOrDefault<WorkOrder>(workOrderId)
+                        ?? throw new EntityNotFoundException<WorkOrder>(workOrderId);
+        var items = Query.All<WorkOrderItem>()
+            .Select(x => new { workOrderId = x.WorkOrder.Id, jobId = x.Job.Id, x.Quantity }).ToArray();
+
+        return Query.All<ProductionJob>()
+            .Where(x => x.ProductVersion == workOrder.ProductVersion)
+            .ToArray()
+            .Where(x => !items.Any(i => i.workOrderId == workOrder.Id && i.jobId == x.Id))
+            .Select(x => new WorkOrderPossibleJobItem
+            {
+                WorkOrderId = workOrder.Id,
+                WorkOrderName = workOrder.Name,
+                JobId = x.Id,
+                JobName = x.Name,
+                Quantity = (x.Status == JobStatus.Completed
+                        ? x.ActualQuantity.Accepted + x.ActualQuantity.Undefined + x.ActualQuantity.Rejected
+                        : x.PlannedCount)
+                    - items.Where(i => i.jobId == x.Id).Sum(i => i.Quantity),
+                MeasureUnit = GetMeasureUnit(workOrder.ProductVersion)
+            })
+            .Where(x => x.Quantity > 0)
+            .AsQueryable();
+    }
+
+    /// <summary>
+    /// Work orders of the job's product version that do not hold the job yet and can still take
+    /// quantity; Quantity is what the order can still take.
+    /// </summary>
+    public IQueryable<WorkOrderPossibleJobItem> GetAvailableWorkOrders(long jobId)
+    {
+        var job = Query.SingleOrDefault<ProductionJob>(jobId)
+                  ?? throw new EntityNotFoundException<ProductionJob>(jobId);
+        var items = Query.All<WorkOrderItem>()
+            .Select(x => new { workOrderId = x.WorkOrder.Id, jobId = x.Job.Id, x.Quantity }).ToArray();
+
+        return Query.All<WorkOrder>()
+            .Where(x => x.ProductVersion == job.ProductVersion)
+            .ToArray()
+            .Where(x => !items.Any(i => i.workOrderId == x.Id && i.jobId == job.Id))
+            .Select(x => new WorkOrderPossibleJobItem
+            {
+                WorkOrderId = x.Id,
+                WorkOrderName = x.Name,
+                JobId = job.Id,
+                JobName = job.Name,
+                Quantity = x.Quantity - items.Where(i => i.workOrderId == x.Id).Sum(i => i.Quantity),
+                MeasureUnit = GetMeasureUnit(job.ProductVersion)
+            })
+            .Where(x => x.Quantity > 0)
+            .AsQueryable();
+    }
+
+    private static MeasureUnitBaseModel GetMeasureUnit(ProductVersion productVersion)
+    {
+        var measureUnit = productVersion?.Product.MeasureUnit;
+        return measureUnit != null
+            ? new MeasureUnitBaseModel { Name = measureUnit.Name, Symbol = measureUnit.Symbol }
+            : null;
+    }
 }
