@@ -11,7 +11,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public class MachineModeRecordJournalViewModel : IIdContainer, IMachineModeRecordJournalModel
     {
         public long Id { get; set; }
-        public IdNameModel[] WorkCenters { get; set; }
+        public Lanlafen.DORSANEX.Host.Contracts.IdNameModel[] WorkCenters { get; set; }
         public MachineMode Mode { get; set; }
         public Guid DriverIdentifier { get; set; }
         public Guid DriverStateIdentifier { get; set; }

@@ -5,6 +5,7 @@ using Lanlafen.Orm.Model;
 using Lanlafen.Orm.Providers;
 using Lanlafen.Orm.Validation;
 using Lanlafen.Aldelin.Host.Base;
+using Lanlafen.Aldelin.Host.Localization;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

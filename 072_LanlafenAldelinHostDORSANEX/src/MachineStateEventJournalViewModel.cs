@@ -11,7 +11,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public class MachineStateEventJournalViewModel : IIdContainer, IMachineStateEventJournalModel
     {
         public long Id { get; set; }
-        public IdNameModel[] WorkCenters { get; set; }
+        public Lanlafen.DORSANEX.Host.Contracts.IdNameModel[] WorkCenters { get; set; }
         public MachineStateType Type { get; set; }
         public int Channel { get; set; }
         public DateTimeOffset TimeStamp { get; set; }

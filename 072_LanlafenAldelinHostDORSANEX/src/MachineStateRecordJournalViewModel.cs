@@ -11,7 +11,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public class MachineStateRecordJournalViewModel : IIdContainer, IMachineStateRecordJournalModel
     {
         public long Id { get; set; }
-        public IdNameModel[] WorkCenters { get; set; }
+        public Lanlafen.DORSANEX.Host.Contracts.IdNameModel[] WorkCenters { get; set; }
 
         public Guid DriverIdentifier { get; set; }
         public Guid EventIdentifier { get; set; }
