@@ -33,6 +33,12 @@ namespace Lanlafen.Orm
     {
       Session = session;
     }
+
+    /// <summary>Bound to the current session; throws when none is active.</summary>
+    protected SessionBound()
+      : this(Session.Demand())
+    {
+    }
   }
 
   /// <summary>Makes a session the current one until disposed.</summary>
