@@ -6,6 +6,7 @@ using DORSANEX.Core.DO.Exceptions;
 using DORSANEX.Core.DO.Repository;
 using DORSANEX.Core.Localization;
 using Lanlafen.DORSANEX.Common;
+using Lanlafen.DORSANEX.FileManager;
 using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.Orm;
 using File = Lanlafen.Aldelin.Host.DORSANEX.File;

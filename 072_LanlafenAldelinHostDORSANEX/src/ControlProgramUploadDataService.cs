@@ -2,6 +2,7 @@ using DORSANEX.Adapter.Tests.CommandHandlers.NcSubProgramEvent;
 using DORSANEX.Core.DO;
 using DORSANEX.Core.Services;
 using Lanlafen.DORSANEX.Contracts;
+using Lanlafen.DORSANEX.FileManager;
 using Lanlafen.Orm;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX

@@ -4,6 +4,7 @@ using System.Linq;
 using DORSANEX.Adapter.Tests.CommandHandlers.NcSubProgramEvent;
 
 using Lanlafen.DORSANEX.Contracts;
+using Lanlafen.DORSANEX.FileManager;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

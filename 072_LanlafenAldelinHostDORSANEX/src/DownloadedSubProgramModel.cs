@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using Lanlafen.DORSANEX.FileManager;
 using Lanlafen.Orm;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX

@@ -72,7 +72,7 @@ public class FileSystem : IFileSystem
   /// <param name="content">The string to write.</param>
   public void WriteAllText(string path, string content)
   {
-    WriteAllText(path, content, Constants.DefaultEncoding);
+    WriteAllText(path, content, global::DORSANEX.Core.Constants.DefaultEncoding);
   }
 
   /// <summary>
@@ -93,7 +93,7 @@ public class FileSystem : IFileSystem
   /// <returns>File content </returns>
   public string ReadAllText(string path)
   {
-    return ReadAllText(path, Constants.DefaultEncoding);
+    return ReadAllText(path, global::DORSANEX.Core.Constants.DefaultEncoding);
   }
 
   /// <summary>

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Text;
 using DORSANEX.Core.Localization;
 using Lanlafen.DORSANEX.Contracts;
+using Lanlafen.DORSANEX.FileManager;
 using Lanlafen.Aldelin.Host.Base;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX

@@ -1,5 +1,6 @@
 using DORSANEX.Adapter.Tests.CommandHandlers;
 using Lanlafen.DORSANEX.Contracts;
+using Lanlafen.DORSANEX.FileManager;
 using Lanlafen.Orm;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Lanlafen.DORSANEX.Contracts;
+using Lanlafen.DORSANEX.FileManager;
 using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.Base;
 

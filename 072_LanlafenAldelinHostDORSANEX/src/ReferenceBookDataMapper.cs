@@ -1,5 +1,6 @@
 using AutoMapper;
 using DORSANEX.Core.Localization;
+using Lanlafen.DORSANEX.FileManager;
 using Lanlafen.DORSANEX.Host.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX

@@ -6,6 +6,7 @@ using DORSANEX.Core.DO.Repository;
 using Microsoft.AspNetCore.Mvc.ModelBinding;
 using Lanlafen.DORSANEX.Host.Localization;
 using Lanlafen.Orm;
+using Lanlafen.DORSANEX.FileManager;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

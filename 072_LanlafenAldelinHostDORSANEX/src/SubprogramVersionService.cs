@@ -2,6 +2,7 @@ using DORSANEX.Core.DO.Context;
 using DORSANEX.Core.Repository;
 using DORSANEX.Core.DO.Repository;
 using Lanlafen.DORSANEX.Host.Contracts;
+using Lanlafen.DORSANEX.FileManager;
 using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.Base;
 using DORSANEX.Core.Security;
