@@ -5,6 +5,8 @@ using System.Security;
 using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.DORSANEX.Exceptions;
 using Lanlafen.Aldelin.Host.Security;
+using Lanlafen.Aldelin.Host.DORSANEX.Analytics.Dashboard;
+using DORSANEX.Core.Extensions;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

@@ -4,6 +4,7 @@ using System.Linq;
 using AutoMapper;
 using AutoMapper.Internal;
 using Lanlafen.Aldelin.Host.Security;
+using Lanlafen.Aldelin.Host.DORSANEX.Analytics.Dashboard;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {
