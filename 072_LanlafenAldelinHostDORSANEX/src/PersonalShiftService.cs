@@ -20,7 +20,7 @@ public partial class PersonalShiftService(
 {
     private IQueryable<PersonalShiftDto> GetShifts()
     {
-        var query = dbContext.Session.Query.All<Data.PersonalShift>();
+        var query = dbContext.Session.Query.All<PersonalShift>();
         var result = personalShiftMapper.Map(query);
         return result;
     }
@@ -69,7 +69,7 @@ public partial class PersonalShiftService(
         }
 
         var openedShifts = dbContext.Session.Query
-            .All<Data.PersonalShift>()
+            .All<PersonalShift>()
             .Where(x => x.Equipment == workCenter && x.End == null)
             .ToArray();
 
@@ -98,7 +98,7 @@ public partial class PersonalShiftService(
             }
         }
 
-        var shift = new Data.PersonalShift(dbContext.Session, workCenter, operatorUser, openBy, timestamp);
+        var shift = new PersonalShift(dbContext.Session, workCenter, operatorUser, openBy, timestamp);
 
         return personalShiftMapper.Map(shift);
     }
@@ -107,7 +107,7 @@ public partial class PersonalShiftService(
     /// Closing your own shift needs the operator role; closing someone else's needs the foreman
     /// role.
     /// </summary>
-    private void CloseShiftInner(Data.PersonalShift personalShift, DorsanexUser closeBy, DateTimeOffset timestamp)
+    private void CloseShiftInner(PersonalShift personalShift, DorsanexUser closeBy, DateTimeOffset timestamp)
     {
         if (personalShift.Employee.Id == closeBy.Id)
         {
@@ -133,6 +133,22 @@ public partial class PersonalShiftService(
     public IQueryable<PersonalShiftDto> GetOpenShifts()
     {
         return GetShifts().Where(x => x.End == null);
+    }
+
+    public PersonalShiftDto[] GetOpenShifts(long[] workCenterIds)
+    {
+        return GetOpenShifts()
+            .Where(x => workCenterIds.Contains(x.WorkCenter.Id))
+            .ToArray();
+    }
+
+    /// <summary>
+    /// Open shifts on the work centers where the user is an operator.
+    /// </summary>
+    public IQueryable<PersonalShiftDto> GetCurrentShiftsVisibleToOperator(string employeeSid)
+    {
+        var workCenterIds = equipmentStaffService.GetWorkCenterIds(EquipmentStaffRole.Operator, employeeSid);
+        return GetOpenShifts().Where(x => workCenterIds.Contains(x.WorkCenter.Id));
     }
 
     public PersonalShiftDto[] GetOpenUserShifts(long userId)
@@ -196,6 +212,23 @@ public partial class PersonalShiftService(
         return result;
     }
 
+    public void CloseShifts(IReadOnlyCollection<long> shiftIds, long closeById, DateTimeOffset end)
+    {
+        var closeBy = userStore.GetUser<DorsanexUser>(closeById);
+        var shifts = dbContext.Session.Query
+            .All<PersonalShift>()
+            .Where(x => shiftIds.Contains(x.Id))
+            .ToArray();
+
+        foreach (var shift in shifts)
+        {
+            CloseShiftInner(shift, closeBy, end);
+        }
+
+        // As when opening, subscribers are notified once for the whole batch.
+        personalShiftNotificationService.NotifyUpdatedOnWorkCenters(shifts.Select(x => x.Equipment.Id).Distinct().ToArray());
+    }
+
     public void CloseUserShifts(long userId, long closeByUserId, DateTimeOffset end)
     {
         var openedShifts = GetOpenShifts()
@@ -209,7 +242,7 @@ public partial class PersonalShiftService(
     public void MoveShift(long shiftId, long moveToWorkCenterId, long moveByUserId, DateTimeOffset timestamp)
     {
         // Single throws when the shift id does not exist.
-        var shift = dbContext.Session.Query.Single<Data.PersonalShift>(shiftId);
+        var shift = dbContext.Session.Query.Single<PersonalShift>(shiftId);
         var moveFromWorkCenterId = shift.Equipment.Id;
 
         var moveBy = userStore.GetUser<DorsanexUser>(moveByUserId);
