@@ -1,4 +1,5 @@
 using System.Globalization;
+using System.Runtime.Serialization;
 using Lanlafen.Orm;
 
 namespace Lanlafen.DORSANEX.Host.Localization
@@ -24,6 +25,14 @@ namespace Lanlafen.DORSANEX.Host.Localization
         {
             CultureName = culture.Name;
         }
+
+        protected DORSANEXLocalization(SerializationInfo info, StreamingContext context) : base(info, context)
+        {
+        }
+
+        protected DORSANEXLocalization(Session session, EntityState state) : base(session, state)
+        {
+        }
     }
 
     /// <summary>
@@ -40,6 +49,14 @@ namespace Lanlafen.DORSANEX.Host.Localization
         protected DORSANEXLocalization(Session session, CultureInfo culture, TTarget target) : base(session, culture)
         {
             Target = target;
+        }
+
+        protected DORSANEXLocalization(SerializationInfo info, StreamingContext context) : base(info, context)
+        {
+        }
+
+        protected DORSANEXLocalization(Session session, EntityState state) : base(session, state)
+        {
         }
     }
 }
