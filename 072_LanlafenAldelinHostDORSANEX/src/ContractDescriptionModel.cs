@@ -14,7 +14,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         {
             // The text comes from the diff's own ToString.
             Description = diff.ToString();
-            Operation = diff.Operation;
+            Operation = (ContractDescriptionDiffOperationType)diff.Operation;
         }
     }
 

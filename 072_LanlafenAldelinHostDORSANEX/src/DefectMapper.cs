@@ -11,6 +11,22 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     private readonly IRepository<DefectList> defectListRepository;
 
     /// <summary>
+    /// Id is not written back to the entity; the owning list is loaded by the id of the reference.
+    /// </summary>
+    public override PropertiesMap<Defect, DefectDto> GetEntityPropertiesMapping()
+    {
+      return PropertiesMapBuilder()
+        .Set(entity => entity.Owner, dto => dto.Owner == null ? null : defectListRepository.Get(dto.Owner.Id))
+        .Set(entity => entity.ExternalIdentifier, dto => dto.ExternalIdentifier)
+        .Set(entity => entity.TimeStamp, dto => dto.TimeStamp)
+        .Set(entity => entity.ProductCode, dto => dto.ProductCode)
+        .Set(entity => entity.ProductVersionNumber, dto => dto.ProductVersionNumber)
+        .Set(entity => entity.Quantity, dto => dto.Quantity)
+        .Set(entity => entity.Comment, dto => dto.Comment)
+        .Build();
+    }
+
+    /// <summary>
     /// The third argument of the Owner mapping differs from the other mappings. Owner is a
     /// reference to the owning entity.
     /// </summary>

@@ -9,7 +9,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 /// Event raised when a live indicator value is checked against a threshold.
 /// </summary>
 [MakeTriggerWork]
-[Title(nameof(Resources.Title_IndicatorValidationRecord))]
+[Title(nameof(TitleResources.Title_IndicatorValidationRecord))]
 public class IndicatorValidationEventInfo : ILighweightEventInfo
 {
     public Guid DriverIdentifier { get; set; }
@@ -32,7 +32,7 @@ public class IndicatorValidationEventInfo : ILighweightEventInfo
     /// <summary>
     /// Null when no threshold severity applies.
     /// </summary>
-    [Title(nameof(Resources.Title_Severity))]
+    [Title(nameof(TitleResources.Title_Severity))]
     public ThresholdSeverity? Severity { get; set; }
 
     /// <summary>
@@ -50,4 +50,11 @@ public class IndicatorValidationEventInfo : ILighweightEventInfo
     public long? ThresholdDescriptorId { get; set; }
 
     public decimal? ThresholdValue { get; set; }
+
+    /// <inheritdoc />
+    public object GetFieldValue(string fieldName) => fieldName switch
+    {
+        nameof(Severity) => Severity,
+        _ => throw new ArgumentOutOfRangeException(nameof(fieldName), fieldName, "Unknown field")
+    };
 }

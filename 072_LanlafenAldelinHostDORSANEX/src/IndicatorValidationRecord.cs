@@ -11,12 +11,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
   /// parameter. All setters are public, so nothing here enforces which references are filled.
   /// </summary>
   [HierarchyRoot]
-  [Title(nameof(Resources.title_indicatorValidationRecord))]
+  [Title("title_indicatorValidationRecord")]
   [EntityType]
   public sealed class IndicatorValidationRecord : JournalBase
   {
     [Field]
-    [Title(nameof(Resources.title_driverIdentifier))]
+    [Title("title_driverIdentifier")]
     public Guid DriverIdentifier
     {
       get => GetFieldValue<Guid>(nameof(DriverIdentifier));
@@ -24,7 +24,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     }
 
     [Field]
-    [Title(nameof(Resources.title_channel))]
+    [Title("title_channel")]
     public int Channel
     {
       get => GetFieldValue<int>(nameof(Channel));
@@ -32,7 +32,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     }
 
     [Field]
-    [Title(nameof(Resources.title_startDate))]
+    [Title("title_startDate")]
     public DateTimeOffset StartDate
     {
       get => GetFieldValue<DateTimeOffset>(nameof(StartDate));
@@ -43,7 +43,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// Null means the check period is still open.
     /// </summary>
     [Field(Nullable = true)]
-    [Title(nameof(Resources.title_endDate))]
+    [Title("title_endDate")]
     public DateTimeOffset? EndDate
     {
       get => GetFieldValue<DateTimeOffset?>(nameof(EndDate));
@@ -75,7 +75,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// 12345678901234.12345; more fractional digits do not fit the column.
     /// </summary>
     [Field(Nullable = true, Precision = 19, Scale = 5)]
-    [Title(nameof(Resources.title_thresholdValue))]
+    [Title("title_thresholdValue")]
     public decimal? ThresholdValue
     {
       get => GetFieldValue<decimal?>(nameof(ThresholdValue));
@@ -87,7 +87,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// removes every validation record that points to it.
     /// </summary>
     [Field(Nullable = true)]
-    [Title(nameof(Resources.title_thresholdDescriptor))]
+    [Title("title_thresholdDescriptor")]
     [Association(OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Cascade)]
     public ThresholdDescriptor ThresholdDescriptor
     {
@@ -96,7 +96,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     }
 
     [Field(Nullable = true)]
-    [Title(nameof(Resources.title_indicator))]
+    [Title("title_indicator")]
     [Association(OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Cascade)]
     public Indicator Indicator
     {
@@ -105,7 +105,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     }
 
     [Field(Nullable = true)]
-    [Title(nameof(Resources.title_versionOfControlProgram))]
+    [Title("title_versionOfControlProgram")]
     [Association(OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Cascade)]
     public VersionOfControlProgram ControlProgramVersion
     {
@@ -114,7 +114,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     }
 
     [Field(Nullable = true)]
-    [Title(nameof(Resources.title_subProgram))]
+    [Title("title_subProgram")]
     [Association(OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Cascade)]
     public ReferenceBookOfSubprograms Subprogram
     {
@@ -123,7 +123,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     }
 
     [Field(Nullable = true)]
-    [Title(nameof(Resources.title_parameter))]
+    [Title("title_parameter")]
     [Association(OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Cascade)]
     public ControlProgramParameter Parameter
     {

@@ -12,14 +12,14 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
   /// closed messages by end time alone.
   /// </summary>
   [HierarchyRoot]
-  [Title(nameof(Resources.Strings.title_messageEvent))]
+  [Title("title_messageEvent")]
   [Index(nameof(DriverIdentifier), nameof(TimeStamp))]
   [Index(nameof(DriverIdentifier), nameof(EndTimeStamp))]
   [Index(nameof(EndTimeStamp))]
   public sealed class MessageEvent : EventLogBase, IDriverDeviceClass, IDriverDeviceNumber
   {
     [Field]
-    [Title(nameof(Resources.Strings.title_reasonType))]
+    [Title("title_reasonType")]
     public MachineMessageType Type
     {
       get { return GetFieldValue<MachineMessageType>(nameof(Type)); }
@@ -27,7 +27,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     }
 
     [Field]
-    [Title(nameof(Resources.Strings.title_messageType))]
+    [Title("title_messageType")]
     public MessageType MessageType
     {
       get { return GetFieldValue<MessageType>(nameof(MessageType)); }
@@ -35,7 +35,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     }
 
     [Field]
-    [Title(nameof(Resources.Strings.title_code))]
+    [Title("title_code")]
     public string Code
     {
       get { return GetFieldValue<string>(nameof(Code)); }
@@ -43,7 +43,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     }
 
     [Field]
-    [Title(nameof(Resources.Strings.title_text))]
+    [Title("title_text")]
     public string Text
     {
       get { return GetFieldValue<string>(nameof(Text)); }
@@ -51,7 +51,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     }
 
     [Field]
-    [Title(nameof(Resources.Strings.title_category))]
+    [Title("title_category")]
     public string Category
     {
       get { return GetFieldValue<string>(nameof(Category)); }
@@ -62,7 +62,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// Null while the message is still active; set once the machine reports its end.
     /// </summary>
     [Field]
-    [Title(nameof(Resources.Strings.title_endDate))]
+    [Title("title_endDate")]
     public DateTimeOffset? EndTimeStamp
     {
       get { return GetFieldValue<DateTimeOffset?>(nameof(EndTimeStamp)); }
@@ -70,7 +70,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     }
 
     [Field]
-    [Title(nameof(Resources.Strings.title_class))]
+    [Title("title_class")]
     public DriverDeviceClass Class
     {
       get { return GetFieldValue<DriverDeviceClass>(nameof(Class)); }

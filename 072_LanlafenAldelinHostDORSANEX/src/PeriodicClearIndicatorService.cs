@@ -1,3 +1,5 @@
+using DORSANEX.Core.Services;
+
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
 /// <summary>

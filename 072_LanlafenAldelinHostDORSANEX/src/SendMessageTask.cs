@@ -35,7 +35,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             MessengerClient restMessageSender,
             Action<TaskBase> onStatusChanged,
             Action webMessageSentNotify)
-            : base(onStatusChanged)
+            : base(onStatusChanged, null, null)
         {
             this.message = message;
             this.restMessageSender = restMessageSender;

@@ -19,7 +19,7 @@ public class SignalDeviceInfoCollection
         this.ItemByClass = new Dictionary<DriverDeviceClass, SignalDeviceInfo>();
     }
 
-    public void Add(CollectorSettings.Device? device)
+    public void Add(Device? device)
     {
         // Null devices are ignored so callers can pass optional devices directly.
         if (device == null)
