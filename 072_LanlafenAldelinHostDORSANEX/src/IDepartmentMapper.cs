@@ -1,0 +1,8 @@
+namespace Lanlafen.Aldelin.Host.DORSANEX;
+
+/// <summary>
+/// Maps departments to their models.
+/// </summary>
+public interface IDepartmentMapper : IMapperBase
+{
+}
