@@ -1,10 +1,11 @@
 using DORSANEX.Core.Repository;
 
-namespace Lanlafen.Aldelin.Host.DORSANEX;
-
-/// <summary>
-/// Defect lists as DTOs (DefectsListService): queried, added and deleted by the defect list tasks.
-/// </summary>
-public interface IDefectsListService : IRepository<DefectListDto>
+namespace Lanlafen.Aldelin.Host.DORSANEX
 {
+  /// <summary>
+  /// CRUD for defect lists as DTOs.
+  /// </summary>
+  public interface IDefectsListService : IRepository<DefectListDto>
+  {
+  }
 }

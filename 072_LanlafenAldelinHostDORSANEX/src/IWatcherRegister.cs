@@ -3,8 +3,7 @@ using System.Collections.Generic;
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {
   /// <summary>
-  /// The entity watchers registered in the container (WatcherRegister), which EntityTriggerInitializer hands to
-  /// the watcher manager at start.
+  /// The entity watchers registered in the container, in registration order.
   /// </summary>
   public interface IWatcherRegister : IReadOnlyCollection<Aldelin.Host.Base.IEntityWatcher>
   {
