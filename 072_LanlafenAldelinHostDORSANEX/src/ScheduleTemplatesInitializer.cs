@@ -7,7 +7,7 @@ using Lanlafen.Aldelin.Host.DORSANEX.PredefinedData;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
-[DataInitializer(nameof(ScheduleTemplates))]
+[DataInitializer("ScheduleTemplates")]
 public class ScheduleTemplatesInitializer : IDataInitializer
 {
     private void InitializeData()

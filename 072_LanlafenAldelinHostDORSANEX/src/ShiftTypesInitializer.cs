@@ -5,7 +5,7 @@ using Lanlafen.Aldelin.Host.DORSANEX.PredefinedData;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
-[DataInitializer(nameof(ShiftTypes))]
+[DataInitializer("ShiftTypes")]
 public class ShiftTypesInitializer : IDataInitializer
 {
     private void InitializeData()
