@@ -44,9 +44,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Upgrade.Extensions
                 .Select(x => new { x.Key, count = x.Count() })
                 .Where(x => x.count > 1);
 
-            var duplicates = from entity in Query.All<TEntity>()
-                             join group_ in duplicateGroups on uniqueKeySelector equals group_.Key
-                             select new { entity, group_.Key };
+            var duplicates = Query.All<TEntity>()
+                             .Join(duplicateGroups, uniqueKeySelector, group_ => group_.Key,
+                                 (entity, group_) => new { entity, group_.Key });
 
             // The first entity of each group is left unchanged; the rest get the trimmed value
             // plus a suffix starting at 0, e.g. "Lathe" twice gives "Lathe" and "Lathe_0".
