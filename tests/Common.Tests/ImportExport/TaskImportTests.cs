@@ -145,6 +145,19 @@ public class TaskImportTests(ImportHost host) : IClassFixture<ImportHost>
     host.Services.GetRequiredService<TaskService>().Start();
   }
 
+  private static string ReadShared(string path)
+  {
+    try
+    {
+      using var stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete);
+      return new StreamReader(stream).ReadToEnd();
+    }
+    catch (IOException)
+    {
+      return "";
+    }
+  }
+
   [Fact]
   public void TaskFileDroppedIntoInIsValidatedHandledAndMovedToDoneAndAnInvalidOneToErrorWithItsReason()
   {
@@ -171,7 +184,8 @@ public class TaskImportTests(ImportHost host) : IClassFixture<ImportHost>
 
     var done = Path.Combine(host.TaskFolder, "Done", "valid.xml");
     var error = Path.Combine(host.TaskFolder, "Error", "invalid.xml");
-    WaitFor(() => File.Exists(done) && File.Exists(error), "the task files to be filed");
+    // The invalid task reaches Error first and gets its reason appended there.
+    WaitFor(() => File.Exists(done) && File.Exists(error) && ReadShared(error).Contains("<error text="), "the task files to be filed");
 
     Assert.Contains("file-note", AddNoteTaskHandler.Notes);
     Assert.DoesNotContain("file-bad", AddNoteTaskHandler.Notes);
