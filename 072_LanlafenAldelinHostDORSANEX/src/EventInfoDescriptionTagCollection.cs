@@ -25,14 +25,10 @@ public class EventInfoDescriptionTagCollection : IDescriptionTagCollection
     private static readonly string[] MaintenanceForSignalPropertyNames = [nameof(MaintenanceForSignal.Status), nameof(MaintenanceForSignal.EquipmentName), nameof(MaintenanceForSignal.ScheduledStart), nameof(MaintenanceForSignal.ScheduledEnd), nameof(MaintenanceForSignal.ActualStart), nameof(MaintenanceForSignal.ActualEnd), nameof(MaintenanceForSignal.StartOperator), nameof(MaintenanceForSignal.EndOperator), nameof(MaintenanceForSignal.ExternalIdentifier), nameof(MaintenanceForSignal.Description), nameof(MaintenanceForSignal.Comment), nameof(MaintenanceForSignal.Type), nameof(MaintenanceForSignal.Reason)];
     private static readonly string[] ProductionJobForSignalPropertyNames = [nameof(ProductionJobForSignal.Order), nameof(ProductionJobForSignal.BatchNumber), nameof(ProductionJobForSignal.ScheduledQuantity), nameof(ProductionJobForSignal.ProductionType), nameof(ProductionJobForSignal.ProductCode), nameof(ProductionJobForSignal.ProductName), nameof(ProductionJobForSignal.TechnologyVersionName), nameof(ProductionJobForSignal.TechnologyStage), nameof(ProductionJobForSignal.Status), nameof(ProductionJobForSignal.EquipmentName), nameof(ProductionJobForSignal.ScheduledStart), nameof(ProductionJobForSignal.ScheduledEnd), nameof(ProductionJobForSignal.ActualStart), nameof(ProductionJobForSignal.ActualEnd), nameof(ProductionJobForSignal.ActualAccepted), nameof(ProductionJobForSignal.ActualUndefined), nameof(ProductionJobForSignal.ActualRejected), nameof(ProductionJobForSignal.StartOperator), nameof(ProductionJobForSignal.EndOperator), nameof(ProductionJobForSignal.ExternalIdentifier), nameof(ProductionJobForSignal.Description), nameof(ProductionJobForSignal.Comment)];
     private static readonly string[] DonwtimeReasonForSignalPropertyNames = [nameof(DonwtimeReasonForSignal.DriverIdentifier), nameof(DonwtimeReasonForSignal.TimeStamp), nameof(DonwtimeReasonForSignal.EventStartTime), nameof(DonwtimeReasonForSignal.EventEndTime), nameof(DonwtimeReasonForSignal.Name), nameof(DonwtimeReasonForSignal.SystemDefinedReasonOfDowntime), nameof(DonwtimeReasonForSignal.Status), nameof(DonwtimeReasonForSignal.OperatorComment), nameof(DonwtimeReasonForSignal.ReasonRefId), nameof(DonwtimeReasonForSignal.DowntimeId)];
-        /// <summary>
-        /// WorkCenterId and DriverIdentifier are named through WorkCenterScheduleStateChanged, the
-        /// rest through ScheduledStateChanged, but all are listed under one tag.
-        /// </summary>
         private static readonly string[] WorkCenterScheduleStateChangedPropertyNames = [
         nameof(WorkCenterScheduleStateChanged.WorkCenterId), nameof(WorkCenterScheduleStateChanged.DriverIdentifier),
-        nameof(ScheduledStateChanged.TimeStamp), nameof(ScheduledStateChanged.EventStartTime),
-        nameof(ScheduledStateChanged.EventEndTime), nameof(ScheduledStateChanged.IsWorkingTime), nameof(ScheduledStateChanged.IsBreak)
+        nameof(WorkCenterScheduleStateChanged.TimeStamp), nameof(WorkCenterScheduleStateChanged.EventStartTime),
+        nameof(WorkCenterScheduleStateChanged.EventEndTime), nameof(WorkCenterScheduleStateChanged.IsWorkingTime), nameof(WorkCenterScheduleStateChanged.IsBreak)
     ];
 
     /// <summary>

@@ -147,3 +147,36 @@ public class TimeTriggerTreeViewModel : BaseSignalTreeViewModel
   {
   }
 }
+
+/// <summary>
+/// A signal with its triggers, time periods, current state, last fires, time triggers and
+/// handlers as child groups.
+/// </summary>
+public class SignalTreeViewModel : BaseSignalTreeViewModel
+{
+  public SignalTreeViewModel(SignalEntity signalEntity) : base(
+    signalEntity.Id.ToString(), signalEntity.Name, Types.Signal)
+  {
+    Items = new[]
+    {
+      new BaseSignalTreeViewModel(Types.SignalTriggers)
+      {
+        Items = signalEntity.Triggers.Select(x => new SignalTriggerTreeViewModel(x)).ToArray()
+      },
+      new BaseSignalTreeViewModel(Types.TimePeriods)
+      {
+        Items = signalEntity.TimePeriods.Select(x => new SignalTimePeriodTreeViewModel(x)).ToArray()
+      },
+      new BaseSignalTreeViewModel(Types.SignalCurrentState),
+      new BaseSignalTreeViewModel(Types.SignalLastFires),
+      new BaseSignalTreeViewModel(Types.TimeTriggers)
+      {
+        Items = signalEntity.TimeTriggers.Select(x => new TimeTriggerTreeViewModel(x)).ToArray()
+      },
+      new BaseSignalTreeViewModel(Types.SignalHandlers)
+      {
+        Items = signalEntity.NotificationHandlers.Select(x => new BaseSignalTreeViewModel(x)).ToArray()
+      },
+    };
+  }
+}

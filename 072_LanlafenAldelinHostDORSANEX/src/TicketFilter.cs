@@ -10,7 +10,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// </summary>
     [HierarchyRoot]
     [Title("title_ticketFilters")]
-    [Weaving.EntityType]
+    [Lanlafen.Orm.Weaving.EntityType]
 	public class TicketFilter : ReferenceBookBase, IDPALocalizable<TicketFilterLocalization>
 	{
         /// <summary>

@@ -101,6 +101,49 @@ public class TicketNotificationFactory : EntityFactoryBase<TicketNotification, T
 
 
 /// <summary>
+/// Projects a ticket to its DTO as an expression. The group and source are reached through the
+/// ticket type; the executor is the one of the current assignment, null while nobody is assigned.
+/// </summary>
+public class TicketMapper : MapperBase<Ticket, TicketDto>
+{
+	protected override Expression<Func<Ticket, TicketDto>> MapExpression
+	{
+		get { return ticket => new TicketDto
+		                       {
+			                       VersionId      = ticket.VersionId,
+			                       Id             = ticket.Id,
+			                       WorkCenter     = new IdNameModel
+			                                        {
+				                                        Id   = ticket.Equipment.Id,
+				                                        Name = ticket.Equipment.Name
+			                                        },
+			                       TicketTypeId   = ticket.TicketType.Id,
+			                       TicketGroupId  = ticket.TicketType.TicketSource.TicketGroup.Id,
+			                       TicketSourceId = ticket.TicketType.TicketSource.Id,
+			                       StartDate      = ticket.StartDate,
+			                       DueDate        = ticket.DueDate,
+			                       EndDate        = ticket.EndDate,
+			                       ProductionHalt = ticket.ProductionHalt,
+			                       Author         = new PersonnelInfoDto
+			                                        {
+				                                        Id              = ticket.Author.Id,
+				                                        SID             = ticket.Author.SID,
+				                                        DisplayName     = ticket.Author.DisplayName,
+				                                        PersonnelNumber = ticket.Author.PersonnelNumber
+			                                        },
+			                       Executor       = ticket.CurrentAssignment == null ? null : new PersonnelInfoDto
+			                                        {
+				                                        Id              = ticket.CurrentAssignment.Executor.Id,
+				                                        SID             = ticket.CurrentAssignment.Executor.SID,
+				                                        DisplayName     = ticket.CurrentAssignment.Executor.DisplayName,
+				                                        PersonnelNumber = ticket.CurrentAssignment.Executor.PersonnelNumber
+			                                        },
+			                       CurrentStageType = ticket.CurrentStageRecord.StageType
+		                       }; }
+	}
+}
+
+/// <summary>
 /// Projects a source to its DTO as an expression, so the mapping can run inside a query. It reads
 /// the group id through the TicketGroup reference.
 /// </summary>

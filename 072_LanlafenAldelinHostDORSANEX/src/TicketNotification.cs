@@ -1,4 +1,5 @@
 using Lanlafen.Orm;
+using Lanlafen.Orm.Validation;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.DORSANEX.Host.Localization;
 
@@ -9,7 +10,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// </summary>
     [HierarchyRoot]
     [Title("title_ticketNotifications")]
-    [Weaving.EntityType]
+    [Lanlafen.Orm.Weaving.EntityType]
     public class TicketNotification : ReferenceBookBase, IDPALocalizable<TicketNotificationLocalization>
     {
         /// <summary>
