@@ -2,6 +2,7 @@ using System;
 using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.DORSANEX.EventManager;
 using Lanlafen.Aldelin.Host.Base;
+using Lanlafen.Aldelin.Host.Localization;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
@@ -9,7 +10,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 /// Event raised when a live indicator value is checked against a threshold.
 /// </summary>
 [MakeTriggerWork]
-[Title(nameof(TitleResources.Title_IndicatorValidationRecord))]
+[Title(nameof(Resources.Title_IndicatorValidationRecord))]
 public class IndicatorValidationEventInfo : ILighweightEventInfo
 {
     public Guid DriverIdentifier { get; set; }
@@ -32,7 +33,7 @@ public class IndicatorValidationEventInfo : ILighweightEventInfo
     /// <summary>
     /// Null when no threshold severity applies.
     /// </summary>
-    [Title(nameof(TitleResources.Title_Severity))]
+    [Title(nameof(Resources.Title_Severity))]
     public ThresholdSeverity? Severity { get; set; }
 
     /// <summary>

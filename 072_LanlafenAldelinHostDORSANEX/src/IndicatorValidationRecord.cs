@@ -3,6 +3,7 @@ using Lanlafen.Orm;
 using Lanlafen.Orm.Weaving;
 
 using Lanlafen.Aldelin.Host.Base;
+using Lanlafen.Aldelin.Host.Localization;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {
@@ -11,12 +12,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
   /// parameter. All setters are public, so nothing here enforces which references are filled.
   /// </summary>
   [HierarchyRoot]
-  [Title("title_indicatorValidationRecord")]
+  [Title(nameof(Resources.title_indicatorValidationRecord))]
   [EntityType]
   public sealed class IndicatorValidationRecord : JournalBase
   {
     [Field]
-    [Title("title_driverIdentifier")]
+    [Title(nameof(Resources.title_driverIdentifier))]
     public Guid DriverIdentifier
     {
       get => GetFieldValue<Guid>(nameof(DriverIdentifier));
@@ -24,7 +25,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     }
 
     [Field]
-    [Title("title_channel")]
+    [Title(nameof(Resources.title_channel))]
     public int Channel
     {
       get => GetFieldValue<int>(nameof(Channel));
@@ -32,7 +33,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     }
 
     [Field]
-    [Title("title_startDate")]
+    [Title(nameof(Resources.title_startDate))]
     public DateTimeOffset StartDate
     {
       get => GetFieldValue<DateTimeOffset>(nameof(StartDate));
@@ -43,7 +44,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// Null means the check period is still open.
     /// </summary>
     [Field(Nullable = true)]
-    [Title("title_endDate")]
+    [Title(nameof(Resources.title_endDate))]
     public DateTimeOffset? EndDate
     {
       get => GetFieldValue<DateTimeOffset?>(nameof(EndDate));
@@ -75,7 +76,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// 12345678901234.12345; more fractional digits do not fit the column.
     /// </summary>
     [Field(Nullable = true, Precision = 19, Scale = 5)]
-    [Title("title_thresholdValue")]
+    [Title(nameof(Resources.title_thresholdValue))]
     public decimal? ThresholdValue
     {
       get => GetFieldValue<decimal?>(nameof(ThresholdValue));
@@ -87,7 +88,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// removes every validation record that points to it.
     /// </summary>
     [Field(Nullable = true)]
-    [Title("title_thresholdDescriptor")]
+    [Title(nameof(Resources.title_thresholdDescriptor))]
     [Association(OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Cascade)]
     public ThresholdDescriptor ThresholdDescriptor
     {
@@ -96,7 +97,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     }
 
     [Field(Nullable = true)]
-    [Title("title_indicator")]
+    [Title(nameof(Resources.title_indicator))]
     [Association(OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Cascade)]
     public Indicator Indicator
     {
@@ -105,7 +106,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     }
 
     [Field(Nullable = true)]
-    [Title("title_versionOfControlProgram")]
+    [Title(nameof(Resources.title_versionOfControlProgram))]
     [Association(OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Cascade)]
     public VersionOfControlProgram ControlProgramVersion
     {
@@ -114,7 +115,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     }
 
     [Field(Nullable = true)]
-    [Title("title_subProgram")]
+    [Title(nameof(Resources.title_subProgram))]
     [Association(OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Cascade)]
     public ReferenceBookOfSubprograms Subprogram
     {
@@ -123,7 +124,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     }
 
     [Field(Nullable = true)]
-    [Title("title_parameter")]
+    [Title(nameof(Resources.title_parameter))]
     [Association(OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Cascade)]
     public ControlProgramParameter Parameter
     {

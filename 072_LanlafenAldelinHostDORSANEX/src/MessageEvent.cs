@@ -4,6 +4,7 @@ using Lanlafen.Orm;
 using Lanlafen.Orm.Model;
 using Lanlafen.Orm.Validation;
 using Lanlafen.Aldelin.Host.Base;
+using Lanlafen.Aldelin.Host.Localization;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {
@@ -12,14 +13,14 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
   /// closed messages by end time alone.
   /// </summary>
   [HierarchyRoot]
-  [Title("title_messageEvent")]
+  [Title(nameof(Resources.Strings.title_messageEvent))]
   [Index(nameof(DriverIdentifier), nameof(TimeStamp))]
   [Index(nameof(DriverIdentifier), nameof(EndTimeStamp))]
   [Index(nameof(EndTimeStamp))]
   public sealed class MessageEvent : EventLogBase, IDriverDeviceClass, IDriverDeviceNumber
   {
     [Field]
-    [Title("title_reasonType")]
+    [Title(nameof(Resources.Strings.title_reasonType))]
     public MachineMessageType Type
     {
       get { return GetFieldValue<MachineMessageType>(nameof(Type)); }
@@ -27,7 +28,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     }
 
     [Field]
-    [Title("title_messageType")]
+    [Title(nameof(Resources.Strings.title_messageType))]
     public MessageType MessageType
     {
       get { return GetFieldValue<MessageType>(nameof(MessageType)); }
@@ -35,7 +36,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     }
 
     [Field]
-    [Title("title_code")]
+    [Title(nameof(Resources.Strings.title_code))]
     public string Code
     {
       get { return GetFieldValue<string>(nameof(Code)); }
@@ -43,7 +44,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     }
 
     [Field]
-    [Title("title_text")]
+    [Title(nameof(Resources.Strings.title_text))]
     public string Text
     {
       get { return GetFieldValue<string>(nameof(Text)); }
@@ -51,7 +52,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     }
 
     [Field]
-    [Title("title_category")]
+    [Title(nameof(Resources.Strings.title_category))]
     public string Category
     {
       get { return GetFieldValue<string>(nameof(Category)); }
@@ -62,7 +63,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// Null while the message is still active; set once the machine reports its end.
     /// </summary>
     [Field]
-    [Title("title_endDate")]
+    [Title(nameof(Resources.Strings.title_endDate))]
     public DateTimeOffset? EndTimeStamp
     {
       get { return GetFieldValue<DateTimeOffset?>(nameof(EndTimeStamp)); }
@@ -70,7 +71,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     }
 
     [Field]
-    [Title("title_class")]
+    [Title(nameof(Resources.Strings.title_class))]
     public DriverDeviceClass Class
     {
       get { return GetFieldValue<DriverDeviceClass>(nameof(Class)); }
@@ -89,11 +90,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
       if (field.Name == nameof(Type))
       {
-        // Alarm and Warning count as accidents; every other value, including any added later,
+        // Accident and Warning count as accidents; every other value, including any added later,
         // falls to Info.
         switch ((MachineMessageType)newValue)
         {
-          case MachineMessageType.Alarm:
+          case MachineMessageType.Accident:
           case MachineMessageType.Warning:
             MessageType = MessageType.Accident;
             break;
