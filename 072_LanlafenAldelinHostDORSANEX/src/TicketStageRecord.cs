@@ -23,6 +23,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     [Field]
     public DateTimeOffset? EndDate { get; private set; }
 
+    /// <summary>
+    /// The stage the ticket stands at: its record is not closed yet.
+    /// </summary>
+    public bool IsActual => EndDate == null;
+
     [Field]
     public TicketStageType StageType { get; private set; }
 
