@@ -1,18 +1,8 @@
-using System;
-using AutoMapper;
+namespace Lanlafen.Aldelin.Host.DORSANEX;
 
-namespace Lanlafen.Aldelin.Host.DORSANEX
+/// <summary>
+/// Maps job components, reservations and consumptions to their transfer objects.
+/// </summary>
+public interface IJobComponentMapper : IMapperBase
 {
-  /// <summary>
-  /// Maps job components (reservations, consumptions, technology components) to their transfer
-  /// objects, and hands out its configuration for query projections.
-  /// </summary>
-  public interface IJobComponentMapper
-  {
-    bool CanMap(Type sourceType, Type destinationType);
-
-    IConfigurationProvider GetMapConfiguration();
-
-    TResult Map<T, TResult>(T component);
-  }
 }
