@@ -1,5 +1,6 @@
 using System;
 using System.Linq.Expressions;
+using DORSANEX.Core.DO.Repository;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 

@@ -112,11 +112,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       UploadFolder = string.Empty;
       UploadNetworkFolder = string.Empty;
       DownloadProgram = true;
-      DownloadSubprogramRetries = DownloadProgramRetries.None;
-      DownloadProgramInterval = DownloadProgramRetriesInterval.NoDelay;
+      DownloadSubprogramRetries = DownloadProgramRetries.Retries1;
+      DownloadProgramInterval = DownloadProgramRetriesInterval.Sec3;
       DownloadSubProgram = true;
-      DownloadSubprogramRetries = DownloadProgramRetries.None;
-      DownloadSubprogramInterval = DownloadProgramRetriesInterval.NoDelay;
+      DownloadSubprogramRetries = DownloadProgramRetries.Retries1;
+      DownloadSubprogramInterval = DownloadProgramRetriesInterval.Sec3;
       // False means files go to FTP rather than to the network folder.
       UploadToNetworkFolder = false;
       ClearNetworkFolder = false;

@@ -75,7 +75,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                             };
                         }
                         channels.Add(chanelNumber, result);
-                    }, TransactionMode.ReadOnly);
+                    }, TransactionMode.NonTransactional);
                 }
             }
             // result is always assigned, either from the cache or inside the executor callback.

@@ -1,3 +1,5 @@
+using DORSANEX.Core.DependencyInjection;
+
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
 public class ClearJournalRunService : IClearJournalRunService

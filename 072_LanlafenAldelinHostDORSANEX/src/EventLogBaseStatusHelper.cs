@@ -9,12 +9,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// </summary>
     public static class EventLogBaseStatusHelper
     {
-        public static MachineMessageType[] MachineMessageErrorTypes { get; } = [MachineMessageType.Error, MachineMessageType.Critical];
-        public static MachineProgramStatus[] MachineProgramEndStatuses { get; } = [MachineProgramStatus.Finished];
-        public static MachineProgramStatus[] MachineProgramRecommenceStatuses { get; } = [MachineProgramStatus.Executing];
+        public static MachineMessageType[] MachineMessageErrorTypes { get; } = [MachineMessageType.Error, MachineMessageType.Accident];
+        public static MachineProgramStatus[] MachineProgramEndStatuses { get; } = [MachineProgramStatus.Complete];
+        public static MachineProgramStatus[] MachineProgramRecommenceStatuses { get; } = [MachineProgramStatus.Running];
         /// <summary>
-        /// Both Paused and Stopped are treated as a pause.
+        /// Both Waiting and Cancel are treated as a pause.
         /// </summary>
-        public static MachineProgramStatus[] MachineProgramPauseStatuses { get; } = [MachineProgramStatus.Paused, MachineProgramStatus.Stopped];
+        public static MachineProgramStatus[] MachineProgramPauseStatuses { get; } = [MachineProgramStatus.Waiting, MachineProgramStatus.Cancel];
     }
 }
