@@ -1,4 +1,5 @@
 using System.ComponentModel.DataAnnotations;
+using DORSANEX.Core.Contracts;
 using Lanlafen.DORSANEX.Host.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;

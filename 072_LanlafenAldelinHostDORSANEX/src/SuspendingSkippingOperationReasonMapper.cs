@@ -13,7 +13,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// The owner type selects which set of extra field definitions is loaded for these
         /// entities.
         /// </summary>
-        protected override ExtraFieldOwnerType OwnerType => ExtraFieldOwnerType.SuspendReason;
+        protected override ExtraFieldOwnerType OwnerType => ExtraFieldOwnerType.SuspendingSkippingOperationReason;
 
         /// <summary>
         /// Only scalar columns are projected here; extra fields are attached by the base class for
