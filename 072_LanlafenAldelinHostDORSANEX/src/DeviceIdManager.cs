@@ -21,7 +21,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       string[] deviceId = new[] { driverConfigurationInfo.Type.ToString() };
       switch (driverConfigurationInfo.Type)
       {
-        case DorsanexDriverType.OpcUa:
+        case DorsanexDriverType.OPCUA:
           {
             // This assumes the object is an OpcUaDriverConfigurationInfo. SingleOrDefault throws
             // if more than one DriverType attribute exists.
@@ -33,19 +33,19 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             }
             break; 
           }
-        case DorsanexDriverType.OperateSL_V2_0_OPCUA:
+        case DorsanexDriverType.SiemensOperateSLD:
           deviceId = new[] { "Siemens", "OperateSLD" };
           break;
-        case DorsanexDriverType.OperateSL_V2_1_OPCUA:
+        case DorsanexDriverType.SiemensOperateSL7:
           deviceId = new[] { "Siemens", "OperateSL7" };
           break;
-        case DorsanexDriverType.Mnet:
+        case DorsanexDriverType.HaasMnet:
           deviceId = new[] { "Haas", "Mnet" };
           break;
         case DorsanexDriverType.HaasSerial:
           deviceId = new[] { "Haas", "Serial" };
           break;
-        case DorsanexDriverType.HaasS2M:
+        case DorsanexDriverType.HaasNextGeneration:
           deviceId = new[] { "Haas", "NextGeneration" };
           break;
         case DorsanexDriverType.Fanuc:
@@ -59,13 +59,13 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         case DorsanexDriverType.Dornier:
           deviceId = new[] { "Dornier" };
           break;
-        case DorsanexDriverType.Mitsubishi_M700_M800:
+        case DorsanexDriverType.Mitsubishi:
           deviceId = new[] { "Mitsubishi_M700_M800" };
           break;
-        case DorsanexDriverType.Citizien_Mitsubishi:
+        case DorsanexDriverType.Citizen:
           deviceId = new[] { "Citizen_Mitsubishi" };
           break;
-        case DorsanexDriverType.Ifm_VSE:
+        case DorsanexDriverType.Ifm:
           deviceId = new[] { "Ifm VSE" };
           break;
         case DorsanexDriverType.MayerAndCie:
