@@ -29,7 +29,7 @@ public class DowntimeReasonsAssesmentService
     private const long NonWorkingShiftNameId = -1;
 
     private static void FillRefillInfo(
-        Segments.Segments.PeriodContext[] machineRefills,
+        PeriodContext[] machineRefills,
         IEnumerable<ScheduleShiftPeriodContext> shiftPeriodContexts,
         Dictionary<long, AssessmentByShift> assesmentByShifts,
         DateTimeOffset alternateEndDate)
@@ -66,7 +66,7 @@ public class DowntimeReasonsAssesmentService
     }
 
     private void FillStateInfo(
-        Segments.Segments.PeriodContext[] stateRecords,
+        PeriodContext[] stateRecords,
         IEnumerable<ScheduleShiftPeriodContext> shiftPeriodContexts,
         Dictionary<long, AssessmentByShift> assesmentByShifts,
         DowntimeReasonsAssesmentOptions options,
@@ -139,7 +139,7 @@ public class DowntimeReasonsAssesmentService
     }
         
     
-    internal Dictionary<long, Segments.Segments.PeriodContext[]> GetMaintenanceRecords(
+    internal Dictionary<long, PeriodContext[]> GetMaintenanceRecords(
         long[] workCenterIds, DateTimeOffset start, DateTimeOffset end)
     {
         var machineRefillSegments = jobService
@@ -160,7 +160,7 @@ public class DowntimeReasonsAssesmentService
                 x => new
                     {
                         x.workCenterId,
-                        context = new Segments.Segments.PeriodContext(
+                        context = new PeriodContext(
                             x.refill.Start,
                             x.refill.End,
                             new KeyContext<MachineRefillOrderInfo>("refill", x.refill))
@@ -174,23 +174,23 @@ public class DowntimeReasonsAssesmentService
         // The placeholder period has no "refill" context, so it yields no maintenance rows and is
         // not subtracted from state periods.
         machineRefillSegments
-            .AppendAbsent(workCenterIds, new[] { new Segments.Segments.PeriodContext(start, end) });
+            .AppendAbsent(workCenterIds, new[] { new PeriodContext(start, end) });
         
         return machineRefillSegments;
     }
         
         
     
-    internal Dictionary<long, Segments.Segments.PeriodContext[]> GetStateRecords(
+    internal Dictionary<long, PeriodContext[]> GetStateRecords(
         long[] workCenterIds,
         DateTimeOffset start,
         DateTimeOffset end,
-        Dictionary<long, Segments.Segments.PeriodContext[]> machineRefills)
+        Dictionary<long, PeriodContext[]> machineRefills)
     {
         // Copies the dictionary so that adding placeholder entries for machines without
         // maintenance does not change the caller's map.
-        var refillPeriods = new Dictionary<long, Segments.Segments.PeriodContext[]>(machineRefills);
-        refillPeriods.AppendAbsent(workCenterIds, new[] { new Segments.Segments.PeriodContext(start, end) });
+        var refillPeriods = new Dictionary<long, PeriodContext[]>(machineRefills);
+        refillPeriods.AppendAbsent(workCenterIds, new[] { new PeriodContext(start, end) });
 
         
         var stateRecords = Query
@@ -240,7 +240,7 @@ public class DowntimeReasonsAssesmentService
                         periods = x.OrderBy(ss => ss.RecordStart)
                            .ThenBy(ss => ss.ReasonStart)
                            .Select(
-                                ss => new Segments.Segments.PeriodContext(
+                                ss => new PeriodContext(
                                     ss.ReasonStart.Max(start),
                                     ss.ReasonEnd!.Value.Min(end),
                                     new KeyContext<StateReasonInfo>("stateRecord", ss)
@@ -252,7 +252,7 @@ public class DowntimeReasonsAssesmentService
 
         // Machines with no matching records get one context-free period covering the whole range;
         // it carries no "stateRecord" key and so adds nothing to any total.
-        periodsByWorkCenter.AppendAbsent(workCenterIds, new[] { new Segments.Segments.PeriodContext(start, end) });
+        periodsByWorkCenter.AppendAbsent(workCenterIds, new[] { new PeriodContext(start, end) });
         return periodsByWorkCenter;
     }
 
@@ -344,7 +344,7 @@ public class DowntimeReasonsAssesmentService
             // always receive at least one period.
             var stateInfo = machineStateSegments[equipment.Id].Any()
                 ? machineStateSegments[equipment.Id]
-                : [new Segments.Segments.PeriodContext(start, end)];
+                : [new PeriodContext(start, end)];
             
             FillStateInfo(stateInfo, 
                 equipmentScheduleSegments.ScheduleSegments.Select(ScheduleShiftPeriodContext.Create),
