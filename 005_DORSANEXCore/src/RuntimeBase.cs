@@ -1,6 +1,22 @@
+using Microsoft.Extensions.Logging;
+
 namespace DORSANEX.Core;
 public class RuntimeBase : IRuntimeService
 {
+    /// <summary>
+    /// Logs the service's start and stop; null for services built without a logger.
+    /// </summary>
+    private readonly ILogger logger;
+
+    public RuntimeBase()
+    {
+    }
+
+    protected RuntimeBase(ILogger logger)
+    {
+        this.logger = logger;
+    }
+
     public RuntimeState State { get; protected set; }
     protected virtual void InnerStart()
     {
@@ -16,6 +32,7 @@ public class RuntimeBase : IRuntimeService
             return;
         InnerStart();
         State = RuntimeState.Started;
+        logger?.LogInformation("{RuntimeService} started", GetType().Name);
     }
     public void Stop()
     {
@@ -23,5 +40,6 @@ public class RuntimeBase : IRuntimeService
             return;
         InnerStop();
         State = RuntimeState.None;
+        logger?.LogInformation("{RuntimeService} stopped", GetType().Name);
     }
 }
