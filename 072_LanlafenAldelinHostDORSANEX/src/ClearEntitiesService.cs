@@ -1,3 +1,10 @@
+using System.Diagnostics;
+using System.Text;
+using DORSANEX.Core;
+using DORSANEX.Core.Services;
+using Microsoft.Extensions.DependencyInjection;
+using Lanlafen.Aldelin.Host.Security;
+
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
 public class ClearEntitiesService<T> : RuntimeBase

@@ -30,9 +30,8 @@ using Lanlafen.DORSANEX.RealtimeContext.JsonDynamicTree;
 using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Aldelin.Host.Security;
-using DorsanexSettings = DORSANEX.Core.DORSANEXSettings;
+using DorsanexSettings = Lanlafen.Aldelin.Host.DORSANEX.DorsanexSettings;
 using MessageType = Lanlafen.Aldelin.Host.DORSANEX.MessageType;
-using PooledCacheKey = Lanlafen.DORSANEX.Host.EnterpriseCache.PooledCacheKey;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

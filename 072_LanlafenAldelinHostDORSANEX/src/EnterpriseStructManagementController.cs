@@ -18,7 +18,6 @@ using Lanlafen.Aldelin.Host.DORSANEX.Localization;
 using Lanlafen.Aldelin.Host.DORSANEX.Model.Enterprise;
 using Lanlafen.Aldelin.Host.Security;
 using Lanlafen.DORSANEX.Contracts;
-using AdditionalFilterTypes = Lanlafen.Aldelin.Host.DORSANEX.Model.Enterprise.AdditionalFilterTypes;
 using DriverStateConfigurationInfo = Lanlafen.DORSANEX.Contracts.DriverStateConfigurationInfo;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX

@@ -1,3 +1,13 @@
+using System.Collections.Concurrent;
+using System.Net;
+using System.Text;
+using DORSANEX.Core.DependencyInjection;
+using Lanlafen.Aldelin.Host.Base;
+using Lanlafen.DORSANEX.LicenseManagement;
+using Microsoft.AspNetCore.Hosting.Server;
+using Microsoft.AspNetCore.Hosting.Server.Features;
+using Newtonsoft.Json;
+
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
 /// <summary>
@@ -41,7 +51,7 @@ public class MicroserviceAdapter : IMicroserviceAdapter
     // in GetAvailablePermissionsAsync when the root has no path.
     var host = uriBuilder.Uri.ToString();
     uriBuilder.Path = descriptorPath;
-    var token = jwtTokenFactory.Build(new [] { CommonSecutityPermissionKeys.HostSystem});
+    var token = jwtTokenFactory.Build(new [] { DORSANEXPermission.ActAsGateway});
     
     using var client = new HttpClient { Timeout = requestsTimeout };
     var request = new HttpRequestMessage(HttpMethod.Get, uriBuilder.Uri);
@@ -81,7 +91,7 @@ public class MicroserviceAdapter : IMicroserviceAdapter
   {
     var uriBuilder = new UriBuilder(microserviceRootUri);
     uriBuilder.Path = $"{basePath}/Security/RefreshSecurityToken";
-    var token = jwtTokenFactory.Build(new [] { CommonSecutityPermissionKeys.HostSystem});
+    var token = jwtTokenFactory.Build(new [] { DORSANEXPermission.ActAsGateway});
     
     using var client = new HttpClient { Timeout = requestsTimeout };
     var request = new HttpRequestMessage(HttpMethod.Post, uriBuilder.Uri);
@@ -131,7 +141,7 @@ public class MicroserviceAdapter : IMicroserviceAdapter
     {
       uriBuilder.Path = descriptorPath;
       
-      var token = jwtTokenFactory.Build(new [] { CommonSecutityPermissionKeys.HostSystem});
+      var token = jwtTokenFactory.Build(new [] { DORSANEXPermission.ActAsGateway});
       
       using var client = new HttpClient { Timeout = requestsTimeout };
       var request = new HttpRequestMessage(HttpMethod.Get, uriBuilder.Uri);

@@ -29,6 +29,10 @@ using Lanlafen.DORSANEX.Host.IndicatorValidation;
 using Lanlafen.DORSANEX.Host.Localization;
 using Lanlafen.DORSANEX.Host.WorkCenterContext;
 using Lanlafen.DORSANEX.LicenseManagement;
+using Lanlafen.DORSANEX.Grpc.Mapping;
+using DORSANEX.Interface.Mqtt.Contracts;
+using DORSANEX.Interface.Kafka.Contracts;
+using DORSANEX.Interface.OPCUA.Contracts;
 using Lanlafen.DORSANEX.RealtimeContext.ContextStorage;
 using Lanlafen.DORSANEX.Common.PerformanceCounters;
 using Lanlafen.Orm.Configuration;
@@ -144,6 +148,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       serviceCollection
         .AddSingleton<Profile, CommonProfile>()
         .AddSingleton<Profile, OrderProfile>()
+        .AddSingleton<Profile, ProtoMappingProfile>()
+        .AddSingleton<Profile, CommonProtoMapProfile>()
+        .AddSingleton<Profile, ExternalInterfacesProtoMapProfile>()
         .AddSingleton<IMapper>(MapperFactory);
 
       return serviceCollection;
@@ -881,6 +888,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<ServerManager>()
         .AddSingleton<IServerManager>(x => x.GetRequiredService<ServerManager>())
         .AddSingleton<IServerDataResolver>(x => x.GetRequiredService<ServerManager>())
+        .AddSingleton<IDorsanexChannelManagerFactory, DorsanexChannelManagerFactory>()
+        .AddMqttInterfaceClient()
+        .AddKafkaInterfaceClient()
+        .AddOpcUaInterfaceClient()
         .AddSingleton<DorsanexServerService>()
         .AddSingleton<IDorsanexServerEndpointProvider, DorsanexServerEndpointProvider>()
         .AddTransient<IDorsanexServerSettingsRestClient, DorsanexServerSettingsRestClient>()

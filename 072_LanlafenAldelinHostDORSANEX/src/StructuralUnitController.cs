@@ -34,7 +34,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             return scheduleService.GetShifts(structuralUnitId, period);
         }
 
-        [Demand(AccessRight.ScheduleEdit)]
+        [Demand(DORSANEXPermission.ManageSchedule)]
         [HttpPost("{structuralUnitId}/schedule/applyTemplate")]
         public void ApplyTemplate(long structuralUnitId, [FromBody] ApplyTemplateModel model, [FromServices] IScheduleService scheduleService,
             [FromServices] IScheduleTemplateService scheduleTemplateService)
@@ -53,28 +53,28 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             return scheduleService.GetApplyTemplateResult(structuralUnitId, model.ScheduleTemplateId, model.Period, scheduleTemplateService);
         }
 
-        [Demand(AccessRight.ScheduleEdit)]
+        [Demand(DORSANEXPermission.ManageSchedule)]
         [HttpPost("{structuralUnitId}/schedule/save")]
         public void SaveSchedule(long structuralUnitId, [FromBody] UpdateScheduleModel model, [FromServices] IScheduleService scheduleService)
         {
             scheduleService.UpdateSchedule(structuralUnitId, model.Period, model.Shifts);
         }
 
-        [Demand(AccessRight.ScheduleEdit)]
+        [Demand(DORSANEXPermission.ManageSchedule)]
         [HttpPost("{structuralUnitId}/schedule/attachToParent")]
         public void AttachScheduleToParent(long structuralUnitId, [FromServices] IScheduleService scheduleService)
         {
             scheduleService.AttachScheduleToParent(structuralUnitId);
         }
 
-        [Demand(AccessRight.ScheduleEdit)]
+        [Demand(DORSANEXPermission.ManageSchedule)]
         [HttpPost("{structuralUnitId}/schedule/detachFromParent")]
         public void DetachScheduleFromParent(long structuralUnitId, [FromServices] IScheduleService scheduleService)
         {
             scheduleService.DetachScheduleFromParent(structuralUnitId);
         }
 
-        [Demand(AccessRight.ScheduleEdit)]
+        [Demand(DORSANEXPermission.ManageSchedule)]
         [HttpPost("{structuralUnitId}/schedule/clear")]
         public void ClearSchedule(long structuralUnitId, [FromBody] TimePeriod period, [FromServices] IScheduleService scheduleService)
         {
@@ -86,7 +86,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// response item. For example, rows with ScheduleIds 5, 5 and 7 give two items, and the
         /// first one lists two work centre ids.
         /// </summary>
-        [Demand(AccessRight.ScheduleEdit)]
+        [Demand(DORSANEXPermission.ManageSchedule)]
         [HttpPost("schedule/segments")]
         public IReadOnlyList<GetScheduleSegmentsResponse> GetScheduleSegments([FromBody] GetScheduleSegmentsRequest request, [FromServices] IScheduleAnalyticService scheduleAnalyticService)
         {

@@ -35,12 +35,12 @@ public class WorkCenterInfoMapper : MapperBase<Equipment, WorkCenterInfoViewMode
 
 	
 	public WorkCenterInfoMapper(IMapperBase<ReferenceBookOfGroupOfWorkingCenters, IdNameModel> workCenterGroupMapper,
-		IMapperBase<Data.File, FileViewModel> fileMapper)
+		IMapperBase<File, FileViewModel> fileMapper)
 	{
 		this.workCenterGroupMapper = workCenterGroupMapper;
 		this.fileMapper = fileMapper;
 	}
 
 	private readonly IMapperBase<ReferenceBookOfGroupOfWorkingCenters, IdNameModel> workCenterGroupMapper;
-	private readonly IMapperBase<Data.File, FileViewModel> fileMapper;
+	private readonly IMapperBase<File, FileViewModel> fileMapper;
 }
