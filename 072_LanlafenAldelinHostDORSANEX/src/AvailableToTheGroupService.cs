@@ -1,3 +1,5 @@
+using Lanlafen.Aldelin.Host.Security;
+
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
 public class AvailableToTheGroupService : IAvailableToTheGroupService

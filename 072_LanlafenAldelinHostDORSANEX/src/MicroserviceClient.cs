@@ -1,5 +1,11 @@
 using System.Net.Http.Headers;
 using DORSANEX.Core.Mapping;
+using DORSANEX.Core.DependencyInjection;
+using DORSANEX.Core.Localization;
+using DORSANEX.Core.Security;
+using Lanlafen.Orm;
+using Lanlafen.Aldelin.Host.Base;
+using Lanlafen.Aldelin.Host.Security;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 

@@ -1,3 +1,7 @@
+using DORSANEX.Core.Mapping;
+using DORSANEX.Core.Mapping.Dto;
+using DORSANEX.Core.Repository;
+
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
 /// <summary>
@@ -12,6 +16,20 @@ public class MicroserviceRouteMapSetup : MapSetup<MicroserviceRouteSettings, Mic
     this.repository = repository;
   }
   
+  /// <summary>
+  /// The parent settings are resolved to the stored settings rather than copied.
+  /// </summary>
+  public override PropertiesMap<MicroserviceRouteSettings, MicroserviceRouteSettingsDto> GetEntityPropertiesMapping()
+  {
+    return PropertiesMapBuilder()
+      .Set(x => x.OutgoingRoute, x => x.OutgoingRoute)
+      .Set(x => x.IncomingRoute, x => x.IncomingRoute)
+      .Set(x => x.IsSocket, x => x.IsSocket)
+      .Set(x => x.HttpMethods, x => x.HttpMethods)
+      .Set(x => x.ParentSettings, x => x.ParentSettings == null ? null : repository.Get(x.ParentSettings.Id))
+      .Build();
+  }
+
   public override DtoPropertiesMap<MicroserviceRouteSettingsDto, MicroserviceRouteSettings> GetMappingToDto()
   {
     return new DtoPropertiesMapBuilder<MicroserviceRouteSettingsDto, MicroserviceRouteSettings>()

@@ -1,3 +1,4 @@
+using DORSANEX.Core.Grid;
 using DORSANEX.Core.DO.Repository;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
