@@ -32,6 +32,23 @@ public class BrigadeFactory : BaseObjectXmlFactory<ReferenceBookOfBrigade, Briga
     return xml.Name;
   }
 
+  /// <summary>
+  /// The brigade takes the XML name in every culture, the brigadier (cleared when absent) and
+  /// exactly the listed employees, all resolved by personnel number.
+  /// </summary>
+  protected override void InnerFill(ReferenceBookOfBrigade destination, BrigadeXml source)
+  {
+    destination.Name = source.Name;
+    InitializationHelper.SetLanguageValuesToEntity(destination, nameof(destination.Name),
+      new LanguageValuesModel(source.Name));
+
+    destination.Brigadier = source.Brigadier != null ? GetStaff(source.Brigadier.PersonnelNumber) : null;
+
+    var employees = (source.Employees ?? []).Select(x => GetStaff(x.PersonnelNumber)).Distinct().ToArray();
+    destination.Employees.Clear();
+    destination.Employees.AddRange(employees);
+  }
+
   public BrigadeFactory(
     IXmlTaskMapper mapper,
     IExtraFieldsService extraFieldsService,

@@ -1,3 +1,4 @@
+using Lanlafen.DORSANEX.Host.Contracts;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,3 +1,4 @@
+using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.DORSANEX.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;

@@ -1,3 +1,4 @@
+using Lanlafen.DORSANEX.Host.Contracts;
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
 /// <summary>

@@ -1,3 +1,4 @@
+using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Aldelin.Host.Security;
 

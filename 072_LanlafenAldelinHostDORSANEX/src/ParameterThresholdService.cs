@@ -1,3 +1,4 @@
+using Lanlafen.DORSANEX.Host.Contracts;
 using System.ComponentModel.DataAnnotations;
 using DORSANEX.Core.ImportExport;
 using Microsoft.Extensions.Options;

@@ -1,3 +1,4 @@
+using Lanlafen.DORSANEX.Host.Contracts;
 using System.Linq;
 using DORSANEX.Core.DO.Context;
 using DORSANEX.Core.DO.Repository;

@@ -1,3 +1,4 @@
+using Lanlafen.DORSANEX.Host.Contracts;
 #nullable enable
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Http.Features;
