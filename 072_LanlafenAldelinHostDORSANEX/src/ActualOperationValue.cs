@@ -1,3 +1,4 @@
+using Lanlafen.DORSANEX.Host.Contracts;
 using DORSANEX.Core.Localization;
 
 using Lanlafen.Orm;
@@ -29,7 +30,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             // the run status.
             var runPeriods = Query.All<JobRunPeriod>()
                 .Where(runPeriod => end > runPeriod.Start && (runPeriod.End == null || start < runPeriod.End))
-                .Where(runPeriod => runPeriod.Status == OperationRunStatus.Run);
+                .Where(runPeriod => runPeriod.Status == RunPeriodStatus.Running);
 
             // An inner join keeps only run periods belonging to the selected jobs.
             var values = allJobs.Join(runPeriods,

@@ -1,3 +1,4 @@
+using Lanlafen.DORSANEX.Host.Contracts;
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
 using Lanlafen.Orm;
@@ -89,7 +90,7 @@ public abstract class ActualProgressBase : KpiBasicValueSource
     long[] jobIds = jobDtos.Select(job => job.Id).ToArray();
     var runPeriodsQuery = Query.All<JobRunPeriod>()
       .Where(runPeriod => jobIds.Contains(runPeriod.Job.Id))
-      .Where(runPeriod => runPeriod.Status == JobRunPeriodStatus.Running);
+      .Where(runPeriod => runPeriod.Status == RunPeriodStatus.Running);
     var runPeriodsIndex = runPeriodsQuery
       .Select(runPeriod => new { JobId = runPeriod.Job.Id, Interval = new Interval<double>(runPeriod.Start, runPeriod.End, 1) })
       .GroupBy(record => record.JobId, record => record)
@@ -111,7 +112,7 @@ public abstract class ActualProgressBase : KpiBasicValueSource
     DateTimeOffset rightTimestamp = jobDtos.SelectMany(job => job.TimestampedOutputs).Max(output => (DateTimeOffset?) output.Timestamp) ?? end;
     return Query.All<JobRunPeriod>()
       .Where(runPeriod => runPeriod.Job.Equipment.Id == workCenterId)
-      .Where(runPeriod => runPeriod.Status == JobRunPeriodStatus.Pause)
+      .Where(runPeriod => runPeriod.Status == RunPeriodStatus.Suspended)
       .Any(runPeriod => runPeriod.End == null && runPeriod.Start < rightTimestamp);
   }
 

@@ -58,8 +58,8 @@ public partial class ForemanDataProvider
       // are fetched separately from those ending at or after the shift start, and their start
       // dates are merged and cut to 100 again. Example: 40 open and 80 overlapping give 120 dates,
       // reported as 100.
-      var self             = session.Query.All<DowntimeReason>().Where(x => x.Equipment.Id == workCenterId).Where(x => x.Status == DowntimeReasonStatus.Disabled).Where(x => x.EndDate == null).OrderByDescending(x => x.StartDate).Take(100).Select(x => x.StartDate).ToArray();
-      var overlapping      = session.Query.All<DowntimeReason>().Where(x => x.Equipment.Id == workCenterId).Where(x => x.Status == DowntimeReasonStatus.Disabled).Where(x => x.EndDate >= start).OrderByDescending(x => x.StartDate).Take(100).Select(x => x.StartDate).ToArray();
+      var self             = session.Query.All<DowntimeReason>().Where(x => x.Equipment.Id == workCenterId).Where(x => x.Status == DowntimeStatus.Ignored).Where(x => x.EndDate == null).OrderByDescending(x => x.StartDate).Take(100).Select(x => x.StartDate).ToArray();
+      var overlapping      = session.Query.All<DowntimeReason>().Where(x => x.Equipment.Id == workCenterId).Where(x => x.Status == DowntimeStatus.Ignored).Where(x => x.EndDate >= start).OrderByDescending(x => x.StartDate).Take(100).Select(x => x.StartDate).ToArray();
       var combined         = self.Concat(overlapping).OrderByDescending(x => x).Take(100).ToArray();
       result[workCenterId] = combined.Length;
     }

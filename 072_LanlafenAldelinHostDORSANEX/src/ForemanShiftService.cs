@@ -80,6 +80,25 @@ public class ForemanShiftService(
             .ToArray();
 
     /// <summary>
+    /// Open shifts on the given work centers, whoever the foreman.
+    /// </summary>
+    public ForemanShiftDto[] GetOpenShifts(long[] workCenterIds)
+    {
+        var foremanSids = dbContext.Session.Query
+            .All<ForemanShift>()
+            .Where(x => workCenterIds.Contains(x.WorkCenter.Id))
+            .Where(x => x.End == null)
+            .Select(x => x.Foreman.SID)
+            .Distinct()
+            .ToArray();
+
+        return foremanSids
+            .SelectMany(GetOpenShifts)
+            .Where(x => workCenterIds.Contains(x.WorkCenter.Id))
+            .ToArray();
+    }
+
+    /// <summary>
     /// Same filter as GetOpenShifts, but only work center id and name, sorted by name.
     /// </summary>
     public IdNameModel[] GetOpenShiftWorkCenters(string userSid)
@@ -165,5 +184,30 @@ public class ForemanShiftService(
         // Sent once after all work centers, with the deduplicated sorted ids, e.g. input [5, 3, 5]
         // gives [3, 5].
         notifier.Notify(new ForemanShiftChanged { WorkCenterIds = workCenterIdsInOrder });
+    }
+
+    /// <summary>
+    /// Closes the shifts at the timestamp on behalf of the user, who needs the foreman role on each
+    /// shift's work center; subscribers are notified once for all the work centers.
+    /// </summary>
+    public void CloseShifts(string closeByUserSid, long[] foremanShiftIds, DateTimeOffset timestamp)
+    {
+        var closeBy = userStore.GetUserBySid<DorsanexUser>(closeByUserSid);
+        var shifts = dbContext.Session.Query
+            .All<ForemanShift>()
+            .Where(x => foremanShiftIds.Contains(x.Id))
+            .ToArray();
+
+        foreach (var shift in shifts)
+        {
+            workCenterStaffGuard.EnsureHasRoleForWorkCenter(
+                closeByUserSid, shift.WorkCenter.Id, EquipmentStaffRole.Foreman, timestamp);
+            shift.Close(closeBy, timestamp);
+        }
+
+        notifier.Notify(new ForemanShiftChanged
+        {
+            WorkCenterIds = shifts.Select(x => x.WorkCenter.Id).Distinct().OrderBy(x => x).ToArray()
+        });
     }
 }

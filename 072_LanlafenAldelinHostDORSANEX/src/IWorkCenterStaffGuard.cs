@@ -22,7 +22,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// <param name="timestamp">Момент времени.</param>
 		/// <param name="strict">Если <see langword="false"/>, то состав станка не проверяется.</param>
 		/// <exception cref="NoAccessException">Недостаточно прав пользователя.</exception>
-		void EnsureHasRoleForWorkCenter(string userSid, long workCenterId, EquipmentStaffRole role, DateTimeOffset timestamp, bool strict);
+		void EnsureHasRoleForWorkCenter(string userSid, long workCenterId, EquipmentStaffRole role, DateTimeOffset timestamp, bool strict = false);
 
 		/// <summary>
 		/// Определяет все рабочие центры, где указанный пользователь имеет указанную роль

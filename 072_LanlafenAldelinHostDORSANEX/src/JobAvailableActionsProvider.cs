@@ -22,7 +22,7 @@ public class JobAvailableActionsProvider
 		JobStatus status,
 		SecondaryJobStatus secondaryJobStatus)
 	{
-		return status == JobStatus.InProgress && secondaryJobStatus == SecondaryJobStatus.None;
+		return status == JobStatus.Started && secondaryJobStatus == SecondaryJobStatus.None;
 	}
 
 	private bool CanBeResumed(
@@ -36,7 +36,7 @@ public class JobAvailableActionsProvider
 		long? technologyStageId,
 		JobOperationRun? currentJobOperationRun)
 	{
-		if (status != JobStatus.InProgress)
+		if (status != JobStatus.Started)
 		{
 			return false;
 		}
@@ -89,7 +89,7 @@ public class JobAvailableActionsProvider
 		long? technologyStageId,
 		JobOperationRun? currentJobOperationRun)
 	{
-		if (status != JobStatus.InProgress)
+		if (status != JobStatus.Started)
 		{
 			return false;
 		}
@@ -125,7 +125,7 @@ public class JobAvailableActionsProvider
 		long? technologyStageId,
 		JobOperationRun? currentJobOperationRun)
 	{
-		if (status != JobStatus.InProgress)
+		if (status != JobStatus.Started)
 		{
 			return false;
 		}
@@ -154,7 +154,7 @@ public class JobAvailableActionsProvider
 		long? technologyStageId,
 		JobOperationRun? currentJobOperationRun)
 	{
-		if (status != JobStatus.InProgress)
+		if (status != JobStatus.Started)
 		{
 			return false;
 		}
@@ -188,7 +188,7 @@ public class JobAvailableActionsProvider
 	private bool CanBeCompleted(
 		JobStatus status)
 	{
-		if (status != JobStatus.InProgress)
+		if (status != JobStatus.Started)
 		{
 			return false;
 		}

@@ -35,12 +35,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// </summary>
         private bool CheckCanAddJobToPool(ProductionJob job)
         {
-            if (job.Status != JobStatus.InPrepare)
+            if (job.Status != JobStatus.New)
             {
                 return false;
             }
 
-            if (job.SecondaryStatus != SecondaryJobStatus.NoSecondary)
+            if (job.SecondaryStatus != SecondaryJobStatus.None)
             {
                 return false;
             }
@@ -297,7 +297,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             // This filter is wider than the one for adding: it also lists PreProduction jobs,
             // which CheckCanAddJobToPool will reject.
             var jobs = dbContext.Session.Query.All<ProductionJob>()
-                .Where(job => (job.Status == JobStatus.PreProduction || job.Status == JobStatus.InPrepare) && job.SecondaryStatus == SecondaryJobStatus.NoSecondary);
+                .Where(job => (job.Status == JobStatus.Scheduled || job.Status == JobStatus.New) && job.SecondaryStatus == SecondaryJobStatus.None);
 
             if (onlyOutsideOfAnyPool)
             {

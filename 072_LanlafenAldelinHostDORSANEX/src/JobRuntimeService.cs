@@ -40,7 +40,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           {
             var productionEventItemsToBeUpdated = Query
               .All<ProductionJob>()
-              .Where(x => x.Equipment.DriverIdentifier == e.DriverIdentifier && x.Status == JobStatus.InProgress && x.Equipment.UseMachineStatisticsOutput)
+              .Where(x => x.Equipment.DriverIdentifier == e.DriverIdentifier && x.Status == JobStatus.Started && x.Equipment.UseMachineStatisticsOutput)
               .Select(x => new 
               { 
                 Job = x, 
@@ -62,7 +62,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
 
               //Если джоба в производстве, считаем станкоциклы с момента последнего измерения до текущего и обновляем кол-во обработанных деталей и кол-во отборынх в джобе
-              if (job.SecondaryStatus == SecondaryJobStatus.OnProduction)
+              if (job.SecondaryStatus == SecondaryJobStatus.None)
               {
                 // The gain is clamped at zero, so a counter that drops (for example, after a
                 // reset) adds nothing but still becomes the new baseline. For example, a previous
@@ -77,7 +77,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                   this.jobNotificationService.Register(new JobUpdatedActionDto(job, this.currentUserProvider.GetCurrentUserSid(), this.timeProvider.Now));
                 }
               }
-              else if (job.SecondaryStatus == SecondaryJobStatus.Preparation 
+              else if (job.SecondaryStatus == SecondaryJobStatus.Paused 
                 && isChanged)
               {
                 //Если джоба в подготовке, обновляем только кол-во отборынх деталей в джобе 

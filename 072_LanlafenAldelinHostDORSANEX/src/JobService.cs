@@ -337,7 +337,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
             var otherStartedOnEquipment = dbContext.Session.Query.All<Job>()
                 .Where(x => x.Equipment == job.Equipment)
-                .Where(x => x.Status == JobStatus.Started && x.SecondaryStatus == SecondaryJobStatus.Running)
+                .Where(x => x.Status == JobStatus.Started && x.SecondaryStatus == SecondaryJobStatus.None)
                 .Where(x => x.Id != job.Id)
                 .Count();
             if(otherStartedOnEquipment > 0)
@@ -351,7 +351,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             }
             var otherStartedAndSuspendedOnEquipment = dbContext.Session.Query.All<Job>()
                 .Where(x => x.Equipment == job.Equipment)
-                .Where(x => x.Status == JobStatus.Started && x.SecondaryStatus == SecondaryJobStatus.Suspended)
+                .Where(x => x.Status == JobStatus.Started && x.SecondaryStatus == SecondaryJobStatus.Paused)
                 .Where(x => x.Id != job.Id)
                 .Count();
             if(otherStartedAndSuspendedOnEquipment > 0)
@@ -471,9 +471,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
         private void EnsureJobCanBeMoved(Job job)
         {
-            if (dorsanexSettings.OperatorCanMoveJobs.Value && job.Status == JobStatus.Planned)
+            if (dorsanexSettings.OperatorCanMoveJobs.Value && job.Status == JobStatus.Scheduled)
             {
-                if(job.SecondaryStatus == SecondaryJobStatus.Queued || job.SecondaryStatus == SecondaryJobStatus.Postponed)
+                if(job.SecondaryStatus == SecondaryJobStatus.None || job.SecondaryStatus == SecondaryJobStatus.Postponed)
                 {
                     return;
                 }
@@ -511,12 +511,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
             switch(job.SecondaryStatus)
             {
-                case SecondaryJobStatus.Running:
+                case SecondaryJobStatus.None:
                 {
                     InnerResume(job, timestamp, userSid);
                     break;
                 }
-                case SecondaryJobStatus.Suspended:
+                case SecondaryJobStatus.Paused:
                 {
                     GuardAnotherJobIsStartedAtSameEquipment(job);
                     InnerResume(job, timestamp, userSid);
@@ -641,7 +641,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 EnsureScheduleIntervalIsCorrect(serverTimestamp, start, end);
                 Schedule(job.Id, equipment.Value, start, end, timestamp, userSid);
             }
-            else if(job.Status == JobStatus.Planned)
+            else if(job.Status == JobStatus.Scheduled)
             {
                 Unschedule(job.Id, timestamp, userSid);
             }
@@ -1642,7 +1642,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                     equipmentIdList.Contains(
                         o.Equipment
                             .Id));
-            return q.Where(o => o.SecondaryStatus != SecondaryJobStatus.PostponedHiden) // exclude hidden postponed jobs
+            return q.Where(o => o.SecondaryStatus != SecondaryJobStatus.PostponedHidden) // exclude hidden postponed jobs
                 .Where(o =>
                     o.Status == JobStatus.Started ||
                     o.PlannedStart.HasValue &&
@@ -1776,11 +1776,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         {
             var jobs = InnerGet()
                 .Where(j => j.Equipment.Id == equipmentId)
-                .Where(x => x.Status == JobStatus.Planned)
+                .Where(x => x.Status == JobStatus.Scheduled)
                 .Where(x => x.PlannedStart.HasValue && x.PlannedStart > startDate && x.PlannedStart < endDate);
 
             var nextPlanned = jobs.Where(x => x.SecondaryStatus == SecondaryJobStatus.Postponed).OrderBy(x => x.PlannedStart).FirstOrDefault();
-            var nextUnordered = jobs.Where(x => x.SecondaryStatus == SecondaryJobStatus.Queued).OrderBy(x => x.PlannedStart).FirstOrDefault();
+            var nextUnordered = jobs.Where(x => x.SecondaryStatus == SecondaryJobStatus.None).OrderBy(x => x.PlannedStart).FirstOrDefault();
 
             var result = new List<long>();
             if(nextPlanned != null)
@@ -1926,12 +1926,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             var dbUser = userStore.GetUserBySid<DorsanexUser>(userSid, false);
             runPeriod?.Stop(timestamp, dbUser);
 
-            if(job.Status == JobStatus.Started && job.SecondaryStatus == SecondaryJobStatus.Running)
+            if(job.Status == JobStatus.Started && job.SecondaryStatus == SecondaryJobStatus.None)
             {
                 JobRunPeriod.CreateRunning(job, timestamp, dbUser);
             }
 
-            if(job.Status == JobStatus.Started && job.SecondaryStatus == SecondaryJobStatus.Suspended)
+            if(job.Status == JobStatus.Started && job.SecondaryStatus == SecondaryJobStatus.Paused)
             {
                 JobRunPeriod.CreateSuspended(job, timestamp, dbUser, suspendReason, suspendComment);
             }
@@ -1951,7 +1951,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 throw new InvalidOperationException();
             }
 
-            InnerChangeStatus(job, JobStatus.Planned, SecondaryJobStatus.Queued, timestamp, userSid);
+            InnerChangeStatus(job, JobStatus.Scheduled, SecondaryJobStatus.None, timestamp, userSid);
             job.PlannedStart = plannedStart;
             job.PlannedEnd = plannedStart + duration;
             job.Equipment = equipment;
@@ -1959,7 +1959,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
         private void InnerUnschedule(Job job, DateTimeOffset timestamp, string userSid)
         {
-            InnerChangeStatus(job, JobStatus.Created, SecondaryJobStatus.Queued, timestamp, userSid);
+            InnerChangeStatus(job, JobStatus.New, SecondaryJobStatus.None, timestamp, userSid);
             job.PlannedStart = null;
             job.PlannedEnd = null;
             job.Equipment = null;
@@ -1973,7 +1973,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 throw new InvalidOperationException($"Job Id={job.Id} is already started.");
             }
             userStore.TryGetUserBySid<DorsanexUser>(approverSid, out var approverUser);
-            InnerChangeStatus(job, JobStatus.Started, SecondaryJobStatus.Running, timestamp, userSid);
+            InnerChangeStatus(job, JobStatus.Started, SecondaryJobStatus.None, timestamp, userSid);
             job.ActualStart = timestamp;
             job.StartOperator = userStore.GetUserBySid<DorsanexUser>(userSid, false);
             job.UnorderedStartApprovedByUser = approverUser;
@@ -1993,7 +1993,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             InnerChangeStatus(
                 job,
                 JobStatus.Completed,
-                reschedule ? SecondaryJobStatus.Unordered : SecondaryJobStatus.Queued,
+                reschedule ? SecondaryJobStatus.Rescheduled : SecondaryJobStatus.None,
                 timestamp,
                 userSid);
             job.ActualEnd = timestamp;
@@ -2013,12 +2013,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
         private void InnerSuspend(Job job, DateTimeOffset timestamp, string userSid, OperationRunSuspendReason suspendReason, string suspendComment)
         {
-            InnerChangeStatus(job, JobStatus.Started, SecondaryJobStatus.Suspended, timestamp, userSid, suspendReason, suspendComment);
+            InnerChangeStatus(job, JobStatus.Started, SecondaryJobStatus.Paused, timestamp, userSid, suspendReason, suspendComment);
         }
 
         private void InnerResume(Job job, DateTimeOffset timestamp, string userSid)
         {
-            InnerChangeStatus(job, JobStatus.Started, SecondaryJobStatus.Running, timestamp, userSid);
+            InnerChangeStatus(job, JobStatus.Started, SecondaryJobStatus.None, timestamp, userSid);
         }
 
         private void InnerPostpone(Job job, DateTimeOffset timestamp, string userSid, OperationRunSuspendReason postponeReason, string postponeComment, string approverSid, DateTimeOffset? postponeTimestamp = default)
@@ -2029,7 +2029,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             }
             var dbUser = userStore.GetUserBySid<DorsanexUser>(userSid, false);
             userStore.TryGetUserBySid<DorsanexUser>(approverSid, out var approverUser);
-            InnerChangeStatus(job, JobStatus.Planned, SecondaryJobStatus.Postponed, timestamp, userSid);
+            InnerChangeStatus(job, JobStatus.Scheduled, SecondaryJobStatus.Postponed, timestamp, userSid);
             job.PosponeReason = postponeReason;
             job.PostponeComment = postponeComment;
             job.PostponedBy = dbUser;
@@ -2039,7 +2039,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
         private void InnerHidePostponed(Job job, DateTimeOffset timestamp, string userSid)
         {
-            InnerChangeStatus(job, JobStatus.Planned, SecondaryJobStatus.PostponedHiden, timestamp, userSid);
+            InnerChangeStatus(job, JobStatus.Scheduled, SecondaryJobStatus.PostponedHidden, timestamp, userSid);
         }
         #endregion
 

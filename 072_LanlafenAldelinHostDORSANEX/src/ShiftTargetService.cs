@@ -94,7 +94,7 @@ public class ShiftTargetService
                 ActualQuantity = x.Select(y => y.output.Quantity.Accepted + y.output.Quantity.Undefined).Sum(),
                 IsImported = x.Key.ExternalIdentifier != null,
                 JobsCount = x.Select(y => y.job).Count(y => y != null),
-                StartedJobsCount = x.Count(y => y.job.Status == JobStatus.InProgress),
+                StartedJobsCount = x.Count(y => y.job.Status == JobStatus.Started),
                 CompletedJobsCount = x.Count(y => y.job.Status == JobStatus.Completed),
             })
             .Select(x => new ShiftTargetGridItem

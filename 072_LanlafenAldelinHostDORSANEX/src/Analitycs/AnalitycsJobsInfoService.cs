@@ -16,14 +16,14 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Analitycs
         {
 
             var productionJobs1 = jobService.GetProduction()
-                .Where(j => j.Status == Lanlafen.DORSANEX.Host.Contracts.JobStatus.Start ||
-                    j.Status == Lanlafen.DORSANEX.Host.Contracts.JobStatus.Finish)
+                .Where(j => j.Status == Lanlafen.DORSANEX.Host.Contracts.JobStatus.Started ||
+                    j.Status == Lanlafen.DORSANEX.Host.Contracts.JobStatus.Completed)
                 .Where(j => j.ActualStart < endDate && (j.ActualEnd == null || j.ActualEnd > startDate));
 
             // Planned jobs that overlap the range. The Except is a second guard against a job
             // appearing both as planned and as actual.
             var productionJobs2 = jobService.GetProduction()
-                .Where(j => j.Status == Lanlafen.DORSANEX.Host.Contracts.JobStatus.Planned)
+                .Where(j => j.Status == Lanlafen.DORSANEX.Host.Contracts.JobStatus.Scheduled)
                 .Where(j => j.PlannedStart < endDate && j.PlannedEnd > startDate)
                 .Except(productionJobs1);
 
@@ -48,7 +48,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Analitycs
             // Run periods are kept without trimming to startDate or endDate, so they may extend
             // past the range.
             var actualJobInfos = jobRunInfos
-                .Where(x => x.state == Lanlafen.DORSANEX.Host.Contracts.RunPeriodStatus.Run)
+                .Where(x => x.state == Lanlafen.DORSANEX.Host.Contracts.RunPeriodStatus.Running)
                 .OrderBy(x => x.runPeriodStart)
                 .Select(x => new PeriodContext(
                         x.runPeriodStart,
@@ -61,7 +61,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Analitycs
             // job's stop periods are cut out of what is already collected and then added, so where
             // stop periods overlap, the later-started job wins.
             foreach (var gr in jobRunInfos
-                .Where(x => x.state == Lanlafen.DORSANEX.Host.Contracts.RunPeriodStatus.Stop)
+                .Where(x => x.state == Lanlafen.DORSANEX.Host.Contracts.RunPeriodStatus.Suspended)
                 .GroupBy(x => x.job)
                 .OrderBy(x => x.Key.ActualStart)
                 .ToDictionary(
@@ -200,8 +200,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Analitycs
                     return new EquipmentStateByStaffData
                     {
                         EquipmentId = ss.job.Equipment.Id,
-                        Start = ss.job.Status == Lanlafen.DORSANEX.Host.Contracts.JobStatus.Planned ? ss.job.PlannedStart.Value : ss.job.ActualStart.Value,
-                        End = ss.job.Status == Lanlafen.DORSANEX.Host.Contracts.JobStatus.Planned ? ss.job.PlannedEnd.Value : ss.job.ActualEnd ?? endAnchor,
+                        Start = ss.job.Status == Lanlafen.DORSANEX.Host.Contracts.JobStatus.Scheduled ? ss.job.PlannedStart.Value : ss.job.ActualStart.Value,
+                        End = ss.job.Status == Lanlafen.DORSANEX.Host.Contracts.JobStatus.Scheduled ? ss.job.PlannedEnd.Value : ss.job.ActualEnd ?? endAnchor,
                         ProductCode = ss.productCode,
                         ProductName = ss.productName,
                         ProductDescription = ss.productComment,

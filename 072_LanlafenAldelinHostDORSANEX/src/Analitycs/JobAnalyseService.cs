@@ -162,7 +162,7 @@ public class JobAnalyseService : IJobAnalyseService
         // Only successful run periods up to the snapshot are counted, so suspensions are left out.
         // A job that has not started gets null instead of 0.
         summary.ActualDuration = summary.ActualStart.HasValue 
-                                 ? RunDurationCalculator.GetRunDuration(runPeriodService.GetByJob(jobId), jobSnapshot, RunPeriodStatus.Successful).TotalMilliseconds 
+                                 ? RunDurationCalculator.GetRunDuration(runPeriodService.GetByJob(jobId), jobSnapshot, RunPeriodStatus.Running).TotalMilliseconds 
                                  : null;
 
         return summary;
@@ -333,7 +333,7 @@ public class JobAnalyseService : IJobAnalyseService
             // The run entity is fetched again for each row because its run periods are not part of
             // the projection. This costs one query per run.
             jobOperationRunPeriod.ActualDuration =
-                RunDurationCalculator.GetRunDuration(dbContext.Session.Query.Single<JobOperationRun>(jobOperationRunPeriod.Id).JobRunPeriods, snapshot, RunPeriodStatus.Successful).TotalMilliseconds;
+                RunDurationCalculator.GetRunDuration(dbContext.Session.Query.Single<JobOperationRun>(jobOperationRunPeriod.Id).JobRunPeriods, snapshot, RunPeriodStatus.Running).TotalMilliseconds;
 
             // Only NC-program operations get program details. When there is no planned version or
             // no control program, NcProgram stays null.

@@ -1,3 +1,4 @@
+using Lanlafen.DORSANEX.Host.Contracts;
 using DORSANEX.Core.DO.Context;
 using Lanlafen.Orm;
 
