@@ -14,9 +14,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// </summary>
 		public static readonly TimeSpan endOfInterval = TimeSpan.FromMicroseconds(-1);
 
-		public static DateTimeOffset Min(DateTimeOffset first, DateTimeOffset second) => first <= second ? first : second;
+		public static DateTimeOffset Min(this DateTimeOffset first, DateTimeOffset second) => first <= second ? first : second;
 
-		public static DateTimeOffset Max(DateTimeOffset first, DateTimeOffset second) => first >= second ? first : second;
+		public static DateTimeOffset Max(this DateTimeOffset first, DateTimeOffset second) => first >= second ? first : second;
 
 		public static DateTimeOffset StartOfMinute(this DateTimeOffset value) =>
 			new DateTimeOffset(value.Year, value.Month, value.Day, value.Hour, value.Minute, 0, value.Offset);
