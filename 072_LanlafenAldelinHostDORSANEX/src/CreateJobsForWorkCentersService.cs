@@ -1,6 +1,7 @@
 using System.Linq;
 using Lanlafen.DORSANEX.Host.Contracts;
 using DORSANEX.Core.Services;
+using Lanlafen.Orm;
 using Lanlafen.Orm.Linq;
 using Lanlafen.Aldelin.Host.DORSANEX.Planning;
 using DORSANEX.Core.DO;

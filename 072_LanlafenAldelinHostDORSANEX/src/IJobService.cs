@@ -147,6 +147,8 @@ public interface IJobService
 
     IQueryable<MaintenanceJob> GetMaintenance();
 
+    IQueryable<MaintenanceJob> GetMaintenance(long equipmentId);
+
     IQueryable<MaintenanceJob> GetMaintenance(long[] equipmentIdList);
 
     /// <summary>

@@ -1546,6 +1546,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             return InnerGetMaintenance();
         }
 
+        public IQueryable<MaintenanceJob> GetMaintenance(long equipmentId)
+        {
+            return InnerGetMaintenance().Where(x => x.Equipment.Id == equipmentId);
+        }
+
         public IQueryable<MaintenanceJob> GetMaintenance(long[] equipmentIdList)
         {
             return InnerGetMaintenance().Where(x => x.Equipment != null && equipmentIdList.Contains(x.Equipment.Id));
