@@ -35,7 +35,7 @@ public class ForemanShiftTag : KpiBasicValueSource
         return Query.All<ForemanShift>()
             .Where(r => r.WorkCenter.Id == workCenterId)
             .Where(r => r.Start <= end)
-            .Where(r => r.End is null || start < r.End.GetValueOrDefault())
+            .Where(r => r.End == null || start < r.End.GetValueOrDefault())
             .OrderBy(s => s.Start)
             .Select(r => new Interval<double>(r.Start, r.End, (double)r.Foreman.Id))
             .Cut(start, end)

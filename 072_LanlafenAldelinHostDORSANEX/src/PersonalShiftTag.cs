@@ -36,7 +36,7 @@ public class PersonalShiftTag : KpiBasicValueSource
         return Query.All<PersonalShift>()
             .Where(s => s.Equipment.Id == workCenterId)
             .Where(s => s.Start <= end)
-            .Where(s => s.End is null || start < s.End.GetValueOrDefault())
+            .Where(s => s.End == null || start < s.End.GetValueOrDefault())
             .OrderBy(s => s.Start)
             .Select(s => new Interval<double>(s.Start, s.End, (double)s.Employee.Id))
             .Cut(start, end)

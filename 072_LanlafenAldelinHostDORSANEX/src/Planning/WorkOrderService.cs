@@ -57,7 +57,7 @@ public class WorkOrderService : GridDtoRepository<WorkOrder, WorkOrderViewModel,
 		var previous = dbContext.Session.Query.All<WorkOrder>()
 			.Where(wo => wo.Id != workOrderId)
 			.Where(wo => wo.DependentWorkOrder == null)
-			.Where(wo => !dependencies.Contains(wo));
+			.Where(wo => !Enumerable.Contains(dependencies, wo));
 		return entityMapper.MapQuery(previous);
 	}
 
