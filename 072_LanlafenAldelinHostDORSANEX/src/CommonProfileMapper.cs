@@ -1,8 +1,15 @@
 using AutoMapper;
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {
-	public class CommonProfileMapper : Mapper, ICommonProfileMapper
+	public class CommonProfileMapper : ICommonProfileMapper
 	{
+		// AutoMapper's Mapper is sealed, so the mapper is held rather than derived from.
+		private readonly IMapper mapper;
+
+		public IConfigurationProvider ConfigurationProvider => mapper.ConfigurationProvider;
+
+		public TDestination Map<TDestination>(object source) => mapper.Map<TDestination>(source);
+
 		static IConfigurationProvider GetConfigurationProvider()
 		{
 			var provider = new MapperConfiguration(cfg =>
@@ -19,8 +26,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		}
 
 		public CommonProfileMapper()
-			: base(GetConfigurationProvider())
 		{
+			mapper = new Mapper(GetConfigurationProvider());
 		}
 	}
 }

@@ -61,7 +61,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         [HttpGet("extraFieldSchema")]
         public IEnumerable<ExtraFieldModel> GetExtraFieldSchema()
         {
-            return ExtraFieldSchemaHelper.GetExtraFieldSchema(extraFieldsService, ExtraFieldOwnerType.ControlProgramMetaTag);
+            return ExtraFieldSchemaHelper.GetExtraFieldSchema(extraFieldsService, ExtraFieldOwnerType.ControlProgramTag);
         }
 
         [HttpPost("grid")]

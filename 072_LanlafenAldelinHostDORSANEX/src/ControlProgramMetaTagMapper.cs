@@ -12,7 +12,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public class ControlProgramMetaTagMapper<TDto>: MapperWithExtraFields<ReferenceBookOfControlProgramTag, TDto>
         where TDto : class, IControlProgramMetaTagModel, IExtraFieldsModel, new()
     {
-        protected override ExtraFieldOwnerType OwnerType => ExtraFieldOwnerType.ControlProgramMetaTag;
+        protected override ExtraFieldOwnerType OwnerType => ExtraFieldOwnerType.ControlProgramTag;
 
         /// <summary>
         /// An expression, not a delegate, so the projection can be translated into the query.

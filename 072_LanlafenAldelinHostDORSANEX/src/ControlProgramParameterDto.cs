@@ -1,5 +1,7 @@
 using DORSANEX.Core.Contracts;
+using System.ComponentModel.DataAnnotations;
 using DORSANEX.Core.Mapping.Dto;
+using static DORSANEX.Core.Validation.ValidationMessages;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 

@@ -1,6 +1,6 @@
 using System;
 
-using DORSANEX.Adapter.Tests.CommandHandlers;
+using NcSubProgramEvent = DORSANEX.Adapter.Tests.CommandHandlers.NcSubProgramEvent;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

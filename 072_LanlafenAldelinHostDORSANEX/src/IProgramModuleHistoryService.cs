@@ -1,3 +1,4 @@
+using DORSANEX.Core.Grid;
 using Lanlafen.DORSANEX.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX

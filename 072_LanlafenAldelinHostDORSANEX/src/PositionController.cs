@@ -55,12 +55,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     }
 
     /// <summary>
-    /// Position extra fields use the schema stored for owner type LaborResource.
+    /// Position extra fields use the schema stored for owner type Position.
     /// </summary>
     [HttpGet("extraFieldSchema")]
     public IEnumerable<ExtraFieldModel> GetExtraFieldSchema()
     {
-      return ExtraFieldSchemaHelper.GetExtraFieldSchema(extraFieldsService, ExtraFieldOwnerType.LaborResource);
+      return ExtraFieldSchemaHelper.GetExtraFieldSchema(extraFieldsService, ExtraFieldOwnerType.Position);
     }
     
     /// <summary>

@@ -1,4 +1,4 @@
-using DORSANEX.Adapter.Tests.CommandHandlers;
+using NcSubProgramEvent = DORSANEX.Adapter.Tests.CommandHandlers.NcSubProgramEvent;
 using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.DORSANEX.FileManager;
 using Lanlafen.Orm;

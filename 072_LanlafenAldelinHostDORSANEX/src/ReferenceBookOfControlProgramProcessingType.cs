@@ -3,7 +3,6 @@ using Lanlafen.Orm;
 using Lanlafen.Orm.Validation;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.DORSANEX.Host.Localization;
-using UI_DataType = Lanlafen.DORSANEX.Host.Contracts.ControlPrograms.UI_DataType;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
@@ -25,7 +24,7 @@ public class ReferenceBookOfControlProgramProcessingType : ReferenceBookBase, IC
 
   [Title(Strings.title_name),
     Lanlafen.Aldelin.Host.Base.LocalizableField]
-  [NotNullOrEmpty]
+  [NotNullOrEmptyConstraint]
   public string Name {
     // Name reads and writes the current-language localization, so setting it changes only the
     // translation for that language.

@@ -4,7 +4,6 @@ using Lanlafen.Orm;
 using Lanlafen.Orm.Validation;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.DORSANEX.Host.Localization;
-using UI_DataType = Lanlafen.DORSANEX.Host.Contracts.ControlPrograms.UI_DataType;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
@@ -28,7 +27,7 @@ public class ReferenceBookOfControlProgramTag : ReferenceBookBase, ICanBeUndelet
 
   [Title(Strings.title_code)]
   [Field]
-  [NotNullOrEmpty]
+  [NotNullOrEmptyConstraint]
   public string Code {
     get => GetFieldValue<string>(nameof(Code));
     set => SetFieldValue(nameof(Code), value);

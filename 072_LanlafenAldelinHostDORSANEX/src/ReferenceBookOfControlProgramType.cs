@@ -2,7 +2,6 @@ using Lanlafen.Core;
 using Lanlafen.Orm;
 using Lanlafen.Orm.Validation;
 using Lanlafen.Aldelin.Host.Base;
-using UI_DataType = Lanlafen.DORSANEX.Host.Contracts.ControlPrograms.UI_DataType;
 using Lanlafen.DORSANEX.Host.Localization;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
@@ -25,7 +24,7 @@ public class ReferenceBookOfControlProgramType : ReferenceBookBase, ICanBeUndele
 
   [Title(Strings.title_name)]
   [Lanlafen.Aldelin.Host.Base.LocalizableField]
-  [NotNullOrEmpty]
+  [NotNullOrEmptyConstraint]
   public string Name {
     // Name comes from the current-language localization and can differ between languages for the
     // same type.

@@ -1,7 +1,6 @@
 using Lanlafen.Core;
 using Lanlafen.Orm;
 using Lanlafen.Orm.Validation;
-using UI_DataType = Lanlafen.DORSANEX.Host.Contracts.ControlPrograms.UI_DataType;
 using Lanlafen.DORSANEX.Host.Localization;
 using Lanlafen.Aldelin.Host.Base;
 
@@ -16,7 +15,7 @@ public class ReferenceBookOfDowntimeReasonType : ReferenceBookBase, ICanBeUndele
 {
   [Title(Strings.title_name)]
   [Lanlafen.Aldelin.Host.Base.LocalizableField]
-  [NotNullOrEmpty]
+  [NotNullOrEmptyConstraint]
   public string Name {
     get => Localizations.Current.Name;
     set => Localizations.Current.Name = value;

@@ -1,3 +1,4 @@
+using DORSANEX.Core.Contracts;
 using Lanlafen.DORSANEX.Host.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
