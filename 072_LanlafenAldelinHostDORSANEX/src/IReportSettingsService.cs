@@ -1,4 +1,5 @@
 using DORSANEX.Core.DO.Repository;
+using DORSANEX.Core.Grid;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {
