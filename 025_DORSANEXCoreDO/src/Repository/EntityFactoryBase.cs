@@ -34,7 +34,12 @@ namespace DORSANEX.Core.DO.Repository
             InternalUpdate(entity, dto, false);
         }
 
-        protected abstract TEntity ConstructEntity(TDto dto);
+        /// <summary>
+        /// Factories that only update existing entities (their Build is not used, or they override
+        /// it) leave this as it is: creating through them is not supported.
+        /// </summary>
+        protected virtual TEntity ConstructEntity(TDto dto) =>
+            throw new NotSupportedException($"{GetType().Name} does not create {typeof(TEntity).Name} entities.");
         protected virtual void Validate(TDto dto) { }
 
         protected abstract void InternalUpdate(TEntity entity, TDto dto, bool isCreation);
