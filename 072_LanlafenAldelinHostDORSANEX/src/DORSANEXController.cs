@@ -74,12 +74,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// <param name="uploadedFile">Загруженный файл конфигурации драйвера.</param>
         /// <param name="fileType">Тип файла конфигурации драйвера.</param>
         /// <returns>Содержимое файла настроек драйвера.</returns>
-        public static async Task<string> GetDriverConfiguration(DriverConfigurationInfo targetDriverConfiguration, DriverInfo driverInfo, DriverConfigurationType driverConfigurationType, string driverKnowledgeBaseName, ControllerUtils.UploadedFile uploadedFile, DriverKnowledgeBaseType fileType = DriverKnowledgeBaseType.Database)
+        public static async Task<string> GetDriverConfiguration(DriverConfigurationInfo targetDriverConfiguration, DriverInfo driverInfo, DriverConfigurationType driverConfigurationType, string driverKnowledgeBaseName, ControllerUtils.UploadedFile uploadedFile, DriverKnowledgeBaseType fileType = DriverKnowledgeBaseType.Undefined)
         {
             // An Upload request with no file returns an empty string, not null. Any other
             // configuration type also returns empty.
             var driverConfiguration = string.Empty;
-            if (driverConfigurationType == DriverConfigurationType.Upload)
+            if (driverConfigurationType == DriverConfigurationType.Downloaded)
             {
                 if (uploadedFile != null)
                 {
@@ -88,13 +88,13 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                     // A file is rendered as a template either when the caller says so or when it
                     // has a .tt extension (case-insensitive). Template rendering gets no extra
                     // parameters.
-                    if (fileType == DriverKnowledgeBaseType.TemplateFile || Path.GetExtension(fileName).ToLower() == ".tt")
+                    if (fileType == DriverKnowledgeBaseType.ConfigurationTemplate || Path.GetExtension(fileName).ToLower() == ".tt")
                     {
                         driverConfiguration = await DriverKnowledgeBaseService.GetConfigurationFromTemplateAsync(driverConfiguration, targetDriverConfiguration, driverInfo, System.Array.Empty<KeyValuePair<string, string>>());
                     }
                 }
             }
-            else if (driverConfigurationType == DriverConfigurationType.DriverKnowledgeBase)
+            else if (driverConfigurationType == DriverConfigurationType.Existing)
             {
                 driverConfiguration = await DriverKnowledgeBaseService.GetConfigurationAsync(driverKnowledgeBaseName, targetDriverConfiguration, driverInfo);
             }
@@ -110,7 +110,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             IDorsanexServerSettingsRestClient dorsanexServerSettingsRestClient, DorsanexServerEndpoint endpoint,
             System.Guid driverIdentifier, DriverConfigurationType driverConfigurationType,
             string driverKnowledgeBaseName, ControllerUtils.UploadedFile uploadedFile,
-            DriverKnowledgeBaseType fileType = DriverKnowledgeBaseType.Database, CancellationToken cancellationToken = default)
+            DriverKnowledgeBaseType fileType = DriverKnowledgeBaseType.Undefined, CancellationToken cancellationToken = default)
         {
             var targetDriverConfiguration = await dorsanexServerSettingsRestClient.GetDriverConfigurationAsync(endpoint, driverIdentifier, cancellationToken);
             var driverInfo = await dorsanexServerSettingsRestClient.GetDriverInfoAsync(endpoint, driverIdentifier, cancellationToken);
@@ -140,7 +140,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
             // The request form is read only for uploads. For knowledge base imports the file
             // argument stays null.
-            var uploadedFile = driverConfigurationType == DriverConfigurationType.Upload ? await ControllerUtils.GetUploadedFileAsync(Request) : null;
+            var uploadedFile = driverConfigurationType == DriverConfigurationType.Downloaded ? await ControllerUtils.GetUploadedFileAsync(Request) : null;
             var driverConfiguration = await GetDriverConfiguration(targetDriverConfiguration, driverInfo, driverConfigurationType,
                 driverKnowledgeBaseName,
                 uploadedFile,
@@ -168,7 +168,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             // deserializer gets null.
             var data = JsonConvert.DeserializeObject<ImportLogSettingsModel>((string)Request.Form["data"]);
             // As in the driver import, a file is read only for Upload.
-            var uploadedFile = data.DriverConfigurationType == DriverConfigurationType.Upload ? await ControllerUtils.GetUploadedFileAsync(Request) : null;
+            var uploadedFile = data.DriverConfigurationType == DriverConfigurationType.Downloaded ? await ControllerUtils.GetUploadedFileAsync(Request) : null;
             return await equipmentService.ImportLogSettingsAsync(data, uploadedFile);
         }
 
@@ -183,7 +183,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             DriverConfigurationType driverConfigurationType, DriverKnowledgeBaseType fileType,
             string driverKnowledgeBaseName, string moduleName, long equipmentId, long moduleId)
         {
-            var uploadedFile = driverConfigurationType == DriverConfigurationType.Upload ? await ControllerUtils.GetUploadedFileAsync(Request) : null;
+            var uploadedFile = driverConfigurationType == DriverConfigurationType.Downloaded ? await ControllerUtils.GetUploadedFileAsync(Request) : null;
             var endpoint = dorsanexServerEndpointProvider.GetById(serverId);
             var driverConfiguration =
                 await GetDriverConfiguration(dorsanexServerSettingsRestClient, endpoint, driverIdentifier, driverConfigurationType,

@@ -67,14 +67,14 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     {
       var driverKnowledgeBase = driverKnowledgeBases.Single(dkb => dkb.Name == driverKnowledgeBaseName);
       // Resources are decoded as UTF-8; a file in another encoding would be garbled here.
-      var configurationTemplate = Encoding.UTF8.GetString(GetResource(driverKnowledgeBase.ResourceName + (driverKnowledgeBase.Type == DriverKnowledgeBaseType.Template ? ".tt" : ".xml")));
+      var configurationTemplate = Encoding.UTF8.GetString(GetResource(driverKnowledgeBase.ResourceName + (driverKnowledgeBase.Type == DriverKnowledgeBaseType.ConfigurationTemplate ? ".tt" : ".xml")));
 
-      if (driverKnowledgeBase.Type == DriverKnowledgeBaseType.Raw)
+      if (driverKnowledgeBase.Type == DriverKnowledgeBaseType.Configuration)
       {
         // Raw configurations are returned as stored, without template processing or parameters.
         return configurationTemplate;
       }
-      if (driverKnowledgeBase.Type == DriverKnowledgeBaseType.Template)
+      if (driverKnowledgeBase.Type == DriverKnowledgeBaseType.ConfigurationTemplate)
       {
         return await GetConfigurationFromTemplateAsync(configurationTemplate, driverConfigurationInfo, driverInfo, driverKnowledgeBase.Parameters);
       }
@@ -123,144 +123,144 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         "Series0i\\C",
         "Series0i\\D",
         "Series0i\\F"
-      }, DriverKnowledgeBaseType.Template),
+      }, DriverKnowledgeBaseType.ConfigurationTemplate),
       new DriverKnowledgeBase("Haas Mnet", "Haas_Mnet_ConfigTemplate", new string[]
       {
         "Haas\\Mnet"
-      }, DriverKnowledgeBaseType.Template),
+      }, DriverKnowledgeBaseType.ConfigurationTemplate),
       new DriverKnowledgeBase("Haas Serial", "Haas_Serial_ConfigTemplate", new string[]
       {
         "Haas\\Serial"
-      }, DriverKnowledgeBaseType.Template),
+      }, DriverKnowledgeBaseType.ConfigurationTemplate),
       new DriverKnowledgeBase("Haas NextGeneration", "Haas_NextGeneration_ConfigTemplate", new string[]
       {
         "Haas\\NextGeneration"
-      }, DriverKnowledgeBaseType.Template),
+      }, DriverKnowledgeBaseType.ConfigurationTemplate),
       new DriverKnowledgeBase("Okuma Mill", "OkumaMill", new string[]
       {
         "Okuma"
-      }, DriverKnowledgeBaseType.Template),
+      }, DriverKnowledgeBaseType.ConfigurationTemplate),
       new DriverKnowledgeBase("Okuma", "Okuma_Dock", new string[]
       {
         "OkumaDock"
-      }, DriverKnowledgeBaseType.Template),
+      }, DriverKnowledgeBaseType.ConfigurationTemplate),
       new DriverKnowledgeBase("Virtual", "VirtualDriverConfig", new string[]
       {
         "Virtual"
-      }, DriverKnowledgeBaseType.Template),
+      }, DriverKnowledgeBaseType.ConfigurationTemplate),
       new DriverKnowledgeBase("Delem", "Delem", new string[]
       {
         "OPCUA\\Delem"
-      }, DriverKnowledgeBaseType.Template),
+      }, DriverKnowledgeBaseType.ConfigurationTemplate),
       new DriverKnowledgeBase("Heidenhain Default", "Heidenhain", new string[]
       {
         "OPCUA\\Heidenhain"
-      }, DriverKnowledgeBaseType.Template),
+      }, DriverKnowledgeBaseType.ConfigurationTemplate),
       new DriverKnowledgeBase("Heidenhain Tool", "Heidenhain", new string[]
       {
         "OPCUA\\Heidenhain"
-      }, DriverKnowledgeBaseType.Template, new KeyValuePair<string, string>("configName", "Magazine")),
+      }, DriverKnowledgeBaseType.ConfigurationTemplate, new KeyValuePair<string, string>("configName", "Magazine")),
       new DriverKnowledgeBase("Heidenhain TNC640", "Heidenhain_TNC640", new string[]
       {
         "OPCUA\\Heidenhain"
-      }, DriverKnowledgeBaseType.Template),
+      }, DriverKnowledgeBaseType.ConfigurationTemplate),
       new DriverKnowledgeBase("Syntec", "Syntec", new string[]
       {
         "OPCUA\\Syntec"
-      }, DriverKnowledgeBaseType.Template),
+      }, DriverKnowledgeBaseType.ConfigurationTemplate),
       new DriverKnowledgeBase("WeldWeb", "WeldWeb", new string[]
       {
         "OPCUA\\WeldWeb"
-      }, DriverKnowledgeBaseType.Template),
+      }, DriverKnowledgeBaseType.ConfigurationTemplate),
       new DriverKnowledgeBase("Picanol", "Picanol", new string[]
       {
         "OPCUA\\Picanol"
-      }, DriverKnowledgeBaseType.Raw),
+      }, DriverKnowledgeBaseType.Configuration),
       new DriverKnowledgeBase("Mazak Smooth", "MazakSmooth", new string[]
       {
         "OPCUA\\MazakSmooth"
-      }, DriverKnowledgeBaseType.Template),
+      }, DriverKnowledgeBaseType.ConfigurationTemplate),
       new DriverKnowledgeBase("Balt System OPCUA", "BaltSystemOpcUA", new string[]
       {
         "OPCUA\\BaltSystem"
-      }, DriverKnowledgeBaseType.Template),
+      }, DriverKnowledgeBaseType.ConfigurationTemplate),
       new DriverKnowledgeBase("Fanuc OPCUA", "FanucOpcUA", new string[]
       {
         "OPCUA\\Fanuc"
-      }, DriverKnowledgeBaseType.Template),
+      }, DriverKnowledgeBaseType.ConfigurationTemplate),
       new DriverKnowledgeBase("NUM", "NUM", new string[]
       {
         "OPCUA\\NUM"
-      }, DriverKnowledgeBaseType.Template),
+      }, DriverKnowledgeBaseType.ConfigurationTemplate),
       new DriverKnowledgeBase("Sinumerik Default", "Sinumerik", new string[]
       {
         "OPCUA\\SINUMERIK", "Siemens\\OperateSL7"
-      }, DriverKnowledgeBaseType.Template),
+      }, DriverKnowledgeBaseType.ConfigurationTemplate),
       new DriverKnowledgeBase("Sinumerik Default + Axis Position", "Sinumerik", new string[]
       {
         "OPCUA\\SINUMERIK", "Siemens\\OperateSL7"
-      }, DriverKnowledgeBaseType.Template, new KeyValuePair<string, string>("configName", "AxisPosition")),
+      }, DriverKnowledgeBaseType.ConfigurationTemplate, new KeyValuePair<string, string>("configName", "AxisPosition")),
       new DriverKnowledgeBase("Sinumerik Tool", "Sinumerik", new string[]
       {
         "OPCUA\\SINUMERIK", "Siemens\\OperateSL7"
-      }, DriverKnowledgeBaseType.Template, new KeyValuePair<string, string>("configName", "Magazine")),
+      }, DriverKnowledgeBaseType.ConfigurationTemplate, new KeyValuePair<string, string>("configName", "Magazine")),
       new DriverKnowledgeBase("Sinumerik Tool + Axis Position", "Sinumerik", new string[]
       {
         "OPCUA\\SINUMERIK", "Siemens\\OperateSL7"
-      }, DriverKnowledgeBaseType.Template, new KeyValuePair<string, string>("configName", "MagazineAxisPosition")),
+      }, DriverKnowledgeBaseType.ConfigurationTemplate, new KeyValuePair<string, string>("configName", "MagazineAxisPosition")),
       new DriverKnowledgeBase("Sinumerik Laser L3030", "Sinumerik", new string[]
       {
         "OPCUA\\SINUMERIK", "Siemens\\OperateSL7"
-      }, DriverKnowledgeBaseType.Template, new KeyValuePair<string, string>("configName", "L3030")),
+      }, DriverKnowledgeBaseType.ConfigurationTemplate, new KeyValuePair<string, string>("configName", "L3030")),
       new DriverKnowledgeBase("AccessMyMachine Default", "AccessMyMachine", new string[]
       {
         "OPCUA\\AccessMyMachine"
-      }, DriverKnowledgeBaseType.Template),
+      }, DriverKnowledgeBaseType.ConfigurationTemplate),
       new DriverKnowledgeBase("AccessMyMachine Default + Axis Position", "AccessMyMachine", new string[]
       {
         "OPCUA\\AccessMyMachine"
-      }, DriverKnowledgeBaseType.Template, new KeyValuePair<string, string>("configName", "AxisPosition")),
+      }, DriverKnowledgeBaseType.ConfigurationTemplate, new KeyValuePair<string, string>("configName", "AxisPosition")),
       new DriverKnowledgeBase("AccessMyMachine Tool", "AccessMyMachine", new string[]
       {
         "OPCUA\\AccessMyMachine"
-      }, DriverKnowledgeBaseType.Template, new KeyValuePair<string, string>("configName", "Magazine")),
+      }, DriverKnowledgeBaseType.ConfigurationTemplate, new KeyValuePair<string, string>("configName", "Magazine")),
       new DriverKnowledgeBase("AccessMyMachine Tool + Axis Position", "AccessMyMachine", new string[]
       {
         "OPCUA\\AccessMyMachine"
-      }, DriverKnowledgeBaseType.Template, new KeyValuePair<string, string>("configName", "MagazineAxisPosition")),
+      }, DriverKnowledgeBaseType.ConfigurationTemplate, new KeyValuePair<string, string>("configName", "MagazineAxisPosition")),
       new DriverKnowledgeBase("Dornier FT", "DornierFT", new string[]
       {
         "Dornier"
-      }, DriverKnowledgeBaseType.Template),
+      }, DriverKnowledgeBaseType.ConfigurationTemplate),
       new DriverKnowledgeBase("Dornier AT", "DornierAT", new string[]
       {
         "Dornier"
-      }, DriverKnowledgeBaseType.Template),
+      }, DriverKnowledgeBaseType.ConfigurationTemplate),
       new DriverKnowledgeBase("Mitsubishi", "Mitsubishi_M700_M800", new string[]
       {
         "Mitsubishi_M700_M800"
-      }, DriverKnowledgeBaseType.Template),
+      }, DriverKnowledgeBaseType.ConfigurationTemplate),
       new DriverKnowledgeBase("Citizen (Mitsubishi controller)", "Citizen_Mitsubishi", new string[]
       {
         "Citizen_Mitsubishi"
-      }, DriverKnowledgeBaseType.Template),
+      }, DriverKnowledgeBaseType.ConfigurationTemplate),
       new DriverKnowledgeBase("Ifm VSE", "Ifm Object Level", new string[]
       {
         "Ifm VSE"
-      }, DriverKnowledgeBaseType.Template),
+      }, DriverKnowledgeBaseType.ConfigurationTemplate),
       new DriverKnowledgeBase("Ifm VSE ex", "Ifm Object Level", new string[]
       {
         "Ifm VSE"
-      }, DriverKnowledgeBaseType.Template, new KeyValuePair<string, string>("configName", "ex")),
+      }, DriverKnowledgeBaseType.ConfigurationTemplate, new KeyValuePair<string, string>("configName", "ex")),
       new DriverKnowledgeBase("MayerAndCie", "MayerAndCie", new string[]
       {
         "MayerAndCie"
-      }, DriverKnowledgeBaseType.Template),
+      }, DriverKnowledgeBaseType.ConfigurationTemplate),
       new DriverKnowledgeBase("MTConnect", "MTConnectConfig", new string[]
       {
         "MtConnect"
-      }, DriverKnowledgeBaseType.Template),
-      new DriverKnowledgeBase("GSK", "GSK", new string[] { "OPCUA\\GSK" }, DriverKnowledgeBaseType.Template),
+      }, DriverKnowledgeBaseType.ConfigurationTemplate),
+      new DriverKnowledgeBase("GSK", "GSK", new string[] { "OPCUA\\GSK" }, DriverKnowledgeBaseType.ConfigurationTemplate),
     };
   }
 }

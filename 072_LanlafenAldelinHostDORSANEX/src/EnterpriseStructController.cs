@@ -642,8 +642,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         {
             var owner = dbContext.Session.Query.Single<ISettingEventStorageBase>(ownerId);
             var server = dbContext.Session.Query.Single<Server>(serverId);
-            var file = driverConfigurationType == DriverConfigurationType.File ? await ControllerUtils.GetUploadedFileAsync(Request, 0) : null;
-            var driverSettings = await DORSANEXController.GetDriverConfiguration(dorsanexServerSettingsRestClient, server.ToDorsanexServerEndpoint(), driverIdentifier, driverConfigurationType, driverKnowledgeBaseName, file, DriverKnowledgeBaseType.Default);
+            var file = driverConfigurationType == DriverConfigurationType.Downloaded ? await ControllerUtils.GetUploadedFileAsync(Request, 0) : null;
+            var driverSettings = await DORSANEXController.GetDriverConfiguration(dorsanexServerSettingsRestClient, server.ToDorsanexServerEndpoint(), driverIdentifier, driverConfigurationType, driverKnowledgeBaseName, file, DriverKnowledgeBaseType.Undefined);
             equipmentService.UpdateWithLogSettings(owner, server, driverIdentifier, driverSettings);
             return owner.GetName();
         }

@@ -21,7 +21,7 @@ public interface IExtraFieldsService
     /// Batch form: each tuple pairs a domain entity with the DTO whose extra field values are
     /// copied into it.
     /// </summary>
-    void FillDomainExtraFieldValues<TDomain, TDto>(IEnumerable<(TDomain, TDto)> arg)
+    void FillDomainExtraFieldValues<TDomain, TDto>(IEnumerable<(TDomain domain, TDto dto)> arg)
         where TDomain : Entity
         where TDto : IExtraFieldOwner;
 
@@ -31,7 +31,7 @@ public interface IExtraFieldsService
     /// Each definition is returned with its value Type, so callers can convert values before they
     /// are stored.
     /// </summary>
-    IEnumerable<(ExtraFieldDto, Type)> GetByOwnerFromDomain(ExtraFieldOwnerType owner);
+    IEnumerable<(ExtraFieldDto dto, Type type)> GetByOwnerFromDomain(ExtraFieldOwnerType owner);
 
     /// <summary>
     /// Returns false rather than throwing when the value cannot be set; valueType defaults to null

@@ -1,3 +1,5 @@
+using DORSANEX.Core.Grid;
+
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {
   /// <summary>

@@ -1,9 +1,11 @@
+using DORSANEX.Core.Contracts;
+
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {
     /// <summary>
     /// Read model of a microservice setting, without its routes.
     /// </summary>
-    public class MicroserviceSettingBaseViewModel : IMicroserviceSettingModel
+    public class MicroserviceSettingBaseViewModel : IMicroserviceSettingModel, IIdContainer
     {
         public long Id { get; set; }
 

@@ -327,7 +327,7 @@ public sealed partial class OperatorServer : IDisposable
     });
   }
 
-  private void ChangeCurrentProgram(Guid subscriptionId, EventInfo eventInfo)
+  private void ChangeCurrentProgram(Guid subscriptionId, Lanlafen.DORSANEX.EventManager.EventInfo eventInfo)
   {
     // Events from drivers not mapped to this operator's equipment are ignored.
     if (equipmentIdsByDriverItentifier.TryGetValue(eventInfo.DriverIdentifier, out var equipmentId))

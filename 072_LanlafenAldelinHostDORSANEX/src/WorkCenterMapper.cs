@@ -5,7 +5,7 @@ using Lanlafen.DORSANEX.Host.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {
-  public class WorkCenterMapper<TDto> : MapperBase<Equipment, TDto> where TDto : IdNameModel, new()
+  public class WorkCenterMapper<TDto> : MapperBase<Equipment, TDto> where TDto : Lanlafen.DORSANEX.Host.Contracts.IdNameModel, new()
   {
     protected override Expression<Func<Equipment, TDto>> MapExpression
     {
