@@ -11,4 +11,9 @@ public enum JobStatus
     Scheduled,
     Started,
     Completed,
+    Ready,
+    InProgress,
+    Closed,
+    Draft,
+    ReadyForProduction,
 }

@@ -9,4 +9,5 @@ public enum MaintenancePeriodMode
 {
     Automatic = 1,
     Manual,
+    RunOnce,
 }

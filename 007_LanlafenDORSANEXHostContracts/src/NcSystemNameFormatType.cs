@@ -8,4 +8,8 @@ public enum NcSystemNameFormatType
     None = 0,
     FanucNcNameFormat = 1,
     FanucNcNameInScopeFormat = 2,
+    DoNotParse,
+    FieldOnly,
+    WellItemSequence,
+    WithoutLeadingZeros,
 }

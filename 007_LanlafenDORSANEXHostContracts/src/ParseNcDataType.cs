@@ -21,4 +21,15 @@ public enum ParseNcDataType
     /// Парсинг по метатегу
     /// </summary>
     FromMetatag = 2,
+
+    Text,
+    Content,
+    CustomTag,
+    ExecutingOnly,
+    Heidenhain,
+    Ignore,
+    OPCUA,
+    OSAI,
+    ProductVersion,
+    SinumerikRead,
 }

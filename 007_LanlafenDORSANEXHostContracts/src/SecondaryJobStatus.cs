@@ -29,5 +29,8 @@ public enum SecondaryJobStatus
     /// <summary>
     /// Скрыт по причине отложенного статуса
     /// </summary>
-    PostponedHidden
+    PostponedHidden,
+    NC,
+    Accepted,
+    Approved
 }

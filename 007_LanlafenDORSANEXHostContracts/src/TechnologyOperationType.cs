@@ -24,4 +24,25 @@ public enum TechnologyOperationType
 
     [EnumMember]
     Final = 4,
+
+    [EnumMember]
+    NCProgram = 5,
+
+    [EnumMember]
+    Text = 6,
+
+    [EnumMember]
+    DataInputTechnologyOperation = 7,
+
+    [EnumMember]
+    QualityControl = 8,
+
+    [EnumMember]
+    Movement = 9,
+
+    [EnumMember]
+    LeafCycle = 10,
+
+    [EnumMember]
+    AssemblingCycle = 11,
 }

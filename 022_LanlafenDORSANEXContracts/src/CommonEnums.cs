@@ -395,7 +395,17 @@ public enum DriverDeviceClass
     /// <summary>
     /// Single place within a magazine.
     /// </summary>
-    MagazinePlace
+    MagazinePlace,
+
+    Machine,
+
+    Tool,
+
+    Device,
+
+    Controller,
+
+    Alarm
 }
 
 /// <summary>

@@ -13,5 +13,7 @@ public enum MachineMessageType
 
   Warning,
 
-  Info
+  Info,
+
+  Alarm
 }
