@@ -117,6 +117,60 @@ namespace Lanlafen.Aldelin.Host.Localization
             public const string title_text = "title_text";
 
             public const string title_totalNumberOfMachinedParts = "title_totalNumberOfMachinedParts";
+
+            public const string title_behaviour = "title_behaviour";
+
+            public const string title_channel = "title_channel";
+
+            public const string title_comment = "title_comment";
+
+            public const string title_department = "title_department";
+
+            public const string title_description = "title_description";
+
+            public const string title_duration = "title_duration";
+
+            public const string title_equipment = "title_equipment";
+
+            public const string title_group = "title_group";
+
+            public const string title_mediaFiles = "title_mediaFiles";
+
+            public const string title_name = "title_name";
+
+            public const string title_operations = "title_operations";
+
+            public const string title_orderNumber = "title_orderNumber";
+
+            public const string title_processingType = "title_processingType";
+
+            public const string title_programType = "title_programType";
+
+            public const string title_referenceBookOfControlProgramProcessingType = "title_referenceBookOfControlProgramProcessingType";
+
+            public const string title_referenceBookOfControlProgramTag = "title_referenceBookOfControlProgramTag";
+
+            public const string title_referenceBookOfControlProgramType = "title_referenceBookOfControlProgramType";
+
+            public const string title_referenceBookOfControlPrograms = "title_referenceBookOfControlPrograms";
+
+            public const string title_referenceBookOfDowntimeReasonType = "title_referenceBookOfDowntimeReasonType";
+
+            public const string title_stage = "title_stage";
+
+            public const string title_stageEquipments = "title_stageEquipments";
+
+            public const string title_technology = "title_technology";
+
+            public const string title_technologyOperation = "title_technologyOperation";
+
+            public const string title_technologyStage = "title_technologyStage";
+
+            public const string title_technologyStageEquipment = "title_technologyStageEquipment";
+
+            public const string title_type = "title_type";
+
+            public const string title_versions = "title_versions";
         }
     }
 }
