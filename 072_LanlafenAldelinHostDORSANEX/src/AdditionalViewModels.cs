@@ -223,7 +223,7 @@ public class VibrationTreeBuilder : TreeBuilder
     {
         // Only modules whose root device is a vibration controller are kept. A module without a
         // RootDevice throws NullReferenceException.
-        return equipment.EquipmentModules.Where(m => m.RootDevice.Class == DeviceClassEnumType.VibrationController).Select(m => Build(m)).ToList();
+        return equipment.EquipmentModules.Where(m => m.RootDevice.Class == Lanlafen.DORSANEX.Contracts.DriverDeviceClass.VibrationController).Select(m => Build(m)).ToList();
     }
 
     public override TreeItem Build(IEquipmentModuleBase module)

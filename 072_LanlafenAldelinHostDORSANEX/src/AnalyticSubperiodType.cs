@@ -13,6 +13,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         Minute = 4,
         Quarter = 5,
         FifteenMinutes = 6,
-        FiveMinutes = 7
+        FiveMinutes = 7,
+        Default = 8
     }
 }

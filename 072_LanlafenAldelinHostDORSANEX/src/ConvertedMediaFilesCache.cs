@@ -54,9 +54,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       var newPath = Path.Combine(Path.GetDirectoryName(path), newName);
       if (!fileSystem.FileExists(newPath))
       {
-        using var fileStream = File.OpenRead(path);
+        using var fileStream = System.IO.File.OpenRead(path);
         var (newStream, _) = mediaConverter.Convert(fileStream, "image/tiff", page);
-        using (var newFileStream = File.OpenWrite(newPath))
+        using (var newFileStream = System.IO.File.OpenWrite(newPath))
         {
           newStream.CopyTo(newFileStream);
         }

@@ -41,8 +41,8 @@ public sealed class DorsanexHostSigningKeyStore : IDorsanexHostSigningKeyStore
 
 	private async Task<DorsanexHostSigningKey> LoadOrCreateAsync(CancellationToken cancellationToken)
 	{
-		if (File.Exists(FilePath)) {
-			var existingKey = JsonSerializer.Deserialize<DorsanexHostSigningKey>(await File.ReadAllTextAsync(FilePath, cancellationToken));
+		if (System.IO.File.Exists(FilePath)) {
+			var existingKey = JsonSerializer.Deserialize<DorsanexHostSigningKey>(await System.IO.File.ReadAllTextAsync(FilePath, cancellationToken));
 			if (existingKey == null)
 				throw new InvalidDataException($"DORSANEX Host signing-key file '{FilePath}' is invalid.");
 			Validate(existingKey);
@@ -65,14 +65,14 @@ public sealed class DorsanexHostSigningKeyStore : IDorsanexHostSigningKeyStore
 		var temporaryPath = Path.Combine(directory, $".{Path.GetFileName(FilePath)}.{Guid.NewGuid():N}.tmp");
 
 		try {
-			await File.WriteAllTextAsync(temporaryPath, JsonSerializer.Serialize(key, SerializerOptions), cancellationToken);
+			await System.IO.File.WriteAllTextAsync(temporaryPath, JsonSerializer.Serialize(key, SerializerOptions), cancellationToken);
 			if (!OperatingSystem.IsWindows())
-				File.SetUnixFileMode(temporaryPath, UnixFileMode.UserRead | UnixFileMode.UserWrite);
-			File.Move(temporaryPath, FilePath, overwrite: true);
+				System.IO.File.SetUnixFileMode(temporaryPath, UnixFileMode.UserRead | UnixFileMode.UserWrite);
+			System.IO.File.Move(temporaryPath, FilePath, overwrite: true);
 		}
 		finally {
-			if (File.Exists(temporaryPath))
-				File.Delete(temporaryPath);
+			if (System.IO.File.Exists(temporaryPath))
+				System.IO.File.Delete(temporaryPath);
 		}
 	}
 

@@ -17,14 +17,14 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// Cached after the first read; taken from the assembly that declares the concrete handler
     /// type.
     /// </summary>
-    private Version _currentVersion;
+    private System.Version _currentVersion;
 
     /// <summary>
     /// A null OldVersion matches only a null old version, as IsUpgradeVersionEquals defines.
     /// </summary>
-    public virtual Version OldVersion => null;
+    public virtual System.Version OldVersion => null;
 
-    public virtual Version CurrentVersion
+    public virtual System.Version CurrentVersion
     {
       get
       {
@@ -48,7 +48,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// <param name="oldVersion"></param>
     /// <param name="newVersion"></param>
     /// <returns></returns>
-    public virtual bool CanUpgradeFrom(Version oldVersion, Version newVersion) =>
+    public virtual bool CanUpgradeFrom(System.Version oldVersion, System.Version newVersion) =>
         oldVersion.IsUpgradeVersionEquals(OldVersion) && newVersion.IsUpgradeVersionEquals(CurrentVersion);
 
     /// <summary>

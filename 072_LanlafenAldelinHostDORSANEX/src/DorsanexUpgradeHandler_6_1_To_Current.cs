@@ -8,7 +8,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// </summary>
     public class DorsanexUpgradeHandler_6_1_To_Current : DorsanexUpgradeHandler
     {
-        public override Version OldVersion => new Version(6, 1, 0, 0);
+        public override System.Version OldVersion => new System.Version(6, 1, 0, 0);
 
         /// <summary>
         /// Each listed extension adds its own hints and data steps to the upgrade.

@@ -8,7 +8,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public class DorsanexUpgradeHandler_6_2_To_Current : DorsanexUpgradeHandler
     {
         /// <inheritdoc/>
-        public override Version OldVersion => new Version(6, 2);
+        public override System.Version OldVersion => new System.Version(6, 2);
 
         /// <inheritdoc/>
         public override Type[] Extensions => new Type[]

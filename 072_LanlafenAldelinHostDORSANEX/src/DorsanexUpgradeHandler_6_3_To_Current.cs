@@ -9,7 +9,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public class DorsanexUpgradeHandler_6_3_To_Current : DorsanexUpgradeHandler
     {
         /// <inheritdoc/>
-        public override Version OldVersion => new Version(6, 3);
+        public override System.Version OldVersion => new System.Version(6, 3);
 
         /// <inheritdoc/>
         public override Type[] Extensions => new Type[]

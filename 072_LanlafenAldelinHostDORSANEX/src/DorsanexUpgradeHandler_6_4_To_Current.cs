@@ -10,7 +10,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 /// </summary>
 public class DorsanexUpgradeHandler_6_4_To_Current : DorsanexUpgradeHandler
 {
-    public override Version OldVersion => new Version(6, 4);
+    public override System.Version OldVersion => new System.Version(6, 4);
 
     public override Type[] Extensions =>
         new Type[]

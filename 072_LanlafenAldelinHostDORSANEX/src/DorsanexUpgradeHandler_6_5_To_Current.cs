@@ -22,7 +22,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 /// </summary>
 public class DorsanexUpgradeHandler_6_5_To_Current : DorsanexUpgradeHandler
 {
-  public override Version OldVersion => new Version(6, 5);
+  public override System.Version OldVersion => new System.Version(6, 5);
   /// <summary>
   /// Extension handlers run as part of this upgrade. Adding one here includes it in the 6.5 upgrade
   /// path.

@@ -8,7 +8,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 /// </summary>
 public class DorsanexUpgradeHandler_6_6_To_Current : DorsanexUpgradeHandler
 {
-	public override Version OldVersion => new(6, 6);
+	public override System.Version OldVersion => new(6, 6);
 
 	public override Type[] Extensions =>
 	[

@@ -14,7 +14,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 /// </summary>
 public class DorsanexUpgradeHandler_6_7_To_Current : DorsanexUpgradeHandler
 {
-  public override Version OldVersion { get; } = new(6, 7);
+  public override System.Version OldVersion { get; } = new(6, 7);
 
   public override Type[] Extensions { get; } = [typeof(DowntimeReasonAddEquipmentUpgradeHandler), typeof(RemoveCycleAnalyzeReferenceBookUpgradeHandler)];
 }

@@ -8,7 +8,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
   /// </summary>
   public class DorsanexUpgradeHandler_6_8_To_Current : DorsanexUpgradeHandler
   {
-    public override Version OldVersion => new Version(6, 8);
+    public override System.Version OldVersion => new System.Version(6, 8);
 
     public override Type[] Extensions => new[]
     {

@@ -5,7 +5,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 {
   public class DorsanexUpgradeHandler_6_9_To_Current :DorsanexUpgradeHandler
   {
-    public override Version OldVersion => new Version(6, 9);
+    public override System.Version OldVersion => new System.Version(6, 9);
     /// <summary>
     /// These extensions are applied when upgrading from schema version 6.9; each one checks for
     /// itself whether its change is still needed.

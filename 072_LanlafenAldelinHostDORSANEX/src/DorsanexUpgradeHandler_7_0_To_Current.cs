@@ -8,7 +8,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 /// </summary>
 public class DorsanexUpgradeHandler_7_0_To_Current : DorsanexUpgradeHandler
 {
-    public override Version OldVersion => new Version(7, 0);
+    public override System.Version OldVersion => new System.Version(7, 0);
     /// <summary>
     /// Both extension handlers run as part of this upgrade step.
     /// </summary>

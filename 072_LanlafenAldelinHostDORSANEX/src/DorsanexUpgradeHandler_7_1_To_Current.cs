@@ -14,7 +14,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// <summary>
     /// Matches any stored 7.1.x version.
     /// </summary>
-    public override Version OldVersion => new Version(7, 1);
+    public override System.Version OldVersion => new System.Version(7, 1);
 
     /// <summary>
     /// Extensions run in this order after the handler's own steps in each stage.

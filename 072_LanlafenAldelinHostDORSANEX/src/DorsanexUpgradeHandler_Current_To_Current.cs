@@ -13,7 +13,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// Selects this handler when the stored version has the same major and minor as the running
     /// assembly.
     /// </summary>
-    public override Version OldVersion => CurrentVersion;
+    public override System.Version OldVersion => CurrentVersion;
 
     public override Type[] Extensions => Array.Empty<Type>();
   }

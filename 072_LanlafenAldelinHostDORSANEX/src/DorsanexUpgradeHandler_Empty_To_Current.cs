@@ -8,7 +8,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// <summary>
     /// Version 0.0 stands for an empty database, which receives predefined data.
     /// </summary>
-    public override Version OldVersion => new Version(0, 0);
+    public override System.Version OldVersion => new System.Version(0, 0);
 
     public override Type[] Extensions => new[] {
       typeof(PredefinedDataUpgradeHandler),

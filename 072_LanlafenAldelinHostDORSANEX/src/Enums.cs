@@ -249,6 +249,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         Main,
         Version,
         Versions,
+        ControlProgram,
+        Subprogram,
     }
 
     /// <summary>

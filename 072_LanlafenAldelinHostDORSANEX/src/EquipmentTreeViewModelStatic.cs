@@ -64,8 +64,8 @@ public class EquipmentTreeViewModelStatic : EquipmentTreeViewModel
     if (treeViewEquipmentInclusion.HasFlag(TreeViewItemsInclusion.MagazinesAndPlaces)) {
       // The left join keeps magazines that have no places; such magazines get a null place, which
       // is filtered out below, so they appear with an empty list.
-      var magazines = equipment.GetDevices(DriverDeviceClass.DD_Magazine)
-        .LeftJoin(equipment.GetDevices(DriverDeviceClass.DD_MagazinePlace),
+      var magazines = equipment.GetDevices(DriverDeviceClass.Magazine)
+        .LeftJoin(equipment.GetDevices(DriverDeviceClass.MagazinePlace),
           x => x,
           y => y.OwnerDevice,
           (x, y) => new {magazine = x, place = y})

@@ -25,7 +25,7 @@ public static class EventInfoRecordTypeHelper
             nameof(MessageLoggingEventModel) => typeof(MessageLoggingEventModel),
             nameof(PercentageProductiveTimeProcessingProgramRecordModel) => typeof(PercentageProductiveTimeProcessingProgramRecordModel),
             nameof(DownloadProgramRecordModel) => typeof(DownloadProgramRecordModel),
-            nameof(Lanlafen.DORSANEX.Host.IndicatorValidation.IndicatorValidationEventInfo) => typeof(Lanlafen.DORSANEX.Host.IndicatorValidation.IndicatorValidationEventInfo),
+            nameof(IndicatorValidationEventInfo) => typeof(IndicatorValidationEventInfo),
             nameof(DonwtimeReasonForSignal) => typeof(DonwtimeReasonForSignal),
             nameof(WorkCenterScheduleStateChanged) => typeof(WorkCenterScheduleStateChanged),
             nameof(MaintenanceForSignal) => typeof(MaintenanceForSignal),

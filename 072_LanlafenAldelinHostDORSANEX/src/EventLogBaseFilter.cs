@@ -28,6 +28,52 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         public StateCoverType[] ShowJobTypes { get; set; }
 
         /// <summary>
+        /// The period start in the server's local time.
+        /// </summary>
+        public DateTimeOffset DateTimeFrom
+        {
+            get => DateTimeOffsetFrom.LocalDateTime;
+            set => DateTimeOffsetFrom = value;
+        }
+
+        /// <summary>
+        /// The period end in the server's local time.
+        /// </summary>
+        public DateTimeOffset DateTimeUntil
+        {
+            get => DateTimeOffsetUntil.LocalDateTime;
+            set => DateTimeOffsetUntil = value;
+        }
+
+        /// <summary>
+        /// Maximum number of rows; 0 means no limit.
+        /// </summary>
+        public int Count { get; set; }
+
+        public int[] SelectedTypes { get; set; }
+
+        public List<EventTypeFilter> SelectedEventTypes { get; set; }
+
+        public List<DowntimeCategory> DowntimeTypes { get; set; }
+
+        public bool ShowUnclassified { get; set; }
+
+        /// <summary>
+        /// Groups downtimes by category.
+        /// </summary>
+        public bool GroupBy { get; set; }
+
+        /// <summary>
+        /// Shows the production output.
+        /// </summary>
+        public bool ShowRelease { get; set; }
+
+        /// <summary>
+        /// Ids of the records (products) the data is limited to.
+        /// </summary>
+        public long[] RecordIds { get; set; }
+
+        /// <summary>
         /// Replaces DateTimeOffsetFrom and DateTimeOffsetUntil by the shift the period type names
         /// (current, previous or last selected shift) in the schedule common to the filtered work
         /// centers and departments. Other period types keep the dates as they came.

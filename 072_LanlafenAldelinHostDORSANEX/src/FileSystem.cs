@@ -55,7 +55,7 @@ public class FileSystem : IFileSystem
   {
     try
     {
-      File.Delete(sourceFileName);
+      System.IO.File.Delete(sourceFileName);
     }
     catch (Exception ex)
     {
@@ -83,7 +83,7 @@ public class FileSystem : IFileSystem
   /// <param name="encoding">Encoding of file content.</param>
   public void WriteAllText(string path, string content, Encoding encoding)
   {
-    File.WriteAllText(path, content, encoding);
+    System.IO.File.WriteAllText(path, content, encoding);
   }
 
   /// <summary>
@@ -105,11 +105,11 @@ public class FileSystem : IFileSystem
   public string ReadAllText(string path, Encoding encoding)
   {
     // A missing file gives a localized InvalidOperationException instead of FileNotFoundException.
-    if (!File.Exists(path))
+    if (!System.IO.File.Exists(path))
       throw new InvalidOperationException(localizer.Translate("cannotOpenFile0", path));
 
     // The whole file is decoded with the given encoding.
-    var fileContent = File.ReadAllBytes(path);
+    var fileContent = System.IO.File.ReadAllBytes(path);
     return encoding.GetString(fileContent);
   }
 
@@ -117,23 +117,23 @@ public class FileSystem : IFileSystem
   {
     // Copy then delete rather than move: Copy throws if the destination exists, and a failed
     // delete leaves both files.
-    File.Copy(sourceFileName, destFileName);
+    System.IO.File.Copy(sourceFileName, destFileName);
     DeleteFile(sourceFileName);
   }
 
   public byte[] ReadAllBytes(string path)
   {
-    return File.ReadAllBytes(path);
+    return System.IO.File.ReadAllBytes(path);
   }
 
   public void WriteAllBytes(string path, byte[] data)
   {
-    File.WriteAllBytes(path, data);
+    System.IO.File.WriteAllBytes(path, data);
   }
 
   public bool FileExists(string path)
   {
-    return File.Exists(path);
+    return System.IO.File.Exists(path);
   }
 
   public Stream GetStream(string path)

@@ -37,7 +37,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                             .ToArray();
     }
 
-    public bool CanUpgradeFrom(Version oldVersion, Version newVersion)
+    public bool CanUpgradeFrom(System.Version oldVersion, System.Version newVersion)
     {
       // Must be called before the other stages; until it is, CanUpgrade is false and every stage
       // does nothing.

@@ -16,5 +16,5 @@ public interface IAvailableToTheGroupStructuralUnit : IStructuralUnit
     /// <summary>
     /// Available to all users, whatever the groups.
     /// </summary>
-    bool AvailableToAll { get; }
+    bool AvailableToAll { get; set; }
 }

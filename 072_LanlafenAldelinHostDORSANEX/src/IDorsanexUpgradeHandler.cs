@@ -14,7 +14,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// <summary>
         /// Decides from the old and new versions whether this handler applies.
         /// </summary>
-        bool CanUpgradeFrom(Version oldVersion, Version newVersion);
+        bool CanUpgradeFrom(System.Version oldVersion, System.Version newVersion);
 
         void AddUpgradeHints(ISet<UpgradeHint> hints);
 

@@ -123,5 +123,15 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         protected Indicator()
         {
         }
+
+        protected Indicator(Session session, EntityState state)
+            : base(session, state)
+        {
+        }
+
+        protected Indicator(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+            : base(info, context)
+        {
+        }
     }
 }

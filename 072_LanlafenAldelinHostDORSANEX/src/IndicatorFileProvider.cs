@@ -113,10 +113,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 			{
 				timeStamp = timeStamp.AddHours(1);
 				var fPath = Path.Combine(GetRootFolder(), indicator.Id.ToString(), GetFolderName(timeStamp), GetFileName(timeStamp));
-				if (File.Exists(fPath))
+				if (System.IO.File.Exists(fPath))
 				{
 					var eventDate = timeStamp.Date;
-					using (var stream = File.Open(fPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+					using (var stream = System.IO.File.Open(fPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
 					{
 						indicatorValueType = (IndicatorValueType)stream.ReadByte();
 						FileIndicatorPerformanceCounters.ReadByteCount.IncrementBy(1);
@@ -728,13 +728,13 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 				this.indicatorValueType = indicatorValueType;
 				// Truncates to the start of the hour for IsSameHour checks.
 				this.date = eventDate.Date.AddHours(eventDate.Hour);
-				var existsFile = File.Exists(fPath);
+				var existsFile = System.IO.File.Exists(fPath);
 
 				if (!existsFile)
 				{
 					// A new file gets the type header and the first record through a short-lived
 					// stream. The append stream is opened after it is closed.
-					using (var curStream = File.Create(fPath))
+					using (var curStream = System.IO.File.Create(fPath))
 					{
 						FileIndicatorPerformanceCounters.WriteByteCount.IncrementBy(1);
 						FileIndicatorPerformanceCounters.WriteBytePerSecond.IncrementBy(1);
@@ -749,7 +749,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 					}
 				}
 
-				stream = File.Open(fPath, FileMode.Append, FileAccess.Write, FileShare.Read);
+				stream = System.IO.File.Open(fPath, FileMode.Append, FileAccess.Write, FileShare.Read);
 
 				if (existsFile)
 				{
@@ -768,7 +768,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 				if (type != IndicatorValueType.Unknown)
 					return type;
 
-				if (!File.Exists(fPath))
+				if (!System.IO.File.Exists(fPath))
 				{
 					var rootPath = Path.GetDirectoryName(fPath);
 					if (string.IsNullOrEmpty(rootPath))
@@ -792,7 +792,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 					}
 				}
 
-				using (var curStream = File.Open(fPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+				using (var curStream = System.IO.File.Open(fPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
 				{
 					return (IndicatorValueType)curStream.ReadByte();
 				}

@@ -161,7 +161,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 							// File.Move throws if the target already exists, for example when two
 							// local hours map to the same UTC hour around a DST change. The
 							// exception ends the whole pass.
-							File.Move(hourIndicatorFile, newFullPath);
+							System.IO.File.Move(hourIndicatorFile, newFullPath);
 							++number;
 							Print("Renaming" + (isBackground ? " background": "") + ": ", number);
 						}

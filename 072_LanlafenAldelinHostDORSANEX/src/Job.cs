@@ -243,5 +243,15 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         protected Job()
 		{
 		}
+
+        protected Job(Session session, EntityState state)
+			: base(session, state)
+		{
+		}
+
+        protected Job(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+			: base(info, context)
+		{
+		}
 	}	
 }

@@ -105,7 +105,7 @@ public class MicroserviceClient : IMicroserviceClient
     if (!headers.TryGetValues(MicroserviceAdapter.MicroserviceVersionHeader, out var serviceVersions))
       return;
 
-    if (!Version.TryParse(serviceVersions.FirstOrDefault(), out var newVersion))
+    if (!System.Version.TryParse(serviceVersions.FirstOrDefault(), out var newVersion))
       return;
     
     microserviceExecutor.Execute(srv => srv.RefreshVersionIfRequired(remoteUri, newVersion));

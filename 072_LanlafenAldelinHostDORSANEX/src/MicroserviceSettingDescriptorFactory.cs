@@ -20,7 +20,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             entity.Host = dto.Host;
             entity.Scheme = dto.Scheme;
             entity.Port = dto.Port;
-            entity.Version = dto.Version ?? new Version("1.0.0.0").ToString();
+            entity.Version = dto.Version ?? new System.Version("1.0.0.0").ToString();
             entity.SynchronizationState = dto.SynchronizationState;
             entity.LastSynchronizationTime = dto.LastSynchronizationTime;
         }

@@ -58,7 +58,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 // still schedules a retry.
                 SubscribeForSynchronizationResult(id, now, uri);
                 try {
-                    var version = new Version();
+                    var version = new System.Version();
                     // A null descriptor counts as unavailable and goes through the same catch path
                     // as any other failure.
                     var descriptor = await GetDescriptorAsync(microserviceSetting)
@@ -79,7 +79,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                     input.SynchronizationState = MicroserviceSynchronizationState.Synchronized;
                     // A version string that does not parse leaves the cached version for this URI
                     // unchanged.
-                    if (Version.TryParse(input.Version, out version)) {
+                    if (System.Version.TryParse(input.Version, out version)) {
                         autoSyncTasks.Versions.AddOrUpdate(input.AsUri().GetComponents(UriComponents.SchemeAndServer, UriFormat.UriEscaped), version,
                             (key, old) => version);
                     }

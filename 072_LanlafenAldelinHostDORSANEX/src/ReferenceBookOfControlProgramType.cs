@@ -2,8 +2,8 @@ using Lanlafen.Core;
 using Lanlafen.Orm;
 using Lanlafen.Orm.Validation;
 using Lanlafen.Aldelin.Host.Base;
-using UI_DataType = Lanlafen.DORSANEX.Host.Contracts.ControlPrograms.UI_DataType;
 using Lanlafen.DORSANEX.Host.Localization;
+using Lanlafen.Aldelin.Host.Localization;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
@@ -12,7 +12,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 /// entry.
 /// </summary>
 [HierarchyRoot]
-[Title(Strings.title_referenceBookOfControlProgramType)]
+[Title(Resources.Strings.title_referenceBookOfControlProgramType)]
 public class ReferenceBookOfControlProgramType : ReferenceBookBase, ICanBeUndeletable, IDPALocalizable<ReferenceBookOfControlProgramTypeLocalization>
 {
   [IgnoreInEdit,
@@ -23,9 +23,9 @@ public class ReferenceBookOfControlProgramType : ReferenceBookBase, ICanBeUndele
     private set => SetFieldValue(nameof(InnerGuid), value);
   }
 
-  [Title(Strings.title_name)]
+  [Title(Resources.Strings.title_name)]
   [Lanlafen.Aldelin.Host.Base.LocalizableField]
-  [NotNullOrEmpty]
+  [NotNullOrEmptyConstraint]
   public string Name {
     // Name comes from the current-language localization and can differ between languages for the
     // same type.

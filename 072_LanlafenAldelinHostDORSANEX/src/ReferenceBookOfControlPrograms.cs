@@ -4,6 +4,7 @@ using Lanlafen.Orm.Validation;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.DORSANEX.Host.Localization;
+using Lanlafen.Aldelin.Host.Localization;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
@@ -12,7 +13,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 /// and workshop links are paired associations.
 /// </summary>
 [HierarchyRoot]
-[Title(Strings.title_referenceBookOfControlPrograms)]
+[Title(Resources.Strings.title_referenceBookOfControlPrograms)]
 [Index(nameof(Name), Unique = true)]
 public class ReferenceBookOfControlPrograms : ReferenceBookBase, IHistoryOwner,IVersionedObject, IDPALocalizable< ReferenceBookOfControlProgramsLocalization>
 {
@@ -20,15 +21,15 @@ public class ReferenceBookOfControlPrograms : ReferenceBookBase, IHistoryOwner,I
   /// This set is paired with ControlProgramToWorkcenterLink.ControlProgram, so setting the link's
   /// program keeps this collection in step.
   /// </summary>
-  [Title(Strings.title_stageEquipments)]
+  [Title(Resources.Strings.title_stageEquipments)]
   [Field]
   [Association(OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Cascade, PairTo = nameof(ControlProgramToWorkcenterLink.ControlProgram))]
   public DORSANEXEntitySet<ControlProgramToWorkcenterLink> LinkedWorkcenters { get; private set; }
 
 
-  [Title(Strings.title_name)]
+  [Title(Resources.Strings.title_name)]
   [Field]
-  [NotNullOrEmpty]
+  [NotNullOrEmptyConstraint]
   public string Name {
     get => GetFieldValue<string>(nameof(Name));
     set => SetFieldValue(nameof(Name), value);
@@ -37,7 +38,7 @@ public class ReferenceBookOfControlPrograms : ReferenceBookBase, IHistoryOwner,I
   [Field]
   public DORSANEXLocalizationSet<ReferenceBookOfControlProgramsLocalization> Localizations { get; private set; }
 
-  [Title(Strings.title_programType)]
+  [Title(Resources.Strings.title_programType)]
   [Field]
   [NotNull]
   public ReferenceBookOfControlProgramType ProgramType {
@@ -45,7 +46,7 @@ public class ReferenceBookOfControlPrograms : ReferenceBookBase, IHistoryOwner,I
     set => SetFieldValue(nameof(ProgramType), value);
   }
 
-  [Title(Strings.title_processingType)]
+  [Title(Resources.Strings.title_processingType)]
   [Field]
   [NotNull]
   public ReferenceBookOfControlProgramProcessingType ProcessingType {
@@ -56,34 +57,34 @@ public class ReferenceBookOfControlPrograms : ReferenceBookBase, IHistoryOwner,I
   /// <summary>
   /// Category has no column of its own and lives in the current-language localization.
   /// </summary>
-  [Title(Strings.title_category)]
+  [Title(Resources.Strings.title_category)]
   [Lanlafen.Aldelin.Host.Base.LocalizableField]
   public string Category {
     get => Localizations.Current.Category;
     set => Localizations.Current.Category = value;
   }
 
-  [Title(Strings.title_department)]
+  [Title(Resources.Strings.title_department)]
   [Field]
   public DORSANEXDepartment Department {
     get => GetFieldValue<DORSANEXDepartment>(nameof(Department));
     set => SetFieldValue(nameof(Department), value);
   }
   
-  [Title(Strings.title_comment)]
+  [Title(Resources.Strings.title_comment)]
   [Lanlafen.Aldelin.Host.Base.LocalizableField]
   public string Comment {
     get => Localizations.Current.Comment;
     set => Localizations.Current.Comment = value;
   }
   
-  [Title(Strings.title_versions)]
+  [Title(Resources.Strings.title_versions)]
   [Field]
   [Association(OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Cascade, PairTo = nameof(VersionOfControlProgram.ControlProgram))]
   public DORSANEXEntitySet<VersionOfControlProgram> Versions { get; private set; }
 
   [Field]
-  [Title(Strings.title_channel)]
+  [Title(Resources.Strings.title_channel)]
   public int? Channel {
     get => GetFieldValue<int?>(nameof(Channel));
     set => SetFieldValue(nameof(Channel), value);

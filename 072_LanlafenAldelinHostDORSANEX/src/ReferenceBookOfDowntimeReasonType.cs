@@ -1,9 +1,9 @@
 using Lanlafen.Core;
 using Lanlafen.Orm;
 using Lanlafen.Orm.Validation;
-using UI_DataType = Lanlafen.DORSANEX.Host.Contracts.ControlPrograms.UI_DataType;
 using Lanlafen.DORSANEX.Host.Localization;
 using Lanlafen.Aldelin.Host.Base;
+using Lanlafen.Aldelin.Host.Localization;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
@@ -11,12 +11,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 /// Downtime reason type with a localized name. A non-empty InnerGuid makes the entry undeletable.
 /// </summary>
 [HierarchyRoot]
-[Title(Strings.title_referenceBookOfDowntimeReasonType)]
+[Title(Resources.Strings.title_referenceBookOfDowntimeReasonType)]
 public class ReferenceBookOfDowntimeReasonType : ReferenceBookBase, ICanBeUndeletable, IDPALocalizable<ReferenceBookOfDowntimeReasonTypeLocalization>
 {
-  [Title(Strings.title_name)]
+  [Title(Resources.Strings.title_name)]
   [Lanlafen.Aldelin.Host.Base.LocalizableField]
-  [NotNullOrEmpty]
+  [NotNullOrEmptyConstraint]
   public string Name {
     get => Localizations.Current.Name;
     set => Localizations.Current.Name = value;

@@ -1,4 +1,5 @@
 using DORSANEX.Core.DO;
+using Lanlafen.DORSANEX.Host.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 

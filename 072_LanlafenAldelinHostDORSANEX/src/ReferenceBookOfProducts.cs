@@ -24,6 +24,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
   public class ReferenceBookOfProducts :
     ReferenceBookBase,
     IHistoryOwner,
+    IVersionedObject,
     IDPALocalizable<ReferenceBookOfProductsLocalization>
   {
     [Field]

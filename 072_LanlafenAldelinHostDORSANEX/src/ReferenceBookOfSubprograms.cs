@@ -24,6 +24,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
   public class ReferenceBookOfSubprograms :
     ReferenceBookBase,
     IHistoryOwner,
+    IVersionedObject,
     IDPALocalizable<ReferenceBookOfSubprogramsLocalization>
   {
     /// <summary>

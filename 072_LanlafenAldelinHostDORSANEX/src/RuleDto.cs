@@ -122,7 +122,7 @@ public class RuleGroupDto : RuleBaseDto
     public RuleGroupDto(RuleGroupEntity ruleGroupEntity)
         : base(ruleGroupEntity)
     {
-        Condition = ruleGroupEntity.Or ? SignalTriggerRuleGroupCondition.Or : SignalTriggerRuleGroupCondition.And;
+        Condition = ruleGroupEntity.Or ? SignalTriggerRuleGroupCondition.Any : SignalTriggerRuleGroupCondition.All;
         Children = new List<RuleBaseDto>();
         // Leaf rules and nested groups are merged and sorted by Id, so children keep their
         // creation order whatever their kind.

@@ -94,7 +94,7 @@ public class ServerStatusService : IServerStatusService
         this.afterTransactionExecutor.Execute(
             serviceProvider => serviceProvider
                 .GetRequiredService<ISystemSessionExecutor>()
-                .Execute(() => { this.OnServerStatusChanged(args); }, mode: TransactionMode.Single));
+                .Execute(() => { this.OnServerStatusChanged(args); }, mode: TransactionMode.Normal));
     }
 
     protected void OnServerStatusChanged(ServerStatusEventArgs e)

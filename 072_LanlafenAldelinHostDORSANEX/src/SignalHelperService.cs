@@ -83,7 +83,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       return indicatorNames;
     }
 
-    public Lanlafen.DORSANEX.Host.Contracts.IdNameModel[] GetMessageTemplates()
+    public IdNameModel[] GetMessageTemplates()
     {
       return Query.All<MessageTemplate>().Select(messageTemplate => new IdNameModel
                                                {

@@ -27,12 +27,12 @@ public class Signals2FileScriptProvider : ISignals2FileScriptProvider
     public async Task<byte[]> GetScriptAsync(string fileName)
     {
         var filePath = System.IO.Path.Combine(Path, fileName);
-        if (!File.Exists(filePath))
+        if (!System.IO.File.Exists(filePath))
         {
             throw new FileNotFoundException(filePath);
         }
 
-        await using var sourceStream = File.Open(filePath, FileMode.Open);
+        await using var sourceStream = System.IO.File.Open(filePath, FileMode.Open);
         using var ms = new MemoryStream();
         var buffer = new byte[512];
         int read;

@@ -16,12 +16,12 @@ public class Signals2FileScriptProvider : ISignals2FileScriptProvider
     public async Task<byte[]> GetScriptAsync(string fileName)
     {
         string scriptFilePath = System.IO.Path.Combine(Path, fileName);
-        if (!File.Exists(scriptFilePath))
+        if (!System.IO.File.Exists(scriptFilePath))
         {
             throw new FileNotFoundException(scriptFilePath);
         }
 
-        using var sourceStream = File.Open(scriptFilePath, FileMode.Open);
+        using var sourceStream = System.IO.File.Open(scriptFilePath, FileMode.Open);
         using var ms = new MemoryStream();
         var buffer = new byte[512];
 

@@ -6,10 +6,11 @@ using Lanlafen.Orm;
 using Lanlafen.Orm.Weaving;
 using Lanlafen.Aldelin.Host.Base;
 using TechnologyOperationType = Lanlafen.DORSANEX.Host.Contracts.TechnologyOperationType;
+using Lanlafen.Aldelin.Host.Localization;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
-[Title(designation: nameof(Title.title_technologyOperation))]
+[Title(Resources.Strings.title_technologyOperation)]
 [Index(nameof(ExternalIdentifier))]
 [HierarchyRoot] // auto
 [EntityType] // auto
@@ -17,26 +18,26 @@ public abstract class TechnologyOperation : DORSANEXDomainObject, ICanBeReadOnly
 {
   [Field(Nullable = true)]
   public string ExternalIdentifier { get; set; }
-  [Title(designation: nameof(Title.title_name))]
+  [Title(Resources.Strings.title_name)]
   [Field]
   public string Name { get; set; }
-  [Title(designation: nameof(Title.title_description))]
+  [Title(Resources.Strings.title_description)]
   [Field]
   public string Description { get; set; }
-  [Title(designation: nameof(Title.title_stage))]
+  [Title(Resources.Strings.title_stage)]
   [Field(Nullable = false)]
   [IgnoreHistory]
   public TechnologyStage Stage { get; private set; }
-  [Title(designation: nameof(Title.title_duration))]
+  [Title(Resources.Strings.title_duration)]
   [Field]
   public TimeSpan Duration { get; set; }
-  [Title(designation: nameof(Title.title_orderNumber))]
+  [Title(Resources.Strings.title_orderNumber)]
   [Field]
   public int Order { get; set; }
-  [Title(designation: nameof(Title.title_type))]
+  [Title(Resources.Strings.title_type)]
   [Field]
   public TechnologyOperationType Type { get; set; }
-  [Title(designation: nameof(Title.title_mediaFiles))]
+  [Title(Resources.Strings.title_mediaFiles)]
   [Field]
   public DORSANEXEntitySet<MediaFile> MediaFiles { get; private set; }
   [Field]
@@ -63,7 +64,7 @@ public abstract class TechnologyOperation : DORSANEXDomainObject, ICanBeReadOnly
     return Type is TechnologyOperationType.LeafCycle or TechnologyOperationType.AssemblingCycle or TechnologyOperationType.Movement;
   }
 
-  protected override string AliveObjectToString() => ResourceManager.GetString(Title.technologyOperationX, Name);
+  protected override string AliveObjectToString() => ResourceManager.GetString("technologyOperationX", Name);
 
 
   // Constructors
@@ -81,6 +82,16 @@ public abstract class TechnologyOperation : DORSANEXDomainObject, ICanBeReadOnly
 
   private TechnologyOperation(Session session)
       : base(session)
+  {
+  }
+
+  protected TechnologyOperation(Session session, EntityState state)
+      : base(session, state)
+  {
+  }
+
+  protected TechnologyOperation(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+      : base(info, context)
   {
   }
 }

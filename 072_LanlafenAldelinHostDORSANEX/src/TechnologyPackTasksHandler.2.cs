@@ -21,7 +21,7 @@ public partial class TechnologyPackTasksHandler
         logger.LogInformation($"Starting processing technologies from file `{inFileName}`");
 
         // The stream stays open until the method returns, which is after the whole import.
-        using var fs = File.OpenRead(inFileName);
+        using var fs = System.IO.File.OpenRead(inFileName);
 
         var xml = new XmlDocument();
         xml.Load(fs);

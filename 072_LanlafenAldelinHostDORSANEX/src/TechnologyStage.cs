@@ -5,10 +5,11 @@ using Lanlafen.Aldelin.Host.Base;
 using System;
 using System.Linq;
 using Lanlafen.DORSANEX.Host.Contracts;
+using Lanlafen.Aldelin.Host.Localization;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
-[Title(designation: nameof(Title.title_technologyStage))]
+[Title(Resources.Strings.title_technologyStage)]
 [Index(nameof(TechnologyVersion), nameof(Order), Unique = true)]
 [Index(nameof(ExternalIdentifier))]
 [HierarchyRoot] // auto
@@ -17,30 +18,30 @@ public class TechnologyStage : DORSANEXDomainObject, ICanBeReadOnly, IMediaFileO
 {
   [Field(Nullable = true)]
   public string ExternalIdentifier { get; set; }
-  [Title(designation: nameof(Title.title_name))]
+  [Title(Resources.Strings.title_name)]
   [Field]
   [IgnoreReadOnly]
   public string Name { get; set; }
-  [Title(designation: nameof(Title.title_description))]
+  [Title(Resources.Strings.title_description)]
   [Field]
   public string Description { get; set; }
-  [Title(designation: nameof(Title.title_technology))]
+  [Title(Resources.Strings.title_technology)]
   [Field(Nullable = false)]
   [NotNullConstraint]
   [IgnoreHistory]
   public TechnologyVersion TechnologyVersion { get; set; }
-  [Title(designation: nameof(Title.title_orderNumber))]
+  [Title(Resources.Strings.title_orderNumber)]
   [Field]
   public int Order { get; set; }
-  [Title(designation: nameof(Title.title_stageEquipments))]
+  [Title(Resources.Strings.title_stageEquipments)]
   [Field]
   [Association(PairTo = nameof(TechnologyStageEquipment.Stage), OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Cascade)]
   public DORSANEXEntitySet<TechnologyStageEquipment> StageEquipments { get; private set; }
-  [Title(designation: nameof(Title.title_operations))]
+  [Title(Resources.Strings.title_operations)]
   [Field]
   [Association(PairTo = nameof(TechnologyOperation.Stage), OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Cascade)]
   public DORSANEXEntitySet<TechnologyOperation> Operations { get; private set; }
-  [Title(designation: nameof(Title.title_mediaFiles))]
+  [Title(Resources.Strings.title_mediaFiles)]
   [Field]
   public DORSANEXEntitySet<MediaFile> MediaFiles { get; private set; }
 
@@ -67,7 +68,7 @@ public class TechnologyStage : DORSANEXDomainObject, ICanBeReadOnly, IMediaFileO
 
     if (removeError!=null)
     {
-      throw new InvalidOperationException(ResourceManager.GetString(Title.stageXHasJobY, this, removeError));
+      throw new InvalidOperationException(ResourceManager.GetString("stageXHasJobY", this, removeError));
     }
   }
 
@@ -76,11 +77,11 @@ public class TechnologyStage : DORSANEXDomainObject, ICanBeReadOnly, IMediaFileO
     // Any run of any job on this stage blocks removal, whatever the job's status.
     if (Query.All<JobOperationRun>().Any(x => x.Job.TechnologyStage == this))
     {
-      throw new InvalidOperationException(ResourceManager.GetString(Title.stageXHadJobRuns, this));
+      throw new InvalidOperationException(ResourceManager.GetString("stageXHadJobRuns", this));
     }
   }
 
-  protected override string AliveObjectToString() => ResourceManager.GetString(Title.technologyStageX, Name);
+  protected override string AliveObjectToString() => ResourceManager.GetString("technologyStageX", Name);
 
   public void EnsureHasNoJobsAndJobRuns()
   {

@@ -2,10 +2,11 @@ using Lanlafen.Orm;
 using Lanlafen.Orm.Validation;
 using Lanlafen.Orm.Weaving;
 using Lanlafen.Aldelin.Host.Base;
+using Lanlafen.Aldelin.Host.Localization;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
-[Title(designation: nameof(Title.title_technologyStageEquipment))]
+[Title(Resources.Strings.title_technologyStageEquipment)]
 [HierarchyRoot] // auto
 [EntityType] // auto
 public class TechnologyStageEquipment : DORSANEXDomainObject
@@ -14,15 +15,15 @@ public class TechnologyStageEquipment : DORSANEXDomainObject
   /// Each equipment row names either a single machine or a group; each constructor sets one and
   /// nulls the other.
   /// </summary>
-  [Title(designation: nameof(Title.title_stage))]
+  [Title(Resources.Strings.title_stage)]
   [Field(Nullable = false)]
   [NotNullConstraint]
   public TechnologyStage Stage { get; private set; }
-  [Title(designation: nameof(Title.title_equipment))]
+  [Title(Resources.Strings.title_equipment)]
   [Field]
   [Association(OnTargetRemove = OnRemoveAction.Clear)]
   public Equipment Equipment { get; private set; }
-  [Title(designation: nameof(Title.title_group))]
+  [Title(Resources.Strings.title_group)]
   [Field]
   [Association(OnTargetRemove = OnRemoveAction.Clear)]
   public ReferenceBookOfGroupOfWorkingCenters Group { get; private set; }

@@ -12,7 +12,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// </summary>	
     [HierarchyRoot]
     [Title("title_referenceBookOfTicketGroup")]
-    [Weaving.EntityType]
+    [Lanlafen.Orm.Weaving.EntityType]
 	public class TicketGroup : ReferenceBookBase, IDPALocalizable<TicketGroupLocalization>
 	{
 

@@ -10,7 +10,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// </summary>
     [HierarchyRoot]
     [Title("title_referenceBookOfTicketSource")]
-    [Weaving.EntityType]
+    [Lanlafen.Orm.Weaving.EntityType]
 	public class TicketSource : ReferenceBookBase, IDPALocalizable<TicketSourceLocalization>
 	{
         /// <summary>

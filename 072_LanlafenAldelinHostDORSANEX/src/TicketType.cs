@@ -12,7 +12,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// </summary>
     [HierarchyRoot]
     [Title("title_referenceBookOfTicketType")]
-    [Weaving.EntityType]
+    [Lanlafen.Orm.Weaving.EntityType]
     public class TicketType : ReferenceBookBase, IDPALocalizable<TicketTypeLocalization>
 	{
         /// <summary>

@@ -10,7 +10,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// </summary>
     [HierarchyRoot]
     [Title("title_underproductionReason")]
-    [Weaving.EntityType]
+    [Lanlafen.Orm.Weaving.EntityType]
     public class UnderproductionReason : OrderedReferenceBook, IDPALocalizable<UnderproductionReasonLocalization>
     {
         /// <summary>

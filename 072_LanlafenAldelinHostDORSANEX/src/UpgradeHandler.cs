@@ -59,7 +59,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// </summary>
         /// <param name="assembly">The assembly of version</param>
         /// <returns>The target version of the database</returns>
-        private Version GetTargetModelVersion(System.Reflection.Assembly assembly)
+        private System.Version GetTargetModelVersion(System.Reflection.Assembly assembly)
         {
             var version = assembly.GetName().Version;
             return version;
@@ -195,7 +195,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         {
             // A null stored version counts as "0.0"; a version that cannot be parsed selects no
             // handler.
-            var previousVersionParsed = Version.TryParse(oldVersionString ?? "0.0", out var oldVersion);
+            var previousVersionParsed = System.Version.TryParse(oldVersionString ?? "0.0", out var oldVersion);
             if (!previousVersionParsed)
                 return Array.Empty<HandlerInfo>();
 
@@ -241,7 +241,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         {
             var assembly = GetType().Assembly;
             upgrade = true;
-            var previousVersionParsed = Version.TryParse(oldVersionString ?? "0.0", out var oldVersion);
+            var previousVersionParsed = System.Version.TryParse(oldVersionString ?? "0.0", out var oldVersion);
             // An unparseable stored version is accepted without selecting any handler.
             if (!previousVersionParsed)
                 return true;

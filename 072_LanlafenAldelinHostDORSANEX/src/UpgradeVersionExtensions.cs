@@ -4,7 +4,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 {
   public static class UpgradeVersionExtensions
   {
-    public static bool IsUpgradeVersionEquals(this Version realVersion, Version descriptedVersion)
+    public static bool IsUpgradeVersionEquals(this System.Version realVersion, System.Version descriptedVersion)
     {
       if (realVersion == null && descriptedVersion == null) {
         return true;

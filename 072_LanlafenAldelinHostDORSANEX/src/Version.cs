@@ -12,7 +12,7 @@ using Lanlafen.Aldelin.Host.Base;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {
-  [Weaving.EntityType]
+  [Lanlafen.Orm.Weaving.EntityType]
   public abstract class Version: DORSANEXDomainObject, IVersion
   {
     protected abstract IVersionedObject GetOwner();

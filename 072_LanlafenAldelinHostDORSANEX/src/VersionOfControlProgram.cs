@@ -116,7 +116,7 @@ public class VersionOfControlProgram : Version
     // The base call runs status validation first. If that throws, the acceptance mark stays
     // untouched.
     base.SetVersionStatus(newVersionStatus);
-    if (newVersionStatus == Status.Inactive) {
+    if (newVersionStatus == Status.NotActive) {
       IsAccepted = false;
     }
   }
@@ -124,7 +124,7 @@ public class VersionOfControlProgram : Version
   public void SetDeploymentMark(bool mark)
   {
     // An inactive version cannot be marked as accepted, but the mark can always be cleared.
-    if (mark && VersionStatus == Status.Inactive)
+    if (mark && VersionStatus == Status.NotActive)
       throw new InvalidOperationException(ResourceManager.GetString("cantMarkInactiveVersionAsDeployed"));
 
     // The scope allows writing IsAccepted even when the entity is otherwise read-only.

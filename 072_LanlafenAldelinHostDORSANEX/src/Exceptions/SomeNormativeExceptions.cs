@@ -37,7 +37,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Exceptions
       return ResourceManager.GetString("entityIsInStateXAndRemovingAllowedInStatesY", titledObjectText, curState, allowedStateList);
     }
 
-    public LifeCycleEntityRemovingException(IHasLifeCycle lifeCycleEntity, LifeCycleState[] removingAllowedInStates) : base(lifeCycleEntity)
+    public LifeCycleEntityRemovingException(IHasLifeCycle lifeCycleEntity, params LifeCycleState[] removingAllowedInStates) : base(lifeCycleEntity)
     {
       entityLifeCycleState = lifeCycleEntity.LifeCycleState;
       this.removingAllowedInStates = removingAllowedInStates;

@@ -163,7 +163,7 @@ public class TaskImportTests(ImportHost host) : IClassFixture<ImportHost>
   {
     // The shipped transform (a copy-through one) in the task folder's Config is loaded and applied.
     Directory.CreateDirectory(Path.Combine(host.TaskFolder, "Config"));
-    File.Copy(Path.Combine(AppContext.BaseDirectory, "Config", "transformSchema.xslt"),
+    System.IO.File.Copy(Path.Combine(AppContext.BaseDirectory, "Config", "transformSchema.xslt"),
       Path.Combine(host.TaskFolder, "Config", "transformSchema.xslt"));
     host.Set((StringSetting)host.Settings.Import.FileSystemTaskFolder, (s, x) => s.SetValue(x, host.TaskFolder));
     host.Services.GetRequiredService<FileSystemTaskSource>().Start();
@@ -176,8 +176,8 @@ public class TaskImportTests(ImportHost host) : IClassFixture<ImportHost>
     void Drop(string name, string content)
     {
       var staged = Path.Combine(host.TaskFolder, name);
-      File.WriteAllText(staged, content, new UTF8Encoding(false));
-      File.Move(staged, Path.Combine(inFolder, name));
+      System.IO.File.WriteAllText(staged, content, new UTF8Encoding(false));
+      System.IO.File.Move(staged, Path.Combine(inFolder, name));
     }
     Drop("valid.xml", string.Format(ValidTask, "file-note"));
     Drop("invalid.xml", string.Format(InvalidTask, "file-bad"));
@@ -185,12 +185,12 @@ public class TaskImportTests(ImportHost host) : IClassFixture<ImportHost>
     var done = Path.Combine(host.TaskFolder, "Done", "valid.xml");
     var error = Path.Combine(host.TaskFolder, "Error", "invalid.xml");
     // The invalid task reaches Error first and gets its reason appended there.
-    WaitFor(() => File.Exists(done) && File.Exists(error) && ReadShared(error).Contains("<error text="), "the task files to be filed");
+    WaitFor(() => System.IO.File.Exists(done) && System.IO.File.Exists(error) && ReadShared(error).Contains("<error text="), "the task files to be filed");
 
     Assert.Contains("file-note", AddNoteTaskHandler.Notes);
     Assert.DoesNotContain("file-bad", AddNoteTaskHandler.Notes);
     Assert.Empty(Directory.GetFiles(inFolder));
-    var errorText = File.ReadAllText(error);
+    var errorText = System.IO.File.ReadAllText(error);
     Assert.Contains("<error text=\"", errorText);
     Assert.Contains("'text'", errorText);
   }

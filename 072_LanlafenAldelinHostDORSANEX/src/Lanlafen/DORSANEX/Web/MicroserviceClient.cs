@@ -95,7 +95,7 @@ namespace Lanlafen.DORSANEX.Web
 			if (!headers.TryGetValues("Microservice-version", out var microserviceVersionHeaderValues))
 				return;
 			var microserviceHeaderValue = microserviceVersionHeaderValues.FirstOrDefault();
-			if (!Version.TryParse(microserviceHeaderValue, out var newVersion))
+			if (!System.Version.TryParse(microserviceHeaderValue, out var newVersion))
 				return;
 
 			microserviceExecutor.Execute(srv => srv.RefreshVersionIfRequired(remoteUri, newVersion));

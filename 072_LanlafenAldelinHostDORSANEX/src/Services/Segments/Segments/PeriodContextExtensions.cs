@@ -432,7 +432,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Services.Segments.Segments
             return true;
         }
 
-        public static PeriodContext Intersect(PeriodContext first, PeriodContext second)
+        public static PeriodContext Intersect(this PeriodContext first, PeriodContext second)
         {
             if (!IsIntersects(first, second))
             {

@@ -13,11 +13,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Services.Segments.Segments
         /// keys.
         /// </summary>
         public const string ScheduleSegmentContext = nameof(ScheduleSegment);
-        public const string ShiftNameIdContext = nameof(Shift.ShiftName) + nameof(Shift.Id);
-        public const string ShiftNameContext = nameof(Shift.ShiftName);
-        public const string ShiftColorContext = nameof(Shift.ShiftColor);
-        public const string ShiftStartContext = nameof(Shift) + nameof(Shift.Start);
-        public const string ShiftEndContext = nameof(Shift) + nameof(Shift.End);
+        public const string ShiftNameIdContext = "ShiftNameId";
+        public const string ShiftNameContext = "ShiftName";
+        public const string ShiftColorContext = "ShiftColor";
+        public const string ShiftStartContext = "ShiftStart";
+        public const string ShiftEndContext = "ShiftEnd";
 
         #region static methods
         public static long? GetShiftNameId(PeriodContext periodContext) => periodContext.GetSafe<long?>(ShiftNameIdContext);
