@@ -3,6 +3,7 @@ using Lanlafen.Orm;
 using Lanlafen.Orm.Validation;
 using Lanlafen.DORSANEX.Host.Localization;
 using Lanlafen.Aldelin.Host.Base;
+using Lanlafen.Aldelin.Host.Localization;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
@@ -10,10 +11,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 /// Downtime reason type with a localized name. A non-empty InnerGuid makes the entry undeletable.
 /// </summary>
 [HierarchyRoot]
-[Title(Strings.title_referenceBookOfDowntimeReasonType)]
+[Title(Resources.Strings.title_referenceBookOfDowntimeReasonType)]
 public class ReferenceBookOfDowntimeReasonType : ReferenceBookBase, ICanBeUndeletable, IDPALocalizable<ReferenceBookOfDowntimeReasonTypeLocalization>
 {
-  [Title(Strings.title_name)]
+  [Title(Resources.Strings.title_name)]
   [Lanlafen.Aldelin.Host.Base.LocalizableField]
   [NotNullOrEmptyConstraint]
   public string Name {
