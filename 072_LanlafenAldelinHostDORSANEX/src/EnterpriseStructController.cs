@@ -30,9 +30,8 @@ using Lanlafen.DORSANEX.RealtimeContext.JsonDynamicTree;
 using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Aldelin.Host.Security;
-using DorsanexSettings = DORSANEX.Core.DORSANEXSettings;
+using DorsanexSettings = Lanlafen.Aldelin.Host.DORSANEX.DorsanexSettings;
 using MessageType = Lanlafen.Aldelin.Host.DORSANEX.MessageType;
-using PooledCacheKey = Lanlafen.DORSANEX.Host.EnterpriseCache.PooledCacheKey;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {
@@ -643,8 +642,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         {
             var owner = dbContext.Session.Query.Single<ISettingEventStorageBase>(ownerId);
             var server = dbContext.Session.Query.Single<Server>(serverId);
-            var file = driverConfigurationType == DriverConfigurationType.File ? await ControllerUtils.GetUploadedFileAsync(Request, 0) : null;
-            var driverSettings = await DORSANEXController.GetDriverConfiguration(dorsanexServerSettingsRestClient, server.ToDorsanexServerEndpoint(), driverIdentifier, driverConfigurationType, driverKnowledgeBaseName, file, DriverKnowledgeBaseType.Default);
+            var file = driverConfigurationType == DriverConfigurationType.Downloaded ? await ControllerUtils.GetUploadedFileAsync(Request, 0) : null;
+            var driverSettings = await DORSANEXController.GetDriverConfiguration(dorsanexServerSettingsRestClient, server.ToDorsanexServerEndpoint(), driverIdentifier, driverConfigurationType, driverKnowledgeBaseName, file, DriverKnowledgeBaseType.Undefined);
             equipmentService.UpdateWithLogSettings(owner, server, driverIdentifier, driverSettings);
             return owner.GetName();
         }

@@ -4,8 +4,6 @@ using Lanlafen.Orm;
 using Lanlafen.Orm.Validation;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.DORSANEX.Host.Localization;
-using UI_DataType = Lanlafen.DORSANEX.Host.Contracts.ControlPrograms.UI_DataType;
-using Lanlafen.Aldelin.Host.Localization;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
@@ -14,7 +12,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 /// description is localized.
 /// </summary>
 [HierarchyRoot]
-[Title(Resources.Strings.title_referenceBookOfControlProgramTag)]
+[Title(Strings.title_referenceBookOfControlProgramTag)]
 [Index(nameof(Code), Unique = true)]
 public class ReferenceBookOfControlProgramTag : ReferenceBookBase, ICanBeUndeletable, IDPALocalizable<ReferenceBookOfControlProgramTagLocalization>
 {
@@ -27,15 +25,15 @@ public class ReferenceBookOfControlProgramTag : ReferenceBookBase, ICanBeUndelet
   }
 
 
-  [Title(Resources.Strings.title_code)]
+  [Title(Strings.title_code)]
   [Field]
-  [NotNullOrEmpty]
+  [NotNullOrEmptyConstraint]
   public string Code {
     get => GetFieldValue<string>(nameof(Code));
     set => SetFieldValue(nameof(Code), value);
   }
 
-  [Title(Resources.Strings.title_description)]
+  [Title(Strings.title_description)]
   [Lanlafen.Aldelin.Host.Base.LocalizableField]
   public string Description {
     get => Localizations.Current.Description;
@@ -45,7 +43,7 @@ public class ReferenceBookOfControlProgramTag : ReferenceBookBase, ICanBeUndelet
   /// <summary>
   /// Behaviour must be set, and saving a tag without one fails validation.
   /// </summary>
-  [Title(Resources.Strings.title_behaviour)]
+  [Title(Strings.title_behaviour)]
   [Field]
   [NotNull]
   public MetatagBehaviour Behaviour {
