@@ -2,12 +2,15 @@ using System;
 using System.Collections.Generic;
 using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.DORSANEX.Host.Localization;
-using Lanlafen.Aldelin.Host.DORSANEX;
+using Lanlafen.Aldelin.Host.Base;
 using MessageTransportType = DORSANEX.Messenger.Client.Models.MessageTransportType;
 
-namespace Lanlafen.Aldelin.Host.Base;
+// 066's EnumExtensions (Lanlafen.Aldelin.Host.Base) is another assembly's class, and a partial class can't
+// span assemblies: the host's enum texts stand in a class of their own in the host's namespace, where the
+// host's EnumExtensions.X calls find it and its typed GetName overloads come before 066's general ones.
+namespace Lanlafen.Aldelin.Host.DORSANEX;
 
-public static partial class EnumExtensions
+public static class EnumExtensions
 {
     /// <summary>
     /// Dispatches a boxed enum to the typed GetName overload for its runtime type, so callers
@@ -130,9 +133,9 @@ public static partial class EnumExtensions
     /// </summary>
     public static string GetName(this Lanlafen.DORSANEX.Contracts.DriverDeviceClass type) => type switch {
         Lanlafen.DORSANEX.Contracts.DriverDeviceClass.General => ResourceManager.GetString("driverDeviceClass_general"),
-        Lanlafen.DORSANEX.Contracts.DriverDeviceClass.Cnc => ResourceManager.GetString("driverDeviceClass_cnc"),
-        Lanlafen.DORSANEX.Contracts.DriverDeviceClass.Plc => ResourceManager.GetString("driverDeviceClass_plc"),
-        Lanlafen.DORSANEX.Contracts.DriverDeviceClass.Pmc => ResourceManager.GetString("driverDeviceClass_pmc"),
+        Lanlafen.DORSANEX.Contracts.DriverDeviceClass.CNC => ResourceManager.GetString("driverDeviceClass_cnc"),
+        Lanlafen.DORSANEX.Contracts.DriverDeviceClass.PLC => ResourceManager.GetString("driverDeviceClass_plc"),
+        Lanlafen.DORSANEX.Contracts.DriverDeviceClass.PMC => ResourceManager.GetString("driverDeviceClass_pmc"),
         Lanlafen.DORSANEX.Contracts.DriverDeviceClass.Channel => ResourceManager.GetString("driverDeviceClass_channel"),
         Lanlafen.DORSANEX.Contracts.DriverDeviceClass.Spindle => ResourceManager.GetString("driverDeviceClass_spindle"),
         Lanlafen.DORSANEX.Contracts.DriverDeviceClass.Axis => ResourceManager.GetString("driverDeviceClass_axis"),
@@ -168,8 +171,8 @@ public static partial class EnumExtensions
         Lanlafen.DORSANEX.EventManager.EventInfoType.MachineStatistics => ResourceManager.GetString("eventInfoType_machineStatistics"),
         Lanlafen.DORSANEX.EventManager.EventInfoType.Message => ResourceManager.GetString("eventInfoType_message"),
         Lanlafen.DORSANEX.EventManager.EventInfoType.Messages => ResourceManager.GetString("eventInfoType_messages"),
-        Lanlafen.DORSANEX.EventManager.EventInfoType.NcProgram => ResourceManager.GetString("eventInfoType_ncProgram"),
-        Lanlafen.DORSANEX.EventManager.EventInfoType.NcSubProgram => ResourceManager.GetString("eventInfoType_ncSubProgram"),
+        Lanlafen.DORSANEX.EventManager.EventInfoType.NCProgram => ResourceManager.GetString("eventInfoType_ncProgram"),
+        Lanlafen.DORSANEX.EventManager.EventInfoType.NCSubProgram => ResourceManager.GetString("eventInfoType_ncSubProgram"),
         Lanlafen.DORSANEX.EventManager.EventInfoType.RapidTraverseOverride => ResourceManager.GetString("eventInfoType_rapidTraverseOverride"),
         Lanlafen.DORSANEX.EventManager.EventInfoType.SpindleLoad => ResourceManager.GetString("eventInfoType_spindleLoad"),
         Lanlafen.DORSANEX.EventManager.EventInfoType.SpindleOverride => ResourceManager.GetString("eventInfoType_spindleOverride"),
@@ -286,7 +289,7 @@ public static partial class EnumExtensions
     public static string GetName(this Lanlafen.DORSANEX.Contracts.MachineMode type) => type switch {
         Lanlafen.DORSANEX.Contracts.MachineMode.Undefined => ResourceManager.GetString("machineMode_undefined"),
         Lanlafen.DORSANEX.Contracts.MachineMode.Manual => ResourceManager.GetString("machineMode_manual"),
-        Lanlafen.DORSANEX.Contracts.MachineMode.Mdi => ResourceManager.GetString("machineMode_mdi"),
+        Lanlafen.DORSANEX.Contracts.MachineMode.MDI => ResourceManager.GetString("machineMode_mdi"),
         Lanlafen.DORSANEX.Contracts.MachineMode.Reference => ResourceManager.GetString("machineMode_reference"),
         Lanlafen.DORSANEX.Contracts.MachineMode.Single => ResourceManager.GetString("machineMode_single"),
         Lanlafen.DORSANEX.Contracts.MachineMode.Automatic => ResourceManager.GetString("machineMode_automatic"),
@@ -353,11 +356,11 @@ public static partial class EnumExtensions
     };
     
     /// <summary>
-    /// The Undefined member maps to the key ending in "_unknown", not "_undefined", unlike the
+    /// The Unknown member maps to the key ending in "_unknown", not "_undefined", unlike the
     /// other enums in this file. The resource file must keep that key name.
     /// </summary>
     public static string GetName(this MessageTransportType type) => type switch {
-        MessageTransportType.Undefined => ResourceManager.GetString("messageTransportType_unknown"),
+        MessageTransportType.Unknown => ResourceManager.GetString("messageTransportType_unknown"),
         MessageTransportType.Sms => ResourceManager.GetString("messageTransportType_sms"),
         MessageTransportType.Email => ResourceManager.GetString("messageTransportType_email"),
         MessageTransportType.Telegram => ResourceManager.GetString("messageTransportType_telegram"),
