@@ -4,7 +4,6 @@ using Lanlafen.Orm;
 using Lanlafen.Orm.Validation;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.DORSANEX.Host.Localization;
-using Lanlafen.Aldelin.Host.Localization;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
@@ -13,7 +12,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 /// description is localized.
 /// </summary>
 [HierarchyRoot]
-[Title(Resources.Strings.title_referenceBookOfControlProgramTag)]
+[Title(Strings.title_referenceBookOfControlProgramTag)]
 [Index(nameof(Code), Unique = true)]
 public class ReferenceBookOfControlProgramTag : ReferenceBookBase, ICanBeUndeletable, IDPALocalizable<ReferenceBookOfControlProgramTagLocalization>
 {
@@ -26,7 +25,7 @@ public class ReferenceBookOfControlProgramTag : ReferenceBookBase, ICanBeUndelet
   }
 
 
-  [Title(Resources.Strings.title_code)]
+  [Title(Strings.title_code)]
   [Field]
   [NotNullOrEmptyConstraint]
   public string Code {
@@ -34,7 +33,7 @@ public class ReferenceBookOfControlProgramTag : ReferenceBookBase, ICanBeUndelet
     set => SetFieldValue(nameof(Code), value);
   }
 
-  [Title(Resources.Strings.title_description)]
+  [Title(Strings.title_description)]
   [Lanlafen.Aldelin.Host.Base.LocalizableField]
   public string Description {
     get => Localizations.Current.Description;
@@ -44,7 +43,7 @@ public class ReferenceBookOfControlProgramTag : ReferenceBookBase, ICanBeUndelet
   /// <summary>
   /// Behaviour must be set, and saving a tag without one fails validation.
   /// </summary>
-  [Title(Resources.Strings.title_behaviour)]
+  [Title(Strings.title_behaviour)]
   [Field]
   [NotNull]
   public MetatagBehaviour Behaviour {
