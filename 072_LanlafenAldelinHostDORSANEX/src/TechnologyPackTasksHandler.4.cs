@@ -11,7 +11,6 @@ using DORSANEX.Core.ImportExport;
 using System.Net.Http;
 using Microsoft.Extensions.Http;
 using Newtonsoft.Json;
-using static Lanlafen.DORSANEX.Host.DORSANEXDesignHandler;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {
