@@ -16,5 +16,7 @@ public enum AvailableJobActions
     Complete = 256,
     Postpone = 512,
     Move = 1024,
-    Assign = 2048
+    Assign = 2048,
+    Edit = 4096,
+    AddToPool = 8192
 }

@@ -10,4 +10,5 @@ public enum TechnologyOperationCategory
     NcProgram,
     QualityControl,
     DataInput,
+    PCD,
 }
