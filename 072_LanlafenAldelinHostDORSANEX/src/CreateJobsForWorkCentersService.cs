@@ -178,10 +178,10 @@ public class CreateJobsForWorkCentersService : ICreateJobsForWorkCentersService
 		if (!workCenters.Any())
 			throw new ArgumentException("Work center list is empty");
 
-		if (productionType == ProductionType.DowntimeJob) 
+		if (productionType == ProductionType.Maintenance) 
 			throw new ArgumentException("Job must be a ProductionJob");
 
-		if (productionType == ProductionType.AdjustmentJob) 
+		if (productionType == ProductionType.Adjustment) 
 			throw new ArgumentException("You can not split Adjustment job");
 
 		var now = dateTimeOffsetProvider.Now;

@@ -57,7 +57,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// <summary>
         /// Checks that the user may work on the equipment in the role; null role is allowed.
         /// </summary>
-        void EnsureEquipmentIsAvailableForStaff(long equipmentId, string userSid, EquipmentStaffRole? role);
+        void EnsureEquipmentIsAvailableForStaff(long equipmentId, string userSid, EquipmentStaffRole? role = null);
 
         IQueryable<EquipmentStaff> GetEntities();
 

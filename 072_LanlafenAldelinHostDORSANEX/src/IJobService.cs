@@ -274,6 +274,12 @@ public interface IJobService
     void NotifyJobsUpdateProgress(bool updating, int progress);
 
     /// <summary>
+    /// The last progress reported by NotifyJobsUpdateProgress; the notification service holds it.
+    /// </summary>
+    [Obsolete("Use IJobNotificationService.GetJobsUpdatingProgress")]
+    JobsUpdatingProgress GetJobsUpdatingProgress();
+
+    /// <summary>
     /// Откладывает производственное задание
     /// </summary>
     /// <param name="jobId">Идентификатор задания</param>

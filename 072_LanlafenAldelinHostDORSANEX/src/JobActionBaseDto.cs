@@ -84,7 +84,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 JobType = job is MaintenanceJob ? OperatorEquipmentJobDtoType.Maintenance : OperatorEquipmentJobDtoType.Production;
                 // This cast assumes every non-maintenance job is a ProductionJob; any other
                 // subtype makes the cast null and throws here.
-                ProductionType = job is MaintenanceJob ? ProductionType.Unknown : (job as ProductionJob).ProductionType;
+                ProductionType = job is MaintenanceJob ? ProductionType.Undefined : (job as ProductionJob).ProductionType;
                 ActualStart = job.ActualStart;
                 ActualEnd = job.ActualEnd;
                 PlannedStart = job.PlannedStart;

@@ -220,19 +220,19 @@ public class JobAvailableActionsProvider
 			actions |= AvailableJobActions.Start | AvailableJobActions.Edit;
 
 		if (CanBePaused(status, secondaryJobStatus))
-			actions |= AvailableJobActions.Pause;
+			actions |= AvailableJobActions.Suspend;
 
 		if (CanBeResumed(secondaryJobStatus))
 			actions |=  AvailableJobActions.Resume;
 
 		if (CanMoveToNextOperation(status, technologyStageId, currentJobOperationRun))
-			actions |= AvailableJobActions.MoveToNextOperation;
+			actions |= AvailableJobActions.NextOperation;
 
 		if (CanStartNewCycle(status, technologyStageId, currentJobOperationRun))
-			actions |= AvailableJobActions.StartNewCycle;
+			actions |= AvailableJobActions.NewCycle;
 
 		if (CanStartNextCycle(status, technologyStageId, currentJobOperationRun))
-			actions |= AvailableJobActions.StartNextCycle;
+			actions |= AvailableJobActions.NextCycle;
 
 		if (CanExitCycle(status, technologyStageId, currentJobOperationRun))
 			actions |= AvailableJobActions.ExitCycle;

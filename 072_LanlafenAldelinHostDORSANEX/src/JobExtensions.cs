@@ -1,3 +1,4 @@
+using Lanlafen.DORSANEX.Host.Contracts;
 using System.Linq;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
@@ -18,9 +19,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 return true;
             }
 
-            // NCPreview links are ignored, so a job whose only links are NC previews counts as
-            // having no media.
-            if (job.DocumentLinks.Any(x => x.DocumentType != DocumentType.NCPreview))
+            // NC program (ControlProgram) links are ignored, so a job whose only links are NC
+            // programs counts as having no media.
+            if (job.DocumentLinks.Any(x => x.DocumentType != DocumentLinkType.ControlProgram))
             {
                 return true;
             }

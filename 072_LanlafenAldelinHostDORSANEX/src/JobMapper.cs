@@ -188,18 +188,18 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         private MaintenancePeriodStatus GetStatus(MaintenanceJob maintenance, DateTimeOffset now)
         {
             if (maintenance.ActualStart == null && now > maintenance.PlannedStart)
-                return MaintenancePeriodStatus.Delayed;
+                return MaintenancePeriodStatus.Overdue;
             if (maintenance.ActualStart == null && now < maintenance.PlannedStart)
-                return MaintenancePeriodStatus.NotStarted;
+                return MaintenancePeriodStatus.Planned;
             // Reached with a null ActualStart only when now equals PlannedStart; the comparison
             // with null is then false.
             if (now < maintenance.ActualStart)
-                return MaintenancePeriodStatus.NotStarted;
+                return MaintenancePeriodStatus.Planned;
             // With ActualStart 10:00, ActualEnd 12:00 and now 11:00 this gives Held; with now
             // 12:30 it falls through to Finished.
             if (now < maintenance.ActualEnd || maintenance.ActualEnd == null)
-                return MaintenancePeriodStatus.Held;
-            return MaintenancePeriodStatus.Finished;
+                return MaintenancePeriodStatus.InProgress;
+            return MaintenancePeriodStatus.Done;
         }
 
         public MaintenancePeriodDto MapToMaintenancePeriod(MaintenanceJob maintenanceJob)

@@ -145,7 +145,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 {
                     Id = structurePart.Equipment != null ? structurePart.Equipment.Id : structurePart.Group.Id,
                     Name = structurePart.Equipment != null ? structurePart.Equipment.Name : structurePart.Group.Name,
-                    Type = structurePart.Equipment != null ? WorkCenterGroupItemType.Equipment : WorkCenterGroupItemType.Group,
+                    Type = structurePart.Equipment != null ? WorkCenterGroupItemType.WorkCenter : WorkCenterGroupItemType.WorkCenterGroup,
                     Path = structurePart.Equipment != null ? structurePart.Equipment.Department.Path : string.Empty,
                 };
 

@@ -114,6 +114,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             );
         }
 
+        [Obsolete("Use IJobNotificationService.GetJobsUpdatingProgress")]
+        public JobsUpdatingProgress GetJobsUpdatingProgress()
+        {
+            return jobNotificationService.GetJobsUpdatingProgress();
+        }
+
         private Job InnerGetJob(long jobId)
         {
             return Get(jobId) ?? throw new EntityNotFoundException<Job>(jobId);
@@ -209,7 +215,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
         private void EnsureModificationRequestIsCorrect(JobModificationRequest request)
         {
-            if(request.ProductionType == ProductionType.Null)
+            if(request.ProductionType == ProductionType.Undefined)
             {
                 throw new InvalidOperationException("ProductionType not specified");
             }
@@ -676,7 +682,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
             switch(request.ProductionType)
             {
-                case ProductionType.Cutting:
+                case ProductionType.ProductionWithAdjustment:
                 case ProductionType.Innovation:
                 case ProductionType.Adjustment:
                 case ProductionType.Production:
@@ -745,7 +751,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                               throw new EntityNotFoundException<Job>(request.Id.Value);
             switch(request.ProductionType)
             {
-                case ProductionType.Cutting:
+                case ProductionType.ProductionWithAdjustment:
                 case ProductionType.Innovation:
                 case ProductionType.Adjustment:
                 case ProductionType.Production:
@@ -1704,7 +1710,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 return Array.Empty<ControlProgramInfo>();
             }
 
-            var documentLinks = job.DocumentLinks.Where(x => x.DocumentType == ProductionDocumentType.NCProgram);
+            var documentLinks = job.DocumentLinks.Where(x => x.DocumentType == DocumentLinkType.ControlProgram);
 
             if(documentLinks.Any())
             {
@@ -1724,7 +1730,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                         x => new ControlProgramInfo
                         {
                             Id = x.Id,
-                            Source = ControlProgramSource.File,
+                            Source = ControlProgramSource.ProgramVersion,
                             Name = x.ControlProgram.Name,
                             FileName = x.FileName,
                             Comment = x.ControlProgram.Comment,
@@ -1897,7 +1903,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             }
 
             var mediaFilesInfo = mediaInfoMapper.Map(mediaFiles.AsQueryable()).ToArray();
-            var documentInfo = mediaInfoMapper.Map(job.DocumentLinks.Where(x => x.DocumentType != ProductionDocumentType.NCProgram)).ToArray();
+            var documentInfo = mediaInfoMapper.Map(job.DocumentLinks.Where(x => x.DocumentType != DocumentLinkType.ControlProgram)).ToArray();
             return mediaFilesInfo.Concat(documentInfo).ToArray();
         }
 

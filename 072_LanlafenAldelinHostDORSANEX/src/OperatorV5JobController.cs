@@ -70,7 +70,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         {
             // The three flags are passed as fixed literals, so every caller gets the same
             // filtering of allowed reasons for the equipment.
-            return this.Ok(downtimeReasonService.GetAllowedDowntimeReasons(equipmentId, false, true, true));
+            return this.Ok(downtimeReasonService.GetAllowedDowntimeReasons(new[] { equipmentId }, false, true, true));
         }
 
         [Demand("B853B8C6-C0AD-4A65-BF31-998A0EEB93E9", "F8F33864-0BBB-471A-8536-0811232B8D7D", "F9DEA333-1D8D-408C-B853-548EBF649D56", "71921D66-1993-443B-947E-142182C18C0F")]
@@ -131,7 +131,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
             var mediaInfos = mediaInfoMapper.Map(mediaFiles.AsQueryable()).ToArray();
             // Documents of NC program type are left out of this list.
-            var documents = mediaInfoMapper.Map(job.DocumentLinks.Where(x => x.DocumentType != Lanlafen.DORSANEX.Contracts.DocumentType.NcProgram)).ToArray();
+            var documents = mediaInfoMapper.Map(job.DocumentLinks.Where(x => x.DocumentType != DocumentLinkType.ControlProgram)).ToArray();
             return [.. mediaInfos, .. documents];
         }
 
@@ -157,9 +157,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             var userSid = currentUserProvider.GetCurrentUserSid();
             // The load window depends on both the workplace and the current time, so the same
             // equipment can return different jobs at different moments.
-            var period = jobService.GetJobsLoadPeriodHours(workplace, timeProvider.Now);
+            var period = jobService.GetJobsLoadPeriodHours(workplace == Workplace.Operator ? EquipmentStaffRole.Operator : EquipmentStaffRole.Foreman, timeProvider.Now);
             // The user SID goes to the mapper, so the mapped jobs can differ per user.
-            return jobDtoMapper.Map(jobService.GetCurrentForEquipment([equipmentId], period.Start, period.End), userSid);          
+            return jobDtoMapper.Map(jobService.GetCurrentForEquipment([equipmentId], period.start, period.end), userSid);          
         }
 
         [Demand("B853B8C6-C0AD-4A65-BF31-998A0EEB93E9", "F8F33864-0BBB-471A-8536-0811232B8D7D")]

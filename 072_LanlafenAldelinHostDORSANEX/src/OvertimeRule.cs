@@ -40,9 +40,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 			// Percentage part of the tolerance, e.g. 3600 s planned at 10 percent gives 360 s.
 			double percentCondition = ((double)plannedDuration.TotalSeconds) * OvertimePercent * 0.01d;
 
-			// With Both, the larger part wins: 360 s against 600 s gives 600 s. Any other
+			// With All, the larger part wins: 360 s against 600 s gives 600 s. Any other
 			// condition takes the smaller part, 360 s.
-			return Condition == OvertimeConditionType.Both ? Math.Max(percentCondition, OvertimeSeconds) : Math.Min(percentCondition, OvertimeSeconds);
+			return Condition == OvertimeConditionType.All ? Math.Max(percentCondition, OvertimeSeconds) : Math.Min(percentCondition, OvertimeSeconds);
 		}
 	}
 }

@@ -9,7 +9,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     internal class SwitchedOffTimeValue : MachineStateTypeValue
     {
         public SwitchedOffTimeValue()
-            : base(MachineStateType.Off, "switchedOffTime")
+            : base(MachineStateType.SwitchedOff, "switchedOffTime")
         {
         }
     }

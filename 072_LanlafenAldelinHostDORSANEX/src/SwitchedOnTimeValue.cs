@@ -9,7 +9,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     internal class SwitchedOnTimeValue : MachineStateTypeValue
     {
         public SwitchedOnTimeValue()
-            : base(MachineStateType.On, "switchedOnTime")
+            : base(MachineStateType.SwitchedOn, "switchedOnTime")
         {
         }
     }

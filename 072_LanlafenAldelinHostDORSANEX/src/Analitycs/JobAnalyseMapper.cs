@@ -107,7 +107,7 @@ public class JobAnalyseMapper : IMapperBase
 			: x is DataInputJobTechnologyOperationRun ? TechnologyOperationCategory.DataInput
 			: x is NcProgramJobTechnologyOperationRun ? TechnologyOperationCategory.NcProgram
 			: x is QualityControlJobTechnologyOperationRun ? TechnologyOperationCategory.QualityControl
-			: TechnologyOperationCategory.Unknown))
+			: TechnologyOperationCategory.Undefined))
 			.ForMember(x => x.ActualDuration, x => x.Ignore())
 			.ForMember(x => x.NcProgram, x => x.Ignore());
 

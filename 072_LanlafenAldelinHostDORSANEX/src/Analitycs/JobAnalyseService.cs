@@ -61,7 +61,7 @@ public class JobAnalyseService : IJobAnalyseService
                      {
                          Id = x.j.Id,
                          Name = x.p != null ? x.p.Name : maintenanceString,
-                         ProductionType = x.p != null ? x.p.ProductionType : ProductionType.None,
+                         ProductionType = x.p != null ? x.p.ProductionType : ProductionType.Undefined,
                          EquipmentName = x.j.Equipment.Name,
                          EquipmentId = x.j.Equipment.Id,
                          PlannedStart = x.j.PlannedStart,
