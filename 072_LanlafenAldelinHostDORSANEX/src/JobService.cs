@@ -872,7 +872,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                         {
                             throw new CannotStartJobVersionOfControlProgramIsNotSetException(operation.Name);
                         }
-                        if(operationProgram != null && operationProgram.VersionStatus == Status.Inactive)
+                        if(operationProgram != null && operationProgram.VersionStatus == Status.NotActive)
                         {
                             throw new CannotStartJobVersionOfControlProgramIsNotActiveException(
                                 operationProgram?.ControlProgram?.Name,

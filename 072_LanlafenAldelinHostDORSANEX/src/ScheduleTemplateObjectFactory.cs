@@ -30,7 +30,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 Name = source.Name,
                 DaysCount = source.DaysCount,
                 Shifts = source.Shifts.Select(CreateShift).OrderBy(x => x.Start),
-                ExtraFields = source.ExtraFields?.ToDictionary(x => x.Name, x => x.Value)
+                ExtraFields = source.ExtraFields?.ToDictionary(x => x.Name, x => (object)x.Value)
             };
 
             return scheduleTemplate;
