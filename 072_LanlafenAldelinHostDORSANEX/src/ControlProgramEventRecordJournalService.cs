@@ -4,7 +4,7 @@ using DORSANEX.Core.DO.Repository;
 using DORSANEX.Core.Grid;
 using Lanlafen.Core;
 using Lanlafen.DORSANEX.Host.Contracts;
-using Lanlafen.Linq;
+using DORSANEX.Core.Extensions;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 

@@ -18,7 +18,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		private readonly IControlProgramUploadDataService dataService;
 		private readonly IControlProgramUploadCleanService cleanService;
 		private readonly IControlProgramUploadCacheService cacheService;
-		private const FileFormat defaultFileFormat = FileFormat.Unknown;
+		private const FileFormat defaultFileFormat = FileFormat.PlainText;
 		#endregion
 
 		#region .ctor
@@ -173,7 +173,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		#region Private methods
 		#region General
 		/// <summary>
-		/// Every file starts as Unknown format, with its name taken from the file name minus the
+		/// Every file starts as PlainText format, with its name taken from the file name minus the
 		/// extension.
 		/// </summary>
 		private async Task<UploadDataSet> PrepareDataAsync(IEnumerable<FileModel> models)
@@ -183,7 +183,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 				Id = Guid.NewGuid(),
 				Name = Path.GetFileNameWithoutExtension(fm.FileName),
 				FileName = fm.FileName,
-				FileFormat = FileFormat.Unknown,
+				FileFormat = FileFormat.PlainText,
 				InModel = fm,
 				Hash = FileHelper.CalculateHash(fm.ProgramData)
 			}).ToArray();
@@ -207,7 +207,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 				ProgramName = data.Name,
 				FileName = data.InModel.FileName,
 				LastModified = data.InModel.LastModified,
-				FileFormat = FileFormat.Unknown,
+				FileFormat = FileFormat.PlainText,
 				ProgramText = dataResult.ProgramText,
 				SameNameModel = dataResult.SameNameModel,
 				SameFileNameModel = dataResult.SameFileNameModel,

@@ -2,7 +2,6 @@ using DORSANEX.Core;
 using DORSANEX.Core.ImportExport;
 using DORSANEX.Interface.Kafka.Contracts;
 using Lanlafen.Aldelin.Host.DORSANEX.Exceptions;
-using IJobData = DORSANEX.Core.ImportExport.IJobData;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

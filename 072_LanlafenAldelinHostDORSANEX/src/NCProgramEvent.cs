@@ -4,6 +4,7 @@ using Lanlafen.Orm.Model;
 using Lanlafen.Orm.Validation;
 using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.Base;
+using Lanlafen.Aldelin.Host.Localization;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

@@ -35,7 +35,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
                 // The row's DriverIdentifier must exist in result, because the dictionary indexer
                 // throws for a missing key.
-                row.WorkCenters = result[row.DriverIdentifier].Select(x => new IdNameModel { Id = x.Id, Name = x.Name }).ToArray();
+                row.WorkCenters = result[row.DriverIdentifier].Select(x => new Lanlafen.DORSANEX.Host.Contracts.IdNameModel { Id = x.Id, Name = x.Name }).ToArray();
             }
 
 

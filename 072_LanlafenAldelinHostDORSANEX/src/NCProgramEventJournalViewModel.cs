@@ -10,7 +10,7 @@ public class NCProgramEventJournalViewModel : INCProgramEventJournalModel
     public long Id { get; set; }
 
     /// <inheritdoc/>
-    public IdNameModel[] WorkCenters { get; set; }
+    public Lanlafen.DORSANEX.Host.Contracts.IdNameModel[] WorkCenters { get; set; }
 
     /// <inheritdoc />
     public int Channel { get; set; }

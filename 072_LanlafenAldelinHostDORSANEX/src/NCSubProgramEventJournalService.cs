@@ -35,7 +35,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
                 // Depends on each row's DriverIdentifier being a key of result, because the
                 // indexer throws for an unknown one.
-                row.WorkCenters = result[row.DriverIdentifier].Select(x => new IdNameModel { Id = x.Id, Name = x.Name }).ToArray();
+                row.WorkCenters = result[row.DriverIdentifier].Select(x => new Lanlafen.DORSANEX.Host.Contracts.IdNameModel { Id = x.Id, Name = x.Name }).ToArray();
             }
            
 

@@ -231,7 +231,7 @@ public partial class ProgramController : Controller
       equipmentId,
       downloadProgram.Id,
       downloadProgram.ProgramName,
-      DorsanexFileManager.GetHumanReadableText(downloadProgram.ProgramData?.Data, downloadProgram.ProgramData?.Format ?? FileFormat.UTF_8),
+      DorsanexFileManager.GetHumanReadableText(downloadProgram.ProgramData?.Data, downloadProgram.ProgramData?.Format ?? FileFormat.PlainTextUTF8),
       downloadProgram.ProgramData?.Data,
       downloadProgram.ErrorData?.Data);
   }
@@ -291,7 +291,7 @@ public partial class ProgramController : Controller
 
     // When there is no program data, the format defaults to UTF_8, and the same value is sent back
     // to the client.
-    var programTextFormat = downloadProgram.ProgramData?.Format ?? FileFormat.UTF_8;
+    var programTextFormat = downloadProgram.ProgramData?.Format ?? FileFormat.PlainTextUTF8;
     return new ProgramModel()
     {
       DownloadProgramRecordId = downloadProgram.Id,
@@ -325,7 +325,7 @@ public partial class ProgramController : Controller
       .FirstOrDefault();
     // A missing record or missing data still reaches the parser, with null data and the UTF_8
     // default.
-    var programText = DorsanexFileManager.GetHumanReadableText(programData?.Data, programData?.Format ?? FileFormat.UTF_8);
+    var programText = DorsanexFileManager.GetHumanReadableText(programData?.Data, programData?.Format ?? FileFormat.PlainTextUTF8);
     return new MetatagParser(tab).ParseMetatags(programText, true);
   }
 

@@ -13,6 +13,7 @@ using System.Reactive.Linq;
 using Lanlafen.Core;
 using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.DORSANEX.EventManager;
+using EventInfo = Lanlafen.DORSANEX.EventManager.EventInfo;
 using Lanlafen.Orm;
 using Lanlafen.Orm.Linq;
 using Lanlafen.Aldelin.Host.Base;

@@ -68,7 +68,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             ProgramName = downloadProgramRecord.ProgramName;
             DisplayProgramName = downloadProgramRecord.ProgramName;
             // When no data exists the format defaults to Text.
-            ProgramText = DorsanexFileManager.GetHumanReadableText(downloadProgramRecord.ProgramData?.Data, downloadProgramRecord.ProgramData?.Format ?? FileFormat.Text);
+            ProgramText = DorsanexFileManager.GetHumanReadableText(downloadProgramRecord.ProgramData?.Data, downloadProgramRecord.ProgramData?.Format ?? FileFormat.PlainText);
             DownloadError = downloadProgramRecord.ErrorData?.Data;
             EquipmentId = GetEquipmentId(downloadProgramRecord.DriverIdentifier);
             ProgramData = downloadProgramRecord.ProgramData?.Data;

@@ -3,7 +3,7 @@ using DORSANEX.Core.DO.Context;
 using DORSANEX.Core.DO.Repository;
 using DORSANEX.Core.Grid;
 using Lanlafen.Core;
-using Lanlafen.Linq;
+using DORSANEX.Core.Extensions;
 using Lanlafen.Orm;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;

@@ -10,7 +10,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public class SubProgramRecordJournalViewModel: IIdContainer, ISubProgramRecordJournalModel
     {
         public long Id { get; set; }
-        public IdNameModel[] WorkCenters { get; set; }
+        public Lanlafen.DORSANEX.Host.Contracts.IdNameModel[] WorkCenters { get; set; }
         public Guid DriverIdentifier { get; set; }
         public Guid EventIdentifier { get; set; }
         public string SubProgram { get; set; }

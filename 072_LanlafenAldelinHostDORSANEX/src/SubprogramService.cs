@@ -109,6 +109,50 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             Session.Current.Remove(subprograms);
         }
 
+        /// <summary>
+        /// Makes the newest version of each subprogram the active one. A subprogram that already has an
+        /// active version, or has no version, is skipped.
+        /// </summary>
+        public VersionStatusChangeResult BulkActivate(long[] subprogramIds)
+        {
+            return ChangeVersionStatus(subprogramIds, subprogram =>
+            {
+                var versions = subprogram.Versions.ToArray();
+                var newest = versions.OrderByDescending(version => version.VersionNumber).FirstOrDefault();
+                if (newest == null || versions.Any(version => version.VersionStatus == Status.Active))
+                    return false;
+
+                newest.SetVersionStatus(Status.Active);
+                return true;
+            });
+        }
+
+        /// <summary>
+        /// Deactivates the active version of each subprogram; a subprogram with none active is skipped.
+        /// </summary>
+        public VersionStatusChangeResult BulkDeactivate(long[] subprogramIds)
+        {
+            return ChangeVersionStatus(subprogramIds, subprogram =>
+            {
+                var activeVersions = subprogram.Versions.Where(version => version.VersionStatus == Status.Active).ToArray();
+                foreach (var version in activeVersions)
+                    version.SetVersionStatus(Status.NotActive);
+                return activeVersions.Length > 0;
+            });
+        }
+
+        private VersionStatusChangeResult ChangeVersionStatus(long[] subprogramIds, Func<ReferenceBookOfSubprograms, bool> change)
+        {
+            var handled = new List<IdNameModel>();
+            var skipped = new List<IdNameModel>();
+            foreach (var subprogram in dbContext.Session.Query.All<ReferenceBookOfSubprograms>().Where(subprogram => subprogramIds.Contains(subprogram.Id)).ToArray())
+            {
+                (change(subprogram) ? handled : skipped).Add(new IdNameModel(subprogram.Id, subprogram.Name));
+            }
+
+            return new VersionStatusChangeResult { Handled = handled.ToArray(), Skipped = skipped.ToArray() };
+        }
+
         public SubprogramService(
             IRepository<SubprogramToControlProgramVersionLink> subprogramLinkRepository,
             IControlProgramService controlProgramService,
