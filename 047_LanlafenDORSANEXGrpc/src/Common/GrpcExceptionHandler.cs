@@ -1,7 +1,7 @@
 using System;
 using Grpc.Core;
 
-namespace Lanlafen.DORSANEX.Grpc.Common
+namespace Lanlafen.DORSANEX.Grpc.Services
 {
     /// <summary>
     /// Carries a service's exception to the client: the server interceptor turns it into an
@@ -21,6 +21,16 @@ namespace Lanlafen.DORSANEX.Grpc.Common
         public static Exception UnwrapRpcException(RpcException rpcException)
         {
             return new Exception(rpcException.Status.Detail, rpcException);
+        }
+
+        /// <summary>
+        /// The text the failed call reports: the status detail, or the status code when it has none.
+        /// </summary>
+        public static string GetRpcExceptionDetails(RpcException rpcException)
+        {
+            return string.IsNullOrEmpty(rpcException.Status.Detail)
+                ? rpcException.StatusCode.ToString()
+                : rpcException.Status.Detail;
         }
     }
 }
