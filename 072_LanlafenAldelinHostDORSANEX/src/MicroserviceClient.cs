@@ -1,5 +1,11 @@
 using System.Net.Http.Headers;
 using DORSANEX.Core.Mapping;
+using DORSANEX.Core.DependencyInjection;
+using DORSANEX.Core.Localization;
+using DORSANEX.Core.Security;
+using Lanlafen.Orm;
+using Lanlafen.Aldelin.Host.Base;
+using Lanlafen.Aldelin.Host.Security;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
@@ -105,7 +111,7 @@ public class MicroserviceClient : IMicroserviceClient
     if (!headers.TryGetValues(MicroserviceAdapter.MicroserviceVersionHeader, out var serviceVersions))
       return;
 
-    if (!Version.TryParse(serviceVersions.FirstOrDefault(), out var newVersion))
+    if (!System.Version.TryParse(serviceVersions.FirstOrDefault(), out var newVersion))
       return;
     
     microserviceExecutor.Execute(srv => srv.RefreshVersionIfRequired(remoteUri, newVersion));

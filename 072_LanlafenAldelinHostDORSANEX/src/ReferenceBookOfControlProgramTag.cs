@@ -4,7 +4,7 @@ using Lanlafen.Orm;
 using Lanlafen.Orm.Validation;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.DORSANEX.Host.Localization;
-using UI_DataType = Lanlafen.DORSANEX.Host.Contracts.ControlPrograms.UI_DataType;
+using Lanlafen.Aldelin.Host.Localization;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
@@ -13,7 +13,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 /// description is localized.
 /// </summary>
 [HierarchyRoot]
-[Title(Strings.title_referenceBookOfControlProgramTag)]
+[Title(Resources.Strings.title_referenceBookOfControlProgramTag)]
 [Index(nameof(Code), Unique = true)]
 public class ReferenceBookOfControlProgramTag : ReferenceBookBase, ICanBeUndeletable, IDPALocalizable<ReferenceBookOfControlProgramTagLocalization>
 {
@@ -26,15 +26,15 @@ public class ReferenceBookOfControlProgramTag : ReferenceBookBase, ICanBeUndelet
   }
 
 
-  [Title(Strings.title_code)]
+  [Title(Resources.Strings.title_code)]
   [Field]
-  [NotNullOrEmpty]
+  [NotNullOrEmptyConstraint]
   public string Code {
     get => GetFieldValue<string>(nameof(Code));
     set => SetFieldValue(nameof(Code), value);
   }
 
-  [Title(Strings.title_description)]
+  [Title(Resources.Strings.title_description)]
   [Lanlafen.Aldelin.Host.Base.LocalizableField]
   public string Description {
     get => Localizations.Current.Description;
@@ -44,7 +44,7 @@ public class ReferenceBookOfControlProgramTag : ReferenceBookBase, ICanBeUndelet
   /// <summary>
   /// Behaviour must be set, and saving a tag without one fails validation.
   /// </summary>
-  [Title(Strings.title_behaviour)]
+  [Title(Resources.Strings.title_behaviour)]
   [Field]
   [NotNull]
   public MetatagBehaviour Behaviour {
