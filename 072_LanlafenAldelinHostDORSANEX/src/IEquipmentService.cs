@@ -21,7 +21,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// <summary>
         /// Returns text produced by the import.
         /// </summary>
-        public Task<string> ImportLogSettingsAsync(ImportLogSettingsModel logSettings, UploadedFile uploadedFile);
+        public Task<string> ImportLogSettingsAsync(ImportLogSettingsModel logSettings, ControllerUtils.UploadedFile uploadedFile);
 
         /// <summary>
         /// Moves equipment to another department.

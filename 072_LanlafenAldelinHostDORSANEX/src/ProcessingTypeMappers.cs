@@ -1,6 +1,7 @@
 using System;
 using System.Linq.Expressions;
 using DORSANEX.Core.DO.Repository;
+using Lanlafen.DORSANEX.Host.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

@@ -19,6 +19,7 @@ using DORSANEX.Core.ImportExport;
 using DORSANEX.Core.Microservice;
 using DORSANEX.Core.Repository;
 using DORSANEX.Core.Services;
+using DORSANEX.Core.Contracts;
 using DORSANEX.Messenger.Client.Services;
 using Microsoft.AspNetCore.Http.Features;
 using Microsoft.Extensions.DependencyInjection;
@@ -87,7 +88,7 @@ using ControlProgramVersionViewModel = Lanlafen.Aldelin.Host.DORSANEX.ControlPro
 using ProductVersionViewModel = Lanlafen.Aldelin.Host.DORSANEX.ProductVersionViewModel;
 using SubprogramViewModel = Lanlafen.Aldelin.Host.DORSANEX.SubprogramViewModel;
 using ThreeDimensionalModelViewModel = Lanlafen.Aldelin.Host.DORSANEX.ThreeDimensionalModelViewModel;
-using ThreeDimensionalModelBaseViewModel = Lanlafen.Aldelin.Host.DORSANEX.Services.Factories.ThreeDimensionalModelBaseViewModel;
+using ThreeDimensionalModelBaseViewModel = Lanlafen.Aldelin.Host.DORSANEX.ThreeDimensionalModelBaseViewModel;
 using ThreeDimensionalModelInputModel = Lanlafen.Aldelin.Host.DORSANEX.ThreeDimensionalModelInputModel;
 using PositionInputModel = Lanlafen.Aldelin.Host.DORSANEX.PositionInputModel;
 using PositionViewModel = Lanlafen.Aldelin.Host.DORSANEX.PositionViewModel;
@@ -110,7 +111,7 @@ using WorkCenterGroupViewModel = Lanlafen.Aldelin.Host.DORSANEX.WorkCenterGroupV
 using ProductInputModel = Lanlafen.Aldelin.Host.DORSANEX.ProductInputModel;
 using StructureProfileViewModel = Lanlafen.Aldelin.Host.DORSANEX.StructureProfileViewModel;
 using StructureProfileInputModel = Lanlafen.Aldelin.Host.DORSANEX.StructureProfileInputModel;
-using ProductTypeBaseMapper = Lanlafen.Aldelin.Host.DORSANEX.Services.Factories.ProductTypeBaseMapper;
+using ProductTypeBaseMapper = Lanlafen.Aldelin.Host.DORSANEX.ProductTypeBaseMapper;
 using ProductTypeBaseViewModel = Lanlafen.Aldelin.Host.DORSANEX.ProductTypeBaseViewModel;
 using ProductBaseViewModel = Lanlafen.Aldelin.Host.DORSANEX.ProductBaseViewModel;
 using ProductMapperBase = Lanlafen.Aldelin.Host.DORSANEX.ProductMapperBase;
