@@ -3,6 +3,7 @@ using Lanlafen.Orm;
 using Lanlafen.Orm.Validation;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.DORSANEX.Host.Localization;
+using Lanlafen.Aldelin.Host.Localization;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
@@ -11,7 +12,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 /// entry.
 /// </summary>
 [HierarchyRoot]
-[Title(Strings.title_referenceBookOfControlProgramType)]
+[Title(Resources.Strings.title_referenceBookOfControlProgramType)]
 public class ReferenceBookOfControlProgramType : ReferenceBookBase, ICanBeUndeletable, IDPALocalizable<ReferenceBookOfControlProgramTypeLocalization>
 {
   [IgnoreInEdit,
@@ -22,7 +23,7 @@ public class ReferenceBookOfControlProgramType : ReferenceBookBase, ICanBeUndele
     private set => SetFieldValue(nameof(InnerGuid), value);
   }
 
-  [Title(Strings.title_name)]
+  [Title(Resources.Strings.title_name)]
   [Lanlafen.Aldelin.Host.Base.LocalizableField]
   [NotNullOrEmptyConstraint]
   public string Name {
