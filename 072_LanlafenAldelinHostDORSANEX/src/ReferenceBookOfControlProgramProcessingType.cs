@@ -3,6 +3,7 @@ using Lanlafen.Orm;
 using Lanlafen.Orm.Validation;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.DORSANEX.Host.Localization;
+using Lanlafen.Aldelin.Host.Localization;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
@@ -11,7 +12,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 /// protected from deletion when it was created with a non-empty InnerGuid.
 /// </summary>
 [HierarchyRoot]
-[Title(Strings.title_referenceBookOfControlProgramProcessingType)]
+[Title(Resources.Strings.title_referenceBookOfControlProgramProcessingType)]
 public class ReferenceBookOfControlProgramProcessingType : ReferenceBookBase, ICanBeUndeletable, IDPALocalizable<ReferenceBookOfControlProgramProcessingTypeLocalization>
 {
   [IgnoreInEdit,
@@ -22,7 +23,7 @@ public class ReferenceBookOfControlProgramProcessingType : ReferenceBookBase, IC
     private set => SetFieldValue(nameof(InnerGuid), value);
   }
 
-  [Title(Strings.title_name),
+  [Title(Resources.Strings.title_name),
     Lanlafen.Aldelin.Host.Base.LocalizableField]
   [NotNullOrEmptyConstraint]
   public string Name {

@@ -4,6 +4,7 @@ using Lanlafen.Orm;
 using Lanlafen.Orm.Validation;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.DORSANEX.Host.Localization;
+using Lanlafen.Aldelin.Host.Localization;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
@@ -12,7 +13,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 /// description is localized.
 /// </summary>
 [HierarchyRoot]
-[Title(Strings.title_referenceBookOfControlProgramTag)]
+[Title(Resources.Strings.title_referenceBookOfControlProgramTag)]
 [Index(nameof(Code), Unique = true)]
 public class ReferenceBookOfControlProgramTag : ReferenceBookBase, ICanBeUndeletable, IDPALocalizable<ReferenceBookOfControlProgramTagLocalization>
 {
@@ -25,7 +26,7 @@ public class ReferenceBookOfControlProgramTag : ReferenceBookBase, ICanBeUndelet
   }
 
 
-  [Title(Strings.title_code)]
+  [Title(Resources.Strings.title_code)]
   [Field]
   [NotNullOrEmptyConstraint]
   public string Code {
@@ -33,7 +34,7 @@ public class ReferenceBookOfControlProgramTag : ReferenceBookBase, ICanBeUndelet
     set => SetFieldValue(nameof(Code), value);
   }
 
-  [Title(Strings.title_description)]
+  [Title(Resources.Strings.title_description)]
   [Lanlafen.Aldelin.Host.Base.LocalizableField]
   public string Description {
     get => Localizations.Current.Description;
@@ -43,7 +44,7 @@ public class ReferenceBookOfControlProgramTag : ReferenceBookBase, ICanBeUndelet
   /// <summary>
   /// Behaviour must be set, and saving a tag without one fails validation.
   /// </summary>
-  [Title(Strings.title_behaviour)]
+  [Title(Resources.Strings.title_behaviour)]
   [Field]
   [NotNull]
   public MetatagBehaviour Behaviour {
