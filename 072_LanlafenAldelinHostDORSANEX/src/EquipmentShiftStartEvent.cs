@@ -60,6 +60,24 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       this.timestamp = timestamp;
     }
 
+    public object GetFieldValue(string fieldName)
+    {
+      return fieldName switch
+      {
+        nameof(WorkCenterId) => WorkCenterId,
+        nameof(DriverIdentifier) => DriverIdentifier,
+        nameof(DriverStateIdentifier) => DriverStateIdentifier,
+        nameof(TimeStamp) => TimeStamp,
+        nameof(EventStartTime) => EventStartTime,
+        nameof(EventEndTime) => EventEndTime,
+        nameof(Number) => Number,
+        nameof(Class) => Class,
+        nameof(IsWorkingTime) => IsWorkingTime,
+        nameof(ShiftName) => ShiftName,
+        _ => throw new ArgumentOutOfRangeException(nameof(fieldName), fieldName, "Unknown field")
+      };
+    }
+
     private readonly Guid driverIdentifier;
     private readonly ShiftNameModel shift;
     private readonly DateTimeOffset timestamp;

@@ -1,6 +1,7 @@
 using System.Linq.Expressions;
 using DORSANEX.Core.DO.Repository;
 using Lanlafen.DORSANEX.Host.Contracts;
+using Newtonsoft.Json;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {
@@ -16,6 +17,17 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
         /// <inheritdoc />
         protected override ExtraFieldOwnerType OwnerType => ExtraFieldOwnerType.ThreeDimensionalModel;
+
+        /// <inheritdoc />
+        protected override Expression<Func<ReferenceBookOfThreeDModel, ThreeDimensionalModelViewModel>> MapExpression =>
+            entity =>
+            new ThreeDimensionalModelViewModel {
+                Id = entity.Id,
+                Name = entity.Name,
+                Description = entity.Description,
+                Corrections = entity.Corrections != null ? JsonConvert.DeserializeObject<ThreeDimensionalModelCorrections>(entity.Corrections) : null,
+                OriginalModelFile = fileMapper.Map(entity.OriginalModelFile)
+            };
 
         public ThreeDimensionalModelMapper(IExtraFieldsService extraFieldsService, IMapperBase<ThreeDModelFile, ThreeDimensionalModelFile> fileMapper) : base(extraFieldsService)
         {
