@@ -63,7 +63,7 @@ public class ControlProgramEventFactory
         // Any other source value leaves every link unset and returns the record as built above.
         switch (programSource)
         {
-            case ControlProgramSource.ControlProgramVersion:
+            case ControlProgramSource.ProgramVersion:
                 var version = Query.Single<VersionOfControlProgram>(programSourceId)
                     ?? throw new global::DORSANEX.Core.DO.Exceptions.EntityNotFoundException<VersionOfControlProgram>(programSourceId);
                 controlProgramEvent.VersionOfControlProgram = version;
@@ -72,12 +72,12 @@ public class ControlProgramEventFactory
                 controlProgramEvent.FileModificationDate = version.FileModificationDate;
                 controlProgramEvent.IsAccepted = version.IsAccepted;
                 break;
-            case ControlProgramSource.Subprogram:
+            case ControlProgramSource.SubprogramVersion:
                 var subprogramVersion = Query.Single<SubprogramVersion>(programSourceId)
                     ?? throw new global::DORSANEX.Core.DO.Exceptions.EntityNotFoundException<SubprogramVersion>(programSourceId);
                 controlProgramEvent.SubprogramVersion = subprogramVersion;
                 break;
-            case ControlProgramSource.ProductionDocument:
+            case ControlProgramSource.Link:
                 var linkToProductionDocument = Query.Single<JobDocumentLink>(programSourceId)
                     ?? throw new global::DORSANEX.Core.DO.Exceptions.EntityNotFoundException<JobDocumentLink>(programSourceId);
                 controlProgramEvent.JobDocumentLink = linkToProductionDocument;

@@ -46,7 +46,7 @@ public class ControlProgramGridService: IControlProgramGridService
 
 // Extra field definitions are read once per request and then reused for every row.
 var extraFields = extraFieldsService
-    .GetByOwnerFromDomain(ExtraFieldOwnerType.ReferenceBookOfControlPrograms)
+    .GetByOwnerFromDomain(ExtraFieldOwnerType.ControlProgram)
     .ToArray();
 
 return GridRequestProcessor.ToGridRequestResult(

@@ -69,7 +69,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         {
             // Column names are not localized; cell values go through the enum localization, so
             // enum-typed values come back as localized text.
-            return repository.GetGrid(gridRequestOptions, localizeColumn: null, localizeValue: EnumExtensions.GetLocalization);
+            return repository.GetGrid(gridRequestOptions, renamer: null, localizer: EnumExtensions.GetLocalization);
         }
 
         public ControlProgramMetaTagController(IGridDtoRepository<ControlProgramMetaTagViewModel, ControlProgramMetaTagInputModel> repository, IExtraFieldsService extraFieldsService)

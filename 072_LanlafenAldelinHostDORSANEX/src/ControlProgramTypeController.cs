@@ -78,7 +78,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         public GridRequestResult<ControlProgramTypeViewModel> GetGrid([FromBody] GridRequestOptions gridRequestOptions)
         {
             // Unlike the meta tag grid, values are not localized here.
-            return repository.GetGrid(gridRequestOptions, localizeColumn: null);
+            return repository.GetGrid(gridRequestOptions, renamer: null);
         }
     }
 }

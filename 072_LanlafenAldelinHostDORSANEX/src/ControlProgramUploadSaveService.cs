@@ -87,7 +87,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 				version.SetVersionStatus(Status.Active);
 			}
 
-			var status = created ? ControlProgramUploadStatus.CreatedSubprogram : ControlProgramUploadStatus.UpdatedSubprogram;
+			var status = created ? ControlProgramUploadStatus.SubprogramCreated : ControlProgramUploadStatus.SubprogramUpdatedAndVersionAdded;
 			return new ControlProgramSaveResult
 			{
 				VersionId = version.Id,
@@ -186,7 +186,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 				version.SetVersionStatus(Status.Active);
 			}
 
-			var status = created ? ControlProgramUploadStatus.CreatedControlProgram : ControlProgramUploadStatus.UpdatedControlProgram;
+			var status = created ? ControlProgramUploadStatus.ControlProgramCreated : ControlProgramUploadStatus.ControlProgramUpdatedAndVersionAdded;
 			return new ControlProgramSaveResult
 			{
 				VersionId = version.Id,

@@ -27,4 +27,10 @@ public interface IMicroserviceClient
   /// Creates an <c>HttpClient</c> with the default name, which is setup in client factory to work with microservices.
   /// </summary>
   HttpClient CreateDefaultHttpClient();
+
+  /// <summary>
+  /// Sends a request to a service on behalf of the current user, with the token and headers of
+  /// <see cref="HandleImpersonatedRequestAsync(HttpRequestMessage, Func{HttpRequestMessage, Task{HttpResponseMessage}}, CancellationToken)"/>.
+  /// </summary>
+  Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken = default);
 }

@@ -36,14 +36,14 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             // One query loads both magazines and their linked places for this equipment, so the
             // grouping below runs in memory on that single result.
             var magazines = dbContext.Session.Query.All<Device>()
-                      .Where(d => (d.Class == DriverDeviceClass.Magazine || d.Class == DriverDeviceClass.LinkedMagazine) && d.Owner.Id == equipmentId)
+                      .Where(d => (d.Class == DriverDeviceClass.Magazine || d.Class == DriverDeviceClass.MagazinePlace) && d.Owner.Id == equipmentId)
                       .LeftJoin(dbContext.Session.Query.All<DeviceAttribute>()
                       .Where(x => x.Name == "Place Number" || x.Name == "PlaceNumber"),
                           x => x, y => y.Device,
                           (x, y) => new { x.Id, OwnerDeviceId = x.OwnerDevice.Id, x.Class, x.Name, Number = x.Identifier, PlaceNumber = y.Value })
                       .ToArray();
 
-            // Only Magazine rows become top-level entries. A LinkedMagazine becomes a place only
+            // Only Magazine rows become top-level entries. A MagazinePlace becomes a place only
             // when its owner device id matches a loaded magazine, so places whose owner is not on
             // this equipment are dropped.
             equipmentMagazines = magazines.Where(x => x.Class == DriverDeviceClass.Magazine)
@@ -52,7 +52,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                      Id = x.Id,
                      Name = x.Name,
                      Number = x.Number,
-                     Places = magazines.Where(y => y.Class == DriverDeviceClass.LinkedMagazine && y.OwnerDeviceId == x.Id)
+                     Places = magazines.Where(y => y.Class == DriverDeviceClass.MagazinePlace && y.OwnerDeviceId == x.Id)
                      .Select(y => new MagazinePlaceDto { Id = y.Id, Name = y.Name, Number = y.Number, PlaceNumber = y.PlaceNumber })
                      .ToList()
                 }).ToArray();

@@ -12,7 +12,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             {
                 Id = x.Id,
                 Name = x.FileNameOverride,
-                MediaSource = MediaSource.File
+                MediaSource = MediaSource.MediaFile
             });
         }
 
@@ -23,7 +23,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             {
                 Id = x.Id,
                 Name = x.Link,
-                MediaSource = MediaSource.Link,
+                MediaSource = MediaSource.DocumentLink,
                 DocumentLinkType = x.DocumentType
             });
         }

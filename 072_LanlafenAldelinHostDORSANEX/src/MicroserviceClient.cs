@@ -99,6 +99,11 @@ public class MicroserviceClient : IMicroserviceClient
   {
     return httpClientFactory.CreateClient();
   }
+
+  public Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken = default)
+  {
+    return HandleImpersonatedRequestAsync(request, message => CreateDefaultHttpClient().SendAsync(message, cancellationToken), cancellationToken);
+  }
   
   private void ValidateMicroserviceVersion(Uri remoteUri, HttpResponseHeaders headers)
   {

@@ -26,11 +26,11 @@ public class ProgramCompareService : IProgramCompareService
     ArgumentNullException.ThrowIfNull(file, nameof(file));
     ArgumentNullException.ThrowIfNull(downloadProgramData, nameof(downloadProgramData));
     if (file.Data == null && downloadProgramData.Data == null) {
-      return ProgramTextCheckResult.Identical;
+      return ProgramTextCheckResult.ProgramTextEquals;
     }
 
     if (file.Hash == downloadProgramData.Hash) {
-      return ProgramTextCheckResult.Identical;
+      return ProgramTextCheckResult.ProgramTextEquals;
     }
 
     var firstProgramText = DorsanexFileManager.GetHumanReadableText(file.Data, fileFormat);
@@ -39,7 +39,7 @@ public class ProgramCompareService : IProgramCompareService
   }
 
   /// <summary>
-  /// Only inserted or deleted fragments matter. If every one is whitespace the result is Spaces,
+  /// Only inserted or deleted fragments matter. If every one is whitespace the result is ProgramTextDiffersInsignificantly,
   /// e.g. "G0 X1" against "G0  X1" yields one inserted space.
   /// </summary>
   private static ProgramTextCheckResult CompareProgramTexts(string text1, string text2) {
@@ -50,16 +50,16 @@ public class ProgramCompareService : IProgramCompareService
     // Materialized once so Any and Count don't run the filter twice.
     var diffs1 = filteredDiffs as Diff[] ?? filteredDiffs.ToArray(); 
     if (!diffs1.Any()) {
-      return ProgramTextCheckResult.Identical;
+      return ProgramTextCheckResult.ProgramTextEquals;
     }
 
     var nonEmptyDifferencesCount = diffs1.Count(x => !string.IsNullOrWhiteSpace(x.text));
     if (nonEmptyDifferencesCount <= 0)
     {
-      return ProgramTextCheckResult.Spaces;
+      return ProgramTextCheckResult.ProgramTextDiffersInsignificantly;
     }
 
-    return ProgramTextCheckResult.Different;
+    return ProgramTextCheckResult.ProgramTextDiffers;
   }
 
   public ProgramDiffModel DiffControlProgramVersion(long historyItemId) {

@@ -24,7 +24,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       var programData = record.ProgramData;
       return new ControlProgramData
       {
-        Status = ControlProgramDataStatus.Success,
+        Status = ControlProgramDataStatus.Text,
         Text = DorsanexFileManager.GetHumanReadableText(programData.Data, programData.Format)
       };
     }
@@ -42,7 +42,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       // The format comes from the version, not from the file.
       return new ControlProgramData
       {
-        Status = ControlProgramDataStatus.Success,
+        Status = ControlProgramDataStatus.Text,
         Text = DorsanexFileManager.GetHumanReadableText(file.Data, version.FileFormat)
       };
     }

@@ -109,14 +109,14 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		}
 
 		/// <summary>
-		/// The item format wins whenever it has a value, even Unknown; Unknown is returned only as
+		/// The item format wins whenever it has a value, even PlainText; PlainText is returned only as
 		/// the false result.
 		/// </summary>
 		public static bool HasValue(FileFormat? commonField, FileFormat? itemField, out FileFormat value)
 		{
 			if (!commonField.HasValue && !itemField.HasValue)
 			{
-				value = FileFormat.Unknown;
+				value = FileFormat.PlainText;
 				return false;
 			}
 

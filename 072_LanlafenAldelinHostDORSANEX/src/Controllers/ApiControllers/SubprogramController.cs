@@ -130,7 +130,7 @@ public class SubprogramController : Controller
     public IEnumerable<ExtraFieldModel> GetExtraFieldSchema()
     {
         return ExtraFieldSchemaHelper.GetExtraFieldSchema(extraFieldsService,
-            ExtraFieldOwnerType.SubprogramType);
+            ExtraFieldOwnerType.Subprogram);
     }
 
     #endregion
