@@ -1,6 +1,7 @@
 using System.Linq;
 using Lanlafen.DORSANEX.Host.Contracts;
 using DORSANEX.Core.Services;
+using Lanlafen.Orm;
 using Lanlafen.Orm.Linq;
 using Lanlafen.Aldelin.Host.DORSANEX.Planning;
 using DORSANEX.Core.DO;
@@ -177,10 +178,10 @@ public class CreateJobsForWorkCentersService : ICreateJobsForWorkCentersService
 		if (!workCenters.Any())
 			throw new ArgumentException("Work center list is empty");
 
-		if (productionType == ProductionType.DowntimeJob) 
+		if (productionType == ProductionType.Maintenance) 
 			throw new ArgumentException("Job must be a ProductionJob");
 
-		if (productionType == ProductionType.AdjustmentJob) 
+		if (productionType == ProductionType.Adjustment) 
 			throw new ArgumentException("You can not split Adjustment job");
 
 		var now = dateTimeOffsetProvider.Now;

@@ -147,6 +147,8 @@ public interface IJobService
 
     IQueryable<MaintenanceJob> GetMaintenance();
 
+    IQueryable<MaintenanceJob> GetMaintenance(long equipmentId);
+
     IQueryable<MaintenanceJob> GetMaintenance(long[] equipmentIdList);
 
     /// <summary>
@@ -270,6 +272,12 @@ public interface IJobService
     /// Reports progress of a bulk job update; updating marks whether the update is still going on.
     /// </summary>
     void NotifyJobsUpdateProgress(bool updating, int progress);
+
+    /// <summary>
+    /// The last progress reported by NotifyJobsUpdateProgress; the notification service holds it.
+    /// </summary>
+    [Obsolete("Use IJobNotificationService.GetJobsUpdatingProgress")]
+    JobsUpdatingProgress GetJobsUpdatingProgress();
 
     /// <summary>
     /// Откладывает производственное задание

@@ -21,7 +21,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       // Builds the whole subtree recursively; a null children list becomes an empty array, so
       // templates can iterate without null checks.
       Children = this.device?.Children?.Select(x => new T4DeviceData(x)).ToArray() ?? Array.Empty<T4DeviceData>();
-      Attributes = this.device?.Attributes ?? Array.Empty<DeviceAttribute>();
+      Attributes = this.device?.Attributes ?? Array.Empty<Lanlafen.DORSANEX.Contracts.DeviceAttribute>();
     }
 
     /// <summary>
@@ -40,7 +40,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
     public T4DeviceData[] Children { get; set; }
 
-    public DeviceAttribute[] Attributes { get; set; }
+    public Lanlafen.DORSANEX.Contracts.DeviceAttribute[] Attributes { get; set; }
 
     /// <summary>
     /// Name lookup ignores case under the current culture; the first match wins, and a missing
