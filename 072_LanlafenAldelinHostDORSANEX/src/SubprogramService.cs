@@ -7,6 +7,7 @@ using Microsoft.AspNetCore.Mvc.ModelBinding;
 using Lanlafen.DORSANEX.Host.Localization;
 using Lanlafen.Orm;
 using Lanlafen.DORSANEX.FileManager;
+using Lanlafen.DORSANEX.Host.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {
