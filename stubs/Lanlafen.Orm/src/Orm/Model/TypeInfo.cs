@@ -154,7 +154,8 @@ namespace Lanlafen.Orm.Model
           continue;
         var map = UnderlyingType.GetInterfaceMap(iface);
         for (var i = 0; i < map.TargetMethods.Length; i++) {
-          if (map.TargetMethods[i] != getter)
+          // By handle: the map reflects the getter through this type, the property through the type declaring it.
+          if (map.TargetMethods[i].MethodHandle != getter.MethodHandle)
             continue;
           var ifaceProperty = iface.GetProperties().FirstOrDefault(p => p.GetMethod == map.InterfaceMethods[i]);
           if (ifaceProperty != null && ifaceProperty.IsDefined(typeof(FieldAttribute), true))
