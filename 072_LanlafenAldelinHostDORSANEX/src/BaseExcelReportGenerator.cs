@@ -32,6 +32,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
   using HeaderFooter = DocumentFormat.OpenXml.Spreadsheet.HeaderFooter;
   using OddFooter = DocumentFormat.OpenXml.Spreadsheet.OddFooter;
   using Alignment = DocumentFormat.OpenXml.Spreadsheet.Alignment;
+  using FromMarker = DocumentFormat.OpenXml.Drawing.Spreadsheet.FromMarker;
+  using ToMarker = DocumentFormat.OpenXml.Drawing.Spreadsheet.ToMarker;
+  using TextProperties = DocumentFormat.OpenXml.Drawing.Charts.TextProperties;
 
   public abstract class BaseExcelReportGenerator
   {

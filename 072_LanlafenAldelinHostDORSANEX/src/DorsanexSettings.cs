@@ -86,7 +86,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             IndicatorsSettings indicatorsSettings,
             SettingValidationRuleFactory settingValidationRuleFactory,
             ILocalizationService<LocalizationResources> localizer,
-            DORSANEX.Core.Configuration.IServiceFolderProvider serviceFolderProvider)
+            global::DORSANEX.Core.Configuration.IServiceFolderProvider serviceFolderProvider)
         {
             // This setting is not exposed as a property. Its value is read once, here, only to
             // choose the default for OverproductionProhibition below, so it must stay created

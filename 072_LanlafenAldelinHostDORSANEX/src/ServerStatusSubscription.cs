@@ -4,6 +4,7 @@ using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Aldelin.Host.Security;
+using ImplicitUseTargetFlags = JetBrains.Annotations.ImplicitUseTargetFlags;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 

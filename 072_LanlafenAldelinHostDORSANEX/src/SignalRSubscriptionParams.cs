@@ -3,7 +3,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// <summary>
     /// Параметры подключения SignalR.
     /// </summary>
-    public class SignalRSubscriptionParams
+    public class SignalRSubscriptionParams : global::DORSANEX.Core.Microservice.SignalR.SignalRSubscriptionParams
     {
         /// <summary>
         /// Возвращает или задает идентификатор пользователя.
