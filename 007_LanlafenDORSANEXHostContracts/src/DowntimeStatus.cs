@@ -6,5 +6,7 @@ namespace Lanlafen.DORSANEX.Host.Contracts;
 public enum DowntimeStatus
 {
     Ignored = 1,
-    Processed = 2
+    Processed = 2,
+    Active = 3,
+    Finished = 4
 }

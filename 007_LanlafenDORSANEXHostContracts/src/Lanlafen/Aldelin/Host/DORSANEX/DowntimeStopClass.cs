@@ -49,4 +49,7 @@ public enum DowntimeStopClass
 
     [EnumMember]
     Interrupted = 9,
+
+    [EnumMember]
+    GeneralProductionDowntime = 10,
 }
