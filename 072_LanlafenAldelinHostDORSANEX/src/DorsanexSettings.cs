@@ -133,12 +133,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             RequireCommentForUnknownOutput = settingsService.GetOrCreateSetting(Guid.Parse("0DEAC740-930A-4200-932F-29A3327F06B5"), () => localizer.Translate("requireCommentForUnknownOutput"), false);
             RequireCommentForRejectedOutput = settingsService.GetOrCreateSetting(Guid.Parse("E04C4D4A-3498-4C56-AEAE-F399741D6A18"), () => localizer.Translate("requireCommentForRejectedOutput"), false);
             RequireReasonWithUnderproduction = settingsService.GetOrCreateSetting(Guid.Parse("31024A80-34DD-4981-91FB-8F9974003C9D"), () => localizer.Translate("requireReasonWithUnderproduction"), false);
-            // The default comes from the flag read above: true gives ForAnyCount, false gives
-            // Allow. Changing that flag later does not change the default already passed here.
+            // The default comes from the flag read above: true gives IncludeRejectedOutput, false gives
+            // NoProhibition. Changing that flag later does not change the default already passed here.
             OverproductionProhibition = settingsService.GetOrCreateSetting(
                 Guid.Parse("4737DF48-3686-4080-AAFF-BBCBF5AA7909"),
                 () => localizer.Translate("prohibitOverproduction"),
-                activateReasonJustification.Value ? JobOverproductionProhibitionType.ForAnyCount : JobOverproductionProhibitionType.Allow);
+                activateReasonJustification.Value ? JobOverproductionProhibitionType.IncludeRejectedOutput : JobOverproductionProhibitionType.NoProhibition);
 
             // This window and the one after it each need an integer of at least 1, so neither side
             // can be empty. With both defaults the window spans 12 + 12 = 24 hours.
