@@ -152,7 +152,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             }
         }
 
-        private bool HasSameBody(Lanlafen.DORSANEX.Contracts.File file, FileFormat fileFormat, IProgramDataOwner data)
+        private bool HasSameBody(File file, FileFormat fileFormat, IProgramDataOwner data)
         {
             return programComparerService.IsSameFileBody(file, fileFormat, data);
         }
@@ -163,7 +163,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// </summary>
     class FileData
     {
-        public FileData(long id, string fileName, Lanlafen.DORSANEX.Contracts.File file, FileFormat fileFormat)
+        public FileData(long id, string fileName, File file, FileFormat fileFormat)
         {
             Id = id;
             File = file;
@@ -172,7 +172,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         public long Id { get; }
-        public Lanlafen.DORSANEX.Contracts.File File { get; }
+        public File File { get; }
         public string FileName { get; }
         public FileFormat FileFormat { get; }
     }

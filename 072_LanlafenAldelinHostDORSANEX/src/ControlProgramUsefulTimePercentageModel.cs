@@ -100,7 +100,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
         public string MainProgram { get; }
 
-        public ProcessingProgramRecordThinModel(DO.ProcessingProgramRecord record)
+        public ProcessingProgramRecordThinModel(ProcessingProgramRecord record)
         {
             Id = record.Id;
             DriverIdentifier = record.DriverIdentifier;

@@ -36,4 +36,26 @@ public class StructureProfileFactory<TDto> : ReferenceBookEntityFactory<Structur
         // Only Name is required; empty department and work centre lists are accepted.
         ValidateRequired(() => string.IsNullOrEmpty(dto.Name), nameof(IStructureProfileModel.Name));
     }
+
+    protected override void InternalUpdate(StructureSelectorTemplate entity, TDto dto, bool isCreation)
+    {
+        SetLocalizableFields(() =>
+        {
+            entity.Name = dto.Name;
+        }, isCreation);
+        entity.IsSystem = dto.IsSystem;
+
+        // The lists replace the template's work centres and departments.
+        entity.Equipments.Clear();
+        foreach (var workCenterId in dto.WorkCenters)
+        {
+            entity.Equipments.Add(Session.Query.Single<Equipment>(workCenterId));
+        }
+
+        entity.Departments.Clear();
+        foreach (var departmentId in dto.Departments)
+        {
+            entity.Departments.Add(Session.Query.Single<DORSANEXDepartment>(departmentId));
+        }
+    }
 }
