@@ -10,7 +10,7 @@ using Lanlafen.Orm;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
-public class ControlProgramParametersSetService : IControlProgramParametersSetService
+public partial class ControlProgramParametersSetService : IControlProgramParametersSetService
 {
     private HashSet<long> GetAvailableWorkCenterIds(WorkCenterGroupItemModel[] structureDtos)
     {
@@ -656,7 +656,7 @@ public class ControlProgramParametersSetService : IControlProgramParametersSetSe
             if (!targetItemsByName.TryGetValue(sourceItemGroup.Key.Name, out var matchingItem))
                 continue;
 
-            if (sourceItemGroup.Key.Type == ParameterType.Threshold)
+            if (sourceItemGroup.Key.Type == ParameterType.Numeric)
             {
                 foreach (var sourceItem in sourceItemGroup)
                 {
