@@ -15,7 +15,7 @@ namespace Lanlafen.DORSANEX.Web
         }
 
         /// <summary>
-        /// Gate for the whole pipeline by system status: Ok passes, Fail and Restore block, Unknown
+        /// Gate for the whole pipeline by system status: Running passes, Error and Starting block, Unknown
         /// throws.
         /// </summary>
         public async Task InvokeAsync(HttpContext context, RequestDelegate next)
@@ -26,11 +26,11 @@ namespace Lanlafen.DORSANEX.Web
                     // Unknown is treated as a startup error rather than as Fail, so requests
                     // surface an exception instead of a 503.
                     throw new InvalidOperationException();
-                case SystemStatus.Ok:
+                case SystemStatus.Running:
                     await next(context);
                     break;
-                case SystemStatus.Fail:
-                case SystemStatus.Restore:
+                case SystemStatus.Error:
+                case SystemStatus.Starting:
                     // API and SignalR callers get a bare 503 since they cannot follow a redirect
                     // to an HTML page.
                     if (context.IsAPIRequest() || context.IsSignalRRequest())

@@ -53,7 +53,7 @@ internal sealed class DorsanexServerOcelotRequestHandler(
     // 401 means the server refused this host's token, so it is reported as 502 Bad Gateway; a 401
     // would look like the caller's own login failing.
     response.Dispose();
-    var error = new ExceptionInfo {
+    var error = new ExceptionInfo.ExceptionObjectDetail {
       ExceptionMessage = DownstreamAuthenticationError,
       ExceptionGroup = "DorsanexServerAuthentication",
       ExceptionType = nameof(UnauthorizedAccessException)

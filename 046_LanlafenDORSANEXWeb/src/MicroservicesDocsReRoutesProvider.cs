@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Ocelot.Configuration.File;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Aldelin.Host.DORSANEX;
 using Route = Ocelot.Configuration.Route;

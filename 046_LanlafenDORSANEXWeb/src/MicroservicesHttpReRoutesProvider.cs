@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Ocelot.Configuration.File;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Aldelin.Host.DORSANEX;
 using Route = Ocelot.Configuration.Route;

@@ -8,7 +8,6 @@ using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
 using Ocelot.Configuration;
 using Ocelot.Configuration.Repository;
-using Ocelot.Infrastructure.Extensions;
 using Lanlafen.DORSANEX.Web.Ocelot;
 using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.Base;
@@ -22,7 +21,7 @@ namespace Lanlafen.DORSANEX.Web;
 
 /// <summary>
 /// Holds the Ocelot configuration in memory and rebuilds its routes lazily on the first Get after
-/// the system status reaches Completed.
+/// the system status reaches Running.
 /// </summary>
 public class OcelotConfigurationRepository : IInternalConfigurationRepository, IOcelotReroutsCache
 {
@@ -69,7 +68,7 @@ public class OcelotConfigurationRepository : IInternalConfigurationRepository, I
     // currentConfiguration.
     lock (locker) {
       if (IsInitialized is false &&
-        packageStatusResolver.SystemStatus == SystemStatus.Completed)
+        packageStatusResolver.SystemStatus == SystemStatus.Running)
         Initialize();
 
       return currentConfiguration;
@@ -164,7 +163,7 @@ public class OcelotConfigurationRepository : IInternalConfigurationRepository, I
         x.Id,
         x.HostName,
         x.Port
-      }).ToArray(), TransactionMode.AllowServerNonWritableIfNotInSession);
+      }).ToArray(), TransactionMode.Normal);
 
     foreach (var server in servers) {
       // An empty or blank host name falls back to the loopback address.
@@ -174,7 +173,7 @@ public class OcelotConfigurationRepository : IInternalConfigurationRepository, I
         $"dorsanex_server_{server.Id}",
         $"dorsanex-server/{server.Id}",
         string.Empty,
-        MicroserviceHttpMethod.All)
+        MicroserviceHttpMethod.Any)
         .WithDelegatingHandlers("DorsanexServerOcelotRequestHandler")
         .WithPriority(int.MaxValue - 1)
         .Build();

@@ -11,12 +11,12 @@ namespace Lanlafen.DORSANEX.Web
     {
 
         /// <summary>
-        /// All enum values except SignalR and None, used to split a flags value into method names.
+        /// All enum values except Any and None (the single methods), used to split a flags value into method names.
         /// </summary>
         public readonly static MicroserviceHttpMethod[] Methods =
             Enum.GetValues(typeof(MicroserviceHttpMethod))
                 .OfType<MicroserviceHttpMethod>()
-                .Except(new MicroserviceHttpMethod[] { MicroserviceHttpMethod.SignalR, MicroserviceHttpMethod.None })
+                .Except(new MicroserviceHttpMethod[] { MicroserviceHttpMethod.Any, MicroserviceHttpMethod.None })
                 .ToArray();
 
         private string[] httpMethods;

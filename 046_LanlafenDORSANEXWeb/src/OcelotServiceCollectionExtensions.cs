@@ -3,7 +3,6 @@ using Ocelot.Configuration.Repository;
 using Ocelot.DependencyInjection;
 using Lanlafen.Aldelin.Host.DORSANEX;
 using Lanlafen.Aldelin.Host.DORSANEX.Services.Microservices;
-using Lanlafen.Aldelin.Host.Settings.Services;
 
 namespace Lanlafen.DORSANEX.Web
 {

@@ -12,7 +12,6 @@ using Lanlafen.DORSANEX.Core.Startup;
 using Lanlafen.DORSANEX.FormulaEvaluations;
 using Lanlafen.DORSANEX.Contracts;
 using Microsoft.Extensions.Configuration;
-using DORSANEX.Core.BackgroundServices.MachineState;
 using DORSANEX.Core.Services;
 using Microsoft.Extensions.Logging;
 using Lanlafen.Aldelin.Host.DORSANEX;

@@ -35,7 +35,7 @@ namespace Lanlafen.DORSANEX.Web
           Description = "CLR Type name"
         };
         options.MapType<System.Type>(() => typeSchema);
-        options.SchemaGeneratorOptions.SchemaIdSelector = TypeExtensions.GetNormalizedName;
+        options.SchemaGeneratorOptions.SchemaIdSelector = Lanlafen.DORSANEX.Host.Contracts.TypeExtensions.GetNormalizedName;
 
         var entryAssembly = System.Reflection.Assembly.GetEntryAssembly();
         if (entryAssembly != null) {

@@ -144,19 +144,19 @@ namespace Lanlafen.DORSANEX.Web
 
           // Only this assignment ends the loop, so any exception in the steps above leads to
           // another full attempt.
-          this.SystemStatus = SystemStatus.Started;
+          this.SystemStatus = SystemStatus.Running;
           logger.LogInformation("Initialization completed");
         } catch (Exception ex) {
           logger.LogError(ex, "Error starting DORSANEX Host, waiting {RetryTimeout} before retry", RETRY_TIMEOUT);
           StartupException = ex;
-          SystemStatus = SystemStatus.StartupError;
+          SystemStatus = SystemStatus.Error;
           nextRetryAt = DateTime.Now + RETRY_TIMEOUT;
           // If the token is cancelled during this wait, the delay throws outside the try block and
           // the retry loop ends.
           await Task.Delay(RETRY_TIMEOUT, cancellationToken);
           logger.LogInformation("Retrying initialization after error");
         }
-      } while (this.SystemStatus == SystemStatus.StartupError);
+      } while (this.SystemStatus == SystemStatus.Error);
     }
 
     /// <summary>

@@ -1,7 +1,5 @@
 using System.IO;
 using System.Linq;
-using DORSANEX.Core.Areas.Operator.Extensions;
-using DORSANEX.Core.Areas.Operator.Models;
 using DORSANEX.Core.Configuration;
 using DORSANEX.Core.Localization;
 using DORSANEX.Core.Microservice.Logging;
@@ -24,9 +22,6 @@ using Lanlafen.Aldelin.Host.DORSANEX;
 using Lanlafen.DORSANEX.Grpc.Client;
 using Lanlafen.DORSANEX.Web.Ocelot;
 using Lanlafen.DORSANEX.Common;
-using DORSANEX.Core.Areas.Navigator.Extensions;
-using DORSANEX.Core.Areas.Navigator.Models;
-using DORSANEX.Core.NSwag;
 
 namespace Lanlafen.DORSANEX.Web
 {
