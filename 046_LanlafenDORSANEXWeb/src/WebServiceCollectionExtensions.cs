@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Reflection;
-using DORSANEX.Adapter.Core;
 using DORSANEX.Core.DO;
 using DORSANEX.Core.Grid;
 using DORSANEX.Core.Localization;
@@ -14,10 +13,6 @@ using Microsoft.AspNetCore.SignalR;
 using Microsoft.Identity.Web.UI;
 using Microsoft.SCIM;
 using Newtonsoft.Json;
-using Lanlafen.DORSANEX.Host.Analytics;
-using Lanlafen.DORSANEX.Host.Analytics.Controllers;
-using Lanlafen.DORSANEX.Host.Journals;
-using Lanlafen.DORSANEX.Host.Maintenance;
 using Lanlafen.Orm.Configuration;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Aldelin.Host.DORSANEX;
@@ -57,8 +52,6 @@ public static class WebServiceCollectionExtensions
         services.AddCommonServices();
         services.AddSecurityServices();
         services.AddDorsanexHostServices();
-        services.AddMaintenance();
-        services.AddJournals();
 
         services.AddSingleton<DomainBuilder>();
         services.AddSingleton<SystemInitializer, SystemInitializer>();
@@ -105,7 +98,6 @@ public static class WebServiceCollectionExtensions
             .AddApplicationPart(typeof(Lanlafen.Aldelin.Host.DORSANEX.DorsanexHostInitializer).Assembly) // Controllers
             .AddApplicationPart(typeof(Lanlafen.Aldelin.Host.Security.SecurityInitializer).Assembly)
             .AddApplicationPart(typeof(ControllerTemplate).Assembly)
-            .AddApplicationPart(typeof(AnalyticsController).Assembly) // Analytics
             ;
         
         services.AddTransient<IApplicationDescriptorService, HostApplicationDescriptorService>();
@@ -126,7 +118,6 @@ public static class WebServiceCollectionExtensions
         });
         
         services.AddDorsanexDataObjects(_ => new DomainConfiguration());
-        services.RegisterPipeline(builder.Configuration);
         
         services.AddTransient<SecurityAuditMiddleware>();
         services.AddTransient<CommonExceptionMiddleware>();
@@ -136,6 +127,5 @@ public static class WebServiceCollectionExtensions
         services.AddTransient<OrmSessionMiddleware>();
         services.AddTransient<ImpersonateMiddleware>();
         services.AddTransient<DorsanexServerProxyAuthorizationMiddleware>();
-        services.AddAnalyticsServices();
     }
 }
