@@ -102,7 +102,7 @@ public class DorsanexHostLicenseValidator : ILicenseValidator
             yield return ValidationField.Error("DORSANEX Host", null, localization.Translate("noDorsanexHostLicenseInformation"));
             yield break;
         }
-        if (systemStatusProvider.SystemStatus != SystemStatus.Started)
+        if (systemStatusProvider.SystemStatus != SystemStatus.Running)
         {
             yield break;
         }
