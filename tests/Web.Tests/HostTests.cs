@@ -1,0 +1,78 @@
+using System.Net;
+using System.Net.Http.Json;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Web.Tests;
+
+public class HostTests(WebHost host) : IClassFixture<WebHost>
+{
+    [Fact]
+    public async Task The_started_host_logs_a_user_in_and_refuses_a_wrong_password()
+    {
+        var client = host.CreateClient();
+        Assert.Equal("2", await client.GetStringAsync("api/System/getSystemState")); // Running
+        var wrong = await client.PostAsJsonAsync("api/Account/Login", new { UserName = WebHost.Login, Password = "wrong" });
+        Assert.False(wrong.IsSuccessStatusCode);
+        await host.LoggedInClientAsync();
+    }
+
+    [Fact]
+    public async Task A_reference_book_is_created_read_updated_and_removed_through_the_api()
+    {
+        var client = await host.LoggedInClientAsync();
+        var created = JObject.Parse(await (await client.PostAsJsonAsync("api/ShiftName/create", new { Name = "Night", Color = "#000080" })).Content.ReadAsStringAsync());
+        var id = created.Value<long>("Id");
+        Assert.Equal("Night", JObject.Parse(await client.GetStringAsync($"api/ShiftName/{id}/get")).Value<string>("Name"));
+
+        (await client.PostAsJsonAsync("api/ShiftName/update", new { Id = id, Name = "Late", Color = "#000080" })).EnsureSuccessStatusCode();
+        Assert.Contains(JArray.Parse(await client.GetStringAsync("api/ShiftName/list")), x => x.Value<string>("Name") == "Late");
+
+        (await client.PostAsync($"api/ShiftName/{id}/delete", null)).EnsureSuccessStatusCode();
+        Assert.DoesNotContain(JArray.Parse(await client.GetStringAsync("api/ShiftName/list")), x => x.Value<long>("Id") == id);
+    }
+
+    [Fact]
+    public async Task A_missing_required_field_and_an_unknown_id_are_refused_with_their_error_group()
+    {
+        var client = await host.LoggedInClientAsync();
+        var missing = await client.PostAsJsonAsync("api/ShiftName/create", new { Color = "#000080" });
+        Assert.Equal(HttpStatusCode.BadRequest, missing.StatusCode);
+
+        var unknown = await client.GetAsync("api/ShiftName/987654321/get");
+        Assert.Equal(HttpStatusCode.BadRequest, unknown.StatusCode);
+        Assert.Equal("NotFound", JObject.Parse(await unknown.Content.ReadAsStringAsync()).Value<string>("ExceptionGroup"));
+    }
+
+    [Fact]
+    public async Task The_reverse_proxy_forwards_a_microservice_route_to_the_microservice()
+    {
+        var client = await host.LoggedInClientAsync();
+        string answer = null;
+        // The microservice's routes come from its descriptor, read after the start.
+        for (var i = 0; i < 100 && answer == null; i++)
+        {
+            var response = await client.GetAsync("Audit/api/UserAction/ping?x=1");
+            answer = response.IsSuccessStatusCode ? await response.Content.ReadAsStringAsync() : null;
+            if (answer == null)
+                await Task.Delay(200);
+        }
+        Assert.Equal("audit GET /api/UserAction/ping", answer);
+    }
+
+    [Fact]
+    public async Task The_licence_is_invalid_without_a_licence()
+    {
+        var client = await host.LoggedInClientAsync();
+        var validation = JObject.Parse(await client.GetStringAsync("License/validate"));
+        Assert.Equal((int)Lanlafen.DORSANEX.LicenseManagement.ValidationStatus.Error, validation.Value<int>("Status"));
+    }
+
+    [Fact]
+    public async Task The_docs_and_the_metrics_are_served()
+    {
+        var client = await host.LoggedInClientAsync();
+        Assert.Equal(HttpStatusCode.OK, (await client.GetAsync("docs/index.html")).StatusCode);
+        Assert.Contains("# TYPE", await client.GetStringAsync("metrics"));
+    }
+}

@@ -1,0 +1,89 @@
+using System.Net;
+using System.Net.Http.Json;
+using Lanlafen.Aldelin.Host.Base;
+using Lanlafen.Aldelin.Host.Security;
+using Lanlafen.DORSANEX.Web;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.Hosting.Server;
+using Microsoft.AspNetCore.Hosting.Server.Features;
+using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Mvc.Testing;
+using Microsoft.Extensions.DependencyInjection;
+using Xunit;
+
+namespace Web.Tests;
+
+/// <summary>
+/// The web host in-process through its own Program, on the in-memory ORM (provider "memory"), its gRPC
+/// event service on 127.0.0.1, and one microservice, "Audit", found through the
+/// Microservices:Audit:Address/Port settings: a small service on 127.0.0.1 answering what the host asks
+/// a microservice (the security token, api/ApplicationDescriptor) and echoing every other call.
+/// </summary>
+public sealed class WebHost : WebApplicationFactory<Program>, IAsyncLifetime
+{
+    public const string Login = "web-admin";
+    public const string Password = "web-admin-1";
+
+    private WebApplication microservice;
+
+    public int MicroservicePort { get; private set; }
+
+    public async Task InitializeAsync()
+    {
+        var builder = WebApplication.CreateBuilder();
+        builder.WebHost.UseUrls("http://127.0.0.1:0");
+        microservice = builder.Build();
+        microservice.MapPost("api/Security/RefreshSecurityToken", () => Results.Ok());
+        microservice.MapGet("api/ApplicationDescriptor", () => Results.Json(new
+        {
+            Name = "Audit",
+            DisplayName = "Audit",
+            Guid = new Guid("0B5C3D1E-7A10-4A51-9F3B-1E2D7C4A9B60"),
+            AvailablePermissions = Array.Empty<object>(),
+            AvailableRootRoutes = new[] { new { Route = "api", HttpMethods = 0x1F, IsSocket = false } }
+        }, new System.Text.Json.JsonSerializerOptions()));
+        microservice.Map("api/{**rest}", (HttpContext context) => Results.Text($"audit {context.Request.Method} {context.Request.Path}"));
+        await microservice.StartAsync();
+        MicroservicePort = new Uri(microservice.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>()!.Addresses.First()).Port;
+
+        Environment.SetEnvironmentVariable("DatabaseConnection__Provider", "memory");
+        Environment.SetEnvironmentVariable("DatabaseConnection__ConnectionString", "web-tests");
+        Environment.SetEnvironmentVariable("GrpcOptions__Host", "127.0.0.1");
+        Environment.SetEnvironmentVariable("GrpcOptions__Port", "0");
+        Environment.SetEnvironmentVariable("Microservices__Audit__Address", "127.0.0.1");
+        Environment.SetEnvironmentVariable("Microservices__Audit__Port", MicroservicePort.ToString());
+
+        // The host builds its domain in the background; the API serves once the status is Running.
+        var status = Services.GetRequiredService<ISystemStatusProvider>();
+        for (var i = 0; i < 600 && status.SystemStatus != SystemStatus.Running; i++)
+        {
+            Assert.True(status.SystemStatus != SystemStatus.Error, status.StartupException?.ToString());
+            await Task.Delay(100);
+        }
+        Assert.Equal(SystemStatus.Running, status.SystemStatus);
+
+        Services.GetRequiredService<ISystemSessionExecutor>().Execute(() =>
+        {
+            var securityService = Services.GetRequiredService<ISecurityService>();
+            var userId = securityService.CreateUser(new UserModel { DisplayName = Login, Name = Login });
+            Services.GetRequiredService<ISecurityManagmentService>().AddFormLogin(userId, Login, Password);
+            var user = Services.GetRequiredService<IUserStore>().GetUser<User>(userId);
+            securityService.Include(user, Lanlafen.Orm.Query.All<Group>().Single(g => g.SID == Group.Administrators));
+        });
+    }
+
+    public async Task<HttpClient> LoggedInClientAsync()
+    {
+        var client = CreateClient(new WebApplicationFactoryClientOptions { HandleCookies = true, AllowAutoRedirect = false });
+        var login = await client.PostAsJsonAsync("api/Account/Login", new { UserName = Login, Password });
+        Assert.Equal(HttpStatusCode.OK, login.StatusCode);
+        return client;
+    }
+
+    async Task IAsyncLifetime.DisposeAsync()
+    {
+        await DisposeAsync();
+        await microservice.DisposeAsync();
+    }
+}
