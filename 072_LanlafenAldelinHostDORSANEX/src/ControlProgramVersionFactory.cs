@@ -1,4 +1,5 @@
 using System.Linq;
+using DORSANEX.Core.Contracts;
 using DORSANEX.Core.DO;
 using DORSANEX.Core.DO.Context;
 using DORSANEX.Core.DO.Repository;

@@ -1,4 +1,5 @@
 using System.Security;
+using DORSANEX.Core.Grid;
 using Lanlafen.Aldelin.Host.Security;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX

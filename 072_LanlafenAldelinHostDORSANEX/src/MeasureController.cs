@@ -67,7 +67,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         {
             // Units are read-only here: this repository exposes only grid reads, and no action
             // changes units.
-            return unitRepository.GetGrid(gridRequestOptions, localization: EnumExtensions.GetLocalization) ;
+            return unitRepository.GetGrid(gridRequestOptions, localizer: EnumExtensions.GetLocalization) ;
         }
 
         public MeasureController(

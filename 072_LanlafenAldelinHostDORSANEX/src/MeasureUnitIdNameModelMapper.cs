@@ -1,5 +1,6 @@
 using System;
 using System.Linq.Expressions;
+using DORSANEX.Core.DO.Repository;
 using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.Orm;
 
