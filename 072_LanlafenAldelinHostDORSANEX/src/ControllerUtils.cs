@@ -17,7 +17,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// Returns the file at a zero-based index in the form, decoded as UTF-8 text, or null when
         /// the form has fewer files.
         /// </summary>
-        public static async Task<UploadedFile> GetUploadedFileAsync(HttpRequest request, int index)
+        public static async Task<UploadedFile> GetUploadedFileAsync(HttpRequest request, int index = 0)
         {
             // Index 2 needs at least 3 files, hence Count < index + 1.
             if (request.Form?.Files == null || request.Form.Files.Count < index + 1)

@@ -133,7 +133,7 @@ public class EquipmentService : IEquipmentService
         var equipment = new Equipment(department, server, equipmentName);
         SetDriverIdentifier(equipment, driverIdentifier);
 
-        eventLogService.Update(equipment.Id, driverConfiguration);
+        eventLogService.Update(equipment.Id, driverConfiguration, true);
 
         var equipmentModel = equipmentMapper.Map<EquipmentThinModel>(equipment);
         NotifyEquipmentCreated(equipmentModel);
@@ -157,7 +157,7 @@ public class EquipmentService : IEquipmentService
             SetDriverIdentifier(owner, driverIdentifier);
         }
 
-        eventLogService.Update(owner.Id, driverConfiguration);
+        eventLogService.Update(owner.Id, driverConfiguration, true);
 
         if (owner is Equipment equipment)
         {

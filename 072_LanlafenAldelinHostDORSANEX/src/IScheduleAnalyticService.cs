@@ -79,6 +79,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// <param name="shiftsFilter">Shifts filter</param>
     /// <param name="filterPeriodType">Filter period type.</param>
     /// <exception cref="ArgumentOutOfRangeException">filterPeriodType - null</exception>
-    ScheduleFilter CreateScheduleFilter(DateTimeOffset start, DateTimeOffset end, ShiftsFilter shiftsFilter, FilterPeriodType? filterPeriodType);
+    ScheduleFilter CreateScheduleFilter(DateTimeOffset start, DateTimeOffset end, ShiftsFilter shiftsFilter = null, FilterPeriodType? filterPeriodType = null);
   }
 }

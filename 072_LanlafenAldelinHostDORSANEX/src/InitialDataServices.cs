@@ -1,4 +1,5 @@
 using System.Reflection;
+using Lanlafen.Orm;
 using Microsoft.Extensions.Logging;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;

@@ -101,7 +101,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 // Materialized with ToArray before deleting, so the loop does not enumerate
                 // Departments while deletions change it.
                 var rootDepartmentIdentifiers = site.Departments
-                    .Where((department) => department.OwnerDepartment is null)
+                    .Where((department) => department.OwnerDepartment == null)
                     .Select((department) => department.Id)
                     .ToArray();
                 // Only root departments are deleted here; their descendants are left to the

@@ -77,7 +77,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
       // Only the generated text is kept; errors are read from generator.Errors, so callers must
       // check that collection and not rely on an exception.
-      var (_, content, _) = await generator.ProcessTemplateAsync(null, template);
+      var (_, content, _) = await generator.ProcessTemplateAsync(null, template, null);
       return (content, generator.Errors);
     }
 

@@ -354,7 +354,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           PersonnelNumber = c.Staff.PersonnelNumber,
           PositionId = c.Staff.Position.Id,
           PositionName= c.Staff.Position.Name,
-          IsSystemUser = c.Staff.SID == SubjectDto.SystemUserSid,
+          IsSystemUser = c.Staff.SID == Lanlafen.Aldelin.Host.Security.User.SystemUser,
           VncUserId = c.Id, 
           AllowControl = c.AllowControl
         });
