@@ -5,7 +5,6 @@ using DORSANEX.Adapter.Core.EventHandlers.Program;
 using DORSANEX.Adapter.Core.EventHandlers.Program.Metatags;
 using DORSANEX.Adapter.Core.EventHandlers.SubProgram;
 using DORSANEX.Adapter.Core.EventSourcing;
-using DORSANEX.Adapter.Core.Extensions;
 using DORSANEX.Adapter.Core.Pipeline;
 using DORSANEX.Adapter.Dto;
 using DORSANEX.Core.Pipeline.Blocks;

@@ -13,5 +13,13 @@ namespace DORSANEX.Adapter.Core
 		/// </summary>
 		LastEventInfo GetByDriverAndStateName(Guid driverIdentifier, string stateName, DriverDeviceClass deviceClass, int deviceNumber);
 		Task WriteAsync(ICollection<LastEventInfo> data, CancellationToken token = default);
+		/// <summary>
+		/// The driver of the work center (equipment) with this id, or null when there is none.
+		/// </summary>
+		Task<Guid?> GetDriverIdentifierAsync(long workCenterId, CancellationToken cancellationToken);
+		/// <summary>
+		/// The latest stored event time of the driver over all its states and devices, or null.
+		/// </summary>
+		Task<DateTimeOffset?> GetLatestByDriverAsync(Guid driverIdentifier, CancellationToken cancellationToken);
 	}
 }

@@ -4,7 +4,6 @@ using System.Threading.Tasks.Dataflow;
 using DORSANEX.Adapter.Contracts;
 using DORSANEX.Adapter.Dto;
 using DORSANEX.Core.DO.Domain;
-using DORSANEX.Core.Microservice.WCF;
 using Microsoft.Extensions.Options;
 using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.DORSANEX.Host.Contracts;
@@ -122,6 +121,19 @@ public class LastEventTimestampRepository : ILastEventTimestampRepository
         // A missing record gives null, matching GetByDriverAndEventTypeAsync.
         return t != null ? new LastEventInfo(driverIdentifier, stateName, deviceClass, deviceNumber, t) : null;
     }
+
+    public async Task<Guid?> GetDriverIdentifierAsync(long workCenterId, CancellationToken cancellationToken) =>
+        await Query.All<Equipment>()
+            .Where(x => x.Id == workCenterId)
+            .Select(x => (Guid?)x.DriverIdentifier)
+            .FirstOrDefaultAsync(cancellationToken);
+
+    public async Task<DateTimeOffset?> GetLatestByDriverAsync(Guid driverIdentifier, CancellationToken cancellationToken) =>
+        await Query.All<LastEventTimestamp>()
+            .Where(x => x.DriverIdentifier == driverIdentifier)
+            .OrderByDescending(x => x.Timestamp)
+            .Select(x => (DateTimeOffset?)x.Timestamp)
+            .FirstOrDefaultAsync(cancellationToken);
 
     private record struct LastEventIdentity(Guid DriverIdentifier, string StateName, DriverDeviceClass DeviceClass, int DeviceNumber);
 }

@@ -5,6 +5,7 @@ using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
 using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.DORSANEX.EventManager;
+using EventInfo = Lanlafen.DORSANEX.EventManager.EventInfo;
 using Lanlafen.Aldelin.Host.DORSANEX;
 
 namespace DORSANEX.Adapter.Core;
@@ -172,6 +173,18 @@ public class LastEventTimestampService : ILastEventTimestampService, IDisposable
         // thread added in between.
         _ = cacheByDriverEventTypeDevice.AddOrUpdate(key, AddFactory, UpdateFactory, default(DateTimeOffset?));
         return default;
+    }
+
+    public async Task<DateTimeOffset?> GetLastEventTimestampOrDefaultAsync(long workCenterId, CancellationToken cancellationToken)
+    {
+        var driverIdentifier = await repository.GetDriverIdentifierAsync(workCenterId, cancellationToken);
+        if (driverIdentifier is null)
+            return null;
+
+        // The cache may hold times not flushed yet, so the later of stored and cached wins.
+        var stored = await repository.GetLatestByDriverAsync(driverIdentifier.Value, cancellationToken);
+        var cached = cache.Values.Where(x => x.DriverIdentifier == driverIdentifier.Value).Max(x => x.Timestamp);
+        return UpdateFactory(workCenterId, stored, cached);
     }
 
     public void Update(EventInfo eInfo)

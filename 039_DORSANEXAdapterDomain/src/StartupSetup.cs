@@ -20,9 +20,9 @@ namespace DORSANEX.Adapter.Domain
         /// <param name="services">Service collection.</param>
         /// <returns>Service collection.</returns>
         private static IServiceCollection WithDorsanexHostMapping<TMapper, TDto, TEntity>(this IServiceCollection services)
-            where TMapper : Core.Mapping.MapSetup<TEntity, TDto>
-            where TDto : class, Core.Contracts.IIdContainer
-            where TEntity : class, Core.Contracts.IIdContainer
+            where TMapper : DORSANEX.Core.Mapping.MapSetup<TEntity, TDto>
+            where TDto : class, DORSANEX.Core.Contracts.IIdContainer
+            where TEntity : class, DORSANEX.Core.Contracts.IIdContainer
         {
             // Besides the mapping, each DTO gets the host add handler as its scoped Add command
             // handler, replacing whatever was registered earlier for that DTO.

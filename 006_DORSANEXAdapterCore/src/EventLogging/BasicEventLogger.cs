@@ -11,6 +11,7 @@ using DORSANEX.Core.DO.Domain;
 using DORSANEX.Core.Pipeline.Messages;
 using DORSANEX.Core.Repository.Commands;
 using Lanlafen.DORSANEX.EventManager;
+using EventInfo = Lanlafen.DORSANEX.EventManager.EventInfo;
 
 namespace DORSANEX.Adapter.Core.EventLogging;
 

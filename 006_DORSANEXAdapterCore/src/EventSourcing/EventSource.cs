@@ -16,7 +16,7 @@ using DORSANEX.Core.EventHandling;
 using DORSANEX.Core.Services;
 using Lanlafen.DORSANEX.Common;
 using Lanlafen.DORSANEX.EventManager;
-using Lanlafen.Aldelin.Contracts;
+using EventInfo = Lanlafen.DORSANEX.EventManager.EventInfo;
 using Lanlafen.Aldelin.Host.DORSANEX;
 using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.DORSANEX.FileManager;

@@ -12,7 +12,7 @@ public class HostDomainProvider : IDomainProvider
 {
     private readonly IDomainResolver domainResolver;
 
-    public Domain Domain => domainResolver.Demand();
+    public Lanlafen.Orm.Domain Domain => domainResolver.Demand();
 
     public void Dispose() { }
 

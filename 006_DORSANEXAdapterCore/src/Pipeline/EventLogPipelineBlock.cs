@@ -1,4 +1,3 @@
-using DORSANEX.Core.Event;
 using DORSANEX.Core.Pipeline;
 using DORSANEX.Core.Pipeline.Blocks;
 using DORSANEX.Core.Pipeline.Factory;

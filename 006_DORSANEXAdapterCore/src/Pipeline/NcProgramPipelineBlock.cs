@@ -73,19 +73,19 @@ public class NcProgramPipelineBlock : BasePipelineBlock<NCProgramEventInfo, IRep
         exit = broadcast.Build<IRepositoryCommand>("Broadcast processing program record updates");
         processingProgramTransaction.LinkTo(exit);
 
-        // Only newly added items with Started status trigger a download; the cast in the selector
+        // Only newly added items with Running status trigger a download; the cast in the selector
         // relies on this filter having matched first.
         exit.LinkTo(downloadProgram,
             dto => ((Add<ProcessingProgramRecordItemDto>)dto).Dto,
             x => x is Add<ProcessingProgramRecordItemDto> add
-                 && add.Dto?.MachineProgramStatus == MachineProgramStatus.Started);
+                 && add.Dto?.MachineProgramStatus == MachineProgramStatus.Running);
 
-        // Cache reload uses the same Started filter as the download, so both always run for the
+        // Cache reload uses the same Running filter as the download, so both always run for the
         // same items.
         exit.LinkTo(reloadCacheBlock,
             dto => ((Add<ProcessingProgramRecordItemDto>)dto).Dto,
             x => x is Add<ProcessingProgramRecordItemDto> add
-                 && add.Dto?.MachineProgramStatus == MachineProgramStatus.Started);
+                 && add.Dto?.MachineProgramStatus == MachineProgramStatus.Running);
 
         // Updates qualify only once the record has ended and has an operation; adds need just an
         // operation.

@@ -1,5 +1,4 @@
 using DORSANEX.Adapter.Dto;
-using DORSANEX.Core.Contracts.Mapping;
 using DORSANEX.Core.Mapping;
 using DORSANEX.Core.Mapping.Dto;
 using Lanlafen.DORSANEX.Contracts;

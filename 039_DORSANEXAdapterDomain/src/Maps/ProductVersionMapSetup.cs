@@ -3,6 +3,7 @@ using Lanlafen.Aldelin.Host.DORSANEX;
 using DORSANEX.Adapter.Dto;
 using DORSANEX.Core.Mapping;
 using DORSANEX.Core.Mapping.Dto;
+using ProductVersionDto = DORSANEX.Adapter.Dto.ProductVersionDto;
 
 namespace DORSANEX.Adapter.Domain.Maps;
 

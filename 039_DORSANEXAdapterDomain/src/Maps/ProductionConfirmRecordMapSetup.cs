@@ -59,7 +59,7 @@ public class ProductionConfirmRecordMapSetup : MapSetup<ProductionConfirmRecord,
          .Set(x => x.TotalNumberOfMachinedParts, x => x.TotalNumberOfMachinedParts)
          .Set(x => x.Undefined, x => x.UnknownQuantity)
          .SetByMap(x => x.Equipment, x => x.Equipment)
-         .SetByMap(x => x.ProcessingRecord, x => x.ProgramRecord, ignoreExceptions: true)
+         .SetByMap(x => x.ProcessingRecord, x => x.ProgramRecord, isNullable: true)
          .Build();
    }
 }

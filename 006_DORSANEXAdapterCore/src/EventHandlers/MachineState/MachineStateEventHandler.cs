@@ -120,7 +120,7 @@ namespace DORSANEX.Adapter.Core.EventHandlers.MachineState
         private bool ItWasShortUndefinedStateBeforeSwitchingOff(EquipmentStateDto currentState, MachineStateEventInfo message)
         {
             return ((currentState.StartDate - message.TimeStamp).Duration() <= ShortUndefinedStateDuration) &&
-                   (currentState.Type == MachineStateType.UndefinedState) &&
+                   (currentState.Type == MachineStateType.Undefined) &&
                    (message.Type == MachineStateType.SwitchedOff);
         }
 

@@ -1,7 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using DORSANEX.Adapter.Core.EventHandlers.MachineStatistics.Rules;
 using DORSANEX.Adapter.Core.EventHandlers.Program;
-using DORSANEX.Adapter.Domain.Services;
 using DORSANEX.Adapter.Dto;
 using DORSANEX.Core.Pipeline.Messages;
 using DORSANEX.Core.Repository.Commands;

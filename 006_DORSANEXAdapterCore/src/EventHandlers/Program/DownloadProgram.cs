@@ -33,9 +33,9 @@ namespace DORSANEX.Adapter.Core.EventHandlers.Program
                 throw new ArgumentNullException(nameof(message));
             }
             var record = message.OwningProcessingProgram;
-            if (message.MachineProgramStatus != MachineProgramStatus.ProgramBegin)
+            if (message.MachineProgramStatus != MachineProgramStatus.Running)
             {
-                throw new InvalidOperationException($"Records should be in {MachineProgramStatus.ProgramBegin} state");
+                throw new InvalidOperationException($"Records should be in {MachineProgramStatus.Running} state");
             }
             // Items older than ten minutes by the provider clock are skipped, so delayed or
             // replayed begin events never trigger a download.

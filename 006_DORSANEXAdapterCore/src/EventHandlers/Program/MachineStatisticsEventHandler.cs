@@ -74,7 +74,7 @@ public class MachineStatisticsEventHandler : IMessageHandler<MachineStatisticsEv
           var currentProgramItemStatus = currentItems.Peek();
           // A program stopped for more than 10 seconds is treated as absent, so later counts are
           // not credited to it.
-          if (currentProgramItemStatus.MachineProgramStatus == MachineProgramStatus.MachineStopped &&
+          if (currentProgramItemStatus.MachineProgramStatus == MachineProgramStatus.Cancel &&
               message.TimeStamp - currentProgramItemStatus.TimeStamp > MAX_STATISTICS_EVENT_DELAY) {
             currentProcessingProgram = null;
             return;

@@ -9,7 +9,6 @@ using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.DORSANEX.EventManager;
 using Lanlafen.DORSANEX.Host.Contracts;
 using DORSANEX.Core.Contracts;
-using DORSANEX.Core.Timezone;
 
 namespace DORSANEX.Adapter.Core.EventHandlers.Program;
 
@@ -88,9 +87,9 @@ public class ProcessingProgramEventHandler : IMessageHandler<NCProgramEventInfo,
                 state.CurrentProgramItems[record].Push(newItem);
                 yield return RepositoryCommands.Add(newItem);
 
-                // None or an end status closes the program, but machine time is still updated
+                // Undefined or an end status closes the program, but machine time is still updated
                 // below for the interval that just ended.
-                if (message.Status == MachineProgramStatus.None ||
+                if (message.Status == MachineProgramStatus.Undefined ||
                     EventLogBaseStatusHelper.MachineProgramEndStatuses.Contains(message.Status))
                 {
                     yield return RepositoryCommands.Update(record, x =>
@@ -111,9 +110,9 @@ public class ProcessingProgramEventHandler : IMessageHandler<NCProgramEventInfo,
             }
             else
             {
-                // A different program on the channel closes the running one with status None;
+                // A different program on the channel closes the running one with status Undefined;
                 // execution then falls through so the new program can be opened.
-                var newItem = new ProcessingProgramRecordItemDto(message.TimeStamp, MachineProgramStatus.None, record);
+                var newItem = new ProcessingProgramRecordItemDto(message.TimeStamp, MachineProgramStatus.Undefined, record);
                 state.CurrentProgramItems[record].Push(newItem);
                 yield return RepositoryCommands.Add(newItem);
                 yield return RepositoryCommands.Update(record, x =>

@@ -1,5 +1,4 @@
 using System.Collections.Concurrent;
-using DORSANEX.Adapter.Core.EventHandlers.Equipment;
 using DORSANEX.Adapter.Dto;
 using Lanlafen.Aldelin.Host.DORSANEX;
 

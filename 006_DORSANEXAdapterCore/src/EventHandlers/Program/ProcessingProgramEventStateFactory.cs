@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
 using DORSANEX.Adapter.Dto;
-using DORSANEX.Adapter.Dto.Views;
 using DORSANEX.Core.Pipeline.Messages;
 using DORSANEX.Core.Repository;
 using System.Linq;
 using System.Linq.Expressions;
-using DORSANEX.Adapter.Core.EventManager.Messages;
-using DORSANEX.Adapter.Dto.Extensions;
 
 namespace DORSANEX.Adapter.Core.EventHandlers.Program
 {

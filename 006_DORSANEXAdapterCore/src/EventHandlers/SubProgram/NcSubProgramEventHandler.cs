@@ -2,6 +2,7 @@ namespace DORSANEX.Adapter.Core.EventHandlers.SubProgram;
 
 using DORSANEX.Adapter.Dto;
 using DORSANEX.Core.Pipeline.Messages;
+using DORSANEX.Core.Repository;
 using DORSANEX.Core.Repository.Commands;
 using System.Threading.Tasks;
 using Lanlafen.DORSANEX.EventManager;

@@ -1,5 +1,6 @@
 namespace DORSANEX.Adapter.Core.EventHandlers.SubProgram;
 
+using DORSANEX.Core.Pipeline.Blocks;
 using DORSANEX.Core.Pipeline.Factory;
 using DORSANEX.Core.Pipeline.Monitor;
 

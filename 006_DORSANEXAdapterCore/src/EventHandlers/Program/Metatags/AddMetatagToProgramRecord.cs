@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using DORSANEX.Adapter.Dto;
-using DORSANEX.Adapter.Dto.Views;
 using DORSANEX.Core.Contracts;
 using DORSANEX.Core.Pipeline.Messages;
 using DORSANEX.Core.Repository;

@@ -55,14 +55,14 @@ namespace DORSANEX.Adapter.Core.EventHandlers.Program.Metatags
 
                 // Default tags are only stored; the other behaviours also fill fields on the
                 // command.
-                if (metatag.Behaviour != Lanlafen.DORSANEX.Host.Contracts.MetatagBehaviour.Default)
+                if (metatag.Behaviour != Lanlafen.DORSANEX.Host.Contracts.MetatagBehaviour.None)
                 {
                     ProcessMetatagBehaviour(parsedMetatag.Value, metatag.Behaviour, programRecord);
                 }
                 programMetatagRepository.Update(programMetatagRecord);
                 // A ProgramVersionTag already sets the program tag and version, so the system name
                 // is not read from the text later.
-                if (programMetatagRecord.Behaviour == Lanlafen.DORSANEX.Host.Contracts.MetatagBehaviour.ProgramVersionTag)
+                if (programMetatagRecord.Behaviour == Lanlafen.DORSANEX.Host.Contracts.MetatagBehaviour.NcProgram)
                 {
                     changeProgramName = true;
                 }
@@ -97,7 +97,7 @@ namespace DORSANEX.Adapter.Core.EventHandlers.Program.Metatags
         {
             switch (behaviour)
             {
-                case Lanlafen.DORSANEX.Host.Contracts.MetatagBehaviour.ProgramVersionTag:
+                case Lanlafen.DORSANEX.Host.Contracts.MetatagBehaviour.NcProgram:
                     programRecord.ControlProgramTag = metatagValue;
 
                     // A value such as "ABC#3" links to version 3 of ABC; a value with no "#" part,
@@ -109,7 +109,7 @@ namespace DORSANEX.Adapter.Core.EventHandlers.Program.Metatags
 
 
                     break;
-                case Lanlafen.DORSANEX.Host.Contracts.MetatagBehaviour.ProductVersionTag:
+                case Lanlafen.DORSANEX.Host.Contracts.MetatagBehaviour.Product:
                     programRecord.ProductTag = metatagValue;
 
                     programRecord.ProductVersionId = TryParseMetatagWithVersion(out metatagValue, out var version1)
@@ -118,7 +118,7 @@ namespace DORSANEX.Adapter.Core.EventHandlers.Program.Metatags
 
 
                     break;
-                case Lanlafen.DORSANEX.Host.Contracts.MetatagBehaviour.TechnologicalTag:
+                case Lanlafen.DORSANEX.Host.Contracts.MetatagBehaviour.Technology:
                     programRecord.TechnologyTag = metatagValue;
 
                     // Technologies are matched by the version that is active now, not through
