@@ -32,6 +32,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
   using HeaderFooter = DocumentFormat.OpenXml.Spreadsheet.HeaderFooter;
   using OddFooter = DocumentFormat.OpenXml.Spreadsheet.OddFooter;
   using Alignment = DocumentFormat.OpenXml.Spreadsheet.Alignment;
+  using Query = Lanlafen.Orm.Query;
+  using FromMarker = DocumentFormat.OpenXml.Drawing.Spreadsheet.FromMarker;
+  using ToMarker = DocumentFormat.OpenXml.Drawing.Spreadsheet.ToMarker;
+  using TextProperties = DocumentFormat.OpenXml.Drawing.Charts.TextProperties;
 
   public abstract class BaseExcelReportGenerator
   {
@@ -116,12 +120,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
     protected static readonly Dictionary<MachineStateType, string> machineStateColorDictionary = new Dictionary<MachineStateType, string>
     {
-      { MachineStateType.WorkWithTasks, machineStateColors[0] },
-      { MachineStateType.AutomaticMode, machineStateColors[1] },
-      { MachineStateType.Idle, machineStateColors[2] },
-      { MachineStateType.NoConnection, machineStateColors[3] },
-      { MachineStateType.Inactive, machineStateColors[4] },
-      { MachineStateType.Unknown, machineStateColors[6] },
+      // The states by their names in 022's MachineStateType (it has no no-connection state).
+      { MachineStateType.Production, machineStateColors[0] },
+      { MachineStateType.Adjustment, machineStateColors[1] },
+      { MachineStateType.EmergencyStop, machineStateColors[2] },
+      { MachineStateType.SwitchedOff, machineStateColors[4] },
+      { MachineStateType.Undefined, machineStateColors[6] },
     };
 
     protected Dictionary<StateCoverType, string> GetStateCoverTypes() => new Dictionary<StateCoverType, string>

@@ -126,7 +126,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// Matches a name case-insensitively against the names of T; value is default(T) when nothing
     /// matches.
     /// </summary>
-    public static bool TryGetEnumValue<T>(string name, out T value) where T : struct
+    public static bool TryGetEnumValue<T>(this string name, out T value) where T : struct
     {
       var lowered = Enum.GetNames(typeof(T)).Select(ss => ss.ToLowerInvariant()).ToArray();
       var loweredName = name.ToLowerInvariant();

@@ -9,6 +9,7 @@ using DocumentFormat.OpenXml.Packaging;
 using Formula = DocumentFormat.OpenXml.Drawing.Charts.Formula;
 using NonVisualDrawingProperties = DocumentFormat.OpenXml.Drawing.Spreadsheet.NonVisualDrawingProperties;
 using Title = DocumentFormat.OpenXml.Drawing.Charts.Title;
+using Index = DocumentFormat.OpenXml.Drawing.Charts.Index;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX.Excel;
 

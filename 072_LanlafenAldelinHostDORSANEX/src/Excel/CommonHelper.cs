@@ -67,7 +67,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Excel
         /// Puts element before the first child matching any of localNames, checked in the order
         /// given, and appends it when none match. This keeps the child order the schema requires.
         /// </summary>
-        public static void AppendBeforeNames(OpenXmlElement parentElement, OpenXmlElement element, params string[] localNames) 
+        public static void AppendBeforeNames(this OpenXmlElement parentElement, OpenXmlElement element, params string[] localNames) 
         {
             foreach (var localName in localNames)
             {

@@ -65,7 +65,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Excel
         /// Replaces any cell with the same reference, then inserts in column order, appending when
         /// it is the last column.
         /// </summary>
-        public static void InsertCellToRow(Row row, Cell cell)
+        public static void InsertCellToRow(this Row row, Cell cell)
         {
 
             var origCell = row.Elements<Cell>().FirstOrDefault(c => c.CellReference.Value == cell.CellReference.Value);

@@ -11,7 +11,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Excel
     {
         private const string alphabet = "ABCDEFGHIJKLMNOPQRSTUVWXYZ";
 
-        public static SheetData GetSheetData(Worksheet sheet)
+        public static SheetData GetSheetData(this Worksheet sheet)
         {
             var sheetData = sheet.Elements<SheetData>().FirstOrDefault();
             if (sheetData == null)
@@ -104,12 +104,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Excel
             return chars.ToString();
         }
 
-        public static IEnumerable<OpenXmlElement> GetElements(OpenXmlElement element, string localName)
+        public static IEnumerable<OpenXmlElement> GetElements(this OpenXmlElement element, string localName)
         {
             return element.Elements().Where(el => el.LocalName == localName);
         }
 
-        public static bool TryGetElement<T>(OpenXmlElement element, string localName, out T result) where T : OpenXmlElement
+        public static bool TryGetElement<T>(this OpenXmlElement element, string localName, out T result) where T : OpenXmlElement
         {
             // Yields false also when a match exists but is not a T.
             result = element.Elements().FirstOrDefault(el => el.LocalName == localName) as T;
@@ -117,7 +117,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Excel
             return result != null;
         }
 
-        public static bool TryGetElement(OpenXmlElement element, string localName, out OpenXmlElement result)
+        public static bool TryGetElement(this OpenXmlElement element, string localName, out OpenXmlElement result)
         {
             result = element.Elements().FirstOrDefault(el => el.LocalName == localName);
 

@@ -507,7 +507,7 @@ public static class StyleHelper
             var existen = cells.FirstOrDefault(x => x.cell.CellReference == cellRef)?.cell;
             if (existen == null)
             {
-                existen = CellHelper.CreateCell(document, worksheet, cellRef);
+                existen = CellHelper.CreateCell(document, worksheet, cellRef, null);
                 // A row with the cell's row number must already exist in the sheet data, otherwise
                 // First throws.
                 sheetData.Elements<Row>()
