@@ -68,7 +68,7 @@ public class ControlProgramAndVersionService : IControlProgramService
         version.VersionDescription = model.VersionDescription;
         version.NumberOfProducts = model.NumberOfProducts;
         version.FileName = model.FileName;
-        version.FileFormat = model.FileFormat;
+        version.FileFormat = model.FileFormat ?? version.FileFormat;
         // Any link not listed in the model is deleted, so the model must carry the full lists and
         // not just changes.
         SynchronizeParametersSets(model, version);
@@ -89,6 +89,64 @@ public class ControlProgramAndVersionService : IControlProgramService
         var toDelete = Session.Current.Query.All<ReferenceBookOfControlPrograms>()
             .Where(controlProgram => controlProgramIds.Contains(controlProgram.Id));
         Session.Current.Remove(toDelete);
+    }
+
+    /// <summary>
+    /// Makes the newest version of each control program the active one. A program that already has
+    /// an active version, or has no version, is skipped.
+    /// </summary>
+    public VersionStatusChangeResult BulkActivate(long[] controlProgramIds)
+    {
+        return ChangeVersionStatus(controlProgramIds, controlProgram =>
+        {
+            var versions = controlProgram.Versions.ToArray();
+            var newest = versions.OrderByDescending(version => version.VersionNumber).FirstOrDefault();
+            if (newest == null || versions.Any(version => version.VersionStatus == Status.Active))
+                return false;
+
+            newest.SetVersionStatus(Status.Active);
+            return true;
+        });
+    }
+
+    /// <summary>
+    /// Deactivates the active version of each control program; a program with none active is skipped.
+    /// </summary>
+    public VersionStatusChangeResult BulkDeactivate(long[] controlProgramIds)
+    {
+        return ChangeVersionStatus(controlProgramIds, controlProgram =>
+        {
+            var activeVersions = controlProgram.Versions.Where(version => version.VersionStatus == Status.Active).ToArray();
+            foreach (var version in activeVersions)
+                version.SetVersionStatus(Status.NotActive);
+            return activeVersions.Length > 0;
+        });
+    }
+
+    /// <summary>
+    /// Sets the deployment mark on the active version of each control program; programs without an
+    /// active version are skipped.
+    /// </summary>
+    public void SetDeploymentMarkBulk(long[] controlProgramIds, bool mark)
+    {
+        foreach (var controlProgram in Session.Current.Query.All<ReferenceBookOfControlPrograms>()
+                     .Where(controlProgram => controlProgramIds.Contains(controlProgram.Id)).ToArray())
+        {
+            controlProgram.GetActiveVersion()?.SetDeploymentMark(mark);
+        }
+    }
+
+    private static VersionStatusChangeResult ChangeVersionStatus(long[] controlProgramIds, Func<ReferenceBookOfControlPrograms, bool> change)
+    {
+        var handled = new List<IdNameModel>();
+        var skipped = new List<IdNameModel>();
+        foreach (var controlProgram in Session.Current.Query.All<ReferenceBookOfControlPrograms>()
+                     .Where(controlProgram => controlProgramIds.Contains(controlProgram.Id)).ToArray())
+        {
+            (change(controlProgram) ? handled : skipped).Add(new IdNameModel(controlProgram.Id, controlProgram.Name));
+        }
+
+        return new VersionStatusChangeResult { Handled = handled.ToArray(), Skipped = skipped.ToArray() };
     }
 
     private static void SynchronizeParametersSets(VersionOfControlProgramEditModel model, VersionOfControlProgram version)
@@ -170,8 +228,8 @@ public class ControlProgramAndVersionService : IControlProgramService
                             ? link.Workcenter.Name
                             : link.Group.Name,
                     Type = link.Workcenter is not null
-                            ? WorkCenterGroupItemType.Workcenter
-                            : WorkCenterGroupItemType.Group,
+                            ? WorkCenterGroupItemType.WorkCenter
+                            : WorkCenterGroupItemType.WorkCenterGroup,
                     Path = link.Workcenter is not null
                             ? link.Workcenter.Department.Path
                             : string.Empty

@@ -84,7 +84,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             // The batch is trimmed before storing, so it compares equal to consumption batches in
             // the residue join. A null batch throws here.
             var reserve = new JobComponentReservation(job, product, batch.Trim(), quantity);
-            return mapper.Map<JobComponentReservationDto>(reserve);
+            return mapper.Map<JobComponentReservation, JobComponentReservationDto>(reserve);
         }
 
         /// <inheritdoc />
@@ -92,18 +92,24 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             var job = Query.All<ProductionJob>().SingleOrDefault(j => j.Id == jobId);
             var product = Query.All<ReferenceBookOfProducts>().SingleOrDefault(pv => pv.Id == componentId);
             var reserve = new JobComponentReservation(job, product, batch.Trim(), quantity);
-            return mapper.Map<JobComponentReservationDto>(reserve);
+            return mapper.Map<JobComponentReservation, JobComponentReservationDto>(reserve);
         }
 
         /// <inheritdoc />
         public JobComponentReservationDto UpdateReserve(long reserveId, decimal quantity) {
             var entity = GetReservationEntity(reserveId);
             entity.Quantity = quantity;
-            return mapper.Map<JobComponentReservationDto>(entity);
+            return mapper.Map<JobComponentReservation, JobComponentReservationDto>(entity);
         }
 
         /// <inheritdoc />
         public void RemoveReserve(long id) => GetReservationEntity(id).Remove();
+
+        /// <inheritdoc />
+        public void RemoveReserve(long[] idList) {
+            foreach (var id in idList)
+                RemoveReserve(id);
+        }
 
         public JobComponentService(IJobComponentMapper mapper) {
             this.mapper = mapper;

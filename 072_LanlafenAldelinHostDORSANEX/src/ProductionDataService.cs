@@ -6,7 +6,6 @@ using DORSANEX.Audit.Common;
 using DORSANEX.Core.Services;
 using Lanlafen.Orm;
 using VersionOfControlProgram = Lanlafen.Aldelin.Host.DORSANEX.VersionOfControlProgram;
-using VersionOfPart = DORSANEX.Audit.Common.VersionOfPart;
 
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
@@ -140,6 +139,30 @@ public partial class ProductionDataService : IProductionDataService
 		// can come from several stage-equipment rows, for example a direct match and a group
 		// match.
 		return result.Distinct().ToArray();
+	}
+
+	public ReferenceBookOfControlPrograms[] GetPossibleControlPrograms(long equipmentId, ProductVersion productVersion)
+	{
+		return GetControlPrograms(GetTechnologyStageEquipments(productVersion, equipmentId));
+	}
+
+	public ReferenceBookOfControlPrograms[] GetPossibleControlPrograms(long equipmentId)
+	{
+		return GetControlPrograms(GetTechnologyStageEquipments(equipmentId));
+	}
+
+	/// <summary>
+	/// The programs whose versions the operations of these stage-equipment rows name; Distinct
+	/// merges a program reached through several rows or versions.
+	/// </summary>
+	private static ReferenceBookOfControlPrograms[] GetControlPrograms(TechnologyStageEquipment[] technologyStageEquipments)
+	{
+		return Query.All<NCProgramEquipmentTechnologyOperationAssociation>()
+			.Where(x => technologyStageEquipments.Contains(x.TechnologyStageEquipment))
+			.Where(x => x.VersionOfControlProgram != null)
+			.Select(x => x.VersionOfControlProgram.ControlProgram)
+			.Distinct()
+			.ToArray();
 	}
 
 	private IQueryable<TechnologyStageEquipment> GetTechnologyStageEquipmentsByEquipment(
