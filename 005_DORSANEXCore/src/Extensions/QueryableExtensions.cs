@@ -11,4 +11,12 @@ public static class QueryableExtensions
     {
         return condition ? query.Where(predicate) : query;
     }
+
+    /// <summary>
+    /// Applies the predicate only when the condition holds, for sequences already in memory.
+    /// </summary>
+    public static IEnumerable<T> WhereOnCondition<T>(this IEnumerable<T> source, bool condition, Func<T, bool> predicate)
+    {
+        return condition ? source.Where(predicate) : source;
+    }
 }
