@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Collections.Generic;
+using DORSANEX.Core.Extensions;
 using DORSANEX.Core.Grid;
 using DORSANEX.Core.DO.Context;
 using Lanlafen.Orm;

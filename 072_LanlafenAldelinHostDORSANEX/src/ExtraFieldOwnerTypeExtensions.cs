@@ -19,59 +19,59 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     {
       switch (owner)
       {
-        case ExtraFieldOwnerType.BrigadeReference:
+        case ExtraFieldOwnerType.Brigade:
           return nameof(DORSANEX.ReferenceBookOfBrigade);
-        case ExtraFieldOwnerType.Positions:
+        case ExtraFieldOwnerType.Position:
           return nameof(DORSANEX.ReferenceBookOfPositions);
-        case ExtraFieldOwnerType.ShiftDescriptor:
+        case ExtraFieldOwnerType.ShiftName:
           return nameof (DORSANEX.ShiftName);
-        case ExtraFieldOwnerType.ShiftBreakDescriptor:
+        case ExtraFieldOwnerType.ShiftBreakName:
           return nameof (DORSANEX.ShiftBreakName);
         case ExtraFieldOwnerType.ScheduleTemplate:
           return nameof(DORSANEX.ScheduleTemplate);
-        case ExtraFieldOwnerType.WorkingCenterGroup:
+        case ExtraFieldOwnerType.WorkCenterGroup:
           return nameof(DORSANEX.ReferenceBookOfGroupOfWorkingCenters);
-        case ExtraFieldOwnerType.StructureSelectorTemplate:
+        case ExtraFieldOwnerType.StructureProfile:
           return nameof(DORSANEX.StructureSelectorTemplate);
         case ExtraFieldOwnerType.MessageTemplate:
           return nameof(DORSANEX.MessageTemplate);
-        case ExtraFieldOwnerType.ValueDescriptor:
+        case ExtraFieldOwnerType.ValueRange:
           return nameof(DORSANEX.ValueRange);
         case ExtraFieldOwnerType.DowntimeReason:
           return nameof(DORSANEX.ReferenceBookReasonsOfDowntime);
         case ExtraFieldOwnerType.UnderproductionReason:
           return nameof(DORSANEX.UnderproductionReason);
-        case ExtraFieldOwnerType.ControlProgramProcessingType:
+        case ExtraFieldOwnerType.ProcessingType:
           return nameof(DORSANEX.ReferenceBookOfControlProgramProcessingType);
-        case ExtraFieldOwnerType.OvertimeReason:
+        case ExtraFieldOwnerType.ExceedingTimeReason:
           return nameof(DORSANEX.ReferenceBookReasonsOfOvertime);
-        case ExtraFieldOwnerType.OperationRunSuspendReason:
+        case ExtraFieldOwnerType.SuspendingSkippingOperationReason:
           return nameof(DORSANEX.OperationRunSuspendReason);
-        case ExtraFieldOwnerType.ReferenceBookOfProducts:
+        case ExtraFieldOwnerType.Product:
           return nameof(DORSANEX.ReferenceBookOfProducts);
         case ExtraFieldOwnerType.ProductVersion:
           return nameof(DORSANEX.ProductVersion);
-        case ExtraFieldOwnerType.ReferenceBookOfProductType:
+        case ExtraFieldOwnerType.ProductType:
           return nameof(DORSANEX.ReferenceBookOfProductType);
-        case ExtraFieldOwnerType.ReferenceBookOfDowntimeReasonType:
+        case ExtraFieldOwnerType.DowntimeReasonType:
           return nameof(DORSANEX.ReferenceBookOfDowntimeReasonType);
-        case ExtraFieldOwnerType.ReferenceBookOfControlProgramType:
+        case ExtraFieldOwnerType.ControlProgramType:
           return nameof(DORSANEX.ReferenceBookOfControlProgramType);
-        case ExtraFieldOwnerType.ReferenceBookOfControlPrograms:
+        case ExtraFieldOwnerType.ControlProgram:
           return nameof(DORSANEX.ReferenceBookOfControlPrograms);
-        case ExtraFieldOwnerType.VersionOfControlProgram:
+        case ExtraFieldOwnerType.ControlProgramVersion:
           return nameof(DORSANEX.VersionOfControlProgram);
-        case ExtraFieldOwnerType.ReferenceBookOfSubprograms:
+        case ExtraFieldOwnerType.Subprogram:
           return nameof(DORSANEX.ReferenceBookOfSubprograms);
         case ExtraFieldOwnerType.SubprogramVersion:
           return nameof(DORSANEX.SubprogramVersion);
-        case ExtraFieldOwnerType.ReferenceBookOfControlProgramTag:
+        case ExtraFieldOwnerType.ControlProgramTag:
           return nameof(DORSANEX.ReferenceBookOfControlProgramTag);
         case ExtraFieldOwnerType.Technology:
           return nameof(DORSANEX.Technology);
         case ExtraFieldOwnerType.TechnologyVersion:
           return nameof(DORSANEX.TechnologyVersion);
-        case ExtraFieldOwnerType.ReferenceBookOfThreeDModel:
+        case ExtraFieldOwnerType.ThreeDimensionalModel:
           return nameof(DORSANEX.ReferenceBookOfThreeDModel);
         case ExtraFieldOwnerType.ThresholdDescriptor:
           return nameof(DORSANEX.ThresholdDescriptor);
@@ -90,62 +90,62 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       switch (extraFieldOwner)
       {
         case nameof(DORSANEX.ReferenceBookOfBrigade):
-          return ExtraFieldOwnerType.BrigadeReference;
+          return ExtraFieldOwnerType.Brigade;
         case nameof(DORSANEX.ReferenceBookOfPositions):
-          return ExtraFieldOwnerType.Positions;
+          return ExtraFieldOwnerType.Position;
         // These two cases are literal strings where the others use nameof. A rename of ShiftName
         // or ShiftBreakName is not caught at compile time here, while GetOwnerName would follow
         // it.
         case "ShiftName":
-          return ExtraFieldOwnerType.ShiftDescriptor;
+          return ExtraFieldOwnerType.ShiftName;
         case "ShiftBreakName":
-          return ExtraFieldOwnerType.ShiftBreakDescriptor;
+          return ExtraFieldOwnerType.ShiftBreakName;
         case nameof(DORSANEX.ScheduleTemplate):
           return ExtraFieldOwnerType.ScheduleTemplate;
         case nameof(DORSANEX.ReferenceBookOfGroupOfWorkingCenters):
-          return ExtraFieldOwnerType.WorkingCenterGroup;
+          return ExtraFieldOwnerType.WorkCenterGroup;
         case nameof(DORSANEX.StructureSelectorTemplate):
-          return ExtraFieldOwnerType.StructureSelectorTemplate;
+          return ExtraFieldOwnerType.StructureProfile;
         case nameof(DORSANEX.MessageTemplate):
           return ExtraFieldOwnerType.MessageTemplate;
         case nameof(DORSANEX.ValueRange):
-          return ExtraFieldOwnerType.ValueDescriptor;
+          return ExtraFieldOwnerType.ValueRange;
         case nameof(DORSANEX.ReferenceBookReasonsOfDowntime):
           return ExtraFieldOwnerType.DowntimeReason;
         case nameof(DORSANEX.UnderproductionReason):
           return ExtraFieldOwnerType.UnderproductionReason;
         case nameof(DORSANEX.ReferenceBookOfControlProgramProcessingType):
-          return ExtraFieldOwnerType.ControlProgramProcessingType;
+          return ExtraFieldOwnerType.ProcessingType;
         case nameof(DORSANEX.ReferenceBookReasonsOfOvertime):
-          return ExtraFieldOwnerType.OvertimeReason;
+          return ExtraFieldOwnerType.ExceedingTimeReason;
         case nameof(DORSANEX.OperationRunSuspendReason):
-          return ExtraFieldOwnerType.OperationRunSuspendReason;
+          return ExtraFieldOwnerType.SuspendingSkippingOperationReason;
         case nameof(DORSANEX.ReferenceBookOfProducts):
-          return ExtraFieldOwnerType.ReferenceBookOfProducts;
+          return ExtraFieldOwnerType.Product;
         case nameof(DORSANEX.ProductVersion):
           return ExtraFieldOwnerType.ProductVersion;
         case nameof(DORSANEX.ReferenceBookOfProductType):
-          return ExtraFieldOwnerType.ReferenceBookOfProductType;
+          return ExtraFieldOwnerType.ProductType;
         case nameof(DORSANEX.ReferenceBookOfDowntimeReasonType):
-          return ExtraFieldOwnerType.ReferenceBookOfDowntimeReasonType;
+          return ExtraFieldOwnerType.DowntimeReasonType;
         case nameof(DORSANEX.ReferenceBookOfControlProgramType):
-          return ExtraFieldOwnerType.ReferenceBookOfControlProgramType;
+          return ExtraFieldOwnerType.ControlProgramType;
         case nameof(DORSANEX.ReferenceBookOfControlPrograms):
-          return ExtraFieldOwnerType.ReferenceBookOfControlPrograms;
+          return ExtraFieldOwnerType.ControlProgram;
         case nameof(DORSANEX.VersionOfControlProgram):
-          return ExtraFieldOwnerType.VersionOfControlProgram;
+          return ExtraFieldOwnerType.ControlProgramVersion;
         case nameof(DORSANEX.ReferenceBookOfSubprograms):
-          return ExtraFieldOwnerType.ReferenceBookOfSubprograms;
+          return ExtraFieldOwnerType.Subprogram;
         case nameof(DORSANEX.SubprogramVersion):
           return ExtraFieldOwnerType.SubprogramVersion;
         case nameof(DORSANEX.ReferenceBookOfControlProgramTag):
-          return ExtraFieldOwnerType.ReferenceBookOfControlProgramTag;
+          return ExtraFieldOwnerType.ControlProgramTag;
         case nameof(DORSANEX.Technology):
           return ExtraFieldOwnerType.Technology;
         case nameof(DORSANEX.TechnologyVersion):
           return ExtraFieldOwnerType.TechnologyVersion;
         case nameof(DORSANEX.ReferenceBookOfThreeDModel):
-          return ExtraFieldOwnerType.ReferenceBookOfThreeDModel;
+          return ExtraFieldOwnerType.ThreeDimensionalModel;
         case nameof(DORSANEX.ThresholdDescriptor):
           return ExtraFieldOwnerType.ThresholdDescriptor;
         // Unknown or null names return the enum's default value, which cannot be told apart from a
@@ -163,59 +163,59 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     {
       switch (extraFieldOwner)
       {
-        case ExtraFieldOwnerType.BrigadeReference:
+        case ExtraFieldOwnerType.Brigade:
           return typeof (ReferenceBookOfBrigade);
-        case ExtraFieldOwnerType.Positions:
+        case ExtraFieldOwnerType.Position:
           return typeof (ReferenceBookOfPositions);
-        case ExtraFieldOwnerType.ShiftDescriptor:
+        case ExtraFieldOwnerType.ShiftName:
           return typeof (ShiftName);
-        case ExtraFieldOwnerType.ShiftBreakDescriptor:
+        case ExtraFieldOwnerType.ShiftBreakName:
           return typeof (ShiftBreakName);
         case ExtraFieldOwnerType.ScheduleTemplate:
           return typeof (ScheduleTemplate);
-        case ExtraFieldOwnerType.WorkingCenterGroup:
+        case ExtraFieldOwnerType.WorkCenterGroup:
           return typeof (ReferenceBookOfGroupOfWorkingCenters);
-        case ExtraFieldOwnerType.StructureSelectorTemplate:
+        case ExtraFieldOwnerType.StructureProfile:
           return typeof (StructureSelectorTemplate);
         case ExtraFieldOwnerType.MessageTemplate:
           return typeof (MessageTemplate);
-        case ExtraFieldOwnerType.ValueDescriptor:
+        case ExtraFieldOwnerType.ValueRange:
           return typeof (ValueRange);
         case ExtraFieldOwnerType.DowntimeReason:
           return typeof (ReferenceBookReasonsOfDowntime);
         case ExtraFieldOwnerType.UnderproductionReason:
           return typeof(UnderproductionReason);
-        case ExtraFieldOwnerType.ControlProgramProcessingType:
+        case ExtraFieldOwnerType.ProcessingType:
           return typeof (ReferenceBookOfControlProgramProcessingType);
-        case ExtraFieldOwnerType.OvertimeReason:
+        case ExtraFieldOwnerType.ExceedingTimeReason:
           return typeof (ReferenceBookReasonsOfOvertime);
-        case ExtraFieldOwnerType.OperationRunSuspendReason:
+        case ExtraFieldOwnerType.SuspendingSkippingOperationReason:
           return typeof (OperationRunSuspendReason);
-        case ExtraFieldOwnerType.ReferenceBookOfProducts:
+        case ExtraFieldOwnerType.Product:
           return typeof (ReferenceBookOfProducts);
         case ExtraFieldOwnerType.ProductVersion:
           return typeof (ProductVersion);
-        case ExtraFieldOwnerType.ReferenceBookOfProductType:
+        case ExtraFieldOwnerType.ProductType:
           return typeof (ReferenceBookOfProductType);
-        case ExtraFieldOwnerType.ReferenceBookOfDowntimeReasonType:
+        case ExtraFieldOwnerType.DowntimeReasonType:
           return typeof (ReferenceBookOfDowntimeReasonType);
-        case ExtraFieldOwnerType.ReferenceBookOfControlProgramType:
+        case ExtraFieldOwnerType.ControlProgramType:
           return typeof (ReferenceBookOfControlProgramType);
-        case ExtraFieldOwnerType.ReferenceBookOfControlPrograms:
+        case ExtraFieldOwnerType.ControlProgram:
           return typeof (ReferenceBookOfControlPrograms);
-        case ExtraFieldOwnerType.VersionOfControlProgram:
+        case ExtraFieldOwnerType.ControlProgramVersion:
           return typeof (VersionOfControlProgram);
-        case ExtraFieldOwnerType.ReferenceBookOfSubprograms:
+        case ExtraFieldOwnerType.Subprogram:
           return typeof (ReferenceBookOfSubprograms);
         case ExtraFieldOwnerType.SubprogramVersion:
           return typeof (SubprogramVersion);
-        case ExtraFieldOwnerType.ReferenceBookOfControlProgramTag:
+        case ExtraFieldOwnerType.ControlProgramTag:
           return typeof (ReferenceBookOfControlProgramTag);
         case ExtraFieldOwnerType.Technology:
           return typeof (Technology);
         case ExtraFieldOwnerType.TechnologyVersion:
           return typeof (TechnologyVersion);
-        case ExtraFieldOwnerType.ReferenceBookOfThreeDModel:
+        case ExtraFieldOwnerType.ThreeDimensionalModel:
           return typeof (ReferenceBookOfThreeDModel);
         case ExtraFieldOwnerType.ThresholdDescriptor:
           return typeof (ThresholdDescriptor);

@@ -25,7 +25,7 @@ public static class ExtraFieldTypeExtensions
                 return typeof(decimal).FullName;
             case ExtraFieldType.TimeSpan:
                 return typeof(TimeSpan).FullName;
-            case ExtraFieldType.DateTimeOffset:
+            case ExtraFieldType.DateTime:
                 // Dates are stored as nullable, so the stored name is that of
                 // Nullable<DateTimeOffset>.
                 return typeof(DateTimeOffset?).FullName;
@@ -49,7 +49,7 @@ public static class ExtraFieldTypeExtensions
                 return typeof(decimal);
             case ExtraFieldType.TimeSpan:
                 return typeof(TimeSpan);
-            case ExtraFieldType.DateTimeOffset:
+            case ExtraFieldType.DateTime:
                 return typeof(DateTimeOffset?);
             // Unknown kinds have no runtime type; callers must handle null.
             default: return null;
@@ -76,7 +76,7 @@ public static class ExtraFieldTypeExtensions
         // The Contains check also accepts other names that embed DateTimeOffset, such as the
         // non-nullable one; it throws on a null input.
         if (extraFieldValueType == typeof(DateTimeOffset?).FullName || extraFieldValueType.Contains(typeof(DateTimeOffset).FullName))
-            return ExtraFieldType.DateTimeOffset;
+            return ExtraFieldType.DateTime;
 
         return ExtraFieldType.Undefined;
     }

@@ -26,7 +26,7 @@ public class GridDtoWithExtraFieldsRepository<TEntity, TViewDto, TInputDto> : Re
         var gridRequestModel = gridRequestOptions?.ToFilterOptions(typeof(TEntity), renamer);
         
         var entities = query
-            .Options(gridRequestModel, localizer: localizer)
+            .Options(gridRequestModel, localization: localizer)
             .ToArray()
             .AsQueryable();
 

@@ -98,7 +98,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         newParameter.LinkedIndicators.AddRange(parameter.LinkedIndicators);
         // Only thresholds without a redefinition belong to the base parameter. Per-context
         // overrides are not cloned.
-        foreach (var value in parameter.Thresholds.Where(value => value.Redefinition is null))
+        foreach (var value in parameter.Thresholds.Where(value => value.Redefinition == null))
         {
           new ParameterThreshold
           {
@@ -139,11 +139,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       var parameterSet = dbContext.Session.Query.Single<ControlProgramParametersSet>(id);
 
       var fromWorkCenters = parameterSet.LinkedStructures
-        .Where(link => link.WorkCenter is not null)
+        .Where(link => link.WorkCenter != null)
         .Select(link => new IdNameModel { Id = link.WorkCenter.Id, Name = link.WorkCenter.Name });
 
       var fromGroups = parameterSet.LinkedStructures
-        .Where(link => link.Group is not null)
+        .Where(link => link.Group != null)
         .SelectMany(link => link.Group.WorkCentres.Select(workCenter => new IdNameModel {Id = workCenter.Id, Name = workCenter.Name}));
 
       // Sets linked both directly and through a group would list a work center twice. DistinctBy
