@@ -5,6 +5,7 @@ using Lanlafen.Orm;
 using Lanlafen.Orm.Weaving;
 
 using Lanlafen.Aldelin.Host.Base;
+using Lanlafen.Aldelin.Host.Localization;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {
