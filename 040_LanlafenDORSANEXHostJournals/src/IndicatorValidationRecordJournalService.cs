@@ -1,4 +1,6 @@
 using DORSANEX.Core.DO.Context;
+using DORSANEX.Core.Grid;
+using Lanlafen.Orm;
 using System.Linq;
 using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.Aldelin.Host.DORSANEX;
@@ -28,6 +30,59 @@ namespace Lanlafen.DORSANEX.Host.Journals
             return (workCenterIds != null && workCenterIds.Length > 0)
                 ? equipmentDataService.GetAvailableEquipments<EquipmentThinModel>(workCenterIds).Select(workCenter => workCenter.Id).ToArray()
                 : equipmentDataService.GetAvailableEquipments<EquipmentThinModel>().Select(workCenter => workCenter.Id).ToArray();
+        }
+
+        // Public methods
+
+        public GridRequestResult<IndicatorValidationRecordJournalGridModel> GetJournalData(JournalFilter filter)
+        {
+            var workCenterIds = GetWorkCenterIds(filter.ItemIds);
+            var workCenters = equipmentDataService.GetAvailableEquipments<EquipmentThinModel>(workCenterIds)
+                .GroupBy(workCenter => workCenter.DriverIdentifier)
+                .ToDictionary(group => group.Key, group => group.First());
+            var driverIdentifiers = workCenters.Keys.ToArray();
+
+            // Only finished records are listed, and the range is tested against the end date with
+            // both ends inclusive; records that are still open never appear.
+            var dbQueryable = dbContext.Session.Query.All<IndicatorValidationRecord>()
+                .Where(r => r.EndDate != null && r.EndDate >= filter.DateTimeFrom && r.EndDate <= filter.DateTimeUntil)
+                .Where(r => driverIdentifiers.Contains(r.DriverIdentifier));
+
+            var filterValue = filter.GridOptions?.ToFilterOptions(typeof(IndicatorValidationRecord));
+            int? modelCount = filter.GridOptions?.RequireTotalCount is true
+                ? dbQueryable.Where(filterValue.Filter).Count()
+                : null;
+
+            // Filtering, sorting and paging run on the records; the rows of the page are built in
+            // memory.
+            var modelData = dbQueryable
+                .Options(filterValue)
+                .AsEnumerable()
+                .Select(item => new IndicatorValidationRecordJournalGridModel
+                {
+                    Id = item.Id,
+                    DriverIdentifier = item.DriverIdentifier,
+                    Channel = item.Channel,
+                    StartDate = item.StartDate,
+                    EndDate = item.EndDate,
+                    Duration = item.EndDate - item.StartDate,
+                    ProgramRecordId = item.ProgramRecord?.Id,
+                    SubprogramRecordId = item.SubprogramRecord?.Id,
+                    ThresholdValue = item.ThresholdValue,
+                    ThresholdDescriptor = item.ThresholdDescriptor is { } threshold ? new IdNameModel(threshold.Id, threshold.Name) : null,
+                    Indicator = item.Indicator is { } indicator ? new IdNameModel(indicator.Id, indicator.Name) : null,
+                    WorkCenter = workCenters.TryGetValue(item.DriverIdentifier, out var workCenter) ? new IdNameModel(workCenter.Id, workCenter.Name) : null,
+                    ControlProgramVersion = item.ControlProgramVersion is { } version ? new IdNameModel(version.Id, version.Name) : null,
+                    Subprogram = item.Subprogram is { } subprogram ? new IdNameModel(subprogram.Id, subprogram.Name) : null,
+                    ParameterSet = null,
+                    Parameter = item.Parameter is { } parameter ? new IdNameModel(parameter.Id, parameter.Name) : null
+                }).ToArray();
+
+            return new GridRequestResult<IndicatorValidationRecordJournalGridModel>
+            {
+                Data = modelData,
+                TotalCount = modelCount
+            };
         }
 
         // Constructor

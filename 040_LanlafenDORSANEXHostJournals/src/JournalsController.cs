@@ -1,6 +1,7 @@
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Lanlafen.DORSANEX.Host.Contracts;
+using Lanlafen.Aldelin.Host.DORSANEX;
 
 namespace Lanlafen.DORSANEX.Host.Journals;
 

@@ -2,7 +2,6 @@ using System.Linq.Expressions;
 using DORSANEX.Core.DO.Context;
 using DORSANEX.Core.DO.Repository;
 using DORSANEX.Core.Grid;
-using DORSANEX.Core.Host;
 using Lanlafen.Core;
 using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.Orm;

@@ -1,5 +1,8 @@
 using System.Linq;
 using DORSANEX.Core.DO.Context;
+using DORSANEX.Core.Grid;
+using Lanlafen.DORSANEX.Host.Contracts;
+using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.DORSANEX;
 
 namespace Lanlafen.DORSANEX.Host.Journals;
@@ -28,6 +31,38 @@ public class MaintenanceRecordJournalService : IBaseJournalService<MaintenanceRe
     }
 
     #endregion
+
+    public GridRequestResult<MaintenanceRecordViewModel> GetJournalData(JournalFilter filter)
+    {
+        var workCenterIds = GetWorkCenterIds(filter.ItemIds);
+
+        // Records of the available work centers whose time stamp lies within the inclusive range.
+        var dbQueryable = dbContext.Session.Query.All<MaintenanceRecord>()
+            .Where(r => r.Timestamp >= filter.DateTimeFrom && r.Timestamp <= filter.DateTimeUntil)
+            .Where(r => workCenterIds.Contains(r.WorkCenter.Id))
+            .Select(r => new MaintenanceRecordViewModel
+            {
+                Id = r.Id,
+                Timestamp = r.Timestamp,
+                WorkCenter = new IdNameModel { Id = r.WorkCenter.Id, Name = r.WorkCenter.Name },
+                Profile = new IdNameModel { Id = r.MaintenanceRuleVersion.MaintenanceRule.MaintenanceProfile.Id, Name = r.MaintenanceRuleVersion.MaintenanceRule.MaintenanceProfile.Name },
+                Rule = new IdNameModel { Id = r.MaintenanceRuleVersion.MaintenanceRule.Id, Name = r.MaintenanceRuleVersion.MaintenanceRule.Name },
+                RuleVersion = new IdNameModel { Id = r.MaintenanceRuleVersion.Id, Name = r.MaintenanceRuleVersion.Name },
+                MaintenanceJob = r.MaintenanceJob != null ? new IdNameModel { Id = r.MaintenanceJob.Id, Name = r.MaintenanceJob.Name } : null
+            });
+
+        // Grid filters, sorting and paging are written against the row's property names.
+        var filterValue = filter.GridOptions?.ToFilterOptions(typeof(MaintenanceRecordViewModel));
+        int? modelCount = filter.GridOptions?.RequireTotalCount is true
+            ? dbQueryable.Where(filterValue.Filter).Count()
+            : null;
+
+        return new GridRequestResult<MaintenanceRecordViewModel>
+        {
+            Data = dbQueryable.Options(filterValue).ToArray(),
+            TotalCount = modelCount
+        };
+    }
 
     #region Constructors
 

@@ -1,5 +1,6 @@
 using DORSANEX.Core.DO.Context;
 using DORSANEX.Core.DO.Repository;
+using DORSANEX.Core.Grid;
 using System;
 using System.Linq.Expressions;
 using Lanlafen.DORSANEX.Host.Contracts;
@@ -30,6 +31,23 @@ public class WorkCenterSwitchedOffStatisticRecordJournalMapper<TDto> : MapperBas
 /// </summary>
 public class WorkCenterSwitchedOffStatisticRecordJournalService : BaseJournalService<EquipmentSwitchedOffStatisticRecord, WorkCenterSwitchedOffStatisticRecordJournalViewModel>
 {
+	public override GridRequestResult<WorkCenterSwitchedOffStatisticRecordJournalViewModel> GetJournalData(JournalFilter filter)
+	{
+		var workCenterIds = GetWorkCenters(filter.ItemIds).Keys.ToArray();
+
+		// A statistic is listed when the switched-off state it belongs to overlaps the range.
+		var filteredQuery = GetQueryable()
+			.Where(e => e.Record.StartDate <= filter.DateTimeUntil && (e.Record.EndDate == null || e.Record.EndDate >= filter.DateTimeFrom))
+			.WhereOnCondition(workCenterIds.Length != 0, r => workCenterIds.Contains(r.Record.Equipment.Id));
+
+		var (data, totalCount) = GetData(filteredQuery, filter);
+		return new GridRequestResult<WorkCenterSwitchedOffStatisticRecordJournalViewModel>
+		{
+			Data = data,
+			TotalCount = totalCount
+		};
+	}
+
 	/// <summary>
 	/// All mapping and paging come from the base class; this type only binds the entity to its view
 	/// model.
