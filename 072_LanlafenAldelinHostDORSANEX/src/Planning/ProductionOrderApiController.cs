@@ -1,6 +1,5 @@
 using AutoMapper;
 using Microsoft.AspNetCore.Mvc;
-using Lanlafen.Linq;
 using Lanlafen.Orm;
 using DORSANEX.Core.Contracts;
 using Lanlafen.DORSANEX.Contracts;
