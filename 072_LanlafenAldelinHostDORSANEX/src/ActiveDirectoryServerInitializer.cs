@@ -1,4 +1,5 @@
 using Lanlafen.Aldelin.Host.Security;
+using Lanlafen.Orm;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 

@@ -1,4 +1,5 @@
 using DORSANEX.Core.DependencyInjection;
+using Lanlafen.Orm;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 

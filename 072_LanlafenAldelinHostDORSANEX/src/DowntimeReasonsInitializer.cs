@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using Lanlafen.Aldelin.Host.DORSANEX.PredefinedData;
+using Lanlafen.Orm;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 

@@ -1,3 +1,4 @@
+using System.Linq.Expressions;
 using DORSANEX.Core.Localization;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
@@ -24,6 +25,16 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         using var localizationScope = new LocalizationScope(culture);
         property.SetValue(entity, value);
       }
+    }
+
+    /// <summary>
+    /// The seed data's form of <see cref="SetLanguageValuesToEntity{T}"/>: the field is named by a
+    /// member expression (x =&gt; x.Name); returns the entity, so it chains after a constructor.
+    /// </summary>
+    public static T SetLocalizableField<T>(this T entity, Expression<Func<T, string>> field, LanguageValuesModel values)
+    {
+      SetLanguageValuesToEntity(entity, ((MemberExpression)field.Body).Member.Name, values);
+      return entity;
     }
   }
 }

@@ -404,7 +404,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         TelegramContactXml _ => ContactType.Telegram,
         YandexContactXml _ => ContactType.Yandex,
         ChatContactXml _ => ContactType.Chat,
-        WebContactXml _ => ContactType.Web,
+        WebContactXml _ => ContactType.WebSite,
         SocialNetworkContactXml _ => ContactType.SocialNetwork,
         _ => throw new NotSupportedException(contact.GetType().Name)
       };
