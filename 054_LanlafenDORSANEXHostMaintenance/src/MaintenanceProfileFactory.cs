@@ -12,6 +12,16 @@ public class MaintenanceProfileFactory : EntityFactoryBase<MaintenanceProfile, M
         return new MaintenanceProfile();
     }
 
+    protected override void InternalUpdate(MaintenanceProfile entity, MaintenanceProfileInputModel dto, bool isCreation) {
+        entity.Name = dto.Name;
+        entity.Description = dto.Description;
+        // The work centers are replaced by the ones listed in the input; an unknown id fails.
+        entity.WorkCenters.Clear();
+        foreach (var workCenterId in dto.WorkCenterIds) {
+            entity.WorkCenters.Add(Session.Query.Single<Equipment>(workCenterId));
+        }
+    }
+
     public MaintenanceProfileFactory(IDatabaseContext databaseContext) : base(databaseContext) {
     }
 }

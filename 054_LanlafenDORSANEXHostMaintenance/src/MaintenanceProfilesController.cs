@@ -49,7 +49,7 @@ namespace Lanlafen.DORSANEX.Host.Maintenance
             [FromBody]GridRequestOptions gridRequestOptions)
         {
             // The localizer turns enum values into localized text for grid filtering and display.
-            return repository.GetGrid(gridRequestOptions, localizer: EnumExtensions.GetLocalization);
+            return repository.GetGrid(gridRequestOptions, localizer: Lanlafen.Aldelin.Host.DORSANEX.EnumExtensions.GetLocalization);
         }
 
 

@@ -54,7 +54,7 @@ namespace Lanlafen.DORSANEX.Host.Maintenance
 
         public void Deactivate(long id)
         {
-            dbContext.Session.Query.Single<MaintenanceRuleVersion>(id).SetVersionStatus(Status.Inactive);
+            dbContext.Session.Query.Single<MaintenanceRuleVersion>(id).SetVersionStatus(Status.NotActive);
         }
 
         /// <summary>

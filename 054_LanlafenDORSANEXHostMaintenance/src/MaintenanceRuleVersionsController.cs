@@ -52,7 +52,7 @@ namespace Lanlafen.DORSANEX.Host.Maintenance
         [HttpPost("grid")]
         public GridRequestResult<MaintenanceRuleVersionViewModel> Grid([FromBody] GridRequestOptions gridRequestOptions)
         {
-            return repository.GetGrid(gridRequestOptions, localizer: EnumExtensions.GetLocalization);
+            return repository.GetGrid(gridRequestOptions, localizer: Lanlafen.Aldelin.Host.DORSANEX.EnumExtensions.GetLocalization);
         }
 
         /// <summary>

@@ -37,7 +37,7 @@ namespace Lanlafen.DORSANEX.Host.Maintenance
         [HttpPost("grid")]
         public GridRequestResult<MaintenanceRuleViewModel> GetGrid(long profileId, [FromBody]GridRequestOptions gridRequestOptions)
         {
-            return repository.GetGrid(profileId, gridRequestOptions, localizer: EnumExtensions.GetLocalization);
+            return repository.GetGrid(profileId, gridRequestOptions, localizer: Lanlafen.Aldelin.Host.DORSANEX.EnumExtensions.GetLocalization);
         }
 
 
