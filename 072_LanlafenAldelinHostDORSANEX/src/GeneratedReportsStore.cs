@@ -85,7 +85,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       }
     }
 
-    public IQueryable<ReportInfo> GetReports(long? userId)
+    public IQueryable<ReportInfo> GetReports(long? userId = null)
     {
       lock (syncRoot)
       {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.Immutable;
 using Lanlafen.Core;
 using Lanlafen.DORSANEX.Host.Contracts;
+using MediatR;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {
@@ -10,7 +11,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
   /// Base of the report-task notifications: Running while a task is in progress, or one of the
   /// Completed subclasses once it has ended.
   /// </summary>
-  public abstract class ReportNotification
+  public abstract class ReportNotification : INotification
   {
     public enum ReportTaskFinalStatus
     {

@@ -45,7 +45,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         {
             // The whole template repository is paged and filtered by the grid options, and the
             // identity projection returns the template items unchanged.
-            return repository.Get().ToGridRequestResult(gridOptions, v => v);
+            return repository.Get().ToGridRequestResult(gridOptions, (ReportTemplateLocalizedInfoDto v) => v);
         }
 
         private readonly ReportService reportService;

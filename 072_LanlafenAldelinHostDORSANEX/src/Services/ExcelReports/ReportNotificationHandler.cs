@@ -27,23 +27,23 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Services.ExcelReports
     /// </summary>
     public async Task Handle(ReportNotification.Running notification, CancellationToken cancellationToken)
     {
-      await reportsBuilderCoordinator.HandleRunning(notification);
+      reportsBuilderCoordinator.HandleRunning(notification);
     }
 
     public async Task Handle(ReportNotification.CompletedSuccessfuly notification,
       CancellationToken cancellationToken)
     {
-      await reportsBuilderCoordinator.HandleCompleted(notification);
+      reportsBuilderCoordinator.HandleCompleted(notification);
     }
 
     public async Task Handle(ReportNotification.Cancelled notification, CancellationToken cancellationToken)
     {
-      await reportsBuilderCoordinator.HandleCompleted(notification);
+      reportsBuilderCoordinator.HandleCompleted(notification);
     }
 
     public async Task Handle(ReportNotification.Failed notification, CancellationToken cancellationToken)
     {
-      await reportsBuilderCoordinator.HandleCompleted(notification);
+      reportsBuilderCoordinator.HandleCompleted(notification);
     }
   }
 }
