@@ -10,7 +10,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     [DataInitializer("AuditMicroserviceUserName")]
     public class AuditMicroserviceUserNameInitializer : IDataInitializer
     {
-        private readonly ISecurityService securityService;
+        private readonly IUserStore securityService;
 
         public void OnInitialize()
         {
@@ -28,7 +28,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             
         }
 
-        public AuditMicroserviceUserNameInitializer(ISecurityService securityService)
+        public AuditMicroserviceUserNameInitializer(IUserStore securityService)
         {
             this.securityService = securityService;
         }

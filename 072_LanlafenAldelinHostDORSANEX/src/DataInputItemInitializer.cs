@@ -10,7 +10,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     [DataInitializer("DataInputItem-2eef9d4f0a30")]
     public class DataInputItemInitializer : IDataInitializer
     {
-        private readonly ISecurityService securityService;
+        private readonly IUserStore securityService;
 
         private void InitializeData()
         {
@@ -40,7 +40,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             
         }
 
-        public DataInputItemInitializer(ISecurityService securityService)
+        public DataInputItemInitializer(IUserStore securityService)
         {
             this.securityService = securityService;
         }

@@ -10,13 +10,13 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Services.InitializedDataServices.Initia
 /// Shifts with no employee are closed by the system user, with the current time as the end.
 /// </summary>
 [DataInitializer("ClosePersonalShiftsWithoutEmployee")]
-public class ClosePersonalShiftsWithoutEmployeeDataInitializer(ISecurityService securityService) : IDataInitializer
+public class ClosePersonalShiftsWithoutEmployeeDataInitializer(IUserStore securityService) : IDataInitializer
 {
     public void OnInitialize()
     {
         // The second argument is passed as false. If the lookup yields null, ClosedBy is set to
         // null.
-        var systemUser = securityService.GetUserBySID<User>("BA79F2C8-B7A3-42BB-98FE-2D134888E5AF", false);
+        var systemUser = securityService.GetUserBySid<User>("BA79F2C8-B7A3-42BB-98FE-2D134888E5AF", false);
 
         // The timestamp is taken once so that every updated shift gets the same End value.
         var now = DateTimeOffset.Now;

@@ -7,9 +7,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Services.InitializedDataServices.Initia
     [DataInitializer("ShortName")]
     public class ShortNameDataInitializer : IDataInitializer
     {
-        private readonly ISecurityService securityService;
+        private readonly IUserStore securityService;
 
-        public ShortNameDataInitializer(ISecurityService securityService)
+        public ShortNameDataInitializer(IUserStore securityService)
         {
             this.securityService = securityService;
         }
