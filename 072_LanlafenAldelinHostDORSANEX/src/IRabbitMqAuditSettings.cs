@@ -5,7 +5,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// <summary>
     /// Connection settings for publishing audit records to a RabbitMQ queue.
     /// </summary>
-    public interface IRabbitMqAuditSettings
+    public interface IRabbitMqAuditSettings : IDisablableAuditSettings
     {
         /// <summary>
         /// Setting that turns publishing to the queue on or off.

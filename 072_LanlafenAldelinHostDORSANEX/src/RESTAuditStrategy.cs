@@ -66,14 +66,14 @@ public class RESTAuditStrategy : IAuditStrategy
                         catch (MicroserviceIsUnavailableException)
                         {
                             SetClientUnavailable();
-                            return AuditPublishStatus.Dropped;
+                            return AuditPublishStatus.Skipped;
                         }
                     }
                     else
                     {
                         // Reached when another caller's probe already cleared the flag, yet this
                         // record is still dropped.
-                        return AuditPublishStatus.Dropped;
+                        return AuditPublishStatus.Skipped;
                     }
                 }
                 finally
@@ -83,7 +83,7 @@ public class RESTAuditStrategy : IAuditStrategy
             }
             else
             {
-                return AuditPublishStatus.Dropped;
+                return AuditPublishStatus.Skipped;
             }
         }
 
@@ -98,7 +98,7 @@ public class RESTAuditStrategy : IAuditStrategy
         catch (MicroserviceIsUnavailableException)
         {
             SetClientUnavailable();
-            return AuditPublishStatus.Dropped;
+            return AuditPublishStatus.Skipped;
         }
     }
 
