@@ -35,7 +35,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             systemSessionExecutor.Execute(() =>
             {
                 permission = permissionService.Get<PermissionThinModel>(model.Id);
-            }, TransactionMode.WithoutTransaction);
+            }, TransactionMode.NonTransactional);
 
             if(permission == null || permission.PID != "EE5D3C63-DE05-4DC6-AC97-CA7A7B715360")
             {

@@ -19,14 +19,14 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     [System.Obsolete("For tests")]
     public RuleGroup(bool not, bool or, params IRuleBase[] rules) : base(not)
     {
-      Condition = or ? SignalTriggerRuleGroupCondition.Or : SignalTriggerRuleGroupCondition.And;
+      Condition = or ? SignalTriggerRuleGroupCondition.Any : SignalTriggerRuleGroupCondition.All;
       children = new List<IRuleBase>(rules);
     }
 
 
     public RuleGroup(RuleGroupEntity ruleGroupEntity) : base(ruleGroupEntity)
     {
-      Condition = ruleGroupEntity.Or ? SignalTriggerRuleGroupCondition.Or : SignalTriggerRuleGroupCondition.And;
+      Condition = ruleGroupEntity.Or ? SignalTriggerRuleGroupCondition.Any : SignalTriggerRuleGroupCondition.All;
       children = new List<IRuleBase>();
       // Leaf rules are added before nested groups regardless of their order in Childs; entities of
       // other subtypes are skipped.
@@ -93,7 +93,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
       });
       // Or: any On gives On; all Off gives Off; otherwise Undefined. An empty group is Off.
-      if (Condition == SignalTriggerRuleGroupCondition.Or) {
+      if (Condition == SignalTriggerRuleGroupCondition.Any) {
         if (anyOn)
           return CurrentState = RuleState.On;
         if (allOff)
