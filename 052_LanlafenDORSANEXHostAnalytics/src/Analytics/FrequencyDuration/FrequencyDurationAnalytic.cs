@@ -68,7 +68,7 @@ public class FrequencyDurationAnalytic : IFrequencyDurationAnalytic
       cancellationToken))
     {
       if (!workCenterStatesResults.TryGetValue(item.Type, out var result))
-        result = new FrequencyDurationEventInfo { EventName = $"{item.Type.GetName()} [{EventStateType.WorkCenterState.GetName()}]" };
+        result = new FrequencyDurationEventInfo { EventName = $"{item.Type.GetName()} [{EventStateType.WorkCenterStates.GetName()}]" };
       // The result is written back to the dictionary each time, so updates are kept even if
       // FrequencyDurationEventInfo is a value type.
       workCenterStatesResults[item.Type] = Aggregator(result, item);
@@ -76,7 +76,7 @@ public class FrequencyDurationAnalytic : IFrequencyDurationAnalytic
     // When there are no records, one placeholder row named after the event type alone is returned,
     // with zero count and duration, so the type still shows in the output.
     if (workCenterStatesResults.Count == 0)
-      return new[] { new FrequencyDurationEventInfo { EventName = EventStateType.WorkCenterState.GetName() } };
+      return new[] { new FrequencyDurationEventInfo { EventName = EventStateType.WorkCenterStates.GetName() } };
     // Rows are ordered by event name. Since the type suffix is the same for every row, this
     // amounts to ordering by state name.
     return workCenterStatesResults.Values.OrderBy(x => x.EventName);
@@ -90,11 +90,11 @@ public class FrequencyDurationAnalytic : IFrequencyDurationAnalytic
       cancellationToken))
     {
       if (!machineStatesResults.TryGetValue(item.Type, out var result))
-        result = new FrequencyDurationEventInfo { EventName = $"{item.Type.GetName()} [{EventStateType.ChannelState.GetName()}]" };
+        result = new FrequencyDurationEventInfo { EventName = $"{item.Type.GetName()} [{EventStateType.ChannelStates.GetName()}]" };
       machineStatesResults[item.Type] = Aggregator(result, item);
     }
     if (machineStatesResults.Count == 0)
-      return new[] { new FrequencyDurationEventInfo { EventName = EventStateType.ChannelState.GetName() } };
+      return new[] { new FrequencyDurationEventInfo { EventName = EventStateType.ChannelStates.GetName() } };
     return machineStatesResults.Values.OrderBy(x => x.EventName);
   }
 
@@ -107,11 +107,11 @@ public class FrequencyDurationAnalytic : IFrequencyDurationAnalytic
       cancellationToken))
     {
       if (!machineModesResults.TryGetValue(item.Mode, out var result))
-        result = new FrequencyDurationEventInfo { EventName = $"{item.Mode.GetName()} [{EventStateType.MachineMode.GetName()}]" };
+        result = new FrequencyDurationEventInfo { EventName = $"{item.Mode.GetName()} [{EventStateType.MachineModes.GetName()}]" };
       machineModesResults[item.Mode] = Aggregator(result, item);
     }
     if (machineModesResults.Count == 0)
-      return new[] { new FrequencyDurationEventInfo { EventName = EventStateType.MachineMode.GetName() } };
+      return new[] { new FrequencyDurationEventInfo { EventName = EventStateType.MachineModes.GetName() } };
     return machineModesResults.Values.OrderBy(x => x.EventName);
   }
 
@@ -151,12 +151,12 @@ public class FrequencyDurationAnalytic : IFrequencyDurationAnalytic
       if (filter.MainProgramNames.Count > 0 && !filter.MainProgramNames.Contains(controlProgramDataService.GetProgramName(item.MainProgram)))
         return;
       if (!controlProgramsResults.TryGetValue(item.MainProgram, out var result))
-        result = new FrequencyDurationEventInfo { EventName = $"{item.MainProgram} [{EventStateType.ControlProgram.GetName()}]" };
+        result = new FrequencyDurationEventInfo { EventName = $"{item.MainProgram} [{EventStateType.ControlProgramExecution.GetName()}]" };
       controlProgramsResults[item.MainProgram] = Aggregator(result, item);
     }
 
     if (controlProgramsResults.Count == 0)
-      return new[] { new FrequencyDurationEventInfo { EventName = EventStateType.ControlProgram.GetName() } };
+      return new[] { new FrequencyDurationEventInfo { EventName = EventStateType.ControlProgramExecution.GetName() } };
     return controlProgramsResults.Values.OrderBy(x => x.EventName);
   }
 
@@ -169,11 +169,11 @@ public class FrequencyDurationAnalytic : IFrequencyDurationAnalytic
       cancellationToken))
     {
       if (!controlProgramsResults.TryGetValue(item.SubprogramName, out var result))
-        result = new FrequencyDurationEventInfo { EventName = $"{item.SubprogramName} [{EventStateType.Subprogram.GetName()}]" };
+        result = new FrequencyDurationEventInfo { EventName = $"{item.SubprogramName} [{EventStateType.SubprogramExecution.GetName()}]" };
       controlProgramsResults[item.SubprogramName] = Aggregator(result, item);
     }
     if (controlProgramsResults.Count == 0)
-      return new[] { new FrequencyDurationEventInfo { EventName = EventStateType.Subprogram.GetName() } };
+      return new[] { new FrequencyDurationEventInfo { EventName = EventStateType.SubprogramExecution.GetName() } };
     return controlProgramsResults.Values.OrderBy(x => x.EventName);
   }
 
@@ -233,15 +233,15 @@ public class FrequencyDurationAnalytic : IFrequencyDurationAnalytic
     // Event types are appended in a fixed order regardless of the order in filter.EventTypes.
     // Types that are not selected are never queried.
     var result = new List<FrequencyDurationEventInfo>();
-    if (filter.EventTypes.Contains(EventStateType.WorkCenterState))
+    if (filter.EventTypes.Contains(EventStateType.WorkCenterStates))
       result.AddRange(await GetWorkCenterStatesAsync(filter, schedule, cancellationToken));
-    if (filter.EventTypes.Contains(EventStateType.ChannelState))
+    if (filter.EventTypes.Contains(EventStateType.ChannelStates))
       result.AddRange(await GetChannelStatesAsync(filter, schedule, cancellationToken));
-    if (filter.EventTypes.Contains(EventStateType.MachineMode))
+    if (filter.EventTypes.Contains(EventStateType.MachineModes))
       result.AddRange(await GetMachineModesAsync(filter, schedule, cancellationToken));
-    if (filter.EventTypes.Contains(EventStateType.ControlProgram))
+    if (filter.EventTypes.Contains(EventStateType.ControlProgramExecution))
       result.AddRange(await GetControlProgramsAsync(filter, schedule, cancellationToken));
-    if (filter.EventTypes.Contains(EventStateType.Subprogram))
+    if (filter.EventTypes.Contains(EventStateType.SubprogramExecution))
       result.AddRange(await GetSubprogramsAsync(filter, schedule, cancellationToken));
     if (filter.EventTypes.Contains(EventStateType.ErrorMessages))
       result.Add(await GetErrorMessagesAsync(filter, schedule, cancellationToken));

@@ -2,9 +2,7 @@ using System.Runtime.CompilerServices;
 using DORSANEX.Core.DO.Context;
 using Lanlafen.Aldelin.Host.DORSANEX;
 using Lanlafen.Orm;
-using Lanlafen.DORSANEX.Host.Analytics.Providers.WorkCenter;
 using Lanlafen.DORSANEX.Host.Analytics.Providers.WorkCenterExtendedState;
-using Lanlafen.DORSANEX.Host.Analytics.Providers.Schedule;
 using Lanlafen.DORSANEX.Host.Analytics.Providers.DowntimeReason;
 using Lanlafen.DORSANEX.Contracts;
 

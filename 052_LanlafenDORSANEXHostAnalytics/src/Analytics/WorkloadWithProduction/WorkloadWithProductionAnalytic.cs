@@ -8,6 +8,7 @@ using Lanlafen.DORSANEX.Host.Analytics.Providers.ProductionConfirm;
 using Lanlafen.DORSANEX.Host.Analytics.Providers.WorkCenterExtendedState;
 using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.Aldelin.Host.DORSANEX;
+using ProductionConfirmRecordModel = Lanlafen.DORSANEX.Host.Analytics.Providers.ProductionConfirm.ProductionConfirmRecordModel;
 
 namespace Lanlafen.DORSANEX.Host.Analytics.Analytics.WorkloadWithProduction
 {

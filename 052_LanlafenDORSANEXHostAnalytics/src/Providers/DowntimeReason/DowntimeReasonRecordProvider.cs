@@ -4,14 +4,10 @@ using Microsoft.Extensions.DependencyInjection;
 
 using DORSANEX.Adapter.Contracts;
 using DORSANEX.Core.DO.Context;
-using DORSANEX.Core.DO.Services.Metric;
-using DORSANEX.Core.DO.Services.Shift.Machine;
 using DORSANEX.Core.Services;
 using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.DORSANEX.Host.Analytics.Core;
-using Lanlafen.DORSANEX.Host.Analytics.Services;
 using Lanlafen.DORSANEX.Host.Contracts;
-using Lanlafen.Aldelin.DO.Models;
 using Lanlafen.Aldelin.Host.DORSANEX;
 
 namespace Lanlafen.DORSANEX.Host.Analytics.Providers.DowntimeReason;

@@ -27,7 +27,7 @@ namespace Lanlafen.DORSANEX.Host.Analytics.Providers.MachineMode
     /// <summary>
     /// <see cref="MachineMode"/> value.
     /// </summary>
-    public required MachineMode Mode { get; init; }
+    public required Lanlafen.DORSANEX.Contracts.MachineMode Mode { get; init; }
 
     // Debugger
 
