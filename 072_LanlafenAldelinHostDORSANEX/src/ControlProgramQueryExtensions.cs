@@ -12,7 +12,7 @@ public static class ControlProgramQueryExtensions
     /// Keeps the control programs linked to one of the given work centers, either directly or through
     /// a work center group that holds it.
     /// </summary>
-    public static IQueryable<ReferenceBookOfControlPrograms> FilterByEquipmentIds(this IQueryable<ReferenceBookOfControlPrograms> query, long[] equipmentIds)
+    public static IQueryable<ReferenceBookOfControlPrograms> FilterByEquipmentIds(this IQueryable<ReferenceBookOfControlPrograms> query, params long[] equipmentIds)
     {
         var controlProgramIds = Query.All<ControlProgramToWorkcenterLink>()
             .Where(link => (link.Workcenter != null && equipmentIds.Contains(link.Workcenter.Id))
