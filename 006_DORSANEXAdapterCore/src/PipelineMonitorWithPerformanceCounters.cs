@@ -240,28 +240,28 @@ namespace DORSANEX.Adapter.Core
 				// A group name is put in front of every counter name, e.g. "orders: Accepted
 				// count", so the groups can share a single category.
 				var prefix = string.IsNullOrEmpty(groupName) ? string.Empty : $"{groupName}: ";
-				AcceptedCount = new MultiInstanceCounter(scope.RegisterCounter($"{prefix}Accepted count", "", DorsanexPerformanceCounterType.SampleCounterType));
-				AcceptedSpeed = new MultiInstanceCounter(scope.RegisterCounter($"{prefix}Accepted per second", "", DorsanexPerformanceCounterType.AverageCountCounterType));
+				AcceptedCount = new MultiInstanceCounter(scope.RegisterCounter($"{prefix}Accepted count", "", DorsanexPerformanceCounterType.NumberOfItems64));
+				AcceptedSpeed = new MultiInstanceCounter(scope.RegisterCounter($"{prefix}Accepted per second", "", DorsanexPerformanceCounterType.RateOfCountsPerSecond64));
 
-				ProcessedCount = new MultiInstanceCounter(scope.RegisterCounter($"{prefix}Processed count", "", DorsanexPerformanceCounterType.SampleCounterType));
-				ProcessedSpeed = new MultiInstanceCounter(scope.RegisterCounter($"{prefix}Processed per second", "", DorsanexPerformanceCounterType.AverageCountCounterType));
+				ProcessedCount = new MultiInstanceCounter(scope.RegisterCounter($"{prefix}Processed count", "", DorsanexPerformanceCounterType.NumberOfItems64));
+				ProcessedSpeed = new MultiInstanceCounter(scope.RegisterCounter($"{prefix}Processed per second", "", DorsanexPerformanceCounterType.RateOfCountsPerSecond64));
 
-				TerminatedCounter = new MultiInstanceCounter(scope.RegisterCounter($"{prefix}Terminated", "", DorsanexPerformanceCounterType.SampleCounterType));
-				ExceptionsCounter = new MultiInstanceCounter(scope.RegisterCounter($"{prefix}Raised exceptions", "", DorsanexPerformanceCounterType.SampleCounterType));
-				WarningsCounter = new MultiInstanceCounter(scope.RegisterCounter($"{prefix}Raised warnings", "", DorsanexPerformanceCounterType.SampleCounterType));
+				TerminatedCounter = new MultiInstanceCounter(scope.RegisterCounter($"{prefix}Terminated", "", DorsanexPerformanceCounterType.NumberOfItems64));
+				ExceptionsCounter = new MultiInstanceCounter(scope.RegisterCounter($"{prefix}Raised exceptions", "", DorsanexPerformanceCounterType.NumberOfItems64));
+				WarningsCounter = new MultiInstanceCounter(scope.RegisterCounter($"{prefix}Raised warnings", "", DorsanexPerformanceCounterType.NumberOfItems64));
 			}
 
 			public void Init(ISingleInstanceCategoryRegistrationScope scope)
 			{
-				AcceptedCount = new SingleInstanceCounter(scope.RegisterCounter("Accepted count", "", DorsanexPerformanceCounterType.SampleCounterType));
-				AcceptedSpeed = new SingleInstanceCounter(scope.RegisterCounter("Accepted per second", "", DorsanexPerformanceCounterType.AverageCountCounterType));
+				AcceptedCount = new SingleInstanceCounter(scope.RegisterCounter("Accepted count", "", DorsanexPerformanceCounterType.NumberOfItems64));
+				AcceptedSpeed = new SingleInstanceCounter(scope.RegisterCounter("Accepted per second", "", DorsanexPerformanceCounterType.RateOfCountsPerSecond64));
 
-				ProcessedCount = new SingleInstanceCounter(scope.RegisterCounter("Processed count", "", DorsanexPerformanceCounterType.SampleCounterType));
-				ProcessedSpeed = new SingleInstanceCounter(scope.RegisterCounter("Processed per second", "", DorsanexPerformanceCounterType.AverageCountCounterType));
+				ProcessedCount = new SingleInstanceCounter(scope.RegisterCounter("Processed count", "", DorsanexPerformanceCounterType.NumberOfItems64));
+				ProcessedSpeed = new SingleInstanceCounter(scope.RegisterCounter("Processed per second", "", DorsanexPerformanceCounterType.RateOfCountsPerSecond64));
 
-				TerminatedCounter = new SingleInstanceCounter(scope.RegisterCounter("Terminated", "", DorsanexPerformanceCounterType.SampleCounterType));
-				ExceptionsCounter = new SingleInstanceCounter(scope.RegisterCounter("Raised exceptions", "", DorsanexPerformanceCounterType.SampleCounterType));
-				WarningsCounter = new SingleInstanceCounter(scope.RegisterCounter("Raised warnings", "", DorsanexPerformanceCounterType.SampleCounterType));
+				TerminatedCounter = new SingleInstanceCounter(scope.RegisterCounter("Terminated", "", DorsanexPerformanceCounterType.NumberOfItems64));
+				ExceptionsCounter = new SingleInstanceCounter(scope.RegisterCounter("Raised exceptions", "", DorsanexPerformanceCounterType.NumberOfItems64));
+				WarningsCounter = new SingleInstanceCounter(scope.RegisterCounter("Raised warnings", "", DorsanexPerformanceCounterType.NumberOfItems64));
 			}
 
 			public CounterHandler()

@@ -10,5 +10,6 @@ public enum MachineStateType
   EmergencyStop,
   Adjustment,
   SwitchedOn,
-  SwitchedOff
+  SwitchedOff,
+  StopingDevice
 }

@@ -6,7 +6,7 @@ using Lanlafen.Orm;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {
-  public class EquipmentSummaryService
+  public partial class EquipmentSummaryService
   {
     /// <summary>
     /// Order from most to least severe state.

@@ -356,7 +356,7 @@ namespace DORSANEX.Adapter.Core.EventSourcing {
             }
 
             static IObjectChanged<TGeneric> BuildChanged<T>(TGeneric oldValue, TGeneric newValue) where T : TGeneric
-                => new ObjectChanged<T>(oldValue is T o ? o : default, (T) newValue);
+                => (IObjectChanged<TGeneric>) new ObjectChanged<T>(oldValue is T o ? o : default, (T) newValue);
 
             /// <summary>
             /// Builds a compiled delegate that calls BuildChanged&lt;T&gt; for the runtime subtype;

@@ -36,8 +36,8 @@ namespace DORSANEX.Adapter.Core.EventHandlers.MachineMode
 
             var result = new MachineModeRecordDto(message.DriverIdentifier, 
                 message.DriverStateIdentifier,
-                number: message.Number,
-                date: message.TimeStamp,
+                channel: message.Number,
+                start: message.TimeStamp,
                 mode: message.Mode);
             state.CurrentModes.Add(key, result);
             yield return new Add<MachineModeRecordDto>(result);

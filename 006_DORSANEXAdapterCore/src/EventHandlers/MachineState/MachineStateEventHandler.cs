@@ -50,8 +50,8 @@ namespace DORSANEX.Adapter.Core.EventHandlers.MachineState
 
             var result = new MachineStateDto(message.DriverIdentifier,
                                              message.DriverStateIdentifier,
-                                             number: message.Number,
-                                             date: message.TimeStamp,
+                                             channel: message.Number,
+                                             startDate: message.TimeStamp,
                                              type: message.Type);
             // The new record replaces the old one in the cache before the Add command is yielded;
             // the caller must run the commands for the cache to match storage.

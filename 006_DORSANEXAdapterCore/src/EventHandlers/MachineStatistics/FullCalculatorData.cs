@@ -28,13 +28,13 @@ namespace DORSANEX.Adapter.Core.EventHandlers.MachineStatistics
         }
 
         /// <summary>
-        /// Every record counts as ErrorFree and takes the equipment's release quality mark through
+        /// Every record counts as ByCounter and takes the equipment's release quality mark through
         /// BuildQuantity.
         /// </summary>
         private ProductionConfirmRecordDto BuildRecord(decimal delta = decimal.Zero) =>
             new(
                 Info.Number,
-                ReleaseCountingType.ErrorFree,
+                ReleaseCountingType.ByCounter,
                 Equipment,
                 CurrentProcessingProgram,
                 BuildQuantity(delta),

@@ -21,7 +21,7 @@ public class MachineStatisticsEventHandler : IMessageHandler<MachineStatisticsEv
     /// </summary>
     private static readonly Dictionary<CounterIncrementType, ICollection<IMachineStatisticsCalculationRule>> rules = new()
     {
-        [CounterIncrementType.OneCounter] = new List<IMachineStatisticsCalculationRule>
+        [CounterIncrementType.ByOne] = new List<IMachineStatisticsCalculationRule>
         {
             new AbortIfMessageIsFromPast(),
             new CreateRecordIfWhereAreNoPreviousRecords(),
@@ -30,7 +30,7 @@ public class MachineStatisticsEventHandler : IMessageHandler<MachineStatisticsEv
             new UpdateOrCreateCachedRecord(DeltaByOne),
             new FlushCacheIfDiscretnessWasExceeded(),
         },
-        [CounterIncrementType.DifferenceOfCounters] = new List<IMachineStatisticsCalculationRule>
+        [CounterIncrementType.ByCounterDifference] = new List<IMachineStatisticsCalculationRule>
         {
             new AbortIfMessageIsFromPast(),
             new CreateRecordIfWhereAreNoPreviousRecords(),

@@ -62,7 +62,7 @@ namespace DORSANEX.Adapter.Core.EventHandlers.Program
                 record.DriverId,
                 "Feedrate override",
                 "Feedrate override, %",
-                DriverDeviceClass.NC,
+                DriverDeviceClass.CNC,
                 record.Channel,
                 segments
             );

@@ -53,7 +53,7 @@ public class ProcessingProgramEventState
     public EquipmentsCollection Equipments { get; }
     
     public Dictionary<(long equipment, int number), ProductionConfirmRecordDto> PreviousProductionConfirmations { get; }
-    public Dictionary<(long equipment, int number), ProductionConfirmRecordDto> CurrentProductionConfirmations { get; }
+    public Dictionary<(long EquipmentId, int Channel), ProductionConfirmRecordDto> CurrentProductionConfirmations { get; }
     
     
     /// <summary>
@@ -77,7 +77,7 @@ public class ProcessingProgramEventState
         Dictionary<(Guid driver, int number), ProcessingProgramRecordDto> currentPrograms,
         Dictionary<ProcessingProgramRecordDto, Stack<ProcessingProgramRecordItemDto>> currentProgramItems,
         Dictionary<(long equipment, int number), ProductionConfirmRecordDto> previousProductionConfirmations,
-        Dictionary<(long equipment, int number), ProductionConfirmRecordDto> currentProductionConfirmations,
+        Dictionary<(long EquipmentId, int Channel), ProductionConfirmRecordDto> currentProductionConfirmations,
         EquipmentsCollection equipments,
         Dictionary<(Guid driver, int number), ProcessingProgramRecordDto> previousPrograms)
     {

@@ -24,7 +24,7 @@ namespace DORSANEX.Adapter.Core.EventHandlers.Program
 		{
 			var equipments = new List<EquipmentDto>();
 			equipments.AddRange(equipmentRepository.Get());
-			return new EquipmentsCollection(new ReadOnlyList<EquipmentDto>(equipments));
+			return new EquipmentsCollection(new System.Collections.ObjectModel.ReadOnlyCollection<EquipmentDto>(equipments));
 		}
 
 		/// <summary>
@@ -37,7 +37,7 @@ namespace DORSANEX.Adapter.Core.EventHandlers.Program
 				Dictionary<(long EquipmentId, int Channel), ProductionConfirmRecordDto>();
 
 			var records = productionConfirmRepository.Get()
-				.Where(x => x.ReleaseCountingType == 1);
+				.Where(x => x.ReleaseCountingType == Lanlafen.Aldelin.Host.DORSANEX.ReleaseCountingType.ByCounter);
 
 			var groups = records.Select(x => new
 			{
@@ -53,7 +53,7 @@ namespace DORSANEX.Adapter.Core.EventHandlers.Program
 				// One query per distinct pair, so the cost grows with the number of equipment
 				// channels.
 				var record = productionConfirmRepository.Get()
-					.Where(x => x.ReleaseCountingType == 1
+					.Where(x => x.ReleaseCountingType == Lanlafen.Aldelin.Host.DORSANEX.ReleaseCountingType.ByCounter
 								&& x.Equipment.Id == group.EquipmentId
 								&& x.Channel == group.Channel
 						)
