@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Reflection;
+using DORSANEX.Adapter.Core;
 using DORSANEX.Core.DO;
 using DORSANEX.Core.Grid;
 using DORSANEX.Core.Localization;
@@ -118,6 +119,7 @@ public static class WebServiceCollectionExtensions
         });
         
         services.AddDorsanexDataObjects(_ => new DomainConfiguration());
+        services.RegisterPipeline(builder.Configuration);
         
         services.AddTransient<SecurityAuditMiddleware>();
         services.AddTransient<CommonExceptionMiddleware>();
