@@ -151,6 +151,10 @@ namespace Lanlafen.Orm
 
     TypeInfo TypeInfo { get; }
 
+    int TypeId { get; }
+
+    object this[string fieldName] { get; set; }
+
     void Remove();
 
     void Lock(LockMode lockMode, LockBehavior lockBehavior);
@@ -170,6 +174,8 @@ namespace Lanlafen.Orm
     private Key key;
 
     public Key Key => key;
+
+    public int TypeId => TypeInfo.TypeId;
 
     public bool IsRemoved { get; internal set; }
 
