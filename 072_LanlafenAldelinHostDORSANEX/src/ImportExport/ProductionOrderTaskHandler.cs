@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using DORSANEX.Core.ImportExport;
 using Lanlafen.Aldelin.Host.DORSANEX.Planning;
+using Lanlafen.DORSANEX.Host.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX.ImportExport
 {
@@ -70,7 +71,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.ImportExport
             var product = XmlTaskHelper.GetProductOrThrow(productionOrder.ProductCode);
 
             // Id 0 means a new order. An existing order keeps its current State, and a new one
-            // starts as Created.
+            // starts as New.
             var inputModel = new ProductionOrderInputModel
             {
                 Id = productionOrderViewModel?.Id ?? 0,
@@ -78,7 +79,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.ImportExport
                 ExternalIdentifier = productionOrder.ExternalIdentifier.Trim(),
                 ProductId = product.Id,
                 Deadline = productionOrder.Deadline,
-                State = productionOrderViewModel?.State ?? ProductionOrderState.Created,
+                State = productionOrderViewModel?.State ?? ProductionOrderState.New,
                 Quantity = productionOrder.Quantity,
                 Comment = productionOrder.Comment,
                 ErpOrderReference = productionOrder.ErpOrderReference,
