@@ -2,6 +2,7 @@ using System;
 using DORSANEX.Core;
 using Microsoft.Extensions.DependencyInjection;
 using Lanlafen.DORSANEX.Host.Contracts;
+using Lanlafen.DORSANEX.Host.Contracts.Data.ControlProgram;
 using Lanlafen.Aldelin.Host.DORSANEX;
 using Lanlafen.Aldelin.Host.Security;
 using DORSANEX.Core.Settings;
