@@ -12,28 +12,28 @@ namespace Lanlafen.DORSANEX.Host.Analytics.Core
     /// enumeration begins.
     /// </summary>
     private static readonly Dictionary<AnalyticSubperiodType, PeriodStrategy> periodStrategies = new() {
-        [AnalyticSubperiodType.PeriodByHour] = new(
+        [AnalyticSubperiodType.Hour] = new(
             Init: x => x.StartOfHour(),
             Increment: x => x.AddHours(1)),
-        [AnalyticSubperiodType.PeriodByDay] = new(
+        [AnalyticSubperiodType.Day] = new(
             Init: x => x.StartOfDay(),
             Increment: x => x.AddDays(1)),
-        [AnalyticSubperiodType.PeriodByMinutes1] = new(
+        [AnalyticSubperiodType.Minute] = new(
             Init: x => x.StartOfMinute(),
             Increment: x => x.AddMinutes(1)),
-        [AnalyticSubperiodType.PeriodByMonth] = new(
+        [AnalyticSubperiodType.Month] = new(
             Init: x => x.StartOfMonth(),
             Increment: x => x.AddMonths(1)),
-        [AnalyticSubperiodType.PeriodByWeek] = new(
+        [AnalyticSubperiodType.Week] = new(
             Init: x => x.StartOfWeek(),
             Increment: x => x.AddDays(7)),
-        [AnalyticSubperiodType.PeriodByQuarter] = new(
+        [AnalyticSubperiodType.Quarter] = new(
             Init: x => x.StartOfMonth(),
             Increment: x => x.AddMonths(3)),
-        [AnalyticSubperiodType.PeriodByMinutes15] = new(
+        [AnalyticSubperiodType.FifteenMinutes] = new(
             Init: x => x.StartOfMinute(),
             Increment: x => x.AddMinutes(15)),
-        [AnalyticSubperiodType.PeriodByMinutes5] = new(
+        [AnalyticSubperiodType.FiveMinutes] = new(
             Init: x => x.StartOfMinute(),
             Increment: x => x.AddMinutes(5))
     };
@@ -51,28 +51,25 @@ namespace Lanlafen.DORSANEX.Host.Analytics.Core
 
     private static TimeSegment GetPreviousPeriod(DateTimeOffset from, DateTimeOffset to, FilterPeriodType? periodType, int lastNCount)
     {
-      // Null is treated as CustomDays, so the HasValue check always passes and the fallback below
-      // is reached only for unlisted types.
-      periodType ??= FilterPeriodType.CustomDays;
+      // Null is a custom run of days (CustomDays/OtherDays in the version this was written for,
+      // which this host's FilterPeriodType doesn't have): the same length immediately before, e.g.
+      // 3–10 March gives 24 February–3 March.
+      if (periodType is null)
+        return new TimeSegment(from - (to - from), from);
       if (periodType.HasValue) {
         switch (periodType.Value) {
           case FilterPeriodType.CustomPeriod:
-          case FilterPeriodType.ThisMonth:
+          case FilterPeriodType.CurrentMonth:
             return new TimeSegment(from.AddMonths(-1), from);
           case FilterPeriodType.Yesterday:
             // This segment ends two days before from rather than at from.
             return new TimeSegment(from.AddDays(-7), from.AddDays(-2));
-          case FilterPeriodType.LastWeek:
-          case FilterPeriodType.OtherWeek:
+          case FilterPeriodType.CurrentWeek:
+          case FilterPeriodType.Week:
             return new TimeSegment(from.AddDays(-7), from);
           case FilterPeriodType.Today:
-          case FilterPeriodType.ThisDay:
-          case FilterPeriodType.OtherDay:
+          case FilterPeriodType.Day:
             return new TimeSegment(from.AddDays(-1), from);
-          case FilterPeriodType.CustomDays:
-          case FilterPeriodType.OtherDays:
-            // Same length immediately before, e.g. 3–10 March gives 24 February–3 March.
-            return new TimeSegment(from - (to - from), from);
           case FilterPeriodType.LastNDays:
             // With lastNCount 0, as passed by GetAnalyticPeriods, these give an empty segment
             // starting and ending at from.

@@ -43,13 +43,13 @@ public class DowntimeClassificationAnalytic(
             })
             .ToDictionaryAsync(x => x.Id, x => x, cancellationToken);
 
-        // First throws if the reference book has no system-defined Work, Setup or Maintenance
+        // First throws if the reference book has no system-defined Innovation, Adjustment or Maintenance
         // reason, so the report fails even when no job types are requested.
         var downtimeReasonByJobType = new Dictionary<StateCoverType, DowntimeReasonInfo>
         {
-            { StateCoverType.Work, referenceBook.Values.First(x => x.SystemDefinedReasonOfDowntime == Lanlafen.Aldelin.Host.DORSANEX.SystemDefinedReasonOfDowntime.Work) },
-            { StateCoverType.Setup, referenceBook.Values.First(x => x.SystemDefinedReasonOfDowntime == Lanlafen.Aldelin.Host.DORSANEX.SystemDefinedReasonOfDowntime.Set) },
-            { StateCoverType.Maintenance, referenceBook.Values.First(x => x.SystemDefinedReasonOfDowntime == Lanlafen.Aldelin.Host.DORSANEX.SystemDefinedReasonOfDowntime.Mainten) }
+            { StateCoverType.Innovation, referenceBook.Values.First(x => x.SystemDefinedReasonOfDowntime == Lanlafen.Aldelin.Host.DORSANEX.SystemDefinedReasonOfDowntime.Innovation) },
+            { StateCoverType.Adjustment, referenceBook.Values.First(x => x.SystemDefinedReasonOfDowntime == Lanlafen.Aldelin.Host.DORSANEX.SystemDefinedReasonOfDowntime.Adjustment) },
+            { StateCoverType.Maintenance, referenceBook.Values.First(x => x.SystemDefinedReasonOfDowntime == Lanlafen.Aldelin.Host.DORSANEX.SystemDefinedReasonOfDowntime.Maintenance) }
         };
 
         IReadOnlyList<WorkCenterScheduleSegments> schedules = [];
@@ -169,9 +169,10 @@ public class DowntimeClassificationAnalytic(
             filter.From,
             filter.To,
             schedules.GetValueOrDefault(workCenterId),
-            filter.ShowUnclassified ? [] : [DowntimeStatus.Approved],
+            filter.ShowUnclassified ? [] : [DowntimeStatus.Finished],
             filter.StateTypes,
-            null,
+            // No reason filter: the provider reads the list's Count, so it takes an empty list, not null.
+            [],
             cancellationToken);
         
         if (filter.ShowJobTypes.Count > 0)

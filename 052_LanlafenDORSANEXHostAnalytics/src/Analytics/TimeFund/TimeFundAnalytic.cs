@@ -80,8 +80,8 @@ namespace Lanlafen.DORSANEX.Host.Analytics.Analytics.TimeFund
       return new DepartmentComplexDashboardSummaryModel()
       {
         EquipmentCount = workCenterIds.Length,
-        TotalSeconds = workCenterSchedules.SelectMany(x => x.ScheduleSegments).Select(x => x.End - x.Start).Sum().TotalSeconds,
-        WorkingTimeSeconds = workCenterSchedules.SelectMany(x => x.ScheduleSegments).Where(x => x.IsWorkingTime).Select(c => c.End - c.Start).Sum().TotalSeconds
+        TotalSeconds = workCenterSchedules.SelectMany(x => x.ScheduleSegments).Sum(x => x.End - x.Start).TotalSeconds,
+        WorkingTimeSeconds = workCenterSchedules.SelectMany(x => x.ScheduleSegments).Where(x => x.IsWorkingTime).Sum(c => c.End - c.Start).TotalSeconds
       };
     }
 

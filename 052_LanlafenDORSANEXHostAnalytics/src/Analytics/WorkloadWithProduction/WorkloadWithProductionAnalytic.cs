@@ -32,7 +32,7 @@ namespace Lanlafen.DORSANEX.Host.Analytics.Analytics.WorkloadWithProduction
     private static string PeriodAsString(AnalyticSubperiod subperiod)
     {
       switch (subperiod.SubperiodType) {
-        case AnalyticSubperiodType.Period:
+        case AnalyticSubperiodType.Default:
         case AnalyticSubperiodType.Month:
           return subperiod.Start.ToLocalTime().StartOfMonth().ToString("MM.yyyy");
         case AnalyticSubperiodType.Week:

@@ -67,7 +67,7 @@ public class ChannelStateRecordProvider
 
         var driverIdentifier = (await dbContext.Session.Query.All<Equipment>()
                                    .Where(x => x.Id == workCenterId)
-                                   .Select(x => x.DriverIdentifier)
+                                   .Select(x => (Guid?)x.DriverIdentifier)
                                    .FirstOrDefaultAsync(cancellationToken))
                                ?? throw new EquipmentNotFoundException(workCenterId);
 
@@ -79,7 +79,7 @@ public class ChannelStateRecordProvider
         // If the last event is at or before the range start, the whole range is reported as one
         // synthetic "off" record with Id -1.
         if (startedAt <= from) {
-            yield return new ChannelStateRecordModel { Id = -1, Start = from, End = to, Type = MachineStateType.Off };
+            yield return new ChannelStateRecordModel { Id = -1, Start = from, End = to, Type = MachineStateType.SwitchedOff };
 
             yield break;
         }
@@ -162,7 +162,7 @@ public class ChannelStateRecordProvider
                     Id = synteticId--,
                     Start = fromWithRecord,
                     End = records.Current.Start,
-                    Type = MachineStateType.Off
+                    Type = MachineStateType.SwitchedOff
                 };
             }
 
@@ -177,7 +177,7 @@ public class ChannelStateRecordProvider
                 Id = synteticId--,
                 Start = fromWithRecord,
                 End = to,
-                Type = MachineStateType.Off
+                Type = MachineStateType.SwitchedOff
             };
     }
 

@@ -95,7 +95,7 @@ namespace Lanlafen.DORSANEX.Host.Analytics.Providers.ControlProgram
             {
                 yield break;
             }
-            var driverIdentifier = await dbContext.Session.Query.All<Equipment>().Where(x => x.Id == workCenterId).Select(x => x.DriverIdentifier).FirstOrDefaultAsync(cancellationToken);
+            var driverIdentifier = await dbContext.Session.Query.All<Equipment>().Where(x => x.Id == workCenterId).Select(x => (Guid?)x.DriverIdentifier).FirstOrDefaultAsync(cancellationToken);
             // Unknown equipment is an error rather than an empty result.
             if (driverIdentifier == null)
             {

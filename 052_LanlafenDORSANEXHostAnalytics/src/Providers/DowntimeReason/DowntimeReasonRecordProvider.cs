@@ -9,6 +9,8 @@ using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.DORSANEX.Host.Analytics.Core;
 using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.Aldelin.Host.DORSANEX;
+using Lanlafen.Orm;
+using DowntimeReasonEntity = Lanlafen.Aldelin.Host.DORSANEX.DowntimeReason;
 
 namespace Lanlafen.DORSANEX.Host.Analytics.Providers.DowntimeReason;
 
@@ -50,7 +52,7 @@ public class DowntimeReasonRecordProvider
         {
             // Each record is cut into the parts that overlap schedule segments; one record may
             // yield several pieces, keeping its Id, status and reason.
-            query = query.IntersectAsync(schedule.ScheduleSegments, (a, b, start, end) => new() {
+            query = query.IntersectAsync(schedule.ScheduleSegments, (a, b, start, end) => new DowntimeReasonRecordModel {
                 Id = a.Id,
                 Start = start,
                 End = end,
@@ -67,8 +69,12 @@ public class DowntimeReasonRecordProvider
 
 
     /// <summary>
-    /// Unclipped query. Undefined periods come first, then one pass per listed status in the given
-    /// order; a status listed twice is emitted twice.
+    /// Unclipped query: one pass per listed status in the given order; a status listed twice is
+    /// emitted twice. The records are the host's DowntimeReason segments: Finished ones carry the
+    /// chosen reason (Categorized in the version this was written for), Active ones still wait for
+    /// one (Uncategorized). That version's Undefined periods (gaps computed from machine states,
+    /// production rules and changeover records) have no status in this host's DowntimeStatus and
+    /// are not produced.
     /// </summary>
     public async IAsyncEnumerable<DowntimeReasonRecordModel> GetRecordsAsync(
         long workCenterId,
@@ -79,117 +85,66 @@ public class DowntimeReasonRecordProvider
         IReadOnlyCollection<long> downtimeReasonIds,
         [EnumeratorCancellation] CancellationToken cancellationToken)
     {
-        // Keeps records that start in [from, to), end in [from, to), or span the whole range, so
-        // partial overlaps at either edge are included.
-        var downtimeRecords = dbContext
-            .DowntimeRecords
-            .Where(a => a.Downtime!.WorkCenterId == workCenterId && a.Downtime.MachineState!.MachineId == workCenterId)
-            .Where(a => (a.Start >= from && a.Start < to) || (a.End >= from && a.End < to) || (a.Start < from && a.End >= to));
+        // Keeps records that start in [from, to), end in [from, to), or span the whole range (an
+        // open record still runs), so partial overlaps at either edge are included.
+        var downtimeRecords = dbContext.Session.Query
+            .All<DowntimeReasonEntity>()
+            .Where(a => a.Equipment.Id == workCenterId)
+            .Where(a => (a.StartDate >= from && a.StartDate < to) || (a.EndDate >= from && a.EndDate < to) || (a.StartDate < from && (a.EndDate == null || a.EndDate >= to)));
 
-        // An empty reason list means no reason filter. A record matches if either its root reason
-        // or its classification is in the list.
+        // An empty reason list means no reason filter.
         if (downtimeReasonIds.Count > 0)
         {
-            downtimeRecords =
-                downtimeRecords.Where(a => a.RootReasonId != null && downtimeReasonIds.Contains(a.RootReasonId.AssumeNotNull()) ||
-                a.ClassificationId != null && downtimeReasonIds.Contains(a.ClassificationId.AssumeNotNull()));
+            downtimeRecords = downtimeRecords.Where(a => a.Reason != null && downtimeReasonIds.Contains(a.Reason.Id));
         }
 
-        var machineStateQuery = dbContext
-            .MachineStates
-            .Where(x => x.MachineId == workCenterId)
-            .StartAtOrAfterComparedTo(from)
-            .OrderBy(x => x.Start);
-
-        // Undefined periods are the gaps with no downtime record, computed from machine states,
-        // production rules, downtime and changeover records up to the last cycle control event.
-        if (downtimeStatuses.Contains(DowntimeStatus.Undefined))
+        // An empty state type list means no state filter; otherwise a downtime is kept only if
+        // the machine state record it belongs to is of a listed type.
+        if (machineStateTypes.Count > 0)
         {
-            var calculatedDowntimeRecord = downtimeRecords.ToCalculatedDowntimeRecord();
-
-            var undefinedRecordsQuery = dbContext
-                .GetRecordsAsync(
-                    from,
-                    to,
-                    lastEventTimestampService.GetLastEventTimestamp(SensorGroup.CycleControl),
-                    dbContext.GetMachineStateBoundaries(from, to, machineStateQuery),
-                    dbContext.GetMachines().Where(x => x.WorkCenterId == workCenterId),
-                    machineStateQuery,
-                    dbContext.MachineStateProductionRules.Where(x => x.ProductionRule!.MachineId == workCenterId),
-                    downtimeRecords,
-                    dbContext.ChangeoverRecords.Where(x => x.Changeover!.MachineId == workCenterId));
-
-            // Undefined periods have no reason, so their reason id is 0.
-            await foreach (var record in undefinedRecordsQuery.Select(_ => new DowntimeReasonRecordModel {
-                        Id = _.Id,
-                        Start = _.Start,
-                        End = _.End,
-                        Status = DowntimeStatus.Undefined,
-                        DowntimeReasonId = 0
-                    })
-                    .OrderBy(_ => _.Start)
-                    .ToAsyncEnumerable()
-                    .WithCancellation(cancellationToken)
-                    .ConfigureAwait(false))
-            {
-                yield return record;
-            }
+            downtimeRecords = downtimeRecords.Where(a => machineStateTypes.Contains(a.DowntimeInfo.Record.Type));
         }
 
+        // A downtime still open ends now, or at the range end if that comes first.
+        var openEnd = to > clock.Now ? clock.Now : to;
 
-        // Only Categorized and Uncategorized are handled here; Undefined was emitted above and any
-        // other status adds nothing.
+        // Only Finished (categorized) and Active (uncategorized) are handled here; any other
+        // status adds nothing.
         foreach (var a in downtimeStatuses)
         {
             switch (a)
             {
-                case DowntimeStatus.Categorized:
+                case DowntimeStatus.Finished:
                 {
-                    var query = downtimeRecords.Where(_ => _.ClassificationId != null);
+                    var query = downtimeRecords.Where(_ => _.Status == DowntimeStatus.Finished).OrderBy(_ => _.StartDate);
 
-                    // An empty state type list means no state filter; otherwise a downtime is kept
-                    // only if a machine state of a listed type starts at exactly the same moment.
-                    if (machineStateTypes.Count > 0)
-                    {
-                        var categorizedMachineStateTypes = machineStateQuery
-                           .Where(_ => machineStateTypes.Contains(_.MachineStateType));
-                        query = query.Join(categorizedMachineStateTypes, _ => _.Start, _ => _.Start, (downtime, machineState) => downtime);
-                    }
-
-                    await foreach (var downtime in query.ToAsyncEnumerable().WithCancellation(cancellationToken).ConfigureAwait(false))
+                    await foreach (var downtime in query.AsAsyncEnumerable().WithCancellation(cancellationToken).ConfigureAwait(false))
                     {
                         yield return new() {
                             Id = downtime.Id,
-                            Start = downtime.Start,
-                            End = downtime.End,
-                            DowntimeReasonId = downtime.ClassificationId.AssumeNotNull(),
-                            Status = DowntimeStatus.Categorized
+                            Start = downtime.StartDate,
+                            End = downtime.EndDate ?? openEnd,
+                            DowntimeReasonId = downtime.Reason.Id,
+                            Status = DowntimeStatus.Finished
                         };
                     }
                 }
                 break;
 
-                case DowntimeStatus.Uncategorized:
+                case DowntimeStatus.Active:
                 {
-                    // Uncategorized means no classification, even if a root reason is set, so
-                    // these always report reason 0.
-                    var query = downtimeRecords.Where(_ => _.ClassificationId == null);
+                    // Uncategorized means no classification, even though a default reason is set,
+                    // so these always report reason 0.
+                    var query = downtimeRecords.Where(_ => _.Status == DowntimeStatus.Active).OrderBy(_ => _.StartDate);
 
-                    if (machineStateTypes.Count > 0)
-                    {
-                        var uncategorizedMachineStateTypes = machineStateQuery
-                           .Where(_ => machineStateTypes.Contains(_.MachineStateType));
-                        query = query.Join(uncategorizedMachineStateTypes, _ => _.Start, _ => _.Start, (downtime, machineState) => downtime);
-                    }
-
-                    await foreach (var downtime in query.ToAsyncEnumerable().WithCancellation(cancellationToken).ConfigureAwait(false))
+                    await foreach (var downtime in query.AsAsyncEnumerable().WithCancellation(cancellationToken).ConfigureAwait(false))
                     {
                         yield return new() {
                             Id = downtime.Id,
-                            Start = downtime.Start,
-                            End = downtime.End,
+                            Start = downtime.StartDate,
+                            End = downtime.EndDate ?? openEnd,
                             DowntimeReasonId = 0,
-                            Status = DowntimeStatus.Uncategorized
+                            Status = DowntimeStatus.Active
                         };
                     }
                 }

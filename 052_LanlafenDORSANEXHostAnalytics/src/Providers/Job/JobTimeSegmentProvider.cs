@@ -220,7 +220,7 @@ namespace Lanlafen.DORSANEX.Host.Analytics.Providers.Job
                 ? await GetInnovationTimeSegmentsAsync(workCenterId, from, to, cancellationToken)
                     .ToArrayAsync()
                 : Array.Empty<TimeSegment>();
-            var adjustment = showJobTypes.Contains(StateCoverType.Setup)
+            var adjustment = showJobTypes.Contains(StateCoverType.Adjustment)
                 ? await GetAdjustmentTimeSegmentsAsync(workCenterId, from, to, cancellationToken)
                     .ToArrayAsync()
                 : Array.Empty<TimeSegment>();

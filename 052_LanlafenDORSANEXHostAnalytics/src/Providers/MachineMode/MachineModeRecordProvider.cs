@@ -56,7 +56,7 @@ public class MachineModeRecordProvider
 
     var driverIdentifier = await dbContext.Session.Query.All<Equipment>()
       .Where(x => x.Id == workCenterId)
-      .Select(x => x.DriverIdentifier)
+      .Select(x => (Guid?)x.DriverIdentifier)
       .FirstOrDefaultAsync(cancellationToken) ?? throw new EquipmentNotFoundException(workCenterId);
 
     // Without a known last event the range end is used, so no clipping to the last event happens.

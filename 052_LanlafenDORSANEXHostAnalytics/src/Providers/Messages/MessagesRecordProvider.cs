@@ -66,7 +66,7 @@ namespace Lanlafen.DORSANEX.Host.Analytics.Providers.Messages
       // unknown work center throws.
       var driverIdentifier = await dbContext.Session.Query.All<Equipment>()
         .Where(x => x.Id == workCenterId)
-        .Select(x => x.DriverIdentifier)
+        .Select(x => (Guid?)x.DriverIdentifier)
         .FirstOrDefaultAsync(cancellationToken)
         ?? throw new EquipmentNotFoundException(workCenterId);
 

@@ -67,7 +67,7 @@ public class ProductionConfirmRecordProvider
         // products only.
         var producedQuantities = DbService.GetProducedQuantities(
             dbContext,
-            new DateTimePeriod(from, to),
+            new Lanlafen.Aldelin.Host.DORSANEX.Analytics.Dto.TimePeriod(from, to),
             [workCenterInfo],
             streamIds: [],
             productIds);

@@ -68,7 +68,7 @@ namespace Lanlafen.DORSANEX.Host.Analytics.Providers.Subprogram
 
             var equipment = dbContext.Session.Query.All<Equipment>().Where(x => x.Id == workCenterId);
             // Throws when no equipment has this id, or when its driver identifier is null.
-            var driverIdentifier = (await equipment.Select(x => x.DriverIdentifier).FirstOrDefaultAsync(cancellationToken)) ??
+            var driverIdentifier = (await equipment.Select(x => (Guid?)x.DriverIdentifier).FirstOrDefaultAsync(cancellationToken)) ??
                 throw new EquipmentNotFoundException(workCenterId);
 
             // Intervals never extend past the last "NC program" event for this channel; with no

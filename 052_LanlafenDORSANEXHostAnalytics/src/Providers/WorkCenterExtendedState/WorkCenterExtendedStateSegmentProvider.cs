@@ -18,31 +18,34 @@ public class WorkCenterExtendedStateSegmentProvider
     private readonly JobTimeSegmentProvider jobTimeSegmentProvider;
 
     /// <summary>
-    /// Machine states with no extended counterpart map to Unknown rather than failing.
+    /// Machine states with no extended counterpart map to Undefined rather than failing. The arms
+    /// name this host's states by meaning (the version this was written for called them Offline,
+    /// Idle, Running and Changeover).
     /// </summary>
     private static ExtendedMachineStateType ToExtendedMachineStateType(MachineStateType type) =>
         type switch
         {
-            MachineStateType.Offline => ExtendedMachineStateType.Offline,
-            MachineStateType.OfflineConfigPull => ExtendedMachineStateType.OfflineConfigPull,
-            MachineStateType.Idle => ExtendedMachineStateType.Idle,
-            MachineStateType.Running => ExtendedMachineStateType.Running,
-            MachineStateType.Changeover => ExtendedMachineStateType.Changeover,
-            _ => ExtendedMachineStateType.Unknown,
+            MachineStateType.SwitchedOff => ExtendedMachineStateType.SwitchedOff,
+            MachineStateType.SwitchedOn => ExtendedMachineStateType.SwitchedOn,
+            MachineStateType.Production => ExtendedMachineStateType.Production,
+            MachineStateType.Adjustment => ExtendedMachineStateType.Adjustment,
+            MachineStateType.EmergencyStop => ExtendedMachineStateType.EmergencyStop,
+            _ => ExtendedMachineStateType.Undefined,
         };
 
     /// <summary>
-    /// Production maps to Running so job time reads the same as machine running time, and unlisted
-    /// production types become Unknown.
+    /// Production maps to Production so job time reads the same as machine running time; the job
+    /// types (Setup, Sample, Idle in the version this was written for) map to this host's
+    /// Adjustment, Innovation and Maintenance; unlisted production types become Undefined.
     /// </summary>
     private static ExtendedMachineStateType ToExtendedMachineStateType(ProductionType type) =>
         type switch
         {
-            ProductionType.Production => ExtendedMachineStateType.Running,
-            ProductionType.Setup => ExtendedMachineStateType.Setup,
-            ProductionType.Sample => ExtendedMachineStateType.Sample,
-            ProductionType.Idle => ExtendedMachineStateType.Idle,
-            _ => ExtendedMachineStateType.Unknown,
+            ProductionType.Production => ExtendedMachineStateType.Production,
+            ProductionType.Adjustment => ExtendedMachineStateType.Adjustment,
+            ProductionType.Innovation => ExtendedMachineStateType.Innovation,
+            ProductionType.Maintenance => ExtendedMachineStateType.Maintenance,
+            _ => ExtendedMachineStateType.Undefined,
         };
 
     public async IAsyncEnumerable<WorkCenterExtendedStateSegment> GetExtendedStateSegmentsAsync(long workCenterId,
@@ -93,7 +96,7 @@ public class WorkCenterExtendedStateSegmentProvider
                 End = end,
                 Type = job.HasValue
                     ? ToExtendedMachineStateType(job.Value.ProductionType)
-                    : (record.HasValue ? ToExtendedMachineStateType(record.Value.Type) : ExtendedMachineStateType.Unknown)
+                    : (record.HasValue ? ToExtendedMachineStateType(record.Value.Type) : ExtendedMachineStateType.Undefined)
             }), cancellationToken);
 
         await foreach (var item in res) {

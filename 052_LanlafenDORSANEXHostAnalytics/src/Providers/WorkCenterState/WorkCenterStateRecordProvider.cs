@@ -58,9 +58,9 @@ public class WorkCenterStateRecordProvider(IDatabaseContext dbContext,
         var endTotal = lastTimestamp ?? to;
         if (endTotal <= from)
         {
-            // All events predate the window, so the whole window is reported as one Initial entry
+            // All events predate the window, so the whole window is reported as one Undefined entry
             // with id -1.
-            yield return new WorkCenterStateRecordModel { Id = -1, Start = from, End = to, Type = MachineStateType.Initial };
+            yield return new WorkCenterStateRecordModel { Id = -1, Start = from, End = to, Type = MachineStateType.Undefined };
             yield break;
         }
         to = to > endTotal ? endTotal : to;
@@ -121,7 +121,7 @@ public class WorkCenterStateRecordProvider(IDatabaseContext dbContext,
         await foreach (var item in records.WithCancellation(cancellationToken))
         {
             // When a stored record starts after the current position, the hole between them is
-            // filled with an Initial entry first.
+            // filled with an Undefined entry first.
             if (now < item.Start)
             {
                 yield return new WorkCenterStateRecordModel
@@ -129,7 +129,7 @@ public class WorkCenterStateRecordProvider(IDatabaseContext dbContext,
                     Id = gapId--,
                     Start = now,
                     End = item.Start,
-                    Type = MachineStateType.Initial
+                    Type = MachineStateType.Undefined
                 };
                 yield return item;
                 now = item.End;
@@ -144,13 +144,13 @@ public class WorkCenterStateRecordProvider(IDatabaseContext dbContext,
         if (now >= to)
             yield break;
 
-        // Trailing time after the last stored record up to to is filled with Initial.
+        // Trailing time after the last stored record up to to is filled with Undefined.
         yield return new WorkCenterStateRecordModel
         {
             Id = gapId--,
             Start = now,
             End = to,
-            Type = MachineStateType.Initial
+            Type = MachineStateType.Undefined
         };
     }
 }
