@@ -53,7 +53,9 @@ public enum ExtraFieldState : byte
     /// </summary>
     [Obsolete]
     AwaitForUpdate = 16,
-    AwaitForDeletion = 32
+    AwaitForDeletion = 32,
+    Deleted = 64,
+    Required = 128
 }
 
 /// <summary>

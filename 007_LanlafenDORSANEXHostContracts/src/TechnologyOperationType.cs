@@ -45,4 +45,7 @@ public enum TechnologyOperationType
 
     [EnumMember]
     AssemblingCycle = 11,
+
+    [EnumMember]
+    VersionDescription = 12,
 }

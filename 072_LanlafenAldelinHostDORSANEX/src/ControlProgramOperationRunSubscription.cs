@@ -62,13 +62,13 @@ public sealed class ControlProgramOperationRunSubscription(
                 return plannedProgramVersion != null
                     ? new ControlProgramOperationRunChangedResponse()
                     {
-                        ControlProgramCompareResult = ControlProgramCompareResult.Match,
+                        ControlProgramCompareResult = ControlProgramCompareResult.Valid,
                         ControlProgramNameOnWorkCenter = x.NewValue.MainProgram,
                         Version = jobTechnologyOperationRunMapper.GetVersionInfo(plannedProgramVersion)
                     }
                     : new ControlProgramOperationRunChangedResponse()
                     {
-                        ControlProgramCompareResult = ControlProgramCompareResult.NoProgram,
+                        ControlProgramCompareResult = ControlProgramCompareResult.NoProgramIsSelectedOnCnc,
                         ControlProgramNameOnWorkCenter = x.NewValue.MainProgram,
                         Version = null
                     };
@@ -97,8 +97,8 @@ public sealed class ControlProgramOperationRunSubscription(
             return;
 
         // Filtering by driver id limits the events to the one machine.
-        subscriptions.Add(eventSource.EventsOf<DownloadProgramRecordModel>().WithDriverId(driverId.Value).Subscribe(HandleDownloadProgram));
-        subscriptions.Add(eventSource.EventsOf<ObjectChanged<NCProgramEventInfo>>().WithDriverId(driverId.Value).Subscribe(HandleProgramChanged));
+        subscriptions.Add(eventSource.EventsOf<DownloadProgramRecordModel>().WithDriverId(driverId).Subscribe(HandleDownloadProgram));
+        subscriptions.Add(eventSource.EventsOf<ObjectChanged<NCProgramEventInfo>>().WithDriverId(driverId).Subscribe(HandleProgramChanged));
     }
 
     public override void Dispose()

@@ -74,7 +74,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         DriverIdentifier = equipment.DriverIdentifier;
 
         ServerId = equipment.Server?.Id;
-      }, TransactionMode.ReadOnly, null);
+      }, TransactionMode.Normal, null);
 
       // The private field and the local hold the same list, so Dispose sees every subscription
       // added below.
@@ -149,14 +149,14 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
       if (subscriptionTypes.HasFlag(DashboardSubscriptionTypes.JobType)) {
         var jobTypesFilter = new List<ProductionType?> {
-          ProductionType.Machine,
-          ProductionType.MachineAndLabor,
-          ProductionType.Break
+          ProductionType.Production,
+          ProductionType.ProductionWithAdjustment,
+          ProductionType.Maintenance
         };
         // Only Started or Stopped jobs for this equipment pass, and only when their production
         // type is in the list. A job with no production type never matches.
         jobTypeSubscription = jobNotificationService.Subscribe<JobActionBaseDto>(
-          x => (x.Job?.EquipmentId == equipmentId && (x.Job.Status == JobStatus.Started || x.Job.Status == JobStatus.Stopped)) ? jobTypesFilter.Contains(x.Job?.ProductionType) : false,
+          x => (x.Job?.EquipmentId == equipmentId && (x.Job.Status == JobStatus.Started || x.Job.Status == JobStatus.Completed)) ? jobTypesFilter.Contains(x.Job?.ProductionType) : false,
           dto => HandleOnJobTypeChanged(dto.Job.Id, equipmentId, (dto.Job.Status, dto.Job.ProductionType)));
       }
     }
@@ -262,7 +262,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             var programs = controlProgramDataService.GetProgramByNcProgramEvent(ncProgramEventInfo);
             // Only metatags whose behaviour is Control or Both are sent to the client.
             var programMetaTags = controlProgramDataService.GetProgramMetatags(programs)
-              .Where(x => x.Behaviour == MetatagBehaviour.Control || x.Behaviour == MetatagBehaviour.Both)
+              .Where(x => x.Behaviour == MetatagBehaviour.NcProgram || x.Behaviour == MetatagBehaviour.Technology)
               .Select(x => new MetatagModel() {
                 Code = x.Code,
                 Value = x.Value
@@ -302,7 +302,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
             client.OnProcessingProgramChanged(ClientId, equipmentId, model);
           }
-        }, TransactionMode.ReadOnly, null);
+        }, TransactionMode.Normal, null);
       } catch (Exception e) {
         OnError(e);
       }
@@ -351,7 +351,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         client.OnIndicatorChanged(ClientId, indicatorId.Value, 
-          new ValuePair<DateTimeOffset, object>(indicatorValue.Value.TimeStamp, value));
+          new KeyValuePair<DateTimeOffset, object>(indicatorValue.Value.TimeStamp, value));
       }
       catch (Exception e)
       {

@@ -21,7 +21,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// <summary>
         /// Last known version of the microservice at each address (scheme and server).
         /// </summary>
-        public ConcurrentDictionary<string, Version> Versions { get; } = new ConcurrentDictionary<string, Version>();
+        public ConcurrentDictionary<string, System.Version> Versions { get; } = new ConcurrentDictionary<string, System.Version>();
     }
 
     /// <summary>

@@ -16,7 +16,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 	public class DowntimeReasonService : IDowntimeReasonService
 	{
 		private static readonly MachineStateType[] PossibleDowntimeStates = {
-			MachineStateType.NotProductive,
+			MachineStateType.SwitchedOn,
 			MachineStateType.Undefined,
 			MachineStateType.EmergencyStop,
 			MachineStateType.Adjustment
@@ -30,7 +30,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		private readonly ReferenceBookReasonsOfDowntimeDataMapper referenceBookReasonsOfDowntimeDataMapper;
 		private readonly DowntimeReasonNotifier notifier;
 
-		public static Expression<Func<DowntimeReason, bool>> IsReasonInDowntimeStatePredicate = dr => dr.DowntimeInfo.Type == DowntimeType.Downtime;
+		public static Expression<Func<DowntimeReason, bool>> IsReasonInDowntimeStatePredicate = dr => PossibleDowntimeStates.Contains(dr.DowntimeInfo.Record.Type);
 		public static Expression<Func<EquipmentStateRecord, bool>> IsRecordInDowntimeStatePredicate = record => PossibleDowntimeStates.Contains(record.Type);
 
 		public DowntimeReasonService(DorsanexSettings dorsanexSettings,
@@ -187,8 +187,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 				// The Default reason means the stop is still unclassified, so it stays Open, while
 				// any other reason closes it.
 				downtimeReason.Status = reason.SystemDefinedReasonOfDowntime == SystemDefinedReasonOfDowntime.Default
-					? DowntimeStatus.Open
-					: DowntimeStatus.Closed;
+					? DowntimeStatus.Active
+					: DowntimeStatus.Finished;
 				downtimeReason.User = userStore.GetUserBySid<User>(userProvider.GetCurrentUserSid(), false);
 			}
 
@@ -231,7 +231,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		{   
 			var downtimeClassifiedState = autoclassificationDowntimeSettingsService.Get(workCenterId);
 
-			var classifiedStates = new List<MachineStateType> {MachineStateType.NotProductive, MachineStateType.StopingDevice};
+			var classifiedStates = new List<MachineStateType> {MachineStateType.SwitchedOn, MachineStateType.SwitchedOff};
 			if (downtimeClassifiedState.UseDowntimeClassificationForAdjustment)
 				classifiedStates.Add(MachineStateType.Adjustment);
 

@@ -34,7 +34,7 @@ public sealed class EquipmentSettingsSubscription(
       if (!equipmentDataService.TryGetAvailableEquipment<EquipmentModel>(action.Id, out var item))
         throw new HasNoRightsForEquipment(action.Id);
       return item;
-    }, TransactionMode.New);
+    }, TransactionMode.Normal);
     Client.EquipmentSettingsChanged(
       new EquipmentSettingsChangedResponse {
         GroupIds = item.GroupIds,

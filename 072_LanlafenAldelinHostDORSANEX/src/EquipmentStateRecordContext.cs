@@ -92,7 +92,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 dateUntil = DateTimeOffset.Now;
             }
 
-            var periods = GetCacheDatePeriods(dateFrom, dateUntil);
+            var periods = CacheContextBase.GetCacheDatePeriods(dateFrom, dateUntil);
             foreach (var period in periods)
             {
                 // Periods without both cache bounds have no cache key and are skipped.
@@ -101,7 +101,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                     continue;
                 }
 
-                var key = GetCacheKey(record.Id, period.CacheStart.Value, period.CacheEnd.Value);
+                var key = CacheContextBase.GetCacheKey(record.Id, period.CacheStart.Value, period.CacheEnd.Value);
 
                 if (!cache.Contains(key))
                 {

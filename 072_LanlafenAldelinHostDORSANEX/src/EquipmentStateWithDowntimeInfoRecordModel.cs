@@ -28,7 +28,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 RecordId = Id,
                 RecordType = Type,
                 EquipmentId = EquipmentId,
-                Status = DowntimeStatus.InProcess,
+                Status = DowntimeStatus.Active,
                 ReasonId = emptyReason.Id,
                 Reason = emptyReason,
             };

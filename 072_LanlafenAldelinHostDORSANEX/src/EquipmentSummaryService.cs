@@ -13,12 +13,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// </summary>
     private static readonly MachineStateType[] MachineStatePriority = new[]
     {
-      MachineStateType.OFF,
-      MachineStateType.ALARMS,
-      MachineStateType.NO_WORKPIECE,
-      MachineStateType.UNKNOWN,
-      MachineStateType.READY,
-      MachineStateType.RUNNING
+      MachineStateType.SwitchedOff,
+      MachineStateType.EmergencyStop,
+      MachineStateType.SwitchedOn,
+      MachineStateType.Undefined,
+      MachineStateType.Adjustment,
+      MachineStateType.Production
     };
 
     #region Private
@@ -50,7 +50,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
       // Replaces the requested ids with those the service reports as available, so unavailable
       // equipment is silently dropped.
-      equipmentIds = equipmentDataService.GetAvailableEquipments(equipmentIds)
+      equipmentIds = equipmentDataService.GetAvailableEquipments<Equipment>(equipmentIds)
         .Select(equipment => equipment.Id)
         .ToArray();
 
@@ -196,7 +196,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// </summary>
     public (long EquipmentId, MachineStateType Type)[] GetCurrentStateType(long[] equipmentIds)
     {
-      equipmentIds = equipmentDataService.GetAvailableEquipments(equipmentIds)
+      equipmentIds = equipmentDataService.GetAvailableEquipments<Equipment>(equipmentIds)
         .Select(eq => eq.Id)
         .ToArray();
 

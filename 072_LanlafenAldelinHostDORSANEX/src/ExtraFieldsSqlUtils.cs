@@ -150,8 +150,8 @@ public static class ExtraFieldsSqlUtils
     /// <summary>
     /// Returns pairs of prefixed field name and owner name.
     /// </summary>
-    public static List<(string, string)> GetAwaitingForDeletionExtraFields(ConnectionInfo connectionInfo) {
-        var result = new List<(string, string)>();
+    public static List<(string ownerType, string fieldName)> GetAwaitingForDeletionExtraFields(ConnectionInfo connectionInfo) {
+        var result = new List<(string ownerType, string fieldName)>();
         var sqlDriver = GetDriver(connectionInfo);
         using var connection = BuildConnection(sqlDriver);
         connection.Open();

@@ -26,6 +26,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// </summary>
     /// <param name="remoteUri">The remote URI.</param>
     /// <param name="newVersion">The new version.</param>
-    public void RefreshVersionIfRequired(Uri remoteUri, Version? newVersion);
+    public void RefreshVersionIfRequired(Uri remoteUri, System.Version? newVersion);
   }
 }

@@ -74,7 +74,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             var indicatorStorageOptions = dorsanexOptions.Value.IndicatorStorage;
             switch (indicatorStorageOptions.Type)
             {
-                case IndicatorStorageType.Disabled:
+                case IndicatorStorageType.None:
                     isDisabled = true;
                     break;
                 case IndicatorStorageType.Filesystem:

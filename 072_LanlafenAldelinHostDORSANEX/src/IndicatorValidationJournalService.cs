@@ -152,7 +152,7 @@ public class IndicatorValidationJournalService
         var eventInfo = new IndicatorValidationEventInfo
         {
             DriverIdentifier = model.DriverIdentifier,
-            Class = DriverDeviceClass.WorkCenter,
+            Class = DriverDeviceClass.Machine,
             EventStartTime = timestamp,
             TimeStamp = timestamp,
             Severity = severity,

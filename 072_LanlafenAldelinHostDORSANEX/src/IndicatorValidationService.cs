@@ -148,7 +148,7 @@ public class IndicatorValidationService
 
         // The program and subprogram are chosen by which record covers the value's timestamp, not
         // by current state.
-        if (workCenterItem.DetermineNcStrategy == RealTimeValidationDetermineNcStrategy.ByProgramRecords)
+        if (workCenterItem.DetermineNcStrategy == RealTimeValidationDetermineNcStrategy.ByMachineData)
         {
             var programRecord = GetProgramRecord(workCenterId, channel, timestamp);
             // If no program record covers the timestamp or it has no version, there is no context
@@ -221,8 +221,8 @@ public class IndicatorValidationService
         // SingleOrDefault throws if more than one real job is in progress and normal; that
         // exception is then logged by Validate.
         var activeJob = activeJobs
-            .Where(job => job.ProductionType == ProductionType.Real)
-            .Where(job => job.Status == JobStatus.InProgress && job.SecondaryStatus == SecondaryJobStatus.Normal)
+            .Where(job => job.ProductionType == ProductionType.Production)
+            .Where(job => job.Status == JobStatus.InProgress && job.SecondaryStatus == SecondaryJobStatus.None)
             .SingleOrDefault();
 
         // A job with more than one control program version also throws, and a job with none gives

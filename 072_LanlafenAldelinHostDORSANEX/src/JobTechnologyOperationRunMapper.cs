@@ -15,7 +15,7 @@ public class JobTechnologyOperationRunMapper
         Name = run.TechnologyOperation.Name,
         Description = run.TechnologyOperation.Description,
         PlannedDurationMilliseconds = (long)run.TechnologyOperation.Duration.TotalMilliseconds,
-        CurrentCompletedRunDurationMilliseconds = (long)run.GetCompletedRunPeriodsDuration(RunPeriodStatus.Completed).TotalMilliseconds,
+        CurrentCompletedRunDurationMilliseconds = (long)run.GetCompletedRunPeriodsDuration(RunPeriodStatus.Running).TotalMilliseconds,
         HasMediaFiles = run.TechnologyOperation.MediaFiles.Any(),
         CycleNumber = run.CycleRun?.Order
       }
@@ -35,13 +35,13 @@ public class JobTechnologyOperationRunMapper
         dto.Text = textOperation.Text;
         break;
       case NCProgramTechnologyOperation:
-        dto.Category = TechnologyOperationCategory.ControlProgram;
+        dto.Category = TechnologyOperationCategory.NcProgram;
         // Runs a database query and a program comparison per run, so mapping many NC runs costs
         // one lookup each.
         dto.NcProgram = GetNcProgramOperationRun(run.Id);
         break;
       case QualityControlTechnologyOperation:
-        dto.Category = TechnologyOperationCategory.Inspection;
+        dto.Category = TechnologyOperationCategory.QualityControl;
         break;
     }
     
@@ -69,7 +69,7 @@ public class JobTechnologyOperationRunMapper
     // returned.
     if (version == null) {
       return new ControlProgramOperationRunDto() {
-        ControlProgramCompareResult = ControlProgramCompareResult.NoPlan, Version = null
+        ControlProgramCompareResult = ControlProgramCompareResult.NoProgramIsSpecifiedForCurrentOperation, Version = null
       };
     }
 
@@ -80,7 +80,7 @@ public class JobTechnologyOperationRunMapper
       controlProgramDataService.GetLatestDownloadedProgram(equipment);
     if (programRecord == null) {
       return new ControlProgramOperationRunDto() {
-        ControlProgramCompareResult = ControlProgramCompareResult.NoInformation, Version = versionInfo
+        ControlProgramCompareResult = ControlProgramCompareResult.Undefined, Version = versionInfo
       };
     }
 
@@ -88,7 +88,7 @@ public class JobTechnologyOperationRunMapper
     // A recorded download error wins over any content check, even if program data is also present.
     if (downloadRecord?.ErrorData != null) {
       return new ControlProgramOperationRunDto() {
-        ControlProgramCompareResult = ControlProgramCompareResult.DownloadingError,
+        ControlProgramCompareResult = ControlProgramCompareResult.ErrorDownloadingProgram,
         ControlProgramNameOnWorkCenter = workcenterProgramName,
         Version = versionInfo
       };
@@ -99,7 +99,7 @@ public class JobTechnologyOperationRunMapper
     // name check.
     if (downloadRecord?.ProgramData == null) {
       return new ControlProgramOperationRunDto() {
-        ControlProgramCompareResult = ControlProgramCompareResult.NoDownload,
+        ControlProgramCompareResult = ControlProgramCompareResult.ProgramWasNotDownloaded,
         ControlProgramNameOnWorkCenter = workcenterProgramName,
         Version = versionInfo
       };
@@ -108,7 +108,7 @@ public class JobTechnologyOperationRunMapper
     //Сравниваем по именам
     if (!FileNameHelper.Equals(version.FileName, workcenterProgramName)) {
       return new ControlProgramOperationRunDto() {
-        ControlProgramCompareResult = ControlProgramCompareResult.NotEqualName,
+        ControlProgramCompareResult = ControlProgramCompareResult.InvalidName,
         ControlProgramNameOnWorkCenter = workcenterProgramName,
         DownloadProgramRecordId = downloadRecord.Id,
         Version = versionInfo
@@ -120,9 +120,9 @@ public class JobTechnologyOperationRunMapper
     // Any result other than Compared, including a failed comparison, counts as a body mismatch.
     if (programComparerService.Compare(acceptedVersionOfControlProgram,
           version.FileFormat,
-          downloadRecord.ProgramData) != ProgramTextCheckResult.Compared) {
+          downloadRecord.ProgramData) != ProgramTextCheckResult.ProgramTextEquals) {
       return new ControlProgramOperationRunDto() {
-        ControlProgramCompareResult = ControlProgramCompareResult.NotEqualBody,
+        ControlProgramCompareResult = ControlProgramCompareResult.InvalidBody,
         ControlProgramNameOnWorkCenter = workcenterProgramName,
         DownloadProgramRecordId = downloadRecord.Id,
         Version = versionInfo
@@ -130,7 +130,7 @@ public class JobTechnologyOperationRunMapper
     }
 
     return new ControlProgramOperationRunDto() {
-      ControlProgramCompareResult = ControlProgramCompareResult.Ok,
+      ControlProgramCompareResult = ControlProgramCompareResult.Valid,
       ControlProgramNameOnWorkCenter = workcenterProgramName,
       DownloadProgramRecordId = downloadRecord.Id,
       Version = versionInfo

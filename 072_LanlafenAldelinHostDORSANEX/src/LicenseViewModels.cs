@@ -23,7 +23,7 @@ public class LicenseViewModel
             {
                 if (serviceVm.Result == ServiceLicenseValidationResult.LicenseError)
                 {
-                    return ValidationStatus.LicenseError;
+                    return ValidationStatus.Error;
                 }
                 if (serviceVm.Result == ServiceLicenseValidationResult.LicenseWarning)
                 {
@@ -32,9 +32,9 @@ public class LicenseViewModel
             }
             if (!hasWarnings)
             {
-                return ValidationStatus.LicenseValid;
+                return ValidationStatus.Valid;
             }
-            return ValidationStatus.LicenseWarning;
+            return ValidationStatus.Warning;
         }
     }
     public IReadOnlyCollection<ServiceLicenseStatus> Services { get; set; }

@@ -22,10 +22,10 @@ public class MachineModeRecordContext(
     protected override MemoryCache Cache => cache;
 
     protected override Func<MachineModeRecord, MachineModeRecordModel> GetModel => record => new MachineModeRecordModel(
-        key: record.Id,
+        id: record.Id,
         driverIdentifier: record.DriverIdentifier,
         driverStateIdentifier: record.DriverStateIdentifier,
-        channel: record.Number,
+        number: record.Number,
         startDate: record.StartDate,
         endDate: record.EndDate,
         mode: record.Mode

@@ -24,10 +24,10 @@ public class MachineStateRecordContext : RecordContextBase<MachineStateRecord, M
     protected override Func<MachineStateRecord, MachineStateEventModel> GetModel => record =>
         new MachineStateEventModel
         (
-            key: record.Id,
+            id: record.Id,
             driverIdentifier: record.DriverIdentifier,
             driverStateIdentifier: record.DriverStateIdentifier,
-            channel: record.Number,
+            number: record.Number,
             startDate: record.StartDate,
             endDate: record.EndDate,
             type: record.Type);

@@ -19,7 +19,7 @@ public sealed class MaintenanceSubscription
     {
       JobId = jobActionBaseDto.Job.Id,
       EquipmentId = Request.EquipmentId,
-      IsMaintenanceOn = jobActionBaseDto.Job.Status == JobStatus.Running
+      IsMaintenanceOn = jobActionBaseDto.Job.Status == JobStatus.InProgress
     });
   }
 

@@ -69,7 +69,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		}
 
 		/// <inheritdoc />
-		public void RefreshVersionIfRequired(Uri remoteUri, Version newVersion)
+		public void RefreshVersionIfRequired(Uri remoteUri, System.Version newVersion)
 		{
 			var key = remoteUri.GetComponents(UriComponents.SchemeAndServer, UriFormat.UriEscaped);
 			if (this.autoSyncTasks.Versions.TryGetValue(key, out var version) && version == newVersion)

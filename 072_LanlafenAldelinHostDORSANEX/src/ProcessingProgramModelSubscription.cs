@@ -7,6 +7,7 @@ using Lanlafen.Aldelin.Host.Security;
 using DORSANEX.Adapter.Contracts;
 using DORSANEX.Core.Microservice.SignalR;
 using NJsonSchema.Annotations;
+using ImplicitUseTargetFlags = JetBrains.Annotations.ImplicitUseTargetFlags;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
@@ -71,7 +72,7 @@ public sealed class ProcessingProgramModelSubscription(
                 // Only Common and Teco metatags go to the client; other behaviours are dropped.
                 var metatags = controlProgramDataService
                     .GetProgramMetatags(program)
-                    .Where(x => x.Behaviour is MetatagBehaviour.Common or MetatagBehaviour.Teco)
+                    .Where(x => x.Behaviour is MetatagBehaviour.NcProgram or MetatagBehaviour.Technology)
                     .Select(x => new MetatagModel
                     {
                         Code = x.Code,
@@ -121,7 +122,7 @@ public sealed class ProcessingProgramModelSubscription(
                 };
             }
             return null;
-        }, TransactionMode.ReadOnly);
+        }, TransactionMode.Normal);
     }
 
     /// <summary>

@@ -120,7 +120,9 @@ using DepartmentService = Lanlafen.Aldelin.Host.DORSANEX.DepartmentService;
 using SiteService = Lanlafen.Aldelin.Host.DORSANEX.SiteService;
 using UserViewModel = Lanlafen.Aldelin.Host.DORSANEX.UserViewModel;
 using DashboardMapper = Lanlafen.Aldelin.Host.DORSANEX.DashboardMapper;
+#if WAITS_FOR_072_AREAS
 using DashboardSignalRService = Lanlafen.Aldelin.Host.DORSANEX.DashboardSignalRService;
+#endif
 using IDashboardDataService = Lanlafen.Aldelin.Host.DORSANEX.IDashboardDataService;
 using IDashboardMapper = Lanlafen.Aldelin.Host.DORSANEX.Analytics.Dashboard.IDashboardMapper;
 using DiagramCacheService = Lanlafen.Aldelin.Host.DORSANEX.DiagramCacheService;
@@ -131,6 +133,8 @@ using Microsoft.Extensions.DependencyInjection.Extensions;
 using DORSANEX.Core.Cleaning;
 using Contracts = Lanlafen.DORSANEX.Host.Contracts;
 
+// Registrations under #if WAITS_FOR_072_AREAS name classes still left out of the build (leftout/*.props):
+// the lines stay as written and come back in by dropping the #if/#endif around them once their class builds.
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {
   /// <summary>
@@ -187,16 +191,26 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       return services
         .AddSingleton<IMediaFileDataMapper, MediaFileDataMapper>()
         .AddSingleton<MediaInfoMapper>()
+#if WAITS_FOR_072_AREAS
         .AddSingleton<ISignalsDataMapper, SignalsDataMapper>()
+#endif
         .AddSingleton<IEnterpriseMapper, EnterpriseMapper>()
+#if WAITS_FOR_072_AREAS
         .AddSingleton<ISiteMapper, SiteMapper>()
+#endif
         .AddSingleton<IEquipmentMapper, EquipmentMapper>()
         .AddSingleton<IEquipmentStaffMapper, EquipmentStaffMapper>()
+#if WAITS_FOR_072_AREAS
         .AddSingleton<ICommonProfileMapper, CommonProfileMapper>()
+#endif
         .AddSingleton<EventLogBaseFilterMapper>()
+#if WAITS_FOR_072_AREAS
         .AddSingleton<ITechnologyEditorDataMapper, TechnologyEditorDataMapper>()
         .AddSingleton<ICommonDataMapper, CommonDataMapper>()
         .AddSingleton<ITypeInfoRegister, TypeInfoRegister>();
+#else
+        ;
+#endif
     }
 
     /// <summary>
@@ -207,22 +221,34 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public static IServiceCollection AddDataServices(this IServiceCollection services)
     {
       return services
+#if WAITS_FOR_072_AREAS
         .AddTransient<WorkCenterMonitoring.WorkCenterMonitoringService>()
+#endif
         .AddTransient<JobEquipmentMonitoring.JobEquipmentMonitoringService>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<IAvailableReasonService, AvailableReasonService>()
+#endif
         .AddTransient<IStructuralUnitService, StructuralUnitService>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<IProductionInfoDataService, ProductionInfoDataService>()
+#endif
         .AddSingleton<EquipmentModuleService>()
         .AddSingleton<IDeviceService, DeviceService>()
         .AddScoped<IThresholdDescriptorService, ThresholdDescriptorService>()
+#if WAITS_FOR_072_AREAS
         .AddSingleton<IIndicatorDataService, IndicatorDataService>()
         .AddTransient<ControlProgramAnalyticService>()
         .AddTransient<ReferenceBookService>()
+#endif
         .AddTransient<IProgramCompareService, ProgramCompareService>()
         .AddTransient<IProductionDataService, ProductionDataService>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<ITechnologyMediaFileGridService, TechnologyMediaFileGridService>()
+#endif
         .AddTransient<IMediaFileGridService, MediaFileGridService>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<IMediaFileDataService, MediaFileDataService>()
+#endif
         .AddTransient<IConvertedMediaFilesCache, ConvertedMediaFilesCache>()
         .AddTransient<IMediaFileStorageDataService, MediaFileStorageDataService>()
         .AddTransient<EnterpriseTreeFactory>()
@@ -231,6 +257,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IChannelDeviceService, ChannelDeviceService>()
         .AddSingleton<IDownloadProgramDataService, DownloadProgramDataService>()
         .AddTransient<ControlProgramDataService>()
+#if WAITS_FOR_072_AREAS
         .AddSingleton<ITechnologyCloner, TechnologyCloner>()
         .AddSingleton<ITechnologyBuilder, TechnologyBuilder>()
         .AddEntity<
@@ -241,6 +268,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           MediaFileMapper<MediaFileViewModel>>()
         .AddScoped<IMediaFilesService, MediaFilesService>()
         .AddTransient<IExcelReportLogoGenerator, ExcelReportLogoGenerator>();
+#else
+        ;
+#endif
     }
 
     /// <summary>
@@ -258,8 +288,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public static IServiceCollection AddDiagramServices(this IServiceCollection services)
     {
       return services
+#if WAITS_FOR_072_AREAS
         .AddTransient<ITechnologyGanttDataSource, TechnologyGanttDataSource>()
         .AddTransient<IEquipmentStatisticsDataSource, EquipmentStatisticsDataSource>();
+#else
+        ;
+#endif
     }
 
     public static IServiceCollection AddEnterpriseStructure(this IServiceCollection services)
@@ -292,8 +326,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public static IServiceCollection AddEntityWatchers(this IServiceCollection services)
     {
       return services
+#if WAITS_FOR_072_AREAS
         .AddWatcher<ProcessingProgramWatcher>()
         .AddWatcher<SignalServiceWatcher>()
+#endif
         .AddWatcher<MediaFileStorageWatcher>()
         .AddTransient<IWatcherRegister, WatcherRegister>()
         .AddSingleton<EntityTriggerInitializer>();
@@ -335,6 +371,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     {
       return services
         .AddSingleton<InitialDataService>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<ExcelTemplateInitializer>()
         .AddTransient<IDataInitializer, AvailableToTheGroupInitializer>()
         .AddTransient<IDataInitializer, ClearServiceInitializer>()
@@ -343,23 +380,32 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<IDataInitializer, ExceedingTimeReasonsInitializer>()
         .AddTransient<IDataInitializer, SuspendingSkippingOperationReasonsInitializer>()
         .AddTransient<IDataInitializer, DorsanexServerInitializer>()
+#endif
         .AddTransient<IDataInitializer, EnterpriseInitializer>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, ExcelTemplateInitializer>()
         .AddTransient<IDataInitializer, ProductTypesInitializer>()
         .AddTransient<IDataInitializer, ThreeDModelInitializer>()
         .AddTransient<IDataInitializer, ControlProgramTypesInitializer>()
         .AddTransient<IDataInitializer, ControlProgramProcessingTypesInitializer>()
         .AddTransient<IDataInitializer, TicketsInitializer>()
+#endif
         .AddTransient<IDataInitializer, Services.InitializedDataServices.Initializers.ReferenceBookSortOrderInitializer>()
         .AddTransient<IDataInitializer, Services.InitializedDataServices.Initializers.ExtraFieldsDataInitializer>()
         .AddSingleton<IDataInitializer, Services.InitializedDataServices.Initializers.MicroserviceInitializer>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, ValueRangesInitializer>()
+#endif
         .AddTransient<IDataInitializer, Services.InitializedDataServices.Initializers.StartPageSettingsInitializer>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, MeasureUnitsInitializer>()
         .AddTransient<IDataInitializer, MeasureUnitsInitializer>()
+#endif
         .AddTransient<IDataInitializer, ThresholdDescriptorInitializer>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, DowntimeRecoveryInitializer>()
         .AddTransient<IDataInitializer, ActiveDirectoryServerInitializer>()
+#endif
         .AddTransient<IDataInitializer, RemoveLoginPermissionsInitializer>();
     }
 
@@ -367,7 +413,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     {
       services
         .AddSingleton<IJobComponentMapper, JobComponentMapper>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<IJobComponentService, JobComponentService>();
+#else
+        ;
+#endif
       return services;
     }
 
@@ -396,7 +446,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       }
 
       services.AddTransient<KpiSourceProvider>();
+#if WAITS_FOR_072_AREAS
       services.AddTransient<IKpiReportService, KpiReportService>();
+#endif
 
       return services;
     }
@@ -413,16 +465,24 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           .AddSingleton(typeof(ILifeCycleService<>), typeof(LifeCycleService<>))
           .AddTransient<ILifeCycleTransitionService, LifeCycleTransitionService>()
           .AddTransient<ILifeCycleStateChangeValidator<HasLifeCycleBase>, LifeCycleStateChangeValidatorBase>()
+#if WAITS_FOR_072_AREAS
           .AddTransient<ILifeCycleStateChangeValidator<TechnologyVersion>, TechnologyVersionChangeValidator>()
           .AddTransient<ITechnologyVersionValidator, TechnologyVersionChangeValidator>();
+#else
+        ;
+#endif
     }
 
     public static IServiceCollection AddNotifications(this IServiceCollection services)
     {
       return services
         .AddTransient<NotificationReportSettingsServiceFactory>()
+#if WAITS_FOR_072_AREAS
         .AddTransient(typeof(NotificationReportSettingsService<ExcelNotificationReportSettings>),
           typeof(ExcelNotificationReportSettingsService));
+#else
+        ;
+#endif
     }
 
     /// <summary>
@@ -445,8 +505,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<IReferenceBookXmlFactory<ShiftXml, XmlTaskResultShift>, ShiftFactory>()
         .AddScoped<IReferenceBookXmlFactory<SuspendReasonXml, XmlTaskResultSuspendReason>, SuspendReasonFactory>()
         .AddScoped<IReferenceBookXmlFactory<WorkCenterGroupXml, XmlTaskResultWorkCenterGroup>, WorkCenterGroupFactory>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<IReferenceBookXmlFactory<WorkScheduleTemplateXml, XmlTaskResultWorkScheduleTemplate>,
           ScheduleTemplateObjectFactory>()
+#endif
         .AddScoped<IReferenceBookXmlFactory<TicketFilterXml, XmlTaskResultTicketFilter>, TicketFilterXmlFactory>()
         .AddScoped<IReferenceBookXmlFactory<TicketGroupXml, XmlTaskResultTicketGroup>, TicketGroupXmlFactory>()
         .AddScoped<IReferenceBookXmlFactory<TicketSourceXml, XmlTaskResultTicketSource>, TicketSourceXmlFactory>()
@@ -456,7 +518,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public static IServiceCollection AddOperator(this IServiceCollection serviceCollection)
     {
       return serviceCollection
+#if WAITS_FOR_072_AREAS
         .AddTransient<IJobOperationRunService, JobOperationRunService>()
+#endif
         .AddTransient<IJobCycleRunService, JobCycleRunService>()
         .AddTransient<IJobRunPeriodService, JobRunPeriodService>();
     }
@@ -471,17 +535,25 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       services
         .AddSingleton<ReportBuildCoordinator>()
         .AddSingleton<GeneratedReportsStore>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<ReportService>()
         .AddSingleton<LocalReportBuilder, LocalExcelReportBuilder>()
+#endif
         .AddTransient<IReportBuilderClient, ReportBuilderClient>();
       
       return services
         .WithDorsanexMapping<ReportMapSetup, ReportTemplateInfoDto, ReportTemplateInfo>()
         .WithDorsanexMapping<ReportLocalizedMapSetup, ReportTemplateLocalizedInfoDto,
           ReportTemplateInfo>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<IEntityMapper<ReportTemplateInfoDto, ReportTemplateInfo>, ReportMapper>()
+#endif
         .AddScoped<IDataObjectsEntityFactory<ReportTemplateInfo, ReportTemplateInfoDto>, ReportEntityFactory>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<IReportSettingsService, ReportSettingsService>();
+#else
+        ;
+#endif
     }
 
     /// <summary>
@@ -493,9 +565,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// </summary>
     public static IServiceCollection AddRuntimeServices(this IServiceCollection serviceCollection)
     {
+#if WAITS_FOR_072_AREAS
       serviceCollection.AddSingleton<IRuntimeService>(c => c.GetRequiredService<SignalService>());
       serviceCollection.AddSingleton<IRuntimeService>(c =>
         c.GetRequiredService<SignalHandlerService>());
+#endif
 
       serviceCollection.AddSingleton<IRuntimeService>(c => c.GetRequiredService<ITaskPostProcessor>());
       // Registered by type, not by forwarding, so this creates a second FileSystemTaskSource
@@ -505,13 +579,18 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       serviceCollection.AddSingleton<IRuntimeService, FileSystemTaskSource>();
       serviceCollection.AddSingleton<IRuntimeService, RabbitTaskSource>();
       serviceCollection.AddSingleton<IRuntimeService>(c => c.GetRequiredService<TaskService>());
+#if WAITS_FOR_072_AREAS
       serviceCollection.AddSingleton<IRuntimeService, EventExporterService>();
       serviceCollection.AddSingleton<IRuntimeService, DowntimeReasonWatcher>();
+#endif
       serviceCollection.AddSingleton<IRuntimeService>(c => c.GetRequiredService<IDowntimeExportService>());
+#if WAITS_FOR_072_AREAS
       serviceCollection.AddSingleton<IRuntimeService, JobExportWatcher>();
       serviceCollection.AddSingleton<IRuntimeService, JobAutoTagService>();
       serviceCollection.AddSingleton<IRuntimeService, TicketNotifier>();
+#endif
       serviceCollection.AddSingleton<IRuntimeService, TicketExportWatcher>();
+#if WAITS_FOR_072_AREAS
       serviceCollection.AddSingleton<IRuntimeService>(c => c.GetRequiredService<EquipmentStatisticService>());
       serviceCollection.AddSingleton<IRuntimeService, EquipmentSwitchedOffStatisticService>();
       serviceCollection.AddSingleton<IRuntimeService, WorkCenterStateSubscription>();
@@ -519,6 +598,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       serviceCollection.AddSingleton<IRuntimeService, ControlProgramsSubscription>();
       serviceCollection.AddSingleton<IRuntimeService, SubProgramsSubscription>();
       serviceCollection.AddSingleton<IRuntimeService, MaintenanceJournalService>();
+#endif
       
       return serviceCollection;
     }
@@ -572,25 +652,35 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<XmlTaskHandlerBase, SubprogramTasksHandler>()
         .AddScoped<XmlTaskHandlerBase, SubprogramVersionTasksHandler>()
         .AddScoped<XmlTaskHandlerBase, ParameterSetTasksHandler>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<XmlTaskHandlerBase, MultilineTaskHandler>()
+#endif
         .AddScoped<XmlTaskHandlerBase, ProductTasksHandler>()
         .AddScoped<XmlTaskHandlerBase, ProductVersionTasksHandler>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<XmlTaskHandlerBase, ImportExport.ScheduleTaskHandler>()
         .AddScoped<XmlTaskHandlerBase, WorkScheduleTaskHandler>()
+#endif
         .AddScoped<XmlTaskHandlerBase, TicketFilterTaskHandler>()
         .AddScoped<XmlTaskHandlerBase, TicketGroupTaskHandler>()
         .AddScoped<XmlTaskHandlerBase, TicketSourceTaskHandler>()
         .AddScoped<XmlTaskHandlerBase, TicketTypeTaskHandler>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<XmlTaskHandlerBase, SecurityTaskHandler>()
+#endif
         .AddScoped<XmlTaskHandlerBase, ProductPackTasksHandler>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<XmlTechnologyBuilder>()
         .AddScoped<XmlTaskHandlerBase, TechnologyPackTasksHandler>()
         .AddScoped<XmlTaskHandlerBase, TechnologyTasksHandler>()
         .AddScoped<XmlTaskHandlerBase, TechnologyVersionTasksHandler>()
+#endif
         .AddScoped<XmlTaskHandlerBase, DefectTasksHandler>()
         .AddScoped<XmlTaskHandlerBase, ImportExport.ShiftTargetTasksHandler>()
         .AddScoped<XmlTaskHandlerBase, ImportExport.JobPoolTasksHandler>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<XmlTaskHandlerBase, ImportExport.ProductionOrderTaskHandler>()
+#endif
         .AddScoped<XmlTaskHandlerBase, ImportExport.WorkOrderTaskHandler>();
     }
 
@@ -606,7 +696,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<Func<IEnumerable<XmlTaskHandlerBase>>>((IServiceProvider c) =>
           (Func<IEnumerable<XmlTaskHandlerBase>>)(() =>
             c.GetServices<XmlTaskHandlerBase>()))
+#if WAITS_FOR_072_AREAS
         .AddScoped<ITaskHandlerResolver, TaskHandlerResolver>()
+#endif
         .AddSingleton<ITaskValidator, DORSANEXTaskValidator>()
         .AddSingleton<IXmlTaskPrepareService, XmlTaskPrepareService>()
         .AddSingleton<IXmlTransformer, XmlTaskTransformer>()
@@ -615,7 +707,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<FileContainerInitializer>()
         .AddSingleton<ITaskPostProcessor, TaskServicePostProcessor>()
         .AddSingleton<TaskService>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<IXmlTaskProfileProvider, TaskProfileProvider>()
+#endif
         .AddSingleton<ITaskSource, FileSystemTaskSource>()
         .AddSingleton<ITaskSource, RabbitTaskSource>()
         .AddTaskHandlers()
@@ -630,7 +724,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     private static XmlTaskFactory GetInitializedXmlTaskFactory(IServiceProvider serviceProvider)
     {
       var xmlTaskFactory = new XmlTaskFactory(serviceProvider);
+#if WAITS_FOR_072_AREAS
       var ourAssembly = typeof(DorsanexHostInitializer).Assembly;
+#else
+      var ourAssembly = typeof(ServiceCollectionExtensions).Assembly;
+#endif
       var xmlTaskBaseType = typeof(XmlTaskBase);
       foreach (var t in ourAssembly.GetTypes())
       {
@@ -652,17 +750,25 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
     public static IServiceCollection AddTechnology(this IServiceCollection services)
     {
+#if WAITS_FOR_072_AREAS
       services.AddScoped<ITechnologyService, TechnologyService>();
+#endif
       services.AddScoped<ITechnologyStageService, TechnologyStageService>();
       services.AddScoped<ITechnologyVersionService, TechnologyVersionService>();
+#if WAITS_FOR_072_AREAS
       services.AddScoped<ITechnologyOperationService, TechnologyOperationService>();
+#endif
       return services;
     }
 
     public static IServiceCollection AddXmlEventExport(this IServiceCollection services)
     {
       return services
+#if WAITS_FOR_072_AREAS
         .AddSingleton<EventExporterService>();
+#else
+        ;
+#endif
     }
 
     public static IServiceCollection AddXmlExport(this IServiceCollection services)
@@ -682,12 +788,20 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public static IServiceCollection AddXmlExportDowntime(this IServiceCollection services)
     {
       return services
+#if WAITS_FOR_072_AREAS
         .AddSingleton<IDowntimeExportService, DowntimeExportService>()
+#endif
         .AddTransient<IDowntimeExportSender, DowntimeExportSender>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<IDowntimeExportBuilder, XmlDowntimeExportBuilder>()
+#endif
         .AddTransient<IExportBuilder<DowntimeExportRequest, XmlDowntimeExportRoot>>(
           c => c.GetRequiredService<IDowntimeExportBuilder>())
+#if WAITS_FOR_072_AREAS
         .AddTransient<IXmlExportDowntimeDataProvider, XmlExportDowntimeDataProvider>();
+#else
+        ;
+#endif
     }
 
     public static IServiceCollection AddXmlExportJob(this IServiceCollection services)
@@ -698,8 +812,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<IJobExportBuilder, XmlJobExportBuilder>()
         .AddTransient<IExportBuilder<JobExportRequestBase, XmlExportJobRoot>>(
           c => c.GetRequiredService<IJobExportBuilder>())
+#if WAITS_FOR_072_AREAS
         .AddTransient<IXmlExportJobDataProvider, XmlExportJobDataProvider>()
         .AddSingleton<JobExportWatcher>();
+#else
+        ;
+#endif
     }
 
     public static IServiceCollection AddXmlExportTicket(this IServiceCollection services)
@@ -819,22 +937,32 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public static void AddDorsanexHostServices(this IServiceCollection services)
     {
       services
+#if WAITS_FOR_072_AREAS
         .AddTransient<DorsanexHostInitializer>()
+#endif
         .AddWatcher<WorkCenterCacheWatcher>()
         .AddSingleton<WorkCenterByIdCache>()
         .AddSingleton<WorkCenterByDriverIdentifierCache>()
         .AddSingleton<IContextChangesNotifier, ContextChangesNotifier>()
         .AddSingleton<IContextStorageService, ContextStorageService>()
+#if WAITS_FOR_072_AREAS
         .AddSingleton<IWorkCenterContextService, WorkCenterContextService>()
+#endif
         .AddTransient<IControlProgramGridService, ControlProgramGridService>()
+#if WAITS_FOR_072_AREAS
         .AddSingleton<IControlProgramUploadService, ControlProgramUploadService>()
+#endif
         .AddTransient<IControlProgramUploadSaveService, ControlProgramUploadSaveService>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<IControlProgramUploadDataService, ControlProgramUploadDataService>()
+#endif
         .AddSingleton<IControlProgramUploadCleanService, ControlProgramUploadCleanService>()
         .AddSingleton<IControlProgramUploadProgramComparerService, ControlProgramUploadProgramComparerService>();
       // History, compile and the other Add* helpers called here are defined outside this class.
       // Their registrations take part in the same last-wins rule.
+#if WAITS_FOR_072_AREAS
       services.AddHistory();
+#endif
       
       services.AddCompileService();
 
@@ -855,35 +983,49 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       services
         .AddSingleton(typeof(ILocalizationService), typeof(Localizer))
         .AddSingleton(typeof(ILocalizationService<>), typeof(Localizer<>))
+#if WAITS_FOR_072_AREAS
         .AddSingleton<IndicatorNameService>()
         .AddSingleton<SignalHandlerService>()
         .AddSingleton<SignalService>()
         .AddSingleton<ISignalService>(x => x.GetRequiredService<SignalService>())
         .AddSingleton<ISignalUpdateService>(x => x.GetRequiredService<SignalService>())
+#endif
 
+#if WAITS_FOR_072_AREAS
         .AddSingleton<ISignalFireContextCollector, SignalFireContextCollector>()
         .AddScoped<ISignalFireContextFactory, SignalFireContextFactory>()
         .AddTransient<ISignalFireEventModelMapper, SignalFireEventModelMapper>()
         .AddSingleton<IRuntimeService, SignalsScheduleNotifier>()
+#endif
         .AddSingleton<ISignalDeviceInfoCache, SignalDeviceInfoCache>()
 
+#if WAITS_FOR_072_AREAS
         .AddSingleton<IRuleSuitabilityChecker, RuleSuitabilityChecker>()
         .AddSingleton<ISignalFactory, SignalFactory>()
+#endif
         .AddSingleton<IDriverSignalFactory, DriverSignalFactory>()
+#if WAITS_FOR_072_AREAS
         .AddSingleton<ISignalTriggerFactory, SignalTriggerFactory>()
         .AddSingleton<ILastEventInfoService, LastEventInfoService>()
         .AddScoped<ISignalEntityService, SignalEntityService>()
+#endif
         .AddScoped<ISignalTriggerEntityService, SignalTriggerEntityService>()
         .AddScoped<ITimeTriggerEntityService, TimeTriggerEntityService>()
         .AddScoped<ISignalTimePeriodEntityService, SignalTimePeriodEntityService>()
 
         .AddSignal2()
 
+#if WAITS_FOR_072_AREAS
         .AddSingleton<IExtraFieldsService, ExtraFieldsService>()
         .AddSingleton<EventExporterService>();
+#else
+        ;
+#endif
       // ServerManager is exposed as both IServerManager and IServerDataResolver through
       // forwarding, so there is one instance for both.
+#if WAITS_FOR_072_AREAS
       services.AddHostCleaning();
+#endif
       services
         .AddSingleton<IServerStatusService, ServerStatusService>()
         .AddSingleton<ServerManager>()
@@ -895,44 +1037,62 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddOpcUaInterfaceClient()
         .AddSingleton<DorsanexServerService>()
         .AddSingleton<IDorsanexServerEndpointProvider, DorsanexServerEndpointProvider>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<IDorsanexServerSettingsRestClient, DorsanexServerSettingsRestClient>()
+#endif
 
         // Enrollment and token delivery.
         .AddSingleton<DorsanexHostSigningKeyStore>()
         .AddSingleton<IDorsanexHostSigningKeyStore>(x => x.GetRequiredService<DorsanexHostSigningKeyStore>())
         .AddSingleton<IDorsanexServerAccessTokenService, DorsanexServerAccessTokenService>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<IDorsanexServerEnrollmentClient, DorsanexServerEnrollmentClient>()
+#endif
         .AddTransient<DorsanexServerRequestAuthorizationHandler>()
         .AddHttpClient("DorsanexServer")
         .AddHttpMessageHandler<DorsanexServerRequestAuthorizationHandler>();
 
       services
         .AddTransient<StructureUnitPathService>()
+#if WAITS_FOR_072_AREAS
         .AddSingleton<IControlProgramAndVersionTaskService,ControlProgramAndVersionTaskService>()
         .AddSingleton<ISubprogramAndVersionTaskService, SubprogramAndVersionTaskService>()
+#endif
 
+#if WAITS_FOR_072_AREAS
         .AddSingleton<IControlProgramUploadCacheService, ControlProgramUploadCacheService>()
         .AddTransient<IControlProgramUploadService, ControlProgramUploadService>()
+#endif
         .AddTransient<IControlProgramUploadSaveService, ControlProgramUploadSaveService>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<IControlProgramUploadDataService, ControlProgramUploadDataService>()
+#endif
         .AddSingleton<IControlProgramUploadCleanService, ControlProgramUploadCleanService>()
 
+#if WAITS_FOR_072_AREAS
         .AddTransient<IControlProgramService, ControlProgramAndVersionService>()
+#endif
         .AddTransient<IControlProgramVersionService, ControlProgramVersionService>()
         .AddTransient<IControlProgramGridService, ControlProgramGridService>()
         .AddScoped<ISubprogramService, SubprogramService>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<ISubprogramVersionService, SubprogramVersionService>()
+#endif
         .WithReadonlyMapping<ControlProgramProcessingTypeMapSetup, ControlProgramProcessingTypeModel,
           ReferenceBookOfControlProgramProcessingType>()
         .WithReadonlyMapping<ControlProgramTypeMapSetup, ControlProgramTypeModel, ReferenceBookOfControlProgramType>()
         .AddTransient<ParameterValidationService>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<ParameterSetValidationService>()
         .AddScoped<ControlProgramValidationService>()
         .AddScoped<WorkCenterValidationService>()
         .AddScoped<BulkParameterSetValidationService>()
         .AddTransient<IProductService, ProductAndVersionService>()
+#endif
         .AddTransient<IProductTaskService, ProductAndVersionTaskService>();
+#if WAITS_FOR_072_AREAS
       services.AddEquipmentStaffServices();
+#endif
       services
         .AddScoped<IControlProgramParametersSetService, ControlProgramParametersSetService>()
         .AddScoped<StartPageSettingsService>();
@@ -952,9 +1112,13 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddXmlExportDowntime()
         .AddXmlExportTicket()
         .AddDataServices();
+#if WAITS_FOR_072_AREAS
       services.AddScheduleServices();
+#endif
       services.AddDiagramServices();
+#if WAITS_FOR_072_AREAS
       services.AddUploadProgramServices();
+#endif
       // AddAutoMapper runs here, after all other Profile registrations made so far, but the mapper
       // is built lazily. Any Profile added to the container later still ends up in the mapper.
       services
@@ -972,55 +1136,80 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddLifeCycle()
         .AddReports()
         .AddEntityMapper<ReferenceBookReasonsOfDowntimeDataMapper, ReferenceBookReasonsOfDowntime, ReferenceBookReasonsOfDowntimeData>()
+#if WAITS_FOR_072_AREAS
         .AddSingleton<IEquipmentStateRecordService, EquipmentStateRecordService>()
+#endif
         .AddSingleton<EquipmentSummaryService>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<IServerStatusDataSource, ServerStatusDataSource>()
         .AddSingleton<DashboardSignalRService>()
         .AddSingleton<SignalFireSignalRNotifier>()
         .AddSingleton<SignalStateSignalRNotifier>()
+#endif
         .AddSingleton<ISettingsService, SettingsService>()
         .AddSingleton<IntegrationSettings>()
         .AddSingleton<IndicatorsSettings>()
         .AddTransient<SettingValidationRuleFactory>()
         .AddSingleton<IRootSettingConfig, DorsanexSettings>()
         .AddSingleton<DorsanexSettings>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<IHostSettingsService, HostSettingsService>()
         .AddSingleton<IEventLogService, EventLogService>()
+#endif
         .AddSingleton<EventLogSubscriptions>()
         .AddSingleton<IndicatorSubscriptionService>()
         .AddSingleton<ISubProgramRecordService, SubProgramRecordService>()
+#if WAITS_FOR_072_AREAS
         .AddSingleton<IDownloadProgramRecordService, DownloadProgramRecordService>()
+#endif
         .AddSingleton<IMachineModeRecordService, MachineModeRecordService>()
         .AddSingleton<IMachineStateRecordService, MachineStateRecordService>()
+#if WAITS_FOR_072_AREAS
         .AddSingleton<IProcessingProgramRecordService, ProcessingProgramRecordService>()
         .AddSingleton<IProductionConfirmDataService, ProductionConfirmDataService>();
       services.AddJobServices();
       services.AddTicketServices();
+#else
+        ;
+#endif
       services
         .AddSingleton<ITitleService, TitleService>()
+#if WAITS_FOR_072_AREAS
         .AddSingleton<IGridColumnService, GridColumnService>()
+#endif
         .AddSingleton<ITagService, DescriptionTagService>()
         .AddSingleton<IDescriptionTagCollection, DefaultDescriptionTagCollection>()
         .AddSingleton<IDescriptionTagCollection, EventInfoDescriptionTagCollection>()
         .AddSingleton<IDescriptionTagCollection, IndicatorDescriptionTagCollection>()
         .AddSingleton<IDescriptionTagCollection, TicketNotifierDescriptionTagCollection>()
         .AddScoped<ISignalHelperService, SignalHelperService>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<IPossibleTriggerService, PossibleTriggerService>()
+#endif
         .AddSingleton<IDiagramCacheService, DiagramCacheService>()
         .AddSingleton(x => (DiagramCacheService) x.GetRequiredService<IDiagramCacheService>())
+#if WAITS_FOR_072_AREAS
         .AddScoped<IndicatorStateInfoService>()
+#endif
         .AddTransient<PeriodService>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<EventLogDiagramManager>()
         .AddScoped<Analytics.AssessmentTimeAnalytics>()
         .AddSingleton<MachineStateDataService>()
         .AddSingleton<ExcelReportService>()
+#endif
         .AddSingleton<IExcelReportTemplateService, ExcelReportTemplateService>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<IPredefinedExcelTemplateService, PredefinedExcelTemplateService>()
+#endif
         .AddScoped<MaintenanceHelper>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<EquipmentStateHelper>()
         .AddScoped<EquipmentStatesWithDowntimeReasonsService>()
         .AddScoped<DepartmentStatesWithDowntimeReasonsService>()
+#endif
         .AddTransient<IToolManagementEventService, ToolManagementEventService>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<Analitycs.IJobAnalyseService, Analitycs.JobAnalyseService>()
         .AddSingleton<Analitycs.JobAnalyseMapper>()
         .AddScoped<OutputAnalyticsService>()
@@ -1028,64 +1217,91 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<OutputProductByIntervalsService>()
         .AddScoped<IOutputProductionService, OutputProductionService>()
         .AddScoped<WorkCenterStatesByShiftsService>()
+#endif
         .AddNotifications()
+#if WAITS_FOR_072_AREAS
         .AddScoped<ProductLineStatisticDataService>()
+#endif
         .AddScoped<PlanActualAnalyzeDataService>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<OperatorPersonalShiftReportService>()
         .AddScoped<AnalyticMetricsManager>()
         .AddScoped<JobReasonsDataService>()
         .AddScoped<ProcessingProgramAnalyticService>()
         .AddSingleton<EquipmentStatisticService>()
+#endif
         .AddSingleton<IDriversCache, DriversCache>()
         .AddSingleton<IChannelExceptionProcessor, DORSANEXChannelManagerExceptionProcessor>()
         .AddSingleton<IndicatorProviderFactory>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<ISecurityAuditService, SecurityAuditService>()
+#endif
         .AddEntityMapper<FileMapper<FileViewModel>, File, FileViewModel>()
         .AddEntityMapper<UserMapper<UserViewModel>, DorsanexUser, UserViewModel>()
         .AddEntityMapper<GroupMapper<GroupViewModel>, Group, GroupViewModel>()
+#if WAITS_FOR_072_AREAS
         .AddEntityMapper<GroupIdNameMapper, Group, Contracts.IdNameModel>()
+#endif
         .AddEntityMapper<PermissionMapper<PermissionViewModel>, PermissionBase, PermissionViewModel>()
+#if WAITS_FOR_072_AREAS
         .AddEntityMapper<UserIdNameMapper, User, Contracts.IdNameModel>()
+#endif
         .AddScoped<IPermissionRepository, PermissionRepository>()
         .AddScoped<IReadOnlyGridRepository<GroupViewModel>, GroupGridRepository>()
         .AddScoped<UserGridRepository>()
         .AddScoped<UserGridMapper>()
         .AddScoped<UserRepository>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<IPermissionEditService, PermissionEditService>()
+#endif
         .AddScoped<ISecurityDataHelper, SecurityDataHelper>()
         .AddTransient<ILdapService, LdapService>()
         .AddSingleton<IPermissionMapper, Security.PermissionMapper>()
+#if WAITS_FOR_072_AREAS
         .AddSingleton<IUserMapper, UserMapper>()
+#endif
         .AddSingleton<IUserFactory, UserFactory>()
         .AddSingleton<ITokenPermissionsService, TokenPermissionsService>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<ISecuritySignInService, SecuritySignInServiceWrapper>()
+#endif
         .AddScoped<SecuritySignInService>()
         .AddSingleton<IPermissionService, PermissionService>()
         .AddSingleton<ISecurityManagmentService, SecurityManagmentServiceWrapper>()
         .AddSingleton<SecurityManagmentService>()
         .AddTransient<ISecurityDataService, SecurityDataService>()
+#if WAITS_FOR_072_AREAS
         .AddSingleton<ISecurityService, SecurityServiceWrapper>()
+#endif
         .AddSingleton<ISecurityPermissionService, SecurityPermissionService>()
         .AddSingleton<SecurityService>()
         .AddSingleton<IUserStore, UserStore>()
         .AddSingleton<IDashboardMapper, DashboardMapper>()
         .AddSingleton<IDashboardDataService, DashboardDataService>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<Analitycs.EquipmentStatesWithDowntimeInfoGanttDataSource>()
         .AddScoped<Analitycs.ErrorMessagesGanttDataSource>()
         .AddScoped<Analitycs.ProcessingProgramGanttDataSource>()
+#endif
         .AddScoped<Analitycs.MachineModesGanttDataSource>()
         .AddScoped<Analitycs.SubProgramsGanttDataSource>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<Analitycs.IMaintenanceGanttDataSource, Analitycs.MaintenanceGanttDataSource>()
+#endif
         .AddScoped<Analitycs.ChannelStatesGanttDataSource>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<Analitycs.IIndicatorGanttDataSource, Analitycs.IndicatorGanttDataSource>()
+#endif
         .AddScoped<Analitycs.JobGantDataSource>()
         .AddScoped<Analitycs.JobGantDataSource>()
         .AddScoped<Analitycs.JobTimelineDataSource>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<TicketsGanttDataSource>()
         .AddScoped<ForemenGanttDataSource>()
         .AddScoped<PersonalShiftsGanttDataSource>()
         .AddScoped<OperatorsGanttDataSource>()
         .AddScoped<Analitycs.JobDetailGanttDataSource>()
+#endif
         .AddScoped<Analitycs.ProductReleaseGanttDataSource>()
         .AddScoped<ProgramUploadsGanttDataSource>()
         .AddScoped<SignalRecordsGanttDataSource>()
@@ -1093,7 +1309,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<TaskRunner>()
         .AddSingleton<TaskHelper>()
         .AddSingleton<IEventConverterManager, EventConverterManager>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<Analytics.Interfaces.IGanttService, Analytics.GanttService>()
+#endif
         .AddSingleton<SuitableProductProgramTechnologyCache>()
         .AddSingleton<ISuitableProductProgramTechnologyCache>(x =>
           x.GetRequiredService<SuitableProductProgramTechnologyCache>())
@@ -1101,18 +1319,26 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<PredefinedDataService>()
 
         .AddTransient<DocumentLinkLoader>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<MediaService>()
+#endif
         .AddTransient<ILinkMediaProvider, LinkMediaProvider>()
         .AddTransient<MediaConverter>()
 
+#if WAITS_FOR_072_AREAS
         .AddSingleton<IIndicatorContext, IndicatorContext>()
+#endif
         .AddTransient<FilterPeriodResolver>()
         .AddTransient<IDateFilterService, DateFilterService>()
         .AddSingleton<TechnologyStageModelProvider>()
         .AddTransient<JobMapper>();
+#if WAITS_FOR_072_AREAS
       services.AddForemanShiftServices();
+#endif
       services.AddTransient<JobTechnologyOperationRunMapper>();
+#if WAITS_FOR_072_AREAS
       services.AddPersonalShiftServices();
+#endif
       services
         .AddSingleton<ICustomActionService, CustomActionService>()
         .AddSingleton<MicroserviceAccessTokenStorage>()
@@ -1127,7 +1353,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       // The DataObjects.Net domain is set up with a new DomainConfiguration created by the
       // delegate, which ignores the provider it is given.
       services.AddDorsanexDataObjects(x => new DomainConfiguration());
+#if WAITS_FOR_072_AREAS
       services.AddMicroserviceSettingsInfrastructure();
+#endif
       services
         .AddHostedService<DelayedMicroserviceSynchronizationService>()
         .AddScoped<CookieSignInService>()
@@ -1138,23 +1366,37 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<ApprovalNotificationService>()
         .AddSingleton<ApprovalRepository>()
         .AddTransient<ApprovalService>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<ProcessingProgramUsefulTimePercentAnalyticService>()
+#endif
         .AddDefects()
         .AddTransient<ControlProgramDataService>()
         .AddSingleton<IRouteManager, RouteManager>()
         .AddSingleton<IApplicationVersionProvider, ApplicationVersionProvider>();
+#if WAITS_FOR_072_AREAS
       services.AddLicense<DorsanexHostLicenseValidator>();
+#endif
       services
         .AddSingleton<LicenseServiceNotifier>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<ILicenseService, LicenseService>()
         .AddTransient<ILocalizationSettingsService, LocalizationSettingsService>();
       services.AddScim();
+#else
+        ;
+#endif
       services.AddEnterpriseStructure();
+#if WAITS_FOR_072_AREAS
       services.AddHostDailyTasks();
+#endif
       services
         .AddMemoryCache()
         .AddSingleton<IDriverStateFieldsRegistry, DriverStateFieldsRegistry>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<EnterpriseStructureProvider>();
+#else
+        ;
+#endif
     }
 
     /// <summary>
@@ -1167,8 +1409,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IAuditServiceFactory, AuditServiceFactory>()
         .AddSingleton<IAuditService, AuditService>()
         .AddSingleton<AuditMetrics>()
+#if WAITS_FOR_072_AREAS
         .AddSingleton<IAuditStrategyFactory, AuditStrategyFactory>()
         .AddSingleton(typeof(IAuditAdapter<>), typeof(AuditAdapter<>))
+#endif
         .AddSingleton<IAuditDescriptor<UserActionModel>, UserActionsAuditDescriptor>()
         .AddSingleton<IAuditDescriptor<UserSessionRecordModel>, UserSessionAuditDescriptor>()
         .AddSingleton<IAuditDescriptor<SecurityAuditActionModel>, SecurityAuditActionDescriptor>()
@@ -1176,7 +1420,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IAuditPrepareActionService, AuditPrepareActionService>()
         .AddSingleton<IAuditActionContextGetter, AuditActionContextGetter>()
         .AddSingleton<IAuditModelAction, SignalRAuditAction>()
+#if WAITS_FOR_072_AREAS
         .AddSingleton<IAuditModelAction, PermissionEditHideArgumentsAuditAction>()
+#endif
         .AddSingleton<IAuditModelAction, LoginLogoutAuditAction>()
         .AddSingleton<IAuditModelAction, HideArgumentsAuditAction>();
     }
@@ -1204,7 +1450,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<RepositoryBase<ThresholdDescriptor, ThresholdDescriptorViewModel,
           ThresholdDescriptorBaseModel>>()
 
+#if WAITS_FOR_072_AREAS
         .AddReadEntity<MeasureUnit, MeasureUnitViewModel, MeasureUnitMapper<MeasureUnitViewModel>>()
+#endif
 
         .AddEntityWithGrid<
           Measure,
@@ -1213,6 +1461,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           MeasureFactory<MeasureInputModel>,
           MeasureMapper<MeasureViewModel>
         >()
+#if WAITS_FOR_072_AREAS
         .AddEntityWithExtraFields<
           ProductVersion,
           ProductVersionViewModel,
@@ -1227,6 +1476,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           ProductFactory<ProductInputModel>,
           ProductMapper<ProductViewModel>
         >()
+#endif
         .AddEntityWithExtraFields<
           ReferenceBookOfSubprograms,
           SubprogramViewModel,
@@ -1234,7 +1484,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           SubprogramFactory<SubprogramInputModel>,
           SubprogramMapper<SubprogramViewModel>
         >()
+#if WAITS_FOR_072_AREAS
         .AddEntityMapper<SubprogramIdNameModelMapper, ReferenceBookOfSubprograms, Contracts.IdNameModel>()
+#endif
         .AddEntityWithExtraFields<
           SubprogramVersion,
           SubprogramVersionViewModel,
@@ -1243,6 +1495,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           SubprogramVersionMapper<SubprogramVersionViewModel>
         >()
         .AddReadEntity<SubprogramVersion, SubprogramVersionViewModel, SubprogramVersionMapper<SubprogramVersionViewModel>>()
+#if WAITS_FOR_072_AREAS
         .AddEntityWithExtraFields<
           VersionOfControlProgram,
           ControlProgramVersionViewModel,
@@ -1251,6 +1504,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           ControlProgramVersionMapper<ControlProgramVersionViewModel>
         >()
         .AddReadEntity<VersionOfControlProgram, ControlProgramVersionViewModel, ControlProgramVersionMapper<ControlProgramVersionViewModel>>()
+#endif
         .AddEntityWithExtraFields<
           ReferenceBookOfControlPrograms,
           ControlProgramViewModel,
@@ -1265,6 +1519,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           ValueRangeFactory<ValueRangeInputModel>,
           ValueRangeMapper<ValueRangeViewModel>
         >()
+#if WAITS_FOR_072_AREAS
         .AddEntityWithExtraFields<
           ReferenceBookOfThreeDModel,
           ThreeDimensionalModelBaseViewModel,
@@ -1272,9 +1527,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           ThreeDimensionalModelFactory<ThreeDimensionalModelInputModel>,
           ThreeDimensionalBaseModelMapper<ThreeDimensionalModelBaseViewModel>
         >()
+#endif
         .AddReadEntity<ReferenceBookOfThreeDModel, ThreeDimensionalModelViewModel, ThreeDimensionalModelMapper>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<IStructureProfileRepository<StructureProfileViewModel, StructureProfileInputModel>,
           StructureProfileRepository<StructureProfileViewModel, StructureProfileInputModel>>()
+#endif
         .AddScoped<IGetStructureProfileForUserService, GetStructureProfileForUserService>()
         .AddEntityMapper<StructureProfileMapper<StructureProfileViewModel>, StructureSelectorTemplate,
           StructureProfileViewModel>()
@@ -1295,6 +1553,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           UnderproductionReasonFactory<UnderproductionReasonInputModel>,
           UnderproductionReasonMapper<UnderproductionReasonViewModel>
         >()
+#if WAITS_FOR_072_AREAS
         .AddEntityWithExtraFields<
           OperationRunSuspendReason,
           SuspendingSkippingOperationReasonViewModel,
@@ -1302,6 +1561,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           SuspendingSkippingOperationReasonFactory<SuspendingSkippingOperationReasonInputModel>,
           SuspendingSkippingOperationReasonMapper<SuspendingSkippingOperationReasonViewModel>
         >()
+#endif
         .AddEntityWithExtraFields<
           ReferenceBookReasonsOfOvertime,
           ExceedingTimeReasonViewModel,
@@ -1309,6 +1569,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           ExceedingTimeReasonFactory<ExceedingTimeReasonInputModel>,
           ExceedingTimeReasonMapper<ExceedingTimeReasonViewModel>
         >()
+#if WAITS_FOR_072_AREAS
         .AddEntityWithExtraFields<
           MessageTemplate,
           MessageTemplateViewModel,
@@ -1316,6 +1577,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           MessageTemplateFactory<MessageTemplateInputModel>,
           MessageTemplateMapper<MessageTemplateViewModel>
         >()
+#endif
         .AddEntityWithExtraFields<
           ReferenceBookOfBrigade,
           BrigadeViewModel,
@@ -1337,8 +1599,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           ControlProgramTypeFactory<ControlProgramTypeInputModel>,
           ControlProgramTypeMapper<ControlProgramTypeViewModel>
         >()
+#if WAITS_FOR_072_AREAS
         .AddEntityMapper<WorkCenterGroupIdNameMapper<Contracts.IdNameModel>, ReferenceBookOfGroupOfWorkingCenters,
           Contracts.IdNameModel>()
+#endif
         .AddEntityWithExtraFields<
           ReferenceBookOfGroupOfWorkingCenters,
           WorkCenterGroupViewModel,
@@ -1360,14 +1624,19 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           ProcessingTypeFactory<ProcessingTypeInputModel>,
           ProcessingTypeMapper<ProcessingTypeViewModel>
         >()
+#if WAITS_FOR_072_AREAS
         .AddScoped<IDowntimeReasonRepository<DowntimeReasonViewModel, DowntimeReasonInputModel>,
           DowntimeReasonRepository<DowntimeReasonViewModel, DowntimeReasonInputModel>>()
+#endif
+#if WAITS_FOR_072_AREAS
         .AddReadEntity<ReferenceBookReasonsOfDowntime, DowntimeReasonViewModel,
           DowntimeReasonMapper<DowntimeReasonViewModel>>()
+#endif
         .AddEntityFactory<DowntimeReasonFactory<DowntimeReasonInputModel>, ReferenceBookReasonsOfDowntime,
           DowntimeReasonInputModel>()
         .AddEntityMapper<DowntimeReasonMapper<DowntimeReasonViewModel>, ReferenceBookReasonsOfDowntime,
           DowntimeReasonViewModel>()
+#if WAITS_FOR_072_AREAS
         .AddEntityWithExtraFields<
           ReferenceBookOfDowntimeReasonType,
           DowntimeReasonTypeViewModel,
@@ -1375,30 +1644,40 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           DowntimeReasonTypeFactory<DowntimeReasonTypeInputModel>,
           DowntimeReasonTypeMapper<DowntimeReasonTypeViewModel>
         >()
+#endif
+#if WAITS_FOR_072_AREAS
         .AddReadEntity<ReferenceBookOfProducts, ProductBaseViewModel, ProductMapperBase>()
+#endif
         .AddEntityMapper<ProductTypeBaseMapper, ReferenceBookOfProductType, ProductTypeBaseViewModel>()
+#if WAITS_FOR_072_AREAS
         .AddEntityMapper<SubprogramToParametersSetLinkMapper<Contracts.IdNameModel>, SubprogramToParametersSetLink, Contracts.IdNameModel>()
         .AddEntityMapper<VersionOfControlProgramToParametersSetLinkMapper<Contracts.IdNameModel>, VersionOfControlProgramToParametersSetLink, Contracts.IdNameModel>()
+#endif
         .AddEntityMapper<SubprogramToControlProgramVersionLinkMapper, SubprogramToControlProgramVersionLink, ControlProgramVersionLinkToSubprogramViewModel>()
         .AddEntityMapper<ProcessingTypeBaseMapper<ProcessingTypeBaseViewModel>, ReferenceBookOfControlProgramProcessingType,
           ProcessingTypeBaseViewModel>()
         .AddEntityMapper<ControlProgramTypeBaseMapper<ControlProgramTypeBaseViewModel>, ReferenceBookOfControlProgramType, ControlProgramTypeBaseViewModel>()
         .AddEntityMapper<ThreeDimensionalModelFileMapper, ThreeDModelFile, ThreeDimensionalModelFile>()
         .AddEntityMapper<DorsanexUserMapper<DorsanexUserModel>, DorsanexUser, DorsanexUserModel>()
+#if WAITS_FOR_072_AREAS
         .AddEntityMapper<StorageZoneMapper<Contracts.IdNameModel>, StorageZone, Contracts.IdNameModel>()
         .AddEntityMapper<DepartmentMapper<Contracts.IdNameModel>, DORSANEXDepartment, Contracts.IdNameModel>()
         .AddEntityMapper<WorkCenterWithPathMapper, Equipment, Contracts.EquipmentWithPath>()
         .AddEntityMapper<WorkCenterMapper<Contracts.IdNameModel>, Equipment, Contracts.IdNameModel>()
         .AddEntityMapper<ServerMapper<Contracts.IdNameModel>, Server, Contracts.IdNameModel>()
+#endif
         .AddTransient<ISortOrderGetter, SortOrderGetter>()
         .AddTransient<IRepositoryExceptionBuilder, RepositoryExceptionBuilder>();
       // Downtime services are added last, after the downtime reason repository and mappers they
       // may depend on. Container resolution itself does not depend on order.
+#if WAITS_FOR_072_AREAS
       services.AddDowntimeServices();
+#endif
     }
 
     private static void RegisterReferenceBookFactories(this IServiceCollection services)
     {
+#if WAITS_FOR_072_AREAS
       services.AddTransient<ReferenceBookFactory>();
       services.RegisterReferenceBookFactory<OperationRunSuspendReason, OperationRunSuspendReasonCreator>();
       services.RegisterReferenceBookFactory<ReferenceBookOfBrigade, ReferenceBookOfBrigadeCreator>();
@@ -1417,6 +1696,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       services.RegisterReferenceBookFactory<ValueRange, ValueRangeCreator>();
       services.RegisterReferenceBookFactory<UnderproductionReason, UnderproductionReasonCreator>();
       services.RegisterReferenceBookFactory<MessageTemplate, MessageTemplateCreator>();
+#endif
     }
 
     /// <summary>
@@ -1447,12 +1727,16 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<RepositoryBase<ControlProgramParametersSet, ParameterSetBaseModel, ParameterSetBaseModel>>()
         .AddEntityFactory<ParameterSetFactory, ControlProgramParametersSet, ParameterSetBaseModel>()
         .AddEntityMapper<ParameterSetViewMapper, ControlProgramParametersSet, ParameterSetBaseModel>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<IParameterService, ParameterService>()
         .AddScoped<RepositoryBase<ControlProgramParameter, ParameterViewModel, ParameterInputModel>>()
+#endif
         .AddEntityFactory<ParameterFactory, ControlProgramParameter, ParameterInputModel>()
+#if WAITS_FOR_072_AREAS
         .AddEntityMapper<ParameterViewMapper, ControlProgramParameter, ParameterViewModel>()
         .AddEntityMapper<ParameterIdNameMapper, ControlProgramParameter, Contracts.IdNameModel>()
         .AddTransient<IParameterRedefinitionService, ParameterRedefinitionService>()
+#endif
         .AddEntityMapper<ParameterRedefinitionViewMapper, ControlProgramParameterRedefinition,
           ParameterRedefinitionBaseModel>();
     }
@@ -1467,22 +1751,32 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddWatcher<IndicatorToWorkCenterCacheWatcher>()
         .AddSingleton<IndicatorToWorkCenterCache>();
       services
+#if WAITS_FOR_072_AREAS
         .AddWatcher<IndicatorToParameterCacheWatcher>()
         .AddSingleton<IndicatorToParameterFactory>()
+#endif
         .AddSingleton<IndicatorToParameterCache>();
       services
         .AddWatcher<ThresholdDescriptorCacheWatcher>()
         .AddSingleton<ThresholdDescriptorCache>();
       services
+#if WAITS_FOR_072_AREAS
         .AddWatcher<WorkCenterSettingsWatcher>()
         .AddSingleton<WorkCenterStateRegister>()
+#endif
         .AddSingleton<ThresholdIndicatorService>()
+#if WAITS_FOR_072_AREAS
         .AddSingleton<IndicatorValidationService>()
         .AddSingleton<IndicatorValidationJournalService>()
         .AddSingleton<ValidationEventsHeapService>();
+#else
+        ;
+#endif
       services
+#if WAITS_FOR_072_AREAS
         .AddWatcher<IndicatorValidationSubscriptionServiceWatcher>()
         .AddSingleton<IndicatorValidationSubscriptionService>()
+#endif
         .AddSingleton<IndicatorValidationStateNotifier>()
         .AddSingleton<IndicatorValidationStatusNotifier>();
     }

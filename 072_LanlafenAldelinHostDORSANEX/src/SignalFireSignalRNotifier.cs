@@ -37,7 +37,7 @@ public class SignalFireSignalRNotifier
 			// A connection subscribed twice to the same signal is notified once per subscription.
 			foreach (var subscription in signalFireSubscriptions.Where(subscription => subscription.SignalId == signal.Id))
 			{
-				hubContext.InvokeFilterd("onSignalFire", subscription.ConnectionId);
+				DorsanexHub.InvokeFilterd(hubContext, "onSignalFire", subscription.ConnectionId);
 			}
 		}
 	}

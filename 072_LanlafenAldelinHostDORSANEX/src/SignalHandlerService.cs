@@ -70,18 +70,18 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 string.Empty))
             {
                 totalTasksCounter = registrationScope.RegisterCounter(
-                    "Total count handler invocations", string.Empty, DorsanexPerformanceCounterType.IncrementalCounter);
+                    "Total count handler invocations", string.Empty, DorsanexPerformanceCounterType.NumberOfItems64);
                 completeTasksCounter = registrationScope.RegisterCounter(
-                    "Success complete count handler invocations", string.Empty, DorsanexPerformanceCounterType.IncrementalCounter);
+                    "Success complete count handler invocations", string.Empty, DorsanexPerformanceCounterType.NumberOfItems64);
                 errorTasksCounter = registrationScope.RegisterCounter(
-                    "Failure complete count handler invocations", string.Empty, DorsanexPerformanceCounterType.IncrementalCounter);
+                    "Failure complete count handler invocations", string.Empty, DorsanexPerformanceCounterType.NumberOfItems64);
                 // Registered here, but OnTaskStatusChanged never writes this counter.
                 taskCreatingElapsedTimeCounter = registrationScope.RegisterCounter(
-                    "Handler's task creating elapsed time (in milliseconds)", string.Empty, DorsanexPerformanceCounterType.IncrementalCounter);
+                    "Handler's task creating elapsed time (in milliseconds)", string.Empty, DorsanexPerformanceCounterType.NumberOfItems64);
                 taskInQueueElapsedTimeCounter = registrationScope.RegisterCounter(
-                    "Handler's task waiting in queue elapsed time (in milliseconds)", string.Empty, DorsanexPerformanceCounterType.IncrementalCounter);
+                    "Handler's task waiting in queue elapsed time (in milliseconds)", string.Empty, DorsanexPerformanceCounterType.NumberOfItems64);
                 taskRunningElapsedTimeCounter = registrationScope.RegisterCounter(
-                    "Handler's task running elapsed time (in milliseconds)", string.Empty, DorsanexPerformanceCounterType.IncrementalCounter);
+                    "Handler's task running elapsed time (in milliseconds)", string.Empty, DorsanexPerformanceCounterType.NumberOfItems64);
             }
         }
 
@@ -192,7 +192,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
                 switch (task.Status)
                 {
-                    case Base.TaskRunner.TaskStatus.WaitingForRun:
+                    case Base.TaskRunner.TaskStatus.InQueue:
                         // nedded time for waiting in the processing queue
                         taskInQueueElapsedTimeCounter[GetCounterInstanceName(id)].RawValue = task.InQueueTime;
                         break;
@@ -201,12 +201,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                     case Base.TaskRunner.TaskStatus.Running:
                         // just change task status
                         break;
-                    case Base.TaskRunner.TaskStatus.CompletedSuccessfully:
+                    case Base.TaskRunner.TaskStatus.Completed:
                         // nedded time for executing
                         taskRunningElapsedTimeCounter[GetCounterInstanceName(id)].RawValue = task.RunningTime;
                         completeTasksCounter[GetCounterInstanceName(id)].Increment();
                         break;
-                    case Base.TaskRunner.TaskStatus.CompletedWithErrors:
+                    case Base.TaskRunner.TaskStatus.Error:
                         // nedded time for executing
                         taskRunningElapsedTimeCounter[GetCounterInstanceName(id)].RawValue = task.RunningTime;
                         errorTasksCounter[GetCounterInstanceName(id)].Increment();

@@ -336,7 +336,7 @@ public partial class SignalService(ILogger<SignalService> logger,
             // Wakes the worker thread to send collected fire contexts; this happens even when the
             // signal was not found.
             this.subscribeEvent.Set();
-        }, TransactionMode.ReadOnly);
+        }, TransactionMode.Normal);
     }
 
     private void HandleEquipmentEvent(EquipmentActionDto action)

@@ -139,7 +139,7 @@ public class SuitableProductProgramTechnologyCache : ISuitableProductProgramTech
                 // Fallback when no planned production matches: take the active control program
                 // versions bound to this machine. Such candidates carry no product, technology or
                 // operation, so Main gives only the program.
-                productWithControlPrograms = Query.All<ReferenceBookOfControlPrograms>().FilterByEquipmentIds(equipmentId)
+                productWithControlPrograms = Query.All<ReferenceBookOfControlPrograms>().FilterByEquipmentIds(new[] { equipmentId })
                     .Where(cp => cp.Channel == null || cp.Channel == channel)
                     .SelectMany(cp => cp.Versions)
                     .Where(v => v.VersionStatus == Status.Active)

@@ -113,7 +113,7 @@ public class ThresholdIndicatorService
         // created with the same executor that queried for it.
         systemSessionExecutor.Execute(() =>
         {
-            thresholdIndicatorId = Query.All<Base.ThresholdIndicator>()
+            thresholdIndicatorId = Query.All<ThresholdIndicator>()
                 .Where(indicator => indicator.Parent.Id == indicatorId &&
                                     indicator.ThresholdDescriptor.Id == thresholdDescriptorId)
                 .Select(indicator => (long?)indicator.Id)

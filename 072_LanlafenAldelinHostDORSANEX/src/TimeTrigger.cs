@@ -46,7 +46,7 @@ public class TimeTrigger : IDisposable
   private void SetNextTimer(DateTimeOffset fromTime)
   {
     // A non-repeating trigger stops after its single fire.
-    if (RepeatType == PeriodRepeatType.None) return;
+    if (RepeatType == PeriodRepeatType.No) return;
     var nextFireTime = CalculateNextFireTime(fromTime);    
     SetTimer(nextFireTime, fromTime);
   }
@@ -161,7 +161,7 @@ public class TimeTrigger : IDisposable
     }
 
     // A one-off trigger whose start is already past never fires.
-    if (repeatType == PeriodRepeatType.None)
+    if (repeatType == PeriodRepeatType.No)
       return;
 
     var nextFireTime = CalculateClosestNextFireTime(now);

@@ -52,7 +52,7 @@ public sealed class WorkCenterCustomDataUpdateSubscription : SignalRSubscription
         // Only value changes of inner nodes under the customData subtree trigger a push.
         SubscriptionFilter[] filters =
         [
-            new(rtContextId + "/customData", ChangeKind.InnerNodeValueChange)
+            new(rtContextId + "/customData", ChangeKind.Subtree)
         ];
 
         this.subscription = this.notifier.Subscribe(filters, Notify);

@@ -147,7 +147,7 @@ public class JobEquipmentMonitoringService
           : controlProgramDataService.GetProgramName(processingProgramRecord.MainProgram);
       }
 
-      model.ProgramTextCheckResult = programRecord.Item3?.ProgramTextCheckResult ?? ProgramTextCheckResult.Unknown;
+      model.ProgramTextCheckResult = programRecord.Item3?.ProgramTextCheckResult ?? ProgramTextCheckResult.Undefined;
     }
 
     return jobEquipmentMonitoringModels;

@@ -87,7 +87,7 @@ public abstract class ProgressItem {
     var newState = IsCancellationRequested
                      ? ProgressState.Cancelled
                      : HasError
-                       ? ProgressState.Errors
+                       ? ProgressState.Error
                        : ProgressState.Completed;
     InnerChangeState(newState);
   }
