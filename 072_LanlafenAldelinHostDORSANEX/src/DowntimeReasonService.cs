@@ -222,7 +222,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		}
 		
 		/// <summary>
-		/// NotProductive and StopingDevice are always classified. Adjustment, EmergencyStop and
+		/// SwitchedOn (not productive) and StopingDevice are always classified. Adjustment, EmergencyStop and
 		/// Undefined are added only when the work center's settings enable them. This set differs
 		/// from PossibleDowntimeStates, which includes no StopingDevice and always includes the
 		/// optional states.
@@ -231,7 +231,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		{   
 			var downtimeClassifiedState = autoclassificationDowntimeSettingsService.Get(workCenterId);
 
-			var classifiedStates = new List<MachineStateType> {MachineStateType.SwitchedOn, MachineStateType.SwitchedOff};
+			var classifiedStates = new List<MachineStateType> {MachineStateType.SwitchedOn, MachineStateType.StopingDevice};
 			if (downtimeClassifiedState.UseDowntimeClassificationForAdjustment)
 				classifiedStates.Add(MachineStateType.Adjustment);
 

@@ -5,7 +5,8 @@ using System.Threading;
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {
     /// <summary>
-    /// Values of one indicator kept in the database indicator store.
+    /// Indicator provider over a database store; the store is shared by all indicators, so
+    /// disposing the provider leaves it open.
     /// </summary>
     public class IndicatorDbProvider : IIndicatorProvider
     {
@@ -14,8 +15,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
         public IndicatorDbProvider(IndicatorSimpleModel indicator, IDbIndicatorStore store)
         {
-            this.indicator = indicator ?? throw new ArgumentNullException(nameof(indicator));
-            this.store = store ?? throw new ArgumentNullException(nameof(store));
+            this.indicator = indicator;
+            this.store = store;
         }
 
         public void AddValue(IndicatorValue value)
@@ -25,13 +26,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
         public List<IndicatorValue> GetValues(DateTimeOffset startDate, DateTimeOffset endDate, CancellationToken cancellationToken = default)
         {
-            return store.GetValuesAsync(indicator.Id, startDate, endDate, cancellationToken: cancellationToken).GetAwaiter().GetResult();
+            return store.GetValuesAsync(indicator.Id, startDate, endDate, cancellationToken: cancellationToken).GetAwaiter().GetResult()
+                ?? new List<IndicatorValue>();
         }
 
         public IndicatorValue GetLastValue(CancellationToken cancellationToken = default)
-        {
-            return GetLastValue(DateTimeOffset.MaxValue, cancellationToken);
-        }
+            => GetLastValue(DateTimeOffset.Now.AddHours(1), cancellationToken);
 
         public IndicatorValue GetLastValue(DateTimeOffset timePoint, CancellationToken cancellationToken = default)
         {
@@ -45,12 +45,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
         public void Dispose()
         {
-            Dispose(false);
         }
 
-        /// <summary>
-        /// The store is shared by every indicator and owned by the factory, so nothing is released here.
-        /// </summary>
         public void Dispose(bool weak)
         {
         }
