@@ -14,6 +14,10 @@ using Microsoft.AspNetCore.SignalR;
 using Microsoft.Identity.Web.UI;
 using Microsoft.SCIM;
 using Newtonsoft.Json;
+using Lanlafen.DORSANEX.Host.Analytics;
+using Lanlafen.DORSANEX.Host.Analytics.Controllers;
+using Lanlafen.DORSANEX.Host.Journals;
+using Lanlafen.DORSANEX.Host.Maintenance;
 using Lanlafen.Orm.Configuration;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Aldelin.Host.DORSANEX;
@@ -53,6 +57,8 @@ public static class WebServiceCollectionExtensions
         services.AddCommonServices();
         services.AddSecurityServices();
         services.AddDorsanexHostServices();
+        services.AddMaintenance();
+        services.AddJournals();
 
         services.AddSingleton<DomainBuilder>();
         services.AddSingleton<SystemInitializer, SystemInitializer>();
@@ -99,6 +105,7 @@ public static class WebServiceCollectionExtensions
             .AddApplicationPart(typeof(Lanlafen.Aldelin.Host.DORSANEX.DorsanexHostInitializer).Assembly) // Controllers
             .AddApplicationPart(typeof(Lanlafen.Aldelin.Host.Security.SecurityInitializer).Assembly)
             .AddApplicationPart(typeof(ControllerTemplate).Assembly)
+            .AddApplicationPart(typeof(AnalyticsController).Assembly) // Analytics
             ;
         
         services.AddTransient<IApplicationDescriptorService, HostApplicationDescriptorService>();
@@ -129,5 +136,6 @@ public static class WebServiceCollectionExtensions
         services.AddTransient<OrmSessionMiddleware>();
         services.AddTransient<ImpersonateMiddleware>();
         services.AddTransient<DorsanexServerProxyAuthorizationMiddleware>();
+        services.AddAnalyticsServices();
     }
 }
