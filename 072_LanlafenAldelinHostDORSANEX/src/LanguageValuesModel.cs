@@ -14,6 +14,13 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     private readonly Dictionary<string, string> values = new();
 
     /// <summary>
+    /// No text yet; the cultures' texts are set one by one through CurrentValue.
+    /// </summary>
+    public LanguageValuesModel()
+    {
+    }
+
+    /// <summary>
     /// The same text for every supported culture (a name that comes in one language only).
     /// </summary>
     public LanguageValuesModel(string value)

@@ -32,7 +32,7 @@ public sealed partial class OperatorServer : IDisposable
   private readonly IEquipmentStaffService equipmentStaffService;
   private readonly IPersonalShiftService personalShiftService;
   private readonly IEventSource eventSource;
-  private readonly MasterRegistrationService masterRegistrationService;
+  private readonly ForemanShiftNotificationService masterRegistrationService;
   private readonly ISecurityPermissionService securityPermissionService;
   private readonly IUserStore userStore;
   private readonly ITicketService ticketService;
@@ -54,7 +54,7 @@ public sealed partial class OperatorServer : IDisposable
     IEquipmentStaffService equipmentStaffService,
     IPersonalShiftService personalShiftService,
     IEventSource eventSource,
-    MasterRegistrationService masterRegistrationService,
+    ForemanShiftNotificationService masterRegistrationService,
     ISecurityPermissionService securityPermissionService,
     IUserStore userStore)
   {

@@ -28,7 +28,7 @@ public class OperatorServerContainer
   private readonly IEquipmentStaffService equipmentStaffService;
   private readonly IPersonalShiftService personalShiftService;
   private readonly IEventSource eventSource;
-  private readonly MasterRegistrationService masterRegistrationService;
+  private readonly ForemanShiftNotificationService masterRegistrationService;
   private readonly ISecurityPermissionService securityPermissionService;
   private readonly IUserStore userStore;
 
@@ -61,7 +61,7 @@ public class OperatorServerContainer
     IEquipmentStaffService equipmentStaffService,
     IPersonalShiftService personalShiftService,
     IEventSource eventSource,
-    MasterRegistrationService masterRegistrationService,
+    ForemanShiftNotificationService masterRegistrationService,
     ISecurityPermissionService securityPermissionService,
     IUserStore userStore)
   {
