@@ -1,4 +1,5 @@
 using DORSANEX.Core.DO.Context;
+using DORSANEX.Core.DO.Repository;
 using DORSANEX.Core.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;

@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using DORSANEX.Core.Contracts;
+using DORSANEX.Core.DO.Repository;
 using DORSANEX.Core.DependencyInjection;
 using DORSANEX.Core.Localization;
 using DORSANEX.Core.Settings;

@@ -3,7 +3,6 @@ using DORSANEX.Core.Localization;
 using System.Linq.Expressions;
 using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.Orm;
-using Interval = Lanlafen.Aldelin.Host.DORSANEX.Interval<double>;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
@@ -48,6 +47,6 @@ class DowntimeReasonTypeTag : DowntimeValueBase, IKpiTagSource
     /// <summary>
     /// The interval value is the reason type id, matching the tag ids resolved by GetTagNames.
     /// </summary>
-    protected override Expression<Func<DowntimeReason, Interval>> DowntimeReasonToIntervalMapper
-        => d => new Interval(d.StartDate, d.EndDate, d.Reason.ReasonType.Id);
+    protected override Expression<Func<DowntimeReason, Interval<double>>> DowntimeReasonToIntervalMapper
+        => d => new Interval<double>(d.StartDate, d.EndDate, d.Reason.ReasonType.Id);
 }

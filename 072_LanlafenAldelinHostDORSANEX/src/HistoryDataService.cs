@@ -5,7 +5,6 @@ using Lanlafen.Orm;
 using Lanlafen.Orm.Model;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Aldelin.Host.Security;
-using FieldAttributes = Lanlafen.Orm.Model.FieldAttributes;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

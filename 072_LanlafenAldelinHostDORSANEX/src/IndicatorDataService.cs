@@ -67,7 +67,7 @@ public class IndicatorDataService(
     ISettingEventStorageBase eventStorage,
     Device device,
     LanguageValuesModel names,
-    IndicatorXmlDescriptor.XmlIndicator xmlIndicator, ValueRange valueRange)
+    XmlIndicator xmlIndicator, ValueRange valueRange)
   {
     var instance = new Indicator(
       eventStorage,
@@ -113,6 +113,12 @@ public class IndicatorDataService(
   {
     var indicator = GetEntity(id);
     return new IndicatorSimpleModel(indicator);
+  }
+
+  public IndicatorSimpleModel[] Get(long[] ids)
+  {
+    return Query.All<Indicator>().Where(indicator => ids.Contains(indicator.Id))
+      .Select(indicator => new IndicatorSimpleModel(indicator)).ToArray();
   }
 
   public IndicatorSimpleModel[] GetFor(long workCenterId)
@@ -185,7 +191,7 @@ public class IndicatorDataService(
   }
 
   public IndicatorThinModel UpdateIndicator(long indicatorId, LanguageValuesModel names,
-                                            IndicatorXmlDescriptor.XmlIndicator xmlIndicator)
+                                            XmlIndicator xmlIndicator)
   {
     var indicator = GetEntity(indicatorId);
 
@@ -297,6 +303,14 @@ public class IndicatorDataService(
   {
     var indicators = Query.All<Indicator>()
       .Where(indicator => indicator.Owner.Id == workCenterId).ToArray();
+
+    RemoveInternal(indicators);
+  }
+
+  public void RemoveForDevices(long[] devicesIds)
+  {
+    var indicators = Query.All<Indicator>()
+      .Where(indicator => indicator.Device != null && devicesIds.Contains(indicator.Device.Id)).ToArray();
 
     RemoveInternal(indicators);
   }

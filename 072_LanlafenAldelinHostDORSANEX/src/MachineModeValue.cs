@@ -5,7 +5,6 @@ using DORSANEX.Core.Microservice;
 using DORSANEX.Core.Repository;
 using Newtonsoft.Json.Linq;
 using Lanlafen.DORSANEX.Contracts;
-using Interval = Lanlafen.Aldelin.Host.DORSANEX.Interval<double>;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
@@ -76,7 +75,7 @@ public class MachineModeValue : KpiBasicValueSource, IKpiConfigurableBasicValueS
         ;
     }
 
-    public Interval[] GetValue(SourceProviderSettings settings, long equipment, DateTimeOffset start, DateTimeOffset end) {
+    public Interval<double>[] GetValue(SourceProviderSettings settings, long equipment, DateTimeOffset start, DateTimeOffset end) {
         // Without usable settings this falls back to automatic mode on the main channel, the same
         // as the unconfigured GetValue.
         if(settings == null || settings.IsInvalid) {
@@ -107,10 +106,10 @@ public class MachineModeValue : KpiBasicValueSource, IKpiConfigurableBasicValueS
         return null;
     }
 
-    public override Interval[] GetValue(long equipment, DateTimeOffset start, DateTimeOffset end)
+    public override Interval<double>[] GetValue(long equipment, DateTimeOffset start, DateTimeOffset end)
         => GetValueImpl(start, end, equipment, MachineMode.automatic);
 
-    private Interval[] GetValueImpl(DateTimeOffset start, DateTimeOffset end, long equipmentId, MachineMode machineMode, int? channel = null)
+    private Interval<double>[] GetValueImpl(DateTimeOffset start, DateTimeOffset end, long equipmentId, MachineMode machineMode, int? channel = null)
     {
         // Unknown or unavailable equipment gives an empty result, not an interval filled with
         // zeros.
@@ -125,7 +124,7 @@ public class MachineModeValue : KpiBasicValueSource, IKpiConfigurableBasicValueS
             .Where(x => x.DriverId == equipment.DriverIdentifier && x.Channel == channelNumber)
             .Where(x => x.Start < end && (x.EndDate == null || x.EndDate > start))
             .OrderBy(x=> x.Start)
-            .Select(x => new Interval() {
+            .Select(x => new Interval<double>() {
                 Start = x.Start,
                 End = x.EndDate, 
                 Value = (int) x.Mode == (int) machineMode ? 1.0 : 0.0

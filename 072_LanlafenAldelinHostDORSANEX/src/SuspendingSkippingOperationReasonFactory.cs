@@ -1,4 +1,5 @@
 using System.Text.RegularExpressions;
+using DORSANEX.Core.Contracts;
 using DORSANEX.Core.DO.Context;
 using DORSANEX.Core.DO.Repository;
 

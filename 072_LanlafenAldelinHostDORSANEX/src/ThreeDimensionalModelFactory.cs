@@ -1,3 +1,4 @@
+using DORSANEX.Core.Contracts;
 using DORSANEX.Core.DO.Context;
 using DORSANEX.Core.DO.Repository;
 using Newtonsoft.Json;

@@ -3,6 +3,7 @@ using DORSANEX.Core.DependencyInjection;
 using DORSANEX.Core.DO.Context;
 using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.DORSANEX.Host.Contracts;
+using Lanlafen.Aldelin.Host.DORSANEX;
 
 namespace Lanlafen.DORSANEX.Host.IndicatorValidation
 {
