@@ -1,0 +1,206 @@
+// Stands in for the data-collection server's drivers (022's IDriverService and
+// IDriverStateConfigurationService, as 047's DriverServiceGrpc and DriverStateConfigurationServiceGrpc
+// call them, and the host's REST calls on api/Drivers): the configurations the host installs, their
+// snapshots and driver states, kept in memory. No machine stands behind a driver.
+using System.Reflection;
+using Lanlafen.DORSANEX.Contracts;
+
+namespace DataCollectionServer;
+
+public class Drivers
+{
+    private readonly object sync = new();
+    private readonly Dictionary<Guid, DriverConfigurationInfo> configurations = new();
+    private readonly Dictionary<Guid, List<DriverStateConfigurationInfo>> states = new();
+
+    public DriverDescription[] GetDrivers()
+    {
+        lock (sync)
+            return configurations.Values.Select(Describe).ToArray();
+    }
+
+    public DriverDescription GetDriverDescription(Guid driverIdentifier) => Describe(GetDriverConfiguration(driverIdentifier));
+
+    public DriverConfigurationInfo GetDriverConfiguration(Guid driverIdentifier)
+    {
+        lock (sync)
+            return configurations.TryGetValue(driverIdentifier, out var configuration)
+                ? configuration
+                : throw new KeyNotFoundException($"Driver {driverIdentifier} is not installed on this server.");
+    }
+
+    public DriverConfigurationInfo[] GetDriverConfigurations()
+    {
+        lock (sync)
+            return configurations.Values.ToArray();
+    }
+
+    /// <summary>
+    /// What the server knows of the driver without a machine: its name and type, and its configured
+    /// states as the devices under the root.
+    /// </summary>
+    public DriverInfo GetDriverInfo(Guid driverIdentifier)
+    {
+        var configuration = GetDriverConfiguration(driverIdentifier);
+        return new DriverInfo
+        {
+            Identifier = configuration.Identifier, Name = configuration.Name, Type = configuration.Type,
+            Root = new DriverDevice
+            {
+                Name = configuration.Name,
+                Children = GetDriverStates(driverIdentifier)
+                    .Select(s => new DriverDevice { Identifier = s.DeviceNumber, Name = s.Name, Class = s.DeviceClass }).ToArray(),
+            },
+        };
+    }
+
+    public SnapshotConfigurationBaseInfo[] GetDriverSnapshotConfigurations(Guid driverIdentifier) =>
+        GetDriverConfiguration(driverIdentifier).Snapshots ?? [];
+
+    public SnapshotConfigurationBaseInfo GetDriverSnapshotConfiguration(Guid driverIdentifier, Guid snapshotIdentifier) =>
+        GetDriverSnapshotConfigurations(driverIdentifier).FirstOrDefault(s => s.Identifier == snapshotIdentifier)
+        ?? throw new KeyNotFoundException($"Driver {driverIdentifier} has no snapshot {snapshotIdentifier}.");
+
+    public Task DriverChangeEnableStateAsync(Guid driverIdentifier, bool enabled, CancellationToken cancellationToken)
+    {
+        lock (sync)
+            GetDriverConfiguration(driverIdentifier).Enabled = enabled;
+        return Task.CompletedTask;
+    }
+
+    /// <summary>
+    /// A configuration without an identifier gets one; one with the identifier of an installed driver
+    /// replaces it.
+    /// </summary>
+    public Task<Guid> InstallDriverAsync(DriverConfigurationInfo driverConfigurationInfo, CancellationToken cancellationToken)
+    {
+        ArgumentNullException.ThrowIfNull(driverConfigurationInfo);
+        if (driverConfigurationInfo.Identifier == Guid.Empty)
+            driverConfigurationInfo.Identifier = Guid.NewGuid();
+        lock (sync)
+        {
+            configurations[driverConfigurationInfo.Identifier] = driverConfigurationInfo;
+            states.TryAdd(driverConfigurationInfo.Identifier, []);
+        }
+        return Task.FromResult(driverConfigurationInfo.Identifier);
+    }
+
+    public Task ReconfigureDriverAsync(DriverConfigurationInfo driverConfigurationInfo, CancellationToken cancellationToken)
+    {
+        ArgumentNullException.ThrowIfNull(driverConfigurationInfo);
+        lock (sync)
+        {
+            GetDriverConfiguration(driverConfigurationInfo.Identifier);
+            configurations[driverConfigurationInfo.Identifier] = driverConfigurationInfo;
+        }
+        return Task.CompletedTask;
+    }
+
+    public void UninstallDriver(Guid driverIdentifier, bool deleteLogFiles)
+    {
+        lock (sync)
+        {
+            if (!configurations.Remove(driverIdentifier))
+                throw new KeyNotFoundException($"Driver {driverIdentifier} is not installed on this server.");
+            states.Remove(driverIdentifier);
+        }
+    }
+
+    public void AddDriverSnapshot(Guid driverIdentifier, SnapshotConfigurationBaseInfo snapshotConfigurationInfo)
+    {
+        ArgumentNullException.ThrowIfNull(snapshotConfigurationInfo);
+        if (snapshotConfigurationInfo.Identifier == Guid.Empty)
+            snapshotConfigurationInfo.Identifier = Guid.NewGuid();
+        lock (sync)
+        {
+            var configuration = GetDriverConfiguration(driverIdentifier);
+            if (configuration.Snapshots?.Any(s => s.Identifier == snapshotConfigurationInfo.Identifier) == true)
+                throw new InvalidOperationException($"Driver {driverIdentifier} already has snapshot {snapshotConfigurationInfo.Identifier}.");
+            configuration.Snapshots = [.. configuration.Snapshots ?? [], snapshotConfigurationInfo];
+        }
+    }
+
+    public void UpdateSnapshot(Guid driverIdentifier, SnapshotConfigurationBaseInfo snapshotConfigurationInfo)
+    {
+        ArgumentNullException.ThrowIfNull(snapshotConfigurationInfo);
+        lock (sync)
+        {
+            var configuration = GetDriverConfiguration(driverIdentifier);
+            GetDriverSnapshotConfiguration(driverIdentifier, snapshotConfigurationInfo.Identifier);
+            configuration.Snapshots = configuration.Snapshots
+                .Select(s => s.Identifier == snapshotConfigurationInfo.Identifier ? snapshotConfigurationInfo : s).ToArray();
+        }
+    }
+
+    public Task RemoveDriverSnapshotAsync(Guid driverIdentifier, Guid snapshotIdentifier, CancellationToken cancellationToken)
+    {
+        lock (sync)
+        {
+            var configuration = GetDriverConfiguration(driverIdentifier);
+            GetDriverSnapshotConfiguration(driverIdentifier, snapshotIdentifier);
+            configuration.Snapshots = configuration.Snapshots.Where(s => s.Identifier != snapshotIdentifier).ToArray();
+        }
+        return Task.CompletedTask;
+    }
+
+    public string GetDorsanexServerVersion() =>
+        typeof(Drivers).Assembly.GetCustomAttribute<AssemblyInformationalVersionAttribute>()?.InformationalVersion ?? "0.0.0";
+
+    public DriverStateConfigurationInfo[] GetDriverStates(Guid driverIdentifier)
+    {
+        lock (sync)
+            return StatesOf(driverIdentifier).ToArray();
+    }
+
+    public DriverStateConfigurationInfo GetDriverState(Guid driverIdentifier, Guid driverStateIdentifier)
+    {
+        lock (sync)
+            return StatesOf(driverIdentifier).FirstOrDefault(s => s.Identifier == driverStateIdentifier)
+                ?? throw new KeyNotFoundException($"Driver {driverIdentifier} has no state {driverStateIdentifier}.");
+    }
+
+    public Guid AddDriverState(DriverStateConfigurationInfo driverStateConfigurationInfo)
+    {
+        ArgumentNullException.ThrowIfNull(driverStateConfigurationInfo);
+        if (driverStateConfigurationInfo.Identifier == Guid.Empty)
+            driverStateConfigurationInfo.Identifier = Guid.NewGuid();
+        lock (sync)
+        {
+            var driverStates = StatesOf(driverStateConfigurationInfo.DriverIdentifier);
+            driverStates.RemoveAll(s => s.Identifier == driverStateConfigurationInfo.Identifier);
+            driverStates.Add(driverStateConfigurationInfo);
+        }
+        return driverStateConfigurationInfo.Identifier;
+    }
+
+    public void RemoveDriverState(Guid driverIdentifier, Guid driverStateIdentifier)
+    {
+        lock (sync)
+            StatesOf(driverIdentifier).Remove(GetDriverState(driverIdentifier, driverStateIdentifier));
+    }
+
+    public void ActivateDriverState(Guid driverIdentifier, Guid driverStateIdentifier) => Change(driverIdentifier, driverStateIdentifier, s => s.IsActive = true);
+
+    public void DeactivateDriverState(Guid driverIdentifier, Guid driverStateIdentifier) => Change(driverIdentifier, driverStateIdentifier, s => s.IsActive = false);
+
+    public void PublishDriverState(Guid driverIdentifier, Guid driverStateIdentifier) => Change(driverIdentifier, driverStateIdentifier, s => s.Publish = true);
+
+    public void UnpublishDriverState(Guid driverIdentifier, Guid driverStateIdentifier) => Change(driverIdentifier, driverStateIdentifier, s => s.Publish = false);
+
+    private void Change(Guid driverIdentifier, Guid driverStateIdentifier, Action<DriverStateConfigurationInfo> change)
+    {
+        lock (sync)
+            change(GetDriverState(driverIdentifier, driverStateIdentifier));
+    }
+
+    private List<DriverStateConfigurationInfo> StatesOf(Guid driverIdentifier) =>
+        states.TryGetValue(driverIdentifier, out var driverStates)
+            ? driverStates
+            : throw new KeyNotFoundException($"Driver {driverIdentifier} is not installed on this server.");
+
+    private static DriverDescription Describe(DriverConfigurationInfo configuration) => new()
+    {
+        Identifier = configuration.Identifier, Name = configuration.Name, Type = configuration.Type,
+        IsEnabled = configuration.Enabled, IsValid = configuration.IsValid,
+    };
+}
