@@ -29,12 +29,6 @@ public class Drivers
                 : throw new KeyNotFoundException($"Driver {driverIdentifier} is not installed on this server.");
     }
 
-    public DriverConfigurationInfo[] GetDriverConfigurations()
-    {
-        lock (sync)
-            return configurations.Values.ToArray();
-    }
-
     /// <summary>
     /// What the server knows of the driver without a machine: its name and type, and its configured
     /// states as the devices under the root.
@@ -61,13 +55,6 @@ public class Drivers
         GetDriverSnapshotConfigurations(driverIdentifier).FirstOrDefault(s => s.Identifier == snapshotIdentifier)
         ?? throw new KeyNotFoundException($"Driver {driverIdentifier} has no snapshot {snapshotIdentifier}.");
 
-    public Task DriverChangeEnableStateAsync(Guid driverIdentifier, bool enabled, CancellationToken cancellationToken)
-    {
-        lock (sync)
-            GetDriverConfiguration(driverIdentifier).Enabled = enabled;
-        return Task.CompletedTask;
-    }
-
     /// <summary>
     /// A configuration without an identifier gets one; one with the identifier of an installed driver
     /// replaces it.
@@ -83,27 +70,6 @@ public class Drivers
             states.TryAdd(driverConfigurationInfo.Identifier, []);
         }
         return Task.FromResult(driverConfigurationInfo.Identifier);
-    }
-
-    public Task ReconfigureDriverAsync(DriverConfigurationInfo driverConfigurationInfo, CancellationToken cancellationToken)
-    {
-        ArgumentNullException.ThrowIfNull(driverConfigurationInfo);
-        lock (sync)
-        {
-            GetDriverConfiguration(driverConfigurationInfo.Identifier);
-            configurations[driverConfigurationInfo.Identifier] = driverConfigurationInfo;
-        }
-        return Task.CompletedTask;
-    }
-
-    public void UninstallDriver(Guid driverIdentifier, bool deleteLogFiles)
-    {
-        lock (sync)
-        {
-            if (!configurations.Remove(driverIdentifier))
-                throw new KeyNotFoundException($"Driver {driverIdentifier} is not installed on this server.");
-            states.Remove(driverIdentifier);
-        }
     }
 
     public void AddDriverSnapshot(Guid driverIdentifier, SnapshotConfigurationBaseInfo snapshotConfigurationInfo)
@@ -130,17 +96,6 @@ public class Drivers
             configuration.Snapshots = configuration.Snapshots
                 .Select(s => s.Identifier == snapshotConfigurationInfo.Identifier ? snapshotConfigurationInfo : s).ToArray();
         }
-    }
-
-    public Task RemoveDriverSnapshotAsync(Guid driverIdentifier, Guid snapshotIdentifier, CancellationToken cancellationToken)
-    {
-        lock (sync)
-        {
-            var configuration = GetDriverConfiguration(driverIdentifier);
-            GetDriverSnapshotConfiguration(driverIdentifier, snapshotIdentifier);
-            configuration.Snapshots = configuration.Snapshots.Where(s => s.Identifier != snapshotIdentifier).ToArray();
-        }
-        return Task.CompletedTask;
     }
 
     public string GetDorsanexServerVersion() =>
@@ -171,26 +126,6 @@ public class Drivers
             driverStates.Add(driverStateConfigurationInfo);
         }
         return driverStateConfigurationInfo.Identifier;
-    }
-
-    public void RemoveDriverState(Guid driverIdentifier, Guid driverStateIdentifier)
-    {
-        lock (sync)
-            StatesOf(driverIdentifier).Remove(GetDriverState(driverIdentifier, driverStateIdentifier));
-    }
-
-    public void ActivateDriverState(Guid driverIdentifier, Guid driverStateIdentifier) => Change(driverIdentifier, driverStateIdentifier, s => s.IsActive = true);
-
-    public void DeactivateDriverState(Guid driverIdentifier, Guid driverStateIdentifier) => Change(driverIdentifier, driverStateIdentifier, s => s.IsActive = false);
-
-    public void PublishDriverState(Guid driverIdentifier, Guid driverStateIdentifier) => Change(driverIdentifier, driverStateIdentifier, s => s.Publish = true);
-
-    public void UnpublishDriverState(Guid driverIdentifier, Guid driverStateIdentifier) => Change(driverIdentifier, driverStateIdentifier, s => s.Publish = false);
-
-    private void Change(Guid driverIdentifier, Guid driverStateIdentifier, Action<DriverStateConfigurationInfo> change)
-    {
-        lock (sync)
-            change(GetDriverState(driverIdentifier, driverStateIdentifier));
     }
 
     private List<DriverStateConfigurationInfo> StatesOf(Guid driverIdentifier) =>

@@ -43,7 +43,7 @@ public static class Program
             var settings = sp.GetRequiredService<ServerSettings>();
             return new GrpcServer(ContractProxy<IDriverService>.Over(drivers), ContractProxy<IDriverDetectionService>.Over(null),
                 ContractProxy<ISnapshotSubscriptionService>.Over(null), ContractProxy<IStateSubscriptionService>.Over(null), settings,
-                ContractProxy<IDriverStateConfigurationService>.Over(drivers), settings, ContractProxy<ISettingsService>.Over(null), settings, [],
+                ContractProxy<IDriverStateConfigurationService>.Over(drivers), ContractProxy<IEventTransportService>.Over(settings), ContractProxy<ISettingsService>.Over(null), settings, [],
                 ContractProxy<ICertificateService>.Over(null), ContractProxy<ICertificateProvider>.Over(null), sp.GetRequiredService<IMapper>(),
                 ContractProxy<ILoggerManager>.Over(null), sp.GetRequiredService<ILoggerFactory>(), ContractProxy<ILogLevelFilter>.Over(null),
                 grpcOptions, settings);

@@ -1,5 +1,5 @@
 // Stands in for the data-collection server's own settings as the host reaches them: its liveness
-// (022's IPingService), its event transports (IEventTransportService), its identity (IServerInfoProvider),
+// (022's IPingService), its event transports (the members of IEventTransportService the host calls), its identity (IServerInfoProvider),
 // its licence (Lanlafen.DORSANEX.LicenseManagement's ILicenseManager) and the host's enrollment key.
 // A licence it receives is only stored: it never validates one as genuine.
 using System.Security.Cryptography;
@@ -9,7 +9,7 @@ using Lanlafen.DORSANEX.LicenseManagement;
 
 namespace DataCollectionServer;
 
-public class ServerSettings : IPingService, IEventTransportService, IServerInfoProvider, ILicenseManager
+public class ServerSettings : IPingService, IServerInfoProvider, ILicenseManager
 {
     private readonly object sync = new();
     private readonly List<EventTransportInfo> transports = [];
@@ -42,13 +42,6 @@ public class ServerSettings : IPingService, IEventTransportService, IServerInfoP
                 throw new InvalidOperationException($"Event transport {eventTransportInfo.TransportIdentifier} is already there.");
             transports.Add(eventTransportInfo);
         }
-    }
-
-    public void RemoveEventTransport(Guid eventTransportIdentifier)
-    {
-        lock (sync)
-            if (transports.RemoveAll(t => t.TransportIdentifier == eventTransportIdentifier) == 0)
-                throw new KeyNotFoundException($"No event transport {eventTransportIdentifier}.");
     }
 
     /// <summary>
