@@ -18,7 +18,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		{
 			get
 			{
-				var entity = Expression.Parameter(typeof(ReferenceBookOfDowntimeReasonType), nameof(entity));
+				var entity = Expression.Parameter(typeof(ReferenceBookOfDowntimeReasonType), "entity");
 				return Expression.Lambda<Func<ReferenceBookOfDowntimeReasonType, TDto>>(
 					Expression.MemberInit(
 						Expression.New(typeof(TDto)),

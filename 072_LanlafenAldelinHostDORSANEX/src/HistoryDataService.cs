@@ -20,10 +20,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// </summary>
         private static readonly Dictionary<Type, HistoryItemValueType> valueTypeMap = new()
         {
-            { typeof(byte), HistoryItemValueType.Int8 },
+            { typeof(byte), HistoryItemValueType.Byte },
             { typeof(short), HistoryItemValueType.Int16 },
             { typeof(int), HistoryItemValueType.Int32 },
-            { typeof(int?), HistoryItemValueType.Int32Null },
+            { typeof(int?), HistoryItemValueType.Int32Nullable },
             { typeof(long), HistoryItemValueType.Int64 },
             { typeof(ushort), HistoryItemValueType.UInt16 },
             { typeof(uint), HistoryItemValueType.UInt32 },
@@ -33,7 +33,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             { typeof(decimal), HistoryItemValueType.Decimal },
             { typeof(DateTime), HistoryItemValueType.DateTime },
             { typeof(DateTimeOffset), HistoryItemValueType.DateTimeOffset },
-            { typeof(DateTimeOffset?), HistoryItemValueType.DateTimeOffsetNull },
+            { typeof(DateTimeOffset?), HistoryItemValueType.DateTimeOffsetNullable },
             { typeof(TimeSpan), HistoryItemValueType.TimeSpan },
             { typeof(Guid), HistoryItemValueType.Guid },
             { typeof(byte[]), HistoryItemValueType.ByteArray },

@@ -4,6 +4,7 @@ using DORSANEX.Core.DependencyInjection;
 using DORSANEX.Core.DO;
 using DORSANEX.Core.DO.Context;
 using DORSANEX.Core.Exceptions;
+using DORSANEX.Core.Extensions;
 using DORSANEX.Core.Settings;
 using Lanlafen.DORSANEX.Host.WorkCenterContext;
 using Lanlafen.Orm;

@@ -61,6 +61,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// One entry per supported culture, in supported-culture order, with a null Value where the
     /// culture has none.
     /// </summary>
+    public void AddLocalizedValue(CultureInfo culture, string value) => values[culture.Name] = value;
+
     public IEnumerable<LanguageValue> GetLocalizedNameModels() =>
       LocalizationManager.SupportedCultures
         .Select(culture => new LanguageValue(culture.Name, TryGetLocalizedValue(culture, out var value) ? value : null))

@@ -49,6 +49,20 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// <summary>
         /// Color.
         /// </summary>
+        [Title("Title_IsWorkingTime"), Field]
+        public bool IsWorkingTime
+        {
+            get { return GetFieldValue<bool>(nameof(IsWorkingTime)); }
+            set { SetFieldValue(nameof(IsWorkingTime), value); }
+        }
+
+        [Field, IgnoreInGrid, IgnoreInEdit]
+        public bool IsDefault
+        {
+            get { return GetFieldValue<bool>(nameof(IsDefault)); }
+            set { SetFieldValue(nameof(IsDefault), value); }
+        }
+
         [Title("title_color"), Field, NotNullOrEmptyConstraint, ColorColumnGrid]
         [ColorField]
         public string Color

@@ -118,7 +118,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                         );
 
                 if (notification.WebNotificationTemplate != null)
-                    notificationMessageTaskBuilder.BuildAndScheduleMessages(MessageTransportType.WebNotification,
+                    notificationMessageTaskBuilder.BuildAndScheduleMessages(MessageTransportType.Web,
                         notification.WebNotificationTemplate,
                         notification.Users,
                         () => BuildParameters(ticket),
