@@ -13,7 +13,6 @@ using Newtonsoft.Json;
 using Lanlafen.Core;
 using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.Base;
-using WorkcenterPart = DORSANEX.Core.Contracts.ImportExport.WorkcenterGroup.WorkcenterPart;
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {
   /// <summary>
