@@ -85,7 +85,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// <summary>
     /// Inverse of GetOwnerName. Matching is an exact, case-sensitive string comparison.
     /// </summary>
-    public static ExtraFieldOwnerType GetOwnerType(string extraFieldOwner)
+    public static ExtraFieldOwnerType GetOwnerType(this string extraFieldOwner)
     {
       switch (extraFieldOwner)
       {

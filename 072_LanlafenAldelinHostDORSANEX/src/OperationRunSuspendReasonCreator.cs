@@ -16,7 +16,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
             switch (model.Name)
             {
-                case nameof(ReferenceBookOfCauseOfTerminationOfWork.Name):
+                case nameof(OperationRunSuspendReason.Name):
                     if (isEntityNewCreated)
                     {
                         LocalizationManager.ExecuteForSupportedLanguages(() =>
@@ -32,13 +32,13 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                     }
 
                     break;
-                case nameof(ReferenceBookOfCauseOfTerminationOfWork.Color):
+                case nameof(OperationRunSuspendReason.Color):
                     referenceBookEntity.Color = model.Value.ToString();
                     break;
-                case nameof(ReferenceBookOfCauseOfTerminationOfWork.Code):
+                case nameof(OperationRunSuspendReason.Code):
                     referenceBookEntity.Code = model.Value?.ToString();
                     break;
-                case nameof(ReferenceBookOfCauseOfTerminationOfWork.IsAdditionalTime):
+                case nameof(OperationRunSuspendReason.IsAdditionalTime):
                     // Any value that is not a parsable boolean clears the flag rather than leaving
                     // the old value.
                     if (model.Value != null && bool.TryParse(model.Value.ToString(), out bool isAdditionalTime))

@@ -111,7 +111,7 @@ public class ProductAndVersionService : IProductService
             return fieldName.Equals("Active", StringComparison.OrdinalIgnoreCase) ? fieldName :
                 fieldName.StartsWith("Type", StringComparison.OrdinalIgnoreCase)
                 || fieldName.StartsWith("Department", StringComparison.OrdinalIgnoreCase) ?
-                fieldName.Replace(".", "") : "Product." + fieldName.CamelCaseRenamer();
+                fieldName.Replace(".", "") : "Product." + GridRequestProcessor.CamelCaseRenamer(fieldName);
         }
 
         var allProducts = dbContext.Session.Query.All<ReferenceBookOfProducts>();
@@ -144,7 +144,7 @@ public class ProductAndVersionService : IProductService
 
         // Loaded once up front so the per-row mapping does not query the extra field definitions
         // again for each product.
-        var extraFields = extraFieldsService.GetByOwnerFromDomain(ExtraFieldOwnerType.ReferenceBookProductInfo).ToArray();
+        var extraFields = extraFieldsService.GetByOwnerFromDomain(ExtraFieldOwnerType.Product).ToArray();
 
 		return result.ToGridRequestResult(
             gridRequestOptions, item =>

@@ -80,7 +80,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		[Demand("783CD02F-A279-422F-9E2A-324150250C55")]
 		public IEnumerable<ExtraFieldModel> ExtraFieldSchema()
 		{
-			return ExtraFieldSchemaHelper.GetExtraFieldSchema(extraFieldsService, ExtraFieldOwnerType.ReferenceBooksOfProducts);
+			return ExtraFieldSchemaHelper.GetExtraFieldSchema(extraFieldsService, ExtraFieldOwnerType.Product);
 		}
 
 		[HttpPost("grid")]

@@ -19,7 +19,7 @@ public class ProductMapper<TDto>(
 	: MapperWithExtraFields<ReferenceBookOfProducts, TDto>(extraFieldsService)
 	where TDto : class, IProductModel, IExtraFieldsModel, new()
 {
-	protected override ExtraFieldOwnerType OwnerType => ExtraFieldOwnerType.FrpProduct;
+	protected override ExtraFieldOwnerType OwnerType => ExtraFieldOwnerType.Product;
 
 	protected override Expression<Func<ReferenceBookOfProducts, TDto>> MapExpression => entity => new TDto {
 		Id = entity.Id,

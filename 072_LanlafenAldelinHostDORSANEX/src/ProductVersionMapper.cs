@@ -14,7 +14,7 @@ public class ProductVersionMapper<TDto>(IExtraFieldsService extraFieldsService)
 	: MapperWithExtraFields<ProductVersion, TDto>(extraFieldsService) 
 	where TDto : class, IProductVersionModel, IExtraFieldsModel, new()
 {
-	protected override ExtraFieldOwnerType OwnerType => ExtraFieldOwnerType.FrpProductVersion;
+	protected override ExtraFieldOwnerType OwnerType => ExtraFieldOwnerType.ProductVersion;
 
 	protected override Expression<Func<ProductVersion, TDto>> MapExpression => entity => new TDto {
 		Id = entity.Id,

@@ -14,7 +14,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     {
         private ExtraFieldDto[] GetExtraFields()
         {
-            return extraFieldsService.GetByOwnerFromDomain(ExtraFieldOwnerType.ReferenceBookOfProducts).Select(x => x.Item1).ToArray();
+            return extraFieldsService.GetByOwnerFromDomain(ExtraFieldOwnerType.Product).Select(x => x.Item1).ToArray();
         }
 
         private ReferenceBookOfProductsModel BuildModel(ReferenceBookOfProducts product, ExtraFieldDto[] extraFields)

@@ -38,10 +38,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                     referenceBookEntity.Code = model.Value.ToString();
                     break;
                 case nameof(ReferenceBookOfControlProgramTag.Behaviour):
-                    // Parsing ignores case, and any unknown or empty text falls back to Regular.
+                    // Parsing ignores case, and any unknown or empty text falls back to None.
                     referenceBookEntity.Behaviour = Enum.TryParse(model.Value.ToString(), true, out MetatagBehaviour value)
                         ? value
-                        : MetatagBehaviour.Regular;
+                        : MetatagBehaviour.None;
                     break;
 
             }

@@ -195,7 +195,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           // reached through reflection.
           fieldValueModel = typeof(OrderedReferenceBookCreator<>)
             .MakeGenericType(referenceBookType)
-            .GetMethod(nameof(OrderedReferenceBookCreator<OrderedReferenceBook>.GetNextSortOrder))
+            .GetMethod(nameof(OrderedReferenceBookCreator<ReferenceBookReasonsOfDowntime>.GetNextSortOrder))
             .Invoke(null, null);
         }
         else if (propertyInfo.PropertyType == typeof(bool))

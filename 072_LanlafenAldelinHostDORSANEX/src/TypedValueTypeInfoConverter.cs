@@ -25,12 +25,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
             switch (typedValueTypeInfo)
             {
-                case TypedValueTypeInfo.Bool:
+                case TypedValueTypeInfo.Boolean:
                     type = "checkbox";
                     break;
 
                 case TypedValueTypeInfo.Byte:
-                case TypedValueTypeInfo.SByte:
+                case TypedValueTypeInfo.Sbyte:
                 case TypedValueTypeInfo.Short:
                 case TypedValueTypeInfo.Ushort:
                 case TypedValueTypeInfo.Int:
@@ -43,9 +43,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                     type = "number";
                     break;
 
-                // Only OffsetTime maps to a date input here; the Type overload also covers
+                // Only DateTime maps to a date input here; the Type overload also covers
                 // nullable dates and TimeSpan.
-                case TypedValueTypeInfo.OffsetTime:
+                case TypedValueTypeInfo.DateTime:
                     type = "dateTime";
                     break;
             }

@@ -115,7 +115,7 @@ public class ControlProgramVersionController : Controller
     public IEnumerable<ExtraFieldModel> GetExtraFieldSchema()
     {
         return ExtraFieldSchemaHelper.GetExtraFieldSchema(extraFieldsService,
-            ExtraFieldOwnerType.NCProgramType);
+            ExtraFieldOwnerType.ControlProgramVersion);
     }
 
     [HttpGet("{id}/view")]

@@ -90,7 +90,7 @@ public class SubprogramVersionController : Controller
     public IEnumerable<ExtraFieldModel> GetExtraFieldSchema()
     {
         return ExtraFieldSchemaHelper.GetExtraFieldSchema(extraFieldsService,
-            ExtraFieldOwnerType.SubprogramVersionType);
+            ExtraFieldOwnerType.SubprogramVersion);
     }
 
     /// <summary>

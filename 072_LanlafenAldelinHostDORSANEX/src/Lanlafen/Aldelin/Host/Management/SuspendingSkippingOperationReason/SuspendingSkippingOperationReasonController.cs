@@ -71,10 +71,9 @@ namespace Lanlafen.Aldelin.Host.Management.SuspendingSkippingOperationReason
         [HttpGet("extraFieldSchema")]
         public IEnumerable<ExtraFieldModel> GetExtraFieldSchema()
         {
-            // The schema is looked up under the OperationRunSuspendReason owner type, not one
-            // named after this controller. Extra fields for these reasons must be registered under
-            // that key.
-            return ExtraFieldSchemaHelper.GetExtraFieldSchema(extraFieldsService, ExtraFieldOwnerType.OperationRunSuspendReason);
+            // The schema is looked up under the SuspendingSkippingOperationReason owner type. Extra
+            // fields for these reasons must be registered under that key.
+            return ExtraFieldSchemaHelper.GetExtraFieldSchema(extraFieldsService, ExtraFieldOwnerType.SuspendingSkippingOperationReason);
         }
 
         [HttpPost("grid")]
