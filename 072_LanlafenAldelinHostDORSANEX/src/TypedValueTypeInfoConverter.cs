@@ -43,7 +43,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                     type = "number";
                     break;
 
-                // Only OffsetTime maps to a date input here; the Type overload also covers
+                // Only DateTime maps to a date input here; the Type overload also covers
                 // nullable dates and TimeSpan.
                 case TypedValueTypeInfo.DateTime:
                     type = "dateTime";
