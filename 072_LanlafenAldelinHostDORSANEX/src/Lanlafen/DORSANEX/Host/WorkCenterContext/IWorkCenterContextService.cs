@@ -28,5 +28,20 @@ namespace Lanlafen.DORSANEX.Host.WorkCenterContext
         /// again.
         /// </summary>
         void InvalidateProp<T>(long workCenterId) where T : class;
+
+        /// <summary>
+        /// The latest main program records of the work center's channel, newest first.
+        /// </summary>
+        ProgramRecordContextModel[] GetLastProgramRecords(long workCenterId, int channel);
+
+        /// <summary>
+        /// The latest subprogram records of the work center's channel, newest first.
+        /// </summary>
+        SubprogramRecordContextModel[] GetLastSubprogramRecords(long workCenterId, int channel);
+
+        /// <summary>
+        /// The work center's jobs in progress on the channel (or on no particular channel).
+        /// </summary>
+        ActiveJobContextModel[] GetActiveJobs(long workCenterId, int channel);
     }
 }

@@ -9,7 +9,7 @@ using Lanlafen.DORSANEX.RealtimeContext.JsonDynamicTree;
 
 namespace Lanlafen.DORSANEX.Host.WorkCenterContext;
 
-public class WorkCenterContextService : IWorkCenterContextService
+public partial class WorkCenterContextService : IWorkCenterContextService
 {
   private const string CustomDataPath = "customData";
   private const string PropsRoot = "TypeBasedProps";
