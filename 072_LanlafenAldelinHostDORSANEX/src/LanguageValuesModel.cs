@@ -14,6 +14,13 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     private readonly Dictionary<string, string> values = new();
 
     /// <summary>
+    /// No text yet; the cultures' texts are set one by one through CurrentValue.
+    /// </summary>
+    public LanguageValuesModel()
+    {
+    }
+
+    /// <summary>
     /// The same text for every supported culture (a name that comes in one language only).
     /// </summary>
     public LanguageValuesModel(string value)
@@ -61,6 +68,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// One entry per supported culture, in supported-culture order, with a null Value where the
     /// culture has none.
     /// </summary>
+    public void AddLocalizedValue(CultureInfo culture, string value) => values[culture.Name] = value;
+
     public IEnumerable<LanguageValue> GetLocalizedNameModels() =>
       LocalizationManager.SupportedCultures
         .Select(culture => new LanguageValue(culture.Name, TryGetLocalizedValue(culture, out var value) ? value : null))
