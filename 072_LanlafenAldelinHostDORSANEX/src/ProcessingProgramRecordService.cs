@@ -66,11 +66,11 @@ public class ProcessingProgramRecordService : IProcessingProgramRecordService
                     continue;
                 }
 
-                // An Unknown status closes an open segment just like a pause or end, so time after
+                // An Undefined status closes an open segment just like a pause or end, so time after
                 // it is not counted as working until a new recommence event arrives.
                 if (EventLogBaseStatusHelper.MachineProgramEndStatuses.Contains(item.Item2)
                     || EventLogBaseStatusHelper.MachineProgramPauseStatuses.Contains(item.Item2)
-                    || item.Item2 == MachineProgramStatus.Unknown)
+                    || item.Item2 == MachineProgramStatus.Undefined)
                 {
                     // A closing event with no open segment is ignored, so a stray pause or end
                     // before any start adds nothing.

@@ -36,7 +36,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             
             // Normative records start with a zero second timing argument and take the full
             // duration separately from the normalized one.
-            var model = new ProductionConfirmRecord(equipment, channel, timeStamp, 0, full, ReleaseCountingType.Normative, quantity.Accepted, quantity.Undefined, quantity.Rejected)
+            var model = new ProductionConfirmRecord(equipment, channel, timeStamp, 0, full, ReleaseCountingType.ByNorm, quantity.Accepted, quantity.Undefined, quantity.Rejected)
             {
                 ProgramRecord = processingProgram,
                 NormalizedDuration = normalizedDuration

@@ -40,8 +40,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 return TimeSpan.Zero;
             }
 
-            // Only Work periods count toward actual duration.
-            var actualDuration = GetRunDuration(runPeriods, atTime, RunPeriodStatus.Work);
+            // Only Running periods count toward actual duration.
+            var actualDuration = GetRunDuration(runPeriods, atTime, RunPeriodStatus.Running);
 
             return RunDurationCalculator.GetOvertimeDuration(actualDuration, plannedDuration, overtimeRule);
         }

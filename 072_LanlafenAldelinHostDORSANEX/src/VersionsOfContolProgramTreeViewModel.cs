@@ -35,9 +35,9 @@ public class VersionsOfContolProgramTreeViewModel : VersionsBaseTreeViewModel
         var tokens = Enumerable.Empty<string>();
         if (first is not null)
         {
-            // First Reserved entry found after that Active switch; since the list is newest first,
-            // this is the most recent Reserved after it.
-            var last = (DateTimeOffset?)allHistory.FirstOrDefault(rec => (Status)rec.GetValue() == Status.Reserved && rec.TimeStamp > first)?.TimeStamp;
+            // First NotActive entry found after that Active switch; since the list is newest first,
+            // this is the most recent NotActive after it.
+            var last = (DateTimeOffset?)allHistory.FirstOrDefault(rec => (Status)rec.GetValue() == Status.NotActive && rec.TimeStamp > first)?.TimeStamp;
             tokens = Enumerable.Repeat(
                 last is not null ? localizer.Translate("periodFromToFormat", first, last) :
                                     localizer.Translate("openedPeriod", first),

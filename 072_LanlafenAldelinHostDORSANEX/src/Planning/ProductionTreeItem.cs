@@ -31,7 +31,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Planning
             DisplayName = Guid.NewGuid().ToString()[..8];
             ProductVersionId = 0;
             ProductVersion = String.Empty;
-            SupplyingType = ComponentSupplyingType.Manufactured;
+            SupplyingType = ComponentSupplyingType.Producing;
         }
         /// <summary>
         /// Uses the product version's name as the display name; otherwise identical to the named
@@ -82,7 +82,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Planning
             TechnologyVersionId = workOrder.TechnologyVersionId;
             Quantity = workOrder.Quantity;
             MeasureUnit = workOrder.MeasureUnit;
-            SupplyingType = ComponentSupplyingType.Manufactured;
+            SupplyingType = ComponentSupplyingType.Producing;
         }
     }
 }

@@ -96,7 +96,7 @@ public class ProductionTreeService(
         // The root order is taken out of the pool so it cannot be matched again as a component of
         // itself.
         if (rootWorkOrder != null) workOrdersProvision.Remove(rootWorkOrder);
-        var tree = rootWorkOrder != null ? new ProductionTreeItem(rootWorkOrder) : new ProductionTreeItem(producibleItem, technologyVersion, productionOrder.Quantity, ComponentSupplyingType.Internal);
+        var tree = rootWorkOrder != null ? new ProductionTreeItem(rootWorkOrder) : new ProductionTreeItem(producibleItem, technologyVersion, productionOrder.Quantity, ComponentSupplyingType.Producing);
         // External components are shown only when the tree is built fresh. When an existing root
         // work order drives the tree, only the internal structure is expanded.
         FillTree(tree, workOrdersProvision, rootWorkOrder==null);
@@ -121,7 +121,7 @@ public class ProductionTreeService(
 
         // An externally supplied root is never bound to a work order, even when one matched. The
         // matched order is still removed from the pool.
-        var tree = rootWorkOrder != null && treeItem.SupplyingType != ComponentSupplyingType.External ? new ProductionTreeItem(rootWorkOrder) : new ProductionTreeItem(treeItem.DisplayName, productVersion, technologyVersion, treeItem.Quantity, treeItem.SupplyingType);
+        var tree = rootWorkOrder != null && treeItem.SupplyingType != ComponentSupplyingType.UseStocks ? new ProductionTreeItem(rootWorkOrder) : new ProductionTreeItem(treeItem.DisplayName, productVersion, technologyVersion, treeItem.Quantity, treeItem.SupplyingType);
         FillTree(tree, workOrdersProvision, rootWorkOrder == null);
 
         return tree;
@@ -165,7 +165,7 @@ public class ProductionTreeService(
 
             switch (pair.Item2.SupplyingType)
             {
-                case ComponentSupplyingType.Internal:
+                case ComponentSupplyingType.Producing:
                     if (workOrder != null)
                     {
                         workOrderInfo.Id = workOrder.Id;
@@ -176,7 +176,7 @@ public class ProductionTreeService(
                         workOrderId = workOrderService.Add(workOrderInfo).Id;
                     }
                     break;
-                case ComponentSupplyingType.External:
+                case ComponentSupplyingType.UseStocks:
                     if (workOrder != null)
                     {
                         workOrderService.RemoveSubtree(workOrder.Id);
@@ -208,7 +208,7 @@ public class ProductionTreeService(
     {
         // Nothing is expanded below an item without a technology or below an externally supplied
         // item. Their components are not produced as work orders.
-        if (treeItem.TechnologyVersionId == null || treeItem.SupplyingType == ComponentSupplyingType.External) return;
+        if (treeItem.TechnologyVersionId == null || treeItem.SupplyingType == ComponentSupplyingType.UseStocks) return;
 
         var provisionedWorkOrder = workOrdersProvision.FirstOrDefault(o => o.Id == treeItem.WorkOrderId);
         long id = provisionedWorkOrder != null ? provisionedWorkOrder.ProductVersionId : treeItem.ProductVersionId;
@@ -222,7 +222,7 @@ public class ProductionTreeService(
             Technology = technologyVersion,
             Quantity = +treeItem.Quantity,
             WorkOrder = provisionedWorkOrder,
-            SupplyingType = ComponentSupplyingType.Internal
+            SupplyingType = ComponentSupplyingType.Producing
         };
         var queue = new Queue<(ProductionTreeItem?, ComponentInfo)>();
         // The null parent marks the start item. Its children attach directly to treeItem instead
@@ -234,7 +234,7 @@ public class ProductionTreeService(
             {
                 // Components supplied externally are dropped from the tree unless the caller asked
                 // to include them.
-                if (!includeExternalComponents && pair.Item2.SupplyingType == ComponentSupplyingType.External) continue;
+                if (!includeExternalComponents && pair.Item2.SupplyingType == ComponentSupplyingType.UseStocks) continue;
 
                 var parentItem = pair.Item1;
 
@@ -341,7 +341,7 @@ public class ProductionTreeService(
         // the shared list before external components can claim them.
         return dbContext.Session.Query.All<TechnologyComponent>()
           .Where(c => c.Operation.Stage.TechnologyVersion.Id == technologyVersionId)
-          .OrderBy(c => c.SupplyingType == ComponentSupplyingType.Internal ? 0 : 1)
+          .OrderBy(c => c.SupplyingType == ComponentSupplyingType.Producing ? 0 : 1)
           .AsEnumerable()
           .Select(c => new ComponentInfo
           {
