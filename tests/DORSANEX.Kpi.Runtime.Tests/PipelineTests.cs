@@ -74,7 +74,7 @@ public class PipelineTests
         });
 
         await runtime.AddEquipmentAsync(5);
-        for (var i = 0; i < 200 && (Count("d") < 3 || Count("w") < 2); i++)
+        for (var i = 0; i < 600 && (Count("d") < 3 || Count("w") < 2); i++)
             await Task.Delay(50);
         await runtime.TerminateAsync();
         apiCancellation.Cancel();

@@ -29,6 +29,7 @@ public sealed class StandInTests : IAsyncLifetime
         var port = FreePort();
         server = Program.Build(["--urls=http://127.0.0.1:0", "--Grpc:Port=" + port]);
         await server.StartAsync();
+        await Listening(port);
         manager = new GrpcDorsanexChannelManager("127.0.0.1", (uint) port, server.Services.GetRequiredService<IMapper>(),
             NullLogger<GrpcDorsanexChannelManager>.Instance, [], server.Services.GetRequiredService<IOptionsMonitor<GrpcClientOptions>>());
         manager.Run();
@@ -113,6 +114,23 @@ public sealed class StandInTests : IAsyncLifetime
     private sealed class Handler(TaskCompletionSource<EventInfo> received) : IServerEventHandler
     {
         public void OnEvent(EventInfo eventInfo) => received.TrySetResult(eventInfo);
+    }
+
+    private static async Task Listening(int port)
+    {
+        for (var i = 0; ; i++)
+        {
+            try
+            {
+                using var probe = new TcpClient();
+                await probe.ConnectAsync(IPAddress.Loopback, port);
+                return;
+            }
+            catch (SocketException) when (i < 100)
+            {
+                await Task.Delay(100);
+            }
+        }
     }
 
     private static int FreePort()
