@@ -81,6 +81,40 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             return result;
         }
 
+        /// <summary>
+        /// Control programs with an active version whose name is one of the uploaded names, by name.
+        /// </summary>
+        private Dictionary<string, long[]> GetControlPrograms(string[] names, bool needCheck)
+        {
+            if (!needCheck)
+                return new Dictionary<string, long[]>();
+
+            return Query.All<VersionOfControlProgram>()
+                .Where(v => v.VersionStatus == Status.Active && names.Contains(v.ControlProgram.Name))
+                .Select(v => new { v.ControlProgram.Id, v.ControlProgram.Name })
+                .AsEnumerable()
+                .Distinct()
+                .ToLookup(t => t.Name)
+                .ToDictionary(t => t.Key, l => l.Select(e => e.Id).ToArray());
+        }
+
+        /// <summary>
+        /// Subprograms with an active version whose name is one of the uploaded names, by name.
+        /// </summary>
+        private Dictionary<string, long[]> GetSubprograms(string[] names, bool needCheck)
+        {
+            if (!needCheck)
+                return new Dictionary<string, long[]>();
+
+            return Query.All<SubprogramVersion>()
+                .Where(v => v.VersionStatus == Status.Active && names.Contains(v.Subprogram.Name))
+                .Select(v => new { v.Subprogram.Id, v.Subprogram.Name })
+                .AsEnumerable()
+                .Distinct()
+                .ToLookup(t => t.Name)
+                .ToDictionary(t => t.Key, l => l.Select(e => e.Id).ToArray());
+        }
+
         private FileData[] GetControlProgramFileData(bool needCheck)
         {
             if (!needCheck)

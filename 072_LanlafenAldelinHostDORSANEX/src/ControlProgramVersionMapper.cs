@@ -4,6 +4,7 @@ using System.Linq;
 using System.Linq.Expressions;
 using DORSANEX.Core.DO.Repository;
 using Lanlafen.DORSANEX.Host.Contracts;
+using Lanlafen.Orm;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

@@ -90,7 +90,7 @@ public partial class ForemanDataProvider
     return result.ToArray();
   }
 
-  public IEnumerable<WorkCenterCard> GetWorkCentersCards(string foremanSid, bool onlyOpenForemanShifts, long[]? workCenterIds)
+  public IEnumerable<WorkCenterCard> GetWorkCentersCards(string foremanSid, bool onlyOpenForemanShifts, long[]? workCenterIds = null)
   {
     var accessible = GetAccessibleWorkCenterIds(foremanSid, onlyOpenForemanShifts);
     // A null or empty filter means no filtering, not an empty result.
@@ -124,7 +124,7 @@ public partial class ForemanDataProvider
     return Get([workCenterId], foremanSid).First();
   }
 
-  public PersonnelWithPositionInfoDto[] GetAvailableOperatorsForShift(string foremanSid, long? workCenterId)
+  public PersonnelWithPositionInfoDto[] GetAvailableOperatorsForShift(string foremanSid, long? workCenterId = null)
   {
     // Ensure the current SID actually has a Foreman role for the requested work center (or any allowed center if not specified)
     if (workCenterId.HasValue) {

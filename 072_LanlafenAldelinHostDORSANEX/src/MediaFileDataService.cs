@@ -131,7 +131,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
             // A new file goes last. With no files MaxOrDefault yields 0, so the first file gets
             // order 1, not 0, until InitOrders renumbers the list.
-            var order = owner.MediaFiles.MaxOrDefault(x => x.Order) + 1;
+            var order = EnumerableExtensions.MaxOrDefault(owner.MediaFiles, x => x.Order) + 1;
             return new MediaFile(owner, storage, order, fileName);
         }
 

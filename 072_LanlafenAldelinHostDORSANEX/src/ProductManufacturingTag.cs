@@ -40,5 +40,14 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
 		public IEnumerable<KpiTagInfo> GetTagNames(long[] ids) =>
 			GetProductTagNames(ids, localizer);
+
+		/// <summary>
+		/// One tag per requested product id (shared with the NC tag); 0 and unknown ids get the
+		/// "no product" name.
+		/// </summary>
+		internal static IEnumerable<KpiTagInfo> GetProductTagNames(long[] ids, ILocalizationService<LocalizationResources> localizer) =>
+			Lanlafen.Orm.Query.All<ReferenceBookOfProducts>().Where(p => ids.Contains(p.Id)).AsEnumerable()
+				.Select(p => new KpiTagInfo(p.Id, p.Name))
+				.WithDefault(ids, localizer.Translate("outOfProduct"));
 	}
 }

@@ -36,34 +36,34 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         {
             var adjustmentBatch = new TextTechnologyOperation(localizer.Translate("adjustmentBatch"), stage)
             {
-                Type = TechnologyOperationType.Closing, Text = localizer.Translate("adjustmentBatchText")
+                Type = TechnologyOperationType.Prepare, Text = localizer.Translate("adjustmentBatchText")
             };
 
             var adjustmentPiece = new TextTechnologyOperation(localizer.Translate("adjustmentPeice"), stage)
             {
-                Type = TechnologyOperationType.Opening, Text = localizer.Translate("adjustmentPeiceText")
+                Type = TechnologyOperationType.PreparePiece, Text = localizer.Translate("adjustmentPeiceText")
             };
         }
 
         /// <summary>
         /// Creates the closing block: quality control and the final piece operation as
-        /// FinalOperation, then the final batch as FinalPreparatory.
+        /// FinalPiece, then the final batch as Final.
         /// </summary>
         public void BuildFinalOperations(TechnologyStage stage)
         {
             var qualityControl = new QualityControlTechnologyOperation(localizer.Translate("qualityControl"), stage)
             {
-                Type = TechnologyOperationType.FinalOperation
+                Type = TechnologyOperationType.FinalPiece
             };
 
             var finalPiece = new TextTechnologyOperation(localizer.Translate("finalPeice"), stage)
             {
-                Type = TechnologyOperationType.FinalOperation, Text = localizer.Translate("finalPeiceText")
+                Type = TechnologyOperationType.FinalPiece, Text = localizer.Translate("finalPeiceText")
             };
 
             var finalBatch = new TextTechnologyOperation(localizer.Translate("finalBatch"), stage)
             {
-                Type = TechnologyOperationType.FinalPreparatory, Text = localizer.Translate("finalBatchText")
+                Type = TechnologyOperationType.Final, Text = localizer.Translate("finalBatchText")
             };
         }
 
@@ -103,7 +103,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
             var sa = new NCProgramTechnologyOperation(localizer.Translate("programProcessing"), stage)
             {
-                Type = TechnologyOperationType.MainOperation
+                Type = TechnologyOperationType.MainPiece
             };
 
 
@@ -132,7 +132,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             // ОС.
             var programOperation = new NCProgramTechnologyOperation(technologyName, stage)
             {
-                Type = TechnologyOperationType.MainOperation
+                Type = TechnologyOperationType.MainPiece
             };
             // Each work center and each group gets its own stage equipment, all bound to the same
             // control program version on the main operation.

@@ -43,7 +43,7 @@ public class TechnologyEditorDataMapper: ITechnologyEditorDataMapper
             }
             case NCProgramTechnologyOperation: {
                 return new TechnologyOperationItem() {
-                    Category = TechnologyOperationCategory.NCProgram
+                    Category = TechnologyOperationCategory.NcProgram
                 };
             }
             case QualityControlTechnologyOperation: {

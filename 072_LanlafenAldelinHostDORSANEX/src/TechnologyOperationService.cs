@@ -26,7 +26,7 @@ public class TechnologyOperationService(IDatabaseContext dbContext
         TechnologyOperation newOperation = operationItem.Category switch
         {
             TechnologyOperationCategory.Text => new TextTechnologyOperation(operationItem.Name, stage),
-            TechnologyOperationCategory.NCProgram => new NCProgramTechnologyOperation(operationItem.Name, stage),
+            TechnologyOperationCategory.NcProgram => new NCProgramTechnologyOperation(operationItem.Name, stage),
             TechnologyOperationCategory.QualityControl => new QualityControlTechnologyOperation(operationItem.Name, stage),
             TechnologyOperationCategory.DataInput => new DataInputTechnologyOperation(operationItem.Name, stage),
             _ => throw new ArgumentOutOfRangeException()

@@ -2,6 +2,7 @@ using DORSANEX.Core.Localization;
 using System.Linq;
 using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.Base;
+using Lanlafen.DORSANEX.Host.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
