@@ -32,5 +32,6 @@ public enum SecondaryJobStatus
     PostponedHidden,
     NC,
     Accepted,
-    Approved
+    Approved,
+    PostponedAndShiftJob
 }

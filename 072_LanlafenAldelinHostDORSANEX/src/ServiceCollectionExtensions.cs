@@ -652,15 +652,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<XmlTaskHandlerBase, SubprogramTasksHandler>()
         .AddScoped<XmlTaskHandlerBase, SubprogramVersionTasksHandler>()
         .AddScoped<XmlTaskHandlerBase, ParameterSetTasksHandler>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<XmlTaskHandlerBase, MultilineTaskHandler>()
-#endif
         .AddScoped<XmlTaskHandlerBase, ProductTasksHandler>()
         .AddScoped<XmlTaskHandlerBase, ProductVersionTasksHandler>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<XmlTaskHandlerBase, ImportExport.ScheduleTaskHandler>()
         .AddScoped<XmlTaskHandlerBase, WorkScheduleTaskHandler>()
-#endif
         .AddScoped<XmlTaskHandlerBase, TicketFilterTaskHandler>()
         .AddScoped<XmlTaskHandlerBase, TicketGroupTaskHandler>()
         .AddScoped<XmlTaskHandlerBase, TicketSourceTaskHandler>()
@@ -669,12 +665,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<XmlTaskHandlerBase, SecurityTaskHandler>()
 #endif
         .AddScoped<XmlTaskHandlerBase, ProductPackTasksHandler>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<XmlTechnologyBuilder>()
         .AddScoped<XmlTaskHandlerBase, TechnologyPackTasksHandler>()
         .AddScoped<XmlTaskHandlerBase, TechnologyTasksHandler>()
         .AddScoped<XmlTaskHandlerBase, TechnologyVersionTasksHandler>()
-#endif
         .AddScoped<XmlTaskHandlerBase, DefectTasksHandler>()
         .AddScoped<XmlTaskHandlerBase, ImportExport.ShiftTargetTasksHandler>()
         .AddScoped<XmlTaskHandlerBase, ImportExport.JobPoolTasksHandler>()
@@ -696,9 +690,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<Func<IEnumerable<XmlTaskHandlerBase>>>((IServiceProvider c) =>
           (Func<IEnumerable<XmlTaskHandlerBase>>)(() =>
             c.GetServices<XmlTaskHandlerBase>()))
-#if WAITS_FOR_072_AREAS
         .AddScoped<ITaskHandlerResolver, TaskHandlerResolver>()
-#endif
         .AddSingleton<ITaskValidator, DORSANEXTaskValidator>()
         .AddSingleton<IXmlTaskPrepareService, XmlTaskPrepareService>()
         .AddSingleton<IXmlTransformer, XmlTaskTransformer>()

@@ -17,7 +17,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     {
         /// <summary>
         /// Maps each XML technology key (name, external identifier) to its stored technology. Only
-        /// technologies with a version that is both Current and Match are considered.
+        /// technologies with a version are considered.
         /// </summary>
         private async Task<Dictionary<(string TechnologyName, string TechnologyExternalIdentifier), Technology>> GetTechnologies(
             Session session,
@@ -30,7 +30,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             // Deferred query: each Any, First and FirstOrDefault below runs it again against the
             // session.
             var technologies = session.Query.All<Technology>()
-                .Where(s => s.Versions.Any(v => v.Current && v.Match))
+                .Where(s => s.Versions.Any())
                 .Select(s => new
                 {
                     s.Id,

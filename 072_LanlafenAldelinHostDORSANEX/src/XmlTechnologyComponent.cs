@@ -30,7 +30,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       get;
       // Defaults so a missing attribute still gives a defined supplying type.
       set;
-    } = ComponentSupplyingType.Default;
+    } = ComponentSupplyingType.Producing;
 
     public XmlTechnologyComponent()
     {

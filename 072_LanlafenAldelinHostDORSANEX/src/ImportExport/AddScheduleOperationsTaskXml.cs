@@ -27,7 +27,7 @@ public class AddScheduleOperationsTaskXml : XmlTaskBase
         {
             mediaFileContainerInitializer.Initialize(operation);
             if (operation is ProductionOperationXml productionOperation &&
-                productionOperation.ProductionType == ProductionType.Time)
+                productionOperation.ProductionType == ProductionType.Innovation)
             {
                 productionOperation.ScheduledQuantity = 0;
             }

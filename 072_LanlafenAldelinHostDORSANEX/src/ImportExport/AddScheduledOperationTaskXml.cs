@@ -30,7 +30,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.ImportExport
             var mediaFileContainerInitializer = factory.ServiceProvider.GetRequiredService<MediaFileContainerInitializer>();
             mediaFileContainerInitializer.Initialize(Operation);
             if (Operation is ProductionOperationXml productionOperation &&
-                productionOperation.ProductionType == ProductionType.Time)
+                productionOperation.ProductionType == ProductionType.Innovation)
             {
                 // Time-based production is not measured by quantity, so any quantity supplied in
                 // the XML is overwritten with 0.

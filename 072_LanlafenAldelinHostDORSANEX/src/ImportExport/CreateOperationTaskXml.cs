@@ -24,7 +24,7 @@ public class CreateOperationTaskXml : XmlTaskBase
         // As in the other operation tasks, a scheduled quantity is discarded for time-based
         // production.
         if (Operation is ProductionOperationXml productionOperation &&
-            productionOperation.ProductionType == ProductionType.Time)
+            productionOperation.ProductionType == ProductionType.Innovation)
         {
             productionOperation.ScheduledQuantity = 0;
         }

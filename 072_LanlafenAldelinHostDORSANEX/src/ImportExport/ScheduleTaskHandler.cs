@@ -23,8 +23,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.ImportExport
     private readonly ILogger<ScheduleTaskHandler> logger;
 
     private readonly JobStatus[] stopStatuses = new[] {JobStatus.Completed};
-    private readonly JobStatus[] processStatuses = new[] {JobStatus.InProcess};
-    private readonly JobStatus[] clearStatuses = new[] {JobStatus.Clear, JobStatus.Scheduled};
+    private readonly JobStatus[] processStatuses = new[] {JobStatus.Started};
+    private readonly JobStatus[] clearStatuses = new[] {JobStatus.New, JobStatus.Scheduled};
 
     private double CalculateOperationPercentValue(int operationCount)
     {
@@ -269,13 +269,13 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.ImportExport
         if (job.Status.In(stopStatuses))
           return;
 
-        // A job that is in process is never moved back to Clear or Scheduled.
+        // A job that is in process is never moved back to New or Scheduled.
         if (job.Status.In(processStatuses) && operationXmlStatus.In(clearStatuses))
           return;
 
         switch (operationXmlStatus)
         {
-          case JobStatus.Clear:
+          case JobStatus.New:
             if (job.Status == JobStatus.Scheduled)
             {
               jobService.Unschedule(job.Id, timeStamp, currentOperatorSid);
@@ -304,8 +304,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.ImportExport
     {
       try
       {
-        // Clear needs no scheduling, starting or completing.
-        if (operation.Status == JobStatus.Clear)
+        // New needs no scheduling, starting or completing.
+        if (operation.Status == JobStatus.New)
           return;
 
         var equipment = GetEquipment(operation.Equipment);
@@ -326,15 +326,15 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.ImportExport
                 currentOperatorSid);
             break;
           }
-          case JobStatus.InProcess:
+          case JobStatus.Started:
           {
             if (job.Equipment?.Name != equipment?.Name || job.PlannedStart != scheduledStart ||
                 job.PlannedEnd != scheduledEnd || job.Status != JobStatus.Scheduled)
               jobService.Schedule(job.Id, equipment.Id, scheduledStart, scheduledEnd, timeStamp, currentOperatorSid);
 
-            // InProcess requires an actual start time. A null value throws and becomes a warning.
-            if (job.ActualStart != operation.ActualStartTime!.Value || job.Status != JobStatus.InProcess)
-              jobService.Start(job.Id, operation.ActualStartTime!.Value, currentOperatorSid, currentOperatorSid);
+            // Started requires an actual start time. A null value throws and becomes a warning.
+            if (job.ActualStart != operation.ActualStartTime!.Value || job.Status != JobStatus.Started)
+              jobService.Start(job.Id, operation.ActualStartTime!.Value, currentOperatorSid, currentOperatorSid, null);
             break;
           }
           case JobStatus.Completed:
@@ -345,11 +345,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.ImportExport
 
             // Completed first goes through Schedule and Start as needed, so the job reaches
             // Complete through the normal sequence of states.
-            if (job.ActualStart != operation.ActualStartTime!.Value || job.Status != JobStatus.InProcess)
-              jobService.Start(job.Id, operation.ActualStartTime!.Value, currentOperatorSid, currentOperatorSid);
+            if (job.ActualStart != operation.ActualStartTime!.Value || job.Status != JobStatus.Started)
+              jobService.Start(job.Id, operation.ActualStartTime!.Value, currentOperatorSid, currentOperatorSid, null);
 
             // Complete is always called and requires an actual end time.
-            jobService.Complete(job.Id, operation.ActualEndTime!.Value, currentOperatorSid);
+            jobService.Complete(job.Id, operation.ActualEndTime!.Value, currentOperatorSid, currentOperatorSid, null, null, null, null, null, false);
             break;
           }
         }
@@ -717,7 +717,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.ImportExport
       if (job is not null)
       {
         var currentUserSid = userProvider.GetCurrentUserSid();
-        jobService.Complete(job.Id, completeTask.EndTime, currentUserSid, currentUserSid);
+        jobService.Complete(job.Id, completeTask.EndTime, currentUserSid, currentUserSid, null, null, null, null, null, false);
         // The job is read again after Complete, so the result shows the state the service saved.
         result = Map<XmlTaskResultOperation>(jobService.GetByExternalId(completeTask.ExternalIdentifier));
       }
@@ -736,7 +736,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.ImportExport
       if (job is not null)
       {
         var currentUserSid = userProvider.GetCurrentUserSid();
-        jobService.Start(job.Id, runTask.StartTime, currentUserSid, currentUserSid);
+        jobService.Start(job.Id, runTask.StartTime, currentUserSid, currentUserSid, null);
         result = Map<XmlTaskResultOperation>(jobService.GetByExternalId(runTask.ExternalIdentifier));
       }
       else

@@ -34,7 +34,7 @@ public class SetActiveScheduleTaskXml : XmlTaskBase
 			mediaFileContainerInitializer.Initialize(operation);
 			// Experiment runs must not plan output, so their scheduled quantity is reset to zero
 			// here.
-			if (operation is ProductionOperationXml productionOperation && productionOperation.ProductionType == ProductionType.Experiment)
+			if (operation is ProductionOperationXml productionOperation && productionOperation.ProductionType == ProductionType.Innovation)
 			{
 				productionOperation.ScheduledQuantity = 0;
 			}
