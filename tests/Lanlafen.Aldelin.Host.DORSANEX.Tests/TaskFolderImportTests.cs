@@ -1,0 +1,186 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using DORSANEX.Core;
+using DORSANEX.Core.Configuration;
+using DORSANEX.Core.DependencyInjection;
+using DORSANEX.Core.ImportExport;
+using DORSANEX.Core.Localization;
+using DORSANEX.Core.Settings;
+using DORSANEX.Core.Settings.Model;
+using DORSANEX.Core.Settings.Service;
+using Lanlafen.Aldelin.Host.Security;
+using Lanlafen.Orm;
+using Lanlafen.Orm.Configuration;
+using Microsoft.Extensions.DependencyInjection;
+using Xunit;
+
+namespace Lanlafen.Aldelin.Host.DORSANEX.Tests;
+
+/// <summary>
+/// The host's XML import from the file-system task folder: 014's task service and file-system task
+/// source, 072's task schema and task types, 072's TaskHandlerResolver with a reference-book handler
+/// (positions) and its factory on the ORM stand-in. The task removes a stored position, a path that
+/// needs neither the extra fields nor the result maps (ExtraFieldsService and TaskServiceProfile are
+/// still left out of 072): the mapper gets no profiles, the extra fields a proxy that fails if the path
+/// reaches it.
+/// </summary>
+public sealed class TaskFolderImportTests : IDisposable
+{
+    private sealed class TempServiceFolder(string folder) : IServiceFolderProvider
+    {
+        public string LanlafenFolder => folder;
+        public string Folder => folder;
+    }
+
+    /// <summary>Fails any call: the removal path must not reach the service it stands for.</summary>
+    public class Unreached<T> : DispatchProxy
+    {
+        public static T Create() => Create<T, Unreached<T>>();
+
+        protected override object Invoke(MethodInfo targetMethod, object[] args) =>
+            throw new InvalidOperationException(typeof(T).Name + "." + targetMethod.Name + " is not on this path");
+    }
+
+    private sealed class NoTaskProfiles : IXmlTaskProfileProvider
+    {
+        public System.Collections.Generic.IEnumerable<AutoMapper.Profile> GetProfiles() => [];
+    }
+
+    private readonly string taskFolder = Path.Combine(Path.GetTempPath(), "host-task-folder-" + Guid.NewGuid().ToString("N"));
+    private readonly SettingsService settingsService = new();
+    private readonly Domain domain;
+    private readonly ServiceProvider services;
+    private UserInfo user;
+
+    public TaskFolderImportTests()
+    {
+        var configuration = new DomainConfiguration("memory", "");
+        configuration.Types.Register(typeof(SettingsService).Assembly);
+        configuration.Types.Register(typeof(SecurityInitializer).Assembly);
+        configuration.Types.Register(typeof(Equipment).Assembly);
+        domain = Domain.Build(configuration);
+
+        services = new ServiceCollection()
+            .AddLogging()
+            .AddDorsanexLocalization()
+            .AddSingleton(typeof(ILocalizationService<>), typeof(CoreLocalizer<>))
+            .AddSingleton<ILocalizationService>(c => c.GetRequiredService<ILocalizationService<LocalizationResources>>())
+            .AddSingleton<IServiceFolderProvider>(new TempServiceFolder(taskFolder))
+            .AddSingleton<ISettingsService>(settingsService)
+            .AddSingleton<SettingValidationRuleFactory>()
+            .AddSingleton<IntegrationSettings>()
+            .AddSingleton<IFileSystem, FileSystem>()
+            .AddTransient<IFileSystemWatcher, FileSystemWatcher>()
+            .AddSingleton<IXmlTaskProfileProvider, NoTaskProfiles>()
+            .AddSingleton<IXmlTaskMapper, XmlTaskMapper>()
+            .AddSingleton<XmlTaskResultSerializer>()
+            .AddSingleton<ITaskValidator, DORSANEXTaskValidator>()
+            .AddSingleton<IXmlTransformer, XmlTaskTransformer>()
+            .AddSingleton<IXmlTaskPrepareService, XmlTaskPrepareService>()
+            .AddSingleton(c => {
+                var factory = new XmlTaskFactory(c);
+                factory.Register<RemovePositionTaskXml>();
+                return factory;
+            })
+            .AddScoped(_ => Unreached<IExtraFieldsService>.Create())
+            .AddScoped<IReferenceBookXmlFactory<PositionXml, XmlTaskResultPosition>, PositionFactory>()
+            .AddScoped<XmlTaskHandlerBase, PositionTasksHandler>()
+            .AddScoped<Func<System.Collections.Generic.IEnumerable<XmlTaskHandlerBase>>>(c => () => c.GetServices<XmlTaskHandlerBase>())
+            .AddScoped<ITaskHandlerResolver, TaskHandlerResolver>()
+            .AddScoped<IRequestContext>(_ => new SessionPerScope(domain, user))
+            .AddSingleton(typeof(IInScopeExecutor<>), typeof(InScopeExecutor<>))
+            .AddSingleton<TaskService>()
+            .AddSingleton<ITaskPostProcessor, TaskServicePostProcessor>()
+            .AddSingleton<IRabbitSender, RabbitSender>()
+            .AddSingleton<FileSystemTaskSource>()
+            .BuildServiceProvider();
+    }
+
+    private void InTransaction(Action action)
+    {
+        using var session = domain.OpenSession();
+        using var impersonated = user == null ? null : session.Impersonate(user);
+        using var active = session.Activate();
+        using var transaction = session.OpenTransaction();
+        action();
+        transaction.Complete();
+    }
+
+    private static void WaitFor(Func<bool> condition, string what)
+    {
+        var deadline = DateTime.UtcNow.AddSeconds(60);
+        while (!condition()) {
+            if (DateTime.UtcNow > deadline)
+                throw new TimeoutException("Timed out waiting for " + what);
+            Thread.Sleep(100);
+        }
+    }
+
+    private static string ReadShared(string path)
+    {
+        try {
+            using var stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete);
+            return new StreamReader(stream).ReadToEnd();
+        }
+        catch (IOException) {
+            return "";
+        }
+    }
+
+    [Fact]
+    public void Task_file_dropped_into_In_is_run_by_its_reference_book_handler_and_filed_in_Done_and_an_invalid_one_in_Error()
+    {
+        InTransaction(() => user = new UserInfo(new DorsanexUser(new UserModel { Name = "Ivan", Surname = "Petrov" }, "S-1-5-21-9", "0042")));
+        InTransaction(() => {
+            _ = new ReferenceBookOfPositions { Name = "Turner" };
+            _ = new ReferenceBookOfPositions { Name = "Welder" };
+            var settings = services.GetRequiredService<IntegrationSettings>();
+            settingsService.SetValue((StringSetting)settings.Import.FileSystemTaskFolder, taskFolder);
+            settingsService.SetValue((BooleanSetting)settings.Import.TrackTasks, true);
+        });
+        Directory.CreateDirectory(Path.Combine(taskFolder, "Config"));
+        System.IO.File.Copy(Path.Combine(AppContext.BaseDirectory, "Config", "transformSchema.xslt"),
+            Path.Combine(taskFolder, "Config", "transformSchema.xslt"));
+        services.GetRequiredService<ITaskPostProcessor>();
+        services.GetRequiredService<FileSystemTaskSource>().Start();
+        services.GetRequiredService<TaskService>().Start();
+        WaitFor(() => Directory.Exists(Path.Combine(taskFolder, "Done")), "the task folders");
+        Thread.Sleep(500);
+
+        void Drop(string name, string content)
+        {
+            var staged = Path.Combine(taskFolder, name);
+            System.IO.File.WriteAllText(staged, content, new UTF8Encoding(false));
+            System.IO.File.Move(staged, Path.Combine(taskFolder, "In", name));
+        }
+        Drop("remove.xml", """<removePosition xmlns="http://x-tensive.com/dorsanex/task" identifier="p-1" name="Turner" />""");
+        Drop("unknown.xml", """<removeNothing xmlns="http://x-tensive.com/dorsanex/task" identifier="p-2" name="Welder" />""");
+
+        var done = Path.Combine(taskFolder, "Done", "remove.xml");
+        var error = Path.Combine(taskFolder, "Error", "unknown.xml");
+        // The invalid task gets its reason appended in Error.
+        WaitFor(() => System.IO.File.Exists(done) && System.IO.File.Exists(error) && ReadShared(error).Contains("<error text="), "the task files to be filed");
+
+        string[] names = null;
+        WaitFor(() => {
+            InTransaction(() => names = Query.All<ReferenceBookOfPositions>().Select(p => p.Name).ToArray());
+            return !names.Contains("Turner");
+        }, "the position to be removed");
+        Assert.Equal(["Welder"], names);
+        Assert.Empty(Directory.GetFiles(Path.Combine(taskFolder, "In")));
+    }
+
+    public void Dispose()
+    {
+        services.GetRequiredService<FileSystemTaskSource>().Stop();
+        services.GetRequiredService<TaskService>().Stop();
+        services.Dispose();
+        domain.Dispose();
+        if (Directory.Exists(taskFolder))
+            Directory.Delete(taskFolder, true);
+    }
+}
