@@ -25,4 +25,6 @@ public enum ProgramTextCheckResult
     SomethingGoesWrong = 6,
     VersionOfControlProgramAmbiguity = 7,
     VersionOfControlProgramNotFound = 8,
+    AutoCheckProhibited = 9,
+    ConnectionDataNotExists = 10,
 }
