@@ -31,11 +31,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         public ProgramTextCheckResult CompareProgramText(Guid driverId, int channel, string mainProgram,
             IProgramDataOwner programData, IProgramDataErrorOwner errorData)
         {
-            // An error reported with the received program short-circuits to Failed before any
+            // An error reported with the received program short-circuits to ErrorDownloadProgram before any
             // database work.
             if (errorData != null)
             {
-                return ProgramTextCheckResult.Failed;
+                return ProgramTextCheckResult.ErrorDownloadProgram;
             }
 
             return sessionExecutor.Execute(() =>
@@ -62,7 +62,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                     // product but not for this main program name.
                     if (suitableProductProgramTechnologyInfo.All.Any(x => x.VersionOfControlProgram != null))
                     {
-                        return ProgramTextCheckResult.NotFound;
+                        return ProgramTextCheckResult.VersionOfControlProgramNotFound;
                     }
 
                     // No entry carries any stored version, so there is nothing to compare against.
@@ -89,31 +89,31 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 .Where(d => d.ProcessingProgramRecord.Id == processingProgramRecordId).ToList();
             if (!recodes.Any())
             {
-                return ProgramTextCheckResult.None;
+                return ProgramTextCheckResult.Undefined;
             }
 
-            // Success only when every record succeeded; an empty list never reaches here because
-            // it already returned None.
-            if (recodes.All(r => r.ProgramTextCheckResult == ProgramTextCheckResult.Success))
+            // ProgramTextEquals only when every record matched; an empty list never reaches here
+            // because it already returned Undefined.
+            if (recodes.All(r => r.ProgramTextCheckResult == ProgramTextCheckResult.ProgramTextEquals))
             {
-                return ProgramTextCheckResult.Success;
+                return ProgramTextCheckResult.ProgramTextEquals;
             }
 
-            // Order sets precedence: one Failed outranks any Mismatch, so a mix of Failed and
-            // Mismatch reports Failed.
-            if (recodes.Any(r => r.ProgramTextCheckResult == ProgramTextCheckResult.Failed))
+            // Order sets precedence: one ErrorDownloadProgram outranks any ProgramTextDiffers, so a
+            // mix of both reports ErrorDownloadProgram.
+            if (recodes.Any(r => r.ProgramTextCheckResult == ProgramTextCheckResult.ErrorDownloadProgram))
             {
-                return ProgramTextCheckResult.Failed;
+                return ProgramTextCheckResult.ErrorDownloadProgram;
             }
 
-            if (recodes.Any(r => r.ProgramTextCheckResult == ProgramTextCheckResult.Mismatch))
+            if (recodes.Any(r => r.ProgramTextCheckResult == ProgramTextCheckResult.ProgramTextDiffers))
             {
-                return ProgramTextCheckResult.Mismatch;
+                return ProgramTextCheckResult.ProgramTextDiffers;
             }
 
-            // Remaining mixes, such as Success with NotFound or AutoCheckProhibited, roll up to
-            // None rather than to a partial result.
-            return ProgramTextCheckResult.None;
+            // Remaining mixes, such as ProgramTextEquals with VersionOfControlProgramNotFound or
+            // AutoCheckProhibited, roll up to Undefined rather than to a partial result.
+            return ProgramTextCheckResult.Undefined;
         }
     }
 }
