@@ -31,7 +31,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             var path = GetPath(mediaId, mediaSource);
             return mediaSource switch {
                 MediaSource.MediaFile => convertedMediaFilesCache.GetMediaType(path),
-                MediaSource.JobDocumentLink => linkMediaProvider.GetMediaTypeAsync(path).Result,
+                MediaSource.DocumentLink => linkMediaProvider.GetMediaTypeAsync(path).Result,
                 _ => throw new NotSupportedException($"Media source not supported: {mediaSource}")
             };
         }
@@ -46,7 +46,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             var path = GetPath(mediaId, mediaSource);
             return mediaSource switch {
                 MediaSource.MediaFile => convertedMediaFilesCache.GetPageCount(path),
-                MediaSource.JobDocumentLink => linkMediaProvider.GetPageCountAsync(path).Result,
+                MediaSource.DocumentLink => linkMediaProvider.GetPageCountAsync(path).Result,
                 _ => throw new NotSupportedException($"Media source not supported: {mediaSource}")
             };
         }
@@ -63,7 +63,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             var path = GetPath(mediaId, mediaSource);
             return mediaSource switch {
                 MediaSource.MediaFile => convertedMediaFilesCache.GetViewableStream(path, page),
-                MediaSource.JobDocumentLink => linkMediaProvider.GetBrowserViewableStreamAsync(path, page).Result,
+                MediaSource.DocumentLink => linkMediaProvider.GetBrowserViewableStreamAsync(path, page).Result,
                 _ => throw new NotSupportedException($"Media source not supported: {mediaSource}")
             };
         }
@@ -72,7 +72,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         {
             return mediaSource switch {
                 MediaSource.MediaFile => mediaFileStorageDataService.GetFilePath(Query.SingleOrDefault<MediaFile>(mediaId).Storage),
-                MediaSource.JobDocumentLink => Query.Single<JobDocumentLink>(mediaId).Link,
+                MediaSource.DocumentLink => Query.Single<JobDocumentLink>(mediaId).Link,
                 _ => throw new NotSupportedException($"Media source not supported: {mediaSource}")
             };
         }

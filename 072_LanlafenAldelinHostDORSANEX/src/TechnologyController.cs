@@ -101,7 +101,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 BuildTechnologyGridModel,
                 TechnologyGridRenamer,
                 TechnologyGridPostprocessorAction,
-                GetLocalization);
+                EnumExtensions.GetLocalization);
         }
 
         private IQueryable<TechnologyGridRootEntity> GetTechnologyGridQuery()
@@ -205,8 +205,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             var item = new TechnologyItem(entity)
             {
                 ExtraFields = extraFieldsService.GetByOwnerFromDomain(ExtraFieldOwnerType.Technology)
-                .ToDictionary(extraColumn => extraColumn.ExtraField.Name,
-                    extraColumn => extraFieldsService.GetExtraFieldValue<Technology>(id, extraColumn.ExtraField.Name))
+                .ToDictionary(extraColumn => extraColumn.dto.Name,
+                    extraColumn => extraFieldsService.GetExtraFieldValue<Technology>(id, extraColumn.dto.Name))
             };
 
             return item;
@@ -271,8 +271,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             var item = new TechnologyVersionItem(entity)
             {
                 ExtraFields = extraFieldsService.GetByOwnerFromDomain(ExtraFieldOwnerType.TechnologyVersion)
-                .ToDictionary(extraColumn => extraColumn.ExtraField.Name,
-                    extraColumn => extraFieldsService.GetExtraFieldValue<TechnologyVersion>(id, extraColumn.ExtraField.Name))
+                .ToDictionary(extraColumn => extraColumn.dto.Name,
+                    extraColumn => extraFieldsService.GetExtraFieldValue<TechnologyVersion>(id, extraColumn.dto.Name))
             };
 
             return item;
