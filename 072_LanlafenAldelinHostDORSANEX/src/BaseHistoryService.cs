@@ -43,7 +43,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// Returns pairs of field name and caption for T: properties marked with TitleAttribute
         /// plus the owner's extra fields, whose keys carry the "AF_" prefix.
         /// </summary>
-        protected (string, string)[] GetFieldTitles<T>()
+        protected (string OriginalFieldName, string FieldTitle)[] GetFieldTitles<T>()
             where T : Entity, IHistoryOwner
         {
             var type = typeof(T);

@@ -1,6 +1,7 @@
 using DORSANEX.Core.DO.Context;
 using DORSANEX.Core.Grid;
 using DORSANEX.Core.Localization;
+using DORSANEX.Core.Extensions;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;

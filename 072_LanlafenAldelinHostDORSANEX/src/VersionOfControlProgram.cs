@@ -17,7 +17,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 [Index(nameof(VersionOfControlProgram.VersionNumber), nameof(VersionOfControlProgram.ControlProgram), Unique = true)]
 [Title("title_versionOfControlProgram")]
 [HierarchyRoot]
-public class VersionOfControlProgram : Version
+public class VersionOfControlProgram : Version, IHistoryOwner
 {
   #region Properties
 
