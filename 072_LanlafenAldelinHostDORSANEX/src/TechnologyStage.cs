@@ -14,7 +14,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 [Index(nameof(ExternalIdentifier))]
 [HierarchyRoot] // auto
 [EntityType] // auto
-public class TechnologyStage : DORSANEXDomainObject, ICanBeReadOnly, IMediaFileOwner
+public class TechnologyStage : DORSANEXDomainObject, ICanBeReadOnly, IMediaFileOwner, IHistoryOwner
 {
   [Field(Nullable = true)]
   public string ExternalIdentifier { get; set; }

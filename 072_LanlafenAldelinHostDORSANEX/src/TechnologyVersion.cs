@@ -15,7 +15,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
   [HierarchyRoot]
   [Index(nameof(VersionNumber), nameof(Technology), Unique = true)]
   [EntityType]
-  public class TechnologyVersion : HasLifeCycleBase, IMediaFileOwner
+  public class TechnologyVersion : HasLifeCycleBase, IMediaFileOwner, IHistoryOwner
   {
     [Title("title_technology")]
     [Field]
