@@ -15,6 +15,7 @@ using Lanlafen.Aldelin.Host.Security;
 using ActiveToolEventInfo = Lanlafen.DORSANEX.EventManager.ActiveToolEventInfo;
 using AxisLoadEventInfo = Lanlafen.DORSANEX.EventManager.AxisLoadEventInfo;
 using EquipmentsEventInfo = Lanlafen.DORSANEX.EventManager.EquipmentsEventInfo;
+using DriverDeviceClass = Lanlafen.DORSANEX.Contracts.DriverDeviceClass;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
@@ -548,6 +549,51 @@ public partial class SignalService(ILogger<SignalService> logger,
         // Asks the schedule notifier to re-send all schedule states so the signal also gets
         // current working-time and break status.
         this.forceScheduleNotify?.Invoke();
+    }
+
+    /// <summary>
+    /// Validation results are journal records, not last events, so the replay above leaves
+    /// indicator-validation rules without a value. Each driver whose triggers hold such a rule that
+    /// has seen no event yet is fed the driver's open validation records, oldest first.
+    /// </summary>
+    private void InitializeIndicatorValidationRules(Signal signal, Guid[] driverIdentifiers)
+    {
+        foreach (Guid driverIdentifier in driverIdentifiers)
+        {
+            if (!signal.DriverSignals.TryGetValue(driverIdentifier, out DriverSignal? driverSignal))
+            {
+                continue;
+            }
+
+            List<IRule> indicatorRules = driverSignal.Triggers.SelectMany(GetIndicatorTriggerRules).ToList();
+            if (indicatorRules.All(rule => rule.CurrentEventInfo != null))
+            {
+                continue;
+            }
+
+            var openRecords = Query.All<IndicatorValidationRecord>()
+                .Where(record => record.DriverIdentifier == driverIdentifier && record.EndDate == null)
+                .OrderBy(record => record.StartDate)
+                .ToList();
+
+            foreach (IndicatorValidationRecord record in openRecords)
+            {
+                signal.OnEvent(new IndicatorValidationEventInfo
+                {
+                    DriverIdentifier = record.DriverIdentifier,
+                    Class = DriverDeviceClass.Machine,
+                    EventStartTime = record.StartDate,
+                    TimeStamp = record.StartDate,
+                    Severity = record.ThresholdDescriptor?.Severity,
+                    ControlProgramVersionId = record.ControlProgramVersion?.Id,
+                    SubprogramId = record.Subprogram?.Id,
+                    ParameterId = record.Parameter?.Id,
+                    IndicatorId = record.Indicator?.Id,
+                    ThresholdDescriptorId = record.ThresholdDescriptor?.Id,
+                    ThresholdValue = record.ThresholdValue
+                });
+            }
+        }
     }
 
     private static List<IRule> GetIndicatorTriggerRules(SignalTrigger? trigger)
