@@ -61,7 +61,10 @@ public sealed class TaskFolderImportTests : IDisposable
         var configuration = new DomainConfiguration("memory", "");
         configuration.Types.Register(typeof(SettingsService).Assembly);
         configuration.Types.Register(typeof(SecurityInitializer).Assembly);
-        configuration.Types.Register(typeof(Equipment).Assembly);
+        // The host's own upgrade handler runs the host's upgrade inside the scope DomainBuilder opens; the
+        // bare domain here is built without it.
+        foreach (var type in typeof(Equipment).Assembly.GetTypes().Where(t => t != typeof(Lanlafen.Aldelin.Host.DORSANEX.UpgradeHandler)))
+            configuration.Types.Register(type);
         domain = Domain.Build(configuration);
 
         services = new ServiceCollection()
