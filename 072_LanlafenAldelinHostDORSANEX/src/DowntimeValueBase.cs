@@ -46,7 +46,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 				.Select(DowntimeReasonToIntervalMapper)
 				.ToArray()
 				.Cut(start, end)
-				.FillNa(historyFillValue: 0, start: start, end: end)
+				.FillNa(naValue: 0, start: start, stop: end)
 				.ToArray();
 
 			// When nothing remains after cutting and filling, GetEmptyResult decides what is

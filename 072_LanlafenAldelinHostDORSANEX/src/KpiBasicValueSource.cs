@@ -4,6 +4,7 @@ using System.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Lanlafen.Orm;
+using Lanlafen.DORSANEX.Host.Contracts;
 
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
@@ -27,13 +28,13 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
     protected IQueryable<T> ActualJobsOnEquipment<T>(long equipment) where T: Job
     {
-      return Query.All<T>().Where(x => x.Equipment.Id == equipment).Where(x => x.Status != JobStatus.Undefined && x.Status != JobStatus.NotStarted);
+      return Query.All<T>().Where(x => x.Equipment.Id == equipment).Where(x => x.Status != JobStatus.New && x.Status != JobStatus.Scheduled);
     }
 
     protected IQueryable<T> PlannedJobsOnEquipment<T>(long equipment) where T : Job
     {
-      // Picked-up jobs are dropped from the planned set.
-      return Query.All<T>().Where(x => x.Equipment.Id == equipment).Where(x => x.Status != JobStatus.Undefined && x.SecondaryStatus != JobSecondaryStatus.PickedUp);
+      // Reassigned (rescheduled) jobs are dropped from the planned set.
+      return Query.All<T>().Where(x => x.Equipment.Id == equipment).Where(x => x.Status != JobStatus.New && x.SecondaryStatus != SecondaryJobStatus.Rescheduled);
     }
 
     protected IQueryable<ProductionJob> ActualProductionJobsOnEquipmentCrossed(long equipment, DateTimeOffset start, DateTimeOffset end)
