@@ -198,7 +198,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         public TimeSpan GetActualDuration(Job job, DateTimeOffset dateTimeContext)
         {
             // A job that has not started has no actual duration.
-            if (job.Status == JobStatus.Unknown || job.Status == JobStatus.Waiting)
+            if (job.Status == JobStatus.New || job.Status == JobStatus.Scheduled)
             {
                 return TimeSpan.Zero;
             }
@@ -219,7 +219,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// </summary>
         public TimeSpan GetActualDuration(JobCycleRun cycleRun, DateTimeOffset dateTimeContext)
         {
-            return cycleRun.Status == CycleRunStatus.InProgress
+            return cycleRun.Status == OperationStatus.Started
                 ? dateTimeContext - cycleRun.StartTime
                 : (cycleRun.EndTime ?? dateTimeContext) - cycleRun.StartTime;
         }
