@@ -81,7 +81,7 @@ public static class Utility
    /// <summary>
    /// A failed path lookup maps to 404; lock failure maps to 423 Locked.
    /// </summary>
-   public static HttpStatusCode OutcomeToStatusCode(Outcome outcome)
+   public static HttpStatusCode OutcomeToStatusCode(this Outcome outcome)
    {
       return outcome switch
       {
