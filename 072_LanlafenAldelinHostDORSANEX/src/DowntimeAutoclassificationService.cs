@@ -151,21 +151,21 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         #region Helpers
 
         /// <summary>
-        /// Run and Idle states are always classified. The other known states depend on their
+        /// StopingDevice and SwitchedOn (idle) are always classified. The other known states depend on their
         /// settings flag, and any state not listed here is never classified.
         /// </summary>
         public bool ShouldClassifyMachineState(MachineStateType machineStateType, DowntimeAutoclassificationSettingsViewModel settings)
         {
             switch (machineStateType) {
-                case MachineStateType.EquipmentRun:
+                case MachineStateType.StopingDevice:
                     return true;
-                case MachineStateType.EquipmentIdle:
+                case MachineStateType.SwitchedOn:
                     return true;
-                case MachineStateType.EquipmentAdjustementTool:
+                case MachineStateType.Adjustment:
                     return settings.UseDowntimeClassificationForAdjustment;
-                case MachineStateType.EquipmentEmergency:
+                case MachineStateType.EmergencyStop:
                     return settings.UseDowntimeClassificationForEmergencyStop;
-                case MachineStateType.EquipmentUndefined:
+                case MachineStateType.Undefined:
                     return settings.UseDowntimeClassificationForUndefined;
                 default:
                     return false;
@@ -179,9 +179,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         public bool ShouldClassifyByJob(ProductionType productionType, DowntimeAutoclassificationSettingsViewModel settings)
         {
             switch (productionType) {
-                case ProductionType.WithProduction:
+                case ProductionType.Production:
                     return false;
-                case ProductionType.WithoutProduction:
+                case ProductionType.ProductionWithAdjustment:
                     return false;
                 case ProductionType.Adjustment:
                     return settings.AutoclassifyDowntimesDuringAdjustmentJob;
@@ -201,9 +201,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         public SystemDefinedReasonOfDowntime GetJobDowntimeReason(ProductionType productionType)
         {
             switch (productionType) {
-                case ProductionType.WithProduction:
+                case ProductionType.Production:
                     return SystemDefinedReasonOfDowntime.Default;
-                case ProductionType.WithoutProduction:
+                case ProductionType.ProductionWithAdjustment:
                     return SystemDefinedReasonOfDowntime.Default;
                 case ProductionType.Adjustment:
                     return SystemDefinedReasonOfDowntime.Adjustment;
@@ -224,15 +224,15 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 return false;
             }
             switch (machineStateType) {
-                case MachineStateType.EquipmentIdle:
+                case MachineStateType.SwitchedOn:
                     return settings.AutoclassifyShortDowntimes;
-                case MachineStateType.EquipmentRun:
+                case MachineStateType.StopingDevice:
                     return settings.AutoclassifyShortDowntimes;
-                case MachineStateType.EquipmentAdjustementTool:
+                case MachineStateType.Adjustment:
                     return settings.AutoclassifyShortAdjustments;
-                case MachineStateType.EquipmentEmergency:
+                case MachineStateType.EmergencyStop:
                     return settings.AutoclassifyShortEmergencyStops;
-                case MachineStateType.EquipmentUndefined:
+                case MachineStateType.Undefined:
                     return settings.AutoclassifyShortUndefined;
                 default:
                     throw new NotImplementedException();
@@ -242,15 +242,15 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         public TimeSpan GetShortDowntimeDuration(MachineStateType machineStateType, DowntimeAutoclassificationSettingsViewModel settings)
         {
             switch (machineStateType) {
-                case MachineStateType.EquipmentIdle:
+                case MachineStateType.SwitchedOn:
                     return settings.ShortDowntimeDuration;
-                case MachineStateType.EquipmentRun:
+                case MachineStateType.StopingDevice:
                     return settings.ShortDowntimeDuration;
-                case MachineStateType.EquipmentAdjustementTool:
+                case MachineStateType.Adjustment:
                     return settings.ShortAdjustmentDuration;
-                case MachineStateType.EquipmentEmergency:
+                case MachineStateType.EmergencyStop:
                     return settings.ShortEmergencyStopDuration;
-                case MachineStateType.EquipmentUndefined:
+                case MachineStateType.Undefined:
                     return settings.ShortUndefinedDuration;
                 default:
                     throw new NotImplementedException();
@@ -260,15 +260,15 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         public SystemDefinedReasonOfDowntime GetShortDowntimeReason(MachineStateType machineStateType)
         {
             switch (machineStateType) {
-                case MachineStateType.EquipmentIdle:
+                case MachineStateType.SwitchedOn:
                     return SystemDefinedReasonOfDowntime.ShortDowntime;
-                case MachineStateType.EquipmentRun:
+                case MachineStateType.StopingDevice:
                     return SystemDefinedReasonOfDowntime.ShortDowntime;
-                case MachineStateType.EquipmentAdjustementTool:
+                case MachineStateType.Adjustment:
                     return SystemDefinedReasonOfDowntime.ShortAdjustment;
-                case MachineStateType.EquipmentEmergency:
+                case MachineStateType.EmergencyStop:
                     return SystemDefinedReasonOfDowntime.ShortEmergencyStop;
-                case MachineStateType.EquipmentUndefined:
+                case MachineStateType.Undefined:
                     // Undefined uses the ShortDowntime reason, but it has its own flag
                     // (AutoclassifyShortUndefined) and its own duration (ShortUndefinedDuration).
                     return SystemDefinedReasonOfDowntime.ShortDowntime;
@@ -335,7 +335,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             // end is exclusive, and a null End means the period is still running.
             var jobs = Query.All<JobRunPeriod>()
                     .Where(x => x.Job.Equipment.Id == workCenterId)
-                    .Where(x => x.Status == JobRunPeriodStatus.Running)
+                    .Where(x => x.Status == RunPeriodStatus.Running)
                     .Where(x => x.Start <= timestamp && (x.End == null || x.End > timestamp))
                     .Select(x => x.Job)
                     .ToArray();

@@ -22,7 +22,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		}
 	}
 
-	public class DowntimeReasonTypeBaseViewModel : IDowntimeReasonTypeModel
+	public class DowntimeReasonTypeBaseViewModel : IIdContainer, IDowntimeReasonTypeModel
 	{
 		public long Id { get; set; }
 

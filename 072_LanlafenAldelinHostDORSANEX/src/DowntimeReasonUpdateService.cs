@@ -29,17 +29,17 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         public async Task MultipleUpdateAsync(MultipleDowntimeReasonSetterDto[] models, string userSid, CancellationToken cancellationToken)
         {
             var downtimeReasonIds =
-                models.Select(x => x.ReasonId.DowntimeReasonId).ToHashSet();
+                models.SelectMany(x => x.IdTuples).Select(x => x.DowntimeReasonId).ToHashSet();
 
 
-            foreach (var x in models)
+            foreach (var x in models.SelectMany(m => m.IdTuples))
             {
 
                 // If no record has this id, SingleOrDefaultAsync returns 0, and the access check
                 // then runs against equipment id 0.
                 var workCenterId = await this.dbContext
                     .Session.Query.All<EquipmentStateRecord>()
-                    .Where(r => r.Id == x.Id)
+                    .Where(r => r.Id == x.RecordId)
                     .Select(r => r.Equipment.Id)
                     .SingleOrDefaultAsync(cancellationToken);
 

@@ -131,12 +131,12 @@ using Microsoft.Extensions.Caching.Memory;
 using Stateless;
 using Microsoft.Extensions.DependencyInjection.Extensions;
 using DORSANEX.Core.Cleaning;
-using Contracts = Lanlafen.DORSANEX.Host.Contracts;
 
 // Registrations under #if WAITS_FOR_072_AREAS name classes still left out of the build (leftout/*.props):
 // the lines stay as written and come back in by dropping the #if/#endif around them once their class builds.
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {
+  using Contracts = Lanlafen.DORSANEX.Host.Contracts;
   /// <summary>
   /// Registration helpers for the host's dependency-injection container. Each method adds one
   /// feature area and returns the collection so calls can be chained; AddDorsanexHostServices is the
@@ -195,9 +195,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<ISignalsDataMapper, SignalsDataMapper>()
 #endif
         .AddSingleton<IEnterpriseMapper, EnterpriseMapper>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<ISiteMapper, SiteMapper>()
-#endif
         .AddSingleton<IEquipmentMapper, EquipmentMapper>()
         .AddSingleton<IEquipmentStaffMapper, EquipmentStaffMapper>()
 #if WAITS_FOR_072_AREAS
@@ -225,9 +223,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<WorkCenterMonitoring.WorkCenterMonitoringService>()
 #endif
         .AddTransient<JobEquipmentMonitoring.JobEquipmentMonitoringService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IAvailableReasonService, AvailableReasonService>()
-#endif
         .AddTransient<IStructuralUnitService, StructuralUnitService>()
 #if WAITS_FOR_072_AREAS
         .AddTransient<IProductionInfoDataService, ProductionInfoDataService>()
@@ -937,9 +933,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<WorkCenterByDriverIdentifierCache>()
         .AddSingleton<IContextChangesNotifier, ContextChangesNotifier>()
         .AddSingleton<IContextStorageService, ContextStorageService>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IWorkCenterContextService, WorkCenterContextService>()
-#endif
         .AddTransient<IControlProgramGridService, ControlProgramGridService>()
 #if WAITS_FOR_072_AREAS
         .AddSingleton<IControlProgramUploadService, ControlProgramUploadService>()
@@ -1029,9 +1023,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddOpcUaInterfaceClient()
         .AddSingleton<DorsanexServerService>()
         .AddSingleton<IDorsanexServerEndpointProvider, DorsanexServerEndpointProvider>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IDorsanexServerSettingsRestClient, DorsanexServerSettingsRestClient>()
-#endif
 
         // Enrollment and token delivery.
         .AddSingleton<DorsanexHostSigningKeyStore>()
@@ -1082,9 +1074,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<IProductService, ProductAndVersionService>()
 #endif
         .AddTransient<IProductTaskService, ProductAndVersionTaskService>();
-#if WAITS_FOR_072_AREAS
       services.AddEquipmentStaffServices();
-#endif
       services
         .AddScoped<IControlProgramParametersSetService, ControlProgramParametersSetService>()
         .AddScoped<StartPageSettingsService>();
@@ -1104,9 +1094,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddXmlExportDowntime()
         .AddXmlExportTicket()
         .AddDataServices();
-#if WAITS_FOR_072_AREAS
       services.AddScheduleServices();
-#endif
       services.AddDiagramServices();
 #if WAITS_FOR_072_AREAS
       services.AddUploadProgramServices();
@@ -1146,8 +1134,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<DorsanexSettings>()
 #if WAITS_FOR_072_AREAS
         .AddTransient<IHostSettingsService, HostSettingsService>()
-        .AddSingleton<IEventLogService, EventLogService>()
 #endif
+        .AddSingleton<IEventLogService, EventLogService>()
         .AddSingleton<EventLogSubscriptions>()
         .AddSingleton<IndicatorSubscriptionService>()
         .AddSingleton<ISubProgramRecordService, SubProgramRecordService>()
@@ -1160,9 +1148,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IProcessingProgramRecordService, ProcessingProgramRecordService>()
         .AddSingleton<IProductionConfirmDataService, ProductionConfirmDataService>();
       services.AddJobServices();
-      services.AddTicketServices();
 #else
         ;
+      services.AddTicketServices();
 #endif
       services
         .AddSingleton<ITitleService, TitleService>()
@@ -1225,15 +1213,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IDriversCache, DriversCache>()
         .AddSingleton<IChannelExceptionProcessor, DORSANEXChannelManagerExceptionProcessor>()
         .AddSingleton<IndicatorProviderFactory>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<ISecurityAuditService, SecurityAuditService>()
-#endif
         .AddEntityMapper<FileMapper<FileViewModel>, File, FileViewModel>()
         .AddEntityMapper<UserMapper<UserViewModel>, DorsanexUser, UserViewModel>()
         .AddEntityMapper<GroupMapper<GroupViewModel>, Group, GroupViewModel>()
-#if WAITS_FOR_072_AREAS
         .AddEntityMapper<GroupIdNameMapper, Group, Contracts.IdNameModel>()
-#endif
         .AddEntityMapper<PermissionMapper<PermissionViewModel>, PermissionBase, PermissionViewModel>()
 #if WAITS_FOR_072_AREAS
         .AddEntityMapper<UserIdNameMapper, User, Contracts.IdNameModel>()
@@ -1249,9 +1233,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<ISecurityDataHelper, SecurityDataHelper>()
         .AddTransient<ILdapService, LdapService>()
         .AddSingleton<IPermissionMapper, Security.PermissionMapper>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IUserMapper, UserMapper>()
-#endif
         .AddSingleton<IUserFactory, UserFactory>()
         .AddSingleton<ITokenPermissionsService, TokenPermissionsService>()
 #if WAITS_FOR_072_AREAS
@@ -1476,9 +1458,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           SubprogramFactory<SubprogramInputModel>,
           SubprogramMapper<SubprogramViewModel>
         >()
-#if WAITS_FOR_072_AREAS
         .AddEntityMapper<SubprogramIdNameModelMapper, ReferenceBookOfSubprograms, Contracts.IdNameModel>()
-#endif
         .AddEntityWithExtraFields<
           SubprogramVersion,
           SubprogramVersionViewModel,
@@ -1591,10 +1571,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           ControlProgramTypeFactory<ControlProgramTypeInputModel>,
           ControlProgramTypeMapper<ControlProgramTypeViewModel>
         >()
-#if WAITS_FOR_072_AREAS
         .AddEntityMapper<WorkCenterGroupIdNameMapper<Contracts.IdNameModel>, ReferenceBookOfGroupOfWorkingCenters,
           Contracts.IdNameModel>()
-#endif
         .AddEntityWithExtraFields<
           ReferenceBookOfGroupOfWorkingCenters,
           WorkCenterGroupViewModel,
@@ -1628,7 +1606,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           DowntimeReasonInputModel>()
         .AddEntityMapper<DowntimeReasonMapper<DowntimeReasonViewModel>, ReferenceBookReasonsOfDowntime,
           DowntimeReasonViewModel>()
-#if WAITS_FOR_072_AREAS
         .AddEntityWithExtraFields<
           ReferenceBookOfDowntimeReasonType,
           DowntimeReasonTypeViewModel,
@@ -1636,15 +1613,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           DowntimeReasonTypeFactory<DowntimeReasonTypeInputModel>,
           DowntimeReasonTypeMapper<DowntimeReasonTypeViewModel>
         >()
-#endif
 #if WAITS_FOR_072_AREAS
         .AddReadEntity<ReferenceBookOfProducts, ProductBaseViewModel, ProductMapperBase>()
 #endif
         .AddEntityMapper<ProductTypeBaseMapper, ReferenceBookOfProductType, ProductTypeBaseViewModel>()
-#if WAITS_FOR_072_AREAS
         .AddEntityMapper<SubprogramToParametersSetLinkMapper<Contracts.IdNameModel>, SubprogramToParametersSetLink, Contracts.IdNameModel>()
         .AddEntityMapper<VersionOfControlProgramToParametersSetLinkMapper<Contracts.IdNameModel>, VersionOfControlProgramToParametersSetLink, Contracts.IdNameModel>()
-#endif
         .AddEntityMapper<SubprogramToControlProgramVersionLinkMapper, SubprogramToControlProgramVersionLink, ControlProgramVersionLinkToSubprogramViewModel>()
         .AddEntityMapper<ProcessingTypeBaseMapper<ProcessingTypeBaseViewModel>, ReferenceBookOfControlProgramProcessingType,
           ProcessingTypeBaseViewModel>()
@@ -1656,15 +1630,13 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddEntityMapper<DepartmentMapper<Contracts.IdNameModel>, DORSANEXDepartment, Contracts.IdNameModel>()
         .AddEntityMapper<WorkCenterWithPathMapper, Equipment, Contracts.EquipmentWithPath>()
         .AddEntityMapper<WorkCenterMapper<Contracts.IdNameModel>, Equipment, Contracts.IdNameModel>()
-        .AddEntityMapper<ServerMapper<Contracts.IdNameModel>, Server, Contracts.IdNameModel>()
 #endif
+        .AddEntityMapper<ServerMapper<Contracts.IdNameModel>, Server, Contracts.IdNameModel>()
         .AddTransient<ISortOrderGetter, SortOrderGetter>()
         .AddTransient<IRepositoryExceptionBuilder, RepositoryExceptionBuilder>();
       // Downtime services are added last, after the downtime reason repository and mappers they
       // may depend on. Container resolution itself does not depend on order.
-#if WAITS_FOR_072_AREAS
       services.AddDowntimeServices();
-#endif
     }
 
     private static void RegisterReferenceBookFactories(this IServiceCollection services)

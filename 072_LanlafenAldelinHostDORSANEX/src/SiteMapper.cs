@@ -20,7 +20,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         {
             //Маппинг из Site в SiteModel
             cfg
-                .CreateMap<DataObjects.Site, Models.SiteModel>()
+                .CreateMap<Site, SiteModel>()
                 .ForMember(x => x.Id, o => o.MapFrom(x => x.Id))
                 .ForMember(x => x.EnterpriseId, o => o.MapFrom(x => x.Enterprise.Id))
                 .ForMember(x => x.Name, o => o.MapFrom(x => x.Name))

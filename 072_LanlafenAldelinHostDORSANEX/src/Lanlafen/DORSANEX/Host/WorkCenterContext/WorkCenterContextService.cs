@@ -31,9 +31,9 @@ public partial class WorkCenterContextService : IWorkCenterContextService
     var createOutcome =
       contextStorageService.CreateContext(cellId, null, null);
 
-    // ContextExists is normal on every call after the first. Any other failure skips the cache and
+    // CellAlreadyExists is normal on every call after the first. Any other failure skips the cache and
     // returns a fresh, unstored value.
-    if (Outcome.Success != createOutcome && Outcome.ContextExists != createOutcome) {
+    if (Outcome.Success != createOutcome && Outcome.CellAlreadyExists != createOutcome) {
       logger.LogError(
         "Unexpected try create RTContext outcome: {outcome}", createOutcome);
       return factory();
@@ -53,11 +53,11 @@ public partial class WorkCenterContextService : IWorkCenterContextService
         logger.LogError(e, "Failed to deserialize {name} from RTContext", typeof(T).Name);
         // Unreadable or null JSON is handled as if the entry were missing, so a fresh value
         // overwrites it below.
-        getOutcome = Outcome.PathNotExists;
+        getOutcome = Outcome.FindNodeNeedNext;
       }
     }
 
-    if (getOutcome != Outcome.PathNotExists) {
+    if (getOutcome != Outcome.FindNodeNeedNext) {
       logger.LogError(
         "Unexpected try get from RTContext/{propPath} getOutcome: {getOutcome}", propPath, getOutcome);
     }
@@ -83,8 +83,8 @@ public partial class WorkCenterContextService : IWorkCenterContextService
     var delPropJson = $$$"""{"{{{PropsRoot}}}":{"{{{typeof(T).FullName}}}":null}}""";
     var deleteOutcome = contextStorageService.DeleteSubtree(cellId, delPropJson, null, out _);
 
-    // A missing entry means it is already invalidated, so PathNotExists is not logged.
-    if (deleteOutcome != Outcome.Success && deleteOutcome != Outcome.PathNotExists) {
+    // A missing entry means it is already invalidated, so FindNodeNeedNext is not logged.
+    if (deleteOutcome != Outcome.Success && deleteOutcome != Outcome.FindNodeNeedNext) {
       logger.LogError("Unexpected try delete from RTContext: {delPropJson} deleteOutcome: {deleteOutcome}",
         delPropJson, deleteOutcome);
     }
@@ -110,7 +110,7 @@ public partial class WorkCenterContextService : IWorkCenterContextService
 
     // A new context is created with the custom data already at its path, so only an existing
     // context goes on to an update.
-    if (createOutcome != Outcome.ContextExists) {
+    if (createOutcome != Outcome.CellAlreadyExists) {
       return createOutcome.OutcomeToStatusCode();
     }
 
@@ -122,12 +122,12 @@ public partial class WorkCenterContextService : IWorkCenterContextService
     // A missing path counts like a successful delete. Any other outcome stops the update and is
     // returned as the status.
     bool customDataWasNullBefore = delCustomDataNullOutcome switch {
-      Outcome.Success or Outcome.PathNotExists => true,
+      Outcome.Success or Outcome.FindNodeNeedNext => true,
       _ => false
     };
 
     var updateCustomDataOutcome = customDataWasNullBefore
-      ? contextStorageService.PutSubtree(cellId, customDataJson, CustomDataPath, ref warnings)
+      ? contextStorageService.PutSubtree(cellId, customDataJson, CustomDataPath, out warnings)
       : delCustomDataNullOutcome;
 
     return updateCustomDataOutcome.OutcomeToStatusCode();
