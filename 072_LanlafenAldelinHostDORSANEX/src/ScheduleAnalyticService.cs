@@ -9,10 +9,7 @@ using Lanlafen.Aldelin.Host.DORSANEX;
 using Lanlafen.Aldelin.Host.DORSANEX.Analytics.Dto;
 using Lanlafen.DORSANEX.EventManager;
 using Lanlafen.DORSANEX.RealtimeContext;
-using ShiftBreak = DORSANEX.Core.DO.ShiftBreak;
 using Enterprise = Lanlafen.Aldelin.Host.DORSANEX.Enterprise;
-using Region = DORSANEX.Core.DO.Region;
-using WorkPlace = Lanlafen.Aldelin.Host.Base.SupportData.WorkPlace;
 using Microsoft.Extensions.Primitives;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX

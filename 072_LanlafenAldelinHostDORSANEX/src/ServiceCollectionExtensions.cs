@@ -1104,9 +1104,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddXmlExportDowntime()
         .AddXmlExportTicket()
         .AddDataServices();
-#if WAITS_FOR_072_AREAS
       services.AddScheduleServices();
-#endif
       services.AddDiagramServices();
 #if WAITS_FOR_072_AREAS
       services.AddUploadProgramServices();
