@@ -37,9 +37,7 @@ public static class ScheduleServiceCollectionsExtensions
             .AddEntityWithExtraFields<ScheduleTemplate, ScheduleTemplateViewModel, ScheduleTemplateViewModel,
                 ScheduleTemplateFactory,
                 ScheduleTemplateMapper>()
-#if WAITS_FOR_072_AREAS
             .AddTransient<IScheduleAnalyticService, ScheduleAnalyticService>()
-#endif
             .AddTransient<SchedulePeriodService>()
             .AddEntityWithExtraFields<ShiftName, ShiftNameViewModel, ShiftNameInputModel,
                 ShiftNameFactory<ShiftNameInputModel>, ShiftNameMapper<ShiftNameViewModel>>()
