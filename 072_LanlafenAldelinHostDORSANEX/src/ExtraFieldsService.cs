@@ -18,11 +18,18 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     readonly ExtraFieldValidator validator;
     private Dictionary<ExtraFieldState, ExtraFieldState[]> AllowedTransitions = new Dictionary<ExtraFieldState, ExtraFieldState[]>()
     {
-      { ExtraFieldState.New, new[] { ExtraFieldState.PendingForConfirmation, ExtraFieldState.Active } },
-      { ExtraFieldState.Active, new[] { ExtraFieldState.Disabled }  },
-      { ExtraFieldState.Disabled, new []{ExtraFieldState.Active, ExtraFieldState.ToBeDeleted }},
-      { ExtraFieldState.PendingForConfirmation, new[] { ExtraFieldState.Active } }
+      { ExtraFieldState.Suspecious, new[] { ExtraFieldState.AwaitForAddition, ExtraFieldState.Added } },
+      { ExtraFieldState.Added, new[] { ExtraFieldState.Disabled }  },
+      { ExtraFieldState.Disabled, new []{ExtraFieldState.Added, ExtraFieldState.AwaitForDeletion }},
+      { ExtraFieldState.AwaitForAddition, new[] { ExtraFieldState.Added } }
     };
+
+    public ExtraFieldsService(ILogger<ExtraFieldsService> logger, ILocalizationService localizer)
+    {
+      this.logger = logger;
+      this.localizer = localizer;
+      validator = new ExtraFieldValidator();
+    }
 
     private bool TryGetTypeFromDomain(string typeName, out TypeInfo typeInfo)
     {
@@ -69,23 +76,23 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     {
       switch (dto.State)
       {
-        case ExtraFieldState.ToBeDeleted | ExtraFieldState.Active:
+        case ExtraFieldState.AwaitForDeletion | ExtraFieldState.Added:
           // A field marked for deletion while active is also marked Disabled and kept until
           // CompletePendingStates removes it.
           dto.State |= ExtraFieldState.Disabled;
           return false;
-        case ExtraFieldState.ToBeDeleted | ExtraFieldState.Disabled:
+        case ExtraFieldState.AwaitForDeletion | ExtraFieldState.Disabled:
           DeleteFromDatabase(dto.Id.Value);
           return true;
         // A pending field that is also flagged Active is settled to plain Active at once.
-        case ExtraFieldState.PendingForConfirmation | ExtraFieldState.Active:
-          dto.State = ExtraFieldState.Active;
+        case ExtraFieldState.AwaitForAddition | ExtraFieldState.Added:
+          dto.State = ExtraFieldState.Added;
           return false;
         case ExtraFieldState.Disabled:
-        case ExtraFieldState.New | ExtraFieldState.Disabled:
+        case ExtraFieldState.Suspecious | ExtraFieldState.Disabled:
           dto.State = ExtraFieldState.Disabled;
           return false;
-        case ExtraFieldState.ToBeDeleted | ExtraFieldState.New:
+        case ExtraFieldState.AwaitForDeletion | ExtraFieldState.Suspecious:
           DeleteFromDatabase(dto.Id.Value);
           return true;
         default:
@@ -128,7 +135,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
       // NoState means the caller edits only data, so no transition is checked; a state equal to
       // the stored one is likewise not a transition.
-      if (dto.State != entity.State && dto.State != ExtraFieldState.NoState)
+      if (dto.State != entity.State && dto.State != ExtraFieldState.NotAssign)
       {
         // The entity and the DTO both take the combined state, so the later write in Update(dto,
         // entity) stores the value that TryApplyStateImmediately may have adjusted.
@@ -143,7 +150,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
     private void Update(ExtraFieldDto dto, ExtraField entity)
     {
-      if (dto.State != ExtraFieldState.NoState)
+      if (dto.State != ExtraFieldState.NotAssign)
       {
         entity.State = dto.State;
         entity.Caption = dto.Caption;
@@ -151,7 +158,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       }
       // Name, owner and type may change only while the field has never been active; once the
       // Active flag is set only the caption may be edited.
-      if ((entity.State & ExtraFieldState.Active) == 0)
+      if ((entity.State & ExtraFieldState.Added) == 0)
       {
         entity.Name = dto.Name;
         entity.OwnerType = dto.OwnerType;
@@ -159,7 +166,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         entity.Caption = dto.Caption;
         return;
       }
-      if ((entity.State & ExtraFieldState.Active) != 0)
+      if ((entity.State & ExtraFieldState.Added) != 0)
       {
         entity.Caption = dto.Caption;
       }
@@ -210,7 +217,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
     public IEnumerable<(ExtraFieldDto dto, Type type)> GetByOwnerFromDomain(ExtraFieldOwnerType ownerType)
     {
-      if(ownerType != ExtraFieldOwnerType.NotSet)
+      if(ownerType != ExtraFieldOwnerType.Undefined)
       {
         if(!TryGetTypeFromDomain(ownerType.GetOwnerObjectType().Name, out var owner))
         {
@@ -218,7 +225,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
         // XOR with Active is zero only when the state is exactly Active, so fields that also carry
         // Pending, Disabled or ToBeDeleted flags are left out.
-        foreach (var dto in Get().Where(x => x.OwnerType == ownerType && (x.State ^ ExtraFieldState.Active) == 0))
+        foreach (var dto in Get().Where(x => x.OwnerType == ownerType && (x.State ^ ExtraFieldState.Added) == 0))
         {
           // Fields listed in the table but lacking a matching AF_ member in the domain model are
           // skipped.
@@ -393,7 +400,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       }
     }
 
-    public void ActivateExtraField(long key) => ChangeState(key, ExtraFieldState.PendingForConfirmation);
+    public void ActivateExtraField(long key) => ChangeState(key, ExtraFieldState.AwaitForAddition);
 
     private void ChangeState(long key, ExtraFieldState newState)
     {
@@ -403,16 +410,16 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     }
 
     public void DisableExtraField(long key) => ChangeState(key, ExtraFieldState.Disabled);
-    public void Delete(long key) => ChangeState(key, ExtraFieldState.ToBeDeleted);
+    public void Delete(long key) => ChangeState(key, ExtraFieldState.AwaitForDeletion);
 
     public void CompletePendingStates()
     {
       // Pending fields become plain Active and fields flagged ToBeDeleted are removed in one pass.
-      foreach (var item in GetEntities().Where(x => (x.State & ExtraFieldState.PendingForConfirmation) != 0))
+      foreach (var item in GetEntities().Where(x => (x.State & ExtraFieldState.AwaitForAddition) != 0))
       {
-        item.State = ExtraFieldState.Active;
+        item.State = ExtraFieldState.Added;
       }
-      DeleteFromDatabase(x => (x.State & ExtraFieldState.ToBeDeleted) != 0);
+      DeleteFromDatabase(x => (x.State & ExtraFieldState.AwaitForDeletion) != 0);
     }
 
     private void DeleteFromDatabase(Expression<Func<ExtraField, bool>> filter)

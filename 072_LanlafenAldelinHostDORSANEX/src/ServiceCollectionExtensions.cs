@@ -1007,8 +1007,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
         .AddSignal2()
 
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IExtraFieldsService, ExtraFieldsService>()
+#if WAITS_FOR_072_AREAS
         .AddSingleton<EventExporterService>();
 #else
         ;
