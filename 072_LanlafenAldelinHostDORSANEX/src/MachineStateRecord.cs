@@ -75,5 +75,13 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             StartDate = startDate;
             Number = number;
         }
+
+        /// <summary>
+        /// Used by the ORM and the pipeline's entity factory, so none of the constructor values are set.
+        /// </summary>
+        private MachineStateRecord(Session session)
+            : base(session)
+        {
+        }
     }
 }

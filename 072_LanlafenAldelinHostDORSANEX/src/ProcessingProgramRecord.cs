@@ -250,6 +250,14 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             : this(driverIdentifier, driverStateIdentifier, mainProgram, null, null, null, null, timeStamp, number)
         {
         }
+
+        /// <summary>
+        /// Used by the ORM and the pipeline's entity factory, so none of the constructor values are set.
+        /// </summary>
+        private ProcessingProgramRecord(Session session)
+            : base(session)
+        {
+        }
     }
 
     /// <summary>
@@ -301,6 +309,14 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         {
             Status = programEvent.Status;
             Date = programEvent.TimeStamp;
+        }
+
+        /// <summary>
+        /// Used by the ORM and the pipeline's entity factory, so none of the constructor values are set.
+        /// </summary>
+        private ProcessingProgramRecordItem(Session session)
+            : base(session)
+        {
         }
     }
 }

@@ -169,5 +169,13 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 			CuttingTime = cuttingTime;
 			ReleaseCountingType = countingType;
 		}
+
+		/// <summary>
+		/// Used by the ORM and the pipeline's entity factory, so none of the constructor values are set.
+		/// </summary>
+		private ProductionConfirmRecord(Session session)
+			: base(session)
+		{
+		}
 	}
 }

@@ -66,5 +66,13 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 			Record = record;
 			Behaviour = behaviour;
 		}
+
+		/// <summary>
+		/// Used by the ORM and the pipeline's entity factory, so none of the constructor values are set.
+		/// </summary>
+		private ProgramMetatagRecord(Session session)
+			: base(session)
+		{
+		}
 	}
 }

@@ -375,8 +375,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<ExcelTemplateInitializer>()
         .AddTransient<IDataInitializer, AvailableToTheGroupInitializer>()
         .AddTransient<IDataInitializer, ClearServiceInitializer>()
+#endif
         .AddTransient<IDataInitializer, DowntimeReasonTypesInitializer>()
         .AddTransient<IDataInitializer, DowntimeReasonsInitializer>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, ExceedingTimeReasonsInitializer>()
         .AddTransient<IDataInitializer, SuspendingSkippingOperationReasonsInitializer>()
         .AddTransient<IDataInitializer, DorsanexServerInitializer>()
@@ -1029,9 +1031,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddOpcUaInterfaceClient()
         .AddSingleton<DorsanexServerService>()
         .AddSingleton<IDorsanexServerEndpointProvider, DorsanexServerEndpointProvider>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IDorsanexServerSettingsRestClient, DorsanexServerSettingsRestClient>()
-#endif
 
         // Enrollment and token delivery.
         .AddSingleton<DorsanexHostSigningKeyStore>()

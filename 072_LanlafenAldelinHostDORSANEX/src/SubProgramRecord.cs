@@ -122,5 +122,13 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 			StartDate = programEvent.TimeStamp;
 			Number = programEvent.Number;
 		}
+
+		/// <summary>
+		/// Used by the ORM and the pipeline's entity factory, so none of the constructor values are set.
+		/// </summary>
+		private SubProgramRecord(Session session)
+			: base(session)
+		{
+		}
 	}
 }

@@ -1,0 +1,131 @@
+using DORSANEX.Adapter.Core;
+using DORSANEX.All.ServiceDefaults;
+using DORSANEX.Core;
+using Lanlafen.Aldelin.Host.Base;
+using Lanlafen.Aldelin.Host.DORSANEX;
+using Lanlafen.Aldelin.Host.Security;
+using Lanlafen.DORSANEX.EventManager;
+using Lanlafen.DORSANEX.Web;
+using Lanlafen.Orm;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Hosting;
+using Xunit;
+using ServerEvent = Lanlafen.DORSANEX.Contracts.EventInfo;
+
+namespace HostPipeline.Tests;
+
+/// <summary>
+/// The host's server-event pipeline as the web host (046) builds it: the host's own builder setup
+/// (SetupBuilder: 072's service registration, RegisterPipeline with the "HostPipeline" settings, the
+/// event manager) on the in-memory ORM domain that DomainBuilder builds, the system user and seed data
+/// as SystemInitializer makes them, and the pipeline's runtime service started. Events enter where the
+/// gRPC event service hands them in: 011's IServerEventHandler.
+/// The host's own start still stops at DI validation (classes other 072 areas bring in), so this
+/// container is built without ValidateOnBuild and only what the pipeline needs is resolved.
+/// </summary>
+public sealed class HostPipeline : IDisposable
+{
+    private static readonly Type[] PipelineSeeds =
+        [typeof(EnterpriseInitializer), typeof(DowntimeReasonTypesInitializer), typeof(DowntimeReasonsInitializer)];
+
+    private readonly WebApplication app;
+    private readonly IRuntimeService pipelineRuntime;
+
+    public IServiceProvider Services => app.Services;
+
+    public HostPipeline()
+    {
+        string[] args =
+        [
+            "--DatabaseConnection:Provider=memory",
+            "--DatabaseConnection:ConnectionString=host-pipeline-tests",
+            "--GrpcOptions:Host=127.0.0.1",
+            "--GrpcOptions:Port=0",
+            // Short batches, so a test sees its records within a fraction of a second.
+            "--HostPipeline:MaxDelayBetweenTransactions=00:00:00.100",
+            "--HostPipeline:MaxDelayBetweenProgramDownloadTransactions=00:00:00.100",
+            "--HostPipeline:DelayBeforeProgramIsDeterminedAsStopped=00:00:00.300",
+            "--HostPipeline:ExpiredStateDataPeriod=01:00:00",
+        ];
+        var builder = WebApplication.CreateBuilder(args);
+        builder.AddServiceDefaults();
+        builder.SetupBuilder(args);
+        builder.Host.UseDefaultServiceProvider(options => options.ValidateOnBuild = false);
+        app = builder.Build();
+
+        var domain = Services.GetRequiredService<DomainBuilder>().BuildDomain();
+        SessionManager.DomainResolver = () => domain;
+        var update = Services.GetRequiredService<IUpdateSessionExecutor>();
+        update.ExecuteTransactionally(() => Services.GetRequiredService<ISecurityService>().EnsureSystemUserExist());
+        // The seed data the pipeline rests on (the enterprise, the downtime reason types and reasons), through
+        // the host's own initializers and InitialDataService.
+        var seeds = builder.Services.Where(x => x.ServiceType == typeof(IDataInitializer) && PipelineSeeds.Contains(x.ImplementationType))
+            .Select(x => (IDataInitializer)ActivatorUtilities.CreateInstance(Services, x.ImplementationType)).ToArray();
+        Assert.Equal(PipelineSeeds.Length, seeds.Length);
+        update.ExecuteTransactionally(() => ActivatorUtilities.CreateInstance<InitialDataService>(Services, [seeds.AsEnumerable()]).Initialize());
+
+        // The runtime service SystemInitializer starts with the others (the others are not all resolvable yet).
+        var runtime = builder.Services.Single(x => x.ServiceType == typeof(IRuntimeService) && x.ImplementationType == typeof(PipelineLifecycleManager));
+        pipelineRuntime = (IRuntimeService)ActivatorUtilities.CreateInstance(Services, runtime.ImplementationType);
+        pipelineRuntime.Start();
+    }
+
+    /// <summary>An event from a data-collection server, as the gRPC event service passes it on.</summary>
+    public void Send(Guid driver, string stateName, DateTimeOffset at, params (string Name, object Value)[] values) =>
+        Services.GetRequiredService<IServerEventHandler>().OnEvent(new ServerEvent
+        {
+            DriverIdentifier = driver,
+            DriverStateIdentifier = StateId(driver, stateName),
+            StateName = stateName,
+            Class = Lanlafen.DORSANEX.Contracts.DriverDeviceClass.CNC,
+            Number = 1,
+            TimeStamp = at,
+            Names = values.Select(x => x.Name).ToArray(),
+            Values = values.Select(x => x.Value).ToArray()
+        });
+
+    /// <summary>One state identifier per driver and state, as a driver keeps them.</summary>
+    private static Guid StateId(Guid driver, string stateName)
+    {
+        var bytes = driver.ToByteArray();
+        bytes[0] ^= (byte)stateName.Length;
+        bytes[1] ^= (byte)stateName[0];
+        return new Guid(bytes);
+    }
+
+    public T Read<T>(Func<T> query) =>
+        Services.GetRequiredService<ISystemSessionExecutor>().Execute(query);
+
+    public void Write(Action action) =>
+        Services.GetRequiredService<IUpdateSessionExecutor>().ExecuteTransactionally(action);
+
+    /// <summary>Reads until the pipeline has stored what the test waits for (at most 15 s).</summary>
+    public T WaitFor<T>(Func<T> query, Func<T, bool> done)
+    {
+        var result = Read(query);
+        for (var i = 0; i < 150 && !done(result); i++)
+        {
+            Thread.Sleep(100);
+            result = Read(query);
+        }
+        Assert.True(done(result), $"the pipeline did not store it in time: {result}");
+        return result;
+    }
+
+    /// <summary>Equipment in a new department, read by a data-collection server's driver.</summary>
+    public long AddEquipment(Guid driver, string name) =>
+        Services.GetRequiredService<IUpdateSessionExecutor>().ExecuteTransactionally(() =>
+        {
+            var enterprise = Query.All<Enterprise>().First();
+            var site = new Site(enterprise, name + " site");
+            var department = new DORSANEXDepartment(site, null, name + " department");
+            return new Equipment(department, name) { DriverIdentifier = driver }.Id;
+        });
+
+    public void Dispose()
+    {
+        pipelineRuntime.Stop();
+        ((IDisposable)app).Dispose();
+    }
+}
