@@ -371,8 +371,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<ExcelTemplateInitializer>()
         .AddTransient<IDataInitializer, AvailableToTheGroupInitializer>()
         .AddTransient<IDataInitializer, ClearServiceInitializer>()
+#endif
         .AddTransient<IDataInitializer, DowntimeReasonTypesInitializer>()
         .AddTransient<IDataInitializer, DowntimeReasonsInitializer>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, ExceedingTimeReasonsInitializer>()
         .AddTransient<IDataInitializer, SuspendingSkippingOperationReasonsInitializer>()
         .AddTransient<IDataInitializer, DorsanexServerInitializer>()
