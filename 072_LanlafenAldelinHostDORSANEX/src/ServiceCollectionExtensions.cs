@@ -369,8 +369,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<ExcelTemplateInitializer>()
         .AddTransient<IDataInitializer, AvailableToTheGroupInitializer>()
         .AddTransient<IDataInitializer, ClearServiceInitializer>()
+#endif
         .AddTransient<IDataInitializer, DowntimeReasonTypesInitializer>()
         .AddTransient<IDataInitializer, DowntimeReasonsInitializer>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, ExceedingTimeReasonsInitializer>()
         .AddTransient<IDataInitializer, SuspendingSkippingOperationReasonsInitializer>()
         .AddTransient<IDataInitializer, DorsanexServerInitializer>()
@@ -997,8 +999,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
         .AddSignal2()
 
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IExtraFieldsService, ExtraFieldsService>()
+#if WAITS_FOR_072_AREAS
         .AddSingleton<EventExporterService>();
 #else
         ;
