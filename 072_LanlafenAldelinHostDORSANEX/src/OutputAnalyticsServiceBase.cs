@@ -1,4 +1,5 @@
 using DORSANEX.Core.DO.Context;
+using DORSANEX.Core.Extensions;
 using Lanlafen.Orm;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
@@ -55,6 +56,43 @@ public abstract class OutputAnalyticsServiceBase
 				StartDate = interval.StartDate,
 				EndDate = interval.EndDate
 			})).SelectMany(x => x).ToArray();
+	}
+
+	/// <summary>
+	/// Production jobs of the work centers whose planned span overlaps the filter period, keyed by job id. The planned
+	/// count is spread evenly over the planned span: Ratio is the count per planned minute. With operators given, only
+	/// the jobs those operators started.
+	/// </summary>
+	private protected Dictionary<long, OutputAnalyticsPlannedCountByJob> GetPlannedCountJobsData(OutputProductionFilter filter, long[] workCenterIds, long[] operatorIds = null)
+	{
+		var from = filter.DateTimeFrom;
+		var until = filter.DateTimeUntil;
+		var productIds = filter.ProductIds;
+		var query = dbContext.Session.Query.All<ProductionJob>()
+			.Where(job => job.PlannedStart != null && job.PlannedEnd != null)
+			.Where(job => job.PlannedStart < until && job.PlannedEnd > from)
+			.Where(job => job.Equipment != null && workCenterIds.Contains(job.Equipment.Id))
+			.WhereOnCondition(productIds != null && productIds.Length != 0,
+				job => job.ProductVersion != null && productIds.Contains(job.ProductVersion.Product.Id))
+			.WhereOnCondition(operatorIds != null && operatorIds.Length != 0,
+				job => job.StartOperator != null && operatorIds.Contains(job.StartOperator.Id));
+
+		return query
+			.Select(job => new OutputAnalyticsPlannedDataByJob(
+				job.Id,
+				job.PlannedStart.Value,
+				job.PlannedEnd.Value,
+				job.PlannedCount,
+				job.Equipment.Id,
+				job.ProductVersion != null ? job.ProductVersion.Product.Id : (long?)null,
+				job.StartOperator != null ? job.StartOperator.Id : (long?)null))
+			.ToArray()
+			.ToDictionary(x => x.Id, x =>
+			{
+				var plannedMinutes = (x.End - x.Start).TotalMinutes;
+				var plannedCount = (double)x.PlannedCount;
+				return new OutputAnalyticsPlannedCountByJob(x, plannedCount, plannedMinutes > 0 ? plannedCount / plannedMinutes : 0);
+			});
 	}
 
 	internal static OutputAnalyticsDataModel[] GetMachineDataPoints(IEnumerable<OutputProductionDataModel> data,

@@ -382,8 +382,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<IDataInitializer, DorsanexServerInitializer>()
 #endif
         .AddTransient<IDataInitializer, EnterpriseInitializer>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, ExcelTemplateInitializer>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, ProductTypesInitializer>()
         .AddTransient<IDataInitializer, ThreeDModelInitializer>()
         .AddTransient<IDataInitializer, ControlProgramTypesInitializer>()
@@ -535,19 +535,15 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       services
         .AddSingleton<ReportBuildCoordinator>()
         .AddSingleton<GeneratedReportsStore>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<ReportService>()
         .AddSingleton<LocalReportBuilder, LocalExcelReportBuilder>()
-#endif
         .AddTransient<IReportBuilderClient, ReportBuilderClient>();
       
       return services
         .WithDorsanexMapping<ReportMapSetup, ReportTemplateInfoDto, ReportTemplateInfo>()
         .WithDorsanexMapping<ReportLocalizedMapSetup, ReportTemplateLocalizedInfoDto,
           ReportTemplateInfo>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<IEntityMapper<ReportTemplateInfoDto, ReportTemplateInfo>, ReportMapper>()
-#endif
         .AddScoped<IDataObjectsEntityFactory<ReportTemplateInfo, ReportTemplateInfoDto>, ReportEntityFactory>()
 #if WAITS_FOR_072_AREAS
         .AddScoped<IReportSettingsService, ReportSettingsService>();
@@ -1186,26 +1182,28 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<EventLogDiagramManager>()
         .AddScoped<Analytics.AssessmentTimeAnalytics>()
         .AddSingleton<MachineStateDataService>()
+#endif
         .AddSingleton<ExcelReportService>()
-#endif
         .AddSingleton<IExcelReportTemplateService, ExcelReportTemplateService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IPredefinedExcelTemplateService, PredefinedExcelTemplateService>()
-#endif
         .AddScoped<MaintenanceHelper>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<EquipmentStateHelper>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<EquipmentStatesWithDowntimeReasonsService>()
         .AddScoped<DepartmentStatesWithDowntimeReasonsService>()
 #endif
         .AddTransient<IToolManagementEventService, ToolManagementEventService>()
 #if WAITS_FOR_072_AREAS
         .AddScoped<Analitycs.IJobAnalyseService, Analitycs.JobAnalyseService>()
+#endif
         .AddSingleton<Analitycs.JobAnalyseMapper>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<OutputAnalyticsService>()
         .AddScoped<OutputProductService>()
         .AddScoped<OutputProductByIntervalsService>()
+#endif
         .AddScoped<IOutputProductionService, OutputProductionService>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<WorkCenterStatesByShiftsService>()
 #endif
         .AddNotifications()
