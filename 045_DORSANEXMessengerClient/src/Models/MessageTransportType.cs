@@ -10,5 +10,8 @@ public enum MessageTransportType
 	Email		= 2,
 	Telegram	= 3,
 	Web			= 4,
-	Yandex		= 5
+	Yandex		= 5,
+	WhatsApp	= 6,
+	Gpt			= 7,
+	Maks		= 8
 }
