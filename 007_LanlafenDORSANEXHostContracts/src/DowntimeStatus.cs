@@ -8,5 +8,7 @@ public enum DowntimeStatus
     Ignored = 1,
     Processed = 2,
     Active = 3,
-    Finished = 4
+    Finished = 4,
+    Manual = 5,
+    Automatic = 6
 }
