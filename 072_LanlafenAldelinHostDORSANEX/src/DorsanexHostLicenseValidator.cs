@@ -4,6 +4,7 @@ using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.DORSANEX.LicenseManagement;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Aldelin.Host.Security;
+using LicenseType = Lanlafen.DORSANEX.LicenseManagement.LicenseType;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 

@@ -71,13 +71,13 @@ public class LastEventInfoService : ILastEventInfoService
 		var driversWithNoEvents = driverIdentifiers.Except(records.Select(lastEvent => lastEvent.DriverIdentifier)).ToArray();
 
 		// One query is sent for each driver without an event, and each query takes that driver's
-		// newest record by Timestamp. The results are copied to an array so they are materialized
+		// newest record by StartDate. The results are copied to an array so they are materialized
 		// while the DB context is still open.
 		var recordsFromDbView = dbContextExecutor.ExecuteRead(dbContext =>
 			driversWithNoEvents
-				.Select(driverIdentifier => dbContext.Session.Query.All<ProcessingProgramRecord>().Where(@record => @record.ObjectStateRecord.DriverObjectStateRecord.DriverIdentifier == driverIdentifier)?.OrderByDescending(@record => @record.Timestamp)?.FirstOrDefault())
+				.Select(driverIdentifier => dbContext.Session.Query.All<ProcessingProgramRecord>().Where(@record => @record.DriverIdentifier == driverIdentifier)?.OrderByDescending(@record => @record.StartDate)?.FirstOrDefault())
 				.Where(@record => @record is not null)
-				.Select(@record => @record.DataContainer)
+				.Select(@record => new ProcessingProgramRecordModel(@record))
 				.ToArray());
 
 		// Events from memory come first, followed by those from the database. A driver whose event
@@ -97,9 +97,9 @@ public class LastEventInfoService : ILastEventInfoService
 		// matched directly on the record.
 		var recordsFromDbView = dbContextExecutor.ExecuteRead(dbContext =>
 			driversWithNoEvents
-				.Select(driverIdentifier => dbContext.Session.Query.All<MachineStateRecord>().Where(@record => @record.DriverIdentifier == driverIdentifier)?.OrderByDescending(@record => @record.Timestamp)?.FirstOrDefault())
+				.Select(driverIdentifier => dbContext.Session.Query.All<MachineStateRecord>().Where(@record => @record.DriverIdentifier == driverIdentifier)?.OrderByDescending(@record => @record.StartDate)?.FirstOrDefault())
 				.Where(@record => @record is not null)
-				.Select(@record => @record.DataContainer)
+				.Select(@record => new MachineStateEventModel(@record.Id, @record.DriverIdentifier, @record.DriverStateIdentifier, @record.Number, @record.StartDate, @record.EndDate, @record.Type))
 				.ToArray());
 
 		foreach (var lastEvent in records.Concat(recordsFromDbView))
@@ -115,9 +115,9 @@ public class LastEventInfoService : ILastEventInfoService
 
 		var recordsFromDbView = dbContextExecutor.ExecuteRead(dbContext =>
 			driversWithNoEvents
-				.Select(driverIdentifier => dbContext.Session.Query.All<MachineModeRecord>().Where(@record => @record.DriverIdentifier == driverIdentifier)?.OrderByDescending(@record => @record.Timestamp)?.FirstOrDefault())
+				.Select(driverIdentifier => dbContext.Session.Query.All<MachineModeRecord>().Where(@record => @record.DriverIdentifier == driverIdentifier)?.OrderByDescending(@record => @record.StartDate)?.FirstOrDefault())
 				.Where(@record => @record is not null)
-				.Select(@record => @record.DataContainer)
+				.Select(@record => new MachineModeRecordModel(@record.Id, @record.DriverIdentifier, @record.DriverStateIdentifier, @record.Number, @record.StartDate, @record.EndDate, @record.Mode))
 				.ToArray());
 
 		foreach (var lastEvent in records.Concat(recordsFromDbView))

@@ -6,7 +6,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// <summary>
     /// Read model; it points to its parent by id only.
     /// </summary>
-    public class MicroserviceRouteSettingViewModel : IMicroserviceRouteSettingModel
+    public class MicroserviceRouteSettingViewModel : IMicroserviceRouteSettingModel, IIdContainer
     {
         public long Id { get; set; }
 

@@ -64,7 +64,7 @@ public sealed class RuleSuitabilityChecker : IRuleSuitabilityChecker
 
         // generalized check for all device types
         if (string.IsNullOrEmpty(rule.DeviceName) || rule.DeviceName == "All" ||
-            (eventInfo.Class == DriverDeviceClass.WorkCenter && rule.DeviceName == "Default" &&
+            (eventInfo.Class == DriverDeviceClass.Machine && rule.DeviceName == "Default" &&
              GetDefaultChannel(signalDeviceInfoCollection) == eventInfo.Number))
         {
             return true;

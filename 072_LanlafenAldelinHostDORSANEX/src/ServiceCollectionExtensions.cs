@@ -191,9 +191,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       return services
         .AddSingleton<IMediaFileDataMapper, MediaFileDataMapper>()
         .AddSingleton<MediaInfoMapper>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<ISignalsDataMapper, SignalsDataMapper>()
-#endif
         .AddSingleton<IEnterpriseMapper, EnterpriseMapper>()
 #if WAITS_FOR_072_AREAS
         .AddSingleton<ISiteMapper, SiteMapper>()
@@ -235,8 +233,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<EquipmentModuleService>()
         .AddSingleton<IDeviceService, DeviceService>()
         .AddScoped<IThresholdDescriptorService, ThresholdDescriptorService>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IIndicatorDataService, IndicatorDataService>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<ControlProgramAnalyticService>()
         .AddTransient<ReferenceBookService>()
 #endif
@@ -328,8 +326,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       return services
 #if WAITS_FOR_072_AREAS
         .AddWatcher<ProcessingProgramWatcher>()
-        .AddWatcher<SignalServiceWatcher>()
 #endif
+        .AddWatcher<SignalServiceWatcher>()
         .AddWatcher<MediaFileStorageWatcher>()
         .AddTransient<IWatcherRegister, WatcherRegister>()
         .AddSingleton<EntityTriggerInitializer>();
@@ -537,8 +535,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<GeneratedReportsStore>()
 #if WAITS_FOR_072_AREAS
         .AddScoped<ReportService>()
-        .AddSingleton<LocalReportBuilder, LocalExcelReportBuilder>()
 #endif
+        .AddSingleton<LocalReportBuilder, LocalExcelReportBuilder>()
         .AddTransient<IReportBuilderClient, ReportBuilderClient>();
       
       return services
@@ -565,11 +563,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// </summary>
     public static IServiceCollection AddRuntimeServices(this IServiceCollection serviceCollection)
     {
-#if WAITS_FOR_072_AREAS
       serviceCollection.AddSingleton<IRuntimeService>(c => c.GetRequiredService<SignalService>());
       serviceCollection.AddSingleton<IRuntimeService>(c =>
         c.GetRequiredService<SignalHandlerService>());
-#endif
 
       serviceCollection.AddSingleton<IRuntimeService>(c => c.GetRequiredService<ITaskPostProcessor>());
       // Registered by type, not by forwarding, so this creates a second FileSystemTaskSource
@@ -975,32 +971,26 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       services
         .AddSingleton(typeof(ILocalizationService), typeof(Localizer))
         .AddSingleton(typeof(ILocalizationService<>), typeof(Localizer<>))
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IndicatorNameService>()
         .AddSingleton<SignalHandlerService>()
         .AddSingleton<SignalService>()
         .AddSingleton<ISignalService>(x => x.GetRequiredService<SignalService>())
         .AddSingleton<ISignalUpdateService>(x => x.GetRequiredService<SignalService>())
-#endif
 
-#if WAITS_FOR_072_AREAS
         .AddSingleton<ISignalFireContextCollector, SignalFireContextCollector>()
         .AddScoped<ISignalFireContextFactory, SignalFireContextFactory>()
         .AddTransient<ISignalFireEventModelMapper, SignalFireEventModelMapper>()
+#if WAITS_FOR_072_AREAS
         .AddSingleton<IRuntimeService, SignalsScheduleNotifier>()
 #endif
         .AddSingleton<ISignalDeviceInfoCache, SignalDeviceInfoCache>()
 
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IRuleSuitabilityChecker, RuleSuitabilityChecker>()
         .AddSingleton<ISignalFactory, SignalFactory>()
-#endif
         .AddSingleton<IDriverSignalFactory, DriverSignalFactory>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<ISignalTriggerFactory, SignalTriggerFactory>()
         .AddSingleton<ILastEventInfoService, LastEventInfoService>()
         .AddScoped<ISignalEntityService, SignalEntityService>()
-#endif
         .AddScoped<ISignalTriggerEntityService, SignalTriggerEntityService>()
         .AddScoped<ITimeTriggerEntityService, TimeTriggerEntityService>()
         .AddScoped<ISignalTimePeriodEntityService, SignalTimePeriodEntityService>()
@@ -1029,9 +1019,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddOpcUaInterfaceClient()
         .AddSingleton<DorsanexServerService>()
         .AddSingleton<IDorsanexServerEndpointProvider, DorsanexServerEndpointProvider>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IDorsanexServerSettingsRestClient, DorsanexServerSettingsRestClient>()
-#endif
 
         // Enrollment and token delivery.
         .AddSingleton<DorsanexHostSigningKeyStore>()
@@ -1135,9 +1123,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 #if WAITS_FOR_072_AREAS
         .AddTransient<IServerStatusDataSource, ServerStatusDataSource>()
         .AddSingleton<DashboardSignalRService>()
+#endif
         .AddSingleton<SignalFireSignalRNotifier>()
         .AddSingleton<SignalStateSignalRNotifier>()
-#endif
         .AddSingleton<ISettingsService, SettingsService>()
         .AddSingleton<IntegrationSettings>()
         .AddSingleton<IndicatorsSettings>()
@@ -1151,9 +1139,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<EventLogSubscriptions>()
         .AddSingleton<IndicatorSubscriptionService>()
         .AddSingleton<ISubProgramRecordService, SubProgramRecordService>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IDownloadProgramRecordService, DownloadProgramRecordService>()
-#endif
         .AddSingleton<IMachineModeRecordService, MachineModeRecordService>()
         .AddSingleton<IMachineStateRecordService, MachineStateRecordService>()
 #if WAITS_FOR_072_AREAS
@@ -1188,8 +1174,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<EventLogDiagramManager>()
         .AddScoped<Analytics.AssessmentTimeAnalytics>()
         .AddSingleton<MachineStateDataService>()
-        .AddSingleton<ExcelReportService>()
 #endif
+        .AddSingleton<ExcelReportService>()
         .AddSingleton<IExcelReportTemplateService, ExcelReportTemplateService>()
 #if WAITS_FOR_072_AREAS
         .AddTransient<IPredefinedExcelTemplateService, PredefinedExcelTemplateService>()
@@ -1317,9 +1303,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<ILinkMediaProvider, LinkMediaProvider>()
         .AddTransient<MediaConverter>()
 
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IIndicatorContext, IndicatorContext>()
-#endif
         .AddTransient<FilterPeriodResolver>()
         .AddTransient<IDateFilterService, DateFilterService>()
         .AddSingleton<TechnologyStageModelProvider>()
@@ -1345,9 +1329,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       // The DataObjects.Net domain is set up with a new DomainConfiguration created by the
       // delegate, which ignores the provider it is given.
       services.AddDorsanexDataObjects(x => new DomainConfiguration());
-#if WAITS_FOR_072_AREAS
       services.AddMicroserviceSettingsInfrastructure();
-#endif
       services
         .AddHostedService<DelayedMicroserviceSynchronizationService>()
         .AddScoped<CookieSignInService>()
@@ -1365,9 +1347,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<ControlProgramDataService>()
         .AddSingleton<IRouteManager, RouteManager>()
         .AddSingleton<IApplicationVersionProvider, ApplicationVersionProvider>();
-#if WAITS_FOR_072_AREAS
       services.AddLicense<DorsanexHostLicenseValidator>();
-#endif
       services
         .AddSingleton<LicenseServiceNotifier>()
 #if WAITS_FOR_072_AREAS
@@ -1401,10 +1381,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IAuditServiceFactory, AuditServiceFactory>()
         .AddSingleton<IAuditService, AuditService>()
         .AddSingleton<AuditMetrics>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IAuditStrategyFactory, AuditStrategyFactory>()
         .AddSingleton(typeof(IAuditAdapter<>), typeof(AuditAdapter<>))
-#endif
         .AddSingleton<IAuditDescriptor<UserActionModel>, UserActionsAuditDescriptor>()
         .AddSingleton<IAuditDescriptor<UserSessionRecordModel>, UserSessionAuditDescriptor>()
         .AddSingleton<IAuditDescriptor<SecurityAuditActionModel>, SecurityAuditActionDescriptor>()

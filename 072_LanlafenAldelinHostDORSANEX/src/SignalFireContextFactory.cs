@@ -117,7 +117,7 @@ public class SignalFireContextFactory : ISignalFireContextFactory
         {
             try
             {
-                if (type == EventInfoType.None)
+                if (type == EventInfoType.Undefinded)
                 {
                     continue;
                 }
@@ -226,8 +226,8 @@ public class SignalFireContextFactory : ISignalFireContextFactory
 
         // A running job takes precedence. Otherwise the lookup uses a planned job whose window
         // contains the event time, with start inclusive and end exclusive.
-        var model = jobsQuery.FirstOrDefault(job => job.Status == Status.IsNow)
-            ?? jobsQuery.FirstOrDefault(job => job.Status == Status.Planned
+        var model = jobsQuery.FirstOrDefault(job => job.Status == JobStatus.Started)
+            ?? jobsQuery.FirstOrDefault(job => job.Status == JobStatus.Scheduled
                 && job.PlannedStart <= fireInfo.TimeStamp && job.PlannedEnd > fireInfo.TimeStamp);
 
         if (model is { })

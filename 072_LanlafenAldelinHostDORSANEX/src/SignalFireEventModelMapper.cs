@@ -49,9 +49,9 @@ public class SignalFireEventModelMapper : ISignalFireEventModelMapper
 
 		if (propertyInfo.PropertyType.IsEnum)
 		{
-			// An unknown machine mode is shown with the "idle" resource text instead of its own
+			// An undefined machine mode is shown with the "idle" resource text instead of its own
 			// localization.
-			if (value is MachineMode machineMode && machineMode == MachineMode.Unknown)
+			if (value is MachineMode machineMode && machineMode == MachineMode.Undefined)
 			{
 				return ResourceManager.GetString("idle");
 			}
