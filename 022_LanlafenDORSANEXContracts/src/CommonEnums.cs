@@ -405,7 +405,12 @@ public enum DriverDeviceClass
 
     Controller,
 
-    Alarm
+    Alarm,
+
+    /// <summary>
+    /// PCD antenna; a job's channel number names one of them on its equipment.
+    /// </summary>
+    PCDAntenna
 }
 
 /// <summary>
