@@ -14,7 +14,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 /// Read model for a product. Active is computed from the product's versions, not stored on the
 /// product.
 /// </summary>
-public class ProductBaseViewModel : IProductModel
+public class ProductBaseViewModel : IIdContainer, IProductModel
 {
 	public long Id { get; set; }
 	public string Name { get; set; }

@@ -55,7 +55,7 @@ public class ProductVersionModel : ExtraFieldsOwner
 /// <summary>
 /// The status is read-only here; the input model has no status field.
 /// </summary>
-public class ProductVersionBaseViewModel : IProductVersionModel
+public class ProductVersionBaseViewModel : IIdContainer, IProductVersionModel
 {
 	public long Id { get; set; }
 	public long ProductId { get; set; }

@@ -2,7 +2,7 @@ using DORSANEX.Core.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
-public class MediaFileInputModel : IMediaFileInputModel
+public class MediaFileInputModel : IIdContainer, IMediaFileInputModel
 {
     public long Id { get; set; }
 

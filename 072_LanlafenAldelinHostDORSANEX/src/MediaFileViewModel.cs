@@ -1,3 +1,4 @@
+using DORSANEX.Core.Contracts;
 using DORSANEX.Core.DO;
 using DORSANEX.Core.Security;
 
@@ -6,7 +7,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 /// <summary>
 /// Strings default to empty so serialised views never carry null text.
 /// </summary>
-public class MediaFileViewModel : IMediaFileModel
+public class MediaFileViewModel : IIdContainer, IMediaFileModel
 {
     public long Id { get; set; }
 

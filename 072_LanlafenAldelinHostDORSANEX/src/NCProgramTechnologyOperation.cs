@@ -19,5 +19,15 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 			var associations = EquipmentPrograms.ToArray();
 			Lanlafen.Orm.Session.Current.Remove(associations);
 		}
+
+		/// <summary>
+		/// The program link for the equipment: a link to this exact equipment wins, else the first link
+		/// to a group the equipment belongs to; null when none matches.
+		/// </summary>
+		public NCProgramEquipmentTechnologyOperationAssociation GetControlProgramAssociation(Equipment equipment)
+		{
+			return EquipmentPrograms.FirstOrDefault(x => x.TechnologyStageEquipment.Equipment == equipment)
+				?? EquipmentPrograms.FirstOrDefault(x => equipment.EquipmentGroups.Contains(x.TechnologyStageEquipment.Group));
+		}
 	}
 }

@@ -105,9 +105,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
     private DateTimeOffset? GetLastConfirmationTime(long programRecordId, DateTimeOffset currentTime)
     {
-      // Only ForValue confirmations mark where the previous counted interval ended.
+      // Only ByNorm confirmations mark where the previous counted interval ended.
       var result = Query.All<ProductionConfirmRecord>()
-        .Where(x => x.ProgramRecord.Id==programRecordId && x.ReleaseCountingType==ReleaseCountingType.ForValue && x.TimeStamp<=currentTime)
+        .Where(x => x.ProgramRecord.Id==programRecordId && x.ReleaseCountingType==ReleaseCountingType.ByNorm && x.TimeStamp<=currentTime)
         .OrderByDescending(x => x.TimeStamp)
         .Select(x => new { x.TimeStamp })
         .FirstOrDefault();
@@ -157,7 +157,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       try
       {
         double delay = -1;
-        var result = systemSessionExecutor.Execute(() => ExecuteTryGetStartDelayTimeInSession(programRecordId, out delay), TransactionMode.ReadOnly);
+        var result = systemSessionExecutor.Execute(() => ExecuteTryGetStartDelayTimeInSession(programRecordId, out delay), TransactionMode.Normal);
         delayBeforeNextConfirmation = delay;
         return result;
       }

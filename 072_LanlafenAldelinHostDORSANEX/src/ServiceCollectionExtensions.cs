@@ -131,12 +131,14 @@ using Microsoft.Extensions.Caching.Memory;
 using Stateless;
 using Microsoft.Extensions.DependencyInjection.Extensions;
 using DORSANEX.Core.Cleaning;
-using Contracts = Lanlafen.DORSANEX.Host.Contracts;
 
 // Registrations under #if WAITS_FOR_072_AREAS name classes still left out of the build (leftout/*.props):
 // the lines stay as written and come back in by dropping the #if/#endif around them once their class builds.
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {
+  // Inside the namespace, so that Contracts names this alias and not the Lanlafen.Aldelin.Host.Contracts namespace.
+  using Contracts = Lanlafen.DORSANEX.Host.Contracts;
+
   /// <summary>
   /// Registration helpers for the host's dependency-injection container. Each method adds one
   /// feature area and returns the collection so calls can be chained; AddDorsanexHostServices is the
@@ -204,8 +206,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<ICommonProfileMapper, CommonProfileMapper>()
 #endif
         .AddSingleton<EventLogBaseFilterMapper>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<ITechnologyEditorDataMapper, TechnologyEditorDataMapper>()
+#if WAITS_FOR_072_AREAS
         .AddSingleton<ICommonDataMapper, CommonDataMapper>()
         .AddSingleton<ITypeInfoRegister, TypeInfoRegister>();
 #else
@@ -229,9 +231,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<IAvailableReasonService, AvailableReasonService>()
 #endif
         .AddTransient<IStructuralUnitService, StructuralUnitService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IProductionInfoDataService, ProductionInfoDataService>()
-#endif
         .AddSingleton<EquipmentModuleService>()
         .AddSingleton<IDeviceService, DeviceService>()
         .AddScoped<IThresholdDescriptorService, ThresholdDescriptorService>()
@@ -242,13 +242,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 #endif
         .AddTransient<IProgramCompareService, ProgramCompareService>()
         .AddTransient<IProductionDataService, ProductionDataService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<ITechnologyMediaFileGridService, TechnologyMediaFileGridService>()
-#endif
         .AddTransient<IMediaFileGridService, MediaFileGridService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IMediaFileDataService, MediaFileDataService>()
-#endif
         .AddTransient<IConvertedMediaFilesCache, ConvertedMediaFilesCache>()
         .AddTransient<IMediaFileStorageDataService, MediaFileStorageDataService>()
         .AddTransient<EnterpriseTreeFactory>()
@@ -257,7 +253,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IChannelDeviceService, ChannelDeviceService>()
         .AddSingleton<IDownloadProgramDataService, DownloadProgramDataService>()
         .AddTransient<ControlProgramDataService>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<ITechnologyCloner, TechnologyCloner>()
         .AddSingleton<ITechnologyBuilder, TechnologyBuilder>()
         .AddEntity<
@@ -266,11 +261,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           MediaFileInputModel,
           MediaFileFactory<MediaFileInputModel>,
           MediaFileMapper<MediaFileViewModel>>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<IMediaFilesService, MediaFilesService>()
-        .AddTransient<IExcelReportLogoGenerator, ExcelReportLogoGenerator>();
-#else
-        ;
 #endif
+        .AddTransient<IExcelReportLogoGenerator, ExcelReportLogoGenerator>();
     }
 
     /// <summary>
@@ -505,10 +499,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<IReferenceBookXmlFactory<ShiftXml, XmlTaskResultShift>, ShiftFactory>()
         .AddScoped<IReferenceBookXmlFactory<SuspendReasonXml, XmlTaskResultSuspendReason>, SuspendReasonFactory>()
         .AddScoped<IReferenceBookXmlFactory<WorkCenterGroupXml, XmlTaskResultWorkCenterGroup>, WorkCenterGroupFactory>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<IReferenceBookXmlFactory<WorkScheduleTemplateXml, XmlTaskResultWorkScheduleTemplate>,
           ScheduleTemplateObjectFactory>()
-#endif
         .AddScoped<IReferenceBookXmlFactory<TicketFilterXml, XmlTaskResultTicketFilter>, TicketFilterXmlFactory>()
         .AddScoped<IReferenceBookXmlFactory<TicketGroupXml, XmlTaskResultTicketGroup>, TicketGroupXmlFactory>()
         .AddScoped<IReferenceBookXmlFactory<TicketSourceXml, XmlTaskResultTicketSource>, TicketSourceXmlFactory>()
@@ -518,9 +510,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public static IServiceCollection AddOperator(this IServiceCollection serviceCollection)
     {
       return serviceCollection
-#if WAITS_FOR_072_AREAS
         .AddTransient<IJobOperationRunService, JobOperationRunService>()
-#endif
         .AddTransient<IJobCycleRunService, JobCycleRunService>()
         .AddTransient<IJobRunPeriodService, JobRunPeriodService>();
     }
@@ -672,9 +662,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<XmlTaskHandlerBase, DefectTasksHandler>()
         .AddScoped<XmlTaskHandlerBase, ImportExport.ShiftTargetTasksHandler>()
         .AddScoped<XmlTaskHandlerBase, ImportExport.JobPoolTasksHandler>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<XmlTaskHandlerBase, ImportExport.ProductionOrderTaskHandler>()
-#endif
         .AddScoped<XmlTaskHandlerBase, ImportExport.WorkOrderTaskHandler>();
     }
 
@@ -742,14 +730,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
     public static IServiceCollection AddTechnology(this IServiceCollection services)
     {
-#if WAITS_FOR_072_AREAS
       services.AddScoped<ITechnologyService, TechnologyService>();
-#endif
       services.AddScoped<ITechnologyStageService, TechnologyStageService>();
       services.AddScoped<ITechnologyVersionService, TechnologyVersionService>();
-#if WAITS_FOR_072_AREAS
       services.AddScoped<ITechnologyOperationService, TechnologyOperationService>();
-#endif
       return services;
     }
 
@@ -945,9 +929,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IControlProgramUploadService, ControlProgramUploadService>()
 #endif
         .AddTransient<IControlProgramUploadSaveService, ControlProgramUploadSaveService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IControlProgramUploadDataService, ControlProgramUploadDataService>()
-#endif
         .AddSingleton<IControlProgramUploadCleanService, ControlProgramUploadCleanService>()
         .AddSingleton<IControlProgramUploadProgramComparerService, ControlProgramUploadProgramComparerService>();
       // History, compile and the other Add* helpers called here are defined outside this class.
@@ -1056,14 +1038,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<IControlProgramUploadService, ControlProgramUploadService>()
 #endif
         .AddTransient<IControlProgramUploadSaveService, ControlProgramUploadSaveService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IControlProgramUploadDataService, ControlProgramUploadDataService>()
-#endif
         .AddSingleton<IControlProgramUploadCleanService, ControlProgramUploadCleanService>()
 
-#if WAITS_FOR_072_AREAS
         .AddTransient<IControlProgramService, ControlProgramAndVersionService>()
-#endif
         .AddTransient<IControlProgramVersionService, ControlProgramVersionService>()
         .AddTransient<IControlProgramGridService, ControlProgramGridService>()
         .AddScoped<ISubprogramService, SubprogramService>()
@@ -1079,8 +1057,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<ControlProgramValidationService>()
         .AddScoped<WorkCenterValidationService>()
         .AddScoped<BulkParameterSetValidationService>()
-        .AddTransient<IProductService, ProductAndVersionService>()
 #endif
+        .AddTransient<IProductService, ProductAndVersionService>()
         .AddTransient<IProductTaskService, ProductAndVersionTaskService>();
 #if WAITS_FOR_072_AREAS
       services.AddEquipmentStaffServices();
@@ -1151,19 +1129,13 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<EventLogSubscriptions>()
         .AddSingleton<IndicatorSubscriptionService>()
         .AddSingleton<ISubProgramRecordService, SubProgramRecordService>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IDownloadProgramRecordService, DownloadProgramRecordService>()
-#endif
         .AddSingleton<IMachineModeRecordService, MachineModeRecordService>()
         .AddSingleton<IMachineStateRecordService, MachineStateRecordService>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IProcessingProgramRecordService, ProcessingProgramRecordService>()
         .AddSingleton<IProductionConfirmDataService, ProductionConfirmDataService>();
       services.AddJobServices();
       services.AddTicketServices();
-#else
-        ;
-#endif
       services
         .AddSingleton<ITitleService, TitleService>()
 #if WAITS_FOR_072_AREAS
@@ -1207,7 +1179,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<OutputAnalyticsService>()
         .AddScoped<OutputProductService>()
         .AddScoped<OutputProductByIntervalsService>()
+#endif
         .AddScoped<IOutputProductionService, OutputProductionService>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<WorkCenterStatesByShiftsService>()
 #endif
         .AddNotifications()
@@ -1311,9 +1285,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<PredefinedDataService>()
 
         .AddTransient<DocumentLinkLoader>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<MediaService>()
-#endif
         .AddTransient<ILinkMediaProvider, LinkMediaProvider>()
         .AddTransient<MediaConverter>()
 
@@ -1453,7 +1425,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           MeasureFactory<MeasureInputModel>,
           MeasureMapper<MeasureViewModel>
         >()
-#if WAITS_FOR_072_AREAS
         .AddEntityWithExtraFields<
           ProductVersion,
           ProductVersionViewModel,
@@ -1468,7 +1439,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           ProductFactory<ProductInputModel>,
           ProductMapper<ProductViewModel>
         >()
-#endif
         .AddEntityWithExtraFields<
           ReferenceBookOfSubprograms,
           SubprogramViewModel,
@@ -1487,7 +1457,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           SubprogramVersionMapper<SubprogramVersionViewModel>
         >()
         .AddReadEntity<SubprogramVersion, SubprogramVersionViewModel, SubprogramVersionMapper<SubprogramVersionViewModel>>()
-#if WAITS_FOR_072_AREAS
         .AddEntityWithExtraFields<
           VersionOfControlProgram,
           ControlProgramVersionViewModel,
@@ -1496,7 +1465,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           ControlProgramVersionMapper<ControlProgramVersionViewModel>
         >()
         .AddReadEntity<VersionOfControlProgram, ControlProgramVersionViewModel, ControlProgramVersionMapper<ControlProgramVersionViewModel>>()
-#endif
         .AddEntityWithExtraFields<
           ReferenceBookOfControlPrograms,
           ControlProgramViewModel,
@@ -1726,7 +1694,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddEntityFactory<ParameterFactory, ControlProgramParameter, ParameterInputModel>()
 #if WAITS_FOR_072_AREAS
         .AddEntityMapper<ParameterViewMapper, ControlProgramParameter, ParameterViewModel>()
+#endif
         .AddEntityMapper<ParameterIdNameMapper, ControlProgramParameter, Contracts.IdNameModel>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<IParameterRedefinitionService, ParameterRedefinitionService>()
 #endif
         .AddEntityMapper<ParameterRedefinitionViewMapper, ControlProgramParameterRedefinition,

@@ -17,7 +17,7 @@ public static class SegmentListExtension {
         this IEnumerable<TContext> collection,
         Func<TContext, TC> comparableSelector,
         TC start,
-        TC end) where TContext : class where TC : IComparable<TC> {
+        TC end) where TC : IComparable<TC> {
         // Each item becomes a point at its selector value, sorted ascending; points at or past end
         // are dropped.
         var tuples = collection
@@ -155,7 +155,7 @@ public static class SegmentListExtension {
 
                 // Clamping to start keeps segments that lie wholly before start from pulling
                 // current below the range.
-                current = p.Right.Max(start);
+                current = SegmentExtensions.Max(p.Right, start);
             }
         }
 
