@@ -200,8 +200,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<ICommonProfileMapper, CommonProfileMapper>()
 #endif
         .AddSingleton<EventLogBaseFilterMapper>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<ITechnologyEditorDataMapper, TechnologyEditorDataMapper>()
+#if WAITS_FOR_072_AREAS
         .AddSingleton<ICommonDataMapper, CommonDataMapper>()
         .AddSingleton<ITypeInfoRegister, TypeInfoRegister>();
 #else
@@ -223,9 +223,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<JobEquipmentMonitoring.JobEquipmentMonitoringService>()
         .AddTransient<IAvailableReasonService, AvailableReasonService>()
         .AddTransient<IStructuralUnitService, StructuralUnitService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IProductionInfoDataService, ProductionInfoDataService>()
-#endif
         .AddSingleton<EquipmentModuleService>()
         .AddSingleton<IDeviceService, DeviceService>()
         .AddScoped<IThresholdDescriptorService, ThresholdDescriptorService>()
@@ -236,13 +234,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 #endif
         .AddTransient<IProgramCompareService, ProgramCompareService>()
         .AddTransient<IProductionDataService, ProductionDataService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<ITechnologyMediaFileGridService, TechnologyMediaFileGridService>()
-#endif
         .AddTransient<IMediaFileGridService, MediaFileGridService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IMediaFileDataService, MediaFileDataService>()
-#endif
         .AddTransient<IConvertedMediaFilesCache, ConvertedMediaFilesCache>()
         .AddTransient<IMediaFileStorageDataService, MediaFileStorageDataService>()
         .AddTransient<EnterpriseTreeFactory>()
@@ -251,7 +245,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IChannelDeviceService, ChannelDeviceService>()
         .AddSingleton<IDownloadProgramDataService, DownloadProgramDataService>()
         .AddTransient<ControlProgramDataService>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<ITechnologyCloner, TechnologyCloner>()
         .AddSingleton<ITechnologyBuilder, TechnologyBuilder>()
         .AddEntity<
@@ -260,11 +253,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           MediaFileInputModel,
           MediaFileFactory<MediaFileInputModel>,
           MediaFileMapper<MediaFileViewModel>>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<IMediaFilesService, MediaFilesService>()
-        .AddTransient<IExcelReportLogoGenerator, ExcelReportLogoGenerator>();
-#else
-        ;
 #endif
+        .AddTransient<IExcelReportLogoGenerator, ExcelReportLogoGenerator>();
     }
 
     /// <summary>
@@ -501,10 +493,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<IReferenceBookXmlFactory<ShiftXml, XmlTaskResultShift>, ShiftFactory>()
         .AddScoped<IReferenceBookXmlFactory<SuspendReasonXml, XmlTaskResultSuspendReason>, SuspendReasonFactory>()
         .AddScoped<IReferenceBookXmlFactory<WorkCenterGroupXml, XmlTaskResultWorkCenterGroup>, WorkCenterGroupFactory>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<IReferenceBookXmlFactory<WorkScheduleTemplateXml, XmlTaskResultWorkScheduleTemplate>,
           ScheduleTemplateObjectFactory>()
-#endif
         .AddScoped<IReferenceBookXmlFactory<TicketFilterXml, XmlTaskResultTicketFilter>, TicketFilterXmlFactory>()
         .AddScoped<IReferenceBookXmlFactory<TicketGroupXml, XmlTaskResultTicketGroup>, TicketGroupXmlFactory>()
         .AddScoped<IReferenceBookXmlFactory<TicketSourceXml, XmlTaskResultTicketSource>, TicketSourceXmlFactory>()
@@ -514,9 +504,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public static IServiceCollection AddOperator(this IServiceCollection serviceCollection)
     {
       return serviceCollection
-#if WAITS_FOR_072_AREAS
         .AddTransient<IJobOperationRunService, JobOperationRunService>()
-#endif
         .AddTransient<IJobCycleRunService, JobCycleRunService>()
         .AddTransient<IJobRunPeriodService, JobRunPeriodService>();
     }
@@ -662,9 +650,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<XmlTaskHandlerBase, DefectTasksHandler>()
         .AddScoped<XmlTaskHandlerBase, ImportExport.ShiftTargetTasksHandler>()
         .AddScoped<XmlTaskHandlerBase, ImportExport.JobPoolTasksHandler>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<XmlTaskHandlerBase, ImportExport.ProductionOrderTaskHandler>()
-#endif
         .AddScoped<XmlTaskHandlerBase, ImportExport.WorkOrderTaskHandler>();
     }
 
@@ -732,14 +718,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
     public static IServiceCollection AddTechnology(this IServiceCollection services)
     {
-#if WAITS_FOR_072_AREAS
       services.AddScoped<ITechnologyService, TechnologyService>();
-#endif
       services.AddScoped<ITechnologyStageService, TechnologyStageService>();
       services.AddScoped<ITechnologyVersionService, TechnologyVersionService>();
-#if WAITS_FOR_072_AREAS
       services.AddScoped<ITechnologyOperationService, TechnologyOperationService>();
-#endif
       return services;
     }
 
@@ -933,9 +915,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IControlProgramUploadService, ControlProgramUploadService>()
 #endif
         .AddTransient<IControlProgramUploadSaveService, ControlProgramUploadSaveService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IControlProgramUploadDataService, ControlProgramUploadDataService>()
-#endif
         .AddSingleton<IControlProgramUploadCleanService, ControlProgramUploadCleanService>()
         .AddSingleton<IControlProgramUploadProgramComparerService, ControlProgramUploadProgramComparerService>();
       // History, compile and the other Add* helpers called here are defined outside this class.
@@ -1036,14 +1016,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<IControlProgramUploadService, ControlProgramUploadService>()
 #endif
         .AddTransient<IControlProgramUploadSaveService, ControlProgramUploadSaveService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IControlProgramUploadDataService, ControlProgramUploadDataService>()
-#endif
         .AddSingleton<IControlProgramUploadCleanService, ControlProgramUploadCleanService>()
 
-#if WAITS_FOR_072_AREAS
         .AddTransient<IControlProgramService, ControlProgramAndVersionService>()
-#endif
         .AddTransient<IControlProgramVersionService, ControlProgramVersionService>()
         .AddTransient<IControlProgramGridService, ControlProgramGridService>()
         .AddScoped<ISubprogramService, SubprogramService>()
@@ -1059,8 +1035,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<ControlProgramValidationService>()
         .AddScoped<WorkCenterValidationService>()
         .AddScoped<BulkParameterSetValidationService>()
-        .AddTransient<IProductService, ProductAndVersionService>()
 #endif
+        .AddTransient<IProductService, ProductAndVersionService>()
         .AddTransient<IProductTaskService, ProductAndVersionTaskService>();
       services.AddEquipmentStaffServices();
       services
@@ -1130,14 +1106,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IDownloadProgramRecordService, DownloadProgramRecordService>()
         .AddSingleton<IMachineModeRecordService, MachineModeRecordService>()
         .AddSingleton<IMachineStateRecordService, MachineStateRecordService>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IProcessingProgramRecordService, ProcessingProgramRecordService>()
         .AddSingleton<IProductionConfirmDataService, ProductionConfirmDataService>();
       services.AddJobServices();
-#else
-        ;
       services.AddTicketServices();
-#endif
       services
         .AddSingleton<ITitleService, TitleService>()
 #if WAITS_FOR_072_AREAS
@@ -1281,9 +1253,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<PredefinedDataService>()
 
         .AddTransient<DocumentLinkLoader>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<MediaService>()
-#endif
         .AddTransient<ILinkMediaProvider, LinkMediaProvider>()
         .AddTransient<MediaConverter>()
 
@@ -1415,7 +1385,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           MeasureFactory<MeasureInputModel>,
           MeasureMapper<MeasureViewModel>
         >()
-#if WAITS_FOR_072_AREAS
         .AddEntityWithExtraFields<
           ProductVersion,
           ProductVersionViewModel,
@@ -1430,7 +1399,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           ProductFactory<ProductInputModel>,
           ProductMapper<ProductViewModel>
         >()
-#endif
         .AddEntityWithExtraFields<
           ReferenceBookOfSubprograms,
           SubprogramViewModel,
@@ -1447,7 +1415,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           SubprogramVersionMapper<SubprogramVersionViewModel>
         >()
         .AddReadEntity<SubprogramVersion, SubprogramVersionViewModel, SubprogramVersionMapper<SubprogramVersionViewModel>>()
-#if WAITS_FOR_072_AREAS
         .AddEntityWithExtraFields<
           VersionOfControlProgram,
           ControlProgramVersionViewModel,
@@ -1456,7 +1423,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           ControlProgramVersionMapper<ControlProgramVersionViewModel>
         >()
         .AddReadEntity<VersionOfControlProgram, ControlProgramVersionViewModel, ControlProgramVersionMapper<ControlProgramVersionViewModel>>()
-#endif
         .AddEntityWithExtraFields<
           ReferenceBookOfControlPrograms,
           ControlProgramViewModel,
@@ -1678,7 +1644,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddEntityFactory<ParameterFactory, ControlProgramParameter, ParameterInputModel>()
 #if WAITS_FOR_072_AREAS
         .AddEntityMapper<ParameterViewMapper, ControlProgramParameter, ParameterViewModel>()
+#endif
         .AddEntityMapper<ParameterIdNameMapper, ControlProgramParameter, Contracts.IdNameModel>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<IParameterRedefinitionService, ParameterRedefinitionService>()
 #endif
         .AddEntityMapper<ParameterRedefinitionViewMapper, ControlProgramParameterRedefinition,
