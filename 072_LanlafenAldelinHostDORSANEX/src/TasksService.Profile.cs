@@ -34,32 +34,32 @@ public partial class TaskServiceProfile: Profile
       .ForMember(x => x.Id, m => m.MapFrom(x => x.Id))
       .ForMember(x => x.Code, m => m.MapFrom(x => x.Code))
       .ForMember(x => x.Name, m => m.MapFrom(x => x.Name))
-      .ForMember(x => x.Type, m => m.MapFrom(x => x.ProductType.Name))
-      .ForMember(x => x.Category, m => m.MapFrom(x => x.CategoryOfProduct!.Name))
+      .ForMember(x => x.Type, m => m.MapFrom(x => x.Type.Name))
+      .ForMember(x => x.Category, m => m.MapFrom(x => x.Category))
       .ForMember(x => x.Comment, m => m.MapFrom(x => x.Comment))
-      .ForMember(x => x.Version, m => m.MapFrom(x => x.Version));
+      .ForMember(x => x.Version, m => m.MapFrom(x => x.GetActiveVersion()));
 
     CreateMap<ProductVersion, XmlTaskResultProductVersion>()
       .ForMember(x => x.Id, m => m.MapFrom(x => x.Id))
-      .ForMember(x => x.Status, m => m.MapFrom(x => x.Status))
-      .ForMember(x => x.Number, m => m.MapFrom(x => x.Number))
-      .ForMember(x => x.Description, m => m.MapFrom(x => x.Description));
+      .ForMember(x => x.Status, m => m.MapFrom(x => x.VersionStatus))
+      .ForMember(x => x.Number, m => m.MapFrom(x => x.VersionNumber))
+      .ForMember(x => x.Description, m => m.MapFrom(x => x.VersionDescription));
 
     CreateMap<ReferenceBookOfControlPrograms, XmlTaskResultControlProgram>()
       .ForMember(x => x.Id, m => m.MapFrom(x => x.Id))
       .ForMember(x => x.Name, m => m.MapFrom(x => x.Name))
       .ForMember(x => x.ProgramType, m => m.MapFrom(x => x.ProgramType.Name))
       .ForMember(x => x.ProcessingType, m => m.MapFrom(x => x.ProcessingType!.Name))
-      .ForMember(x => x.Category, m => m.MapFrom(x => x.CategoryOfProgram!.Name))
+      .ForMember(x => x.Category, m => m.MapFrom(x => x.Category))
       .ForMember(x => x.Department, m => m.MapFrom(x => x.Department!.Name))
       .ForMember(x => x.Comment, m => m.MapFrom(x => x.Comment));
 
     CreateMap<VersionOfControlProgram, XmlTaskResultControlProgramVersion>()
       .ForMember(x => x.Id, m => m.MapFrom(x => x.Id))
-      .ForMember(x => x.Status, m => m.MapFrom(x => x.Status))
-      .ForMember(x => x.Number, m => m.MapFrom(x => x.Number))
-      .ForMember(x => x.Description, m => m.MapFrom(x => x.Description))
-      .ForMember(x => x.NumberOfProducts, m => m.MapFrom(x => x.ProductsCount))
+      .ForMember(x => x.Status, m => m.MapFrom(x => x.VersionStatus))
+      .ForMember(x => x.Number, m => m.MapFrom(x => x.VersionNumber))
+      .ForMember(x => x.Description, m => m.MapFrom(x => x.VersionDescription))
+      .ForMember(x => x.NumberOfProducts, m => m.MapFrom(x => x.NumberOfProducts))
       .ForMember(x => x.FileName, m => m.MapFrom(x => x.FileName));
 
     CreateMap<ReferenceBookOfSubprograms, XmlTaskResultSubprogram>()
@@ -67,14 +67,14 @@ public partial class TaskServiceProfile: Profile
       .ForMember(x => x.Name, m => m.MapFrom(x => x.Name))
       .ForMember(x => x.ProgramType, m => m.MapFrom(x => x.ProgramType.Name))
       .ForMember(x => x.ProcessingType, m => m.MapFrom(x => x.ProcessingType!.Name))
-      .ForMember(x => x.Category, m => m.MapFrom(x => x.CategoryOfProgram!.Name))
+      .ForMember(x => x.Category, m => m.MapFrom(x => x.Category))
       .ForMember(x => x.Comment, m => m.MapFrom(x => x.Comment));
 
     CreateMap<SubprogramVersion, XmlTaskResultSubprogramVersion>()
       .ForMember(x => x.Id, m => m.MapFrom(x => x.Id))
-      .ForMember(x => x.Status, m => m.MapFrom(x => x.Status))
-      .ForMember(x => x.Number, m => m.MapFrom(x => x.Number))
-      .ForMember(x => x.Description, m => m.MapFrom(x => x.Description))
+      .ForMember(x => x.Status, m => m.MapFrom(x => x.VersionStatus))
+      .ForMember(x => x.Number, m => m.MapFrom(x => x.VersionNumber))
+      .ForMember(x => x.Description, m => m.MapFrom(x => x.VersionDescription))
       .ForMember(x => x.FileName, m => m.MapFrom(x => x.FileName));
 
     CreateMap<ControlProgramParametersSet, XmlTaskResultParameterSet>()
@@ -92,36 +92,36 @@ public partial class TaskServiceProfile: Profile
       .Include<MaintenanceJob, XmlTaskResultMaintenanceOperation>()
       .Include<ProductionJob, XmlTaskResultProductionOperation>()
       .ForMember(x => x.Id, m => m.MapFrom(x => x.Id))
-      .ForMember(x => x.Identifier, m => m.MapFrom(x => x.Identifier))
+      .ForMember(x => x.Identifier, m => m.MapFrom(x => x.ExternalIdentifier))
       .ForMember(x => x.Equipment, m => m.MapFrom(x => x.Equipment))
       .ForMember(x => x.TechnologyStage, m => m.MapFrom(x => x.TechnologyStage))
-      .ForMember(x => x.ScheduledStartTimeString, m => m.MapFrom(x => x.ScheduledStartTime))
-      .ForMember(x => x.ScheduledEndTimeString, m => m.MapFrom(x => x.ScheduledEndTime))
-      .ForMember(x => x.ActualStartTimeString, m => m.MapFrom(x => x.ActualStartTime))
-      .ForMember(x => x.ActualEndTimeString, m => m.MapFrom(x => x.ActualEndTime))
-      .ForMember(x => x.ScheduledStartTime, m => m.MapFrom(x => (DateTimeOffset?)x.ScheduledStartTime))
-      .ForMember(x => x.ScheduledEndTime, m => m.MapFrom(x => (DateTimeOffset?)x.ScheduledEndTime))
-      .ForMember(x => x.ActualStartTime, m => m.MapFrom(x => (DateTimeOffset?)x.ActualStartTime))
-      .ForMember(x => x.ActualEndTime, m => m.MapFrom(x => (DateTimeOffset?)x.ActualEndTime))
+      .ForMember(x => x.ScheduledStartTimeString, m => m.MapFrom(x => x.PlannedStart))
+      .ForMember(x => x.ScheduledEndTimeString, m => m.MapFrom(x => x.PlannedEnd))
+      .ForMember(x => x.ActualStartTimeString, m => m.MapFrom(x => x.ActualStart))
+      .ForMember(x => x.ActualEndTimeString, m => m.MapFrom(x => x.ActualEnd))
+      .ForMember(x => x.ScheduledStartTime, m => m.MapFrom(x => (DateTimeOffset?)x.PlannedStart))
+      .ForMember(x => x.ScheduledEndTime, m => m.MapFrom(x => (DateTimeOffset?)x.PlannedEnd))
+      .ForMember(x => x.ActualStartTime, m => m.MapFrom(x => (DateTimeOffset?)x.ActualStart))
+      .ForMember(x => x.ActualEndTime, m => m.MapFrom(x => (DateTimeOffset?)x.ActualEnd))
       .ForMember(x => x.Description, m => m.MapFrom(x => x.Description))
       .ForMember(x => x.Comment, m => m.MapFrom(x => x.Comment))
       .ForMember(x => x.Status, m => m.MapFrom(x => x.Status));
 
     CreateMap<MaintenanceJob, XmlTaskResultMaintenanceOperation>()
       .ForMember(x => x.Type, m => m.MapFrom(x => x.Type))
-      .ForMember(x => x.Reason, m => m.MapFrom(x => x.Reason));
+      .ForMember(x => x.Reason, m => m.MapFrom(x => x.Cause));
 
     CreateMap<ProductionJob, XmlTaskResultProductionOperation>()
-      .ForMember(x => x.Order, m => m.MapFrom(x => x.OperatorOrderIdentifier))
+      .ForMember(x => x.Order, m => m.Ignore())
       .ForMember(x => x.BatchNumber, m => m.MapFrom(x => x.BatchNumber))
-      .ForMember(x => x.Quantity, m => m.MapFrom(x => x.Quantity))
-      .ForMember(x => x.ScheduledQuantity, m => m.MapFrom(x => x.ScheduledQuantity))
+      .ForMember(x => x.Quantity, m => m.MapFrom(x => x.ActualQuantity))
+      .ForMember(x => x.ScheduledQuantity, m => m.MapFrom(x => x.PlannedCount))
       .ForMember(x => x.ProductVersion, m => m.MapFrom(x => x.ProductVersion))
-      .ForMember(x => x.ReservedComponents, m => m.MapFrom(x => x.ComponentReservations));
+      .ForMember(x => x.ReservedComponents, m => m.MapFrom(x => x.ComponentReservation));
 
     CreateMap<JobComponentReservation, ReservedComponentXml>()
       .ForMember(x => x.Component, m => m.MapFrom(x => x.Component))
-      .ForMember(x => x.Batch, m => m.MapFrom(x => x.BatchNumber))
+      .ForMember(x => x.Batch, m => m.MapFrom(x => x.Batch))
       .ForMember(x => x.Quantity, m => m.MapFrom(x => x.Quantity));
 
     CreateMap<QuantityField, QuantityXml>()
@@ -139,19 +139,19 @@ public partial class TaskServiceProfile: Profile
     CreateMap<ProductVersion, XmlTaskResultIdentProductVersion>()
       .Include<ProductVersion, XmlTaskResultTechnologyProducibleItem>()
       .ForMember(x => x.ProductCode, m => m.MapFrom(x => x.Product.Code))
-      .ForMember(x => x.VersionNumber, m => m.MapFrom(x => x.Number));
+      .ForMember(x => x.VersionNumber, m => m.MapFrom(x => x.VersionNumber));
 
     CreateMap<TechnologyStage, TechnologyStageIdentXml>()
-      .ForMember(x => x.TechnologyExternalIdentifier, m => m.MapFrom(x => x.Version.Technology.ExternalIdentifier))
-      .ForMember(x => x.TechnologyName, m => m.MapFrom(x => x.Version.Technology.Name))
-      .ForMember(x => x.VersionNumber, m => m.MapFrom(x => x.Version.Number))
-      .ForMember(x => x.StageNumber, m => m.MapFrom(x => x.Number));
+      .ForMember(x => x.TechnologyExternalIdentifier, m => m.MapFrom(x => x.TechnologyVersion.Technology.ExternalIdentifier))
+      .ForMember(x => x.TechnologyName, m => m.MapFrom(x => x.TechnologyVersion.Technology.Name))
+      .ForMember(x => x.VersionNumber, m => m.MapFrom(x => x.TechnologyVersion.VersionNumber))
+      .ForMember(x => x.StageNumber, m => m.MapFrom(x => x.Order));
 
     CreateMap<ReferenceBookOfProducts, ProductIdentXml>()
       .ForMember(x => x.ProductCode, m => m.MapFrom(x => x.Code));
     CreateMap<ProductVersion, ProductVersionIdentXml>()
       .ForMember(x => x.ProductCode, m => m.MapFrom(x => x.Product.Code))
-      .ForMember(x => x.VersionNumber, m => m.MapFrom(x => x.Number));
+      .ForMember(x => x.VersionNumber, m => m.MapFrom(x => x.VersionNumber));
     // This map has no ForMember of its own. Its members come from the Include on the
     // ProductVersion to XmlTaskResultIdentProductVersion map plus AutoMapper's same-name matching.
     CreateMap<ProductVersion, XmlTaskResultTechnologyProducibleItem>();
@@ -160,30 +160,30 @@ public partial class TaskServiceProfile: Profile
       .ForMember(x => x.ExternalIdentifier, m => m.MapFrom(x => x.ExternalIdentifier))
       .ForMember(x => x.Name, m => m.MapFrom(x => x.Name))
       .ForMember(x => x.Description, m => m.MapFrom(x => x.Description))
-      .ForMember(x => x.ProducibleItem, m => m.MapFrom(x => x.ProducibleItem));
+      .ForMember(x => x.ProducibleItem, m => m.MapFrom(x => x.ProductVersion));
     CreateMap<Technology, XmlTaskResultTechnology>()
       .ForMember(x => x.Id, m => m.MapFrom(x => x.Id))
       .ForMember(x => x.ExternalIdentifier, m => m.MapFrom(x => x.ExternalIdentifier))
       .ForMember(x => x.Name, m => m.MapFrom(x => x.Name))
       .ForMember(x => x.Description, m => m.MapFrom(x => x.Description))
-      .ForMember(x => x.ActiveFromString, m => m.MapFrom(x => x.ActiveFrom))
-      .ForMember(x => x.ActiveToString, m => m.MapFrom(x => x.ActiveTo))
-      .ForMember(x => x.State, m => m.MapFrom(x => x.State))
-      .ForMember(x => x.ProducibleItem, m => m.MapFrom(x => x.ProducibleItem))
-      .ForMember(x => x.Stages, m => m.MapFrom(x => x.Stages));
+      .ForMember(x => x.ActiveFromString, m => m.MapFrom(x => x.GetLastVersion().ActiveFrom))
+      .ForMember(x => x.ActiveToString, m => m.MapFrom(x => x.GetLastVersion().ActiveTo))
+      .ForMember(x => x.State, m => m.MapFrom(x => x.GetLastVersion().LifeCycleState))
+      .ForMember(x => x.ProducibleItem, m => m.MapFrom(x => x.ProductVersion))
+      .ForMember(x => x.Stages, m => m.MapFrom(x => x.GetLastVersion().Stages));
 
     CreateMap<TechnologyVersion, XmlTaskResultTechnologyVersion>()
       .ForMember(x => x.Id, m => m.MapFrom(x => x.Id))
-      .ForMember(x => x.VersionNumber, m => m.MapFrom(x => x.Number))
+      .ForMember(x => x.VersionNumber, m => m.MapFrom(x => x.VersionNumber))
       .ForMember(x => x.ActiveFromString, m => m.MapFrom(x => x.ActiveFrom))
       .ForMember(x => x.ActiveToString, m => m.MapFrom(x => x.ActiveTo))
-      .ForMember(x => x.State, m => m.MapFrom(x => x.State))
+      .ForMember(x => x.State, m => m.MapFrom(x => x.LifeCycleState))
       .ForMember(x => x.Stages, m => m.MapFrom(x => x.Stages));
 
     CreateMap<TechnologyStage, XmlTaskResultTechnologyStage>()
       .ForMember(x => x.Name, m => m.MapFrom(x => x.Name))
       .ForMember(x => x.Description, m => m.MapFrom(x => x.Description))
-      .ForMember(x => x.Equipments, m => m.MapFrom(x => x.Equipments.Select(x => x.Name)))
+      .ForMember(x => x.Equipments, m => m.MapFrom(x => x.StageEquipments.Select(x => x.Equipment.Name)))
       .ForMember(x => x.Operations, m => m.MapFrom(x => x.Operations));
 
     // As with jobs, the runtime operation type selects the derived map, and the derived maps
@@ -201,7 +201,7 @@ public partial class TaskServiceProfile: Profile
       .ForMember(x => x.Components, m => m.MapFrom(x => x.Components));
 
     CreateMap<DataInputTechnologyOperation, XmlTaskResultDataInputTechnologyOperation>()
-      .ForMember(x => x.InputFields, m => m.MapFrom(x => string.Join(',', x.DataFields.Select(field => field.DataFieldName))));
+      .ForMember(x => x.InputFields, m => m.MapFrom(x => string.Join(',', x.Fields.Select(field => field.Name))));
 
     CreateMap<TextTechnologyOperation, XmlTaskResultTextTechnologyOperation>()
       .ForMember(x => x.Text, m => m.MapFrom(x => x.Text));
@@ -209,11 +209,11 @@ public partial class TaskServiceProfile: Profile
     CreateMap<QualityControlTechnologyOperation, XmlTaskResultQualityControlTechnologyOperation>();
 
     CreateMap<NCProgramTechnologyOperation, XmlTaskResultNcProgramTechnologyOperation>()
-      .ForMember(x => x.ControlPrograms, m => m.MapFrom(x => x.NcProgramAssociations));
+      .ForMember(x => x.ControlPrograms, m => m.MapFrom(x => x.EquipmentPrograms));
 
     CreateMap<NCProgramEquipmentTechnologyOperationAssociation, XmlTaskResultTechnologyProgramAssociation>()
-      .ForMember(x => x.Equipment, m => m.MapFrom(x => x.Equipment.Name))
-      .ForMember(x => x.ControlProgramName, m => m.MapFrom(x => x.ProgramVersion.Program.Name));
+      .ForMember(x => x.Equipment, m => m.MapFrom(x => x.TechnologyStageEquipment.Equipment.Name))
+      .ForMember(x => x.ControlProgramName, m => m.MapFrom(x => x.VersionOfControlProgram.ControlProgram.Name));
 
     CreateMap<TechnologyComponent, XmlTechnologyComponent>()
       .ConstructUsing(x => new XmlTechnologyComponent())
@@ -221,7 +221,7 @@ public partial class TaskServiceProfile: Profile
       .ForMember(x => x.Quantity, m => m.MapFrom(x => x.Quantity));
 
     CreateMap<TechnologyComponent, XmlTaskResultTechnologyComponent>()
-      .ForMember(x => x.Component, m => m.MapFrom(x => new { x.Component.Code}))
+      .ForMember(x => x.Component, m => m.MapFrom(x => x.Component))
       .ForMember(x => x.Quantity, m => m.MapFrom(x => x.Quantity));
 
     CreateMap<ReferenceBookOfProducts, XmlTaskResultComponentIdent>()
@@ -232,7 +232,7 @@ public partial class TaskServiceProfile: Profile
       .ForMember(x => x.Name, m => m.MapFrom(x => x.Name));
 
     CreateMap<DorsanexUser, StaffPersonnelNumberXml>()
-      .ForMember(x => x.PersonnelNumber, m => m.MapFrom(x => x.Number));
+      .ForMember(x => x.PersonnelNumber, m => m.MapFrom(x => x.PersonnelNumber));
 
     // BrigadierPersonnelNumber is filled from the Brigadier member through whichever map matches
     // its type. With DorsanexUser, that is the personnel-number map above.
@@ -240,15 +240,15 @@ public partial class TaskServiceProfile: Profile
       .ForMember(x => x.Id, m => m.MapFrom(x => x.Id))
       .ForMember(x => x.Name, m => m.MapFrom(x => x.Name))
       .ForMember(x => x.BrigadierPersonnelNumber, m => m.MapFrom(x => x.Brigadier))
-      .ForMember(x => x.Employees, m => m.MapFrom(x => x.Employees.Select(y => y.Number)));
+      .ForMember(x => x.Employees, m => m.MapFrom(x => x.Employees.Select(y => y.PersonnelNumber)));
 
     CreateMap<ReferenceBookReasonsOfDowntime, XmlTaskResultDowntimeReason>()
       .ForMember(x => x.Id, m => m.MapFrom(x => x.Id))
       .ForMember(x => x.Name, m => m.MapFrom(x => x.Name))
       .ForMember(x => x.Color, m => m.MapFrom(x => x.Color))
-      .ForMember(x => x.AllowSetInAnalytics, m => m.MapFrom(x => x.AllowToSetAnyAnalytics))
-      .ForMember(x => x.AllowSetInOperator, m => m.MapFrom(x => x.AllowToSetInTheOperatorNet))
-      .ForMember(x => x.ReasonCategory, m => m.MapFrom(x => x.Category))
+      .ForMember(x => x.AllowSetInAnalytics, m => m.MapFrom(x => x.AllowSetInAnalytics))
+      .ForMember(x => x.AllowSetInOperator, m => m.MapFrom(x => x.AllowSetInOperator))
+      .ForMember(x => x.ReasonCategory, m => m.MapFrom(x => x.ReasonCategory))
       .ForMember(x => x.ReasonType, m => m.MapFrom(x => x.ReasonType.Name));
 
     CreateMap<ReferenceBookOfDowntimeReasonType, XmlTaskResultDowntimeReasonType>()
@@ -279,10 +279,10 @@ public partial class TaskServiceProfile: Profile
 
     CreateMap<DorsanexUser, XmlTaskResultStaff>()
       .ForMember(x => x.Id, m => m.MapFrom(x => x.Id))
-      .ForMember(x => x.FirstName, m => m.MapFrom(x => x.FirstName))
-      .ForMember(x => x.SecondName, m => m.MapFrom(x => x.LastName))
-      .ForMember(x => x.LastName, m => m.MapFrom(x => x.MiddleName))
-      .ForMember(x => x.PersonnelNumber, m => m.MapFrom(x => x.Number))
+      .ForMember(x => x.FirstName, m => m.MapFrom(x => x.Name))
+      .ForMember(x => x.SecondName, m => m.MapFrom(x => x.Surname))
+      .ForMember(x => x.LastName, m => m.MapFrom(x => x.Patronymic))
+      .ForMember(x => x.PersonnelNumber, m => m.MapFrom(x => x.PersonnelNumber))
       .ForMember(x => x.Position, m => m.MapFrom(x => x.Position));
 
     CreateMap<OperationRunSuspendReason, XmlTaskResultSuspendReason>()
@@ -293,40 +293,40 @@ public partial class TaskServiceProfile: Profile
     CreateMap<ReferenceBookOfGroupOfWorkingCenters, XmlTaskResultWorkCenterGroup>()
       .ForMember(x => x.Id, m => m.MapFrom(x => x.Id))
       .ForMember(x => x.Name, m => m.MapFrom(x => x.Name))
-      .ForMember(x => x.Equipments, m => m.MapFrom(x => x.Equipments));
+      .ForMember(x => x.Equipments, m => m.MapFrom(x => x.WorkCentres));
 
     CreateMap<ScheduleTemplateViewModel, XmlTaskResultWorkScheduleTemplate>()
       .ForMember(x => x.Id, m => m.MapFrom(x => x.Id))
       .ForMember(x => x.Name, m => m.MapFrom(x => x.Name))
       .ForMember(x => x.DaysCount, m => m.MapFrom(x => x.DaysCount))
-      .ForMember(x => x.Shifts, m => m.MapFrom(x => x.ScheduleTemplateShiftModel));
+      .ForMember(x => x.Shifts, m => m.MapFrom(x => x.Shifts));
 
     CreateMap<ScheduleTemplateShiftModel, WorkScheduleTemplateShiftXml>()
-      .ForMember(x => x.Start, m => m.MapFrom(x => x.BeginTime))
-      .ForMember(x => x.End, m => m.MapFrom(x => x.EndTime))
+      .ForMember(x => x.Start, m => m.MapFrom(x => TimeSpan.FromMilliseconds(x.Start)))
+      .ForMember(x => x.End, m => m.MapFrom(x => TimeSpan.FromMilliseconds(x.End)))
       .ForMember(x => x.Shift, m => m.MapFrom(x => x.ShiftName))
-      .ForMember(x => x.StartString, m => m.MapFrom(x => x.BeginTime.ToString()))
-      .ForMember(x => x.EndString, m => m.MapFrom(x => x.EndTime.ToString()))
-      .ForMember(x => x.Breaks, m => m.MapFrom(x => x.ScheduleTemplateShiftBreakModel));
+      .ForMember(x => x.StartString, m => m.MapFrom(x => TimeSpan.FromMilliseconds(x.Start).ToString()))
+      .ForMember(x => x.EndString, m => m.MapFrom(x => TimeSpan.FromMilliseconds(x.End).ToString()))
+      .ForMember(x => x.Breaks, m => m.MapFrom(x => x.Breaks));
 
     CreateMap<ScheduleTemplateShiftBreakModel, WorkScheduleTemplateShiftBreakXml>()
-      .ForMember(x => x.Break, m => m.MapFrom(x => x.ReasonName))
-      .ForMember(x => x.Start, m => m.MapFrom(x => x.BeginTime))
-      .ForMember(x => x.End, m => m.MapFrom(x => x.EndTime))
-      .ForMember(x => x.StartString, m => m.MapFrom(x => x.BeginTime.ToString()))
-      .ForMember(x => x.EndString, m => m.MapFrom(x => x.EndTime.ToString()));
+      .ForMember(x => x.Break, m => m.MapFrom(x => x.ShiftBreakName))
+      .ForMember(x => x.Start, m => m.MapFrom(x => TimeSpan.FromMilliseconds(x.Start)))
+      .ForMember(x => x.End, m => m.MapFrom(x => TimeSpan.FromMilliseconds(x.End)))
+      .ForMember(x => x.StartString, m => m.MapFrom(x => TimeSpan.FromMilliseconds(x.Start).ToString()))
+      .ForMember(x => x.EndString, m => m.MapFrom(x => TimeSpan.FromMilliseconds(x.End).ToString()));
 
     CreateMap<TicketGroup, TicketGroupXml>()
       .ForMember(x => x.Name, m => m.MapFrom(x => x.Name))
       .ForMember(x => x.Icon, m => m.MapFrom(x => x.Icon))
       .ForMember(x => x.Index, m => m.MapFrom(x => x.Index))
-      .ForMember(x => x.ExtraFields, m => m.MapFrom(x => x.ExtraFields));
+      .ForMember(x => x.ExtraFields, m => m.MapFrom(x => Array.Empty<XmlExtraField>()));
 
     CreateMap<TicketFilter, XmlTaskResultTicketFilter>()
       .ForMember(x => x.Id, m => m.MapFrom(x => x.Id))
       .ForMember(x => x.Name, m => m.MapFrom(x => x.Name))
       .ForMember(x => x.Groups, m => m.MapFrom(x => x.TicketGroups))
-      .ForMember(x => x.Equipment, m => m.MapFrom(x => x.Equipments))
+      .ForMember(x => x.Equipment, m => m.MapFrom(x => x.Equipment))
       .ForMember(x => x.TicketSources, m => m.MapFrom(x => x.TicketSources))
       .ForMember(x => x.TicketTypes, m => m.MapFrom(x => x.TicketTypes));
 
@@ -348,20 +348,20 @@ public partial class TaskServiceProfile: Profile
     CreateMap<TicketSource, XmlTaskResultTicketSource>()
       .ForMember(x => x.Id, m => m.MapFrom(x => x.Id))
       .ForMember(x => x.Name, m => m.MapFrom(x => x.Name))
-      .ForMember(x => x.Group, m => m.MapFrom(x => x.DefectGroup.Name));
+      .ForMember(x => x.Group, m => m.MapFrom(x => x.TicketGroup.Name));
 
     CreateMap<TicketType, XmlTaskResultTicketType>()
       .ForMember(x => x.Id, m => m.MapFrom(x => x.Id))
       .ForMember(x => x.Name, m => m.MapFrom(x => x.Name))
       .ForMember(x => x.Index, m => m.MapFrom(x => x.Index))
-      .ForMember(x => x.Source, m => m.MapFrom(x => x.DefectSource));
+      .ForMember(x => x.Source, m => m.MapFrom(x => x.TicketSource));
 
     CreateMap<DorsanexUser, XmlTaskResultUserData>()
-      .ForMember(x => x.PersonnelNumber, m => m.MapFrom(x => x.Number))
-      .ForMember(x => x.FirstName, m => m.MapFrom(x => x.FirstName))
-      .ForMember(x => x.SecondName, m => m.MapFrom(x => x.LastName))
-      .ForMember(x => x.LastName, m => m.MapFrom(x => x.MiddleName))
-      .ForMember(x => x.IsBlocked, m => m.MapFrom(x => x.IsBlocked));
+      .ForMember(x => x.PersonnelNumber, m => m.MapFrom(x => x.PersonnelNumber))
+      .ForMember(x => x.FirstName, m => m.MapFrom(x => x.Name))
+      .ForMember(x => x.SecondName, m => m.MapFrom(x => x.Surname))
+      .ForMember(x => x.LastName, m => m.MapFrom(x => x.Patronymic))
+      .ForMember(x => x.IsBlocked, m => m.MapFrom(x => x.Deactivated));
 
     CreateMap<DefectListDto, XmlTaskResultDefectList>()
       .ForMember(x => x.Id, m => m.MapFrom(x => x.Id))
@@ -370,7 +370,7 @@ public partial class TaskServiceProfile: Profile
       .ForMember(x => x.StartDate, m => m.MapFrom(x => x.StartDate))
       .ForMember(x => x.EndDate, m => m.MapFrom(x => x.EndDate))
       .ForMember(x => x.Comment, m => m.MapFrom(x => x.Comment))
-      .ForMember(x => x.DefectList, m => m.MapFrom(x => x.DefectList));
+      .ForMember(x => x.DefectList, m => m.MapFrom(x => x.Defects));
 
     CreateMap<DefectDto, XmlTaskResultDefect>()
       .ForMember(x => x.Id, m => m.MapFrom(x => x.Id))
@@ -378,18 +378,18 @@ public partial class TaskServiceProfile: Profile
       .ForMember(x => x.Quantity, m => m.MapFrom(x => x.Quantity))
       .ForMember(x => x.TimeStamp, m => m.MapFrom(x => x.TimeStamp))
       .ForMember(x => x.Comment, m => m.MapFrom(x => x.Comment))
-      .ForMember(x => x.ProductVersion, m => m.MapFrom(x => x.ProductVersion));
+      .ForMember(x => x.ProductVersion, m => m.MapFrom(x => x));
 
     CreateMap<DefectDto, XmlTaskResultIdentProductVersion>()
       .ForMember(x => x.ProductCode, m => m.MapFrom(x => x.ProductCode))
-      .ForMember(x => x.VersionNumber, m => m.MapFrom(x => x.VersionNumber));
+      .ForMember(x => x.VersionNumber, m => m.MapFrom(x => x.ProductVersionNumber));
 
     CreateMap<ShiftTarget, XmlTaskResultShiftTarget>()
       .ForMember(x => x.Id, m => m.MapFrom(x => x.Id))
       .ForMember(x => x.ExternalIdentifier, m => m.MapFrom(x => x.ExternalIdentifier))
-      .ForMember(x => x.PersonnelNumber, m => m.MapFrom(x => x.PersonnelNumber))
-      .ForMember(x => x.StartDate, m => m.MapFrom(x => x.StartDate))
-      .ForMember(x => x.EndDate, m => m.MapFrom(x => x.EndDate));
+      .ForMember(x => x.PersonnelNumber, m => m.MapFrom(x => x.Operator.PersonnelNumber))
+      .ForMember(x => x.StartDate, m => m.MapFrom(x => x.Start))
+      .ForMember(x => x.EndDate, m => m.MapFrom(x => x.End));
 
     CreateMap<JobPool, XmlTaskResultJobPool>()
       .ForMember(x => x.Id, m => m.MapFrom(x => x.Id))

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using System.Threading;
 using DORSANEX.Core;
@@ -23,10 +22,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Tests;
 /// <summary>
 /// The host's XML import from the file-system task folder: 014's task service and file-system task
 /// source, 072's task schema and task types, 072's TaskHandlerResolver with a reference-book handler
-/// (positions) and its factory on the ORM stand-in. The task removes a stored position, a path that
-/// needs neither the extra fields nor the result maps (ExtraFieldsService and TaskServiceProfile are
-/// still left out of 072): the mapper gets no profiles, the extra fields a proxy that fails if the path
-/// reaches it.
+/// (positions) and its factory on the ORM stand-in, with the host's extra fields service and task result
+/// maps (TaskProfileProvider).
 /// </summary>
 public sealed class TaskFolderImportTests : IDisposable
 {
@@ -34,20 +31,6 @@ public sealed class TaskFolderImportTests : IDisposable
     {
         public string LanlafenFolder => folder;
         public string Folder => folder;
-    }
-
-    /// <summary>Fails any call: the removal path must not reach the service it stands for.</summary>
-    public class Unreached<T> : DispatchProxy
-    {
-        public static T Create() => Create<T, Unreached<T>>();
-
-        protected override object Invoke(MethodInfo targetMethod, object[] args) =>
-            throw new InvalidOperationException(typeof(T).Name + "." + targetMethod.Name + " is not on this path");
-    }
-
-    private sealed class NoTaskProfiles : IXmlTaskProfileProvider
-    {
-        public System.Collections.Generic.IEnumerable<AutoMapper.Profile> GetProfiles() => [];
     }
 
     private readonly string taskFolder = Path.Combine(Path.GetTempPath(), "host-task-folder-" + Guid.NewGuid().ToString("N"));
@@ -78,7 +61,7 @@ public sealed class TaskFolderImportTests : IDisposable
             .AddSingleton<IntegrationSettings>()
             .AddSingleton<IFileSystem, FileSystem>()
             .AddTransient<IFileSystemWatcher, FileSystemWatcher>()
-            .AddSingleton<IXmlTaskProfileProvider, NoTaskProfiles>()
+            .AddTransient<IXmlTaskProfileProvider, TaskProfileProvider>()
             .AddSingleton<IXmlTaskMapper, XmlTaskMapper>()
             .AddSingleton<XmlTaskResultSerializer>()
             .AddSingleton<ITaskValidator, DORSANEXTaskValidator>()
@@ -87,9 +70,10 @@ public sealed class TaskFolderImportTests : IDisposable
             .AddSingleton(c => {
                 var factory = new XmlTaskFactory(c);
                 factory.Register<RemovePositionTaskXml>();
+                factory.Register<CreatePositionTaskXml>();
                 return factory;
             })
-            .AddScoped(_ => Unreached<IExtraFieldsService>.Create())
+            .AddSingleton<IExtraFieldsService, ExtraFieldsService>()
             .AddScoped<IReferenceBookXmlFactory<PositionXml, XmlTaskResultPosition>, PositionFactory>()
             .AddScoped<XmlTaskHandlerBase, PositionTasksHandler>()
             .AddScoped<Func<System.Collections.Generic.IEnumerable<XmlTaskHandlerBase>>>(c => () => c.GetServices<XmlTaskHandlerBase>())
@@ -134,16 +118,17 @@ public sealed class TaskFolderImportTests : IDisposable
         }
     }
 
-    [Fact]
-    public void Task_file_dropped_into_In_is_run_by_its_reference_book_handler_and_filed_in_Done_and_an_invalid_one_in_Error()
+    /// <summary>Stores the user and the positions, points the task folder setting here and starts the source.</summary>
+    private void StartTaskFolder(params string[] positions)
     {
         InTransaction(() => user = new UserInfo(new DorsanexUser(new UserModel { Name = "Ivan", Surname = "Petrov" }, "S-1-5-21-9", "0042")));
         InTransaction(() => {
-            _ = new ReferenceBookOfPositions { Name = "Turner" };
-            _ = new ReferenceBookOfPositions { Name = "Welder" };
+            foreach (var position in positions)
+                _ = new ReferenceBookOfPositions { Name = position };
             var settings = services.GetRequiredService<IntegrationSettings>();
             settingsService.SetValue((StringSetting)settings.Import.FileSystemTaskFolder, taskFolder);
             settingsService.SetValue((BooleanSetting)settings.Import.TrackTasks, true);
+            settingsService.SetValue((BooleanSetting)settings.Import.BuildAnswersForExternalRequests, true);
         });
         Directory.CreateDirectory(Path.Combine(taskFolder, "Config"));
         System.IO.File.Copy(Path.Combine(AppContext.BaseDirectory, "Config", "transformSchema.xslt"),
@@ -153,13 +138,19 @@ public sealed class TaskFolderImportTests : IDisposable
         services.GetRequiredService<TaskService>().Start();
         WaitFor(() => Directory.Exists(Path.Combine(taskFolder, "Done")), "the task folders");
         Thread.Sleep(500);
+    }
 
-        void Drop(string name, string content)
-        {
-            var staged = Path.Combine(taskFolder, name);
-            System.IO.File.WriteAllText(staged, content, new UTF8Encoding(false));
-            System.IO.File.Move(staged, Path.Combine(taskFolder, "In", name));
-        }
+    private void Drop(string name, string content)
+    {
+        var staged = Path.Combine(taskFolder, name);
+        System.IO.File.WriteAllText(staged, content, new UTF8Encoding(false));
+        System.IO.File.Move(staged, Path.Combine(taskFolder, "In", name));
+    }
+
+    [Fact]
+    public void Task_file_dropped_into_In_is_run_by_its_reference_book_handler_and_filed_in_Done_and_an_invalid_one_in_Error()
+    {
+        StartTaskFolder("Turner", "Welder");
         Drop("remove.xml", """<removePosition xmlns="http://x-tensive.com/dorsanex/task" identifier="p-1" name="Turner" />""");
         Drop("unknown.xml", """<removeNothing xmlns="http://x-tensive.com/dorsanex/task" identifier="p-2" name="Welder" />""");
 
@@ -175,6 +166,24 @@ public sealed class TaskFolderImportTests : IDisposable
         }, "the position to be removed");
         Assert.Equal(["Welder"], names);
         Assert.Empty(Directory.GetFiles(Path.Combine(taskFolder, "In")));
+    }
+
+    [Fact]
+    public void Create_task_stores_the_position_and_reports_it_through_the_task_result_maps()
+    {
+        StartTaskFolder("Turner");
+        Drop("create.xml", """<createPosition xmlns="http://x-tensive.com/dorsanex/task" identifier="p-3"><position name="Fitter" /></createPosition>""");
+
+        var report = Path.Combine(taskFolder, "Out", "create.xml");
+        WaitFor(() => System.IO.File.Exists(report), "the task report");
+        Thread.Sleep(200);
+        Assert.True(System.IO.File.Exists(Path.Combine(taskFolder, "Done", "create.xml")), ReadShared(report));
+        // The result is the stored position as the task result maps give it.
+        Assert.Matches("<taskResultPosition id=\"\\d+\" name=\"Fitter\"", ReadShared(report));
+        Assert.Contains("<status>OK</status>", ReadShared(report));
+        string[] names = null;
+        InTransaction(() => names = Query.All<ReferenceBookOfPositions>().Select(p => p.Name).OrderBy(n => n).ToArray());
+        Assert.Equal(["Fitter", "Turner"], names);
     }
 
     public void Dispose()
