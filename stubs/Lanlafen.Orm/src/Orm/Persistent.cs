@@ -61,6 +61,18 @@ namespace Lanlafen.Orm
       return (T)property.GetValue(this);
     }
 
+    /// <summary>Writes a property of the object by name, persistent (through its field) or not, whatever its setter's access.</summary>
+    public void SetProperty<T>(string propertyName, T value)
+    {
+      if (TypeInfo.Fields.TryGetValue(propertyName, out var field)) {
+        SetFieldValue(field, (object)value);
+        return;
+      }
+      var property = GetType().GetProperty(propertyName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic)
+        ?? throw new ArgumentException($"Property '{propertyName}' is not found in {GetType().Name}.", nameof(propertyName));
+      property.SetValue(this, value);
+    }
+
     public object GetFieldValue(Model.FieldInfo field)
     {
       var value = field.GetRaw(this);
