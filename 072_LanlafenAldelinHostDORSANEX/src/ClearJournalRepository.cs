@@ -13,7 +13,7 @@ public class ClearJournalRepository<TViewDto, TInputDto> : RepositoryBase<ClearJ
     private readonly IClearJournalStatusService clearJournalStatusService;
 
     public GridRequestResult<TViewDto> GetGrid(GridRequestOptions gridRequestOptions, 
-        Func<string, string> renamer = null, Func<string, string> localizer = null)
+        Func<string, string> renamer = null, Func<Enum, string> localizer = null)
     {
         var query = dbContext.Session.Query.All<ClearJournalEntity>();
         var filterOptions = gridRequestOptions?.ToFilterOptions(typeof(ClearJournalEntity), renamer);

@@ -50,7 +50,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         [HttpGet("getLastNcProgram/{equipmentId}")]
         public NCProgramEventInfo GetLastNcProgram(long equipmentId)
         {
-            return (NCProgramEventInfo)GetLastEvent(equipmentId, EventInfoType.NcProgram);
+            return (NCProgramEventInfo)GetLastEvent(equipmentId, EventInfoType.NCProgram);
         }
 
         public CurrentDataController(IEventSource eventSource, IEquipmentDataService equipmentDataService)

@@ -12,5 +12,5 @@ public interface IClearJournalRepository<TViewDto, TInputDto> : IRepositoryBase<
 	where TViewDto : IIdContainer
 	where TInputDto : IIdContainer
 {
-	GridRequestResult<TViewDto> GetGrid(GridRequestOptions gridRequestOptions, Func<string, string>? renamer = null, Func<string, string>? localizer = null);
+	GridRequestResult<TViewDto> GetGrid(GridRequestOptions gridRequestOptions, Func<string, string>? renamer = null, Func<Enum, string>? localizer = null);
 }

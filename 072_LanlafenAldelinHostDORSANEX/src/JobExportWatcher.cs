@@ -43,7 +43,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
       if (dorsanexSettings.Integration.JobExport.Detail.Value)
       {
-        if (job.Status == JobStatus.Finished)
+        if (job.Status == JobStatus.Completed)
           SendRequest(new JobDetailExportRequest(job.Id, userSid, timestamp));
       }
 
@@ -52,7 +52,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         // ActualEnd and ActualStart are read with .Value, which throws if either is null, so a
         // Finished job must have both set. Example: planned 3600 s and actual 3601 s exports;
         // actual 3600 s does not, because the test is strictly greater than.
-        if (job.Status == JobStatus.Finished && (job.ActualEnd.Value - job.ActualStart.Value).TotalSeconds > job.PlannedDuration.TotalSeconds)
+        if (job.Status == JobStatus.Completed && (job.ActualEnd.Value - job.ActualStart.Value).TotalSeconds > job.PlannedDuration.TotalSeconds)
             SendRequest(new JobOvertimeExportRequest(job.Id, userSid, timestamp));
       }
 
@@ -60,7 +60,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       {
         // Suspend info applies only to production jobs. For maintenance jobs this export is
         // skipped even when the setting is on.
-        if (job.Status == JobStatus.Finished && job.JobType == OperatorEquipmentJobDtoType.Production)
+        if (job.Status == JobStatus.Completed && job.JobType == OperatorEquipmentJobDtoType.Production)
           SendRequest(new JobSuspendsExportRequest(job.Id, userSid, timestamp));
       }
     }

@@ -54,9 +54,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                .ToDictionary(j => j.Id, j =>
                {
                  // Jobs that are not ProductionJob have no product type, name or batch, so they
-                 // get ProductionType.Indefinite and the shorter JobData constructor.
+                 // get ProductionType.Undefined and the shorter JobData constructor.
                  if(!(j is ProductionJob job))
-                   return new JobData(j.Id, ProductionType.Indefinite, j.Equipment.Name, j.Equipment.InventoryNumber, j.Status, users[j.CreatedBy], j.CreatedOn,
+                   return new JobData(j.Id, ProductionType.Undefined, j.Equipment.Name, j.Equipment.InventoryNumber, j.Status, users[j.CreatedBy], j.CreatedOn,
                      j.PlannedStart.Value, j.PlannedEnd.Value, j.ActualStart.Value, j.ActualEnd);
                  return new JobData(j.Id, job.ProductionType, j.Equipment.Name, j.Equipment.InventoryNumber, job.Name, job.BatchNumber, j.Status, users[j.CreatedBy], j.CreatedOn,
                    j.PlannedStart.Value, j.PlannedEnd.Value, j.ActualStart.Value, j.ActualEnd);

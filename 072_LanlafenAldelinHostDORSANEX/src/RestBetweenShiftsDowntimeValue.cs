@@ -6,5 +6,5 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 [KpiBasicValueSource(Order = 310)]
 internal class RestBetweenShiftsDowntimeValue : DowntimeReasonValue
 {
-  public RestBetweenShiftsDowntimeValue() : base(SystemDefinedReasonOfDowntime.RestBetweenShifts, "restBetweenShiftsDowntimes") {}
+  public RestBetweenShiftsDowntimeValue() : base(SystemDefinedReasonOfDowntime.BreakBetweenShifts, "restBetweenShiftsDowntimes") {}
 }

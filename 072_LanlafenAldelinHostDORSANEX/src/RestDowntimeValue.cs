@@ -6,5 +6,5 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 [KpiBasicValueSource(Order = 270)]
 internal class RestDowntimeValue : DowntimeReasonValue
 {
-  public RestDowntimeValue() : base(SystemDefinedReasonOfDowntime.Rest, "restDowntimes") {}
+  public RestDowntimeValue() : base(SystemDefinedReasonOfDowntime.Break, "restDowntimes") {}
 }

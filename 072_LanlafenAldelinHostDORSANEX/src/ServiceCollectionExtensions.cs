@@ -388,8 +388,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<IDataInitializer, ThreeDModelInitializer>()
         .AddTransient<IDataInitializer, ControlProgramTypesInitializer>()
         .AddTransient<IDataInitializer, ControlProgramProcessingTypesInitializer>()
-        .AddTransient<IDataInitializer, TicketsInitializer>()
 #endif
+        .AddTransient<IDataInitializer, TicketsInitializer>()
         .AddTransient<IDataInitializer, Services.InitializedDataServices.Initializers.ReferenceBookSortOrderInitializer>()
         .AddTransient<IDataInitializer, Services.InitializedDataServices.Initializers.ExtraFieldsDataInitializer>()
         .AddSingleton<IDataInitializer, Services.InitializedDataServices.Initializers.MicroserviceInitializer>()
@@ -406,7 +406,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<IDataInitializer, DowntimeRecoveryInitializer>()
         .AddTransient<IDataInitializer, ActiveDirectoryServerInitializer>()
 #endif
-        .AddTransient<IDataInitializer, RemoveLoginPermissionsInitializer>();
+        .AddTransient<IDataInitializer, RemoveLoginPermissionsInitializer>()
+        .AddTransient<IDataInitializer, ShiftWorkingTimeDataInitializer>()
+        .AddTransient<IDataInitializer, Services.InitializedDataServices.Initializers.ShortNameDataInitializer>()
+        .AddTransient<IDataInitializer, RemoveSystemDowntimeClassificationSettings>();
     }
 
     public static IServiceCollection AddJobComponent(this IServiceCollection services)
@@ -1218,7 +1221,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 #if WAITS_FOR_072_AREAS
         .AddScoped<OperatorPersonalShiftReportService>()
         .AddScoped<AnalyticMetricsManager>()
+#endif
         .AddScoped<JobReasonsDataService>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<ProcessingProgramAnalyticService>()
         .AddSingleton<EquipmentStatisticService>()
 #endif

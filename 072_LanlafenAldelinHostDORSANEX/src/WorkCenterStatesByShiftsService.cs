@@ -71,7 +71,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
                 // Each state carries its record under the "record" key so it can be recovered
                 // after intersection.
-                var dtPeriods = models.IsNullOrEmpty()
+                var dtPeriods = models == null || models.Count == 0
                     ? []
                     : models!.Select(record => new PeriodContext(
                             record.StartDate,

@@ -274,8 +274,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Upgrade.Extensions
                     // job in the Job table has an entry.
                     var jobFacts = jobInfo[job.Id];
                     // Jobs without a ProductionJob name get the localized name of
-                    // ProductionType.None.
-                    job.Name = jobFacts.Name ?? ProductionType.None.GetName();
+                    // ProductionType.Undefined.
+                    job.Name = jobFacts.Name ?? ProductionType.Undefined.GetName();
 
                     if (jobFacts.TechnologyStageId.HasValue)
                     {
