@@ -298,7 +298,7 @@ public class IndicatorContext(IndicatorProviderFactory indicatorProviderFactory,
         {
             // A database provider, when first in the list, answers alone and other providers are
             // not consulted.
-            if (providers[0] is IDbIndicatorProvider dbProvider)
+            if (providers[0] is IndicatorDbProvider dbProvider)
             {
                 return dbProvider.GetValues(startDate, endDate, cancellationToken);
             }

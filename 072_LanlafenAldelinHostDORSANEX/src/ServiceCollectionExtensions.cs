@@ -231,8 +231,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<EquipmentModuleService>()
         .AddSingleton<IDeviceService, DeviceService>()
         .AddScoped<IThresholdDescriptorService, ThresholdDescriptorService>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IIndicatorDataService, IndicatorDataService>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<ControlProgramAnalyticService>()
         .AddTransient<ReferenceBookService>()
 #endif
@@ -1146,8 +1146,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 #endif
         .AddSingleton<IMachineModeRecordService, MachineModeRecordService>()
         .AddSingleton<IMachineStateRecordService, MachineStateRecordService>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IProcessingProgramRecordService, ProcessingProgramRecordService>()
+#if WAITS_FOR_072_AREAS
         .AddSingleton<IProductionConfirmDataService, ProductionConfirmDataService>();
       services.AddJobServices();
 #else
@@ -1301,9 +1301,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<ILinkMediaProvider, LinkMediaProvider>()
         .AddTransient<MediaConverter>()
 
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IIndicatorContext, IndicatorContext>()
-#endif
         .AddTransient<FilterPeriodResolver>()
         .AddTransient<IDateFilterService, DateFilterService>()
         .AddSingleton<TechnologyStageModelProvider>()
@@ -1349,9 +1347,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<ControlProgramDataService>()
         .AddSingleton<IRouteManager, RouteManager>()
         .AddSingleton<IApplicationVersionProvider, ApplicationVersionProvider>();
-#if WAITS_FOR_072_AREAS
       services.AddLicense<DorsanexHostLicenseValidator>();
-#endif
       services
         .AddSingleton<LicenseServiceNotifier>()
 #if WAITS_FOR_072_AREAS

@@ -65,6 +65,22 @@ public sealed class HostPipeline : IDisposable
         Assert.Equal(PipelineSeeds.Length, seeds.Length);
         update.ExecuteTransactionally(() => ActivatorUtilities.CreateInstance<InitialDataService>(Services, [seeds.AsEnumerable()]).Initialize());
 
+        // The host builds its services at the start inside its start transaction (DorsanexHostInitializer takes
+        // the gRPC event service, the server manager and the rest), before the gRPC event service lets events in;
+        // the singletons under the pipeline's handlers (settings read from the database among them) are made
+        // there. The same here: each service RegisterPipeline registers is resolved once inside a session.
+        var pipelineServices = new ServiceCollection();
+        pipelineServices.RegisterPipeline(builder.Configuration);
+        update.ExecuteTransactionally(() =>
+        {
+            using var scope = Services.CreateScope();
+            foreach (var type in pipelineServices.Select(x => x.ServiceType).Where(x => !x.ContainsGenericParameters).Distinct())
+            {
+                try { scope.ServiceProvider.GetService(type); }
+                catch (InvalidOperationException) { } // not resolvable yet: the pipeline reports it when a message needs it
+            }
+        });
+
         // The runtime service SystemInitializer starts with the others (the others are not all resolvable yet).
         var runtime = builder.Services.Single(x => x.ServiceType == typeof(IRuntimeService) && x.ImplementationType == typeof(PipelineLifecycleManager));
         pipelineRuntime = (IRuntimeService)ActivatorUtilities.CreateInstance(Services, runtime.ImplementationType);
