@@ -1267,9 +1267,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<JobMapper>();
       services.AddForemanShiftServices();
       services.AddTransient<JobTechnologyOperationRunMapper>();
-#if WAITS_FOR_072_AREAS
       services.AddPersonalShiftServices();
-#endif
       services
         .AddSingleton<ICustomActionService, CustomActionService>()
         .AddSingleton<MicroserviceAccessTokenStorage>()
@@ -1572,12 +1570,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddEntityMapper<ControlProgramTypeBaseMapper<ControlProgramTypeBaseViewModel>, ReferenceBookOfControlProgramType, ControlProgramTypeBaseViewModel>()
         .AddEntityMapper<ThreeDimensionalModelFileMapper, ThreeDModelFile, ThreeDimensionalModelFile>()
         .AddEntityMapper<DorsanexUserMapper<DorsanexUserModel>, DorsanexUser, DorsanexUserModel>()
-#if WAITS_FOR_072_AREAS
         .AddEntityMapper<StorageZoneMapper<Contracts.IdNameModel>, StorageZone, Contracts.IdNameModel>()
         .AddEntityMapper<DepartmentMapper<Contracts.IdNameModel>, DORSANEXDepartment, Contracts.IdNameModel>()
         .AddEntityMapper<WorkCenterWithPathMapper, Equipment, Contracts.EquipmentWithPath>()
         .AddEntityMapper<WorkCenterMapper<Contracts.IdNameModel>, Equipment, Contracts.IdNameModel>()
-#endif
         .AddEntityMapper<ServerMapper<Contracts.IdNameModel>, Server, Contracts.IdNameModel>()
         .AddTransient<ISortOrderGetter, SortOrderGetter>()
         .AddTransient<IRepositoryExceptionBuilder, RepositoryExceptionBuilder>();
