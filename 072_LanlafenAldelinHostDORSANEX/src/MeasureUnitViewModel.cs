@@ -1,13 +1,14 @@
 using System;
 using System.Linq.Expressions;
 using DORSANEX.Core.DO.Repository;
+using DORSANEX.Core.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {
   /// <summary>
   /// Unit of a measure with the measure it belongs to.
   /// </summary>
-  public class MeasureUnitViewModel : IMeasureUnitModel
+  public class MeasureUnitViewModel : IMeasureUnitModel, IIdContainer
   {
     public long Id { get; set; }
 

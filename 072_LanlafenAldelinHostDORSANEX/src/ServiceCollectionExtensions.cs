@@ -1373,9 +1373,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<RepositoryBase<ThresholdDescriptor, ThresholdDescriptorViewModel,
           ThresholdDescriptorBaseModel>>()
 
-#if WAITS_FOR_072_AREAS
         .AddReadEntity<MeasureUnit, MeasureUnitViewModel, MeasureUnitMapper<MeasureUnitViewModel>>()
-#endif
 
         .AddEntityWithGrid<
           Measure,
