@@ -113,7 +113,8 @@ public class ReportTests : IAsyncLifetime
         Assert.Equal(HttpStatusCode.OK, report.StatusCode);
         Assert.Equal("application/pdf", report.Content.Headers.ContentType!.MediaType);
         Assert.Equal("%PDF", Encoding.ASCII.GetString((await report.Content.ReadAsByteArrayAsync())[..4]));
-        Assert.Contains(host.Messages, m => m.Contains("CompletedSuccessfuly") && m.Contains(reportId.ToString()));
+        await KpiService.EventuallyAsync(() => Task.FromResult(host.Messages.ToArray()),
+            m => m.Any(x => x.Contains("CompletedSuccessfuly") && x.Contains(reportId.ToString())));
 
         var log = await service.SendAsync(HttpMethod.Get, $"api/Reports/{reportId}/log");
         Assert.Contains("Downloading rendered PDF page", await log.Content.ReadAsStringAsync());
