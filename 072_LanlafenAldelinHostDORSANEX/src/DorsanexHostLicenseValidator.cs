@@ -2,6 +2,7 @@ using DORSANEX.Core.DependencyInjection;
 using DORSANEX.Core.Localization;
 using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.DORSANEX.LicenseManagement;
+using LicenseType = Lanlafen.DORSANEX.LicenseManagement.LicenseType;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Aldelin.Host.Security;
 

@@ -369,41 +369,39 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<InitialDataService>()
 #if WAITS_FOR_072_AREAS
         .AddTransient<ExcelTemplateInitializer>()
+#endif
         .AddTransient<IDataInitializer, AvailableToTheGroupInitializer>()
         .AddTransient<IDataInitializer, ClearServiceInitializer>()
-#endif
         .AddTransient<IDataInitializer, DowntimeReasonTypesInitializer>()
         .AddTransient<IDataInitializer, DowntimeReasonsInitializer>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, ExceedingTimeReasonsInitializer>()
         .AddTransient<IDataInitializer, SuspendingSkippingOperationReasonsInitializer>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, DorsanexServerInitializer>()
 #endif
         .AddTransient<IDataInitializer, EnterpriseInitializer>()
 #if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, ExcelTemplateInitializer>()
+#endif
         .AddTransient<IDataInitializer, ProductTypesInitializer>()
         .AddTransient<IDataInitializer, ThreeDModelInitializer>()
         .AddTransient<IDataInitializer, ControlProgramTypesInitializer>()
         .AddTransient<IDataInitializer, ControlProgramProcessingTypesInitializer>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, TicketsInitializer>()
 #endif
         .AddTransient<IDataInitializer, Services.InitializedDataServices.Initializers.ReferenceBookSortOrderInitializer>()
         .AddTransient<IDataInitializer, Services.InitializedDataServices.Initializers.ExtraFieldsDataInitializer>()
         .AddSingleton<IDataInitializer, Services.InitializedDataServices.Initializers.MicroserviceInitializer>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, ValueRangesInitializer>()
-#endif
         .AddTransient<IDataInitializer, Services.InitializedDataServices.Initializers.StartPageSettingsInitializer>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, MeasureUnitsInitializer>()
         .AddTransient<IDataInitializer, MeasureUnitsInitializer>()
-#endif
         .AddTransient<IDataInitializer, ThresholdDescriptorInitializer>()
 #if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, DowntimeRecoveryInitializer>()
-        .AddTransient<IDataInitializer, ActiveDirectoryServerInitializer>()
 #endif
+        .AddTransient<IDataInitializer, ActiveDirectoryServerInitializer>()
         .AddTransient<IDataInitializer, RemoveLoginPermissionsInitializer>();
     }
 
@@ -1349,9 +1347,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<ControlProgramDataService>()
         .AddSingleton<IRouteManager, RouteManager>()
         .AddSingleton<IApplicationVersionProvider, ApplicationVersionProvider>();
-#if WAITS_FOR_072_AREAS
       services.AddLicense<DorsanexHostLicenseValidator>();
-#endif
       services
         .AddSingleton<LicenseServiceNotifier>()
 #if WAITS_FOR_072_AREAS
