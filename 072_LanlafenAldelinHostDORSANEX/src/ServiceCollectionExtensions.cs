@@ -200,8 +200,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<ICommonProfileMapper, CommonProfileMapper>()
 #endif
         .AddSingleton<EventLogBaseFilterMapper>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<ITechnologyEditorDataMapper, TechnologyEditorDataMapper>()
+#if WAITS_FOR_072_AREAS
         .AddSingleton<ICommonDataMapper, CommonDataMapper>()
         .AddSingleton<ITypeInfoRegister, TypeInfoRegister>();
 #else
@@ -223,9 +223,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<JobEquipmentMonitoring.JobEquipmentMonitoringService>()
         .AddTransient<IAvailableReasonService, AvailableReasonService>()
         .AddTransient<IStructuralUnitService, StructuralUnitService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IProductionInfoDataService, ProductionInfoDataService>()
-#endif
         .AddSingleton<EquipmentModuleService>()
         .AddSingleton<IDeviceService, DeviceService>()
         .AddScoped<IThresholdDescriptorService, ThresholdDescriptorService>()
@@ -236,13 +234,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 #endif
         .AddTransient<IProgramCompareService, ProgramCompareService>()
         .AddTransient<IProductionDataService, ProductionDataService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<ITechnologyMediaFileGridService, TechnologyMediaFileGridService>()
-#endif
         .AddTransient<IMediaFileGridService, MediaFileGridService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IMediaFileDataService, MediaFileDataService>()
-#endif
         .AddTransient<IConvertedMediaFilesCache, ConvertedMediaFilesCache>()
         .AddTransient<IMediaFileStorageDataService, MediaFileStorageDataService>()
         .AddTransient<EnterpriseTreeFactory>()
@@ -251,7 +245,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IChannelDeviceService, ChannelDeviceService>()
         .AddSingleton<IDownloadProgramDataService, DownloadProgramDataService>()
         .AddTransient<ControlProgramDataService>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<ITechnologyCloner, TechnologyCloner>()
         .AddSingleton<ITechnologyBuilder, TechnologyBuilder>()
         .AddEntity<
@@ -260,11 +253,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           MediaFileInputModel,
           MediaFileFactory<MediaFileInputModel>,
           MediaFileMapper<MediaFileViewModel>>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<IMediaFilesService, MediaFilesService>()
-        .AddTransient<IExcelReportLogoGenerator, ExcelReportLogoGenerator>();
-#else
-        ;
 #endif
+        .AddTransient<IExcelReportLogoGenerator, ExcelReportLogoGenerator>();
     }
 
     /// <summary>
@@ -378,16 +370,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<IDataInitializer, DorsanexServerInitializer>()
 #endif
         .AddTransient<IDataInitializer, EnterpriseInitializer>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, ExcelTemplateInitializer>()
-#endif
         .AddTransient<IDataInitializer, ProductTypesInitializer>()
         .AddTransient<IDataInitializer, ThreeDModelInitializer>()
         .AddTransient<IDataInitializer, ControlProgramTypesInitializer>()
         .AddTransient<IDataInitializer, ControlProgramProcessingTypesInitializer>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, TicketsInitializer>()
-#endif
         .AddTransient<IDataInitializer, Services.InitializedDataServices.Initializers.ReferenceBookSortOrderInitializer>()
         .AddTransient<IDataInitializer, Services.InitializedDataServices.Initializers.ExtraFieldsDataInitializer>()
         .AddSingleton<IDataInitializer, Services.InitializedDataServices.Initializers.MicroserviceInitializer>()
@@ -400,7 +388,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<IDataInitializer, DowntimeRecoveryInitializer>()
 #endif
         .AddTransient<IDataInitializer, ActiveDirectoryServerInitializer>()
-        .AddTransient<IDataInitializer, RemoveLoginPermissionsInitializer>();
+        .AddTransient<IDataInitializer, RemoveLoginPermissionsInitializer>()
+        .AddTransient<IDataInitializer, ShiftWorkingTimeDataInitializer>()
+        .AddTransient<IDataInitializer, Services.InitializedDataServices.Initializers.ShortNameDataInitializer>()
+        .AddTransient<IDataInitializer, RemoveSystemDowntimeClassificationSettings>();
     }
 
     public static IServiceCollection AddJobComponent(this IServiceCollection services)
@@ -499,10 +490,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<IReferenceBookXmlFactory<ShiftXml, XmlTaskResultShift>, ShiftFactory>()
         .AddScoped<IReferenceBookXmlFactory<SuspendReasonXml, XmlTaskResultSuspendReason>, SuspendReasonFactory>()
         .AddScoped<IReferenceBookXmlFactory<WorkCenterGroupXml, XmlTaskResultWorkCenterGroup>, WorkCenterGroupFactory>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<IReferenceBookXmlFactory<WorkScheduleTemplateXml, XmlTaskResultWorkScheduleTemplate>,
           ScheduleTemplateObjectFactory>()
-#endif
         .AddScoped<IReferenceBookXmlFactory<TicketFilterXml, XmlTaskResultTicketFilter>, TicketFilterXmlFactory>()
         .AddScoped<IReferenceBookXmlFactory<TicketGroupXml, XmlTaskResultTicketGroup>, TicketGroupXmlFactory>()
         .AddScoped<IReferenceBookXmlFactory<TicketSourceXml, XmlTaskResultTicketSource>, TicketSourceXmlFactory>()
@@ -512,9 +501,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public static IServiceCollection AddOperator(this IServiceCollection serviceCollection)
     {
       return serviceCollection
-#if WAITS_FOR_072_AREAS
         .AddTransient<IJobOperationRunService, JobOperationRunService>()
-#endif
         .AddTransient<IJobCycleRunService, JobCycleRunService>()
         .AddTransient<IJobRunPeriodService, JobRunPeriodService>();
     }
@@ -529,9 +516,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       services
         .AddSingleton<ReportBuildCoordinator>()
         .AddSingleton<GeneratedReportsStore>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<ReportService>()
-#endif
         .AddSingleton<LocalReportBuilder, LocalExcelReportBuilder>()
         .AddTransient<IReportBuilderClient, ReportBuilderClient>();
       
@@ -539,9 +524,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .WithDorsanexMapping<ReportMapSetup, ReportTemplateInfoDto, ReportTemplateInfo>()
         .WithDorsanexMapping<ReportLocalizedMapSetup, ReportTemplateLocalizedInfoDto,
           ReportTemplateInfo>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<IEntityMapper<ReportTemplateInfoDto, ReportTemplateInfo>, ReportMapper>()
-#endif
         .AddScoped<IDataObjectsEntityFactory<ReportTemplateInfo, ReportTemplateInfoDto>, ReportEntityFactory>()
 #if WAITS_FOR_072_AREAS
         .AddScoped<IReportSettingsService, ReportSettingsService>();
@@ -664,9 +647,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<XmlTaskHandlerBase, DefectTasksHandler>()
         .AddScoped<XmlTaskHandlerBase, ImportExport.ShiftTargetTasksHandler>()
         .AddScoped<XmlTaskHandlerBase, ImportExport.JobPoolTasksHandler>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<XmlTaskHandlerBase, ImportExport.ProductionOrderTaskHandler>()
-#endif
         .AddScoped<XmlTaskHandlerBase, ImportExport.WorkOrderTaskHandler>();
     }
 
@@ -691,9 +672,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<FileContainerInitializer>()
         .AddSingleton<ITaskPostProcessor, TaskServicePostProcessor>()
         .AddSingleton<TaskService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IXmlTaskProfileProvider, TaskProfileProvider>()
-#endif
         .AddSingleton<ITaskSource, FileSystemTaskSource>()
         .AddSingleton<ITaskSource, RabbitTaskSource>()
         .AddTaskHandlers()
@@ -734,14 +713,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
     public static IServiceCollection AddTechnology(this IServiceCollection services)
     {
-#if WAITS_FOR_072_AREAS
       services.AddScoped<ITechnologyService, TechnologyService>();
-#endif
       services.AddScoped<ITechnologyStageService, TechnologyStageService>();
       services.AddScoped<ITechnologyVersionService, TechnologyVersionService>();
-#if WAITS_FOR_072_AREAS
       services.AddScoped<ITechnologyOperationService, TechnologyOperationService>();
-#endif
       return services;
     }
 
@@ -935,9 +910,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IControlProgramUploadService, ControlProgramUploadService>()
 #endif
         .AddTransient<IControlProgramUploadSaveService, ControlProgramUploadSaveService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IControlProgramUploadDataService, ControlProgramUploadDataService>()
-#endif
         .AddSingleton<IControlProgramUploadCleanService, ControlProgramUploadCleanService>()
         .AddSingleton<IControlProgramUploadProgramComparerService, ControlProgramUploadProgramComparerService>();
       // History, compile and the other Add* helpers called here are defined outside this class.
@@ -1038,14 +1011,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<IControlProgramUploadService, ControlProgramUploadService>()
 #endif
         .AddTransient<IControlProgramUploadSaveService, ControlProgramUploadSaveService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IControlProgramUploadDataService, ControlProgramUploadDataService>()
-#endif
         .AddSingleton<IControlProgramUploadCleanService, ControlProgramUploadCleanService>()
 
-#if WAITS_FOR_072_AREAS
         .AddTransient<IControlProgramService, ControlProgramAndVersionService>()
-#endif
         .AddTransient<IControlProgramVersionService, ControlProgramVersionService>()
         .AddTransient<IControlProgramGridService, ControlProgramGridService>()
         .AddScoped<ISubprogramService, SubprogramService>()
@@ -1061,8 +1030,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<ControlProgramValidationService>()
         .AddScoped<WorkCenterValidationService>()
         .AddScoped<BulkParameterSetValidationService>()
-        .AddTransient<IProductService, ProductAndVersionService>()
 #endif
+        .AddTransient<IProductService, ProductAndVersionService>()
         .AddTransient<IProductTaskService, ProductAndVersionTaskService>();
       services.AddEquipmentStaffServices();
       services
@@ -1132,14 +1101,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IDownloadProgramRecordService, DownloadProgramRecordService>()
         .AddSingleton<IMachineModeRecordService, MachineModeRecordService>()
         .AddSingleton<IMachineStateRecordService, MachineStateRecordService>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IProcessingProgramRecordService, ProcessingProgramRecordService>()
+#if WAITS_FOR_072_AREAS
         .AddSingleton<IProductionConfirmDataService, ProductionConfirmDataService>();
       services.AddJobServices();
-#else
-        ;
       services.AddTicketServices();
-#endif
       services
         .AddSingleton<ITitleService, TitleService>()
 #if WAITS_FOR_072_AREAS
@@ -1167,23 +1133,25 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 #endif
         .AddSingleton<ExcelReportService>()
         .AddSingleton<IExcelReportTemplateService, ExcelReportTemplateService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IPredefinedExcelTemplateService, PredefinedExcelTemplateService>()
-#endif
         .AddScoped<MaintenanceHelper>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<EquipmentStateHelper>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<EquipmentStatesWithDowntimeReasonsService>()
         .AddScoped<DepartmentStatesWithDowntimeReasonsService>()
 #endif
         .AddTransient<IToolManagementEventService, ToolManagementEventService>()
 #if WAITS_FOR_072_AREAS
         .AddScoped<Analitycs.IJobAnalyseService, Analitycs.JobAnalyseService>()
+#endif
         .AddSingleton<Analitycs.JobAnalyseMapper>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<OutputAnalyticsService>()
         .AddScoped<OutputProductService>()
         .AddScoped<OutputProductByIntervalsService>()
+#endif
         .AddScoped<IOutputProductionService, OutputProductionService>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<WorkCenterStatesByShiftsService>()
 #endif
         .AddNotifications()
@@ -1194,7 +1162,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 #if WAITS_FOR_072_AREAS
         .AddScoped<OperatorPersonalShiftReportService>()
         .AddScoped<AnalyticMetricsManager>()
+#endif
         .AddScoped<JobReasonsDataService>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<ProcessingProgramAnalyticService>()
         .AddSingleton<EquipmentStatisticService>()
 #endif
@@ -1281,9 +1251,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<PredefinedDataService>()
 
         .AddTransient<DocumentLinkLoader>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<MediaService>()
-#endif
         .AddTransient<ILinkMediaProvider, LinkMediaProvider>()
         .AddTransient<MediaConverter>()
 
@@ -1292,9 +1260,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<IDateFilterService, DateFilterService>()
         .AddSingleton<TechnologyStageModelProvider>()
         .AddTransient<JobMapper>();
-#if WAITS_FOR_072_AREAS
       services.AddForemanShiftServices();
-#endif
       services.AddTransient<JobTechnologyOperationRunMapper>();
 #if WAITS_FOR_072_AREAS
       services.AddPersonalShiftServices();
@@ -1415,7 +1381,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           MeasureFactory<MeasureInputModel>,
           MeasureMapper<MeasureViewModel>
         >()
-#if WAITS_FOR_072_AREAS
         .AddEntityWithExtraFields<
           ProductVersion,
           ProductVersionViewModel,
@@ -1430,7 +1395,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           ProductFactory<ProductInputModel>,
           ProductMapper<ProductViewModel>
         >()
-#endif
         .AddEntityWithExtraFields<
           ReferenceBookOfSubprograms,
           SubprogramViewModel,
@@ -1447,7 +1411,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           SubprogramVersionMapper<SubprogramVersionViewModel>
         >()
         .AddReadEntity<SubprogramVersion, SubprogramVersionViewModel, SubprogramVersionMapper<SubprogramVersionViewModel>>()
-#if WAITS_FOR_072_AREAS
         .AddEntityWithExtraFields<
           VersionOfControlProgram,
           ControlProgramVersionViewModel,
@@ -1456,7 +1419,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           ControlProgramVersionMapper<ControlProgramVersionViewModel>
         >()
         .AddReadEntity<VersionOfControlProgram, ControlProgramVersionViewModel, ControlProgramVersionMapper<ControlProgramVersionViewModel>>()
-#endif
         .AddEntityWithExtraFields<
           ReferenceBookOfControlPrograms,
           ControlProgramViewModel,
@@ -1678,7 +1640,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddEntityFactory<ParameterFactory, ControlProgramParameter, ParameterInputModel>()
 #if WAITS_FOR_072_AREAS
         .AddEntityMapper<ParameterViewMapper, ControlProgramParameter, ParameterViewModel>()
+#endif
         .AddEntityMapper<ParameterIdNameMapper, ControlProgramParameter, Contracts.IdNameModel>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<IParameterRedefinitionService, ParameterRedefinitionService>()
 #endif
         .AddEntityMapper<ParameterRedefinitionViewMapper, ControlProgramParameterRedefinition,
