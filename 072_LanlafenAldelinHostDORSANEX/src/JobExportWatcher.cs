@@ -33,7 +33,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
     /// <summary>
     /// Called for both completion and suspension, so only the End export goes out on every call.
-    /// Detail, overtime and suspend exports also require the job to be Finished, so a suspension
+    /// Detail, overtime and suspend exports also require the job to be Completed, so a suspension
     /// sends End alone.
     /// </summary>
     private void ExportJobFinish(JobActionBaseDto.JobDto job, string userSid, DateTimeOffset timestamp)
@@ -43,16 +43,16 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
       if (dorsanexSettings.Integration.JobExport.Detail.Value)
       {
-        if (job.Status == JobStatus.Finished)
+        if (job.Status == JobStatus.Completed)
           SendRequest(new JobDetailExportRequest(job.Id, userSid, timestamp));
       }
 
       if (dorsanexSettings.Integration.JobExport.Overtime.Value)
       {
         // ActualEnd and ActualStart are read with .Value, which throws if either is null, so a
-        // Finished job must have both set. Example: planned 3600 s and actual 3601 s exports;
+        // Completed job must have both set. Example: planned 3600 s and actual 3601 s exports;
         // actual 3600 s does not, because the test is strictly greater than.
-        if (job.Status == JobStatus.Finished && (job.ActualEnd.Value - job.ActualStart.Value).TotalSeconds > job.PlannedDuration.TotalSeconds)
+        if (job.Status == JobStatus.Completed && (job.ActualEnd.Value - job.ActualStart.Value).TotalSeconds > job.PlannedDuration.TotalSeconds)
             SendRequest(new JobOvertimeExportRequest(job.Id, userSid, timestamp));
       }
 
@@ -60,7 +60,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       {
         // Suspend info applies only to production jobs. For maintenance jobs this export is
         // skipped even when the setting is on.
-        if (job.Status == JobStatus.Finished && job.JobType == OperatorEquipmentJobDtoType.Production)
+        if (job.Status == JobStatus.Completed && job.JobType == OperatorEquipmentJobDtoType.Production)
           SendRequest(new JobSuspendsExportRequest(job.Id, userSid, timestamp));
       }
     }

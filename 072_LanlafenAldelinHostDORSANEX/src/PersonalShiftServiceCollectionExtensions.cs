@@ -20,6 +20,9 @@ public static class PersonalShiftServiceCollectionExtensions
             .AddSingleton<PersonalShiftNotificationService>()
             .AddTransient<IPersonalShiftService, PersonalShiftService>()
             .AddSingleton<PersonalShiftMapper>()
-            .AddScoped<OperatorDataProvider>();
+#if WAITS_FOR_072_AREAS
+            .AddScoped<OperatorDataProvider>()
+#endif
+            ;
     }
 }

@@ -4,6 +4,7 @@ using DORSANEX.Core.Services;
 using System;
 using System.Linq;
 using System.Linq.Expressions;
+using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.DORSANEX.Host.Contracts.Data;
 using Lanlafen.DORSANEX.Host.Contracts.Data.ControlProgram;
 using Lanlafen.Orm;
@@ -193,7 +194,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       {
         Job = exportDataProvider.Get(job),
         Suspends = runPeriodService.GetByJob(job)
-          .Where(x => x.Status == JobRunStatus.Suspended && x.End.HasValue)
+          .Where(x => x.Status == RunPeriodStatus.Suspended && x.End.HasValue)
           .Select(p => new XmlExportSuspendInfo()
           {
             Start = p.Start,
