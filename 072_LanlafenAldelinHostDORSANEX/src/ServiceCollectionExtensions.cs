@@ -1546,12 +1546,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddEntityMapper<ControlProgramTypeBaseMapper<ControlProgramTypeBaseViewModel>, ReferenceBookOfControlProgramType, ControlProgramTypeBaseViewModel>()
         .AddEntityMapper<ThreeDimensionalModelFileMapper, ThreeDModelFile, ThreeDimensionalModelFile>()
         .AddEntityMapper<DorsanexUserMapper<DorsanexUserModel>, DorsanexUser, DorsanexUserModel>()
-#if WAITS_FOR_072_AREAS
         .AddEntityMapper<StorageZoneMapper<Contracts.IdNameModel>, StorageZone, Contracts.IdNameModel>()
         .AddEntityMapper<DepartmentMapper<Contracts.IdNameModel>, DORSANEXDepartment, Contracts.IdNameModel>()
         .AddEntityMapper<WorkCenterWithPathMapper, Equipment, Contracts.EquipmentWithPath>()
         .AddEntityMapper<WorkCenterMapper<Contracts.IdNameModel>, Equipment, Contracts.IdNameModel>()
-#endif
         .AddEntityMapper<ServerMapper<Contracts.IdNameModel>, Server, Contracts.IdNameModel>()
         .AddTransient<ISortOrderGetter, SortOrderGetter>()
         .AddTransient<IRepositoryExceptionBuilder, RepositoryExceptionBuilder>();
