@@ -531,7 +531,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             // Only thresholds without a Redefinition are matched and replaced. Redefined
             // thresholds are never updated here and are never removed by a Put, even when their
             // descriptor name is absent from the XML.
-            var existingThresholds = parameter.Thresholds
+            var existingThresholds = parameter.Thresholds.AsEnumerable()
                 .Where(threshold => threshold.Redefinition is null)
                 .Select(threshold => (Threshold: threshold, Name: threshold.ThresholdDescriptor.Name)).ToList();
 
@@ -547,7 +547,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
                 var normalThreshold = GetEntityByValue(thresholdXml.Name, existingThresholds, item => item.Name);
 
-                if (normalThreshold is null)
+                if (normalThreshold.Threshold is null)
                 {
                     // A threshold descriptor with this name must exist before a new threshold can
                     // be created.

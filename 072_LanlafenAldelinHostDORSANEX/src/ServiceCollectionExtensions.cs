@@ -1038,10 +1038,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
       services
         .AddTransient<StructureUnitPathService>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IControlProgramAndVersionTaskService,ControlProgramAndVersionTaskService>()
         .AddSingleton<ISubprogramAndVersionTaskService, SubprogramAndVersionTaskService>()
-#endif
 
 #if WAITS_FOR_072_AREAS
         .AddSingleton<IControlProgramUploadCacheService, ControlProgramUploadCacheService>()
@@ -1073,7 +1071,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<BulkParameterSetValidationService>()
         .AddTransient<IProductService, ProductAndVersionService>()
 #endif
-        .AddTransient<IProductTaskService, ProductAndVersionTaskService>();
+        .AddTransient<IProductTaskService, ProductAndVersionTaskService>()
+        .AddTransient<IJobPoolTaskService, JobPoolTaskService>()
+        .AddTransient<IShiftTargetTaskService, ShiftTargetTaskService>();
       services.AddEquipmentStaffServices();
       services
         .AddScoped<IControlProgramParametersSetService, ControlProgramParametersSetService>()
@@ -1625,12 +1625,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddEntityMapper<ControlProgramTypeBaseMapper<ControlProgramTypeBaseViewModel>, ReferenceBookOfControlProgramType, ControlProgramTypeBaseViewModel>()
         .AddEntityMapper<ThreeDimensionalModelFileMapper, ThreeDModelFile, ThreeDimensionalModelFile>()
         .AddEntityMapper<DorsanexUserMapper<DorsanexUserModel>, DorsanexUser, DorsanexUserModel>()
-#if WAITS_FOR_072_AREAS
         .AddEntityMapper<StorageZoneMapper<Contracts.IdNameModel>, StorageZone, Contracts.IdNameModel>()
         .AddEntityMapper<DepartmentMapper<Contracts.IdNameModel>, DORSANEXDepartment, Contracts.IdNameModel>()
         .AddEntityMapper<WorkCenterWithPathMapper, Equipment, Contracts.EquipmentWithPath>()
         .AddEntityMapper<WorkCenterMapper<Contracts.IdNameModel>, Equipment, Contracts.IdNameModel>()
-#endif
         .AddEntityMapper<ServerMapper<Contracts.IdNameModel>, Server, Contracts.IdNameModel>()
         .AddTransient<ISortOrderGetter, SortOrderGetter>()
         .AddTransient<IRepositoryExceptionBuilder, RepositoryExceptionBuilder>();

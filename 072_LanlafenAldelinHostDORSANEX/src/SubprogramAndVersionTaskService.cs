@@ -199,11 +199,7 @@ public class SubprogramAndVersionTaskService : ISubprogramAndVersionTaskService
             //file must be added only to new version. if version exists, update only name
             if (!string.IsNullOrWhiteSpace(subprogramVersionXml.FilePath))
             {
-                subprogramVersion.File = new()
-                {
-                    Path = subprogramVersionXml.FilePath,
-                    Data = subprogramVersionXml.FileBody,
-                };
+                subprogramVersion.File = new(subprogramVersionXml.FilePath, subprogramVersionXml.FileBody);
             }
             oldFile?.Remove();
         }
