@@ -983,10 +983,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
       services
         .AddTransient<StructureUnitPathService>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IControlProgramAndVersionTaskService,ControlProgramAndVersionTaskService>()
         .AddSingleton<ISubprogramAndVersionTaskService, SubprogramAndVersionTaskService>()
-#endif
 
 #if WAITS_FOR_072_AREAS
         .AddSingleton<IControlProgramUploadCacheService, ControlProgramUploadCacheService>()
