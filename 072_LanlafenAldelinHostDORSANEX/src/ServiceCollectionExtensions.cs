@@ -276,10 +276,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       return services
 #if WAITS_FOR_072_AREAS
         .AddTransient<ITechnologyGanttDataSource, TechnologyGanttDataSource>()
-        .AddTransient<IEquipmentStatisticsDataSource, EquipmentStatisticsDataSource>();
-#else
-        ;
 #endif
+        .AddTransient<IEquipmentStatisticsDataSource, EquipmentStatisticsDataSource>();
     }
 
     public static IServiceCollection AddEnterpriseStructure(this IServiceCollection services)
@@ -357,8 +355,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     {
       return services
         .AddSingleton<InitialDataService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<ExcelTemplateInitializer>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, AvailableToTheGroupInitializer>()
         .AddTransient<IDataInitializer, ClearServiceInitializer>()
 #endif
@@ -434,9 +432,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       }
 
       services.AddTransient<KpiSourceProvider>();
-#if WAITS_FOR_072_AREAS
       services.AddTransient<IKpiReportService, KpiReportService>();
-#endif
 
       return services;
     }
@@ -1159,9 +1155,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<WorkCenterStatesByShiftsService>()
 #endif
         .AddNotifications()
-#if WAITS_FOR_072_AREAS
         .AddScoped<ProductLineStatisticDataService>()
-#endif
         .AddScoped<PlanActualAnalyzeDataService>()
 #if WAITS_FOR_072_AREAS
         .AddScoped<OperatorPersonalShiftReportService>()
@@ -1223,17 +1217,15 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<Analitycs.IMaintenanceGanttDataSource, Analitycs.MaintenanceGanttDataSource>()
 #endif
         .AddScoped<Analitycs.ChannelStatesGanttDataSource>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<Analitycs.IIndicatorGanttDataSource, Analitycs.IndicatorGanttDataSource>()
-#endif
         .AddScoped<Analitycs.JobGantDataSource>()
         .AddScoped<Analitycs.JobGantDataSource>()
         .AddScoped<Analitycs.JobTimelineDataSource>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<TicketsGanttDataSource>()
         .AddScoped<ForemenGanttDataSource>()
         .AddScoped<PersonalShiftsGanttDataSource>()
         .AddScoped<OperatorsGanttDataSource>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<Analitycs.JobDetailGanttDataSource>()
 #endif
         .AddScoped<Analitycs.ProductReleaseGanttDataSource>()
