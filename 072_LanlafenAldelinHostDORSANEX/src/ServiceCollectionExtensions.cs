@@ -347,9 +347,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     {
       return services
         .AddSingleton<InitialDataService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<ExcelTemplateInitializer>()
-#endif
         .AddTransient<IDataInitializer, AvailableToTheGroupInitializer>()
         .AddTransient<IDataInitializer, ClearServiceInitializer>()
         .AddTransient<IDataInitializer, DowntimeReasonTypesInitializer>()
@@ -417,9 +415,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       }
 
       services.AddTransient<KpiSourceProvider>();
-#if WAITS_FOR_072_AREAS
       services.AddTransient<IKpiReportService, KpiReportService>();
-#endif
 
       return services;
     }
@@ -1134,9 +1130,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<WorkCenterStatesByShiftsService>()
 #endif
         .AddNotifications()
-#if WAITS_FOR_072_AREAS
         .AddScoped<ProductLineStatisticDataService>()
-#endif
         .AddScoped<PlanActualAnalyzeDataService>()
 #if WAITS_FOR_072_AREAS
         .AddScoped<OperatorPersonalShiftReportService>()
@@ -1200,17 +1194,15 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<Analitycs.IMaintenanceGanttDataSource, Analitycs.MaintenanceGanttDataSource>()
 #endif
         .AddScoped<Analitycs.ChannelStatesGanttDataSource>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<Analitycs.IIndicatorGanttDataSource, Analitycs.IndicatorGanttDataSource>()
-#endif
         .AddScoped<Analitycs.JobGantDataSource>()
         .AddScoped<Analitycs.JobGantDataSource>()
         .AddScoped<Analitycs.JobTimelineDataSource>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<TicketsGanttDataSource>()
         .AddScoped<ForemenGanttDataSource>()
         .AddScoped<PersonalShiftsGanttDataSource>()
         .AddScoped<OperatorsGanttDataSource>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<Analitycs.JobDetailGanttDataSource>()
 #endif
         .AddScoped<Analitycs.ProductReleaseGanttDataSource>()
