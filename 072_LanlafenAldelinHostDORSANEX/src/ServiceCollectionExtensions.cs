@@ -196,17 +196,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<ISiteMapper, SiteMapper>()
         .AddSingleton<IEquipmentMapper, EquipmentMapper>()
         .AddSingleton<IEquipmentStaffMapper, EquipmentStaffMapper>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<ICommonProfileMapper, CommonProfileMapper>()
-#endif
         .AddSingleton<EventLogBaseFilterMapper>()
         .AddSingleton<ITechnologyEditorDataMapper, TechnologyEditorDataMapper>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<ICommonDataMapper, CommonDataMapper>()
         .AddSingleton<ITypeInfoRegister, TypeInfoRegister>();
-#else
-        ;
-#endif
     }
 
     /// <summary>
@@ -274,12 +268,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public static IServiceCollection AddDiagramServices(this IServiceCollection services)
     {
       return services
-#if WAITS_FOR_072_AREAS
         .AddTransient<ITechnologyGanttDataSource, TechnologyGanttDataSource>()
         .AddTransient<IEquipmentStatisticsDataSource, EquipmentStatisticsDataSource>();
-#else
-        ;
-#endif
     }
 
     public static IServiceCollection AddEnterpriseStructure(this IServiceCollection services)
@@ -357,9 +347,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     {
       return services
         .AddSingleton<InitialDataService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<ExcelTemplateInitializer>()
-#endif
         .AddTransient<IDataInitializer, AvailableToTheGroupInitializer>()
         .AddTransient<IDataInitializer, ClearServiceInitializer>()
         .AddTransient<IDataInitializer, DowntimeReasonTypesInitializer>()
@@ -398,11 +386,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     {
       services
         .AddSingleton<IJobComponentMapper, JobComponentMapper>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IJobComponentService, JobComponentService>();
-#else
-        ;
-#endif
       return services;
     }
 
@@ -431,9 +415,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       }
 
       services.AddTransient<KpiSourceProvider>();
-#if WAITS_FOR_072_AREAS
       services.AddTransient<IKpiReportService, KpiReportService>();
-#endif
 
       return services;
     }
@@ -559,9 +541,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       serviceCollection.AddSingleton<IRuntimeService, DowntimeReasonWatcher>();
 #endif
       serviceCollection.AddSingleton<IRuntimeService>(c => c.GetRequiredService<IDowntimeExportService>());
-#if WAITS_FOR_072_AREAS
       serviceCollection.AddSingleton<IRuntimeService, JobExportWatcher>();
       serviceCollection.AddSingleton<IRuntimeService, JobAutoTagService>();
+#if WAITS_FOR_072_AREAS
       serviceCollection.AddSingleton<IRuntimeService, TicketNotifier>();
 #endif
       serviceCollection.AddSingleton<IRuntimeService, TicketExportWatcher>();
@@ -771,12 +753,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<IJobExportBuilder, XmlJobExportBuilder>()
         .AddTransient<IExportBuilder<JobExportRequestBase, XmlExportJobRoot>>(
           c => c.GetRequiredService<IJobExportBuilder>())
-#if WAITS_FOR_072_AREAS
         .AddTransient<IXmlExportJobDataProvider, XmlExportJobDataProvider>()
         .AddSingleton<JobExportWatcher>();
-#else
-        ;
-#endif
     }
 
     public static IServiceCollection AddXmlExportTicket(this IServiceCollection services)
@@ -1001,10 +979,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
       services
         .AddTransient<StructureUnitPathService>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IControlProgramAndVersionTaskService,ControlProgramAndVersionTaskService>()
         .AddSingleton<ISubprogramAndVersionTaskService, SubprogramAndVersionTaskService>()
-#endif
 
 #if WAITS_FOR_072_AREAS
         .AddSingleton<IControlProgramUploadCacheService, ControlProgramUploadCacheService>()
@@ -1154,9 +1130,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<WorkCenterStatesByShiftsService>()
 #endif
         .AddNotifications()
-#if WAITS_FOR_072_AREAS
         .AddScoped<ProductLineStatisticDataService>()
-#endif
         .AddScoped<PlanActualAnalyzeDataService>()
 #if WAITS_FOR_072_AREAS
         .AddScoped<OperatorPersonalShiftReportService>()
@@ -1220,17 +1194,15 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<Analitycs.IMaintenanceGanttDataSource, Analitycs.MaintenanceGanttDataSource>()
 #endif
         .AddScoped<Analitycs.ChannelStatesGanttDataSource>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<Analitycs.IIndicatorGanttDataSource, Analitycs.IndicatorGanttDataSource>()
-#endif
         .AddScoped<Analitycs.JobGantDataSource>()
         .AddScoped<Analitycs.JobGantDataSource>()
         .AddScoped<Analitycs.JobTimelineDataSource>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<TicketsGanttDataSource>()
         .AddScoped<ForemenGanttDataSource>()
         .AddScoped<PersonalShiftsGanttDataSource>()
         .AddScoped<OperatorsGanttDataSource>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<Analitycs.JobDetailGanttDataSource>()
 #endif
         .AddScoped<Analitycs.ProductReleaseGanttDataSource>()
