@@ -42,8 +42,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                         programVersion.FileFormat, data);
                     // A header-only match counts as a hit, so one file body can yield several
                     // program versions.
-                    return programCheckResult == ProgramTextCheckResult.FullEqual ||
-                           programCheckResult == ProgramTextCheckResult.HeaderEqual;
+                    return programCheckResult == ProgramTextCheckResult.ProgramTextEquals ||
+                           programCheckResult == ProgramTextCheckResult.ProgramTextDiffersInsignificantly;
                 });
             foreach (var controlProgramVersions in items)
             {

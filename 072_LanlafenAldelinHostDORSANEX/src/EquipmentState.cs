@@ -22,7 +22,7 @@ public class EquipmentState
   /// <summary>
   /// Текущее состояние
   /// </summary>
-  public MachineStateType CurrentState => lastInterval?.State ?? MachineStateType.Disconnect;
+  public MachineStateType CurrentState => lastInterval?.State ?? MachineStateType.Undefined;
 
   /// <summary>
   /// Продолжительность состояний (в секундах)
@@ -99,10 +99,10 @@ public class EquipmentState
       // seconds. A remainder of 0.1 seconds or less is treated as zero to absorb rounding.
       var rest = t - stateSummaryDurationsInSeconds.Sum(d => d.Value);
       var val = rest > 0.1 ? rest : 0;
-      if (stateSummaryDurationsInSeconds.ContainsKey(MachineStateType.Disconnect))
-        stateSummaryDurationsInSeconds[MachineStateType.Disconnect] += val;
+      if (stateSummaryDurationsInSeconds.ContainsKey(MachineStateType.Undefined))
+        stateSummaryDurationsInSeconds[MachineStateType.Undefined] += val;
       else
-        stateSummaryDurationsInSeconds.Add(MachineStateType.Disconnect, val);
+        stateSummaryDurationsInSeconds.Add(MachineStateType.Undefined, val);
       // A new dictionary is built and then swapped in whole, so readers never see a half-filled
       // summary.
       StateSummaryDurationsInSeconds = stateSummaryDurationsInSeconds;

@@ -10,6 +10,7 @@ using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Aldelin.Host.Security;
+using EventInfo = Lanlafen.DORSANEX.EventManager.EventInfo;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 

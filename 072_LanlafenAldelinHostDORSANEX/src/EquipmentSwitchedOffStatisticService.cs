@@ -46,7 +46,7 @@ public class EquipmentSwitchedOffStatisticService : RuntimeBase
         var startFrom = DateTimeOffset.Now.Date.Subtract(ProcessedPeriod);
 
         var recordModels = Query.All<EquipmentStateRecord>()
-            .Where(c => (int) c.Type == (int)MachineStateType.Switched_off && c.StartDate >= startFrom &&
+            .Where(c => (int) c.Type == (int)MachineStateType.SwitchedOff && c.StartDate >= startFrom &&
                         c.EndDate != null)
             .LeftJoin(Query.All<EquipmentSwitchedOffStatisticRecord>(), left => left, right => right.Record,
                 (left, right) => new {record = left, statistic = right})
@@ -102,7 +102,7 @@ public class EquipmentSwitchedOffStatisticService : RuntimeBase
     {
         // A record that is not a finished switched-off period is never removed from the queue,
         // because it returns false.
-        if (model?.Type != MachineStateType.Switched_off || model.EndDate == null)
+        if (model?.Type != MachineStateType.SwitchedOff || model.EndDate == null)
         {
             return false;
         }
@@ -235,7 +235,7 @@ public class EquipmentSwitchedOffStatisticService : RuntimeBase
         subscriptions.Clear();
         subscriptions.Add(eventsSource
             .EventsOf<EquipmentStateRecordModel>()
-            .Where(x => x.Type == MachineStateType.Switched_off && x.EndDate.HasValue)
+            .Where(x => x.Type == MachineStateType.SwitchedOff && x.EndDate.HasValue)
             .Subscribe(HandleEquipmentSwitchedOffRecord));
 
         // The loop has no exit and keeps running after InnerStop. Processing errors are caught

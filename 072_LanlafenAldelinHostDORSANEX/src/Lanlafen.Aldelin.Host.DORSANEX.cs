@@ -313,7 +313,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
             var stateRecordModels = equipmentStates.Where(s => s.Type == MachineStateType.Adjustment).ToArray();
             var downtimeReasonModels = equipmentStates
-                .Where(s => s.Type == MachineStateType.Stopped && s.DowntimeInfo != null)
+                .Where(s => s.Type == MachineStateType.StopingDevice && s.DowntimeInfo != null)
                 .SelectMany(s => s.DowntimeInfo.Reasons)
                 .Where(r => r.ReasonId != defReasonId && r.Reason.Type.InnerGuid == defAdjReasonType.InnerGuid)
                 .ToArray();

@@ -187,7 +187,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                         .ToDictionary(c => c.Key, c => c.Sum(d => d));
 
                     // Statuses other than these two are computed but not reported.
-                    equipmentData.IgnoredDowntimeDuration = downtimeDurations.TryGetValue(DowntimeStatus.Ingored, out stateDuration) ? stateDuration : TimeSpan.Zero;
+                    equipmentData.IgnoredDowntimeDuration = downtimeDurations.TryGetValue(DowntimeStatus.Ignored, out stateDuration) ? stateDuration : TimeSpan.Zero;
                     equipmentData.ProcessedDowntimeDuration = downtimeDurations.TryGetValue(DowntimeStatus.Processed, out stateDuration) ? stateDuration : TimeSpan.Zero;
                 }
             }

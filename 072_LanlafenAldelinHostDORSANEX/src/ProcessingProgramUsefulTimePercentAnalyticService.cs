@@ -188,7 +188,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                         case MachineStateType.EmergencyStop:
                             dataItem.EmergencyStopWaitingTime += period.Duration;
                             break;
-                        case MachineStateType.PowerIsOn:
+                        case MachineStateType.SwitchedOn:
                             dataItem.SwitchedOnWaitingTime += period.Duration;
                             break;
                         // Any state other than adjustment, emergency stop or powered on is added
@@ -291,12 +291,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             {
                 if (waitStart == null)
                 {
-                    if (item.Status == MachineProgramStatus.WaitTask)
+                    if (item.Status == MachineProgramStatus.Waiting)
                     {
                         waitStart = item;
                     }
                 }
-                else if (item.Status != MachineProgramStatus.WaitTask)
+                else if (item.Status != MachineProgramStatus.Waiting)
                 {
                     intervals.Add((waitStart.Date, item.Date));
                     waitStart = null;

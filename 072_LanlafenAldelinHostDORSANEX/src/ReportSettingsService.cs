@@ -111,7 +111,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		private IQueryable<ReportSettingDto> GetQuery()
 		{
 			return dbContext.Session.Query.All<ExcelReportSetting>()
-				.LeftJoinEx(Query.All<ExcelReportTemplate>(), t => t.ReportTemplateId, v => v.ReportId, (t, v) =>
+				.LeftJoin(Query.All<ExcelReportTemplate>(), t => t.ReportTemplateId, v => v.ReportId, (t, v) =>
 				new ReportSettingDto(
 					t.Id,
 					t.Name,

@@ -228,8 +228,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IDeviceService, DeviceService>()
         .AddScoped<IThresholdDescriptorService, ThresholdDescriptorService>()
         .AddSingleton<IIndicatorDataService, IndicatorDataService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<ControlProgramAnalyticService>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<ReferenceBookService>()
 #endif
         .AddTransient<IProgramCompareService, ProgramCompareService>()
@@ -525,11 +525,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           ReportTemplateInfo>()
         .AddScoped<IEntityMapper<ReportTemplateInfoDto, ReportTemplateInfo>, ReportMapper>()
         .AddScoped<IDataObjectsEntityFactory<ReportTemplateInfo, ReportTemplateInfoDto>, ReportEntityFactory>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<IReportSettingsService, ReportSettingsService>();
-#else
-        ;
-#endif
     }
 
     /// <summary>
@@ -566,7 +562,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       serviceCollection.AddSingleton<IRuntimeService, TicketExportWatcher>();
 #if WAITS_FOR_072_AREAS
       serviceCollection.AddSingleton<IRuntimeService>(c => c.GetRequiredService<EquipmentStatisticService>());
+#endif
       serviceCollection.AddSingleton<IRuntimeService, EquipmentSwitchedOffStatisticService>();
+#if WAITS_FOR_072_AREAS
       serviceCollection.AddSingleton<IRuntimeService, WorkCenterStateSubscription>();
       serviceCollection.AddSingleton<IRuntimeService, ActiveJobSubscription>();
       serviceCollection.AddSingleton<IRuntimeService, ControlProgramsSubscription>();
@@ -1157,11 +1155,13 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddNotifications()
         .AddScoped<ProductLineStatisticDataService>()
         .AddScoped<PlanActualAnalyzeDataService>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<OperatorPersonalShiftReportService>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<AnalyticMetricsManager>()
         .AddScoped<JobReasonsDataService>()
+#endif
         .AddScoped<ProcessingProgramAnalyticService>()
+#if WAITS_FOR_072_AREAS
         .AddSingleton<EquipmentStatisticService>()
 #endif
         .AddSingleton<IDriversCache, DriversCache>()
@@ -1286,9 +1286,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<ApprovalNotificationService>()
         .AddSingleton<ApprovalRepository>()
         .AddTransient<ApprovalService>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<ProcessingProgramUsefulTimePercentAnalyticService>()
-#endif
         .AddDefects()
         .AddTransient<ControlProgramDataService>()
         .AddSingleton<IRouteManager, RouteManager>()

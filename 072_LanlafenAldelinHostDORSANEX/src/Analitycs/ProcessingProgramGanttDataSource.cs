@@ -203,7 +203,7 @@ public class ProcessingProgramGanttDataSource(
             .Where(x => x.DriverIdentifier == equipment.DriverIdentifier
                         && x.Number == channel
                         && (from <= x.StartDate && x.StartDate < to || x.Id == leftRecordId))
-            .LeftJoinEx(dbContext.Session.Query.All<ProcessingProgramRecordItem>(),
+            .LeftJoin(dbContext.Session.Query.All<ProcessingProgramRecordItem>(),
                 record => record, item => item.Record,
                 (record, item) => new
                 {
@@ -236,7 +236,7 @@ public class ProcessingProgramGanttDataSource(
             .Where(x => x.DriverIdentifier == equipment.DriverIdentifier
                         && x.Number == channel
                         && (from <= x.StartDate && x.StartDate < to || x.Id == leftRecordId))
-            .LeftJoinEx(dbContext.Session.Query.All<DownloadProgramRecord>(),
+            .LeftJoin(dbContext.Session.Query.All<DownloadProgramRecord>(),
                 record => record, download => download.ProcessingProgramRecord,
                 (record, download) => new
                 {

@@ -243,7 +243,7 @@ public class GanttService : IGanttService
                             Start = item.Start,
                             End = item.End,
                             Status = item.Status,
-                            ProgramTextCheckResult = item.ProgramTextCheckResult,
+                            ProgramTextCheckResult = item.ProgramTextCheckResult.GetValueOrDefault(),
                             ProcessingProgramRecordId = programSegment.Id,
                             MainProgram = programSegment.MainProgram,
                             ParentStart = programSegment.Start,
