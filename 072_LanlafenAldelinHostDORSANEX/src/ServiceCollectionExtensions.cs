@@ -356,43 +356,38 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       return services
         .AddSingleton<InitialDataService>()
         .AddTransient<ExcelTemplateInitializer>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, AvailableToTheGroupInitializer>()
         .AddTransient<IDataInitializer, ClearServiceInitializer>()
-#endif
         .AddTransient<IDataInitializer, DowntimeReasonTypesInitializer>()
         .AddTransient<IDataInitializer, DowntimeReasonsInitializer>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, ExceedingTimeReasonsInitializer>()
         .AddTransient<IDataInitializer, SuspendingSkippingOperationReasonsInitializer>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, DorsanexServerInitializer>()
 #endif
         .AddTransient<IDataInitializer, EnterpriseInitializer>()
         .AddTransient<IDataInitializer, ExcelTemplateInitializer>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, ProductTypesInitializer>()
         .AddTransient<IDataInitializer, ThreeDModelInitializer>()
         .AddTransient<IDataInitializer, ControlProgramTypesInitializer>()
         .AddTransient<IDataInitializer, ControlProgramProcessingTypesInitializer>()
         .AddTransient<IDataInitializer, TicketsInitializer>()
-#endif
         .AddTransient<IDataInitializer, Services.InitializedDataServices.Initializers.ReferenceBookSortOrderInitializer>()
         .AddTransient<IDataInitializer, Services.InitializedDataServices.Initializers.ExtraFieldsDataInitializer>()
         .AddSingleton<IDataInitializer, Services.InitializedDataServices.Initializers.MicroserviceInitializer>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, ValueRangesInitializer>()
-#endif
         .AddTransient<IDataInitializer, Services.InitializedDataServices.Initializers.StartPageSettingsInitializer>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, MeasureUnitsInitializer>()
         .AddTransient<IDataInitializer, MeasureUnitsInitializer>()
-#endif
         .AddTransient<IDataInitializer, ThresholdDescriptorInitializer>()
 #if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, DowntimeRecoveryInitializer>()
-        .AddTransient<IDataInitializer, ActiveDirectoryServerInitializer>()
 #endif
-        .AddTransient<IDataInitializer, RemoveLoginPermissionsInitializer>();
+        .AddTransient<IDataInitializer, ActiveDirectoryServerInitializer>()
+        .AddTransient<IDataInitializer, RemoveLoginPermissionsInitializer>()
+        .AddTransient<IDataInitializer, ShiftWorkingTimeDataInitializer>()
+        .AddTransient<IDataInitializer, Services.InitializedDataServices.Initializers.ShortNameDataInitializer>()
+        .AddTransient<IDataInitializer, RemoveSystemDowntimeClassificationSettings>();
     }
 
     public static IServiceCollection AddJobComponent(this IServiceCollection services)
@@ -669,9 +664,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<FileContainerInitializer>()
         .AddSingleton<ITaskPostProcessor, TaskServicePostProcessor>()
         .AddSingleton<TaskService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IXmlTaskProfileProvider, TaskProfileProvider>()
-#endif
         .AddSingleton<ITaskSource, FileSystemTaskSource>()
         .AddSingleton<ITaskSource, RabbitTaskSource>()
         .AddTaskHandlers()
@@ -1158,8 +1151,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<OperatorPersonalShiftReportService>()
 #if WAITS_FOR_072_AREAS
         .AddScoped<AnalyticMetricsManager>()
-        .AddScoped<JobReasonsDataService>()
 #endif
+        .AddScoped<JobReasonsDataService>()
         .AddScoped<ProcessingProgramAnalyticService>()
 #if WAITS_FOR_072_AREAS
         .AddSingleton<EquipmentStatisticService>()
@@ -1254,9 +1247,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<IDateFilterService, DateFilterService>()
         .AddSingleton<TechnologyStageModelProvider>()
         .AddTransient<JobMapper>();
-#if WAITS_FOR_072_AREAS
       services.AddForemanShiftServices();
-#endif
       services.AddTransient<JobTechnologyOperationRunMapper>();
 #if WAITS_FOR_072_AREAS
       services.AddPersonalShiftServices();
