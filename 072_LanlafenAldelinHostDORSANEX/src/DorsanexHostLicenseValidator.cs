@@ -5,7 +5,6 @@ using Lanlafen.DORSANEX.LicenseManagement;
 using LicenseType = Lanlafen.DORSANEX.LicenseManagement.LicenseType;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Aldelin.Host.Security;
-using LicenseType = Lanlafen.DORSANEX.LicenseManagement.LicenseType;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
