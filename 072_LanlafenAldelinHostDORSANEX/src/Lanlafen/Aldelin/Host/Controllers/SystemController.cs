@@ -7,6 +7,7 @@ using Microsoft.AspNetCore.Mvc;
 using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Aldelin.Host.Security;
+using Lanlafen.Aldelin.Host.DORSANEX;
 using TimeZoneConverter;
 
 namespace Lanlafen.Aldelin.Host.Controllers
@@ -120,9 +121,9 @@ namespace Lanlafen.Aldelin.Host.Controllers
             // archive's own name and extension.
             var logs = logFileProvider.GetZipLogs("DorsanexHost");
 
-            return new FileContentResult(logs.Archive, MimeTypeHelper.Get(Path.GetExtension(logs.ArchiveName)))
+            return new FileContentResult(logs.Bytes, MimeTypeHelper.Get(Path.GetExtension(logs.FileName)))
             {
-                FileDownloadName = logs.ArchiveName
+                FileDownloadName = logs.FileName
             };
         }
     }
