@@ -47,6 +47,9 @@ public sealed class WebHost : WebApplicationFactory<Program>, IAsyncLifetime
         await microservice.StartAsync();
         MicroservicePort = new Uri(microservice.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>()!.Addresses.First()).Port;
 
+        // The host authenticates with Negotiate, which needs Kestrel's connection features: it runs on Kestrel.
+        Environment.SetEnvironmentVariable("HostWebAddresses", "http://127.0.0.1:0");
+        UseKestrel(0);
         Environment.SetEnvironmentVariable("DatabaseConnection__Provider", "memory");
         Environment.SetEnvironmentVariable("DatabaseConnection__ConnectionString", "web-tests");
         Environment.SetEnvironmentVariable("GrpcOptions__Host", "127.0.0.1");
@@ -62,6 +65,7 @@ public sealed class WebHost : WebApplicationFactory<Program>, IAsyncLifetime
             await Task.Delay(100);
         }
         Assert.Equal(SystemStatus.Running, status.SystemStatus);
+        ClientOptions.BaseAddress = new Uri(Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>()!.Addresses.First());
 
         Services.GetRequiredService<ISystemSessionExecutor>().Execute(() =>
         {
@@ -75,7 +79,7 @@ public sealed class WebHost : WebApplicationFactory<Program>, IAsyncLifetime
 
     public async Task<HttpClient> LoggedInClientAsync()
     {
-        var client = CreateClient(new WebApplicationFactoryClientOptions { HandleCookies = true, AllowAutoRedirect = false });
+        var client = CreateClient(new WebApplicationFactoryClientOptions { BaseAddress = ClientOptions.BaseAddress, HandleCookies = true, AllowAutoRedirect = false });
         var login = await client.PostAsJsonAsync("api/Account/Login", new { UserName = Login, Password });
         Assert.Equal(HttpStatusCode.OK, login.StatusCode);
         return client;
