@@ -1,4 +1,4 @@
-// Part of the in-memory stand-in for Lanlafen.Orm: the entities of one Domain, keyed per hierarchy root.
+// Part of the in-memory stand-in for Lanlafen.Orm: the entities of one Domain, keyed per hierarchy root (ids from one sequence).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -21,8 +21,10 @@ namespace Lanlafen.Orm.Internals
       var typeInfo = entity.TypeInfo;
       Key key;
       lock (sync) {
-        counters.TryGetValue(typeInfo.HierarchyRoot, out var last);
-        counters[typeInfo.HierarchyRoot] = ++last;
+        // One sequence for every hierarchy, as the ORM's default key generator of long keys gives: an id is unique
+        // in the domain, so an entity can be found by id through an interface or base type its hierarchies share.
+        counters.TryGetValue(typeof(Entity), out var last);
+        counters[typeof(Entity)] = ++last;
         key = new Key(typeInfo.HierarchyRoot, last, typeInfo.UnderlyingType);
       }
       entity.AssignKey(key);
@@ -84,7 +86,12 @@ namespace Lanlafen.Orm.Internals
     public Entity Find(Key key)
     {
       lock (sync)
-        return byKey.TryGetValue(key, out var entity) ? entity : null;
+        if (byKey.TryGetValue(key, out var entity))
+          return entity;
+      // A key made for an interface or a base class above the hierarchy roots: the entity of that id that implements it.
+      if (key.Hierarchy.IsDefined(typeof(HierarchyRootAttribute), false))
+        return null;
+      return All(key.Hierarchy).FirstOrDefault(e => e.Key.Id == key.Id);
     }
 
     /// <summary>Every live entity whose type is assignable to <paramref name="type"/>, in key order.</summary>
