@@ -1121,7 +1121,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IMachineModeRecordService, MachineModeRecordService>()
         .AddSingleton<IMachineStateRecordService, MachineStateRecordService>()
         .AddSingleton<IProcessingProgramRecordService, ProcessingProgramRecordService>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IProductionConfirmDataService, ProductionConfirmDataService>();
       services.AddJobServices();
       services.AddTicketServices();

@@ -19,18 +19,22 @@ namespace HostPipeline.Tests;
 /// The host's server-event pipeline as the web host (046) builds it: the host's own builder setup
 /// (SetupBuilder: 072's service registration, RegisterPipeline with the "HostPipeline" settings, the
 /// event manager) on the in-memory ORM domain that DomainBuilder builds, the system user and seed data
-/// as SystemInitializer makes them, and the pipeline's runtime service started. Events enter where the
+/// as SystemInitializer makes them, and the pipeline's runtime services started. Events enter where the
 /// gRPC event service hands them in: 011's IServerEventHandler.
 /// The host's own start still stops at DI validation (classes other 072 areas bring in), so this
 /// container is built without ValidateOnBuild and only what the pipeline needs is resolved.
 /// </summary>
 public sealed class HostPipeline : IDisposable
 {
+    /// <summary>One host per test run: its builder sets process-wide state (the formula enums, the domain resolver).</summary>
+    [CollectionDefinition(nameof(HostPipeline))]
+    public sealed class Collection : ICollectionFixture<HostPipeline>;
+
     private static readonly Type[] PipelineSeeds =
         [typeof(EnterpriseInitializer), typeof(DowntimeReasonTypesInitializer), typeof(DowntimeReasonsInitializer)];
 
     private readonly WebApplication app;
-    private readonly IRuntimeService pipelineRuntime;
+    private readonly IRuntimeService[] runtimes;
 
     public IServiceProvider Services => app.Services;
 
@@ -81,10 +85,18 @@ public sealed class HostPipeline : IDisposable
             }
         });
 
-        // The runtime service SystemInitializer starts with the others (the others are not all resolvable yet).
-        var runtime = builder.Services.Single(x => x.ServiceType == typeof(IRuntimeService) && x.ImplementationType == typeof(PipelineLifecycleManager));
-        pipelineRuntime = (IRuntimeService)ActivatorUtilities.CreateInstance(Services, runtime.ImplementationType);
-        pipelineRuntime.Start();
+        // The runtime services SystemInitializer starts, of the pipeline and of the downtime services it hands
+        // downtimes to (the host's other runtime services are not all resolvable yet): as their own registration
+        // methods register them, resolved from the host's container.
+        var runtimeServices = new ServiceCollection();
+        runtimeServices.RegisterPipeline(builder.Configuration);
+        runtimeServices.AddDowntimeServices();
+        runtimes = runtimeServices.Where(x => x.ServiceType == typeof(IRuntimeService))
+            .Select(x => (IRuntimeService)(x.ImplementationFactory?.Invoke(Services) ?? ActivatorUtilities.CreateInstance(Services, x.ImplementationType)))
+            .ToArray();
+        Assert.Contains(runtimes, x => x is PipelineLifecycleManager);
+        foreach (var runtime in runtimes)
+            runtime.Start();
     }
 
     /// <summary>An event from a data-collection server, as the gRPC event service passes it on.</summary>
@@ -141,7 +153,8 @@ public sealed class HostPipeline : IDisposable
 
     public void Dispose()
     {
-        pipelineRuntime.Stop();
+        foreach (var runtime in runtimes)
+            runtime.Stop();
         ((IDisposable)app).Dispose();
     }
 }

@@ -1,0 +1,56 @@
+using Lanlafen.Aldelin.Host.DORSANEX;
+using Lanlafen.DORSANEX.Contracts;
+using Lanlafen.Orm;
+using Xunit;
+
+namespace HostPipeline.Tests;
+
+[Collection(nameof(HostPipeline))]
+public class ProgramAndProductionTests(HostPipeline host)
+{
+    private void Program(Guid driver, string name, MachineProgramStatus status, DateTimeOffset at) =>
+        host.Send(driver, "NC program", at, ("Main program", name), ("Status", (int)status));
+
+    private void Statistics(Guid driver, int machinedParts, DateTimeOffset at) =>
+        host.Send(driver, "Machine statistics", at, ("Total number of machined parts", machinedParts),
+            ("Power-on period", TimeSpan.FromHours(1)), ("Automatic operation time", TimeSpan.FromMinutes(30)),
+            ("Cutting time", TimeSpan.FromMinutes(machinedParts)));
+
+    [Fact]
+    public void An_nc_program_start_and_end_become_a_processing_program_record()
+    {
+        var driver = Guid.NewGuid();
+        host.AddEquipment(driver, "Mill");
+        var start = DateTimeOffset.UtcNow.AddMinutes(-20);
+
+        Program(driver, "O1001", MachineProgramStatus.Running, start);
+        Program(driver, "O1001", MachineProgramStatus.Complete, start.AddMinutes(5));
+
+        var record = host.WaitFor(() => Query.All<ProcessingProgramRecord>().Where(x => x.DriverIdentifier == driver)
+            .Select(x => new { x.MainProgram, x.StartDate, x.EndDate, x.FinalStatus, x.TotalTime, Items = x.Items.Count() }).ToArray(),
+            x => x.Length == 1 && x[0].EndDate != null).Single();
+        Assert.Equal("O1001", record.MainProgram);
+        Assert.Equal(start, record.StartDate);
+        Assert.Equal(start.AddMinutes(5), record.EndDate);
+        Assert.Equal(MachineProgramStatus.Complete, record.FinalStatus);
+        Assert.Equal(TimeSpan.FromMinutes(5), record.TotalTime);
+        Assert.Equal(2, record.Items);
+    }
+
+    [Fact]
+    public void A_production_confirmation_is_stored_for_the_machined_parts()
+    {
+        var driver = Guid.NewGuid();
+        var equipment = host.AddEquipment(driver, "Grinder");
+        var start = DateTimeOffset.UtcNow.AddMinutes(-10);
+
+        Statistics(driver, 10, start);
+        Statistics(driver, 13, start.AddMinutes(1));
+
+        var confirmations = host.WaitFor(() => Query.All<ProductionConfirmRecord>().Where(x => x.Equipment.Id == equipment)
+            .OrderBy(x => x.TimeStamp).Select(x => new { x.TotalNumberOfMachinedParts, x.AcceptedQuantity, x.UnknownQuantity }).ToArray(),
+            x => x.Length == 2);
+        Assert.Equal([10, 13], confirmations.Select(x => x.TotalNumberOfMachinedParts));
+        Assert.Equal(3, confirmations[1].AcceptedQuantity + confirmations[1].UnknownQuantity);
+    }
+}
