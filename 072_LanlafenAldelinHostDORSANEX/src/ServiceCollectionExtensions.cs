@@ -191,9 +191,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       return services
         .AddSingleton<IMediaFileDataMapper, MediaFileDataMapper>()
         .AddSingleton<MediaInfoMapper>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<ISignalsDataMapper, SignalsDataMapper>()
-#endif
         .AddSingleton<IEnterpriseMapper, EnterpriseMapper>()
         .AddSingleton<ISiteMapper, SiteMapper>()
         .AddSingleton<IEquipmentMapper, EquipmentMapper>()
@@ -316,8 +314,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       return services
 #if WAITS_FOR_072_AREAS
         .AddWatcher<ProcessingProgramWatcher>()
-        .AddWatcher<SignalServiceWatcher>()
 #endif
+        .AddWatcher<SignalServiceWatcher>()
         .AddWatcher<MediaFileStorageWatcher>()
         .AddTransient<IWatcherRegister, WatcherRegister>()
         .AddSingleton<EntityTriggerInitializer>();
@@ -361,42 +359,39 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<InitialDataService>()
 #if WAITS_FOR_072_AREAS
         .AddTransient<ExcelTemplateInitializer>()
+#endif
         .AddTransient<IDataInitializer, AvailableToTheGroupInitializer>()
         .AddTransient<IDataInitializer, ClearServiceInitializer>()
-#endif
         .AddTransient<IDataInitializer, DowntimeReasonTypesInitializer>()
         .AddTransient<IDataInitializer, DowntimeReasonsInitializer>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, ExceedingTimeReasonsInitializer>()
         .AddTransient<IDataInitializer, SuspendingSkippingOperationReasonsInitializer>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, DorsanexServerInitializer>()
 #endif
         .AddTransient<IDataInitializer, EnterpriseInitializer>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, ExcelTemplateInitializer>()
         .AddTransient<IDataInitializer, ProductTypesInitializer>()
         .AddTransient<IDataInitializer, ThreeDModelInitializer>()
         .AddTransient<IDataInitializer, ControlProgramTypesInitializer>()
         .AddTransient<IDataInitializer, ControlProgramProcessingTypesInitializer>()
         .AddTransient<IDataInitializer, TicketsInitializer>()
-#endif
         .AddTransient<IDataInitializer, Services.InitializedDataServices.Initializers.ReferenceBookSortOrderInitializer>()
         .AddTransient<IDataInitializer, Services.InitializedDataServices.Initializers.ExtraFieldsDataInitializer>()
         .AddSingleton<IDataInitializer, Services.InitializedDataServices.Initializers.MicroserviceInitializer>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, ValueRangesInitializer>()
-#endif
         .AddTransient<IDataInitializer, Services.InitializedDataServices.Initializers.StartPageSettingsInitializer>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, MeasureUnitsInitializer>()
         .AddTransient<IDataInitializer, MeasureUnitsInitializer>()
-#endif
         .AddTransient<IDataInitializer, ThresholdDescriptorInitializer>()
 #if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, DowntimeRecoveryInitializer>()
-        .AddTransient<IDataInitializer, ActiveDirectoryServerInitializer>()
 #endif
-        .AddTransient<IDataInitializer, RemoveLoginPermissionsInitializer>();
+        .AddTransient<IDataInitializer, ActiveDirectoryServerInitializer>()
+        .AddTransient<IDataInitializer, RemoveLoginPermissionsInitializer>()
+        .AddTransient<IDataInitializer, ShiftWorkingTimeDataInitializer>()
+        .AddTransient<IDataInitializer, Services.InitializedDataServices.Initializers.ShortNameDataInitializer>()
+        .AddTransient<IDataInitializer, RemoveSystemDowntimeClassificationSettings>();
     }
 
     public static IServiceCollection AddJobComponent(this IServiceCollection services)
@@ -521,19 +516,15 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       services
         .AddSingleton<ReportBuildCoordinator>()
         .AddSingleton<GeneratedReportsStore>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<ReportService>()
         .AddSingleton<LocalReportBuilder, LocalExcelReportBuilder>()
-#endif
         .AddTransient<IReportBuilderClient, ReportBuilderClient>();
       
       return services
         .WithDorsanexMapping<ReportMapSetup, ReportTemplateInfoDto, ReportTemplateInfo>()
         .WithDorsanexMapping<ReportLocalizedMapSetup, ReportTemplateLocalizedInfoDto,
           ReportTemplateInfo>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<IEntityMapper<ReportTemplateInfoDto, ReportTemplateInfo>, ReportMapper>()
-#endif
         .AddScoped<IDataObjectsEntityFactory<ReportTemplateInfo, ReportTemplateInfoDto>, ReportEntityFactory>()
 #if WAITS_FOR_072_AREAS
         .AddScoped<IReportSettingsService, ReportSettingsService>();
@@ -551,11 +542,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// </summary>
     public static IServiceCollection AddRuntimeServices(this IServiceCollection serviceCollection)
     {
-#if WAITS_FOR_072_AREAS
       serviceCollection.AddSingleton<IRuntimeService>(c => c.GetRequiredService<SignalService>());
       serviceCollection.AddSingleton<IRuntimeService>(c =>
         c.GetRequiredService<SignalHandlerService>());
-#endif
 
       serviceCollection.AddSingleton<IRuntimeService>(c => c.GetRequiredService<ITaskPostProcessor>());
       // Registered by type, not by forwarding, so this creates a second FileSystemTaskSource
@@ -683,9 +672,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<FileContainerInitializer>()
         .AddSingleton<ITaskPostProcessor, TaskServicePostProcessor>()
         .AddSingleton<TaskService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IXmlTaskProfileProvider, TaskProfileProvider>()
-#endif
         .AddSingleton<ITaskSource, FileSystemTaskSource>()
         .AddSingleton<ITaskSource, RabbitTaskSource>()
         .AddTaskHandlers()
@@ -951,32 +938,26 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       services
         .AddSingleton(typeof(ILocalizationService), typeof(Localizer))
         .AddSingleton(typeof(ILocalizationService<>), typeof(Localizer<>))
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IndicatorNameService>()
         .AddSingleton<SignalHandlerService>()
         .AddSingleton<SignalService>()
         .AddSingleton<ISignalService>(x => x.GetRequiredService<SignalService>())
         .AddSingleton<ISignalUpdateService>(x => x.GetRequiredService<SignalService>())
-#endif
 
-#if WAITS_FOR_072_AREAS
         .AddSingleton<ISignalFireContextCollector, SignalFireContextCollector>()
         .AddScoped<ISignalFireContextFactory, SignalFireContextFactory>()
         .AddTransient<ISignalFireEventModelMapper, SignalFireEventModelMapper>()
+#if WAITS_FOR_072_AREAS
         .AddSingleton<IRuntimeService, SignalsScheduleNotifier>()
 #endif
         .AddSingleton<ISignalDeviceInfoCache, SignalDeviceInfoCache>()
 
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IRuleSuitabilityChecker, RuleSuitabilityChecker>()
         .AddSingleton<ISignalFactory, SignalFactory>()
-#endif
         .AddSingleton<IDriverSignalFactory, DriverSignalFactory>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<ISignalTriggerFactory, SignalTriggerFactory>()
         .AddSingleton<ILastEventInfoService, LastEventInfoService>()
         .AddScoped<ISignalEntityService, SignalEntityService>()
-#endif
         .AddScoped<ISignalTriggerEntityService, SignalTriggerEntityService>()
         .AddScoped<ITimeTriggerEntityService, TimeTriggerEntityService>()
         .AddScoped<ISignalTimePeriodEntityService, SignalTimePeriodEntityService>()
@@ -1101,9 +1082,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 #if WAITS_FOR_072_AREAS
         .AddTransient<IServerStatusDataSource, ServerStatusDataSource>()
         .AddSingleton<DashboardSignalRService>()
+#endif
         .AddSingleton<SignalFireSignalRNotifier>()
         .AddSingleton<SignalStateSignalRNotifier>()
-#endif
         .AddSingleton<ISettingsService, SettingsService>()
         .AddSingleton<IntegrationSettings>()
         .AddSingleton<IndicatorsSettings>()
@@ -1148,22 +1129,22 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<EventLogDiagramManager>()
         .AddScoped<Analytics.AssessmentTimeAnalytics>()
         .AddSingleton<MachineStateDataService>()
+#endif
         .AddSingleton<ExcelReportService>()
-#endif
         .AddSingleton<IExcelReportTemplateService, ExcelReportTemplateService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IPredefinedExcelTemplateService, PredefinedExcelTemplateService>()
-#endif
         .AddScoped<MaintenanceHelper>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<EquipmentStateHelper>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<EquipmentStatesWithDowntimeReasonsService>()
         .AddScoped<DepartmentStatesWithDowntimeReasonsService>()
 #endif
         .AddTransient<IToolManagementEventService, ToolManagementEventService>()
 #if WAITS_FOR_072_AREAS
         .AddScoped<Analitycs.IJobAnalyseService, Analitycs.JobAnalyseService>()
+#endif
         .AddSingleton<Analitycs.JobAnalyseMapper>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<OutputAnalyticsService>()
         .AddScoped<OutputProductService>()
         .AddScoped<OutputProductByIntervalsService>()
@@ -1180,7 +1161,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 #if WAITS_FOR_072_AREAS
         .AddScoped<OperatorPersonalShiftReportService>()
         .AddScoped<AnalyticMetricsManager>()
+#endif
         .AddScoped<JobReasonsDataService>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<ProcessingProgramAnalyticService>()
         .AddSingleton<EquipmentStatisticService>()
 #endif
@@ -1276,9 +1259,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<IDateFilterService, DateFilterService>()
         .AddSingleton<TechnologyStageModelProvider>()
         .AddTransient<JobMapper>();
-#if WAITS_FOR_072_AREAS
       services.AddForemanShiftServices();
-#endif
       services.AddTransient<JobTechnologyOperationRunMapper>();
 #if WAITS_FOR_072_AREAS
       services.AddPersonalShiftServices();
@@ -1297,9 +1278,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       // The DataObjects.Net domain is set up with a new DomainConfiguration created by the
       // delegate, which ignores the provider it is given.
       services.AddDorsanexDataObjects(x => new DomainConfiguration());
-#if WAITS_FOR_072_AREAS
       services.AddMicroserviceSettingsInfrastructure();
-#endif
       services
         .AddHostedService<DelayedMicroserviceSynchronizationService>()
         .AddScoped<CookieSignInService>()
@@ -1351,10 +1330,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IAuditServiceFactory, AuditServiceFactory>()
         .AddSingleton<IAuditService, AuditService>()
         .AddSingleton<AuditMetrics>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IAuditStrategyFactory, AuditStrategyFactory>()
         .AddSingleton(typeof(IAuditAdapter<>), typeof(AuditAdapter<>))
-#endif
         .AddSingleton<IAuditDescriptor<UserActionModel>, UserActionsAuditDescriptor>()
         .AddSingleton<IAuditDescriptor<UserSessionRecordModel>, UserSessionAuditDescriptor>()
         .AddSingleton<IAuditDescriptor<SecurityAuditActionModel>, SecurityAuditActionDescriptor>()
