@@ -63,4 +63,23 @@ public class MachineStateTests(HostPipeline host)
         Assert.Equal([MachineStateType.Production, MachineStateType.SwitchedOff, MachineStateType.Production,
             MachineStateType.Undefined, MachineStateType.SwitchedOff], states);
     }
+
+    [Fact]
+    public void An_event_older_than_the_last_is_dropped_and_a_gap_past_the_expiry_period_is_an_undefined_state()
+    {
+        var driver = Guid.NewGuid();
+        host.AddEquipment(driver, "Drill");
+        var start = DateTimeOffset.UtcNow.AddHours(-5);
+
+        State(driver, MachineStateType.Production, start);
+        State(driver, MachineStateType.EmergencyStop, start.AddMinutes(-1));
+        // Nothing heard for three hours, longer than the expiry period (one hour in HostPipeline): the state
+        // is taken as unknown from half a period after the last event.
+        State(driver, MachineStateType.Production, start.AddHours(3));
+
+        var states = host.WaitFor(() => Query.All<MachineStateRecord>().Where(x => x.DriverIdentifier == driver)
+            .OrderBy(x => x.StartDate).Select(x => new { x.Type, x.StartDate }).ToArray(), x => x.Length == 3);
+        Assert.Equal([MachineStateType.Production, MachineStateType.Undefined, MachineStateType.Production], states.Select(x => x.Type));
+        Assert.Equal([start, start.AddMinutes(30), start.AddHours(3)], states.Select(x => x.StartDate));
+    }
 }
