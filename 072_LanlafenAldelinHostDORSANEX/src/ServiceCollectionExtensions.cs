@@ -1006,7 +1006,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<BulkParameterSetValidationService>()
 #endif
         .AddTransient<IProductService, ProductAndVersionService>()
-        .AddTransient<IProductTaskService, ProductAndVersionTaskService>();
+        .AddTransient<IProductTaskService, ProductAndVersionTaskService>()
+        .AddTransient<IJobPoolTaskService, JobPoolTaskService>()
+        .AddTransient<IShiftTargetTaskService, ShiftTargetTaskService>();
       services.AddEquipmentStaffServices();
       services
         .AddScoped<IControlProgramParametersSetService, ControlProgramParametersSetService>()
