@@ -46,10 +46,9 @@ public class DowntimeReasonWatcher : RuntimeBase
             return;
         }
 
-        // Built with no history and a zero retrieve period, so it only reloads this one record's
-        // cache entry.
-        var contextReloader = new EquipmentStateRecordContext(downtimeReasonService, withHistory: false,
-            retrievePeriodDuration: TimeSpan.Zero, timeProvider: timeProvider);
+        // Built without short-downtime folding, so it only reloads this one record's cache entry.
+        var contextReloader = new EquipmentStateRecordContext(downtimeReasonService, ignoreShortDowntime: false,
+            shortDowntimeDuration: TimeSpan.Zero, dateTimeOffsetProvider: timeProvider);
 
         contextReloader.ReloadCacheModelEntity(equipmentStateRecord);
     }
@@ -71,13 +70,13 @@ public class DowntimeReasonWatcher : RuntimeBase
         // The action date is the server time at handling, not a time taken from the action.
         var eventServertime = timeProvider.Now;
         var model = new DonwtimeReasonForSignal(
-            driverId: equipment.DriverIdentifier,
-            category: reason.Name,
+            driverIdentifier: equipment.DriverIdentifier,
+            name: reason.Name,
             systemDefinedReasonOfDowntime: reason.SystemDefinedReasonOfDowntime,
             status: action.Status,
-            actionDate: eventServertime,
-            startDate: action.StartDate,
-            endDate:action.EndDate, 
+            fireTime: eventServertime,
+            startTime: action.StartDate,
+            endTime:action.EndDate, 
             operatorComment: action.OperatorComment)
         {
             DowntimeId = action.Id,

@@ -16,7 +16,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 	[HierarchyRoot]
 	[Title("title_maintenanceRule")]
 	[EntityType]
-	public class MaintenanceRule : DORSANEXDomainObject, IMediaFileOwner, IVersionedObject
+	public class MaintenanceRule : DORSANEXDomainObject, IMediaFileOwner, IVersionedObject, IHistoryOwner
 	{
 		/// <summary>
 		/// Gets or sets the maintenance profile.

@@ -15,7 +15,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 	/// </summary>
 	[HierarchyRoot]
 	[EntityType]
-	public class MaintenanceRuleVersion : Host.DORSANEX.Version
+	public class MaintenanceRuleVersion : Host.DORSANEX.Version, IHistoryOwner
 	{
 		#region Data accessors.
 

@@ -16,7 +16,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     [Index(nameof(VersionNumber), nameof(Product), Unique = true)]
     [HierarchyRoot]
     [EntityType]
-    public class ProductVersion : Version
+    public class ProductVersion : Version, IHistoryOwner
     {
         /// <summary>
         /// Ссылка на продукцию

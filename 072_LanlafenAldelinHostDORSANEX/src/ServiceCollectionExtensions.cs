@@ -377,8 +377,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 #if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, ExceedingTimeReasonsInitializer>()
         .AddTransient<IDataInitializer, SuspendingSkippingOperationReasonsInitializer>()
-        .AddTransient<IDataInitializer, DorsanexServerInitializer>()
 #endif
+        .AddTransient<IDataInitializer, DorsanexServerInitializer>()
         .AddTransient<IDataInitializer, EnterpriseInitializer>()
 #if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, ExcelTemplateInitializer>()
@@ -951,9 +951,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IControlProgramUploadProgramComparerService, ControlProgramUploadProgramComparerService>();
       // History, compile and the other Add* helpers called here are defined outside this class.
       // Their registrations take part in the same last-wins rule.
-#if WAITS_FOR_072_AREAS
       services.AddHistory();
-#endif
       
       services.AddCompileService();
 
@@ -1034,9 +1032,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<DorsanexHostSigningKeyStore>()
         .AddSingleton<IDorsanexHostSigningKeyStore>(x => x.GetRequiredService<DorsanexHostSigningKeyStore>())
         .AddSingleton<IDorsanexServerAccessTokenService, DorsanexServerAccessTokenService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IDorsanexServerEnrollmentClient, DorsanexServerEnrollmentClient>()
-#endif
         .AddTransient<DorsanexServerRequestAuthorizationHandler>()
         .AddHttpClient("DorsanexServer")
         .AddHttpMessageHandler<DorsanexServerRequestAuthorizationHandler>();
