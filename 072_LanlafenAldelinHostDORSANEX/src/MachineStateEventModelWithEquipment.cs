@@ -19,7 +19,7 @@ public class MachineStateEventModelWithEquipment : MachineStateEventModel
     #endregion
 
     public MachineStateEventModelWithEquipment(MachineStateEventModel model, long equipmentId, string equipmentName, string equipmentInventoryNumber)
-        : base(model.Id, model.DriverIdentifier, model.DriverStateIdentifier, model.Number, model.StartDate, model.Type, model.EndDate)
+        : base(model.Id, model.DriverIdentifier, model.DriverStateIdentifier, model.Number, model.StartDate, model.EndDate, model.Type)
     {
         EquipmentId = equipmentId;
         EquipmentName = equipmentName;

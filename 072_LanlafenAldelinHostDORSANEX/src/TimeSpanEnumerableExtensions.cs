@@ -20,5 +20,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             }
             return sum;
         }
+
+        /// <summary>
+        /// The durations added up; an empty sequence gives <see cref="TimeSpan.Zero"/>.
+        /// </summary>
+        public static TimeSpan Sum(this IEnumerable<TimeSpan> source) => source.Sum(duration => duration);
     }
 }
