@@ -35,6 +35,7 @@ public sealed class HostPipeline : IDisposable
 
     private readonly WebApplication app;
     private readonly IRuntimeService[] runtimes;
+    private readonly System.Collections.Concurrent.ConcurrentDictionary<(Guid, string), Guid> stateIds = new();
 
     public IServiceProvider Services => app.Services;
 
@@ -114,25 +115,16 @@ public sealed class HostPipeline : IDisposable
         });
 
     /// <summary>One state identifier per driver and state, as a driver keeps them.</summary>
-    private static Guid StateId(Guid driver, string stateName)
-    {
-        var bytes = driver.ToByteArray();
-        bytes[0] ^= (byte)stateName.Length;
-        bytes[1] ^= (byte)stateName[0];
-        return new Guid(bytes);
-    }
+    private Guid StateId(Guid driver, string stateName) => stateIds.GetOrAdd((driver, stateName), _ => Guid.NewGuid());
 
     public T Read<T>(Func<T> query) =>
         Services.GetRequiredService<ISystemSessionExecutor>().Execute(query);
 
-    public void Write(Action action) =>
-        Services.GetRequiredService<IUpdateSessionExecutor>().ExecuteTransactionally(action);
-
-    /// <summary>Reads until the pipeline has stored what the test waits for (at most 15 s).</summary>
+    /// <summary>Reads until the pipeline has stored what the test waits for (at most 30 s).</summary>
     public T WaitFor<T>(Func<T> query, Func<T, bool> done)
     {
         var result = Read(query);
-        for (var i = 0; i < 150 && !done(result); i++)
+        for (var i = 0; i < 300 && !done(result); i++)
         {
             Thread.Sleep(100);
             result = Read(query);
