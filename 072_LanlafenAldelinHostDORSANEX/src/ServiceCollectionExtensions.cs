@@ -356,9 +356,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<IDataInitializer, DowntimeReasonsInitializer>()
         .AddTransient<IDataInitializer, ExceedingTimeReasonsInitializer>()
         .AddTransient<IDataInitializer, SuspendingSkippingOperationReasonsInitializer>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, DorsanexServerInitializer>()
-#endif
         .AddTransient<IDataInitializer, EnterpriseInitializer>()
         .AddTransient<IDataInitializer, ExcelTemplateInitializer>()
         .AddTransient<IDataInitializer, ProductTypesInitializer>()
@@ -893,9 +891,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IControlProgramUploadProgramComparerService, ControlProgramUploadProgramComparerService>();
       // History, compile and the other Add* helpers called here are defined outside this class.
       // Their registrations take part in the same last-wins rule.
-#if WAITS_FOR_072_AREAS
       services.AddHistory();
-#endif
       
       services.AddCompileService();
 
@@ -970,9 +966,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<DorsanexHostSigningKeyStore>()
         .AddSingleton<IDorsanexHostSigningKeyStore>(x => x.GetRequiredService<DorsanexHostSigningKeyStore>())
         .AddSingleton<IDorsanexServerAccessTokenService, DorsanexServerAccessTokenService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IDorsanexServerEnrollmentClient, DorsanexServerEnrollmentClient>()
-#endif
         .AddTransient<DorsanexServerRequestAuthorizationHandler>()
         .AddHttpClient("DorsanexServer")
         .AddHttpMessageHandler<DorsanexServerRequestAuthorizationHandler>();
