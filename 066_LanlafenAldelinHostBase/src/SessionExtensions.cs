@@ -20,7 +20,7 @@ public static class SessionExtensions
    /// <summary>
    /// Executes callback after current session transaction committed outermost, or immediatly, if no transaction was started or opened.
    /// </summary>
-   public static void ExecuteAsyncAfterOutermostTransactionCompleted(this Session session, WaitCallback onCommitAction, object userState)
+   public static void ExecuteAsyncAfterOutermostTransactionCompleted(this Session session, WaitCallback onCommitAction, object userState = null)
    {
       ArgumentNullException.ThrowIfNull(session, nameof(session));
       ArgumentNullException.ThrowIfNull(onCommitAction, nameof(onCommitAction));
