@@ -98,7 +98,7 @@ public class DorsanexServerInitializer : IDataInitializer
         Port = grpcEventServiceOptions.Value.Port,
         RestPeriod = TimeSpan.FromSeconds(1),
         ResendingPeriod = TimeSpan.FromSeconds(15),
-        Transport = EventTransportType.GrpcServer,
+        Transport = EventTransportType.GrpcTransport,
         TransportIdentifier = Guid.NewGuid(),
       }).GetAwaiter().GetResult();
     }

@@ -375,8 +375,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 #if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, ExceedingTimeReasonsInitializer>()
         .AddTransient<IDataInitializer, SuspendingSkippingOperationReasonsInitializer>()
-        .AddTransient<IDataInitializer, DorsanexServerInitializer>()
 #endif
+        .AddTransient<IDataInitializer, DorsanexServerInitializer>()
         .AddTransient<IDataInitializer, EnterpriseInitializer>()
 #if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, ExcelTemplateInitializer>()
@@ -1021,9 +1021,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<DorsanexHostSigningKeyStore>()
         .AddSingleton<IDorsanexHostSigningKeyStore>(x => x.GetRequiredService<DorsanexHostSigningKeyStore>())
         .AddSingleton<IDorsanexServerAccessTokenService, DorsanexServerAccessTokenService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IDorsanexServerEnrollmentClient, DorsanexServerEnrollmentClient>()
-#endif
         .AddTransient<DorsanexServerRequestAuthorizationHandler>()
         .AddHttpClient("DorsanexServer")
         .AddHttpMessageHandler<DorsanexServerRequestAuthorizationHandler>();
@@ -1158,9 +1156,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 #endif
         .AddSingleton<IDiagramCacheService, DiagramCacheService>()
         .AddSingleton(x => (DiagramCacheService) x.GetRequiredService<IDiagramCacheService>())
-#if WAITS_FOR_072_AREAS
         .AddScoped<IndicatorStateInfoService>()
-#endif
         .AddTransient<PeriodService>()
 #if WAITS_FOR_072_AREAS
         .AddTransient<EventLogDiagramManager>()
@@ -1336,8 +1332,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       services.AddLicense<DorsanexHostLicenseValidator>();
       services
         .AddSingleton<LicenseServiceNotifier>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<ILicenseService, LicenseService>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<ILocalizationSettingsService, LocalizationSettingsService>();
       services.AddScim();
 #else
@@ -1697,8 +1693,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddWatcher<IndicatorToWorkCenterCacheWatcher>()
         .AddSingleton<IndicatorToWorkCenterCache>();
       services
-#if WAITS_FOR_072_AREAS
         .AddWatcher<IndicatorToParameterCacheWatcher>()
+#if WAITS_FOR_072_AREAS
         .AddSingleton<IndicatorToParameterFactory>()
 #endif
         .AddSingleton<IndicatorToParameterCache>();
@@ -1711,20 +1707,19 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<WorkCenterStateRegister>()
 #endif
         .AddSingleton<ThresholdIndicatorService>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IndicatorValidationService>()
         .AddSingleton<IndicatorValidationJournalService>()
+#if WAITS_FOR_072_AREAS
         .AddSingleton<ValidationEventsHeapService>();
 #else
         ;
 #endif
       services
-#if WAITS_FOR_072_AREAS
         .AddWatcher<IndicatorValidationSubscriptionServiceWatcher>()
         .AddSingleton<IndicatorValidationSubscriptionService>()
-#endif
         .AddSingleton<IndicatorValidationStateNotifier>()
-        .AddSingleton<IndicatorValidationStatusNotifier>();
+        .AddSingleton<IndicatorValidationStatusNotifier>()
+        .AddSingleton<IndicatorValidationNotificationService>();
     }
   }
 }
