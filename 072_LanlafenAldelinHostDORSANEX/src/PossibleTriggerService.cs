@@ -8,7 +8,6 @@ using global::DORSANEX.Core.Services;
 using Lanlafen.DORSANEX.EventManager;
 using Lanlafen.Orm;
 using Lanlafen.Orm.Model;
-using EnumExtensions = Base.EnumExtensions;
 using ResourceManager = Base.ResourceManager;
 
 /// <summary>
@@ -174,8 +173,8 @@ public class PossibleTriggerService : IPossibleTriggerService
             typeof(MachineStateEventModel),
             typeof(ProcessingProgramRecordModel),
             typeof(DonwtimeReasonForSignal),
-            typeof(Lanlafen.DORSANEX.Host.IndicatorValidation.IndicatorValidationEventInfo),
-            typeof(CalendarHours.WorkCenterScheduleStateChanged),
+            typeof(IndicatorValidationEventInfo),
+            typeof(WorkCenterScheduleStateChanged),
         };
         var providerType = SignalProviderType.ByRecordType;
         var groupName = ResourceManager.GetString("signalProviderTypeByRecordType");

@@ -581,8 +581,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 #if WAITS_FOR_072_AREAS
       serviceCollection.AddSingleton<IRuntimeService, JobExportWatcher>();
       serviceCollection.AddSingleton<IRuntimeService, JobAutoTagService>();
-      serviceCollection.AddSingleton<IRuntimeService, TicketNotifier>();
 #endif
+      serviceCollection.AddSingleton<IRuntimeService, TicketNotifier>();
       serviceCollection.AddSingleton<IRuntimeService, TicketExportWatcher>();
 #if WAITS_FOR_072_AREAS
       serviceCollection.AddSingleton<IRuntimeService>(c => c.GetRequiredService<EquipmentStatisticService>());
@@ -976,9 +976,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<ISignalFireContextCollector, SignalFireContextCollector>()
         .AddScoped<ISignalFireContextFactory, SignalFireContextFactory>()
         .AddTransient<ISignalFireEventModelMapper, SignalFireEventModelMapper>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IRuntimeService, SignalsScheduleNotifier>()
-#endif
         .AddSingleton<ISignalDeviceInfoCache, SignalDeviceInfoCache>()
 
         .AddSingleton<IRuleSuitabilityChecker, RuleSuitabilityChecker>()
@@ -1151,9 +1149,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IDescriptionTagCollection, IndicatorDescriptionTagCollection>()
         .AddSingleton<IDescriptionTagCollection, TicketNotifierDescriptionTagCollection>()
         .AddScoped<ISignalHelperService, SignalHelperService>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<IPossibleTriggerService, PossibleTriggerService>()
-#endif
         .AddSingleton<IDiagramCacheService, DiagramCacheService>()
         .AddSingleton(x => (DiagramCacheService) x.GetRequiredService<IDiagramCacheService>())
         .AddScoped<IndicatorStateInfoService>()

@@ -256,6 +256,33 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             }
         }
 
+        /// <summary>
+        /// Adds a handler to the signal the model names and gives the model the new handler's id.
+        /// </summary>
+        public void CreateHandler(SignalHandlerDto viewModel)
+        {
+            var handler = new NotificationSignalHandler(Query.Single<SignalEntity>(viewModel.SignalId))
+            {
+                Name = viewModel.Name,
+                Description = viewModel.Description,
+                TransportType = (global::DORSANEX.Messenger.Client.Models.MessageTransportType)viewModel.TransportType,
+                MessageTemplate = Query.SingleOrDefault<MessageTemplate>(viewModel.MessageTemplateId)
+            };
+            if (viewModel.EmailHandlerReportSettings != null)
+            {
+                handler.ExcelReportSettings.AddRange(viewModel.EmailHandlerReportSettings.Select(x => new ExcelNotificationReportSettings()
+                {
+                    Period = x.Period,
+                    Count = x.Count,
+                    EndTime = x.EndTime,
+                    TemplateSettings = x.TemplateSettings,
+                    ReportTemplateId = x.TemplateGuid,
+                    SplitReportByDepartments = x.SplitReportByDepartments
+                }));
+            }
+            viewModel.Id = handler.Id;
+        }
+
         public void UpdateHandler(SignalHandlerDto viewModel)
         {
             var handler = Query.Single<NotificationSignalHandler>(viewModel.Id);
