@@ -191,9 +191,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       return services
         .AddSingleton<IMediaFileDataMapper, MediaFileDataMapper>()
         .AddSingleton<MediaInfoMapper>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<ISignalsDataMapper, SignalsDataMapper>()
-#endif
         .AddSingleton<IEnterpriseMapper, EnterpriseMapper>()
         .AddSingleton<ISiteMapper, SiteMapper>()
         .AddSingleton<IEquipmentMapper, EquipmentMapper>()
@@ -202,8 +200,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<ICommonProfileMapper, CommonProfileMapper>()
 #endif
         .AddSingleton<EventLogBaseFilterMapper>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<ITechnologyEditorDataMapper, TechnologyEditorDataMapper>()
+#if WAITS_FOR_072_AREAS
         .AddSingleton<ICommonDataMapper, CommonDataMapper>()
         .AddSingleton<ITypeInfoRegister, TypeInfoRegister>();
 #else
@@ -225,26 +223,20 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<JobEquipmentMonitoring.JobEquipmentMonitoringService>()
         .AddTransient<IAvailableReasonService, AvailableReasonService>()
         .AddTransient<IStructuralUnitService, StructuralUnitService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IProductionInfoDataService, ProductionInfoDataService>()
-#endif
         .AddSingleton<EquipmentModuleService>()
         .AddSingleton<IDeviceService, DeviceService>()
         .AddScoped<IThresholdDescriptorService, ThresholdDescriptorService>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IIndicatorDataService, IndicatorDataService>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<ControlProgramAnalyticService>()
         .AddTransient<ReferenceBookService>()
 #endif
         .AddTransient<IProgramCompareService, ProgramCompareService>()
         .AddTransient<IProductionDataService, ProductionDataService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<ITechnologyMediaFileGridService, TechnologyMediaFileGridService>()
-#endif
         .AddTransient<IMediaFileGridService, MediaFileGridService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IMediaFileDataService, MediaFileDataService>()
-#endif
         .AddTransient<IConvertedMediaFilesCache, ConvertedMediaFilesCache>()
         .AddTransient<IMediaFileStorageDataService, MediaFileStorageDataService>()
         .AddTransient<EnterpriseTreeFactory>()
@@ -253,7 +245,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IChannelDeviceService, ChannelDeviceService>()
         .AddSingleton<IDownloadProgramDataService, DownloadProgramDataService>()
         .AddTransient<ControlProgramDataService>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<ITechnologyCloner, TechnologyCloner>()
         .AddSingleton<ITechnologyBuilder, TechnologyBuilder>()
         .AddEntity<
@@ -262,11 +253,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           MediaFileInputModel,
           MediaFileFactory<MediaFileInputModel>,
           MediaFileMapper<MediaFileViewModel>>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<IMediaFilesService, MediaFilesService>()
-        .AddTransient<IExcelReportLogoGenerator, ExcelReportLogoGenerator>();
-#else
-        ;
 #endif
+        .AddTransient<IExcelReportLogoGenerator, ExcelReportLogoGenerator>();
     }
 
     /// <summary>
@@ -324,8 +314,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       return services
 #if WAITS_FOR_072_AREAS
         .AddWatcher<ProcessingProgramWatcher>()
-        .AddWatcher<SignalServiceWatcher>()
 #endif
+        .AddWatcher<SignalServiceWatcher>()
         .AddWatcher<MediaFileStorageWatcher>()
         .AddTransient<IWatcherRegister, WatcherRegister>()
         .AddSingleton<EntityTriggerInitializer>();
@@ -369,41 +359,33 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<InitialDataService>()
 #if WAITS_FOR_072_AREAS
         .AddTransient<ExcelTemplateInitializer>()
+#endif
         .AddTransient<IDataInitializer, AvailableToTheGroupInitializer>()
         .AddTransient<IDataInitializer, ClearServiceInitializer>()
-#endif
         .AddTransient<IDataInitializer, DowntimeReasonTypesInitializer>()
         .AddTransient<IDataInitializer, DowntimeReasonsInitializer>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, ExceedingTimeReasonsInitializer>()
         .AddTransient<IDataInitializer, SuspendingSkippingOperationReasonsInitializer>()
-#endif
         .AddTransient<IDataInitializer, DorsanexServerInitializer>()
         .AddTransient<IDataInitializer, EnterpriseInitializer>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, ExcelTemplateInitializer>()
         .AddTransient<IDataInitializer, ProductTypesInitializer>()
         .AddTransient<IDataInitializer, ThreeDModelInitializer>()
         .AddTransient<IDataInitializer, ControlProgramTypesInitializer>()
         .AddTransient<IDataInitializer, ControlProgramProcessingTypesInitializer>()
-#endif
         .AddTransient<IDataInitializer, TicketsInitializer>()
         .AddTransient<IDataInitializer, Services.InitializedDataServices.Initializers.ReferenceBookSortOrderInitializer>()
         .AddTransient<IDataInitializer, Services.InitializedDataServices.Initializers.ExtraFieldsDataInitializer>()
         .AddSingleton<IDataInitializer, Services.InitializedDataServices.Initializers.MicroserviceInitializer>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, ValueRangesInitializer>()
-#endif
         .AddTransient<IDataInitializer, Services.InitializedDataServices.Initializers.StartPageSettingsInitializer>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, MeasureUnitsInitializer>()
         .AddTransient<IDataInitializer, MeasureUnitsInitializer>()
-#endif
         .AddTransient<IDataInitializer, ThresholdDescriptorInitializer>()
 #if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, DowntimeRecoveryInitializer>()
-        .AddTransient<IDataInitializer, ActiveDirectoryServerInitializer>()
 #endif
+        .AddTransient<IDataInitializer, ActiveDirectoryServerInitializer>()
         .AddTransient<IDataInitializer, RemoveLoginPermissionsInitializer>()
         .AddTransient<IDataInitializer, ShiftWorkingTimeDataInitializer>()
         .AddTransient<IDataInitializer, Services.InitializedDataServices.Initializers.ShortNameDataInitializer>()
@@ -506,10 +488,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<IReferenceBookXmlFactory<ShiftXml, XmlTaskResultShift>, ShiftFactory>()
         .AddScoped<IReferenceBookXmlFactory<SuspendReasonXml, XmlTaskResultSuspendReason>, SuspendReasonFactory>()
         .AddScoped<IReferenceBookXmlFactory<WorkCenterGroupXml, XmlTaskResultWorkCenterGroup>, WorkCenterGroupFactory>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<IReferenceBookXmlFactory<WorkScheduleTemplateXml, XmlTaskResultWorkScheduleTemplate>,
           ScheduleTemplateObjectFactory>()
-#endif
         .AddScoped<IReferenceBookXmlFactory<TicketFilterXml, XmlTaskResultTicketFilter>, TicketFilterXmlFactory>()
         .AddScoped<IReferenceBookXmlFactory<TicketGroupXml, XmlTaskResultTicketGroup>, TicketGroupXmlFactory>()
         .AddScoped<IReferenceBookXmlFactory<TicketSourceXml, XmlTaskResultTicketSource>, TicketSourceXmlFactory>()
@@ -519,9 +499,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public static IServiceCollection AddOperator(this IServiceCollection serviceCollection)
     {
       return serviceCollection
-#if WAITS_FOR_072_AREAS
         .AddTransient<IJobOperationRunService, JobOperationRunService>()
-#endif
         .AddTransient<IJobCycleRunService, JobCycleRunService>()
         .AddTransient<IJobRunPeriodService, JobRunPeriodService>();
     }
@@ -536,19 +514,15 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       services
         .AddSingleton<ReportBuildCoordinator>()
         .AddSingleton<GeneratedReportsStore>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<ReportService>()
         .AddSingleton<LocalReportBuilder, LocalExcelReportBuilder>()
-#endif
         .AddTransient<IReportBuilderClient, ReportBuilderClient>();
       
       return services
         .WithDorsanexMapping<ReportMapSetup, ReportTemplateInfoDto, ReportTemplateInfo>()
         .WithDorsanexMapping<ReportLocalizedMapSetup, ReportTemplateLocalizedInfoDto,
           ReportTemplateInfo>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<IEntityMapper<ReportTemplateInfoDto, ReportTemplateInfo>, ReportMapper>()
-#endif
         .AddScoped<IDataObjectsEntityFactory<ReportTemplateInfo, ReportTemplateInfoDto>, ReportEntityFactory>()
 #if WAITS_FOR_072_AREAS
         .AddScoped<IReportSettingsService, ReportSettingsService>();
@@ -566,11 +540,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// </summary>
     public static IServiceCollection AddRuntimeServices(this IServiceCollection serviceCollection)
     {
-#if WAITS_FOR_072_AREAS
       serviceCollection.AddSingleton<IRuntimeService>(c => c.GetRequiredService<SignalService>());
       serviceCollection.AddSingleton<IRuntimeService>(c =>
         c.GetRequiredService<SignalHandlerService>());
-#endif
 
       serviceCollection.AddSingleton<IRuntimeService>(c => c.GetRequiredService<ITaskPostProcessor>());
       // Registered by type, not by forwarding, so this creates a second FileSystemTaskSource
@@ -673,9 +645,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<XmlTaskHandlerBase, DefectTasksHandler>()
         .AddScoped<XmlTaskHandlerBase, ImportExport.ShiftTargetTasksHandler>()
         .AddScoped<XmlTaskHandlerBase, ImportExport.JobPoolTasksHandler>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<XmlTaskHandlerBase, ImportExport.ProductionOrderTaskHandler>()
-#endif
         .AddScoped<XmlTaskHandlerBase, ImportExport.WorkOrderTaskHandler>();
     }
 
@@ -700,9 +670,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<FileContainerInitializer>()
         .AddSingleton<ITaskPostProcessor, TaskServicePostProcessor>()
         .AddSingleton<TaskService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IXmlTaskProfileProvider, TaskProfileProvider>()
-#endif
         .AddSingleton<ITaskSource, FileSystemTaskSource>()
         .AddSingleton<ITaskSource, RabbitTaskSource>()
         .AddTaskHandlers()
@@ -743,14 +711,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
     public static IServiceCollection AddTechnology(this IServiceCollection services)
     {
-#if WAITS_FOR_072_AREAS
       services.AddScoped<ITechnologyService, TechnologyService>();
-#endif
       services.AddScoped<ITechnologyStageService, TechnologyStageService>();
       services.AddScoped<ITechnologyVersionService, TechnologyVersionService>();
-#if WAITS_FOR_072_AREAS
       services.AddScoped<ITechnologyOperationService, TechnologyOperationService>();
-#endif
       return services;
     }
 
@@ -944,9 +908,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IControlProgramUploadService, ControlProgramUploadService>()
 #endif
         .AddTransient<IControlProgramUploadSaveService, ControlProgramUploadSaveService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IControlProgramUploadDataService, ControlProgramUploadDataService>()
-#endif
         .AddSingleton<IControlProgramUploadCleanService, ControlProgramUploadCleanService>()
         .AddSingleton<IControlProgramUploadProgramComparerService, ControlProgramUploadProgramComparerService>();
       // History, compile and the other Add* helpers called here are defined outside this class.
@@ -972,32 +934,26 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       services
         .AddSingleton(typeof(ILocalizationService), typeof(Localizer))
         .AddSingleton(typeof(ILocalizationService<>), typeof(Localizer<>))
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IndicatorNameService>()
         .AddSingleton<SignalHandlerService>()
         .AddSingleton<SignalService>()
         .AddSingleton<ISignalService>(x => x.GetRequiredService<SignalService>())
         .AddSingleton<ISignalUpdateService>(x => x.GetRequiredService<SignalService>())
-#endif
 
-#if WAITS_FOR_072_AREAS
         .AddSingleton<ISignalFireContextCollector, SignalFireContextCollector>()
         .AddScoped<ISignalFireContextFactory, SignalFireContextFactory>()
         .AddTransient<ISignalFireEventModelMapper, SignalFireEventModelMapper>()
+#if WAITS_FOR_072_AREAS
         .AddSingleton<IRuntimeService, SignalsScheduleNotifier>()
 #endif
         .AddSingleton<ISignalDeviceInfoCache, SignalDeviceInfoCache>()
 
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IRuleSuitabilityChecker, RuleSuitabilityChecker>()
         .AddSingleton<ISignalFactory, SignalFactory>()
-#endif
         .AddSingleton<IDriverSignalFactory, DriverSignalFactory>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<ISignalTriggerFactory, SignalTriggerFactory>()
         .AddSingleton<ILastEventInfoService, LastEventInfoService>()
         .AddScoped<ISignalEntityService, SignalEntityService>()
-#endif
         .AddScoped<ISignalTriggerEntityService, SignalTriggerEntityService>()
         .AddScoped<ITimeTriggerEntityService, TimeTriggerEntityService>()
         .AddScoped<ISignalTimePeriodEntityService, SignalTimePeriodEntityService>()
@@ -1049,14 +1005,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<IControlProgramUploadService, ControlProgramUploadService>()
 #endif
         .AddTransient<IControlProgramUploadSaveService, ControlProgramUploadSaveService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IControlProgramUploadDataService, ControlProgramUploadDataService>()
-#endif
         .AddSingleton<IControlProgramUploadCleanService, ControlProgramUploadCleanService>()
 
-#if WAITS_FOR_072_AREAS
         .AddTransient<IControlProgramService, ControlProgramAndVersionService>()
-#endif
         .AddTransient<IControlProgramVersionService, ControlProgramVersionService>()
         .AddTransient<IControlProgramGridService, ControlProgramGridService>()
         .AddScoped<ISubprogramService, SubprogramService>()
@@ -1072,8 +1024,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<ControlProgramValidationService>()
         .AddScoped<WorkCenterValidationService>()
         .AddScoped<BulkParameterSetValidationService>()
-        .AddTransient<IProductService, ProductAndVersionService>()
 #endif
+        .AddTransient<IProductService, ProductAndVersionService>()
         .AddTransient<IProductTaskService, ProductAndVersionTaskService>();
       services.AddEquipmentStaffServices();
       services
@@ -1124,9 +1076,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 #if WAITS_FOR_072_AREAS
         .AddTransient<IServerStatusDataSource, ServerStatusDataSource>()
         .AddSingleton<DashboardSignalRService>()
+#endif
         .AddSingleton<SignalFireSignalRNotifier>()
         .AddSingleton<SignalStateSignalRNotifier>()
-#endif
         .AddSingleton<ISettingsService, SettingsService>()
         .AddSingleton<IntegrationSettings>()
         .AddSingleton<IndicatorsSettings>()
@@ -1140,19 +1092,13 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<EventLogSubscriptions>()
         .AddSingleton<IndicatorSubscriptionService>()
         .AddSingleton<ISubProgramRecordService, SubProgramRecordService>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IDownloadProgramRecordService, DownloadProgramRecordService>()
-#endif
         .AddSingleton<IMachineModeRecordService, MachineModeRecordService>()
         .AddSingleton<IMachineStateRecordService, MachineStateRecordService>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IProcessingProgramRecordService, ProcessingProgramRecordService>()
         .AddSingleton<IProductionConfirmDataService, ProductionConfirmDataService>();
       services.AddJobServices();
-#else
-        ;
       services.AddTicketServices();
-#endif
       services
         .AddSingleton<ITitleService, TitleService>()
 #if WAITS_FOR_072_AREAS
@@ -1177,26 +1123,28 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<EventLogDiagramManager>()
         .AddScoped<Analytics.AssessmentTimeAnalytics>()
         .AddSingleton<MachineStateDataService>()
+#endif
         .AddSingleton<ExcelReportService>()
-#endif
         .AddSingleton<IExcelReportTemplateService, ExcelReportTemplateService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IPredefinedExcelTemplateService, PredefinedExcelTemplateService>()
-#endif
         .AddScoped<MaintenanceHelper>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<EquipmentStateHelper>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<EquipmentStatesWithDowntimeReasonsService>()
         .AddScoped<DepartmentStatesWithDowntimeReasonsService>()
 #endif
         .AddTransient<IToolManagementEventService, ToolManagementEventService>()
 #if WAITS_FOR_072_AREAS
         .AddScoped<Analitycs.IJobAnalyseService, Analitycs.JobAnalyseService>()
+#endif
         .AddSingleton<Analitycs.JobAnalyseMapper>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<OutputAnalyticsService>()
         .AddScoped<OutputProductService>()
         .AddScoped<OutputProductByIntervalsService>()
+#endif
         .AddScoped<IOutputProductionService, OutputProductionService>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<WorkCenterStatesByShiftsService>()
 #endif
         .AddNotifications()
@@ -1296,22 +1244,16 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<PredefinedDataService>()
 
         .AddTransient<DocumentLinkLoader>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<MediaService>()
-#endif
         .AddTransient<ILinkMediaProvider, LinkMediaProvider>()
         .AddTransient<MediaConverter>()
 
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IIndicatorContext, IndicatorContext>()
-#endif
         .AddTransient<FilterPeriodResolver>()
         .AddTransient<IDateFilterService, DateFilterService>()
         .AddSingleton<TechnologyStageModelProvider>()
         .AddTransient<JobMapper>();
-#if WAITS_FOR_072_AREAS
       services.AddForemanShiftServices();
-#endif
       services.AddTransient<JobTechnologyOperationRunMapper>();
 #if WAITS_FOR_072_AREAS
       services.AddPersonalShiftServices();
@@ -1330,9 +1272,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       // The DataObjects.Net domain is set up with a new DomainConfiguration created by the
       // delegate, which ignores the provider it is given.
       services.AddDorsanexDataObjects(x => new DomainConfiguration());
-#if WAITS_FOR_072_AREAS
       services.AddMicroserviceSettingsInfrastructure();
-#endif
       services
         .AddHostedService<DelayedMicroserviceSynchronizationService>()
         .AddScoped<CookieSignInService>()
@@ -1350,9 +1290,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<ControlProgramDataService>()
         .AddSingleton<IRouteManager, RouteManager>()
         .AddSingleton<IApplicationVersionProvider, ApplicationVersionProvider>();
-#if WAITS_FOR_072_AREAS
       services.AddLicense<DorsanexHostLicenseValidator>();
-#endif
       services
         .AddSingleton<LicenseServiceNotifier>()
 #if WAITS_FOR_072_AREAS
@@ -1386,10 +1324,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IAuditServiceFactory, AuditServiceFactory>()
         .AddSingleton<IAuditService, AuditService>()
         .AddSingleton<AuditMetrics>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IAuditStrategyFactory, AuditStrategyFactory>()
         .AddSingleton(typeof(IAuditAdapter<>), typeof(AuditAdapter<>))
-#endif
         .AddSingleton<IAuditDescriptor<UserActionModel>, UserActionsAuditDescriptor>()
         .AddSingleton<IAuditDescriptor<UserSessionRecordModel>, UserSessionAuditDescriptor>()
         .AddSingleton<IAuditDescriptor<SecurityAuditActionModel>, SecurityAuditActionDescriptor>()
@@ -1438,7 +1374,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           MeasureFactory<MeasureInputModel>,
           MeasureMapper<MeasureViewModel>
         >()
-#if WAITS_FOR_072_AREAS
         .AddEntityWithExtraFields<
           ProductVersion,
           ProductVersionViewModel,
@@ -1453,7 +1388,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           ProductFactory<ProductInputModel>,
           ProductMapper<ProductViewModel>
         >()
-#endif
         .AddEntityWithExtraFields<
           ReferenceBookOfSubprograms,
           SubprogramViewModel,
@@ -1470,7 +1404,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           SubprogramVersionMapper<SubprogramVersionViewModel>
         >()
         .AddReadEntity<SubprogramVersion, SubprogramVersionViewModel, SubprogramVersionMapper<SubprogramVersionViewModel>>()
-#if WAITS_FOR_072_AREAS
         .AddEntityWithExtraFields<
           VersionOfControlProgram,
           ControlProgramVersionViewModel,
@@ -1479,7 +1412,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           ControlProgramVersionMapper<ControlProgramVersionViewModel>
         >()
         .AddReadEntity<VersionOfControlProgram, ControlProgramVersionViewModel, ControlProgramVersionMapper<ControlProgramVersionViewModel>>()
-#endif
         .AddEntityWithExtraFields<
           ReferenceBookOfControlPrograms,
           ControlProgramViewModel,
@@ -1701,7 +1633,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddEntityFactory<ParameterFactory, ControlProgramParameter, ParameterInputModel>()
 #if WAITS_FOR_072_AREAS
         .AddEntityMapper<ParameterViewMapper, ControlProgramParameter, ParameterViewModel>()
+#endif
         .AddEntityMapper<ParameterIdNameMapper, ControlProgramParameter, Contracts.IdNameModel>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<IParameterRedefinitionService, ParameterRedefinitionService>()
 #endif
         .AddEntityMapper<ParameterRedefinitionViewMapper, ControlProgramParameterRedefinition,
