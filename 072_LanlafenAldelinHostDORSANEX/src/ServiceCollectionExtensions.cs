@@ -201,12 +201,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 #endif
         .AddSingleton<EventLogBaseFilterMapper>()
         .AddSingleton<ITechnologyEditorDataMapper, TechnologyEditorDataMapper>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<ICommonDataMapper, CommonDataMapper>()
         .AddSingleton<ITypeInfoRegister, TypeInfoRegister>();
-#else
-        ;
-#endif
     }
 
     /// <summary>
