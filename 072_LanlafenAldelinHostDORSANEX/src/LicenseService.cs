@@ -191,7 +191,7 @@ public class LicenseService : ILicenseService
             var httpRequestMessage = new HttpRequestMessage(HttpMethod.Get, uriBuilder.ToString());
 
             using var response = await microserviceClient.SendAsync(httpRequestMessage, cancellationToken);
-            var result = await response.Content.ReadFromJsonAsync<ValidationResult>(cancellationToken);
+            var result = await response.Content.ReadFromJsonAsync<Lanlafen.DORSANEX.LicenseManagement.ValidationResult>(cancellationToken);
 
             // ReadFromJsonAsync gives null for a JSON "null" body. That case is reported as a
             // validation error rather than letting the null be dereferenced.

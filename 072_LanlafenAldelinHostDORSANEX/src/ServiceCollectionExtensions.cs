@@ -1299,8 +1299,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       services.AddLicense<DorsanexHostLicenseValidator>();
       services
         .AddSingleton<LicenseServiceNotifier>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<ILicenseService, LicenseService>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<ILocalizationSettingsService, LocalizationSettingsService>();
       services.AddScim();
 #else

@@ -36,10 +36,10 @@ public class HostTests(WebHost host) : IClassFixture<WebHost>
     public async Task A_missing_required_field_and_an_unknown_id_are_refused_with_their_error_group()
     {
         var client = await host.LoggedInClientAsync();
-        // The name is required (NotNullOrEmptyConstraint): the ORM's validation refuses the new row.
+        // The name is required (NotNullOrEmptyConstraint): the repository refuses the new row.
         var missing = await client.PostAsJsonAsync("api/ShiftName/create", new { Color = "#000080" });
         Assert.False(missing.IsSuccessStatusCode);
-        Assert.Contains("Validation", JObject.Parse(await missing.Content.ReadAsStringAsync()).Value<string>("ExceptionType"));
+        Assert.Equal("requiredFieldIsEmpty Name", JObject.Parse(await missing.Content.ReadAsStringAsync()).Value<string>("ExceptionMessage"));
         Assert.DoesNotContain(JArray.Parse(await client.GetStringAsync("api/ShiftName/list")), x => x.Value<string>("Color") == "#000080" && x.Value<string>("Name") == null);
 
         var unknown = await client.GetAsync("api/ShiftName/987654321/get");

@@ -34,6 +34,8 @@ public sealed class WebHost : WebApplicationFactory<Program>, IAsyncLifetime
         var builder = WebApplication.CreateBuilder();
         builder.WebHost.UseUrls("http://127.0.0.1:0");
         microservice = builder.Build();
+        // Every microservice answers with its version (002's VersionInjectionMiddleware); the host reads it with the descriptor.
+        microservice.Use((context, next) => { context.Response.Headers.Append("Microservice-version", "1.0.0.0"); return next(context); });
         microservice.MapPost("api/Security/RefreshSecurityToken", () => Results.Ok());
         microservice.MapGet("api/ApplicationDescriptor", () => Results.Json(new
         {
