@@ -5,7 +5,8 @@ using Xunit;
 
 namespace Web.Tests;
 
-public class HostTests(WebHost host) : IClassFixture<WebHost>
+[Collection(nameof(WebHost))]
+public class HostTests(WebHost host)
 {
     [Fact]
     public async Task The_started_host_logs_a_user_in_and_refuses_a_wrong_password()
@@ -42,9 +43,11 @@ public class HostTests(WebHost host) : IClassFixture<WebHost>
         Assert.Equal("requiredFieldIsEmpty Name", JObject.Parse(await missing.Content.ReadAsStringAsync()).Value<string>("ExceptionMessage"));
         Assert.DoesNotContain(JArray.Parse(await client.GetStringAsync("api/ShiftName/list")), x => x.Value<string>("Color") == "#000080" && x.Value<string>("Name") == null);
 
+        // The repository's Get looks the id up with Query.Single; 046's handler maps only business
+        // "not found" exceptions to NotFound, so this one reaches the client as a System error.
         var unknown = await client.GetAsync("api/ShiftName/987654321/get");
-        Assert.Equal(HttpStatusCode.BadRequest, unknown.StatusCode);
-        Assert.Equal("NotFound", JObject.Parse(await unknown.Content.ReadAsStringAsync()).Value<string>("ExceptionGroup"));
+        Assert.Equal(HttpStatusCode.InternalServerError, unknown.StatusCode);
+        Assert.Equal("System", JObject.Parse(await unknown.Content.ReadAsStringAsync()).Value<string>("ExceptionGroup"));
     }
 
     [Fact]

@@ -93,3 +93,7 @@ public sealed class WebHost : WebApplicationFactory<Program>, IAsyncLifetime
         await microservice.DisposeAsync();
     }
 }
+
+/// <summary>One host serves every test class: the host keeps process-wide state (the domain, the session resolver).</summary>
+[CollectionDefinition(nameof(WebHost))]
+public sealed class WebHostCollection : ICollectionFixture<WebHost>;

@@ -1,0 +1,86 @@
+using System.Net.Http.Json;
+using Lanlafen.Aldelin.Host.DORSANEX;
+using Lanlafen.Aldelin.Host.Security;
+using Lanlafen.Orm;
+using Microsoft.Extensions.DependencyInjection;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Web.Tests;
+
+/// <summary>The host's modules above 072: journals (040), maintenance (054), analytics (052).</summary>
+[Collection(nameof(WebHost))]
+public class ModuleTests(WebHost host)
+{
+    private T Write<T>(Func<T> action) =>
+        host.Services.GetRequiredService<IUpdateSessionExecutor>().ExecuteTransactionally(action);
+
+    /// <summary>A work centre open to every user, in a new department, read by the given driver.</summary>
+    private long AddWorkCenter(Guid driver, string name) => Write(() =>
+    {
+        var site = new Site(Query.All<Enterprise>().First(), name + " site");
+        return new Equipment(new DORSANEXDepartment(site, null, name + " department"), name)
+        {
+            DriverIdentifier = driver, Inherit = false, AvailableToAll = true
+        }.Id;
+    });
+
+    [Fact]
+    public async Task A_journal_grid_shows_the_events_of_the_chosen_work_centre_in_the_period()
+    {
+        var client = await host.LoggedInClientAsync();
+        Guid lathe = Guid.NewGuid(), mill = Guid.NewGuid();
+        var latheId = AddWorkCenter(lathe, "Journal lathe");
+        AddWorkCenter(mill, "Journal mill");
+        var at = new DateTimeOffset(2026, 3, 2, 10, 0, 0, TimeSpan.Zero);
+        Write(() =>
+        {
+            new MachineStateEvent(lathe, Guid.NewGuid(), at);
+            new MachineStateEvent(lathe, Guid.NewGuid(), at.AddDays(-3)); // before the period
+            new MachineStateEvent(mill, Guid.NewGuid(), at);               // another work centre
+            return 0;
+        });
+
+        var response = await client.PostAsJsonAsync("api/Journals/journal/MachineStateEvent",
+            new { ItemIds = new[] { latheId }, DateTimeFrom = at.AddHours(-1), DateTimeUntil = at.AddHours(1) });
+        response.EnsureSuccessStatusCode();
+        var rows = (JArray)JObject.Parse(await response.Content.ReadAsStringAsync())["Data"];
+
+        var row = Assert.Single(rows);
+        Assert.Equal(lathe, Guid.Parse(row.Value<string>("DriverIdentifier")!));
+        Assert.Equal(latheId, row["WorkCenters"]!.Single().Value<long>("Id"));
+    }
+
+    [Fact]
+    public async Task A_maintenance_rule_version_activated_applies_to_the_work_centres_of_its_profile()
+    {
+        var client = await host.LoggedInClientAsync();
+        var press = AddWorkCenter(Guid.NewGuid(), "Maintained press");
+        var other = AddWorkCenter(Guid.NewGuid(), "Unmaintained press");
+
+        async Task<long> Create(string route, object model)
+        {
+            var response = await client.PostAsJsonAsync(route, model);
+            Assert.True(response.IsSuccessStatusCode, await response.Content.ReadAsStringAsync());
+            return JObject.Parse(await response.Content.ReadAsStringAsync()).Value<long>("Id");
+        }
+        async Task<long[]> ActiveFor(long workCenter)
+        {
+            var response = await client.PostAsJsonAsync($"api/maintenance/rules/versions/workCenter/{workCenter}", new { });
+            response.EnsureSuccessStatusCode();
+            return JObject.Parse(await response.Content.ReadAsStringAsync())["Data"]!.Select(x => x.Value<long>("Id")).ToArray();
+        }
+
+        var profile = await Create("api/maintenance/profiles/create", new { Name = "Presses", Description = "", WorkCenterIds = new[] { press } });
+        var rule = await Create("api/maintenance/rules/create", new { Name = "Oil change", Description = "", Type = MaintenanceRuleType.Current, Frequency = 30, ProfileId = profile });
+        var version = await Create("api/maintenance/rules/versions/create", new { MaintenanceRuleId = rule, SpareParts = "filter", Materials = "oil", Personnel = "fitter", TechnologicalCard = "" });
+        Assert.DoesNotContain(version, await ActiveFor(press));
+
+        (await client.PostAsync($"api/maintenance/rules/versions/{version}/activate", null)).EnsureSuccessStatusCode();
+        Assert.Contains(version, await ActiveFor(press));
+        Assert.DoesNotContain(version, await ActiveFor(other));
+
+        (await client.PostAsync($"api/maintenance/rules/versions/{version}/deactivate", null)).EnsureSuccessStatusCode();
+        Assert.DoesNotContain(version, await ActiveFor(press));
+    }
+}
