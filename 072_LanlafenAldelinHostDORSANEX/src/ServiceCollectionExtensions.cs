@@ -196,17 +196,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<ISiteMapper, SiteMapper>()
         .AddSingleton<IEquipmentMapper, EquipmentMapper>()
         .AddSingleton<IEquipmentStaffMapper, EquipmentStaffMapper>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<ICommonProfileMapper, CommonProfileMapper>()
-#endif
         .AddSingleton<EventLogBaseFilterMapper>()
         .AddSingleton<ITechnologyEditorDataMapper, TechnologyEditorDataMapper>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<ICommonDataMapper, CommonDataMapper>()
         .AddSingleton<ITypeInfoRegister, TypeInfoRegister>();
-#else
-        ;
-#endif
     }
 
     /// <summary>
@@ -228,8 +222,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IDeviceService, DeviceService>()
         .AddScoped<IThresholdDescriptorService, ThresholdDescriptorService>()
         .AddSingleton<IIndicatorDataService, IndicatorDataService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<ControlProgramAnalyticService>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<ReferenceBookService>()
 #endif
         .AddTransient<IProgramCompareService, ProgramCompareService>()
@@ -276,10 +270,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       return services
 #if WAITS_FOR_072_AREAS
         .AddTransient<ITechnologyGanttDataSource, TechnologyGanttDataSource>()
-        .AddTransient<IEquipmentStatisticsDataSource, EquipmentStatisticsDataSource>();
-#else
-        ;
 #endif
+        .AddTransient<IEquipmentStatisticsDataSource, EquipmentStatisticsDataSource>();
     }
 
     public static IServiceCollection AddEnterpriseStructure(this IServiceCollection services)
@@ -357,18 +349,14 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     {
       return services
         .AddSingleton<InitialDataService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<ExcelTemplateInitializer>()
-#endif
         .AddTransient<IDataInitializer, AvailableToTheGroupInitializer>()
         .AddTransient<IDataInitializer, ClearServiceInitializer>()
         .AddTransient<IDataInitializer, DowntimeReasonTypesInitializer>()
         .AddTransient<IDataInitializer, DowntimeReasonsInitializer>()
         .AddTransient<IDataInitializer, ExceedingTimeReasonsInitializer>()
         .AddTransient<IDataInitializer, SuspendingSkippingOperationReasonsInitializer>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, DorsanexServerInitializer>()
-#endif
         .AddTransient<IDataInitializer, EnterpriseInitializer>()
         .AddTransient<IDataInitializer, ExcelTemplateInitializer>()
         .AddTransient<IDataInitializer, ProductTypesInitializer>()
@@ -398,11 +386,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     {
       services
         .AddSingleton<IJobComponentMapper, JobComponentMapper>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IJobComponentService, JobComponentService>();
-#else
-        ;
-#endif
       return services;
     }
 
@@ -431,9 +415,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       }
 
       services.AddTransient<KpiSourceProvider>();
-#if WAITS_FOR_072_AREAS
       services.AddTransient<IKpiReportService, KpiReportService>();
-#endif
 
       return services;
     }
@@ -526,11 +508,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           ReportTemplateInfo>()
         .AddScoped<IEntityMapper<ReportTemplateInfoDto, ReportTemplateInfo>, ReportMapper>()
         .AddScoped<IDataObjectsEntityFactory<ReportTemplateInfo, ReportTemplateInfoDto>, ReportEntityFactory>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<IReportSettingsService, ReportSettingsService>();
-#else
-        ;
-#endif
     }
 
     /// <summary>
@@ -559,15 +537,17 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       serviceCollection.AddSingleton<IRuntimeService, DowntimeReasonWatcher>();
 #endif
       serviceCollection.AddSingleton<IRuntimeService>(c => c.GetRequiredService<IDowntimeExportService>());
-#if WAITS_FOR_072_AREAS
       serviceCollection.AddSingleton<IRuntimeService, JobExportWatcher>();
       serviceCollection.AddSingleton<IRuntimeService, JobAutoTagService>();
+#if WAITS_FOR_072_AREAS
       serviceCollection.AddSingleton<IRuntimeService, TicketNotifier>();
 #endif
       serviceCollection.AddSingleton<IRuntimeService, TicketExportWatcher>();
 #if WAITS_FOR_072_AREAS
       serviceCollection.AddSingleton<IRuntimeService>(c => c.GetRequiredService<EquipmentStatisticService>());
+#endif
       serviceCollection.AddSingleton<IRuntimeService, EquipmentSwitchedOffStatisticService>();
+#if WAITS_FOR_072_AREAS
       serviceCollection.AddSingleton<IRuntimeService, WorkCenterStateSubscription>();
       serviceCollection.AddSingleton<IRuntimeService, ActiveJobSubscription>();
       serviceCollection.AddSingleton<IRuntimeService, ControlProgramsSubscription>();
@@ -771,12 +751,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<IJobExportBuilder, XmlJobExportBuilder>()
         .AddTransient<IExportBuilder<JobExportRequestBase, XmlExportJobRoot>>(
           c => c.GetRequiredService<IJobExportBuilder>())
-#if WAITS_FOR_072_AREAS
         .AddTransient<IXmlExportJobDataProvider, XmlExportJobDataProvider>()
         .AddSingleton<JobExportWatcher>();
-#else
-        ;
-#endif
     }
 
     public static IServiceCollection AddXmlExportTicket(this IServiceCollection services)
@@ -915,9 +891,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IControlProgramUploadProgramComparerService, ControlProgramUploadProgramComparerService>();
       // History, compile and the other Add* helpers called here are defined outside this class.
       // Their registrations take part in the same last-wins rule.
-#if WAITS_FOR_072_AREAS
       services.AddHistory();
-#endif
       
       services.AddCompileService();
 
@@ -992,19 +966,15 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<DorsanexHostSigningKeyStore>()
         .AddSingleton<IDorsanexHostSigningKeyStore>(x => x.GetRequiredService<DorsanexHostSigningKeyStore>())
         .AddSingleton<IDorsanexServerAccessTokenService, DorsanexServerAccessTokenService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IDorsanexServerEnrollmentClient, DorsanexServerEnrollmentClient>()
-#endif
         .AddTransient<DorsanexServerRequestAuthorizationHandler>()
         .AddHttpClient("DorsanexServer")
         .AddHttpMessageHandler<DorsanexServerRequestAuthorizationHandler>();
 
       services
         .AddTransient<StructureUnitPathService>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IControlProgramAndVersionTaskService,ControlProgramAndVersionTaskService>()
         .AddSingleton<ISubprogramAndVersionTaskService, SubprogramAndVersionTaskService>()
-#endif
 
 #if WAITS_FOR_072_AREAS
         .AddSingleton<IControlProgramUploadCacheService, ControlProgramUploadCacheService>()
@@ -1032,7 +1002,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<BulkParameterSetValidationService>()
 #endif
         .AddTransient<IProductService, ProductAndVersionService>()
-        .AddTransient<IProductTaskService, ProductAndVersionTaskService>();
+        .AddTransient<IProductTaskService, ProductAndVersionTaskService>()
+        .AddTransient<IJobPoolTaskService, JobPoolTaskService>()
+        .AddTransient<IShiftTargetTaskService, ShiftTargetTaskService>();
       services.AddEquipmentStaffServices();
       services
         .AddScoped<IControlProgramParametersSetService, ControlProgramParametersSetService>()
@@ -1154,17 +1126,15 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<WorkCenterStatesByShiftsService>()
 #endif
         .AddNotifications()
-#if WAITS_FOR_072_AREAS
         .AddScoped<ProductLineStatisticDataService>()
-#endif
         .AddScoped<PlanActualAnalyzeDataService>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<OperatorPersonalShiftReportService>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<AnalyticMetricsManager>()
 #endif
         .AddScoped<JobReasonsDataService>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<ProcessingProgramAnalyticService>()
+#if WAITS_FOR_072_AREAS
         .AddSingleton<EquipmentStatisticService>()
 #endif
         .AddSingleton<IDriversCache, DriversCache>()
@@ -1220,17 +1190,15 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<Analitycs.IMaintenanceGanttDataSource, Analitycs.MaintenanceGanttDataSource>()
 #endif
         .AddScoped<Analitycs.ChannelStatesGanttDataSource>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<Analitycs.IIndicatorGanttDataSource, Analitycs.IndicatorGanttDataSource>()
-#endif
         .AddScoped<Analitycs.JobGantDataSource>()
         .AddScoped<Analitycs.JobGantDataSource>()
         .AddScoped<Analitycs.JobTimelineDataSource>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<TicketsGanttDataSource>()
         .AddScoped<ForemenGanttDataSource>()
         .AddScoped<PersonalShiftsGanttDataSource>()
         .AddScoped<OperatorsGanttDataSource>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<Analitycs.JobDetailGanttDataSource>()
 #endif
         .AddScoped<Analitycs.ProductReleaseGanttDataSource>()
@@ -1261,9 +1229,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<JobMapper>();
       services.AddForemanShiftServices();
       services.AddTransient<JobTechnologyOperationRunMapper>();
-#if WAITS_FOR_072_AREAS
       services.AddPersonalShiftServices();
-#endif
       services
         .AddSingleton<ICustomActionService, CustomActionService>()
         .AddSingleton<MicroserviceAccessTokenStorage>()
@@ -1289,9 +1255,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<ApprovalNotificationService>()
         .AddSingleton<ApprovalRepository>()
         .AddTransient<ApprovalService>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<ProcessingProgramUsefulTimePercentAnalyticService>()
-#endif
         .AddDefects()
         .AddTransient<ControlProgramDataService>()
         .AddSingleton<IRouteManager, RouteManager>()
@@ -1369,9 +1333,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<RepositoryBase<ThresholdDescriptor, ThresholdDescriptorViewModel,
           ThresholdDescriptorBaseModel>>()
 
-#if WAITS_FOR_072_AREAS
         .AddReadEntity<MeasureUnit, MeasureUnitViewModel, MeasureUnitMapper<MeasureUnitViewModel>>()
-#endif
 
         .AddEntityWithGrid<
           Measure,
@@ -1566,12 +1528,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddEntityMapper<ControlProgramTypeBaseMapper<ControlProgramTypeBaseViewModel>, ReferenceBookOfControlProgramType, ControlProgramTypeBaseViewModel>()
         .AddEntityMapper<ThreeDimensionalModelFileMapper, ThreeDModelFile, ThreeDimensionalModelFile>()
         .AddEntityMapper<DorsanexUserMapper<DorsanexUserModel>, DorsanexUser, DorsanexUserModel>()
-#if WAITS_FOR_072_AREAS
         .AddEntityMapper<StorageZoneMapper<Contracts.IdNameModel>, StorageZone, Contracts.IdNameModel>()
         .AddEntityMapper<DepartmentMapper<Contracts.IdNameModel>, DORSANEXDepartment, Contracts.IdNameModel>()
         .AddEntityMapper<WorkCenterWithPathMapper, Equipment, Contracts.EquipmentWithPath>()
         .AddEntityMapper<WorkCenterMapper<Contracts.IdNameModel>, Equipment, Contracts.IdNameModel>()
-#endif
         .AddEntityMapper<ServerMapper<Contracts.IdNameModel>, Server, Contracts.IdNameModel>()
         .AddTransient<ISortOrderGetter, SortOrderGetter>()
         .AddTransient<IRepositoryExceptionBuilder, RepositoryExceptionBuilder>();
