@@ -73,18 +73,24 @@ public sealed class HostPipeline : IDisposable
         // The host builds its services at the start inside its start transaction (DorsanexHostInitializer takes
         // the gRPC event service, the server manager and the rest), before the gRPC event service lets events in;
         // the singletons under the pipeline's handlers (settings read from the database among them) are made
-        // there. The same here: each service RegisterPipeline registers is resolved once inside a session.
+        // there. The same here: each service RegisterPipeline registers is resolved once inside a session, and each
+        // must be registered.
         var pipelineServices = new ServiceCollection();
         pipelineServices.RegisterPipeline(builder.Configuration);
+        var unresolved = new List<string>();
         update.ExecuteTransactionally(() =>
         {
             using var scope = Services.CreateScope();
             foreach (var type in pipelineServices.Select(x => x.ServiceType).Where(x => !x.ContainsGenericParameters).Distinct())
             {
                 try { scope.ServiceProvider.GetService(type); }
-                catch (InvalidOperationException) { } // not resolvable yet: the pipeline reports it when a message needs it
+                // A missing registration fails here; a constructor that throws (an entity factory of a mapping the
+                // pipeline only reads through) shows only where a message uses it.
+                catch (InvalidOperationException e) when (e.Message.StartsWith("Unable to resolve service")) { unresolved.Add(e.Message); }
+                catch (InvalidOperationException) { }
             }
         });
+        Assert.True(unresolved.Count == 0, string.Join(Environment.NewLine, unresolved));
 
         // The runtime services SystemInitializer starts, of the pipeline and of the downtime services it hands
         // downtimes to (the host's other runtime services are not all resolvable yet): as their own registration
