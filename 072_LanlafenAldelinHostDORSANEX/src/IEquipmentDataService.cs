@@ -44,7 +44,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
         IEnumerable<T> GetFor<T>(string userSid);
 
-        T GetFor<T>(long equipmentId, string userSid);
+        T GetFor<T>(long equipmentId, string userSid = null);
 
         /// <summary>
         /// Total number of work centers.

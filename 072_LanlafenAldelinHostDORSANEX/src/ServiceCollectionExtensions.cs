@@ -1112,9 +1112,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<DepartmentStatesWithDowntimeReasonsService>()
 #endif
         .AddTransient<IToolManagementEventService, ToolManagementEventService>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<Analitycs.IJobAnalyseService, Analitycs.JobAnalyseService>()
-#endif
         .AddSingleton<Analitycs.JobAnalyseMapper>()
 #if WAITS_FOR_072_AREAS
         .AddScoped<OutputAnalyticsService>()
