@@ -1,5 +1,6 @@
 using System;
 using System.Linq.Expressions;
+using DORSANEX.Core.Contracts;
 using DORSANEX.Core.DO.Repository;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
@@ -7,7 +8,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
   /// <summary>
   /// Unit of a measure with the measure it belongs to.
   /// </summary>
-  public class MeasureUnitViewModel : IMeasureUnitModel
+  public class MeasureUnitViewModel : IIdContainer, IMeasureUnitModel
   {
     public long Id { get; set; }
 

@@ -1118,11 +1118,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<Analitycs.IJobAnalyseService, Analitycs.JobAnalyseService>()
 #endif
         .AddSingleton<Analitycs.JobAnalyseMapper>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<OutputAnalyticsService>()
         .AddScoped<OutputProductService>()
         .AddScoped<OutputProductByIntervalsService>()
-#endif
         .AddScoped<IOutputProductionService, OutputProductionService>()
 #if WAITS_FOR_072_AREAS
         .AddScoped<WorkCenterStatesByShiftsService>()
@@ -1335,9 +1333,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<RepositoryBase<ThresholdDescriptor, ThresholdDescriptorViewModel,
           ThresholdDescriptorBaseModel>>()
 
-#if WAITS_FOR_072_AREAS
         .AddReadEntity<MeasureUnit, MeasureUnitViewModel, MeasureUnitMapper<MeasureUnitViewModel>>()
-#endif
 
         .AddEntityWithGrid<
           Measure,
@@ -1520,9 +1516,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           DowntimeReasonTypeFactory<DowntimeReasonTypeInputModel>,
           DowntimeReasonTypeMapper<DowntimeReasonTypeViewModel>
         >()
-#if WAITS_FOR_072_AREAS
         .AddReadEntity<ReferenceBookOfProducts, ProductBaseViewModel, ProductMapperBase>()
-#endif
         .AddEntityMapper<ProductTypeBaseMapper, ReferenceBookOfProductType, ProductTypeBaseViewModel>()
         .AddEntityMapper<SubprogramToParametersSetLinkMapper<Contracts.IdNameModel>, SubprogramToParametersSetLink, Contracts.IdNameModel>()
         .AddEntityMapper<VersionOfControlProgramToParametersSetLinkMapper<Contracts.IdNameModel>, VersionOfControlProgramToParametersSetLink, Contracts.IdNameModel>()
