@@ -1,14 +1,14 @@
 using System;
 using System.Linq.Expressions;
-using DORSANEX.Core.DO.Repository;
 using DORSANEX.Core.Contracts;
+using DORSANEX.Core.DO.Repository;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {
   /// <summary>
   /// Unit of a measure with the measure it belongs to.
   /// </summary>
-  public class MeasureUnitViewModel : IMeasureUnitModel, IIdContainer
+  public class MeasureUnitViewModel : IIdContainer, IMeasureUnitModel
   {
     public long Id { get; set; }
 
