@@ -196,9 +196,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<ISiteMapper, SiteMapper>()
         .AddSingleton<IEquipmentMapper, EquipmentMapper>()
         .AddSingleton<IEquipmentStaffMapper, EquipmentStaffMapper>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<ICommonProfileMapper, CommonProfileMapper>()
-#endif
         .AddSingleton<EventLogBaseFilterMapper>()
         .AddSingleton<ITechnologyEditorDataMapper, TechnologyEditorDataMapper>()
         .AddSingleton<ICommonDataMapper, CommonDataMapper>()
@@ -224,8 +222,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IDeviceService, DeviceService>()
         .AddScoped<IThresholdDescriptorService, ThresholdDescriptorService>()
         .AddSingleton<IIndicatorDataService, IndicatorDataService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<ControlProgramAnalyticService>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<ReferenceBookService>()
 #endif
         .AddTransient<IProgramCompareService, ProgramCompareService>()
@@ -272,10 +270,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       return services
 #if WAITS_FOR_072_AREAS
         .AddTransient<ITechnologyGanttDataSource, TechnologyGanttDataSource>()
-        .AddTransient<IEquipmentStatisticsDataSource, EquipmentStatisticsDataSource>();
-#else
-        ;
 #endif
+        .AddTransient<IEquipmentStatisticsDataSource, EquipmentStatisticsDataSource>();
     }
 
     public static IServiceCollection AddEnterpriseStructure(this IServiceCollection services)
@@ -353,9 +349,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     {
       return services
         .AddSingleton<InitialDataService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<ExcelTemplateInitializer>()
-#endif
         .AddTransient<IDataInitializer, AvailableToTheGroupInitializer>()
         .AddTransient<IDataInitializer, ClearServiceInitializer>()
         .AddTransient<IDataInitializer, DowntimeReasonTypesInitializer>()
@@ -394,11 +388,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     {
       services
         .AddSingleton<IJobComponentMapper, JobComponentMapper>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IJobComponentService, JobComponentService>();
-#else
-        ;
-#endif
       return services;
     }
 
@@ -427,9 +417,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       }
 
       services.AddTransient<KpiSourceProvider>();
-#if WAITS_FOR_072_AREAS
       services.AddTransient<IKpiReportService, KpiReportService>();
-#endif
 
       return services;
     }
@@ -522,11 +510,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           ReportTemplateInfo>()
         .AddScoped<IEntityMapper<ReportTemplateInfoDto, ReportTemplateInfo>, ReportMapper>()
         .AddScoped<IDataObjectsEntityFactory<ReportTemplateInfo, ReportTemplateInfoDto>, ReportEntityFactory>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<IReportSettingsService, ReportSettingsService>();
-#else
-        ;
-#endif
     }
 
     /// <summary>
@@ -555,15 +539,17 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       serviceCollection.AddSingleton<IRuntimeService, DowntimeReasonWatcher>();
 #endif
       serviceCollection.AddSingleton<IRuntimeService>(c => c.GetRequiredService<IDowntimeExportService>());
-#if WAITS_FOR_072_AREAS
       serviceCollection.AddSingleton<IRuntimeService, JobExportWatcher>();
       serviceCollection.AddSingleton<IRuntimeService, JobAutoTagService>();
+#if WAITS_FOR_072_AREAS
       serviceCollection.AddSingleton<IRuntimeService, TicketNotifier>();
 #endif
       serviceCollection.AddSingleton<IRuntimeService, TicketExportWatcher>();
 #if WAITS_FOR_072_AREAS
       serviceCollection.AddSingleton<IRuntimeService>(c => c.GetRequiredService<EquipmentStatisticService>());
+#endif
       serviceCollection.AddSingleton<IRuntimeService, EquipmentSwitchedOffStatisticService>();
+#if WAITS_FOR_072_AREAS
       serviceCollection.AddSingleton<IRuntimeService, WorkCenterStateSubscription>();
       serviceCollection.AddSingleton<IRuntimeService, ActiveJobSubscription>();
       serviceCollection.AddSingleton<IRuntimeService, ControlProgramsSubscription>();
@@ -767,12 +753,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<IJobExportBuilder, XmlJobExportBuilder>()
         .AddTransient<IExportBuilder<JobExportRequestBase, XmlExportJobRoot>>(
           c => c.GetRequiredService<IJobExportBuilder>())
-#if WAITS_FOR_072_AREAS
         .AddTransient<IXmlExportJobDataProvider, XmlExportJobDataProvider>()
         .AddSingleton<JobExportWatcher>();
-#else
-        ;
-#endif
     }
 
     public static IServiceCollection AddXmlExportTicket(this IServiceCollection services)
@@ -1026,7 +1008,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<BulkParameterSetValidationService>()
 #endif
         .AddTransient<IProductService, ProductAndVersionService>()
-        .AddTransient<IProductTaskService, ProductAndVersionTaskService>();
+        .AddTransient<IProductTaskService, ProductAndVersionTaskService>()
+        .AddTransient<IJobPoolTaskService, JobPoolTaskService>()
+        .AddTransient<IShiftTargetTaskService, ShiftTargetTaskService>();
       services.AddEquipmentStaffServices();
       services
         .AddScoped<IControlProgramParametersSetService, ControlProgramParametersSetService>()
@@ -1096,10 +1080,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IMachineModeRecordService, MachineModeRecordService>()
         .AddSingleton<IMachineStateRecordService, MachineStateRecordService>()
         .AddSingleton<IProcessingProgramRecordService, ProcessingProgramRecordService>()
-#if WAITS_FOR_072_AREAS
-        .AddSingleton<IProductionConfirmDataService, ProductionConfirmDataService>()
-#endif
-        ;
+        .AddSingleton<IProductionConfirmDataService, ProductionConfirmDataService>();
       services.AddJobServices();
       services.AddTicketServices();
       services
@@ -1151,17 +1132,15 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<WorkCenterStatesByShiftsService>()
 #endif
         .AddNotifications()
-#if WAITS_FOR_072_AREAS
         .AddScoped<ProductLineStatisticDataService>()
-#endif
         .AddScoped<PlanActualAnalyzeDataService>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<OperatorPersonalShiftReportService>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<AnalyticMetricsManager>()
 #endif
         .AddScoped<JobReasonsDataService>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<ProcessingProgramAnalyticService>()
+#if WAITS_FOR_072_AREAS
         .AddSingleton<EquipmentStatisticService>()
 #endif
         .AddSingleton<IDriversCache, DriversCache>()
@@ -1217,17 +1196,15 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<Analitycs.IMaintenanceGanttDataSource, Analitycs.MaintenanceGanttDataSource>()
 #endif
         .AddScoped<Analitycs.ChannelStatesGanttDataSource>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<Analitycs.IIndicatorGanttDataSource, Analitycs.IndicatorGanttDataSource>()
-#endif
         .AddScoped<Analitycs.JobGantDataSource>()
         .AddScoped<Analitycs.JobGantDataSource>()
         .AddScoped<Analitycs.JobTimelineDataSource>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<TicketsGanttDataSource>()
         .AddScoped<ForemenGanttDataSource>()
         .AddScoped<PersonalShiftsGanttDataSource>()
         .AddScoped<OperatorsGanttDataSource>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<Analitycs.JobDetailGanttDataSource>()
 #endif
         .AddScoped<Analitycs.ProductReleaseGanttDataSource>()
@@ -1258,9 +1235,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<JobMapper>();
       services.AddForemanShiftServices();
       services.AddTransient<JobTechnologyOperationRunMapper>();
-#if WAITS_FOR_072_AREAS
       services.AddPersonalShiftServices();
-#endif
       services
         .AddSingleton<ICustomActionService, CustomActionService>()
         .AddSingleton<MicroserviceAccessTokenStorage>()
@@ -1286,9 +1261,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<ApprovalNotificationService>()
         .AddSingleton<ApprovalRepository>()
         .AddTransient<ApprovalService>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<ProcessingProgramUsefulTimePercentAnalyticService>()
-#endif
         .AddDefects()
         .AddTransient<ControlProgramDataService>()
         .AddSingleton<IRouteManager, RouteManager>()
@@ -1366,9 +1339,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<RepositoryBase<ThresholdDescriptor, ThresholdDescriptorViewModel,
           ThresholdDescriptorBaseModel>>()
 
-#if WAITS_FOR_072_AREAS
         .AddReadEntity<MeasureUnit, MeasureUnitViewModel, MeasureUnitMapper<MeasureUnitViewModel>>()
-#endif
 
         .AddEntityWithGrid<
           Measure,
