@@ -196,17 +196,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<ISiteMapper, SiteMapper>()
         .AddSingleton<IEquipmentMapper, EquipmentMapper>()
         .AddSingleton<IEquipmentStaffMapper, EquipmentStaffMapper>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<ICommonProfileMapper, CommonProfileMapper>()
-#endif
         .AddSingleton<EventLogBaseFilterMapper>()
         .AddSingleton<ITechnologyEditorDataMapper, TechnologyEditorDataMapper>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<ICommonDataMapper, CommonDataMapper>()
         .AddSingleton<ITypeInfoRegister, TypeInfoRegister>();
-#else
-        ;
-#endif
     }
 
     /// <summary>
@@ -228,8 +222,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IDeviceService, DeviceService>()
         .AddScoped<IThresholdDescriptorService, ThresholdDescriptorService>()
         .AddSingleton<IIndicatorDataService, IndicatorDataService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<ControlProgramAnalyticService>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<ReferenceBookService>()
 #endif
         .AddTransient<IProgramCompareService, ProgramCompareService>()
@@ -274,12 +268,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public static IServiceCollection AddDiagramServices(this IServiceCollection services)
     {
       return services
-#if WAITS_FOR_072_AREAS
         .AddTransient<ITechnologyGanttDataSource, TechnologyGanttDataSource>()
         .AddTransient<IEquipmentStatisticsDataSource, EquipmentStatisticsDataSource>();
-#else
-        ;
-#endif
     }
 
     public static IServiceCollection AddEnterpriseStructure(this IServiceCollection services)
@@ -357,9 +347,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     {
       return services
         .AddSingleton<InitialDataService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<ExcelTemplateInitializer>()
-#endif
         .AddTransient<IDataInitializer, AvailableToTheGroupInitializer>()
         .AddTransient<IDataInitializer, ClearServiceInitializer>()
         .AddTransient<IDataInitializer, DowntimeReasonTypesInitializer>()
@@ -396,11 +384,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     {
       services
         .AddSingleton<IJobComponentMapper, JobComponentMapper>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IJobComponentService, JobComponentService>();
-#else
-        ;
-#endif
       return services;
     }
 
@@ -429,9 +413,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       }
 
       services.AddTransient<KpiSourceProvider>();
-#if WAITS_FOR_072_AREAS
       services.AddTransient<IKpiReportService, KpiReportService>();
-#endif
 
       return services;
     }
@@ -524,11 +506,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           ReportTemplateInfo>()
         .AddScoped<IEntityMapper<ReportTemplateInfoDto, ReportTemplateInfo>, ReportMapper>()
         .AddScoped<IDataObjectsEntityFactory<ReportTemplateInfo, ReportTemplateInfoDto>, ReportEntityFactory>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<IReportSettingsService, ReportSettingsService>();
-#else
-        ;
-#endif
     }
 
     /// <summary>
@@ -557,15 +535,15 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       serviceCollection.AddSingleton<IRuntimeService, DowntimeReasonWatcher>();
 #endif
       serviceCollection.AddSingleton<IRuntimeService>(c => c.GetRequiredService<IDowntimeExportService>());
-#if WAITS_FOR_072_AREAS
       serviceCollection.AddSingleton<IRuntimeService, JobExportWatcher>();
       serviceCollection.AddSingleton<IRuntimeService, JobAutoTagService>();
       serviceCollection.AddSingleton<IRuntimeService, TicketNotifier>();
-#endif
       serviceCollection.AddSingleton<IRuntimeService, TicketExportWatcher>();
 #if WAITS_FOR_072_AREAS
       serviceCollection.AddSingleton<IRuntimeService>(c => c.GetRequiredService<EquipmentStatisticService>());
+#endif
       serviceCollection.AddSingleton<IRuntimeService, EquipmentSwitchedOffStatisticService>();
+#if WAITS_FOR_072_AREAS
       serviceCollection.AddSingleton<IRuntimeService, WorkCenterStateSubscription>();
       serviceCollection.AddSingleton<IRuntimeService, ActiveJobSubscription>();
       serviceCollection.AddSingleton<IRuntimeService, ControlProgramsSubscription>();
@@ -769,12 +747,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<IJobExportBuilder, XmlJobExportBuilder>()
         .AddTransient<IExportBuilder<JobExportRequestBase, XmlExportJobRoot>>(
           c => c.GetRequiredService<IJobExportBuilder>())
-#if WAITS_FOR_072_AREAS
         .AddTransient<IXmlExportJobDataProvider, XmlExportJobDataProvider>()
         .AddSingleton<JobExportWatcher>();
-#else
-        ;
-#endif
     }
 
     public static IServiceCollection AddXmlExportTicket(this IServiceCollection services)
@@ -943,9 +917,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<ISignalFireContextCollector, SignalFireContextCollector>()
         .AddScoped<ISignalFireContextFactory, SignalFireContextFactory>()
         .AddTransient<ISignalFireEventModelMapper, SignalFireEventModelMapper>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IRuntimeService, SignalsScheduleNotifier>()
-#endif
         .AddSingleton<ISignalDeviceInfoCache, SignalDeviceInfoCache>()
 
         .AddSingleton<IRuleSuitabilityChecker, RuleSuitabilityChecker>()
@@ -995,10 +967,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
       services
         .AddTransient<StructureUnitPathService>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IControlProgramAndVersionTaskService,ControlProgramAndVersionTaskService>()
         .AddSingleton<ISubprogramAndVersionTaskService, SubprogramAndVersionTaskService>()
-#endif
 
 #if WAITS_FOR_072_AREAS
         .AddSingleton<IControlProgramUploadCacheService, ControlProgramUploadCacheService>()
@@ -1026,7 +996,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<BulkParameterSetValidationService>()
 #endif
         .AddTransient<IProductService, ProductAndVersionService>()
-        .AddTransient<IProductTaskService, ProductAndVersionTaskService>();
+        .AddTransient<IProductTaskService, ProductAndVersionTaskService>()
+        .AddTransient<IJobPoolTaskService, JobPoolTaskService>()
+        .AddTransient<IShiftTargetTaskService, ShiftTargetTaskService>();
       services.AddEquipmentStaffServices();
       services
         .AddScoped<IControlProgramParametersSetService, ControlProgramParametersSetService>()
@@ -1110,14 +1082,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IDescriptionTagCollection, IndicatorDescriptionTagCollection>()
         .AddSingleton<IDescriptionTagCollection, TicketNotifierDescriptionTagCollection>()
         .AddScoped<ISignalHelperService, SignalHelperService>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<IPossibleTriggerService, PossibleTriggerService>()
-#endif
         .AddSingleton<IDiagramCacheService, DiagramCacheService>()
         .AddSingleton(x => (DiagramCacheService) x.GetRequiredService<IDiagramCacheService>())
-#if WAITS_FOR_072_AREAS
         .AddScoped<IndicatorStateInfoService>()
-#endif
         .AddTransient<PeriodService>()
 #if WAITS_FOR_072_AREAS
         .AddTransient<EventLogDiagramManager>()
@@ -1148,17 +1116,15 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<WorkCenterStatesByShiftsService>()
 #endif
         .AddNotifications()
-#if WAITS_FOR_072_AREAS
         .AddScoped<ProductLineStatisticDataService>()
-#endif
         .AddScoped<PlanActualAnalyzeDataService>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<OperatorPersonalShiftReportService>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<AnalyticMetricsManager>()
 #endif
         .AddScoped<JobReasonsDataService>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<ProcessingProgramAnalyticService>()
+#if WAITS_FOR_072_AREAS
         .AddSingleton<EquipmentStatisticService>()
 #endif
         .AddSingleton<IDriversCache, DriversCache>()
@@ -1214,17 +1180,15 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<Analitycs.IMaintenanceGanttDataSource, Analitycs.MaintenanceGanttDataSource>()
 #endif
         .AddScoped<Analitycs.ChannelStatesGanttDataSource>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<Analitycs.IIndicatorGanttDataSource, Analitycs.IndicatorGanttDataSource>()
-#endif
         .AddScoped<Analitycs.JobGantDataSource>()
         .AddScoped<Analitycs.JobGantDataSource>()
         .AddScoped<Analitycs.JobTimelineDataSource>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<TicketsGanttDataSource>()
         .AddScoped<ForemenGanttDataSource>()
         .AddScoped<PersonalShiftsGanttDataSource>()
         .AddScoped<OperatorsGanttDataSource>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<Analitycs.JobDetailGanttDataSource>()
 #endif
         .AddScoped<Analitycs.ProductReleaseGanttDataSource>()
@@ -1255,9 +1219,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<JobMapper>();
       services.AddForemanShiftServices();
       services.AddTransient<JobTechnologyOperationRunMapper>();
-#if WAITS_FOR_072_AREAS
       services.AddPersonalShiftServices();
-#endif
       services
         .AddSingleton<ICustomActionService, CustomActionService>()
         .AddSingleton<MicroserviceAccessTokenStorage>()
@@ -1283,9 +1245,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<ApprovalNotificationService>()
         .AddSingleton<ApprovalRepository>()
         .AddTransient<ApprovalService>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<ProcessingProgramUsefulTimePercentAnalyticService>()
-#endif
         .AddDefects()
         .AddTransient<ControlProgramDataService>()
         .AddSingleton<IRouteManager, RouteManager>()
@@ -1293,8 +1253,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       services.AddLicense<DorsanexHostLicenseValidator>();
       services
         .AddSingleton<LicenseServiceNotifier>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<ILicenseService, LicenseService>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<ILocalizationSettingsService, LocalizationSettingsService>();
       services.AddScim();
 #else
@@ -1363,9 +1323,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<RepositoryBase<ThresholdDescriptor, ThresholdDescriptorViewModel,
           ThresholdDescriptorBaseModel>>()
 
-#if WAITS_FOR_072_AREAS
         .AddReadEntity<MeasureUnit, MeasureUnitViewModel, MeasureUnitMapper<MeasureUnitViewModel>>()
-#endif
 
         .AddEntityWithGrid<
           Measure,
@@ -1560,12 +1518,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddEntityMapper<ControlProgramTypeBaseMapper<ControlProgramTypeBaseViewModel>, ReferenceBookOfControlProgramType, ControlProgramTypeBaseViewModel>()
         .AddEntityMapper<ThreeDimensionalModelFileMapper, ThreeDModelFile, ThreeDimensionalModelFile>()
         .AddEntityMapper<DorsanexUserMapper<DorsanexUserModel>, DorsanexUser, DorsanexUserModel>()
-#if WAITS_FOR_072_AREAS
         .AddEntityMapper<StorageZoneMapper<Contracts.IdNameModel>, StorageZone, Contracts.IdNameModel>()
         .AddEntityMapper<DepartmentMapper<Contracts.IdNameModel>, DORSANEXDepartment, Contracts.IdNameModel>()
         .AddEntityMapper<WorkCenterWithPathMapper, Equipment, Contracts.EquipmentWithPath>()
         .AddEntityMapper<WorkCenterMapper<Contracts.IdNameModel>, Equipment, Contracts.IdNameModel>()
-#endif
         .AddEntityMapper<ServerMapper<Contracts.IdNameModel>, Server, Contracts.IdNameModel>()
         .AddTransient<ISortOrderGetter, SortOrderGetter>()
         .AddTransient<IRepositoryExceptionBuilder, RepositoryExceptionBuilder>();
@@ -1652,8 +1608,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddWatcher<IndicatorToWorkCenterCacheWatcher>()
         .AddSingleton<IndicatorToWorkCenterCache>();
       services
-#if WAITS_FOR_072_AREAS
         .AddWatcher<IndicatorToParameterCacheWatcher>()
+#if WAITS_FOR_072_AREAS
         .AddSingleton<IndicatorToParameterFactory>()
 #endif
         .AddSingleton<IndicatorToParameterCache>();
@@ -1666,20 +1622,19 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<WorkCenterStateRegister>()
 #endif
         .AddSingleton<ThresholdIndicatorService>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IndicatorValidationService>()
         .AddSingleton<IndicatorValidationJournalService>()
+#if WAITS_FOR_072_AREAS
         .AddSingleton<ValidationEventsHeapService>();
 #else
         ;
 #endif
       services
-#if WAITS_FOR_072_AREAS
         .AddWatcher<IndicatorValidationSubscriptionServiceWatcher>()
         .AddSingleton<IndicatorValidationSubscriptionService>()
-#endif
         .AddSingleton<IndicatorValidationStateNotifier>()
-        .AddSingleton<IndicatorValidationStatusNotifier>();
+        .AddSingleton<IndicatorValidationStatusNotifier>()
+        .AddSingleton<IndicatorValidationNotificationService>();
     }
   }
 }

@@ -34,6 +34,8 @@ public sealed class WebHost : WebApplicationFactory<Program>, IAsyncLifetime
         var builder = WebApplication.CreateBuilder();
         builder.WebHost.UseUrls("http://127.0.0.1:0");
         microservice = builder.Build();
+        // Every microservice answers with its version (002's VersionInjectionMiddleware); the host reads it with the descriptor.
+        microservice.Use((context, next) => { context.Response.Headers.Append("Microservice-version", "1.0.0.0"); return next(context); });
         microservice.MapPost("api/Security/RefreshSecurityToken", () => Results.Ok());
         microservice.MapGet("api/ApplicationDescriptor", () => Results.Json(new
         {
@@ -47,6 +49,9 @@ public sealed class WebHost : WebApplicationFactory<Program>, IAsyncLifetime
         await microservice.StartAsync();
         MicroservicePort = new Uri(microservice.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>()!.Addresses.First()).Port;
 
+        // The host authenticates with Negotiate, which needs Kestrel's connection features: it runs on Kestrel.
+        Environment.SetEnvironmentVariable("HostWebAddresses", "http://127.0.0.1:0");
+        UseKestrel(0);
         Environment.SetEnvironmentVariable("DatabaseConnection__Provider", "memory");
         Environment.SetEnvironmentVariable("DatabaseConnection__ConnectionString", "web-tests");
         Environment.SetEnvironmentVariable("GrpcOptions__Host", "127.0.0.1");
@@ -62,6 +67,7 @@ public sealed class WebHost : WebApplicationFactory<Program>, IAsyncLifetime
             await Task.Delay(100);
         }
         Assert.Equal(SystemStatus.Running, status.SystemStatus);
+        ClientOptions.BaseAddress = new Uri(Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>()!.Addresses.First());
 
         Services.GetRequiredService<ISystemSessionExecutor>().Execute(() =>
         {
@@ -75,7 +81,7 @@ public sealed class WebHost : WebApplicationFactory<Program>, IAsyncLifetime
 
     public async Task<HttpClient> LoggedInClientAsync()
     {
-        var client = CreateClient(new WebApplicationFactoryClientOptions { HandleCookies = true, AllowAutoRedirect = false });
+        var client = CreateClient(new WebApplicationFactoryClientOptions { BaseAddress = ClientOptions.BaseAddress, HandleCookies = true, AllowAutoRedirect = false });
         var login = await client.PostAsJsonAsync("api/Account/Login", new { UserName = Login, Password });
         Assert.Equal(HttpStatusCode.OK, login.StatusCode);
         return client;
@@ -87,3 +93,7 @@ public sealed class WebHost : WebApplicationFactory<Program>, IAsyncLifetime
         await microservice.DisposeAsync();
     }
 }
+
+/// <summary>One host serves every test class: the host keeps process-wide state (the domain, the session resolver).</summary>
+[CollectionDefinition(nameof(WebHost))]
+public sealed class WebHostCollection : ICollectionFixture<WebHost>;
