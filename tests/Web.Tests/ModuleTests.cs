@@ -1,4 +1,6 @@
 using System.Net.Http.Json;
+using System.Reflection;
+using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.Aldelin.Host.DORSANEX;
 using Lanlafen.Aldelin.Host.Security;
 using Lanlafen.Orm;
@@ -82,5 +84,38 @@ public class ModuleTests(WebHost host)
 
         (await client.PostAsync($"api/maintenance/rules/versions/{version}/deactivate", null)).EnsureSuccessStatusCode();
         Assert.DoesNotContain(version, await ActiveFor(press));
+    }
+
+    [Fact]
+    public async Task The_workload_report_sums_the_stored_machine_states_of_the_work_centre()
+    {
+        var client = await host.LoggedInClientAsync();
+        var lathe = AddWorkCenter(Guid.NewGuid(), "Analysed lathe");
+        var at = new DateTimeOffset(2026, 3, 3, 8, 0, 0, TimeSpan.Zero);
+        // The pipeline stores machine-state periods through EquipmentStateRecord's internal constructor.
+        var record = typeof(EquipmentStateRecord).GetConstructor(BindingFlags.Instance | BindingFlags.NonPublic, null,
+            [typeof(Equipment), typeof(MachineStateType), typeof(DateTimeOffset), typeof(DateTimeOffset?)], null)!;
+        var department = Write(() =>
+        {
+            var equipment = Query.Single<Equipment>(lathe);
+            record.Invoke([equipment, MachineStateType.Production, at, (DateTimeOffset?)at.AddHours(2)]);
+            record.Invoke([equipment, MachineStateType.SwitchedOn, at.AddHours(2), (DateTimeOffset?)at.AddHours(3)]);
+            return equipment.Department.Id;
+        });
+
+        // The report takes the work centres of the chosen departments that are among the chosen items.
+        var response = await client.PostAsJsonAsync("api/Analytics/workload", new
+        {
+            ItemIds = new[] { lathe }, Departments = new[] { department },
+            DateTimeOffsetFrom = at.AddHours(-1), DateTimeOffsetUntil = at.AddHours(3)
+        });
+        Assert.True(response.IsSuccessStatusCode, await response.Content.ReadAsStringAsync());
+        var result = Assert.Single(JArray.Parse(await response.Content.ReadAsStringAsync()));
+
+        Assert.Equal(lathe, result.Value<long>("WorkCenterId"));
+        var durations = result["Data"]!.ToDictionary(x => (ExtendedMachineStateType)x.Value<int>("State"), x => x.Value<double>("Duration"));
+        Assert.Equal(7200d, durations[ExtendedMachineStateType.Production]);
+        Assert.Equal(3600d, durations[ExtendedMachineStateType.SwitchedOn]);
+        Assert.Equal(3600d, durations[ExtendedMachineStateType.Undefined]); // the hour before the first record
     }
 }
