@@ -868,9 +868,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public static void AddDorsanexHostServices(this IServiceCollection services)
     {
       services
-#if WAITS_FOR_072_AREAS
         .AddTransient<DorsanexHostInitializer>()
-#endif
         .AddWatcher<WorkCenterCacheWatcher>()
         .AddSingleton<WorkCenterByIdCache>()
         .AddSingleton<WorkCenterByDriverIdentifierCache>()
