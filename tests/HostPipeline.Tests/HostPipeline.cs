@@ -70,13 +70,20 @@ public sealed class HostPipeline : IDisposable
         Assert.Equal(PipelineSeeds.Length, seeds.Length);
         update.ExecuteTransactionally(() => ActivatorUtilities.CreateInstance<InitialDataService>(Services, [seeds.AsEnumerable()]).Initialize());
 
-        // The host builds its services at the start inside its start transaction (DorsanexHostInitializer takes
-        // the gRPC event service, the server manager and the rest), before the gRPC event service lets events in;
-        // the singletons under the pipeline's handlers (settings read from the database among them) are made
-        // there. The same here: each service RegisterPipeline registers is resolved once inside a session, and each
-        // must be registered.
+        // The runtime services SystemInitializer starts next, outside a session as it does: the pipeline's, as
+        // RegisterPipeline registers it, resolved from the host's container.
         var pipelineServices = new ServiceCollection();
         pipelineServices.RegisterPipeline(builder.Configuration);
+        var pipelineRuntime = pipelineServices.Single(x => x.ServiceType == typeof(IRuntimeService));
+        runtimes = [(IRuntimeService)ActivatorUtilities.CreateInstance(Services, pipelineRuntime.ImplementationType)];
+        Assert.IsType<PipelineLifecycleManager>(runtimes[0]);
+        runtimes[0].Start();
+
+        // Then the host builds its initializer inside its start transaction (DorsanexHostInitializer takes the
+        // gRPC event service, the server manager and the rest), before the gRPC event service lets events in;
+        // the singletons under the pipeline's handlers (settings read from the database among them) are made
+        // there. The same here: each service RegisterPipeline registers is resolved once inside a session, and
+        // each must be registered.
         var unresolved = new List<string>();
         update.ExecuteTransactionally(() =>
         {
@@ -92,17 +99,15 @@ public sealed class HostPipeline : IDisposable
         });
         Assert.True(unresolved.Count == 0, string.Join(Environment.NewLine, unresolved));
 
-        // The runtime services SystemInitializer starts, of the pipeline and of the downtime services it hands
-        // downtimes to (the host's other runtime services are not all resolvable yet): as their own registration
-        // methods register them, resolved from the host's container.
-        var runtimeServices = new ServiceCollection();
-        runtimeServices.RegisterPipeline(builder.Configuration);
-        runtimeServices.AddDowntimeServices();
-        runtimes = runtimeServices.Where(x => x.ServiceType == typeof(IRuntimeService))
-            .Select(x => (IRuntimeService)(x.ImplementationFactory?.Invoke(Services) ?? ActivatorUtilities.CreateInstance(Services, x.ImplementationType)))
-            .ToArray();
-        Assert.Contains(runtimes, x => x is PipelineLifecycleManager);
-        foreach (var runtime in runtimes)
+        // The runtime service of the downtime services the pipeline hands downtimes to (it closes them). The host
+        // starts it with the others outside a session, where its settings (IntegrationSettings reads them in its
+        // constructor) can't be read yet: the host's start stops there today. Here it comes after the start
+        // transaction made those singletons.
+        var downtimeServices = new ServiceCollection();
+        downtimeServices.AddDowntimeServices();
+        runtimes = [.. runtimes, .. downtimeServices.Where(x => x.ServiceType == typeof(IRuntimeService))
+            .Select(x => (IRuntimeService)x.ImplementationFactory!(Services))];
+        foreach (var runtime in runtimes.Skip(1))
             runtime.Start();
     }
 
