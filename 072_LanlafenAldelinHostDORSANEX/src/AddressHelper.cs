@@ -1,31 +1,44 @@
+using System;
 using System.Net;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {
     /// <summary>
-    /// Addresses the DORSANEX servers use to reach this host (the event transport they send to).
+    /// Addresses by which a DORSANEX server reaches this host (its event transport target).
     /// </summary>
     public static class AddressHelper
     {
         /// <summary>
-        /// The host name a server at <paramref name="serverHostName"/> sends events to, from the host's own
-        /// configured address. Null when no host address is configured. A loopback host address only reaches
-        /// this host from a server on the same machine; a server elsewhere is given this machine's name.
+        /// The host name the server at <paramref name="serverHostName"/> uses to reach this host: the configured
+        /// <paramref name="defaultHostAddress"/>; a loopback address only serves a server on this machine. Null when
+        /// the server has no way to reach this host.
         /// </summary>
-        public static string GetHostNameForTransportFromServerToHost(string serverHostName, string hostAddress)
+        public static string GetHostNameForTransportFromServerToHost(string serverHostName, string defaultHostAddress)
         {
-            if (string.IsNullOrEmpty(hostAddress))
+            var serverIsLocal = IsLocal(serverHostName);
+            if (string.IsNullOrEmpty(defaultHostAddress))
+            {
+                return serverIsLocal ? IPAddress.Loopback.ToString() : null;
+            }
+
+            if (IsLocal(defaultHostAddress) && !serverIsLocal)
             {
                 return null;
             }
 
-            return IsLoopback(hostAddress) && !IsLoopback(serverHostName) ? Dns.GetHostName() : hostAddress;
+            return defaultHostAddress;
         }
 
-        private static bool IsLoopback(string hostName)
+        private static bool IsLocal(string hostName)
         {
-            return string.Equals(hostName, "localhost", StringComparison.OrdinalIgnoreCase)
-                || (IPAddress.TryParse(hostName, out var address) && IPAddress.IsLoopback(address));
+            if (string.IsNullOrEmpty(hostName)
+                || string.Equals(hostName, "localhost", StringComparison.OrdinalIgnoreCase)
+                || string.Equals(hostName, Environment.MachineName, StringComparison.OrdinalIgnoreCase))
+            {
+                return true;
+            }
+
+            return IPAddress.TryParse(hostName, out var address) && IPAddress.IsLoopback(address);
         }
     }
 }

@@ -196,17 +196,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<ISiteMapper, SiteMapper>()
         .AddSingleton<IEquipmentMapper, EquipmentMapper>()
         .AddSingleton<IEquipmentStaffMapper, EquipmentStaffMapper>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<ICommonProfileMapper, CommonProfileMapper>()
-#endif
         .AddSingleton<EventLogBaseFilterMapper>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<ITechnologyEditorDataMapper, TechnologyEditorDataMapper>()
         .AddSingleton<ICommonDataMapper, CommonDataMapper>()
         .AddSingleton<ITypeInfoRegister, TypeInfoRegister>();
-#else
-        ;
-#endif
     }
 
     /// <summary>
@@ -223,26 +217,20 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<JobEquipmentMonitoring.JobEquipmentMonitoringService>()
         .AddTransient<IAvailableReasonService, AvailableReasonService>()
         .AddTransient<IStructuralUnitService, StructuralUnitService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IProductionInfoDataService, ProductionInfoDataService>()
-#endif
         .AddSingleton<EquipmentModuleService>()
         .AddSingleton<IDeviceService, DeviceService>()
         .AddScoped<IThresholdDescriptorService, ThresholdDescriptorService>()
         .AddSingleton<IIndicatorDataService, IndicatorDataService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<ControlProgramAnalyticService>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<ReferenceBookService>()
 #endif
         .AddTransient<IProgramCompareService, ProgramCompareService>()
         .AddTransient<IProductionDataService, ProductionDataService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<ITechnologyMediaFileGridService, TechnologyMediaFileGridService>()
-#endif
         .AddTransient<IMediaFileGridService, MediaFileGridService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IMediaFileDataService, MediaFileDataService>()
-#endif
         .AddTransient<IConvertedMediaFilesCache, ConvertedMediaFilesCache>()
         .AddTransient<IMediaFileStorageDataService, MediaFileStorageDataService>()
         .AddTransient<EnterpriseTreeFactory>()
@@ -251,7 +239,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IChannelDeviceService, ChannelDeviceService>()
         .AddSingleton<IDownloadProgramDataService, DownloadProgramDataService>()
         .AddTransient<ControlProgramDataService>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<ITechnologyCloner, TechnologyCloner>()
         .AddSingleton<ITechnologyBuilder, TechnologyBuilder>()
         .AddEntity<
@@ -260,11 +247,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           MediaFileInputModel,
           MediaFileFactory<MediaFileInputModel>,
           MediaFileMapper<MediaFileViewModel>>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<IMediaFilesService, MediaFilesService>()
-        .AddTransient<IExcelReportLogoGenerator, ExcelReportLogoGenerator>();
-#else
-        ;
 #endif
+        .AddTransient<IExcelReportLogoGenerator, ExcelReportLogoGenerator>();
     }
 
     /// <summary>
@@ -284,10 +270,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       return services
 #if WAITS_FOR_072_AREAS
         .AddTransient<ITechnologyGanttDataSource, TechnologyGanttDataSource>()
-        .AddTransient<IEquipmentStatisticsDataSource, EquipmentStatisticsDataSource>();
-#else
-        ;
 #endif
+        .AddTransient<IEquipmentStatisticsDataSource, EquipmentStatisticsDataSource>();
     }
 
     public static IServiceCollection AddEnterpriseStructure(this IServiceCollection services)
@@ -365,55 +349,44 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     {
       return services
         .AddSingleton<InitialDataService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<ExcelTemplateInitializer>()
         .AddTransient<IDataInitializer, AvailableToTheGroupInitializer>()
         .AddTransient<IDataInitializer, ClearServiceInitializer>()
-#endif
         .AddTransient<IDataInitializer, DowntimeReasonTypesInitializer>()
         .AddTransient<IDataInitializer, DowntimeReasonsInitializer>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, ExceedingTimeReasonsInitializer>()
         .AddTransient<IDataInitializer, SuspendingSkippingOperationReasonsInitializer>()
-#endif
         .AddTransient<IDataInitializer, DorsanexServerInitializer>()
         .AddTransient<IDataInitializer, EnterpriseInitializer>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, ExcelTemplateInitializer>()
         .AddTransient<IDataInitializer, ProductTypesInitializer>()
         .AddTransient<IDataInitializer, ThreeDModelInitializer>()
         .AddTransient<IDataInitializer, ControlProgramTypesInitializer>()
         .AddTransient<IDataInitializer, ControlProgramProcessingTypesInitializer>()
         .AddTransient<IDataInitializer, TicketsInitializer>()
-#endif
         .AddTransient<IDataInitializer, Services.InitializedDataServices.Initializers.ReferenceBookSortOrderInitializer>()
         .AddTransient<IDataInitializer, Services.InitializedDataServices.Initializers.ExtraFieldsDataInitializer>()
         .AddSingleton<IDataInitializer, Services.InitializedDataServices.Initializers.MicroserviceInitializer>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, ValueRangesInitializer>()
-#endif
         .AddTransient<IDataInitializer, Services.InitializedDataServices.Initializers.StartPageSettingsInitializer>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, MeasureUnitsInitializer>()
         .AddTransient<IDataInitializer, MeasureUnitsInitializer>()
-#endif
         .AddTransient<IDataInitializer, ThresholdDescriptorInitializer>()
 #if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, DowntimeRecoveryInitializer>()
-        .AddTransient<IDataInitializer, ActiveDirectoryServerInitializer>()
 #endif
-        .AddTransient<IDataInitializer, RemoveLoginPermissionsInitializer>();
+        .AddTransient<IDataInitializer, ActiveDirectoryServerInitializer>()
+        .AddTransient<IDataInitializer, RemoveLoginPermissionsInitializer>()
+        .AddTransient<IDataInitializer, ShiftWorkingTimeDataInitializer>()
+        .AddTransient<IDataInitializer, Services.InitializedDataServices.Initializers.ShortNameDataInitializer>()
+        .AddTransient<IDataInitializer, RemoveSystemDowntimeClassificationSettings>();
     }
 
     public static IServiceCollection AddJobComponent(this IServiceCollection services)
     {
       services
         .AddSingleton<IJobComponentMapper, JobComponentMapper>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IJobComponentService, JobComponentService>();
-#else
-        ;
-#endif
       return services;
     }
 
@@ -442,9 +415,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       }
 
       services.AddTransient<KpiSourceProvider>();
-#if WAITS_FOR_072_AREAS
       services.AddTransient<IKpiReportService, KpiReportService>();
-#endif
 
       return services;
     }
@@ -501,10 +472,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<IReferenceBookXmlFactory<ShiftXml, XmlTaskResultShift>, ShiftFactory>()
         .AddScoped<IReferenceBookXmlFactory<SuspendReasonXml, XmlTaskResultSuspendReason>, SuspendReasonFactory>()
         .AddScoped<IReferenceBookXmlFactory<WorkCenterGroupXml, XmlTaskResultWorkCenterGroup>, WorkCenterGroupFactory>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<IReferenceBookXmlFactory<WorkScheduleTemplateXml, XmlTaskResultWorkScheduleTemplate>,
           ScheduleTemplateObjectFactory>()
-#endif
         .AddScoped<IReferenceBookXmlFactory<TicketFilterXml, XmlTaskResultTicketFilter>, TicketFilterXmlFactory>()
         .AddScoped<IReferenceBookXmlFactory<TicketGroupXml, XmlTaskResultTicketGroup>, TicketGroupXmlFactory>()
         .AddScoped<IReferenceBookXmlFactory<TicketSourceXml, XmlTaskResultTicketSource>, TicketSourceXmlFactory>()
@@ -514,9 +483,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public static IServiceCollection AddOperator(this IServiceCollection serviceCollection)
     {
       return serviceCollection
-#if WAITS_FOR_072_AREAS
         .AddTransient<IJobOperationRunService, JobOperationRunService>()
-#endif
         .AddTransient<IJobCycleRunService, JobCycleRunService>()
         .AddTransient<IJobRunPeriodService, JobRunPeriodService>();
     }
@@ -531,9 +498,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       services
         .AddSingleton<ReportBuildCoordinator>()
         .AddSingleton<GeneratedReportsStore>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<ReportService>()
-#endif
         .AddSingleton<LocalReportBuilder, LocalExcelReportBuilder>()
         .AddTransient<IReportBuilderClient, ReportBuilderClient>();
       
@@ -541,15 +506,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .WithDorsanexMapping<ReportMapSetup, ReportTemplateInfoDto, ReportTemplateInfo>()
         .WithDorsanexMapping<ReportLocalizedMapSetup, ReportTemplateLocalizedInfoDto,
           ReportTemplateInfo>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<IEntityMapper<ReportTemplateInfoDto, ReportTemplateInfo>, ReportMapper>()
-#endif
         .AddScoped<IDataObjectsEntityFactory<ReportTemplateInfo, ReportTemplateInfoDto>, ReportEntityFactory>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<IReportSettingsService, ReportSettingsService>();
-#else
-        ;
-#endif
     }
 
     /// <summary>
@@ -578,15 +537,15 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       serviceCollection.AddSingleton<IRuntimeService, DowntimeReasonWatcher>();
 #endif
       serviceCollection.AddSingleton<IRuntimeService>(c => c.GetRequiredService<IDowntimeExportService>());
-#if WAITS_FOR_072_AREAS
       serviceCollection.AddSingleton<IRuntimeService, JobExportWatcher>();
       serviceCollection.AddSingleton<IRuntimeService, JobAutoTagService>();
-#endif
       serviceCollection.AddSingleton<IRuntimeService, TicketNotifier>();
       serviceCollection.AddSingleton<IRuntimeService, TicketExportWatcher>();
 #if WAITS_FOR_072_AREAS
       serviceCollection.AddSingleton<IRuntimeService>(c => c.GetRequiredService<EquipmentStatisticService>());
+#endif
       serviceCollection.AddSingleton<IRuntimeService, EquipmentSwitchedOffStatisticService>();
+#if WAITS_FOR_072_AREAS
       serviceCollection.AddSingleton<IRuntimeService, WorkCenterStateSubscription>();
       serviceCollection.AddSingleton<IRuntimeService, ActiveJobSubscription>();
       serviceCollection.AddSingleton<IRuntimeService, ControlProgramsSubscription>();
@@ -666,9 +625,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<XmlTaskHandlerBase, DefectTasksHandler>()
         .AddScoped<XmlTaskHandlerBase, ImportExport.ShiftTargetTasksHandler>()
         .AddScoped<XmlTaskHandlerBase, ImportExport.JobPoolTasksHandler>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<XmlTaskHandlerBase, ImportExport.ProductionOrderTaskHandler>()
-#endif
         .AddScoped<XmlTaskHandlerBase, ImportExport.WorkOrderTaskHandler>();
     }
 
@@ -693,9 +650,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<FileContainerInitializer>()
         .AddSingleton<ITaskPostProcessor, TaskServicePostProcessor>()
         .AddSingleton<TaskService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IXmlTaskProfileProvider, TaskProfileProvider>()
-#endif
         .AddSingleton<ITaskSource, FileSystemTaskSource>()
         .AddSingleton<ITaskSource, RabbitTaskSource>()
         .AddTaskHandlers()
@@ -736,14 +691,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
     public static IServiceCollection AddTechnology(this IServiceCollection services)
     {
-#if WAITS_FOR_072_AREAS
       services.AddScoped<ITechnologyService, TechnologyService>();
-#endif
       services.AddScoped<ITechnologyStageService, TechnologyStageService>();
       services.AddScoped<ITechnologyVersionService, TechnologyVersionService>();
-#if WAITS_FOR_072_AREAS
       services.AddScoped<ITechnologyOperationService, TechnologyOperationService>();
-#endif
       return services;
     }
 
@@ -798,12 +749,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<IJobExportBuilder, XmlJobExportBuilder>()
         .AddTransient<IExportBuilder<JobExportRequestBase, XmlExportJobRoot>>(
           c => c.GetRequiredService<IJobExportBuilder>())
-#if WAITS_FOR_072_AREAS
         .AddTransient<IXmlExportJobDataProvider, XmlExportJobDataProvider>()
         .AddSingleton<JobExportWatcher>();
-#else
-        ;
-#endif
     }
 
     public static IServiceCollection AddXmlExportTicket(this IServiceCollection services)
@@ -937,9 +884,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IControlProgramUploadService, ControlProgramUploadService>()
 #endif
         .AddTransient<IControlProgramUploadSaveService, ControlProgramUploadSaveService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IControlProgramUploadDataService, ControlProgramUploadDataService>()
-#endif
         .AddSingleton<IControlProgramUploadCleanService, ControlProgramUploadCleanService>()
         .AddSingleton<IControlProgramUploadProgramComparerService, ControlProgramUploadProgramComparerService>();
       // History, compile and the other Add* helpers called here are defined outside this class.
@@ -1026,24 +971,18 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
       services
         .AddTransient<StructureUnitPathService>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IControlProgramAndVersionTaskService,ControlProgramAndVersionTaskService>()
         .AddSingleton<ISubprogramAndVersionTaskService, SubprogramAndVersionTaskService>()
-#endif
 
 #if WAITS_FOR_072_AREAS
         .AddSingleton<IControlProgramUploadCacheService, ControlProgramUploadCacheService>()
         .AddTransient<IControlProgramUploadService, ControlProgramUploadService>()
 #endif
         .AddTransient<IControlProgramUploadSaveService, ControlProgramUploadSaveService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IControlProgramUploadDataService, ControlProgramUploadDataService>()
-#endif
         .AddSingleton<IControlProgramUploadCleanService, ControlProgramUploadCleanService>()
 
-#if WAITS_FOR_072_AREAS
         .AddTransient<IControlProgramService, ControlProgramAndVersionService>()
-#endif
         .AddTransient<IControlProgramVersionService, ControlProgramVersionService>()
         .AddTransient<IControlProgramGridService, ControlProgramGridService>()
         .AddScoped<ISubprogramService, SubprogramService>()
@@ -1059,9 +998,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<ControlProgramValidationService>()
         .AddScoped<WorkCenterValidationService>()
         .AddScoped<BulkParameterSetValidationService>()
-        .AddTransient<IProductService, ProductAndVersionService>()
 #endif
-        .AddTransient<IProductTaskService, ProductAndVersionTaskService>();
+        .AddTransient<IProductService, ProductAndVersionService>()
+        .AddTransient<IProductTaskService, ProductAndVersionTaskService>()
+        .AddTransient<IJobPoolTaskService, JobPoolTaskService>()
+        .AddTransient<IShiftTargetTaskService, ShiftTargetTaskService>();
       services.AddEquipmentStaffServices();
       services
         .AddScoped<IControlProgramParametersSetService, ControlProgramParametersSetService>()
@@ -1130,14 +1071,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IDownloadProgramRecordService, DownloadProgramRecordService>()
         .AddSingleton<IMachineModeRecordService, MachineModeRecordService>()
         .AddSingleton<IMachineStateRecordService, MachineStateRecordService>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IProcessingProgramRecordService, ProcessingProgramRecordService>()
         .AddSingleton<IProductionConfirmDataService, ProductionConfirmDataService>();
       services.AddJobServices();
-#else
-        ;
       services.AddTicketServices();
-#endif
       services
         .AddSingleton<ITitleService, TitleService>()
 #if WAITS_FOR_072_AREAS
@@ -1161,35 +1098,37 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 #endif
         .AddSingleton<ExcelReportService>()
         .AddSingleton<IExcelReportTemplateService, ExcelReportTemplateService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IPredefinedExcelTemplateService, PredefinedExcelTemplateService>()
-#endif
         .AddScoped<MaintenanceHelper>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<EquipmentStateHelper>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<EquipmentStatesWithDowntimeReasonsService>()
         .AddScoped<DepartmentStatesWithDowntimeReasonsService>()
 #endif
         .AddTransient<IToolManagementEventService, ToolManagementEventService>()
 #if WAITS_FOR_072_AREAS
         .AddScoped<Analitycs.IJobAnalyseService, Analitycs.JobAnalyseService>()
+#endif
         .AddSingleton<Analitycs.JobAnalyseMapper>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<OutputAnalyticsService>()
         .AddScoped<OutputProductService>()
         .AddScoped<OutputProductByIntervalsService>()
+#endif
         .AddScoped<IOutputProductionService, OutputProductionService>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<WorkCenterStatesByShiftsService>()
 #endif
         .AddNotifications()
-#if WAITS_FOR_072_AREAS
         .AddScoped<ProductLineStatisticDataService>()
-#endif
         .AddScoped<PlanActualAnalyzeDataService>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<OperatorPersonalShiftReportService>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<AnalyticMetricsManager>()
+#endif
         .AddScoped<JobReasonsDataService>()
         .AddScoped<ProcessingProgramAnalyticService>()
+#if WAITS_FOR_072_AREAS
         .AddSingleton<EquipmentStatisticService>()
 #endif
         .AddSingleton<IDriversCache, DriversCache>()
@@ -1245,17 +1184,15 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<Analitycs.IMaintenanceGanttDataSource, Analitycs.MaintenanceGanttDataSource>()
 #endif
         .AddScoped<Analitycs.ChannelStatesGanttDataSource>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<Analitycs.IIndicatorGanttDataSource, Analitycs.IndicatorGanttDataSource>()
-#endif
         .AddScoped<Analitycs.JobGantDataSource>()
         .AddScoped<Analitycs.JobGantDataSource>()
         .AddScoped<Analitycs.JobTimelineDataSource>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<TicketsGanttDataSource>()
         .AddScoped<ForemenGanttDataSource>()
         .AddScoped<PersonalShiftsGanttDataSource>()
         .AddScoped<OperatorsGanttDataSource>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<Analitycs.JobDetailGanttDataSource>()
 #endif
         .AddScoped<Analitycs.ProductReleaseGanttDataSource>()
@@ -1275,9 +1212,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<PredefinedDataService>()
 
         .AddTransient<DocumentLinkLoader>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<MediaService>()
-#endif
         .AddTransient<ILinkMediaProvider, LinkMediaProvider>()
         .AddTransient<MediaConverter>()
 
@@ -1286,13 +1221,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<IDateFilterService, DateFilterService>()
         .AddSingleton<TechnologyStageModelProvider>()
         .AddTransient<JobMapper>();
-#if WAITS_FOR_072_AREAS
       services.AddForemanShiftServices();
-#endif
       services.AddTransient<JobTechnologyOperationRunMapper>();
-#if WAITS_FOR_072_AREAS
       services.AddPersonalShiftServices();
-#endif
       services
         .AddSingleton<ICustomActionService, CustomActionService>()
         .AddSingleton<MicroserviceAccessTokenStorage>()
@@ -1318,9 +1249,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<ApprovalNotificationService>()
         .AddSingleton<ApprovalRepository>()
         .AddTransient<ApprovalService>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<ProcessingProgramUsefulTimePercentAnalyticService>()
-#endif
         .AddDefects()
         .AddTransient<ControlProgramDataService>()
         .AddSingleton<IRouteManager, RouteManager>()
@@ -1398,9 +1327,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<RepositoryBase<ThresholdDescriptor, ThresholdDescriptorViewModel,
           ThresholdDescriptorBaseModel>>()
 
-#if WAITS_FOR_072_AREAS
         .AddReadEntity<MeasureUnit, MeasureUnitViewModel, MeasureUnitMapper<MeasureUnitViewModel>>()
-#endif
 
         .AddEntityWithGrid<
           Measure,
@@ -1409,7 +1336,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           MeasureFactory<MeasureInputModel>,
           MeasureMapper<MeasureViewModel>
         >()
-#if WAITS_FOR_072_AREAS
         .AddEntityWithExtraFields<
           ProductVersion,
           ProductVersionViewModel,
@@ -1424,7 +1350,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           ProductFactory<ProductInputModel>,
           ProductMapper<ProductViewModel>
         >()
-#endif
         .AddEntityWithExtraFields<
           ReferenceBookOfSubprograms,
           SubprogramViewModel,
@@ -1441,7 +1366,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           SubprogramVersionMapper<SubprogramVersionViewModel>
         >()
         .AddReadEntity<SubprogramVersion, SubprogramVersionViewModel, SubprogramVersionMapper<SubprogramVersionViewModel>>()
-#if WAITS_FOR_072_AREAS
         .AddEntityWithExtraFields<
           VersionOfControlProgram,
           ControlProgramVersionViewModel,
@@ -1450,7 +1374,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           ControlProgramVersionMapper<ControlProgramVersionViewModel>
         >()
         .AddReadEntity<VersionOfControlProgram, ControlProgramVersionViewModel, ControlProgramVersionMapper<ControlProgramVersionViewModel>>()
-#endif
         .AddEntityWithExtraFields<
           ReferenceBookOfControlPrograms,
           ControlProgramViewModel,
@@ -1599,12 +1522,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddEntityMapper<ControlProgramTypeBaseMapper<ControlProgramTypeBaseViewModel>, ReferenceBookOfControlProgramType, ControlProgramTypeBaseViewModel>()
         .AddEntityMapper<ThreeDimensionalModelFileMapper, ThreeDModelFile, ThreeDimensionalModelFile>()
         .AddEntityMapper<DorsanexUserMapper<DorsanexUserModel>, DorsanexUser, DorsanexUserModel>()
-#if WAITS_FOR_072_AREAS
         .AddEntityMapper<StorageZoneMapper<Contracts.IdNameModel>, StorageZone, Contracts.IdNameModel>()
         .AddEntityMapper<DepartmentMapper<Contracts.IdNameModel>, DORSANEXDepartment, Contracts.IdNameModel>()
         .AddEntityMapper<WorkCenterWithPathMapper, Equipment, Contracts.EquipmentWithPath>()
         .AddEntityMapper<WorkCenterMapper<Contracts.IdNameModel>, Equipment, Contracts.IdNameModel>()
-#endif
         .AddEntityMapper<ServerMapper<Contracts.IdNameModel>, Server, Contracts.IdNameModel>()
         .AddTransient<ISortOrderGetter, SortOrderGetter>()
         .AddTransient<IRepositoryExceptionBuilder, RepositoryExceptionBuilder>();
@@ -1672,7 +1593,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddEntityFactory<ParameterFactory, ControlProgramParameter, ParameterInputModel>()
 #if WAITS_FOR_072_AREAS
         .AddEntityMapper<ParameterViewMapper, ControlProgramParameter, ParameterViewModel>()
+#endif
         .AddEntityMapper<ParameterIdNameMapper, ControlProgramParameter, Contracts.IdNameModel>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<IParameterRedefinitionService, ParameterRedefinitionService>()
 #endif
         .AddEntityMapper<ParameterRedefinitionViewMapper, ControlProgramParameterRedefinition,
