@@ -889,9 +889,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IControlProgramUploadProgramComparerService, ControlProgramUploadProgramComparerService>();
       // History, compile and the other Add* helpers called here are defined outside this class.
       // Their registrations take part in the same last-wins rule.
-#if WAITS_FOR_072_AREAS
       services.AddHistory();
-#endif
       
       services.AddCompileService();
 
