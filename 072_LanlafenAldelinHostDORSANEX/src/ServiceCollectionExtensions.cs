@@ -1102,15 +1102,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<DepartmentStatesWithDowntimeReasonsService>()
 #endif
         .AddTransient<IToolManagementEventService, ToolManagementEventService>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<Analitycs.IJobAnalyseService, Analitycs.JobAnalyseService>()
-#endif
         .AddSingleton<Analitycs.JobAnalyseMapper>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<OutputAnalyticsService>()
         .AddScoped<OutputProductService>()
         .AddScoped<OutputProductByIntervalsService>()
-#endif
         .AddScoped<IOutputProductionService, OutputProductionService>()
 #if WAITS_FOR_072_AREAS
         .AddScoped<WorkCenterStatesByShiftsService>()
@@ -1506,9 +1502,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           DowntimeReasonTypeFactory<DowntimeReasonTypeInputModel>,
           DowntimeReasonTypeMapper<DowntimeReasonTypeViewModel>
         >()
-#if WAITS_FOR_072_AREAS
         .AddReadEntity<ReferenceBookOfProducts, ProductBaseViewModel, ProductMapperBase>()
-#endif
         .AddEntityMapper<ProductTypeBaseMapper, ReferenceBookOfProductType, ProductTypeBaseViewModel>()
         .AddEntityMapper<SubprogramToParametersSetLinkMapper<Contracts.IdNameModel>, SubprogramToParametersSetLink, Contracts.IdNameModel>()
         .AddEntityMapper<VersionOfControlProgramToParametersSetLinkMapper<Contracts.IdNameModel>, VersionOfControlProgramToParametersSetLink, Contracts.IdNameModel>()
