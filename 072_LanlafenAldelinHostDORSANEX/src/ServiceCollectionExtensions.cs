@@ -532,8 +532,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       serviceCollection.AddSingleton<IRuntimeService>(c => c.GetRequiredService<TaskService>());
 #if WAITS_FOR_072_AREAS
       serviceCollection.AddSingleton<IRuntimeService, EventExporterService>();
-      serviceCollection.AddSingleton<IRuntimeService, DowntimeReasonWatcher>();
 #endif
+      serviceCollection.AddSingleton<IRuntimeService, DowntimeReasonWatcher>();
       serviceCollection.AddSingleton<IRuntimeService>(c => c.GetRequiredService<IDowntimeExportService>());
       serviceCollection.AddSingleton<IRuntimeService, JobExportWatcher>();
       serviceCollection.AddSingleton<IRuntimeService, JobAutoTagService>();
@@ -1112,9 +1112,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<OutputProductByIntervalsService>()
 #endif
         .AddScoped<IOutputProductionService, OutputProductionService>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<WorkCenterStatesByShiftsService>()
-#endif
         .AddNotifications()
         .AddScoped<ProductLineStatisticDataService>()
         .AddScoped<PlanActualAnalyzeDataService>()
