@@ -16,7 +16,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         {
             switch (model.Name)
             {
-                case nameof(ReferenceBookOfMessageTemplate.Name):
+                case nameof(MessageTemplate.Name):
                     if (isEntityNewCreated)
                     {
                         LocalizationManager.ExecuteForSupportedLanguages(() =>
@@ -30,7 +30,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                         referenceBookEntity.Name = model.Value.ToString();
                     }
                     break;
-                case nameof(ReferenceBookOfMessageTemplate.Description):
+                case nameof(MessageTemplate.Description):
                     if (isEntityNewCreated)
                     {
                         LocalizationManager.ExecuteForSupportedLanguages(() => { referenceBookEntity.Description = model.Value?.ToString(); });
@@ -40,7 +40,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                         referenceBookEntity.Description = model.Value?.ToString();
                     }
                     break;
-                case nameof(ReferenceBookOfMessageTemplate.Subject):
+                case nameof(MessageTemplate.Subject):
                     if (isEntityNewCreated)
                     {
                         LocalizationManager.ExecuteForSupportedLanguages(() => { referenceBookEntity.Subject = model.Value?.ToString(); });
@@ -50,7 +50,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                         referenceBookEntity.Subject = model.Value?.ToString();
                     }
                     break;
-                case nameof(ReferenceBookOfMessageTemplate.Body):
+                case nameof(MessageTemplate.Body):
                     if (isEntityNewCreated)
                     {
                         LocalizationManager.ExecuteForSupportedLanguages(() => { referenceBookEntity.Body = model.Value?.ToString(); });
@@ -60,12 +60,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                         referenceBookEntity.Body = model.Value?.ToString();
                     }
                     break;
-                case nameof(ReferenceBookOfMessageTemplate.PreferredTransport):
-                    // A missing transport falls back to All; an unknown name makes Enum.Parse
+                case nameof(MessageTemplate.PreferredTransport):
+                    // A missing transport falls back to Unknown (none preferred); an unknown name makes Enum.Parse
                     // throw.
                     referenceBookEntity.PreferredTransport = model.Value != null
                         ? (MessageTransportType)Enum.Parse(typeof(MessageTransportType), model.Value.ToString())
-                        : MessageTransportType.All;
+                        : MessageTransportType.Unknown;
                     break;
 
             }

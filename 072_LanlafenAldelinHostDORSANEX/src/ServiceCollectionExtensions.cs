@@ -1552,8 +1552,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       services.RegisterReferenceBookFactory<ReferenceBookReasonsOfOvertime, ReferenceBookReasonsOfOvertimeCreator>();
       services.RegisterReferenceBookFactory<ValueRange, ValueRangeCreator>();
       services.RegisterReferenceBookFactory<UnderproductionReason, UnderproductionReasonCreator>();
-      services.RegisterReferenceBookFactory<MessageTemplate, MessageTemplateCreator>();
 #endif
+      services.RegisterReferenceBookFactory<MessageTemplate, MessageTemplateCreator>();
     }
 
     /// <summary>

@@ -32,10 +32,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
         public async Task<OrderGanttSegment[]> GetOrdersAsync(long equipmentId, DateTimeOffset dateFrom, DateTimeOffset dateUntil, DateTimeOffset now, CancellationToken cancellationToken)
         {
-            // Jobs still in the Initial or Unconfirmed state never appear on the chart.
+            // Jobs still New or Scheduled (not started) never appear on the chart.
             var jobs = await Query.All<Job>()
                 .Where(x => x.Equipment.Id == equipmentId)
-                .Where(x => x.Status != JobStatus.Initial && x.Status != JobStatus.Unconfirmed)
+                .Where(x => x.Status != JobStatus.New && x.Status != JobStatus.Scheduled)
                 .WhichIntersectPeriod(dateFrom, dateUntil)
                 .ToArrayAsync(cancellationToken);
             var result = new List<OrderGanttSegment>();
@@ -46,7 +46,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
                 result.Add(new OrderGanttSegment
                 {
-                    ProductionType = row is ProductionJob production ? production.ProductionType : ProductionType.Indefined,
+                    ProductionType = row is ProductionJob production ? production.ProductionType : ProductionType.Undefined,
                     Id = row.Id,
                     Start = row.ActualStart!.Value,
                     End = row.ActualEnd,
@@ -114,7 +114,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
             // Only periods with Run status count, up to the actual end or up to now while the job
             // is open. For example, periods of 2h run, 30m pause and 1h run give 3h.
-            var productionDuration = RunDurationCalculator.GetRunDuration(runPeriodService.GetByJob(job), job.ActualEnd ?? now, RunPeriodStatus.Run);
+            var productionDuration = RunDurationCalculator.GetRunDuration(runPeriodService.GetByJob(job), job.ActualEnd ?? now, RunPeriodStatus.Running);
 
             var model = new OrderGanttSegmentDetails
             {
@@ -260,7 +260,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             bool hasDurationError = operation.EndTime.HasValue
                 ? operation.OvertimeReason != null
                 : (dorsanexSettings.OvertimeByOperator.Value && RunDurationCalculator.GetOvertimeDuration(operation.JobRunPeriods, now, operation.TechnologyOperation.Duration, OvertimeRule.Create(dorsanexSettings)) > System.TimeSpan.Zero);
-            var productionDuration = RunDurationCalculator.GetRunDuration(operation.JobRunPeriods, operation.EndTime ?? now, RunPeriodStatus.Run);
+            var productionDuration = RunDurationCalculator.GetRunDuration(operation.JobRunPeriods, operation.EndTime ?? now, RunPeriodStatus.Running);
 
             var model = new OperationGanttSegmentDetails
             {
