@@ -64,7 +64,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 // current time rather than left out.
                 return equipmentStateRecord != null 
                     ? new CurrentEquipmentStateDto {EquipmentId = equipmentStateRecord.EquipmentId, State = equipmentStateRecord.Type, Timestamp = equipmentStateRecord.StartDate } 
-                    : new CurrentEquipmentStateDto { EquipmentId = id, State = MachineStateType.Unknown, Timestamp = DateTimeOffset.Now };
+                    : new CurrentEquipmentStateDto { EquipmentId = id, State = MachineStateType.Undefined, Timestamp = DateTimeOffset.Now };
             }).ToArray();
         }
 

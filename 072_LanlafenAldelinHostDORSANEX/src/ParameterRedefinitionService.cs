@@ -106,7 +106,7 @@ internal class ParameterRedefinitionService : IParameterRedefinitionService
         var updatedRedefinitions = new List<ControlProgramParameterRedefinition>(model.Redefinitions.Length);
         var thresholdDescriptors = dbContext.Session.Query.All<ThresholdDescriptor>().ToArray();
         foreach (var inputModelRedefinition in model.Redefinitions)
-            if (parameter.Type != ParameterType.Number || inputModelRedefinition.Thresholds.Length > 0)
+            if (parameter.Type != ParameterType.Numeric || inputModelRedefinition.Thresholds.Length > 0)
             {
                 var workCenterId = inputModelRedefinition.Context.WorkCenterId;
                 //ищем существующий redefinition, чтобы обновить его значения, если они изменились

@@ -1,6 +1,7 @@
 using DORSANEX.Core.DO.Context;
 using DORSANEX.Core.DO.Repository;
 using System.Linq.Expressions;
+using Lanlafen.DORSANEX.Host.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 

@@ -321,7 +321,7 @@ public class SecurityController : Controller
     public long[] GetTelegramUserIds()
     {
         var contacts = dbContext.Session.Query.All<Contact>()
-            .Where(x => x.Type == ContactType.TelegramChatId)
+            .Where(x => x.Type == ContactType.Telegram)
             .ToArray()
             .Select(x => long.TryParse(x.Value, out var a) ? a : 0)
             .Where(x => x != 0)

@@ -68,7 +68,7 @@ internal class SecuritySignInServiceWrapper : ISecuritySignInService
         {
             var sid = httpContext.GetUserSID();
             var user = userStore.GetUserBySid<DorsanexUser>(sid, false);
-            service.Log(ActionType.SignOut, ObjectType.User, user?.Id ?? 0, user?.DisplayName,
+            service.Log(ActionType.Logout, ObjectType.User, user?.Id ?? 0, user?.DisplayName,
                 () => new { }, () => new { user = UserObject.Create(user) });
         }
         catch
@@ -96,7 +96,7 @@ internal class SecuritySignInServiceWrapper : ISecuritySignInService
         {
             // One attempt yields two records, a password change and a login, both written even
             // when the call throws.
-            service.Log(ActionType.ChangePassword, ObjectType.User, dorsanexUser?.Id ?? 0,
+            service.Log(ActionType.Update, ObjectType.User, dorsanexUser?.Id ?? 0,
                 dorsanexUser?.DisplayName, () => new { model = GetModel(model) }, () => new { user = UserObject.Create(dorsanexUser) });
             service.Log(ActionType.Login, ObjectType.User, dorsanexUser?.Id ?? 0, dorsanexUser?.DisplayName,
                 () => new { errors = result?.Errors ?? new List<string>() }, () => new { user = UserObject.Create(dorsanexUser) });

@@ -1169,9 +1169,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IUserMapper, UserMapper>()
         .AddSingleton<IUserFactory, UserFactory>()
         .AddSingleton<ITokenPermissionsService, TokenPermissionsService>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<ISecuritySignInService, SecuritySignInServiceWrapper>()
-#endif
         .AddScoped<SecuritySignInService>()
         .AddSingleton<IPermissionService, PermissionService>()
         .AddSingleton<ISecurityManagmentService, SecurityManagmentServiceWrapper>()
@@ -1603,13 +1601,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<RepositoryBase<ControlProgramParameter, ParameterViewModel, ParameterInputModel>>()
 #endif
         .AddEntityFactory<ParameterFactory, ControlProgramParameter, ParameterInputModel>()
-#if WAITS_FOR_072_AREAS
         .AddEntityMapper<ParameterViewMapper, ControlProgramParameter, ParameterViewModel>()
-#endif
         .AddEntityMapper<ParameterIdNameMapper, ControlProgramParameter, Contracts.IdNameModel>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IParameterRedefinitionService, ParameterRedefinitionService>()
-#endif
         .AddEntityMapper<ParameterRedefinitionViewMapper, ControlProgramParameterRedefinition,
           ParameterRedefinitionBaseModel>();
     }
