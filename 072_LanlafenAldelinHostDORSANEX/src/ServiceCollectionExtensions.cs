@@ -356,9 +356,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<IDataInitializer, DowntimeReasonsInitializer>()
         .AddTransient<IDataInitializer, ExceedingTimeReasonsInitializer>()
         .AddTransient<IDataInitializer, SuspendingSkippingOperationReasonsInitializer>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, DorsanexServerInitializer>()
-#endif
         .AddTransient<IDataInitializer, EnterpriseInitializer>()
         .AddTransient<IDataInitializer, ExcelTemplateInitializer>()
         .AddTransient<IDataInitializer, ProductTypesInitializer>()
@@ -541,9 +539,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       serviceCollection.AddSingleton<IRuntimeService>(c => c.GetRequiredService<IDowntimeExportService>());
       serviceCollection.AddSingleton<IRuntimeService, JobExportWatcher>();
       serviceCollection.AddSingleton<IRuntimeService, JobAutoTagService>();
-#if WAITS_FOR_072_AREAS
       serviceCollection.AddSingleton<IRuntimeService, TicketNotifier>();
-#endif
       serviceCollection.AddSingleton<IRuntimeService, TicketExportWatcher>();
 #if WAITS_FOR_072_AREAS
       serviceCollection.AddSingleton<IRuntimeService>(c => c.GetRequiredService<EquipmentStatisticService>());
@@ -893,9 +889,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IControlProgramUploadProgramComparerService, ControlProgramUploadProgramComparerService>();
       // History, compile and the other Add* helpers called here are defined outside this class.
       // Their registrations take part in the same last-wins rule.
-#if WAITS_FOR_072_AREAS
       services.AddHistory();
-#endif
       
       services.AddCompileService();
 
@@ -925,9 +919,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<ISignalFireContextCollector, SignalFireContextCollector>()
         .AddScoped<ISignalFireContextFactory, SignalFireContextFactory>()
         .AddTransient<ISignalFireEventModelMapper, SignalFireEventModelMapper>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IRuntimeService, SignalsScheduleNotifier>()
-#endif
         .AddSingleton<ISignalDeviceInfoCache, SignalDeviceInfoCache>()
 
         .AddSingleton<IRuleSuitabilityChecker, RuleSuitabilityChecker>()
@@ -970,9 +962,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<DorsanexHostSigningKeyStore>()
         .AddSingleton<IDorsanexHostSigningKeyStore>(x => x.GetRequiredService<DorsanexHostSigningKeyStore>())
         .AddSingleton<IDorsanexServerAccessTokenService, DorsanexServerAccessTokenService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IDorsanexServerEnrollmentClient, DorsanexServerEnrollmentClient>()
-#endif
         .AddTransient<DorsanexServerRequestAuthorizationHandler>()
         .AddHttpClient("DorsanexServer")
         .AddHttpMessageHandler<DorsanexServerRequestAuthorizationHandler>();
@@ -1094,14 +1084,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IDescriptionTagCollection, IndicatorDescriptionTagCollection>()
         .AddSingleton<IDescriptionTagCollection, TicketNotifierDescriptionTagCollection>()
         .AddScoped<ISignalHelperService, SignalHelperService>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<IPossibleTriggerService, PossibleTriggerService>()
-#endif
         .AddSingleton<IDiagramCacheService, DiagramCacheService>()
         .AddSingleton(x => (DiagramCacheService) x.GetRequiredService<IDiagramCacheService>())
-#if WAITS_FOR_072_AREAS
         .AddScoped<IndicatorStateInfoService>()
-#endif
         .AddTransient<PeriodService>()
 #if WAITS_FOR_072_AREAS
         .AddTransient<EventLogDiagramManager>()
@@ -1267,8 +1253,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       services.AddLicense<DorsanexHostLicenseValidator>();
       services
         .AddSingleton<LicenseServiceNotifier>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<ILicenseService, LicenseService>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<ILocalizationSettingsService, LocalizationSettingsService>();
       services.AddScim();
 #else
@@ -1618,8 +1604,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddWatcher<IndicatorToWorkCenterCacheWatcher>()
         .AddSingleton<IndicatorToWorkCenterCache>();
       services
-#if WAITS_FOR_072_AREAS
         .AddWatcher<IndicatorToParameterCacheWatcher>()
+#if WAITS_FOR_072_AREAS
         .AddSingleton<IndicatorToParameterFactory>()
 #endif
         .AddSingleton<IndicatorToParameterCache>();
@@ -1632,20 +1618,19 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<WorkCenterStateRegister>()
 #endif
         .AddSingleton<ThresholdIndicatorService>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IndicatorValidationService>()
         .AddSingleton<IndicatorValidationJournalService>()
+#if WAITS_FOR_072_AREAS
         .AddSingleton<ValidationEventsHeapService>();
 #else
         ;
 #endif
       services
-#if WAITS_FOR_072_AREAS
         .AddWatcher<IndicatorValidationSubscriptionServiceWatcher>()
         .AddSingleton<IndicatorValidationSubscriptionService>()
-#endif
         .AddSingleton<IndicatorValidationStateNotifier>()
-        .AddSingleton<IndicatorValidationStatusNotifier>();
+        .AddSingleton<IndicatorValidationStatusNotifier>()
+        .AddSingleton<IndicatorValidationNotificationService>();
     }
   }
 }

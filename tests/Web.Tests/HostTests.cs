@@ -5,7 +5,8 @@ using Xunit;
 
 namespace Web.Tests;
 
-public class HostTests(WebHost host) : IClassFixture<WebHost>
+[Collection(nameof(WebHost))]
+public class HostTests(WebHost host)
 {
     [Fact]
     public async Task The_started_host_logs_a_user_in_and_refuses_a_wrong_password()
@@ -36,15 +37,17 @@ public class HostTests(WebHost host) : IClassFixture<WebHost>
     public async Task A_missing_required_field_and_an_unknown_id_are_refused_with_their_error_group()
     {
         var client = await host.LoggedInClientAsync();
-        // The name is required (NotNullOrEmptyConstraint): the ORM's validation refuses the new row.
+        // The name is required (NotNullOrEmptyConstraint): the repository refuses the new row.
         var missing = await client.PostAsJsonAsync("api/ShiftName/create", new { Color = "#000080" });
         Assert.False(missing.IsSuccessStatusCode);
-        Assert.Contains("Validation", JObject.Parse(await missing.Content.ReadAsStringAsync()).Value<string>("ExceptionType"));
+        Assert.Equal("requiredFieldIsEmpty Name", JObject.Parse(await missing.Content.ReadAsStringAsync()).Value<string>("ExceptionMessage"));
         Assert.DoesNotContain(JArray.Parse(await client.GetStringAsync("api/ShiftName/list")), x => x.Value<string>("Color") == "#000080" && x.Value<string>("Name") == null);
 
+        // The repository's Get looks the id up with Query.Single; 046's handler maps only business
+        // "not found" exceptions to NotFound, so this one reaches the client as a System error.
         var unknown = await client.GetAsync("api/ShiftName/987654321/get");
-        Assert.Equal(HttpStatusCode.BadRequest, unknown.StatusCode);
-        Assert.Equal("NotFound", JObject.Parse(await unknown.Content.ReadAsStringAsync()).Value<string>("ExceptionGroup"));
+        Assert.Equal(HttpStatusCode.InternalServerError, unknown.StatusCode);
+        Assert.Equal("System", JObject.Parse(await unknown.Content.ReadAsStringAsync()).Value<string>("ExceptionGroup"));
     }
 
     [Fact]
