@@ -1147,9 +1147,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IUserMapper, UserMapper>()
         .AddSingleton<IUserFactory, UserFactory>()
         .AddSingleton<ITokenPermissionsService, TokenPermissionsService>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<ISecuritySignInService, SecuritySignInServiceWrapper>()
-#endif
         .AddScoped<SecuritySignInService>()
         .AddSingleton<IPermissionService, PermissionService>()
         .AddSingleton<ISecurityManagmentService, SecurityManagmentServiceWrapper>()
@@ -1579,13 +1577,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<RepositoryBase<ControlProgramParameter, ParameterViewModel, ParameterInputModel>>()
 #endif
         .AddEntityFactory<ParameterFactory, ControlProgramParameter, ParameterInputModel>()
-#if WAITS_FOR_072_AREAS
         .AddEntityMapper<ParameterViewMapper, ControlProgramParameter, ParameterViewModel>()
-#endif
         .AddEntityMapper<ParameterIdNameMapper, ControlProgramParameter, Contracts.IdNameModel>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IParameterRedefinitionService, ParameterRedefinitionService>()
-#endif
         .AddEntityMapper<ParameterRedefinitionViewMapper, ControlProgramParameterRedefinition,
           ParameterRedefinitionBaseModel>();
     }
