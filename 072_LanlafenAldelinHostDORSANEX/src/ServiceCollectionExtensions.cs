@@ -723,9 +723,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public static IServiceCollection AddXmlExportDowntime(this IServiceCollection services)
     {
       return services
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IDowntimeExportService, DowntimeExportService>()
-#endif
         .AddTransient<IDowntimeExportSender, DowntimeExportSender>()
 #if WAITS_FOR_072_AREAS
         .AddTransient<IDowntimeExportBuilder, XmlDowntimeExportBuilder>()
