@@ -20,7 +20,7 @@ public class MachineDataTests
             RootItemRules = Array.Empty<object>(), ClassItemRules = Array.Empty<object>()
         });
         var tool = await ToolActionTests.RegisterAsync(service);
-        (await service.SendAsync(HttpMethod.Put, "api/EquipmentToolData", new { EquipmentId = Machine, ToolEdgeTypesPresetId = 3, ToolIdStrategy = 1 })).EnsureSuccessStatusCode();
+        (await service.SendAsync(HttpMethod.Put, "api/EquipmentToolData", new { EquipmentId = Machine, ToolEdgeTypesPresetId = await service.PresetIdAsync("ToolEdgeTypesPreset", "SINUMERIK default"), ToolIdStrategy = 1 })).EnsureSuccessStatusCode();
         return (long)tool["id"];
     }
 
@@ -143,10 +143,11 @@ public class MachineDataTests
         Assert.Equal(3, (int)unset["toolIdStrategy"]);
         Assert.Equal(0, (long)unset["id"]);
 
-        (await service.SendAsync(HttpMethod.Put, "api/EquipmentToolData", new { EquipmentId = Machine, ToolEdgeTypesPresetId = 3, ToolIdStrategy = 2, ToolIdPrefix = "T-" })).EnsureSuccessStatusCode();
+        var presetId = await service.PresetIdAsync("ToolEdgeTypesPreset", "SINUMERIK default");
+        (await service.SendAsync(HttpMethod.Put, "api/EquipmentToolData", new { EquipmentId = Machine, ToolEdgeTypesPresetId = presetId, ToolIdStrategy = 2, ToolIdPrefix = "T-" })).EnsureSuccessStatusCode();
         var stored = await service.GetAsync($"api/EquipmentToolData/{Machine}");
         Assert.Equal(2, (int)stored["toolIdStrategy"]);
         Assert.Equal("T-", (string)stored["toolIdPrefix"]);
-        Assert.Equal(3, (long)stored["toolEdgeTypesPresetId"]);
+        Assert.Equal(presetId, (long)stored["toolEdgeTypesPresetId"]);
     }
 }

@@ -15,7 +15,8 @@ public class MeasureTests
     public async Task Measuring_presets_are_saved_with_fields_and_symbol_links_renamed_and_deleted()
     {
         await using var service = new ToolManagementService();
-        var symbol = (await service.GetAsync("api/ToolSymbolsPreset/GetToolSymbols?presetId=3"))[0];
+        var symbolsPresetId = await service.PresetIdAsync("ToolSymbolsPreset", "SINUMERIK default");
+        var symbol = (await service.GetAsync($"api/ToolSymbolsPreset/GetToolSymbols?presetId={symbolsPresetId}"))[0];
 
         var preset = await SavePresetAsync(service, new
         {
@@ -23,7 +24,7 @@ public class MeasureTests
             Name = "Length and radius",
             Fields = new object[]
             {
-                new { Id = 0, Name = "L1", Associations = new[] { new { Id = 0, ToolSymbolsPresetId = 3, ToolSymbolId = (long)symbol["id"] } } },
+                new { Id = 0, Name = "L1", Associations = new[] { new { Id = 0, ToolSymbolsPresetId = symbolsPresetId, ToolSymbolId = (long)symbol["id"] } } },
                 new { Id = 0, Name = "R1", Associations = Array.Empty<object>() },
             }
         });

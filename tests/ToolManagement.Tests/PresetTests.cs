@@ -13,7 +13,8 @@ public class PresetTests
 
         var symbolPresets = await service.GetAsync("api/ToolSymbolsPreset/GetToolSymbolsPresets");
         Assert.Equal(new[] { "HEIDENHAIN iTNC default", "HEIDENHAIN NCK default", "SINUMERIK default" }, symbolPresets.Select(x => (string)x["name"]));
-        var sinumerik = await service.GetAsync("api/ToolSymbolsPreset/GetToolSymbolsPreset?presetId=3");
+        var sinumerikId = (long)symbolPresets.Single(x => (string)x["name"] == "SINUMERIK default")["id"];
+        var sinumerik = await service.GetAsync($"api/ToolSymbolsPreset/GetToolSymbolsPreset?presetId={sinumerikId}");
         Assert.Contains(sinumerik["symbols"], x => (string)x["symbol"] == "WR2");
 
         var edgeTypePresets = await service.GetAsync("api/ToolEdgeTypesPreset/GetToolEdgeTypesPresets");
@@ -35,12 +36,13 @@ public class PresetTests
     public async Task An_uploaded_icon_replaces_the_edge_type_picture()
     {
         await using var service = new ToolManagementService();
-        var edgeType = (await service.GetAsync("api/ToolEdgeTypesPreset/GetToolEdgeParametersPresets?presetId=3")).First();
+        var presetId = await service.PresetIdAsync("ToolEdgeTypesPreset", "SINUMERIK default");
+        var edgeType = (await service.GetAsync($"api/ToolEdgeTypesPreset/GetToolEdgeParametersPresets?presetId={presetId}")).First();
         var icon = new byte[] { 1, 2, 3, 4, 5 };
 
         var form = new MultipartFormDataContent
         {
-            { new StringContent("3"), "Id" },
+            { new StringContent(presetId.ToString()), "Id" },
             { new StringContent("SINUMERIK default"), "Name" },
             { new StringContent(JsonConvert.SerializeObject(new[] { new { Id = (long)edgeType["id"], EdgeType = (int)edgeType["edgeType"], UploadedIcon = $"{icon.Length}|mill.png" } })), "EdgeParameters" },
             { ToolManagementService.File(icon, "image/png"), "mill.png", "mill.png" },
@@ -48,7 +50,7 @@ public class PresetTests
         var saved = await service.PostFormAsync("api/ToolEdgeTypesPreset/Save", form);
         Assert.Equal("SINUMERIK default", (string)saved["name"]);
 
-        var read = (await service.GetAsync("api/ToolEdgeTypesPreset/GetToolEdgeParametersPresets?presetId=3")).First();
+        var read = (await service.GetAsync($"api/ToolEdgeTypesPreset/GetToolEdgeParametersPresets?presetId={presetId}")).First();
         Assert.Equal(icon, await service.Client.GetByteArrayAsync($"api/FileStorage/{read["icon"]["fileStorageId"]}/Content"));
     }
 
@@ -57,17 +59,20 @@ public class PresetTests
     {
         await using var service = new ToolManagementService();
         // The SINUMERIK symbols are used by the SINUMERIK edge types; HEIDENHAIN iTNC edge types by a machine.
-        await service.SendAsync(HttpMethod.Put, "api/EquipmentToolData", new { EquipmentId = 5, ToolEdgeTypesPresetId = 1, ToolIdStrategy = 1 });
+        var itncTypes = await service.PresetIdAsync("ToolEdgeTypesPreset", "HEIDENHAIN iTNC default");
+        var nckTypes = await service.PresetIdAsync("ToolEdgeTypesPreset", "HEIDENHAIN NCK default");
+        var nckSymbols = await service.PresetIdAsync("ToolSymbolsPreset", "HEIDENHAIN NCK default");
+        await service.SendAsync(HttpMethod.Put, "api/EquipmentToolData", new { EquipmentId = 5, ToolEdgeTypesPresetId = itncTypes, ToolIdStrategy = 1 });
 
-        await ToolManagementService.FailureAsync(service.SendAsync(HttpMethod.Delete, "api/ToolSymbolsPreset/Delete?presetId=3"));
-        await ToolManagementService.FailureAsync(service.SendAsync(HttpMethod.Delete, "api/ToolEdgeTypesPreset/Delete?presetId=1"));
+        await ToolManagementService.FailureAsync(service.SendAsync(HttpMethod.Delete, $"api/ToolSymbolsPreset/Delete?presetId={await service.PresetIdAsync("ToolSymbolsPreset", "SINUMERIK default")}"));
+        await ToolManagementService.FailureAsync(service.SendAsync(HttpMethod.Delete, $"api/ToolEdgeTypesPreset/Delete?presetId={itncTypes}"));
         Assert.Equal(3, (await service.GetAsync("api/ToolSymbolsPreset/GetToolSymbolsPresets")).Count());
         Assert.Equal(3, (await service.GetAsync("api/ToolEdgeTypesPreset/GetToolEdgeTypesPresets")).Count());
 
-        (await service.SendAsync(HttpMethod.Delete, "api/ToolEdgeTypesPreset/Delete?presetId=2")).EnsureSuccessStatusCode();
-        (await service.SendAsync(HttpMethod.Delete, "api/ToolSymbolsPreset/Delete?presetId=2")).EnsureSuccessStatusCode();
-        Assert.DoesNotContain(await service.GetAsync("api/ToolEdgeTypesPreset/GetToolEdgeTypesPresets"), x => (long)x["id"] == 2);
-        Assert.DoesNotContain(await service.GetAsync("api/ToolSymbolsPreset/GetToolSymbolsPresets"), x => (long)x["id"] == 2);
-        Assert.Empty(await service.GetAsync("api/ToolSymbolsPreset/GetToolSymbols?presetId=2"));
+        (await service.SendAsync(HttpMethod.Delete, $"api/ToolEdgeTypesPreset/Delete?presetId={nckTypes}")).EnsureSuccessStatusCode();
+        (await service.SendAsync(HttpMethod.Delete, $"api/ToolSymbolsPreset/Delete?presetId={nckSymbols}")).EnsureSuccessStatusCode();
+        Assert.DoesNotContain(await service.GetAsync("api/ToolEdgeTypesPreset/GetToolEdgeTypesPresets"), x => (long)x["id"] == nckTypes);
+        Assert.DoesNotContain(await service.GetAsync("api/ToolSymbolsPreset/GetToolSymbolsPresets"), x => (long)x["id"] == nckSymbols);
+        Assert.Empty(await service.GetAsync($"api/ToolSymbolsPreset/GetToolSymbols?presetId={nckSymbols}"));
     }
 }

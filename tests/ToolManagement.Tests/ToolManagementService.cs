@@ -47,6 +47,10 @@ public sealed class ToolManagementService : WebApplicationFactory<DORSANEX.Messe
         return Client.SendAsync(request);
     }
 
+    /// <summary>The id of the seeded preset of that name, from the list of the "ToolSymbolsPreset" or "ToolEdgeTypesPreset" controller.</summary>
+    public async Task<long> PresetIdAsync(string controller, string name) =>
+        (long)(await GetAsync($"api/{controller}/Get{controller}s")).Single(x => (string)x["name"] == name)["id"];
+
     public static StringContent Json(object body) => new(JsonConvert.SerializeObject(body), Encoding.UTF8, "application/json");
 
     public static async Task<JToken> ReadAsync(HttpResponseMessage response)
