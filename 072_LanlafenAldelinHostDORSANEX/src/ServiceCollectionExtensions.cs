@@ -444,12 +444,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     {
       return services
         .AddTransient<NotificationReportSettingsServiceFactory>()
-#if WAITS_FOR_072_AREAS
         .AddTransient(typeof(NotificationReportSettingsService<ExcelNotificationReportSettings>),
           typeof(ExcelNotificationReportSettingsService));
-#else
-        ;
-#endif
     }
 
     /// <summary>
