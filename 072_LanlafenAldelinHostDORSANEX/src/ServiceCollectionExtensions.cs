@@ -268,7 +268,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public static IServiceCollection AddDiagramServices(this IServiceCollection services)
     {
       return services
+#if WAITS_FOR_072_AREAS
         .AddTransient<ITechnologyGanttDataSource, TechnologyGanttDataSource>()
+#endif
         .AddTransient<IEquipmentStatisticsDataSource, EquipmentStatisticsDataSource>();
     }
 
@@ -354,9 +356,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<IDataInitializer, DowntimeReasonsInitializer>()
         .AddTransient<IDataInitializer, ExceedingTimeReasonsInitializer>()
         .AddTransient<IDataInitializer, SuspendingSkippingOperationReasonsInitializer>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, DorsanexServerInitializer>()
-#endif
         .AddTransient<IDataInitializer, EnterpriseInitializer>()
         .AddTransient<IDataInitializer, ExcelTemplateInitializer>()
         .AddTransient<IDataInitializer, ProductTypesInitializer>()
@@ -530,14 +530,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       serviceCollection.AddSingleton<IRuntimeService>(c => c.GetRequiredService<TaskService>());
 #if WAITS_FOR_072_AREAS
       serviceCollection.AddSingleton<IRuntimeService, EventExporterService>();
-      serviceCollection.AddSingleton<IRuntimeService, DowntimeReasonWatcher>();
 #endif
+      serviceCollection.AddSingleton<IRuntimeService, DowntimeReasonWatcher>();
       serviceCollection.AddSingleton<IRuntimeService>(c => c.GetRequiredService<IDowntimeExportService>());
       serviceCollection.AddSingleton<IRuntimeService, JobExportWatcher>();
       serviceCollection.AddSingleton<IRuntimeService, JobAutoTagService>();
-#if WAITS_FOR_072_AREAS
       serviceCollection.AddSingleton<IRuntimeService, TicketNotifier>();
-#endif
       serviceCollection.AddSingleton<IRuntimeService, TicketExportWatcher>();
 #if WAITS_FOR_072_AREAS
       serviceCollection.AddSingleton<IRuntimeService>(c => c.GetRequiredService<EquipmentStatisticService>());
@@ -723,9 +721,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public static IServiceCollection AddXmlExportDowntime(this IServiceCollection services)
     {
       return services
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IDowntimeExportService, DowntimeExportService>()
-#endif
         .AddTransient<IDowntimeExportSender, DowntimeExportSender>()
 #if WAITS_FOR_072_AREAS
         .AddTransient<IDowntimeExportBuilder, XmlDowntimeExportBuilder>()
@@ -868,9 +864,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public static void AddDorsanexHostServices(this IServiceCollection services)
     {
       services
-#if WAITS_FOR_072_AREAS
         .AddTransient<DorsanexHostInitializer>()
-#endif
         .AddWatcher<WorkCenterCacheWatcher>()
         .AddSingleton<WorkCenterByIdCache>()
         .AddSingleton<WorkCenterByDriverIdentifierCache>()
@@ -887,9 +881,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IControlProgramUploadProgramComparerService, ControlProgramUploadProgramComparerService>();
       // History, compile and the other Add* helpers called here are defined outside this class.
       // Their registrations take part in the same last-wins rule.
-#if WAITS_FOR_072_AREAS
       services.AddHistory();
-#endif
       
       services.AddCompileService();
 
@@ -919,9 +911,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<ISignalFireContextCollector, SignalFireContextCollector>()
         .AddScoped<ISignalFireContextFactory, SignalFireContextFactory>()
         .AddTransient<ISignalFireEventModelMapper, SignalFireEventModelMapper>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IRuntimeService, SignalsScheduleNotifier>()
-#endif
         .AddSingleton<ISignalDeviceInfoCache, SignalDeviceInfoCache>()
 
         .AddSingleton<IRuleSuitabilityChecker, RuleSuitabilityChecker>()
@@ -964,9 +954,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<DorsanexHostSigningKeyStore>()
         .AddSingleton<IDorsanexHostSigningKeyStore>(x => x.GetRequiredService<DorsanexHostSigningKeyStore>())
         .AddSingleton<IDorsanexServerAccessTokenService, DorsanexServerAccessTokenService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IDorsanexServerEnrollmentClient, DorsanexServerEnrollmentClient>()
-#endif
         .AddTransient<DorsanexServerRequestAuthorizationHandler>()
         .AddHttpClient("DorsanexServer")
         .AddHttpMessageHandler<DorsanexServerRequestAuthorizationHandler>();
@@ -1002,7 +990,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<BulkParameterSetValidationService>()
 #endif
         .AddTransient<IProductService, ProductAndVersionService>()
-        .AddTransient<IProductTaskService, ProductAndVersionTaskService>();
+        .AddTransient<IProductTaskService, ProductAndVersionTaskService>()
+        .AddTransient<IJobPoolTaskService, JobPoolTaskService>()
+        .AddTransient<IShiftTargetTaskService, ShiftTargetTaskService>();
       services.AddEquipmentStaffServices();
       services
         .AddScoped<IControlProgramParametersSetService, ControlProgramParametersSetService>()
@@ -1086,14 +1076,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IDescriptionTagCollection, IndicatorDescriptionTagCollection>()
         .AddSingleton<IDescriptionTagCollection, TicketNotifierDescriptionTagCollection>()
         .AddScoped<ISignalHelperService, SignalHelperService>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<IPossibleTriggerService, PossibleTriggerService>()
-#endif
         .AddSingleton<IDiagramCacheService, DiagramCacheService>()
         .AddSingleton(x => (DiagramCacheService) x.GetRequiredService<IDiagramCacheService>())
-#if WAITS_FOR_072_AREAS
         .AddScoped<IndicatorStateInfoService>()
-#endif
         .AddTransient<PeriodService>()
 #if WAITS_FOR_072_AREAS
         .AddTransient<EventLogDiagramManager>()
@@ -1110,17 +1096,13 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<DepartmentStatesWithDowntimeReasonsService>()
 #endif
         .AddTransient<IToolManagementEventService, ToolManagementEventService>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<Analitycs.IJobAnalyseService, Analitycs.JobAnalyseService>()
-#endif
         .AddSingleton<Analitycs.JobAnalyseMapper>()
         .AddScoped<OutputAnalyticsService>()
         .AddScoped<OutputProductService>()
         .AddScoped<OutputProductByIntervalsService>()
         .AddScoped<IOutputProductionService, OutputProductionService>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<WorkCenterStatesByShiftsService>()
-#endif
         .AddNotifications()
         .AddScoped<ProductLineStatisticDataService>()
         .AddScoped<PlanActualAnalyzeDataService>()
@@ -1159,9 +1141,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IUserMapper, UserMapper>()
         .AddSingleton<IUserFactory, UserFactory>()
         .AddSingleton<ITokenPermissionsService, TokenPermissionsService>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<ISecuritySignInService, SecuritySignInServiceWrapper>()
-#endif
         .AddScoped<SecuritySignInService>()
         .AddSingleton<IPermissionService, PermissionService>()
         .AddSingleton<ISecurityManagmentService, SecurityManagmentServiceWrapper>()
@@ -1259,8 +1239,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       services.AddLicense<DorsanexHostLicenseValidator>();
       services
         .AddSingleton<LicenseServiceNotifier>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<ILicenseService, LicenseService>()
+#if WAITS_FOR_072_AREAS
         .AddTransient<ILocalizationSettingsService, LocalizationSettingsService>();
       services.AddScim();
 #else
@@ -1554,8 +1534,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       services.RegisterReferenceBookFactory<ReferenceBookReasonsOfOvertime, ReferenceBookReasonsOfOvertimeCreator>();
       services.RegisterReferenceBookFactory<ValueRange, ValueRangeCreator>();
       services.RegisterReferenceBookFactory<UnderproductionReason, UnderproductionReasonCreator>();
-      services.RegisterReferenceBookFactory<MessageTemplate, MessageTemplateCreator>();
 #endif
+      services.RegisterReferenceBookFactory<MessageTemplate, MessageTemplateCreator>();
     }
 
     /// <summary>
@@ -1591,13 +1571,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<RepositoryBase<ControlProgramParameter, ParameterViewModel, ParameterInputModel>>()
 #endif
         .AddEntityFactory<ParameterFactory, ControlProgramParameter, ParameterInputModel>()
-#if WAITS_FOR_072_AREAS
         .AddEntityMapper<ParameterViewMapper, ControlProgramParameter, ParameterViewModel>()
-#endif
         .AddEntityMapper<ParameterIdNameMapper, ControlProgramParameter, Contracts.IdNameModel>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IParameterRedefinitionService, ParameterRedefinitionService>()
-#endif
         .AddEntityMapper<ParameterRedefinitionViewMapper, ControlProgramParameterRedefinition,
           ParameterRedefinitionBaseModel>();
     }
@@ -1612,8 +1588,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddWatcher<IndicatorToWorkCenterCacheWatcher>()
         .AddSingleton<IndicatorToWorkCenterCache>();
       services
-#if WAITS_FOR_072_AREAS
         .AddWatcher<IndicatorToParameterCacheWatcher>()
+#if WAITS_FOR_072_AREAS
         .AddSingleton<IndicatorToParameterFactory>()
 #endif
         .AddSingleton<IndicatorToParameterCache>();
@@ -1626,20 +1602,19 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<WorkCenterStateRegister>()
 #endif
         .AddSingleton<ThresholdIndicatorService>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IndicatorValidationService>()
         .AddSingleton<IndicatorValidationJournalService>()
+#if WAITS_FOR_072_AREAS
         .AddSingleton<ValidationEventsHeapService>();
 #else
         ;
 #endif
       services
-#if WAITS_FOR_072_AREAS
         .AddWatcher<IndicatorValidationSubscriptionServiceWatcher>()
         .AddSingleton<IndicatorValidationSubscriptionService>()
-#endif
         .AddSingleton<IndicatorValidationStateNotifier>()
-        .AddSingleton<IndicatorValidationStatusNotifier>();
+        .AddSingleton<IndicatorValidationStatusNotifier>()
+        .AddSingleton<IndicatorValidationNotificationService>();
     }
   }
 }

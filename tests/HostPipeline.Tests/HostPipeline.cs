@@ -19,18 +19,23 @@ namespace HostPipeline.Tests;
 /// The host's server-event pipeline as the web host (046) builds it: the host's own builder setup
 /// (SetupBuilder: 072's service registration, RegisterPipeline with the "HostPipeline" settings, the
 /// event manager) on the in-memory ORM domain that DomainBuilder builds, the system user and seed data
-/// as SystemInitializer makes them, and the pipeline's runtime service started. Events enter where the
+/// as SystemInitializer makes them, and the pipeline's runtime services started. Events enter where the
 /// gRPC event service hands them in: 011's IServerEventHandler.
 /// The host's own start still stops at DI validation (classes other 072 areas bring in), so this
 /// container is built without ValidateOnBuild and only what the pipeline needs is resolved.
 /// </summary>
 public sealed class HostPipeline : IDisposable
 {
+    /// <summary>One host per test run: its builder sets process-wide state (the formula enums, the domain resolver).</summary>
+    [CollectionDefinition(nameof(HostPipeline))]
+    public sealed class Collection : ICollectionFixture<HostPipeline>;
+
     private static readonly Type[] PipelineSeeds =
         [typeof(EnterpriseInitializer), typeof(DowntimeReasonTypesInitializer), typeof(DowntimeReasonsInitializer)];
 
     private readonly WebApplication app;
-    private readonly IRuntimeService pipelineRuntime;
+    private readonly IRuntimeService[] runtimes;
+    private readonly System.Collections.Concurrent.ConcurrentDictionary<(Guid, string), Guid> stateIds = new();
 
     public IServiceProvider Services => app.Services;
 
@@ -65,26 +70,45 @@ public sealed class HostPipeline : IDisposable
         Assert.Equal(PipelineSeeds.Length, seeds.Length);
         update.ExecuteTransactionally(() => ActivatorUtilities.CreateInstance<InitialDataService>(Services, [seeds.AsEnumerable()]).Initialize());
 
-        // The host builds its services at the start inside its start transaction (DorsanexHostInitializer takes
-        // the gRPC event service, the server manager and the rest), before the gRPC event service lets events in;
-        // the singletons under the pipeline's handlers (settings read from the database among them) are made
-        // there. The same here: each service RegisterPipeline registers is resolved once inside a session.
+        // The runtime services SystemInitializer starts next, outside a session as it does: the pipeline's, as
+        // RegisterPipeline registers it, resolved from the host's container.
         var pipelineServices = new ServiceCollection();
         pipelineServices.RegisterPipeline(builder.Configuration);
+        var pipelineRuntime = pipelineServices.Single(x => x.ServiceType == typeof(IRuntimeService));
+        runtimes = [(IRuntimeService)ActivatorUtilities.CreateInstance(Services, pipelineRuntime.ImplementationType)];
+        Assert.IsType<PipelineLifecycleManager>(runtimes[0]);
+        runtimes[0].Start();
+
+        // Then the host builds its initializer inside its start transaction (DorsanexHostInitializer takes the
+        // gRPC event service, the server manager and the rest), before the gRPC event service lets events in;
+        // the singletons under the pipeline's handlers (settings read from the database among them) are made
+        // there. The same here: each service RegisterPipeline registers is resolved once inside a session, and
+        // each must be registered.
+        var unresolved = new List<string>();
         update.ExecuteTransactionally(() =>
         {
             using var scope = Services.CreateScope();
             foreach (var type in pipelineServices.Select(x => x.ServiceType).Where(x => !x.ContainsGenericParameters).Distinct())
             {
                 try { scope.ServiceProvider.GetService(type); }
-                catch (InvalidOperationException) { } // not resolvable yet: the pipeline reports it when a message needs it
+                // A missing registration fails here; a constructor that throws (an entity factory of a mapping the
+                // pipeline only reads through) shows only where a message uses it.
+                catch (InvalidOperationException e) when (e.Message.StartsWith("Unable to resolve service")) { unresolved.Add(e.Message); }
+                catch (InvalidOperationException) { }
             }
         });
+        Assert.True(unresolved.Count == 0, string.Join(Environment.NewLine, unresolved));
 
-        // The runtime service SystemInitializer starts with the others (the others are not all resolvable yet).
-        var runtime = builder.Services.Single(x => x.ServiceType == typeof(IRuntimeService) && x.ImplementationType == typeof(PipelineLifecycleManager));
-        pipelineRuntime = (IRuntimeService)ActivatorUtilities.CreateInstance(Services, runtime.ImplementationType);
-        pipelineRuntime.Start();
+        // The runtime service of the downtime services the pipeline hands downtimes to (it closes them). The host
+        // starts it with the others outside a session, where its settings (IntegrationSettings reads them in its
+        // constructor) can't be read yet: the host's start stops there today. Here it comes after the start
+        // transaction made those singletons.
+        var downtimeServices = new ServiceCollection();
+        downtimeServices.AddDowntimeServices();
+        runtimes = [.. runtimes, .. downtimeServices.Where(x => x.ServiceType == typeof(IRuntimeService))
+            .Select(x => (IRuntimeService)x.ImplementationFactory!(Services))];
+        foreach (var runtime in runtimes.Skip(1))
+            runtime.Start();
     }
 
     /// <summary>An event from a data-collection server, as the gRPC event service passes it on.</summary>
@@ -102,25 +126,16 @@ public sealed class HostPipeline : IDisposable
         });
 
     /// <summary>One state identifier per driver and state, as a driver keeps them.</summary>
-    private static Guid StateId(Guid driver, string stateName)
-    {
-        var bytes = driver.ToByteArray();
-        bytes[0] ^= (byte)stateName.Length;
-        bytes[1] ^= (byte)stateName[0];
-        return new Guid(bytes);
-    }
+    private Guid StateId(Guid driver, string stateName) => stateIds.GetOrAdd((driver, stateName), _ => Guid.NewGuid());
 
     public T Read<T>(Func<T> query) =>
         Services.GetRequiredService<ISystemSessionExecutor>().Execute(query);
 
-    public void Write(Action action) =>
-        Services.GetRequiredService<IUpdateSessionExecutor>().ExecuteTransactionally(action);
-
-    /// <summary>Reads until the pipeline has stored what the test waits for (at most 15 s).</summary>
+    /// <summary>Reads until the pipeline has stored what the test waits for (at most 30 s).</summary>
     public T WaitFor<T>(Func<T> query, Func<T, bool> done)
     {
         var result = Read(query);
-        for (var i = 0; i < 150 && !done(result); i++)
+        for (var i = 0; i < 300 && !done(result); i++)
         {
             Thread.Sleep(100);
             result = Read(query);
@@ -141,7 +156,8 @@ public sealed class HostPipeline : IDisposable
 
     public void Dispose()
     {
-        pipelineRuntime.Stop();
+        foreach (var runtime in runtimes)
+            runtime.Stop();
         ((IDisposable)app).Dispose();
     }
 }
