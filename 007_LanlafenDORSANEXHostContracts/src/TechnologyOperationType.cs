@@ -48,4 +48,17 @@ public enum TechnologyOperationType
 
     [EnumMember]
     VersionDescription = 12,
+
+    /// <summary>
+    /// Operation, LabWork and Extra are the older model's operation kinds that TechnologyVersionValidator's
+    /// table of allowed sequences still names (its Checking is QualityControl).
+    /// </summary>
+    [EnumMember]
+    Operation = 13,
+
+    [EnumMember]
+    LabWork = 14,
+
+    [EnumMember]
+    Extra = 15,
 }

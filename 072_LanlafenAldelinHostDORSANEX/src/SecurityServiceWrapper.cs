@@ -36,7 +36,7 @@ internal class SecurityServiceWrapper : ISecurityService
         var user = securityDataService.GetDorsanexUser(userId);
         // Logged before the change runs, so the record captures the user as it was; if the
         // underlying call then throws, the record still stands.
-        securityAuditService.Log(ActionType.ActivateUser, ObjectType.User, user.Id,
+        securityAuditService.Log(ActionType.Activate, ObjectType.User, user.Id,
             user.DisplayName, () => new { }, () => UserObject.Create(user));
 
         securityService.ActivateUser(userId, provisioned);
@@ -100,7 +100,7 @@ internal class SecurityServiceWrapper : ISecurityService
     public void DeactivateUser(long userId, bool provisioned = false)
     {
         var user = securityDataService.GetDorsanexUser(userId);
-        securityAuditService.Log(ActionType.DeactivateUser, ObjectType.User, user.Id,
+        securityAuditService.Log(ActionType.Deactivate, ObjectType.User, user.Id,
             user.DisplayName, () => new { }, () => UserObject.Create(user));
 
         // Unlike the other members, this call is null-conditional, so a missing inner service
@@ -113,14 +113,14 @@ internal class SecurityServiceWrapper : ISecurityService
         // Drops read the entity before deleting it, because it can no longer be loaded for the
         // audit record afterwards.
         var group = securityDataService.GetGroup(id);
-        securityAuditService.Log(ActionType.Drop, ObjectType.Group, group.Id, group.DisplayName, () => new { }, () => GroupObject.Create(group));
+        securityAuditService.Log(ActionType.Delete, ObjectType.Group, group.Id, group.DisplayName, () => new { }, () => GroupObject.Create(group));
         securityService.DropGroup(id);
     }
 
     public void DropUser(long userId)
     {
         var user = securityDataService.GetDorsanexUser(userId);
-        securityAuditService.Log(ActionType.Drop, ObjectType.User, user.Id,
+        securityAuditService.Log(ActionType.Delete, ObjectType.User, user.Id,
             user.DisplayName, () => new { }, () => UserObject.Create(user));
         securityService.DropUser(userId);
     }
@@ -129,14 +129,14 @@ internal class SecurityServiceWrapper : ISecurityService
     {
         // The subject is passed in a lambda, so the user or group lookup only runs if the audit
         // service evaluates the payload.
-        securityAuditService.Log(ActionType.ExcludeAccess, ObjectType.Group, group.Id,
+        securityAuditService.Log(ActionType.MembershipRemove, ObjectType.Group, group.Id,
             group.Name, () => new { subject = GetSubject(subject.SID) }, () => GroupObject.Create(group));
         securityService.Exclude(subject, group);
     }
 
     public void Include(Subject subject, Group group)
     {
-        securityAuditService.Log(ActionType.IncludeAccess, ObjectType.Group, group.Id,
+        securityAuditService.Log(ActionType.MembershipAdd, ObjectType.Group, group.Id,
             group.Name, () => new { subject = GetSubject(subject.SID) }, () => GroupObject.Create(group));
         securityService.Include(subject, group);
     }
@@ -145,7 +145,7 @@ internal class SecurityServiceWrapper : ISecurityService
     {
         // Each subject is resolved separately, so n subjects mean up to n user lookups plus n
         // group queries when the payload is built.
-        securityAuditService.Log(ActionType.GrantAccess, ObjectType.Permission, permission.Id,
+        securityAuditService.Log(ActionType.PermissionGrant, ObjectType.Permission, permission.Id,
             permission.Name, () => new { subjects = subjects.Select(x => GetSubject(x.SID)).ToArray() }, () => PermissionObject.Create(permission));
         securityService.Grant(permission, subjects);
     }
@@ -153,7 +153,7 @@ internal class SecurityServiceWrapper : ISecurityService
     public void Grant(string permissionId, params string[] sids)
     {
         var permission = securityDataService.GetPermission(permissionId);
-        securityAuditService.Log(ActionType.GrantAccess, ObjectType.Permission, permission.Id,
+        securityAuditService.Log(ActionType.PermissionGrant, ObjectType.Permission, permission.Id,
             permission.Name, () => new { subjects = sids.Select(x => GetSubject(x)).ToArray() }, () => PermissionObject.Create(permission));
         securityService.Grant(permissionId, sids);
     }
@@ -161,7 +161,7 @@ internal class SecurityServiceWrapper : ISecurityService
     public void Revoke(string permissionId, string subjectId)
     {
         var permission = securityDataService.GetPermission(permissionId);
-        securityAuditService.Log(ActionType.RevokeAccess, ObjectType.Permission, permission.Id,
+        securityAuditService.Log(ActionType.PermissionRevoke, ObjectType.Permission, permission.Id,
             permission.Name, () => new { subject = GetSubject(subjectId) }, () => PermissionObject.Create(permission));
         securityService.Revoke(permissionId, subjectId);
     }
@@ -260,7 +260,7 @@ internal class SecurityServiceWrapper : ISecurityService
     {
         try
         {
-            var user = userStore.GetUserInfoBySid(subjectSID, activate: false, session: null);
+            var user = userStore.GetUserInfoBySid(subjectSID, includeDeleted: false, externalSession: null);
             return new { subjectSID, displayName = user.DisplayName };
         }
         catch

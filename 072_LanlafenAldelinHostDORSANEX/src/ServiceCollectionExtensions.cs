@@ -432,12 +432,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           .AddSingleton(typeof(ILifeCycleService<>), typeof(LifeCycleService<>))
           .AddTransient<ILifeCycleTransitionService, LifeCycleTransitionService>()
           .AddTransient<ILifeCycleStateChangeValidator<HasLifeCycleBase>, LifeCycleStateChangeValidatorBase>()
-#if WAITS_FOR_072_AREAS
           .AddTransient<ILifeCycleStateChangeValidator<TechnologyVersion>, TechnologyVersionChangeValidator>()
           .AddTransient<ITechnologyVersionValidator, TechnologyVersionChangeValidator>();
-#else
-        ;
-#endif
     }
 
     public static IServiceCollection AddNotifications(this IServiceCollection services)
@@ -1147,9 +1143,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<ISecurityManagmentService, SecurityManagmentServiceWrapper>()
         .AddSingleton<SecurityManagmentService>()
         .AddTransient<ISecurityDataService, SecurityDataService>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<ISecurityService, SecurityServiceWrapper>()
-#endif
         .AddSingleton<ISecurityPermissionService, SecurityPermissionService>()
         .AddSingleton<SecurityService>()
         .AddSingleton<IUserStore, UserStore>()

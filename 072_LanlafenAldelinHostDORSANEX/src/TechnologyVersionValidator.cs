@@ -18,22 +18,22 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         private Tuple<TechnologyOperationType, TechnologyOperationType>[] possibleMovements = 
         {
             Tuple.Create(TechnologyOperationType.Operation, TechnologyOperationType.Operation),
-            Tuple.Create(TechnologyOperationType.Operation, TechnologyOperationType.Checking),
+            Tuple.Create(TechnologyOperationType.Operation, TechnologyOperationType.QualityControl),
             Tuple.Create(TechnologyOperationType.Operation, TechnologyOperationType.Movement),
             Tuple.Create(TechnologyOperationType.Operation, TechnologyOperationType.LabWork),
             Tuple.Create(TechnologyOperationType.Operation, TechnologyOperationType.Extra),
 
-            Tuple.Create(TechnologyOperationType.Checking, TechnologyOperationType.Checking),
-            Tuple.Create(TechnologyOperationType.Checking, TechnologyOperationType.Movement),
-            Tuple.Create(TechnologyOperationType.Checking, TechnologyOperationType.LabWork),
-            Tuple.Create(TechnologyOperationType.Checking, TechnologyOperationType.Extra),
+            Tuple.Create(TechnologyOperationType.QualityControl, TechnologyOperationType.QualityControl),
+            Tuple.Create(TechnologyOperationType.QualityControl, TechnologyOperationType.Movement),
+            Tuple.Create(TechnologyOperationType.QualityControl, TechnologyOperationType.LabWork),
+            Tuple.Create(TechnologyOperationType.QualityControl, TechnologyOperationType.Extra),
 
-            Tuple.Create(TechnologyOperationType.Movement, TechnologyOperationType.Checking),
+            Tuple.Create(TechnologyOperationType.Movement, TechnologyOperationType.QualityControl),
             Tuple.Create(TechnologyOperationType.Movement, TechnologyOperationType.Movement),
             Tuple.Create(TechnologyOperationType.Movement, TechnologyOperationType.LabWork),
             Tuple.Create(TechnologyOperationType.Movement, TechnologyOperationType.Extra),
 
-            Tuple.Create(TechnologyOperationType.LabWork, TechnologyOperationType.Checking),
+            Tuple.Create(TechnologyOperationType.LabWork, TechnologyOperationType.QualityControl),
             Tuple.Create(TechnologyOperationType.LabWork, TechnologyOperationType.Movement),
             Tuple.Create(TechnologyOperationType.LabWork, TechnologyOperationType.LabWork),
             Tuple.Create(TechnologyOperationType.LabWork, TechnologyOperationType.Extra),
