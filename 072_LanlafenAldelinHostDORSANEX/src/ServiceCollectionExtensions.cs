@@ -120,9 +120,7 @@ using DepartmentService = Lanlafen.Aldelin.Host.DORSANEX.DepartmentService;
 using SiteService = Lanlafen.Aldelin.Host.DORSANEX.SiteService;
 using UserViewModel = Lanlafen.Aldelin.Host.DORSANEX.UserViewModel;
 using DashboardMapper = Lanlafen.Aldelin.Host.DORSANEX.DashboardMapper;
-#if WAITS_FOR_072_AREAS
 using DashboardSignalRService = Lanlafen.Aldelin.Host.DORSANEX.DashboardSignalRService;
-#endif
 using IDashboardDataService = Lanlafen.Aldelin.Host.DORSANEX.IDashboardDataService;
 using IDashboardMapper = Lanlafen.Aldelin.Host.DORSANEX.Analytics.Dashboard.IDashboardMapper;
 using DiagramCacheService = Lanlafen.Aldelin.Host.DORSANEX.DiagramCacheService;
@@ -223,9 +221,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<IThresholdDescriptorService, ThresholdDescriptorService>()
         .AddSingleton<IIndicatorDataService, IndicatorDataService>()
         .AddTransient<ControlProgramAnalyticService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<ReferenceBookService>()
-#endif
         .AddTransient<IProgramCompareService, ProgramCompareService>()
         .AddTransient<IProductionDataService, ProductionDataService>()
         .AddTransient<ITechnologyMediaFileGridService, TechnologyMediaFileGridService>()
@@ -268,9 +264,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public static IServiceCollection AddDiagramServices(this IServiceCollection services)
     {
       return services
-#if WAITS_FOR_072_AREAS
         .AddTransient<ITechnologyGanttDataSource, TechnologyGanttDataSource>()
-#endif
         .AddTransient<IEquipmentStatisticsDataSource, EquipmentStatisticsDataSource>();
     }
 
@@ -304,9 +298,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public static IServiceCollection AddEntityWatchers(this IServiceCollection services)
     {
       return services
-#if WAITS_FOR_072_AREAS
         .AddWatcher<ProcessingProgramWatcher>()
-#endif
         .AddWatcher<SignalServiceWatcher>()
         .AddWatcher<MediaFileStorageWatcher>()
         .AddTransient<IWatcherRegister, WatcherRegister>()
@@ -372,9 +364,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<IDataInitializer, MeasureUnitsInitializer>()
         .AddTransient<IDataInitializer, MeasureUnitsInitializer>()
         .AddTransient<IDataInitializer, ThresholdDescriptorInitializer>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IDataInitializer, DowntimeRecoveryInitializer>()
-#endif
         .AddTransient<IDataInitializer, ActiveDirectoryServerInitializer>()
         .AddTransient<IDataInitializer, RemoveLoginPermissionsInitializer>()
         .AddTransient<IDataInitializer, ShiftWorkingTimeDataInitializer>()
@@ -542,8 +532,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       serviceCollection.AddSingleton<IRuntimeService, ActiveJobSubscription>();
       serviceCollection.AddSingleton<IRuntimeService, ControlProgramsSubscription>();
       serviceCollection.AddSingleton<IRuntimeService, SubProgramsSubscription>();
-      serviceCollection.AddSingleton<IRuntimeService, MaintenanceJournalService>();
 #endif
+      serviceCollection.AddSingleton<IRuntimeService, MaintenanceJournalService>();
       
       return serviceCollection;
     }
@@ -606,9 +596,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<XmlTaskHandlerBase, TicketGroupTaskHandler>()
         .AddScoped<XmlTaskHandlerBase, TicketSourceTaskHandler>()
         .AddScoped<XmlTaskHandlerBase, TicketTypeTaskHandler>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<XmlTaskHandlerBase, SecurityTaskHandler>()
-#endif
         .AddScoped<XmlTaskHandlerBase, ProductPackTasksHandler>()
         .AddScoped<XmlTechnologyBuilder>()
         .AddScoped<XmlTaskHandlerBase, TechnologyPackTasksHandler>()
@@ -657,11 +645,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     private static XmlTaskFactory GetInitializedXmlTaskFactory(IServiceProvider serviceProvider)
     {
       var xmlTaskFactory = new XmlTaskFactory(serviceProvider);
-#if WAITS_FOR_072_AREAS
       var ourAssembly = typeof(DorsanexHostInitializer).Assembly;
-#else
-      var ourAssembly = typeof(ServiceCollectionExtensions).Assembly;
-#endif
       var xmlTaskBaseType = typeof(XmlTaskBase);
       foreach (var t in ourAssembly.GetTypes())
       {
@@ -868,9 +852,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IContextStorageService, ContextStorageService>()
         .AddSingleton<IWorkCenterContextService, WorkCenterContextService>()
         .AddTransient<IControlProgramGridService, ControlProgramGridService>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IControlProgramUploadService, ControlProgramUploadService>()
-#endif
         .AddTransient<IControlProgramUploadSaveService, ControlProgramUploadSaveService>()
         .AddTransient<IControlProgramUploadDataService, ControlProgramUploadDataService>()
         .AddSingleton<IControlProgramUploadCleanService, ControlProgramUploadCleanService>()
@@ -930,9 +912,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 #endif
       // ServerManager is exposed as both IServerManager and IServerDataResolver through
       // forwarding, so there is one instance for both.
-#if WAITS_FOR_072_AREAS
       services.AddHostCleaning();
-#endif
       services
         .AddSingleton<IServerStatusService, ServerStatusService>()
         .AddSingleton<ServerManager>()
@@ -960,10 +940,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IControlProgramAndVersionTaskService,ControlProgramAndVersionTaskService>()
         .AddSingleton<ISubprogramAndVersionTaskService, SubprogramAndVersionTaskService>()
 
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IControlProgramUploadCacheService, ControlProgramUploadCacheService>()
         .AddTransient<IControlProgramUploadService, ControlProgramUploadService>()
-#endif
         .AddTransient<IControlProgramUploadSaveService, ControlProgramUploadSaveService>()
         .AddTransient<IControlProgramUploadDataService, ControlProgramUploadDataService>()
         .AddSingleton<IControlProgramUploadCleanService, ControlProgramUploadCleanService>()
@@ -972,9 +950,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<IControlProgramVersionService, ControlProgramVersionService>()
         .AddTransient<IControlProgramGridService, ControlProgramGridService>()
         .AddScoped<ISubprogramService, SubprogramService>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<ISubprogramVersionService, SubprogramVersionService>()
-#endif
         .WithReadonlyMapping<ControlProgramProcessingTypeMapSetup, ControlProgramProcessingTypeModel,
           ReferenceBookOfControlProgramProcessingType>()
         .WithReadonlyMapping<ControlProgramTypeMapSetup, ControlProgramTypeModel, ReferenceBookOfControlProgramType>()
@@ -1031,14 +1007,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddLifeCycle()
         .AddReports()
         .AddEntityMapper<ReferenceBookReasonsOfDowntimeDataMapper, ReferenceBookReasonsOfDowntime, ReferenceBookReasonsOfDowntimeData>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IEquipmentStateRecordService, EquipmentStateRecordService>()
-#endif
         .AddSingleton<EquipmentSummaryService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IServerStatusDataSource, ServerStatusDataSource>()
         .AddSingleton<DashboardSignalRService>()
-#endif
         .AddSingleton<SignalFireSignalRNotifier>()
         .AddSingleton<SignalStateSignalRNotifier>()
         .AddSingleton<ISettingsService, SettingsService>()
@@ -1047,9 +1019,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<SettingValidationRuleFactory>()
         .AddSingleton<IRootSettingConfig, DorsanexSettings>()
         .AddSingleton<DorsanexSettings>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IHostSettingsService, HostSettingsService>()
-#endif
         .AddSingleton<IEventLogService, EventLogService>()
         .AddSingleton<EventLogSubscriptions>()
         .AddSingleton<IndicatorSubscriptionService>()
@@ -1063,9 +1033,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       services.AddTicketServices();
       services
         .AddSingleton<ITitleService, TitleService>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IGridColumnService, GridColumnService>()
-#endif
         .AddSingleton<ITagService, DescriptionTagService>()
         .AddSingleton<IDescriptionTagCollection, DefaultDescriptionTagCollection>()
         .AddSingleton<IDescriptionTagCollection, EventInfoDescriptionTagCollection>()
@@ -1120,9 +1088,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddEntityMapper<GroupMapper<GroupViewModel>, Group, GroupViewModel>()
         .AddEntityMapper<GroupIdNameMapper, Group, Contracts.IdNameModel>()
         .AddEntityMapper<PermissionMapper<PermissionViewModel>, PermissionBase, PermissionViewModel>()
-#if WAITS_FOR_072_AREAS
         .AddEntityMapper<UserIdNameMapper, User, Contracts.IdNameModel>()
-#endif
         .AddScoped<IPermissionRepository, PermissionRepository>()
         .AddScoped<IReadOnlyGridRepository<GroupViewModel>, GroupGridRepository>()
         .AddScoped<UserGridRepository>()
@@ -1156,9 +1122,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 #endif
         .AddScoped<Analitycs.MachineModesGanttDataSource>()
         .AddScoped<Analitycs.SubProgramsGanttDataSource>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<Analitycs.IMaintenanceGanttDataSource, Analitycs.MaintenanceGanttDataSource>()
-#endif
         .AddScoped<Analitycs.ChannelStatesGanttDataSource>()
         .AddScoped<Analitycs.IIndicatorGanttDataSource, Analitycs.IndicatorGanttDataSource>()
         .AddScoped<Analitycs.JobGantDataSource>()
@@ -1234,16 +1198,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       services
         .AddSingleton<LicenseServiceNotifier>()
         .AddTransient<ILicenseService, LicenseService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<ILocalizationSettingsService, LocalizationSettingsService>();
+#if WAITS_FOR_072_AREAS
       services.AddScim();
-#else
-        ;
 #endif
       services.AddEnterpriseStructure();
-#if WAITS_FOR_072_AREAS
       services.AddHostDailyTasks();
-#endif
       services
         .AddMemoryCache()
         .AddSingleton<IDriverStateFieldsRegistry, DriverStateFieldsRegistry>()
@@ -1273,9 +1233,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IAuditPrepareActionService, AuditPrepareActionService>()
         .AddSingleton<IAuditActionContextGetter, AuditActionContextGetter>()
         .AddSingleton<IAuditModelAction, SignalRAuditAction>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IAuditModelAction, PermissionEditHideArgumentsAuditAction>()
-#endif
         .AddSingleton<IAuditModelAction, LoginLogoutAuditAction>()
         .AddSingleton<IAuditModelAction, HideArgumentsAuditAction>();
     }
@@ -1364,7 +1322,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           ValueRangeFactory<ValueRangeInputModel>,
           ValueRangeMapper<ValueRangeViewModel>
         >()
-#if WAITS_FOR_072_AREAS
         .AddEntityWithExtraFields<
           ReferenceBookOfThreeDModel,
           ThreeDimensionalModelBaseViewModel,
@@ -1372,12 +1329,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           ThreeDimensionalModelFactory<ThreeDimensionalModelInputModel>,
           ThreeDimensionalBaseModelMapper<ThreeDimensionalModelBaseViewModel>
         >()
-#endif
         .AddReadEntity<ReferenceBookOfThreeDModel, ThreeDimensionalModelViewModel, ThreeDimensionalModelMapper>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<IStructureProfileRepository<StructureProfileViewModel, StructureProfileInputModel>,
           StructureProfileRepository<StructureProfileViewModel, StructureProfileInputModel>>()
-#endif
         .AddScoped<IGetStructureProfileForUserService, GetStructureProfileForUserService>()
         .AddEntityMapper<StructureProfileMapper<StructureProfileViewModel>, StructureSelectorTemplate,
           StructureProfileViewModel>()
@@ -1398,7 +1352,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           UnderproductionReasonFactory<UnderproductionReasonInputModel>,
           UnderproductionReasonMapper<UnderproductionReasonViewModel>
         >()
-#if WAITS_FOR_072_AREAS
         .AddEntityWithExtraFields<
           OperationRunSuspendReason,
           SuspendingSkippingOperationReasonViewModel,
@@ -1406,7 +1359,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           SuspendingSkippingOperationReasonFactory<SuspendingSkippingOperationReasonInputModel>,
           SuspendingSkippingOperationReasonMapper<SuspendingSkippingOperationReasonViewModel>
         >()
-#endif
         .AddEntityWithExtraFields<
           ReferenceBookReasonsOfOvertime,
           ExceedingTimeReasonViewModel,
@@ -1510,7 +1462,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
     private static void RegisterReferenceBookFactories(this IServiceCollection services)
     {
-#if WAITS_FOR_072_AREAS
       services.AddTransient<ReferenceBookFactory>();
       services.RegisterReferenceBookFactory<OperationRunSuspendReason, OperationRunSuspendReasonCreator>();
       services.RegisterReferenceBookFactory<ReferenceBookOfBrigade, ReferenceBookOfBrigadeCreator>();
@@ -1528,7 +1479,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       services.RegisterReferenceBookFactory<ReferenceBookReasonsOfOvertime, ReferenceBookReasonsOfOvertimeCreator>();
       services.RegisterReferenceBookFactory<ValueRange, ValueRangeCreator>();
       services.RegisterReferenceBookFactory<UnderproductionReason, UnderproductionReasonCreator>();
-#endif
       services.RegisterReferenceBookFactory<MessageTemplate, MessageTemplateCreator>();
     }
 
@@ -1560,10 +1510,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<RepositoryBase<ControlProgramParametersSet, ParameterSetBaseModel, ParameterSetBaseModel>>()
         .AddEntityFactory<ParameterSetFactory, ControlProgramParametersSet, ParameterSetBaseModel>()
         .AddEntityMapper<ParameterSetViewMapper, ControlProgramParametersSet, ParameterSetBaseModel>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IParameterService, ParameterService>()
         .AddScoped<RepositoryBase<ControlProgramParameter, ParameterViewModel, ParameterInputModel>>()
-#endif
         .AddEntityFactory<ParameterFactory, ControlProgramParameter, ParameterInputModel>()
         .AddEntityMapper<ParameterViewMapper, ControlProgramParameter, ParameterViewModel>()
         .AddEntityMapper<ParameterIdNameMapper, ControlProgramParameter, Contracts.IdNameModel>()
