@@ -48,7 +48,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		private readonly Regex colorRegex = new Regex("^#[0-9a-fA-F]{6}$");
 	}
 
-	public class DowntimeReasonBaseViewModel : IDowntimeReasonModel
+	public class DowntimeReasonBaseViewModel : IIdContainer, IDowntimeReasonModel
 	{
 		public long Id { get; set; }
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using DORSANEX.Core.Contracts;
 using DORSANEX.Messenger.Client.Models;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
@@ -6,7 +7,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
   /// <summary>
   /// Message template as shown to clients, with its custom field values.
   /// </summary>
-  public class MessageTemplateViewModel : IMessageTemplateModel, IExtraFieldsModel
+  public class MessageTemplateViewModel : IIdContainer, IMessageTemplateModel, IExtraFieldsModel
   {
     public long Id { get; set; }
     public string Name { get; set; }

@@ -1366,7 +1366,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           ExceedingTimeReasonFactory<ExceedingTimeReasonInputModel>,
           ExceedingTimeReasonMapper<ExceedingTimeReasonViewModel>
         >()
-#if WAITS_FOR_072_AREAS
         .AddEntityWithExtraFields<
           MessageTemplate,
           MessageTemplateViewModel,
@@ -1374,7 +1373,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           MessageTemplateFactory<MessageTemplateInputModel>,
           MessageTemplateMapper<MessageTemplateViewModel>
         >()
-#endif
         .AddEntityWithExtraFields<
           ReferenceBookOfBrigade,
           BrigadeViewModel,
@@ -1423,10 +1421,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<IDowntimeReasonRepository<DowntimeReasonViewModel, DowntimeReasonInputModel>,
           DowntimeReasonRepository<DowntimeReasonViewModel, DowntimeReasonInputModel>>()
 #endif
-#if WAITS_FOR_072_AREAS
         .AddReadEntity<ReferenceBookReasonsOfDowntime, DowntimeReasonViewModel,
           DowntimeReasonMapper<DowntimeReasonViewModel>>()
-#endif
         .AddEntityFactory<DowntimeReasonFactory<DowntimeReasonInputModel>, ReferenceBookReasonsOfDowntime,
           DowntimeReasonInputModel>()
         .AddEntityMapper<DowntimeReasonMapper<DowntimeReasonViewModel>, ReferenceBookReasonsOfDowntime,
