@@ -118,4 +118,41 @@ public class ModuleTests(WebHost host)
         Assert.Equal(3600d, durations[ExtendedMachineStateType.SwitchedOn]);
         Assert.Equal(3600d, durations[ExtendedMachineStateType.Undefined]); // the hour before the first record
     }
+
+    [Fact]
+    public async Task The_downtime_classification_totals_the_stored_downtimes_of_the_work_centre_by_reason()
+    {
+        var client = await host.LoggedInClientAsync();
+        var lathe = AddWorkCenter(Guid.NewGuid(), "Stopped lathe");
+        var at = new DateTimeOffset(2026, 3, 4, 8, 0, 0, TimeSpan.Zero);
+        var record = typeof(EquipmentStateRecord).GetConstructor(BindingFlags.Instance | BindingFlags.NonPublic, null,
+            [typeof(Equipment), typeof(MachineStateType), typeof(DateTimeOffset), typeof(DateTimeOffset?)], null)!;
+        // The pipeline stores a downtime as a machine-state period with its info and the reason segments the operator chose.
+        var (department, maintenance, breakReason) = Write(() =>
+        {
+            var equipment = Query.Single<Equipment>(lathe);
+            var info = new DowntimeInfo((EquipmentStateRecord)record.Invoke([equipment, MachineStateType.SwitchedOn, at, (DateTimeOffset?)at.AddHours(3)]));
+            var user = Query.All<User>().Single(x => x.Name == WebHost.Login);
+            ReferenceBookReasonsOfDowntime Reason(SystemDefinedReasonOfDowntime kind) =>
+                Query.All<ReferenceBookReasonsOfDowntime>().First(x => x.SystemDefinedReasonOfDowntime == kind);
+            new DowntimeReason(info, at, at.AddHours(1), Reason(SystemDefinedReasonOfDowntime.Break), user);
+            new DowntimeReason(info, at.AddHours(1), at.AddHours(1.5), Reason(SystemDefinedReasonOfDowntime.Maintenance), user);
+            new DowntimeReason(info, at.AddHours(1.5), at.AddHours(2), Reason(SystemDefinedReasonOfDowntime.Break), user);
+            new DowntimeReason(info, at.AddDays(-2), at.AddDays(-2).AddHours(1), Reason(SystemDefinedReasonOfDowntime.Break), user); // before the period
+            return (equipment.Department.Id, Reason(SystemDefinedReasonOfDowntime.Maintenance).Id, Reason(SystemDefinedReasonOfDowntime.Break).Id);
+        });
+
+        var response = await client.PostAsJsonAsync("api/Analytics/downtimeClassification/total", new
+        {
+            ItemIds = new[] { lathe }, Departments = new[] { department },
+            DateTimeOffsetFrom = at.AddHours(-1), DateTimeOffsetUntil = at.AddHours(3)
+        });
+        Assert.True(response.IsSuccessStatusCode, await response.Content.ReadAsStringAsync());
+        var rows = JArray.Parse(await response.Content.ReadAsStringAsync());
+
+        // Longest first, one row per reason: its segments counted and their seconds summed.
+        Assert.Equal([breakReason, maintenance], rows.Select(x => x["Reason"]!.Value<long>("Id")));
+        Assert.Equal([2, 1], rows.Select(x => x.Value<int>("Count")));
+        Assert.Equal([5400d, 1800d], rows.Select(x => x.Value<double>("Duration")));
+    }
 }
