@@ -1,0 +1,50 @@
+using System.Net.Http.Json;
+using Lanlafen.Aldelin.Host.DORSANEX;
+using Lanlafen.Aldelin.Host.Security;
+using Lanlafen.DORSANEX.Contracts;
+using Lanlafen.Orm;
+using Microsoft.Extensions.DependencyInjection;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Web.Tests;
+
+/// <summary>The host's jobs through api/*: enterprise structure, downtimes, tickets, schedules, jobs.</summary>
+[Collection(nameof(WebHost))]
+public class ApiTests(WebHost host)
+{
+    private T Write<T>(Func<T> action) =>
+        host.Services.GetRequiredService<IUpdateSessionExecutor>().ExecuteTransactionally(action);
+
+    private static async Task<JObject> ReadAsync(HttpResponseMessage response)
+    {
+        var body = await response.Content.ReadAsStringAsync();
+        Assert.True(response.IsSuccessStatusCode, body);
+        return JObject.Parse(body);
+    }
+
+    [Fact]
+    public async Task A_ticket_is_created_on_a_work_centre_and_read_back()
+    {
+        var client = await host.LoggedInClientAsync();
+        var (workCenter, ticketType) = Write(() =>
+        {
+            var site = new Site(Query.All<Enterprise>().First(), "Ticket site");
+            var equipment = new Equipment(new DORSANEXDepartment(site, null, "Ticket department"), "Ticket press") { AvailableToAll = true, Inherit = false };
+            return (equipment.Id, Query.All<TicketType>().First().Id);
+        });
+
+        (await client.PostAsJsonAsync("api/Ticket/create", new
+        {
+            EquipmentId = workCenter, TicketTypeId = ticketType, ExecutorId = (long?)null, DueDate = (DateTimeOffset?)null,
+            ProductionHalt = true, Comment = "Coolant leak"
+        })).EnsureSuccessStatusCode();
+        var id = Write(() => Query.All<Ticket>().Single(x => x.Equipment.Id == workCenter).Id);
+
+        var ticket = await ReadAsync(await client.GetAsync($"api/Ticket/{id}"));
+        Assert.Equal(workCenter, ticket["WorkCenter"]!.Value<long>("Id"));
+        Assert.Equal(ticketType, ticket.Value<long>("TicketTypeId"));
+        Assert.True(ticket.Value<bool>("ProductionHalt"));
+        Assert.Equal(WebHost.Login, ticket["Author"]!.Value<string>("DisplayName"));
+    }
+}
