@@ -47,4 +47,23 @@ public class ApiTests(WebHost host)
         Assert.True(ticket.Value<bool>("ProductionHalt"));
         Assert.Equal(WebHost.Login, ticket["Author"]!.Value<string>("DisplayName"));
     }
+
+    [Fact]
+    public async Task A_schedule_template_with_a_shift_is_created_and_read_back()
+    {
+        var client = await host.LoggedInClientAsync();
+        var shift = (await ReadAsync(await client.PostAsJsonAsync("api/ShiftName/create", new { Name = "Morning", Color = "#ffff00" }))).Value<long>("Id");
+
+        var id = (await ReadAsync(await client.PostAsJsonAsync("api/ScheduleTemplate/create", new
+        {
+            Id = 0, Name = "One shift", DaysCount = 1,
+            Shifts = new[] { new { Start = 8d, End = 16d, ShiftNameId = shift, Breaks = Array.Empty<object>() } }
+        }))).Value<long>("Id");
+
+        var template = await ReadAsync(await client.GetAsync($"api/ScheduleTemplate/{id}/get"));
+        Assert.Equal(("One shift", 1), (template.Value<string>("Name"), template.Value<int>("DaysCount")));
+        var read = Assert.Single(template["Shifts"]!);
+        Assert.Equal((8d, 16d, shift), (read.Value<double>("Start"), read.Value<double>("End"), read.Value<long>("ShiftNameId")));
+        Assert.Contains(JArray.Parse(await client.GetStringAsync("api/ScheduleTemplate/list")), x => x.Value<long>("Id") == id);
+    }
 }
