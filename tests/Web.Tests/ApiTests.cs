@@ -66,4 +66,19 @@ public class ApiTests(WebHost host)
         Assert.Equal((8d, 16d, shift), (read.Value<double>("Start"), read.Value<double>("End"), read.Value<long>("ShiftNameId")));
         Assert.Contains(JArray.Parse(await client.GetStringAsync("api/ScheduleTemplate/list")), x => x.Value<long>("Id") == id);
     }
+
+    [Fact]
+    public async Task A_work_order_for_a_product_version_is_created_and_read_back()
+    {
+        var client = await host.LoggedInClientAsync();
+        var version = Write(() => new ProductVersion(new ReferenceBookOfProducts { Name = "Shaft", Code = "SH-1" }).Id);
+
+        var id = (await ReadAsync(await client.PostAsJsonAsync("api/WorkOrder/create",
+            new { Name = "WO-1", ProductVersionId = version, Quantity = 5m }))).Value<long>("Id");
+
+        var order = await ReadAsync(await client.GetAsync($"api/WorkOrder/{id}"));
+        Assert.Equal(("WO-1", version, 5m, "Shaft"),
+            (order.Value<string>("Name"), order.Value<long>("ProductVersionId"), order.Value<decimal>("Quantity"), order.Value<string>("ProductName")));
+        Assert.Contains(JArray.Parse(await client.GetStringAsync("api/WorkOrder/list")), x => x.Value<long>("Id") == id);
+    }
 }
