@@ -261,26 +261,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// </summary>
         public void CreateHandler(SignalHandlerDto viewModel)
         {
-            var handler = new NotificationSignalHandler(Query.Single<SignalEntity>(viewModel.SignalId))
-            {
-                Name = viewModel.Name,
-                Description = viewModel.Description,
-                TransportType = (global::DORSANEX.Messenger.Client.Models.MessageTransportType)viewModel.TransportType,
-                MessageTemplate = Query.SingleOrDefault<MessageTemplate>(viewModel.MessageTemplateId)
-            };
-            if (viewModel.EmailHandlerReportSettings != null)
-            {
-                handler.ExcelReportSettings.AddRange(viewModel.EmailHandlerReportSettings.Select(x => new ExcelNotificationReportSettings()
-                {
-                    Period = x.Period,
-                    Count = x.Count,
-                    EndTime = x.EndTime,
-                    TemplateSettings = x.TemplateSettings,
-                    ReportTemplateId = x.TemplateGuid,
-                    SplitReportByDepartments = x.SplitReportByDepartments
-                }));
-            }
-            viewModel.Id = handler.Id;
+            viewModel.Id = new NotificationSignalHandler(Query.Single<SignalEntity>(viewModel.SignalId)).Id;
+            UpdateHandler(viewModel);
         }
 
         public void UpdateHandler(SignalHandlerDto viewModel)
