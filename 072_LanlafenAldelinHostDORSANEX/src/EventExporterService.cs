@@ -345,7 +345,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       // included), are exported.
       var query = Query.All<MessageEvent>().Where(m =>
         m.DriverIdentifier == record.DriverIdentifier &&
-        (m.Type == MessageType.Message || m.Type == MessageType.Alarm) &&
+        (m.Type == MachineMessageType.Info || m.Type == MachineMessageType.Alarm) &&
         m.TimeStamp >= record.StartDate && m.TimeStamp <= record.EndDate);
       if (!query.Any())
       {
@@ -507,7 +507,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
       var indicators =
         from i in equipment.Indicators
-        where i.Device.Class == DriverDeviceClass.RenishawResult
+        where i.Device.Class == DriverDeviceClass.RenishawData
         select i;
 
       var query =

@@ -514,9 +514,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       serviceCollection.AddSingleton<IRuntimeService, FileSystemTaskSource>();
       serviceCollection.AddSingleton<IRuntimeService, RabbitTaskSource>();
       serviceCollection.AddSingleton<IRuntimeService>(c => c.GetRequiredService<TaskService>());
-#if WAITS_FOR_072_AREAS
       serviceCollection.AddSingleton<IRuntimeService, EventExporterService>();
-#endif
       serviceCollection.AddSingleton<IRuntimeService, DowntimeReasonWatcher>();
       serviceCollection.AddSingleton<IRuntimeService>(c => c.GetRequiredService<IDowntimeExportService>());
       serviceCollection.AddSingleton<IRuntimeService, JobExportWatcher>();
@@ -677,11 +675,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public static IServiceCollection AddXmlEventExport(this IServiceCollection services)
     {
       return services
-#if WAITS_FOR_072_AREAS
         .AddSingleton<EventExporterService>();
-#else
-        ;
-#endif
     }
 
     public static IServiceCollection AddXmlExport(this IServiceCollection services)
@@ -703,16 +697,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       return services
         .AddSingleton<IDowntimeExportService, DowntimeExportService>()
         .AddTransient<IDowntimeExportSender, DowntimeExportSender>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IDowntimeExportBuilder, XmlDowntimeExportBuilder>()
-#endif
         .AddTransient<IExportBuilder<DowntimeExportRequest, XmlDowntimeExportRoot>>(
           c => c.GetRequiredService<IDowntimeExportBuilder>())
-#if WAITS_FOR_072_AREAS
         .AddTransient<IXmlExportDowntimeDataProvider, XmlExportDowntimeDataProvider>();
-#else
-        ;
-#endif
     }
 
     public static IServiceCollection AddXmlExportJob(this IServiceCollection services)

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.Security;
 
@@ -16,11 +17,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       if (!equipmentDataService.TryGetAvailableEquipment(record.EquipmentId, out EquipmentThinModel equipment))
         throw new HasNoRightsForEquipment(record.EquipmentId);
 
-      // Only custom and standard messages within the downtime interval, bounds included, are
-      // exported.
+      // Only messages of the kinds the export's XmlMachineMessageType carries (error, accident, warning,
+      // info) within the downtime interval, bounds included, are exported.
       return Query.All<MessageEvent>()
         .Where(m => m.DriverIdentifier == equipment.DriverIdentifier
-          && (m.Type == MachineMessageType.Custom || m.Type == MachineMessageType.Standard)
+          && m.Type >= MachineMessageType.Error && m.Type <= MachineMessageType.Info
           && m.TimeStamp >= record.StartDate
           && m.TimeStamp <= record.EndDate)
         .Select(e =>
