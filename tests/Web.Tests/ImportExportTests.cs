@@ -1,0 +1,112 @@
+using System.Net.Http.Json;
+using System.Text;
+using DORSANEX.Core.ImportExport;
+using DORSANEX.Core.Settings.Model;
+using Lanlafen.Aldelin.Host.DORSANEX;
+using Lanlafen.Aldelin.Host.Security;
+using Lanlafen.Orm;
+using Microsoft.Extensions.DependencyInjection;
+using Newtonsoft.Json.Linq;
+using Xunit;
+using File = System.IO.File;
+
+namespace Web.Tests;
+
+/// <summary>
+/// The host's XML integration: a task file dropped into the task folder runs on the host, and a ticket export is
+/// written where the export settings say. Both folders are set through api/Settings, which the running host's
+/// task source and export service read when they change.
+/// </summary>
+[Collection(nameof(WebHost))]
+public class ImportExportTests(WebHost host)
+{
+    private IntegrationSettings Settings => host.Services.GetRequiredService<IntegrationSettings>();
+
+    private static string TempFolder(string name) => Path.Combine(Path.GetTempPath(), $"web-{name}-{Guid.NewGuid():N}");
+
+    private static async Task<HttpResponseMessage> SaveSettingsAsync(HttpClient client, params (ISetting Setting, object Value)[] values) =>
+        await client.PostAsJsonAsync("api/Settings/save", values.Select(v => new { v.Setting.SID, v.Value }).ToArray());
+
+    private static async Task WaitForAsync(Func<bool> condition, string what)
+    {
+        for (var i = 0; i < 600 && !condition(); i++)
+            await Task.Delay(100);
+        Assert.True(condition(), "Timed out waiting for " + what);
+    }
+
+    private static string ReadShared(string path)
+    {
+        try
+        {
+            using var stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete);
+            return new StreamReader(stream).ReadToEnd();
+        }
+        catch (IOException)
+        {
+            return "";
+        }
+    }
+
+    [Fact]
+    public async Task A_task_file_dropped_into_the_task_folder_creates_its_position_and_an_invalid_one_is_filed_in_Error()
+    {
+        var client = await host.LoggedInClientAsync();
+        var folder = TempFolder("tasks");
+        var import = Settings.Import;
+        (await SaveSettingsAsync(client, (import.FileSystemTaskFolder, folder), (import.TrackTasks, true), (import.BuildAnswersForExternalRequests, true)))
+            .EnsureSuccessStatusCode();
+        await WaitForAsync(() => Directory.Exists(Path.Combine(folder, "Done")), "the task folders");
+
+        void Drop(string name, string content)
+        {
+            var staged = Path.Combine(folder, name);
+            File.WriteAllText(staged, content, new UTF8Encoding(false));
+            File.Move(staged, Path.Combine(folder, "In", name));
+        }
+        Drop("create.xml", """<createPosition xmlns="http://x-tensive.com/dorsanex/task" identifier="web-1"><position name="Imported fitter" /></createPosition>""");
+        Drop("unknown.xml", """<createNothing xmlns="http://x-tensive.com/dorsanex/task" identifier="web-2" />""");
+
+        var report = Path.Combine(folder, "Out", "create.xml");
+        var error = Path.Combine(folder, "Error", "unknown.xml");
+        await WaitForAsync(() => File.Exists(Path.Combine(folder, "Done", "create.xml")) && File.Exists(report)
+            && ReadShared(error).Contains("<error text="), "the task files to be filed");
+        Assert.Contains("<status>OK</status>", ReadShared(report));
+        var positions = JArray.Parse(await client.GetStringAsync("api/Position/list"));
+        Assert.Contains(positions, p => p.Value<string>("Name") == "Imported fitter");
+
+        (await SaveSettingsAsync(client, (import.TrackTasks, false))).EnsureSuccessStatusCode();
+        Directory.Delete(folder, true);
+    }
+
+    [Fact]
+    public async Task A_created_ticket_is_exported_as_xml_into_the_ticket_export_folder_and_a_bad_folder_is_refused()
+    {
+        var client = await host.LoggedInClientAsync();
+        var folder = TempFolder("ticket-export");
+        var export = Settings.TicketExport;
+        Assert.False((await SaveSettingsAsync(client, (export.Folder, "bad|folder"), (export.Create, true))).IsSuccessStatusCode);
+        Assert.False(export.Create.Value);
+        (await SaveSettingsAsync(client, (export.Folder, folder), (export.Create, true))).EnsureSuccessStatusCode();
+
+        var (workCenter, ticketType) = host.Services.GetRequiredService<IUpdateSessionExecutor>().ExecuteTransactionally(() =>
+        {
+            var site = new Site(Query.All<Enterprise>().First(), "Export site");
+            var equipment = new Equipment(new DORSANEXDepartment(site, null, "Export department"), "Exported press")
+                { AvailableToAll = true, Inherit = false, InventoryNumber = "INV-EX" };
+            return (equipment.Id, Query.All<TicketType>().First().Id);
+        });
+        (await client.PostAsJsonAsync("api/Ticket/create", new
+        {
+            EquipmentId = workCenter, TicketTypeId = ticketType, ExecutorId = (long?)null, DueDate = (DateTimeOffset?)null,
+            ProductionHalt = false, Comment = "Exported leak"
+        })).EnsureSuccessStatusCode();
+
+        await WaitForAsync(() => Directory.Exists(folder) && Directory.GetFiles(folder, "*.xml").Any(), "the ticket export");
+        var xml = ReadShared(Directory.GetFiles(folder, "*.xml").Single());
+        Assert.Contains(@"<equipment name=""Exported press"" inventoryNumber=""INV-EX""", xml);
+        Assert.Contains("Exported leak", xml);
+
+        (await SaveSettingsAsync(client, (export.Create, false))).EnsureSuccessStatusCode();
+        Directory.Delete(folder, true);
+    }
+}
