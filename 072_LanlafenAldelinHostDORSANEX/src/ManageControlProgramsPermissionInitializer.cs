@@ -15,6 +15,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public class ManageControlProgramsPermissionInitializer : IDataInitializer
     {
         private readonly ISecurityService _securityService;
+        private readonly ISecurityWrapper _securityWrapper;
         private readonly ILocalizationService<InitializerResources> _localizer;
 
         private void InitializeData()
@@ -29,7 +30,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             if (dorsanexGroup != null && permission != null)
             {
                 var permissionSettings = new SecurityServiceSettingsContext("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF", () => $"{_localizer.Translate("ManageControlPrograms")}");
-                var groupContext = new SecurityServiceGroupContext(dorsanexGroupGuid, () => "DORSANEX");
+                var groupContext = new SecurityServiceGroupContext(dorsanexGroupGuid.ToString(), () => "DORSANEX", _securityWrapper);
 
                 // SingleOrDefault throws if more than one group or permission matches its
                 // identifier.
@@ -44,9 +45,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         {
         }
 
-        public ManageControlProgramsPermissionInitializer(ISecurityService securityService, ILocalizationService<InitializerResources> localizer)
+        public ManageControlProgramsPermissionInitializer(ISecurityService securityService, ISecurityWrapper securityWrapper, ILocalizationService<InitializerResources> localizer)
         {
             _securityService = securityService;
+            _securityWrapper = securityWrapper;
             _localizer = localizer;
         }
     }

@@ -15,6 +15,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public class ManageWorkCenterGroupsPermissionInitializer : IDataInitializer
     {
         private readonly ISecurityService _securityService;
+        private readonly ISecurityWrapper _securityWrapper;
         private readonly ILocalizationService<InitializerResources> _localizer;
 
         private void InitializeData()
@@ -28,7 +29,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             if (dorsanexGroup != null && permission != null)
             {
                 var permissionSettings = new SecurityServiceSettingsContext("FA0DBAB1-7323-4218-A380-DE37BD364DC2", () => $"{_localizer.Translate("ManageWorkCenterGroups")}");
-                var groupContext = new SecurityServiceGroupContext(dorsanexGroupGuid, () => "DORSANEX");
+                var groupContext = new SecurityServiceGroupContext(dorsanexGroupGuid.ToString(), () => "DORSANEX", _securityWrapper);
 
                 // Holders are copied once per initialization run; subjects granted the source
                 // permission later are not added here.
@@ -43,9 +44,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         {
         }
 
-        public ManageWorkCenterGroupsPermissionInitializer(ISecurityService securityService, ILocalizationService<InitializerResources> localizer)
+        public ManageWorkCenterGroupsPermissionInitializer(ISecurityService securityService, ISecurityWrapper securityWrapper, ILocalizationService<InitializerResources> localizer)
         {
             _securityService = securityService;
+            _securityWrapper = securityWrapper;
             _localizer = localizer;
         }
     }

@@ -28,7 +28,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge
                 return;
             }
             var enterpriseName = localizer.Translate("primaryProduction");
-            Enterprise = Query.All<Security.Enterprise>().FirstOrDefault(e => e.Name == enterpriseName) ?? new Security.Enterprise(enterpriseName);
+            Enterprise = Query.All<Enterprise>().FirstOrDefault(e => e.Name == enterpriseName) ?? new Enterprise(enterpriseName);
 
             // Site and department are looked up within their parent, so the same names under
             // another enterprise or site are not reused.

@@ -11,9 +11,9 @@ public class InitializedData_RemoveDataField_UpgradeHandler : DorsanexUpgradeHan
 		base.AddUpgradeHints(hints);
 		// The hint is added only when the column still exists, so rerunning the upgrade on an
 		// already upgraded schema stays valid.
-		if (UpgradeUtils.ColumnExists(nameof(InitializedData), nameof(InitializedData.Data)))
+		if (UpgradeUtils.ColumnExists(nameof(InitializedData), "Data"))
 		{
-			hints.Add(new RemoveFieldHint(typeof(InitializedData), nameof(InitializedData.Data)));
+			hints.Add(new RemoveFieldHint(typeof(InitializedData), "Data"));
 		}
 	}
 }
