@@ -234,6 +234,68 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 {
                     (JobStatus.Closed, SecondaryJobStatus.Approved),
                     new (JobStatus, SecondaryJobStatus)[]{ }
+                },
+                // The states JobService moves a job through: scheduled on a work center (or put back to new),
+                // postponed and hidden, started, paused and resumed, completed (or completed to be rescheduled).
+                {
+                    (JobStatus.New, SecondaryJobStatus.None),
+                    new[]
+                    {
+                        (JobStatus.New, SecondaryJobStatus.None),
+                        (JobStatus.Scheduled, SecondaryJobStatus.None)
+                    }
+                },
+                {
+                    (JobStatus.Scheduled, SecondaryJobStatus.None),
+                    new[]
+                    {
+                        (JobStatus.New, SecondaryJobStatus.None),
+                        (JobStatus.Scheduled, SecondaryJobStatus.None),
+                        (JobStatus.Scheduled, SecondaryJobStatus.Postponed),
+                        (JobStatus.Started, SecondaryJobStatus.None)
+                    }
+                },
+                {
+                    (JobStatus.Scheduled, SecondaryJobStatus.Postponed),
+                    new[]
+                    {
+                        (JobStatus.New, SecondaryJobStatus.None),
+                        (JobStatus.Scheduled, SecondaryJobStatus.None),
+                        (JobStatus.Scheduled, SecondaryJobStatus.Postponed),
+                        (JobStatus.Scheduled, SecondaryJobStatus.PostponedHidden),
+                        (JobStatus.Started, SecondaryJobStatus.None)
+                    }
+                },
+                {
+                    (JobStatus.Scheduled, SecondaryJobStatus.PostponedHidden),
+                    new[]
+                    {
+                        (JobStatus.New, SecondaryJobStatus.None),
+                        (JobStatus.Scheduled, SecondaryJobStatus.None)
+                    }
+                },
+                {
+                    (JobStatus.Started, SecondaryJobStatus.None),
+                    new[]
+                    {
+                        (JobStatus.Started, SecondaryJobStatus.None),
+                        (JobStatus.Started, SecondaryJobStatus.Paused),
+                        (JobStatus.Completed, SecondaryJobStatus.None),
+                        (JobStatus.Completed, SecondaryJobStatus.Rescheduled)
+                    }
+                },
+                {
+                    (JobStatus.Started, SecondaryJobStatus.Paused),
+                    new[]
+                    {
+                        (JobStatus.Started, SecondaryJobStatus.None),
+                        (JobStatus.Completed, SecondaryJobStatus.None),
+                        (JobStatus.Completed, SecondaryJobStatus.Rescheduled)
+                    }
+                },
+                {
+                    (JobStatus.Completed, SecondaryJobStatus.Rescheduled),
+                    new (JobStatus, SecondaryJobStatus)[]{ }
                 }
             };
 

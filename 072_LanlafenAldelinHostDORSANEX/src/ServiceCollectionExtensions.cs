@@ -243,9 +243,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           MediaFileInputModel,
           MediaFileFactory<MediaFileInputModel>,
           MediaFileMapper<MediaFileViewModel>>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<IMediaFilesService, MediaFilesService>()
-#endif
         .AddTransient<IExcelReportLogoGenerator, ExcelReportLogoGenerator>();
     }
 

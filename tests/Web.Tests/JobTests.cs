@@ -1,0 +1,104 @@
+using System.Net;
+using System.Net.Http.Json;
+using Lanlafen.Aldelin.Host.DORSANEX;
+using Lanlafen.DORSANEX.Host.Contracts;
+using Lanlafen.Aldelin.Host.Security;
+using Lanlafen.Orm;
+using Microsoft.Extensions.DependencyInjection;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Web.Tests;
+
+/// <summary>The host's production jobs through api/Jobs.</summary>
+[Collection(nameof(WebHost))]
+public class JobTests(WebHost host)
+{
+    private T Write<T>(Func<T> action) =>
+        host.Services.GetRequiredService<IUpdateSessionExecutor>().ExecuteTransactionally(action);
+
+    private static async Task<string> ReadAsync(HttpResponseMessage response)
+    {
+        var body = await response.Content.ReadAsStringAsync();
+        Assert.True(response.IsSuccessStatusCode, body);
+        return body;
+    }
+
+    [Fact]
+    public async Task A_production_job_is_created_on_a_work_centre_updated_started_and_completed()
+    {
+        var client = await host.LoggedInClientAsync();
+        var (workCenter, version) = Write(() =>
+        {
+            var site = new Site(Query.All<Enterprise>().First(), "Job site");
+            var equipment = new Equipment(new DORSANEXDepartment(site, null, "Job department"), "Job lathe") { AvailableToAll = true, Inherit = false };
+            // The operator who starts the job must be on the work centre's staff.
+            new EquipmentStaff(equipment, Query.All<DorsanexUser>().Single(x => x.Name == WebHost.Login), EquipmentStaffRole.Operator);
+            return (equipment.Id, new ProductVersion(new ReferenceBookOfProducts { Name = "Gear", Code = "GR-1" }).Id);
+        });
+        var start = DateTimeOffset.Now.AddHours(1);
+        object Request(string comment, decimal quantity) => new
+        {
+            Name = "JOB-1", ProductionType = ProductionType.Production, Comment = comment,
+            EquipmentId = workCenter, StartDate = start, EndDate = start.AddHours(2),
+            ProductionJobData = new { Lot = "L1", ProductVersionId = version, Quantity = quantity }
+        };
+        async Task<JObject> Job(long id) => JObject.Parse(await ReadAsync(await client.GetAsync($"api/Jobs/getJobEditData/{id}")));
+
+        var id = long.Parse(await ReadAsync(await client.PostAsJsonAsync("api/Jobs/create", Request("first", 12m))));
+        var row = JObject.Parse(await ReadAsync(await client.GetAsync($"api/Jobs/getJobData/{id}")));
+        Assert.Equal(("JOB-1", "Gear", 12m, workCenter), (row.Value<string>("Order"), row.Value<string>("ProductName"), row.Value<decimal>("PlannedCount"), row.Value<long>("EquipmentId")));
+        Assert.Equal(JobStatus.Scheduled, (JobStatus)(await Job(id)).Value<int>("Status"));
+
+        await ReadAsync(await client.PostAsJsonAsync($"api/Jobs/update/{id}", Request("second", 20m)));
+        var job = await Job(id);
+        Assert.Equal(("second", 20m), (job.Value<string>("Comment"), job["Production"]!.Value<decimal>("Count")));
+
+        await ReadAsync(await client.PostAsJsonAsync($"api/Jobs/start/{id}", new { Credentials = new { } }));
+        Assert.Equal(JobStatus.Started, (JobStatus)(await Job(id)).Value<int>("Status"));
+        await ReadAsync(await client.PostAsJsonAsync($"api/Jobs/complete/{id}", new { OperatorLoginModel = new { } }));
+        Assert.Equal(JobStatus.Completed, (JobStatus)(await Job(id)).Value<int>("Status"));
+    }
+
+    [Fact]
+    public async Task A_job_without_its_production_type_is_refused()
+    {
+        var client = await host.LoggedInClientAsync();
+        var response = await client.PostAsJsonAsync("api/Jobs/create", new { Name = "JOB-X", ProductionJobData = new { Quantity = 1m } });
+        Assert.Equal(HttpStatusCode.InternalServerError, response.StatusCode);
+        Assert.Equal("ProductionType not specified", JObject.Parse(await response.Content.ReadAsStringAsync()).Value<string>("ExceptionMessage"));
+        // Nothing was made.
+        Assert.False(Write(() => Query.All<Job>().Any(x => x.Name == "JOB-X")));
+    }
+
+    [Fact]
+    public async Task Media_files_are_uploaded_to_a_job_renamed_reordered_and_read_back()
+    {
+        var client = await host.LoggedInClientAsync();
+        var version = Write(() => new ProductVersion(new ReferenceBookOfProducts { Name = "Pin", Code = "PN-1" }).Id);
+        var job = long.Parse(await ReadAsync(await client.PostAsJsonAsync("api/Jobs/create", new
+        {
+            Name = "JOB-M", ProductionType = ProductionType.Production, ProductionJobData = new { ProductVersionId = version, Quantity = 1m }
+        })));
+
+        var upload = new MultipartFormDataContent
+        {
+            { new ByteArrayContent("first drawing"u8.ToArray()), "file", "a.txt" },
+            { new ByteArrayContent("second drawing"u8.ToArray()), "file", "b.txt" }
+        };
+        await ReadAsync(await client.PostAsync($"api/MediaFile/upload/owner/{job}", upload));
+        async Task<JToken[]> Grid() => JObject.Parse(await ReadAsync(await client.PostAsJsonAsync($"api/MediaFile/grid/owner/{job}", new { })))["Data"]!.ToArray();
+        var (a, b) = ((await Grid())[0].Value<long>("Id"), (await Grid())[1].Value<long>("Id"));
+
+        (await client.PostAsync($"api/MediaFile/{b}/moveUp", null)).EnsureSuccessStatusCode();
+        await ReadAsync(await client.PostAsJsonAsync("api/MediaFile/update", new { Id = a, FileName = "drawing.txt", Description = "Front view", IsRequiredToView = true }));
+        Assert.Equal([(b, "b.txt"), (a, "drawing.txt")], (await Grid()).Select(x => (x.Value<long>("Id"), x.Value<string>("FileName"))));
+        var read = JObject.Parse(await ReadAsync(await client.GetAsync($"api/MediaFile/{a}/get")));
+        Assert.Equal(("Front view", true), (read.Value<string>("Description"), read.Value<bool>("IsRequiredToView")));
+        Assert.Equal("first drawing", await client.GetStringAsync($"api/MediaFile/{a}/download"));
+
+        // A second file of the same name on the same owner is refused.
+        Assert.False((await client.PostAsJsonAsync("api/MediaFile/update", new { Id = b, FileName = "drawing.txt", Description = "" })).IsSuccessStatusCode);
+        Assert.Equal("b.txt", JObject.Parse(await ReadAsync(await client.GetAsync($"api/MediaFile/{b}/get"))).Value<string>("FileName"));
+    }
+}
