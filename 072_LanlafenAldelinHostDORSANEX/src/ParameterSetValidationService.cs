@@ -235,35 +235,23 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         /// <summary>
-        /// A parameter's value comes from its control-program indicator when there is one,
-        /// otherwise from its subprogram indicator. Indicators are matched either by the context's
-        /// program and subprogram, or by the parameter sets their links belong to.
+        /// A parameter's value comes from the indicators linked to it that belong to the context's
+        /// work center.
         /// </summary>
         private ParameterValue[] GetParameterValuesFromIndicators(long[] parameterIds, ParameterSetContext context, CancellationToken cancellationToken)
         {
             var parameters =
                 from controlProgramParameter in dbContext.Session.Query.All<ControlProgramParameter>()
-                join controlProgramParameterLink in dbContext.Session.Query.All<ControlProgramParameterLink>() on controlProgramParameter.Id equals controlProgramParameterLink.ControlProgramParameter.Id
-                join subProgramParameterLink in dbContext.Session.Query.All<SubProgramParameterLink>() on 1 equals 1
-                    
-                join indicatorLink in dbContext.Session.Query.All<IndicatorLink<ControlProgramReference>>() on
-                    controlProgramParameterLink.Parameter.Id equals indicatorLink.Entity.Id into controlProgramIndicatorGroup
-                    from controlProgramIndicator in controlProgramIndicatorGroup.DefaultIfEmpty()
-                join indicatorLink in dbContext.Session.Query.All<IndicatorLink<SubProgramReference>>() on
-                    subProgramParameterLink.Parameter.Id equals indicatorLink.Entity.Id into subProgramIndicatorGroup
-                    from subProgramIndicator in subProgramIndicatorGroup.DefaultIfEmpty()
-
                 where parameterIds.Contains(controlProgramParameter.Id)
-
-                where ((controlProgramIndicator.ControlProgram.Id == context.ControlProgramId && subProgramIndicator.Subprogram.Id == context.SubprogramId) || 
-                       (controlProgramIndicator.ParameterSet.Id == controlProgramParameterLink.Owner.Id && subProgramIndicator.ParameterSet.ParameterSetId == subProgramParameterLink.ParameterSet.ParameterSetId))
+                from indicator in controlProgramParameter.LinkedIndicators
+                where indicator.Owner.Id == context.WorkCenterId
 
                 select new
                 {
-                    // One parameter can produce several rows, one per matching indicator pair.
+                    // One parameter can produce several rows, one per linked indicator.
                     // Each row becomes a separate value under the same name.
                     Id = controlProgramParameter.Id,
-                    IndicatorId = controlProgramIndicator != null ? (long?)controlProgramIndicator.Indicator.Id : subProgramIndicator.Indicator.Id,
+                    IndicatorId = (long?)indicator.Id,
                     controlProgramParameter.Name,
                     controlProgramParameter.Description,
                     controlProgramParameter.Type,
@@ -298,7 +286,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                  return null;
              }
 
-             if (parameterType == ParameterType.Decimal)
+             if (parameterType == ParameterType.Numeric)
              {
                  return ValidationHelper.CovertToDecimal(IndicatorSimpleModel.GetDoubleValue(indicatorValue.Value));
              }

@@ -955,12 +955,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           ReferenceBookOfControlProgramProcessingType>()
         .WithReadonlyMapping<ControlProgramTypeMapSetup, ControlProgramTypeModel, ReferenceBookOfControlProgramType>()
         .AddTransient<ParameterValidationService>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<ParameterSetValidationService>()
         .AddScoped<ControlProgramValidationService>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<WorkCenterValidationService>()
-        .AddScoped<BulkParameterSetValidationService>()
 #endif
+        .AddScoped<BulkParameterSetValidationService>()
         .AddTransient<IProductService, ProductAndVersionService>()
         .AddTransient<IProductTaskService, ProductAndVersionTaskService>()
         .AddTransient<IJobPoolTaskService, JobPoolTaskService>()
