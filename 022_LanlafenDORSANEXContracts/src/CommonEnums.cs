@@ -166,7 +166,12 @@ public enum DorsanexDriverType : short
     /// <summary>
     /// Driver for Mitsubishi machines of the Pro line (shares the Mitsubishi configuration)
     /// </summary>
-    MitsubishiPro = 41
+    MitsubishiPro = 41,
+
+    /// <summary>
+    /// Driver that needs an explicit program select after an upload
+    /// </summary>
+    Asserting = 42
 }
 
 /// <summary>

@@ -987,9 +987,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddDataServices();
       services.AddScheduleServices();
       services.AddDiagramServices();
-#if WAITS_FOR_072_AREAS
       services.AddUploadProgramServices();
-#endif
       // AddAutoMapper runs here, after all other Profile registrations made so far, but the mapper
       // is built lazily. Any Profile added to the container later still ends up in the mapper.
       services

@@ -76,7 +76,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       return query.Select(item => new ProgramSelectionModel
       {
         Id = item.ControlProgramVersion != null ? item.ControlProgramVersion.Id : item.SubprogramVersion.Id,
-        Source = item.ControlProgramVersion != null ? ControlProgramSource.ControlProgramVersion :
+        Source = item.ControlProgramVersion != null ? ControlProgramSource.ProgramVersion :
           ControlProgramSource.SubprogramVersion,
         Name = item.ControlProgramVersion != null ? item.ControlProgramVersion.Name : item.SubprogramVersion.Name,
         FileName = item.ControlProgramVersion != null ? item.ControlProgramVersion.FileName : item.SubprogramVersion.FileName,
@@ -121,7 +121,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       return query.Select(item => new ProgramSelectionModel
       {
         Id = item.ControlProgramVersion != null ? item.ControlProgramVersion.Id : 0,
-        Source = item.ControlProgramVersion != null ? ControlProgramSource.ControlProgramVersion :
+        Source = item.ControlProgramVersion != null ? ControlProgramSource.ProgramVersion :
            ControlProgramSource.SubprogramVersion,
         Name = item.ControlProgramVersion.Name,
         FileName = item.ControlProgramVersion.FileName,

@@ -61,7 +61,7 @@ public class UploadProgramManager
         {
             var workCenter = workCenterServiceScopeExecutor.ExecuteRead(workCenterService =>
             {
-                workCenterService.TryGetAvailableEquipment(workCenterItem.WorkCenter, out var equipmentInfoModel);
+                workCenterService.TryGetAvailableEquipment(workCenterItem.WorkCenter, out EquipmentDriverInfoModel equipmentInfoModel);
                 return equipmentInfoModel;
             });
 
@@ -76,10 +76,10 @@ public class UploadProgramManager
             if (!channelsWithNames.TryGetValue(workCenterItem.Channel, out var channelName))
                 channelName = $"Channel {workCenterItem.Channel}";
 
-            var workCenterItemResult = new WorkCenterItem(
-                workCenterItem.WorkCenter,
-                workCenter?.Name ?? string.Empty)
+            var workCenterItemResult = new WorkCenterItem
             {
+                Id = workCenterItem.WorkCenter,
+                Name = workCenter?.Name ?? string.Empty,
                 Path = workCenter?.DepartmentName ?? string.Empty,
                 Channel = workCenterItem.Channel,
                 ChannelName = channelName,
@@ -139,7 +139,7 @@ public class UploadProgramManager
                     var item = new ProgramItem($"Program version '{programVersion.Id}' not found")
                     {
                         Id = programVersion.Id,
-                        Source = ControlProgramSource.Program
+                        Source = ControlProgramSource.ProgramVersion
                     };
                     items.Add(item);
                 }
@@ -154,7 +154,7 @@ public class UploadProgramManager
                     var item = new ProgramItem($"Subprogram version '{subprogramVersion.Id}' not found")
                     {
                         Id = subprogramVersion.Id,
-                        Source = ControlProgramSource.Program
+                        Source = ControlProgramSource.ProgramVersion
                     };
                     items.Add(item);
                 }
@@ -167,7 +167,7 @@ public class UploadProgramManager
                     var item = new ProgramItem($"Program link '{programLink.Id}' not found")
                     {
                         Id = programLink.Id,
-                        Source = ControlProgramSource.ProgramLink
+                        Source = ControlProgramSource.Link
                     };
                     items.Add(item);
                 }
@@ -189,7 +189,7 @@ public class UploadProgramManager
                 v => new ProgramItem
                 {
                     Id = v.Id,
-                    Source = ControlProgramSource.Program,
+                    Source = ControlProgramSource.ProgramVersion,
                     Name = v.Name,
                     FileName = v.FileName,
                     Data = v.File?.Data ?? [],
@@ -226,7 +226,7 @@ public class UploadProgramManager
                 sv => new ProgramItem
                 {
                     Id = sv.Id,
-                    Source = ControlProgramSource.Subprogram,
+                    Source = ControlProgramSource.SubprogramVersion,
                     Name = sv.Name,
                     FileName = sv.FileName,
                     Data = sv.File?.Data ?? [],
@@ -240,7 +240,7 @@ public class UploadProgramManager
     private Dictionary<long, ProgramItem> GetProgramLinkProgramItems(long[] programLinkIdList)
     {
         var links = Query.All<JobDocumentLink>()
-            .Where(link => link.DocumentType == DocumentType.Program && programLinkIdList.Contains(link.Id))
+            .Where(link => link.DocumentType == DocumentLinkType.ControlProgram && programLinkIdList.Contains(link.Id))
             .Distinct()
             .ToArray();
 
@@ -256,7 +256,7 @@ public class UploadProgramManager
                 programItems.Add(link.Id, new ProgramItem
                 {
                     Id = link.Id,
-                    Source = ControlProgramSource.ProgramLink,
+                    Source = ControlProgramSource.Link,
                     Name = name, FileName = name,
                     Data = data
                 });
@@ -266,7 +266,7 @@ public class UploadProgramManager
                 var item = new ProgramItem($"Program link '{link.Id}' downloading error: {ex.Message}")
                 {
                     Id = link.Id,
-                    Source = ControlProgramSource.ProgramLink
+                    Source = ControlProgramSource.Link
                 };
                 programItems[link.Id] = item;
             }
@@ -309,7 +309,7 @@ public class UploadProgramManager
                 if (requests.TryRemove(requestIdentifier, out var request))
                 {
                     processingPacks.TryAdd(request.PackIdentifier, request);
-                    request.Subscribe(notificationService.Register);
+                    request.Subscribe<ProcessNotificationItem>(notificationService.Register);
                     foreach (var programItemId in request.Items.Keys)
                     {
                         queueHolder.Enqueue(programItemId, request.Items[programItemId]);

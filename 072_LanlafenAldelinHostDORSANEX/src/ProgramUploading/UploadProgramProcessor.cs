@@ -219,7 +219,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.ProgramUploading
             finally
             {
                 var status = inner == null
-                    ? ControlProgramEventRecordStatus.Completed
+                    ? ControlProgramEventRecordStatus.Success
                     : ControlProgramEventRecordStatus.Error;
 
                 // Runs in the finally block, so a failed upload still gets an event record. If

@@ -31,7 +31,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.ProgramUploading
 
             // Subprograms are checked against UploadSubProgram. All other sources are checked
             // against UploadProgram.
-            var isSubProgram = uploadItem.ProgramItemSource == ControlProgramSource.ProductionProgramSubProgram;
+            var isSubProgram = uploadItem.ProgramItemSource == ControlProgramSource.SubprogramVersion;
             
             var channelDeviceDto = channelDeviceService.GetChannelDeviceInfo(uploadItem.WorkCenterDriverIdentifier, uploadItem.WorkCenterChannel);
 
