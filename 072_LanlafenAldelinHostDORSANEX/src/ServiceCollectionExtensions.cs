@@ -941,12 +941,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           ReferenceBookOfControlProgramProcessingType>()
         .WithReadonlyMapping<ControlProgramTypeMapSetup, ControlProgramTypeModel, ReferenceBookOfControlProgramType>()
         .AddTransient<ParameterValidationService>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<ParameterSetValidationService>()
         .AddScoped<ControlProgramValidationService>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<WorkCenterValidationService>()
-        .AddScoped<BulkParameterSetValidationService>()
 #endif
+        .AddScoped<BulkParameterSetValidationService>()
         .AddTransient<IProductService, ProductAndVersionService>()
         .AddTransient<IProductTaskService, ProductAndVersionTaskService>()
         .AddTransient<IJobPoolTaskService, JobPoolTaskService>()
@@ -973,9 +973,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddDataServices();
       services.AddScheduleServices();
       services.AddDiagramServices();
-#if WAITS_FOR_072_AREAS
       services.AddUploadProgramServices();
-#endif
       // AddAutoMapper runs here, after all other Profile registrations made so far, but the mapper
       // is built lazily. Any Profile added to the container later still ends up in the mapper.
       services
