@@ -2,6 +2,7 @@ using DORSANEX.Core.Contracts;
 using DORSANEX.Core.DO.Context;
 using DORSANEX.Core.DO.Repository;
 using DORSANEX.Core.Notification;
+using Lanlafen.Orm.BulkOperations;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {
@@ -14,6 +15,16 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		{
 			BeforeDelete(new[] {id});
 			base.Delete(id);
+		}
+
+		/// <summary>
+		/// Downtimes classified with a reason about to be deleted go back to the default reason, as the
+		/// reference book's own record removal does.
+		/// </summary>
+		private void BeforeDelete(long[] ids)
+		{
+			var defaultDowntimeReason = DowntimeReasonService.GetSystemDefinedReason(SystemDefinedReasonOfDowntime.Default);
+			dbContext.Session.Query.All<DowntimeReason>().Where(x => ids.Contains(x.Reason.Id)).Set(x => x.Reason, x => defaultDowntimeReason).Update();
 		}
 
 		public DowntimeReasonRepository(

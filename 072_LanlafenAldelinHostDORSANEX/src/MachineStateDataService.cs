@@ -40,24 +40,24 @@ public class MachineStateDataService
         machineStateEventsIndexes = new()
         {
             { 
-                MachineStateType.DriverStart,
-                (0, new MachineStateEventModel(0, Guid.NewGuid(), Guid.NewGuid(), 0, DateTimeOffset.MinValue, null, MachineStateType.DriverStart))
+                MachineStateType.SwitchedOn,
+                (0, new MachineStateEventModel(0, Guid.NewGuid(), Guid.NewGuid(), 0, DateTimeOffset.MinValue, null, MachineStateType.SwitchedOn))
             },
             {
-                MachineStateType.Error,
-                (1, new MachineStateEventModel(0, Guid.NewGuid(), Guid.NewGuid(), 0, DateTimeOffset.MinValue, null, MachineStateType.Error))
+                MachineStateType.EmergencyStop,
+                (1, new MachineStateEventModel(0, Guid.NewGuid(), Guid.NewGuid(), 0, DateTimeOffset.MinValue, null, MachineStateType.EmergencyStop))
             },
             {
-                MachineStateType.FirstItemSample,
-                (2, new MachineStateEventModel(0, Guid.NewGuid(), Guid.NewGuid(), 0, DateTimeOffset.MinValue, null, MachineStateType.FirstItemSample))
+                MachineStateType.Adjustment,
+                (2, new MachineStateEventModel(0, Guid.NewGuid(), Guid.NewGuid(), 0, DateTimeOffset.MinValue, null, MachineStateType.Adjustment))
             },
             {
-                MachineStateType.OverrideFirstItemSample,
-                (3, new MachineStateEventModel(0, Guid.NewGuid(), Guid.NewGuid(), 0,DateTimeOffset.MinValue, null, MachineStateType.OverrideFirstItemSample))
+                MachineStateType.Production,
+                (3, new MachineStateEventModel(0, Guid.NewGuid(), Guid.NewGuid(), 0,DateTimeOffset.MinValue, null, MachineStateType.Production))
             },
             {
-                MachineStateType.Reset,
-                (4, new MachineStateEventModel(0, Guid.NewGuid(), Guid.NewGuid(), 0, DateTimeOffset.MinValue, null,  MachineStateType.Reset))
+                MachineStateType.SwitchedOff,
+                (4, new MachineStateEventModel(0, Guid.NewGuid(), Guid.NewGuid(), 0, DateTimeOffset.MinValue, null,  MachineStateType.SwitchedOff))
             },
             {
                 MachineStateType.Undefined,

@@ -1048,15 +1048,15 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 #if WAITS_FOR_072_AREAS
         .AddTransient<EventLogDiagramManager>()
         .AddScoped<Analytics.AssessmentTimeAnalytics>()
-        .AddSingleton<MachineStateDataService>()
 #endif
+        .AddSingleton<MachineStateDataService>()
         .AddSingleton<ExcelReportService>()
         .AddSingleton<IExcelReportTemplateService, ExcelReportTemplateService>()
         .AddTransient<IPredefinedExcelTemplateService, PredefinedExcelTemplateService>()
         .AddScoped<MaintenanceHelper>()
         .AddScoped<EquipmentStateHelper>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<EquipmentStatesWithDowntimeReasonsService>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<DepartmentStatesWithDowntimeReasonsService>()
 #endif
         .AddTransient<IToolManagementEventService, ToolManagementEventService>()
@@ -1417,10 +1417,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           ProcessingTypeFactory<ProcessingTypeInputModel>,
           ProcessingTypeMapper<ProcessingTypeViewModel>
         >()
-#if WAITS_FOR_072_AREAS
         .AddScoped<IDowntimeReasonRepository<DowntimeReasonViewModel, DowntimeReasonInputModel>,
           DowntimeReasonRepository<DowntimeReasonViewModel, DowntimeReasonInputModel>>()
-#endif
         .AddReadEntity<ReferenceBookReasonsOfDowntime, DowntimeReasonViewModel,
           DowntimeReasonMapper<DowntimeReasonViewModel>>()
         .AddEntityFactory<DowntimeReasonFactory<DowntimeReasonInputModel>, ReferenceBookReasonsOfDowntime,

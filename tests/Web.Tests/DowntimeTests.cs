@@ -1,0 +1,102 @@
+using System.Net.Http.Json;
+using System.Reflection;
+using Lanlafen.Aldelin.Host.DORSANEX;
+using Lanlafen.Aldelin.Host.Security;
+using Lanlafen.DORSANEX.Contracts;
+using Lanlafen.Orm;
+using Microsoft.Extensions.DependencyInjection;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Web.Tests;
+
+/// <summary>Downtimes and their reasons through api/DowntimeReason.</summary>
+[Collection(nameof(WebHost))]
+public class DowntimeTests(WebHost host)
+{
+    private T Write<T>(Func<T> action) =>
+        host.Services.GetRequiredService<IUpdateSessionExecutor>().ExecuteTransactionally(action);
+
+    private static async Task<JToken> ReadAsync(HttpResponseMessage response)
+    {
+        var body = await response.Content.ReadAsStringAsync();
+        Assert.True(response.IsSuccessStatusCode, body);
+        return JToken.Parse(body);
+    }
+
+    /// <summary>An idle period of a new work centre, stored as the pipeline does: its record, its info and one reason segment.</summary>
+    private (long Record, long Reason) AddDowntime(string name, DateTimeOffset at, Func<ReferenceBookReasonsOfDowntime> reason) => Write(() =>
+    {
+        var site = new Site(Query.All<Enterprise>().First(), name + " site");
+        var equipment = new Equipment(new DORSANEXDepartment(site, null, name + " department"), name) { AvailableToAll = true, Inherit = false };
+        var record = (EquipmentStateRecord)typeof(EquipmentStateRecord).GetConstructor(BindingFlags.Instance | BindingFlags.NonPublic, null,
+            [typeof(Equipment), typeof(MachineStateType), typeof(DateTimeOffset), typeof(DateTimeOffset?)], null)!
+            .Invoke([equipment, MachineStateType.SwitchedOn, at, (DateTimeOffset?)at.AddHours(1)]);
+        var user = Query.All<User>().Single(x => x.Name == WebHost.Login);
+        var segment = new DowntimeReason(new DowntimeInfo(record), at, at.AddHours(1), reason(), user);
+        return (record.Id, segment.Id);
+    });
+
+    private static ReferenceBookReasonsOfDowntime SystemReason(SystemDefinedReasonOfDowntime kind) =>
+        Query.All<ReferenceBookReasonsOfDowntime>().First(x => x.SystemDefinedReasonOfDowntime == kind);
+
+    [Fact]
+    public async Task A_downtime_reason_is_created_read_updated_and_removed_and_its_downtimes_go_back_to_the_default_reason()
+    {
+        var client = await host.LoggedInClientAsync();
+        var reasonType = Write(() => Query.All<ReferenceBookOfDowntimeReasonType>().First().Id);
+
+        var created = await ReadAsync(await client.PostAsJsonAsync("api/DowntimeReason/create",
+            new { Name = "Waiting for crane", Color = "#12AB34", ReasonTypeId = reasonType, SortOrder = 500, AllowSetInOperator = true }));
+        var id = created.Value<long>("Id");
+        var read = await ReadAsync(await client.GetAsync($"api/DowntimeReason/{id}/get"));
+        Assert.Equal("Waiting for crane", read.Value<string>("Name"));
+        Assert.Equal(reasonType, read["ReasonType"]!.Value<long>("Id"));
+
+        await ReadAsync(await client.PostAsJsonAsync("api/DowntimeReason/update",
+            new { Id = id, Name = "Waiting for the crane", Color = "#12AB35", ReasonTypeId = reasonType, SortOrder = 500 }));
+        Assert.Equal("#12AB35", (await ReadAsync(await client.GetAsync($"api/DowntimeReason/{id}/get"))).Value<string>("Color"));
+        Assert.Contains(id, (await ReadAsync(await client.GetAsync("api/DowntimeReason/list"))).Select(x => x.Value<long>("Id")));
+
+        var (_, segment) = AddDowntime("Crane bay", new DateTimeOffset(2026, 3, 5, 8, 0, 0, TimeSpan.Zero),
+            () => Query.Single<ReferenceBookReasonsOfDowntime>(id));
+        (await client.PostAsync($"api/DowntimeReason/{id}/delete", null)).EnsureSuccessStatusCode();
+
+        Assert.DoesNotContain(id, (await ReadAsync(await client.GetAsync("api/DowntimeReason/list"))).Select(x => x.Value<long>("Id")));
+        Assert.Equal(SystemDefinedReasonOfDowntime.Default,
+            Write(() => Query.Single<DowntimeReason>(segment).Reason.SystemDefinedReasonOfDowntime));
+    }
+
+    [Fact]
+    public async Task A_downtime_of_a_work_centre_is_given_a_reason_and_read_back()
+    {
+        var client = await host.LoggedInClientAsync();
+        var at = DateTimeOffset.Now.AddHours(-2);
+        var (record, _) = AddDowntime("Idle mill", at, () => SystemReason(SystemDefinedReasonOfDowntime.Default));
+        var maintenance = Write(() => SystemReason(SystemDefinedReasonOfDowntime.Maintenance).Id);
+
+        var info = await ReadAsync(await client.GetAsync($"api/DowntimeReason/getFullDowntimeInfo/{record}"));
+        var reason = info["Reasons"]!.Single();
+        reason["ReasonId"] = maintenance;
+        reason["OperatorComment"] = "Spindle check";
+        await ReadAsync(await client.PostAsync($"api/DowntimeReason/updateDowntimeInfo/{record}",
+            new StringContent(info.ToString(), System.Text.Encoding.UTF8, "application/json")));
+
+        var stored = (await ReadAsync(await client.GetAsync($"api/DowntimeReason/getFullDowntimeInfo/{record}")))["Reasons"]!.Single();
+        Assert.Equal(maintenance, stored.Value<long>("ReasonId"));
+        Assert.Equal("Spindle check", stored.Value<string>("OperatorComment"));
+    }
+
+    [Fact]
+    public async Task A_downtime_reason_without_a_name_is_refused()
+    {
+        var client = await host.LoggedInClientAsync();
+        var reasonType = Write(() => Query.All<ReferenceBookOfDowntimeReasonType>().First().Id);
+
+        var response = await client.PostAsJsonAsync("api/DowntimeReason/create",
+            new { Name = "", Color = "#12AB34", ReasonTypeId = reasonType, SortOrder = 501 });
+
+        Assert.False(response.IsSuccessStatusCode);
+        Assert.Contains("Name", await response.Content.ReadAsStringAsync());
+    }
+}
