@@ -243,9 +243,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           MediaFileInputModel,
           MediaFileFactory<MediaFileInputModel>,
           MediaFileMapper<MediaFileViewModel>>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<IMediaFilesService, MediaFilesService>()
-#endif
         .AddTransient<IExcelReportLogoGenerator, ExcelReportLogoGenerator>();
     }
 
@@ -943,12 +941,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           ReferenceBookOfControlProgramProcessingType>()
         .WithReadonlyMapping<ControlProgramTypeMapSetup, ControlProgramTypeModel, ReferenceBookOfControlProgramType>()
         .AddTransient<ParameterValidationService>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<ParameterSetValidationService>()
         .AddScoped<ControlProgramValidationService>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<WorkCenterValidationService>()
-        .AddScoped<BulkParameterSetValidationService>()
 #endif
+        .AddScoped<BulkParameterSetValidationService>()
         .AddTransient<IProductService, ProductAndVersionService>()
         .AddTransient<IProductTaskService, ProductAndVersionTaskService>()
         .AddTransient<IJobPoolTaskService, JobPoolTaskService>()
@@ -975,9 +973,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddDataServices();
       services.AddScheduleServices();
       services.AddDiagramServices();
-#if WAITS_FOR_072_AREAS
       services.AddUploadProgramServices();
-#endif
       // AddAutoMapper runs here, after all other Profile registrations made so far, but the mapper
       // is built lazily. Any Profile added to the container later still ends up in the mapper.
       services
@@ -1036,15 +1032,15 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 #if WAITS_FOR_072_AREAS
         .AddTransient<EventLogDiagramManager>()
         .AddScoped<Analytics.AssessmentTimeAnalytics>()
-        .AddSingleton<MachineStateDataService>()
 #endif
+        .AddSingleton<MachineStateDataService>()
         .AddSingleton<ExcelReportService>()
         .AddSingleton<IExcelReportTemplateService, ExcelReportTemplateService>()
         .AddTransient<IPredefinedExcelTemplateService, PredefinedExcelTemplateService>()
         .AddScoped<MaintenanceHelper>()
         .AddScoped<EquipmentStateHelper>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<EquipmentStatesWithDowntimeReasonsService>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<DepartmentStatesWithDowntimeReasonsService>()
 #endif
         .AddTransient<IToolManagementEventService, ToolManagementEventService>()
@@ -1405,10 +1401,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           ProcessingTypeFactory<ProcessingTypeInputModel>,
           ProcessingTypeMapper<ProcessingTypeViewModel>
         >()
-#if WAITS_FOR_072_AREAS
         .AddScoped<IDowntimeReasonRepository<DowntimeReasonViewModel, DowntimeReasonInputModel>,
           DowntimeReasonRepository<DowntimeReasonViewModel, DowntimeReasonInputModel>>()
-#endif
         .AddReadEntity<ReferenceBookReasonsOfDowntime, DowntimeReasonViewModel,
           DowntimeReasonMapper<DowntimeReasonViewModel>>()
         .AddEntityFactory<DowntimeReasonFactory<DowntimeReasonInputModel>, ReferenceBookReasonsOfDowntime,
