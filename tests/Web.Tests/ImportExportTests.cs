@@ -1,9 +1,11 @@
 using System.Net.Http.Json;
+using System.Reflection;
 using System.Text;
 using DORSANEX.Core.ImportExport;
 using DORSANEX.Core.Settings.Model;
 using Lanlafen.Aldelin.Host.DORSANEX;
 using Lanlafen.Aldelin.Host.Security;
+using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.Orm;
 using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json.Linq;
@@ -20,6 +22,9 @@ namespace Web.Tests;
 [Collection(nameof(WebHost))]
 public class ImportExportTests(WebHost host)
 {
+    private T Write<T>(Func<T> action) =>
+        host.Services.GetRequiredService<IUpdateSessionExecutor>().ExecuteTransactionally(action);
+
     private IntegrationSettings Settings => host.Services.GetRequiredService<IntegrationSettings>();
 
     private static string TempFolder(string name) => Path.Combine(Path.GetTempPath(), $"web-{name}-{Guid.NewGuid():N}");
@@ -88,7 +93,7 @@ public class ImportExportTests(WebHost host)
         Assert.False(export.Create.Value);
         (await SaveSettingsAsync(client, (export.Folder, folder), (export.Create, true))).EnsureSuccessStatusCode();
 
-        var (workCenter, ticketType) = host.Services.GetRequiredService<IUpdateSessionExecutor>().ExecuteTransactionally(() =>
+        var (workCenter, ticketType) = Write(() =>
         {
             var site = new Site(Query.All<Enterprise>().First(), "Export site");
             var equipment = new Equipment(new DORSANEXDepartment(site, null, "Export department"), "Exported press")
@@ -107,6 +112,46 @@ public class ImportExportTests(WebHost host)
         Assert.Contains("Exported leak", xml);
 
         (await SaveSettingsAsync(client, (export.Create, false))).EnsureSuccessStatusCode();
+        Directory.Delete(folder, true);
+    }
+
+    [Fact]
+    public async Task A_closed_downtime_is_exported_with_its_reasons_and_messages_into_the_downtime_export_folder()
+    {
+        var client = await host.LoggedInClientAsync();
+        var folder = TempFolder("downtime-export");
+        var export = Settings.DowntimeExport;
+        (await SaveSettingsAsync(client, (export.Path, folder), (export.ExportDowntime, true))).EnsureSuccessStatusCode();
+
+        // An idle hour of a work centre as the pipeline stores it, with a machine error inside it and an alarm outside the
+        // error, accident, warning and info kinds the export carries.
+        var at = DateTimeOffset.Now.AddHours(-3);
+        var record = Write(() =>
+        {
+            var driver = Guid.NewGuid();
+            var site = new Site(Query.All<Enterprise>().First(), "Downtime export site");
+            var equipment = new Equipment(new DORSANEXDepartment(site, null, "Downtime export department"), "Exported lathe")
+                { DriverIdentifier = driver, AvailableToAll = true, Inherit = false };
+            var state = (EquipmentStateRecord)typeof(EquipmentStateRecord).GetConstructor(BindingFlags.Instance | BindingFlags.NonPublic, null,
+                [typeof(Equipment), typeof(MachineStateType), typeof(DateTimeOffset), typeof(DateTimeOffset?)], null)!
+                .Invoke([equipment, MachineStateType.SwitchedOn, at, (DateTimeOffset?)at.AddHours(1)]);
+            var maintenance = Query.All<ReferenceBookReasonsOfDowntime>().First(x => x.SystemDefinedReasonOfDowntime == SystemDefinedReasonOfDowntime.Maintenance);
+            _ = new DowntimeReason(new DowntimeInfo(state), at, at.AddHours(1), maintenance, Query.All<User>().Single(x => x.Name == WebHost.Login));
+            _ = new MessageEvent(driver, Guid.NewGuid(), at.AddMinutes(10)) { Type = MachineMessageType.Error, Code = "E17", Text = "Spindle overheat" };
+            _ = new MessageEvent(driver, Guid.NewGuid(), at.AddMinutes(20)) { Type = MachineMessageType.Alarm, Code = "A5", Text = "Door open" };
+            return state.Id;
+        });
+        // The pipeline closes the downtime when the work centre's state record ends (006's CreateOrCloseDowntimeInfo).
+        Write(() => { host.Services.GetRequiredService<IDowntimeInfoService>().CloseAsync(record, at.AddHours(1)).GetAwaiter().GetResult(); return 0; });
+
+        await WaitForAsync(() => Directory.Exists(folder) && Directory.GetFiles(folder, "*.xml").Any(), "the downtime export");
+        var xml = ReadShared(Directory.GetFiles(folder, "*.xml").Single());
+        Assert.Contains("http://vendor.example/dorsanex/downtime", xml);
+        Assert.Contains("<equipment>Exported lathe</equipment>", xml);
+        Assert.Contains("Spindle overheat", xml);
+        Assert.DoesNotContain("Door open", xml);
+
+        (await SaveSettingsAsync(client, (export.ExportDowntime, false))).EnsureSuccessStatusCode();
         Directory.Delete(folder, true);
     }
 }
