@@ -33,7 +33,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		{
 			try
 			{
-				var oldIndicatorPath = dorsanexSettings.IndicatorLogFolder.Value;
+				var oldIndicatorPath = dorsanexSettings.Indicators.IndicatorLogFolder.Value;
 				// The backup folder existing is the marker of an interrupted run. Moving the live
 				// folder a second time would nest it inside the backup, so the move only happens
 				// when the backup folder is absent.
@@ -55,7 +55,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 				// Start of the next UTC day, so the seven-day window ends with today. For example,
 				// at 2024-03-10 15:00 UTC the limit is 03-11 00:00 and the dates covered are 03-05
 				// through 03-11.
-				var todayStart = today.StartOfDay().AddDays(1);
+				var todayStart = today.Date.AddDays(1);
 				renamer.Rename(until: todayStart);
 				StartBackgroundTask();
 			}
@@ -78,7 +78,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		{
 			new Thread(() =>
 			{
-				var oldIndicatorPath = dorsanexSettings.IndicatorLogFolder.Value;
+				var oldIndicatorPath = dorsanexSettings.Indicators.IndicatorLogFolder.Value;
 				var backupIndicatorPath = GetOldIndicatorsPath(oldIndicatorPath);
 				if (!Directory.Exists(backupIndicatorPath))
 					return;

@@ -58,7 +58,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Services.SCIM
                         user = x,
                         ext = y
                     })
-                .LeftOuterJoin(Query.All<Contact>(),
+                .LeftJoin(Query.All<Contact>(),
                     x => x.user,
                     y => y.User,
                     (x, y) => new
@@ -67,7 +67,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Services.SCIM
                         x.ext,
                         contact = y
                     })
-                .GroupBy(x => x.user)
+                .GroupBy(x => new { x.user, x.ext })
                 .Select(x => new UserWithId {
                     Id = x.Key.user.Id,
                     User = new Core2EnterpriseUser
