@@ -29,7 +29,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Excel
             return GetSheetData(sheet);
         }
 
-        public static Worksheet GetSheetByName(SpreadsheetDocument document, string name)
+        public static Worksheet GetSheetByName(this SpreadsheetDocument document, string name)
         {
             var relationshipId = document.WorkbookPart.Workbook.Sheets.Elements<Sheet>().FirstOrDefault(s => s.Name == name)?.Id;
             // Returns null when no sheet has this name.

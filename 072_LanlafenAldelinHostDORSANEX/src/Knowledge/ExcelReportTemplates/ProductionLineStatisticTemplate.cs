@@ -6,6 +6,8 @@ using DocumentFormat.OpenXml.VariantTypes;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Linq;
+using System.Threading.Tasks;
+using DORSANEX.Core.Localization;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Aldelin.Host.DORSANEX.Excel;
 using Lanlafen.Aldelin.Host.DORSANEX.Services.Segments;
@@ -15,6 +17,17 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates
 {
     public partial class ProductionLineStatisticTemplate : BaseExcelReportGenerator
     {
+        private readonly ProductLineStatisticDataService LineStatisticDataService;
+        private readonly IEquipmentDataService EquipmentDataService;
+
+        public ProductionLineStatisticTemplate(IServiceProvider serviceProvider, ILocalizationService<LocalizationResources> localizer,
+            ProductLineStatisticDataService lineStatisticDataService, IEquipmentDataService equipmentDataService)
+            : base(serviceProvider, localizer)
+        {
+            LineStatisticDataService = lineStatisticDataService;
+            EquipmentDataService = equipmentDataService;
+        }
+
         public override Type[] GetFilterTypes()
         {
             return new[] { typeof(EventLogBaseFilter) };
@@ -46,11 +59,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates
         /// The workbook parts must exist before UpdateWithData and UpdateFilterData look up the
         /// "$Data$" sheet, so InnerFillDocument has to run first.
         /// </summary>
-        protected override void FillDocument(SpreadsheetDocument document)
+        protected override Task FillDocumentAsync(SpreadsheetDocument document)
         {
             InnerFillDocument(document);
             UpdateWithData(document);
             UpdateFilterData(document);
+            return Task.CompletedTask;
         }
 
         private void UpdateFilterData(SpreadsheetDocument document)
@@ -198,9 +212,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates
                 .Where(v => v?.Value != null)
                 .Select(v => v.Value).ToArray();
             // The OrDefault helpers cover equipment with no timed lots in any row.
-            var min = times.MinOrDefault(t => t.Duration);
-            var avg = times.AverageOrDefault(t => t.Duration);
-            var max = times.MaxOrDefault(t => t.Duration);
+            var min = EmptyEnumerableExtensions.MinOrDefault(times, t => t.Duration);
+            var avg = EmptyEnumerableExtensions.AverageOrDefault(times, t => t.Duration);
+            var max = EmptyEnumerableExtensions.MaxOrDefault(times, t => t.Duration);
 
             // Each call advances startRow, so the three values land in consecutive rows: 7, 8, 9
             // when called with 7.

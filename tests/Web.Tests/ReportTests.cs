@@ -1,0 +1,85 @@
+using System.Net;
+using System.Net.Http.Json;
+using System.Text;
+using DocumentFormat.OpenXml.Packaging;
+using DocumentFormat.OpenXml.Spreadsheet;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Web.Tests;
+
+/// <summary>Excel reports (072's ExcelReportController): a template uploaded, built through the compiler child program, downloaded.</summary>
+[Collection(nameof(WebHost))]
+public class ReportTests(WebHost host)
+{
+    /// <summary>
+    /// A template file as a user uploads it: the report class the compiled template assembly gives, here the
+    /// production-line statistic template of the host's Knowledge templates.
+    /// </summary>
+    private const string TemplateSource = """
+        using System;
+        using DORSANEX.Core.Localization;
+        using Lanlafen.Aldelin.Host.DORSANEX;
+        using Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates;
+
+        public class LineStatisticReport : ProductionLineStatisticTemplate
+        {
+            public LineStatisticReport(IServiceProvider services, ILocalizationService<LocalizationResources> localizer,
+                ProductLineStatisticDataService lines, IEquipmentDataService equipments)
+                : base(services, localizer, lines, equipments)
+            {
+            }
+        }
+        """;
+
+    private static MultipartFormDataContent Files(params string[] names)
+    {
+        var form = new MultipartFormDataContent { { new StringContent("Line statistic"), "name" } };
+        foreach (var name in names)
+            form.Add(new ByteArrayContent(Encoding.UTF8.GetBytes(TemplateSource)), "file", name);
+        return form;
+    }
+
+    [Fact]
+    public async Task An_uploaded_template_builds_an_xlsx_report()
+    {
+        var client = await host.LoggedInClientAsync();
+        var created = await client.PostAsync("api/ExcelReport/createExcelReportTemplate/Line statistic/test", Files("LineStatisticReport.cs"));
+        Assert.Equal(HttpStatusCode.Created, created.StatusCode);
+        var templates = await client.PostAsJsonAsync("api/ExcelReport/excelReportTemplates", new { Skip = 0 });
+        var templateId = JObject.Parse(await templates.Content.ReadAsStringAsync())["Data"]!
+            .Single(t => t.Value<string>("Name") == "Line statistic").Value<long>("Id");
+
+        var started = await client.PostAsJsonAsync($"api/ExcelReport/getReportUrl/{templateId}", new
+        {
+            Filter = new JObject { ["DateTimeOffsetFrom"] = "2026-03-01T00:00:00+00:00", ["DateTimeOffsetUntil"] = "2026-03-02T00:00:00+00:00" }.ToString(),
+            OutputFileName = "line statistic"
+        });
+        Assert.True(started.IsSuccessStatusCode, await started.Content.ReadAsStringAsync());
+        var reportId = await started.Content.ReadFromJsonAsync<Guid>();
+
+        HttpResponseMessage wait;
+        for (var i = 0; (wait = await client.GetAsync($"api/ExcelReport/waitForReport/{reportId}")).StatusCode == HttpStatusCode.NoContent && i < 120; i++)
+            await Task.Delay(500);
+        Assert.True(wait.StatusCode == HttpStatusCode.OK, await wait.Content.ReadAsStringAsync());
+
+        var report = await client.GetAsync($"api/ExcelReport/getReport/{reportId}");
+        report.EnsureSuccessStatusCode();
+        Assert.Equal("line statistic.xlsx", report.Content.Headers.ContentDisposition!.FileNameStar ?? report.Content.Headers.ContentDisposition.FileName);
+        using var document = SpreadsheetDocument.Open(new MemoryStream(await report.Content.ReadAsByteArrayAsync()), false);
+        // The template's own table, rebuilt from the statistic rows (none in this period).
+        var table = Assert.Single(document.WorkbookPart!.WorksheetParts.SelectMany(p => p.TableDefinitionParts), t => t.Table.Name == "ProductLineStatisticTable");
+        Assert.NotNull(table.Table.TableColumns);
+    }
+
+    [Fact]
+    public async Task A_template_upload_needs_exactly_one_file()
+    {
+        var client = await host.LoggedInClientAsync();
+        var none = await client.PostAsync("api/ExcelReport/createExcelReportTemplate/No file", Files());
+        var two = await client.PostAsync("api/ExcelReport/createExcelReportTemplate/Two files", Files("a.cs", "b.cs"));
+
+        Assert.Equal(HttpStatusCode.BadRequest, none.StatusCode);
+        Assert.Equal(HttpStatusCode.BadRequest, two.StatusCode);
+    }
+}
