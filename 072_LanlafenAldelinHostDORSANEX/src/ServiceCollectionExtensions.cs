@@ -1047,7 +1047,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<PeriodService>()
 #if WAITS_FOR_072_AREAS
         .AddTransient<EventLogDiagramManager>()
+#endif
         .AddScoped<Analytics.AssessmentTimeAnalytics>()
+#if WAITS_FOR_072_AREAS
         .AddSingleton<MachineStateDataService>()
 #endif
         .AddSingleton<ExcelReportService>()

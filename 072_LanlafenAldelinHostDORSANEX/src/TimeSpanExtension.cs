@@ -12,5 +12,21 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         {
             return TimeSpan.FromTicks(timeSpan.Ticks * multiplier);
         }
+
+        /// <summary>
+        /// Rounds to whole seconds, a half second up (away from zero).
+        /// </summary>
+        public static TimeSpan RoundSeconds(this TimeSpan timeSpan)
+        {
+            return TimeSpan.FromSeconds(Math.Round(timeSpan.TotalSeconds, MidpointRounding.AwayFromZero));
+        }
+
+        /// <summary>
+        /// No value rounds as zero.
+        /// </summary>
+        public static TimeSpan RoundSeconds(this TimeSpan? timeSpan)
+        {
+            return (timeSpan ?? TimeSpan.Zero).RoundSeconds();
+        }
     }
 }

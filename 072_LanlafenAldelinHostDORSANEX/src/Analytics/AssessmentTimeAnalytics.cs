@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using DORSANEX.Core.Extensions;
 using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.DORSANEX.Analitycs.AssessmentTime;
@@ -302,7 +303,7 @@ public class AssessmentTimeAnalytics
 						MainProgram = ss.equipment.ParseNcDataType == ParseNcDataType.Heidenhain && !string.IsNullOrWhiteSpace(ss.record.ControlProgramTag)
 							? ss.record.ControlProgramTag
 							: ss.record.MainProgram,
-						Product = new ProductInfo
+						Product = new Analitycs.AssessmentTime.ProductInfo
 						{
 							VersionId = ss.productVersion.Id,
 							VersionNumber = ss.productVersion.VersionNumber,

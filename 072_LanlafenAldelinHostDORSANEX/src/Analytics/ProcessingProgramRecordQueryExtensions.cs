@@ -18,7 +18,7 @@ public static class ProcessingProgramRecordQueryExtensions
         .Join(
           recordItems, r => r, ri => ri.Record,
           (r, ri) => new {record = r, item = ri})
-        .GroupBy(ss => ss.record, (gr) => new ProcessingProgramRecordModel(gr.Key, gr.Select(ss => ss.item).ToArray()));
+        .GroupBy(ss => ss.record).Select(gr => new ProcessingProgramRecordModel(gr.Key, gr.Select(ss => ss.item).ToArray()));
   }
 
   public static IEnumerable<AssessmentTimeInfo> MapToInfo(this IQueryable<Tuple<ProcessingProgramRecord, ParseNcDataType>> source)
@@ -34,7 +34,7 @@ public static class ProcessingProgramRecordQueryExtensions
       EventStartTime = r.StartDate,
       MachineTime = r.MachineTime,
       MainProgram = parseType == ParseNcDataType.Content && !string.IsNullOrWhiteSpace(r.ControlProgramTag) ? r.ControlProgramTag : r.MainProgram,
-      Product = new ProductInfo
+      Product = new Analitycs.AssessmentTime.ProductInfo
       {
         VersionId = r.ProductVersion?.Id,
         VersionNumber = r.ProductVersion?.VersionNumber,
