@@ -1031,8 +1031,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<PeriodService>()
 #if WAITS_FOR_072_AREAS
         .AddTransient<EventLogDiagramManager>()
-        .AddScoped<Analytics.AssessmentTimeAnalytics>()
 #endif
+        .AddScoped<Analytics.AssessmentTimeAnalytics>()
         .AddSingleton<MachineStateDataService>()
         .AddSingleton<ExcelReportService>()
         .AddSingleton<IExcelReportTemplateService, ExcelReportTemplateService>()
