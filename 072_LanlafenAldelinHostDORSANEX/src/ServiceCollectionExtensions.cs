@@ -1527,26 +1527,18 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IndicatorToWorkCenterCache>();
       services
         .AddWatcher<IndicatorToParameterCacheWatcher>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IndicatorToParameterFactory>()
-#endif
         .AddSingleton<IndicatorToParameterCache>();
       services
         .AddWatcher<ThresholdDescriptorCacheWatcher>()
         .AddSingleton<ThresholdDescriptorCache>();
       services
-#if WAITS_FOR_072_AREAS
         .AddWatcher<WorkCenterSettingsWatcher>()
         .AddSingleton<WorkCenterStateRegister>()
-#endif
         .AddSingleton<ThresholdIndicatorService>()
         .AddSingleton<IndicatorValidationService>()
         .AddSingleton<IndicatorValidationJournalService>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<ValidationEventsHeapService>();
-#else
-        ;
-#endif
       services
         .AddWatcher<IndicatorValidationSubscriptionServiceWatcher>()
         .AddSingleton<IndicatorValidationSubscriptionService>()

@@ -10,7 +10,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 /// Only the descriptor fields validation needs, kept so the repository is not queried on every
 /// value.
 /// </summary>
-public record ThresholdDescriptorCacheItem(string Name, ThresholdType Type, bool TolerantValue);
+public record ThresholdDescriptorCacheItem(long Id, string Name, ThresholdType Type, bool TolerantValue);
 
 public class ThresholdDescriptorCache(
     IInScopeExecutor<IReadEntityRepository<ThresholdDescriptor>> thresholdDescriptorRepository)
@@ -58,6 +58,17 @@ public class ThresholdDescriptorCache(
     }
 
     /// <summary>
+    /// Every descriptor, read through the cache: each one read from the repository stays cached.
+    /// </summary>
+    public ThresholdDescriptorCacheItem[] GetAll()
+    {
+        var ids = thresholdDescriptorRepository.ExecuteRead(repository => repository.Get()
+            .Select(thresholdDescriptor => thresholdDescriptor.Id)
+            .ToArray());
+        return ids.Select(Get).Where(item => item != null).ToArray();
+    }
+
+    /// <summary>
     /// Removing an id that is not cached does nothing.
     /// </summary>
     public void Invalidate(long thresholdDescriptorId)
@@ -79,6 +90,7 @@ public class ThresholdDescriptorCache(
             .Where(thresholdDescriptor => thresholdDescriptor.Id == thresholdDescriptorId)
             .Select(thresholdDescriptor =>
                 new ThresholdDescriptorCacheItem(
+                    thresholdDescriptor.Id,
                     thresholdDescriptor.Name,
                     thresholdDescriptor.Type,
                     thresholdDescriptor.TolerantValue

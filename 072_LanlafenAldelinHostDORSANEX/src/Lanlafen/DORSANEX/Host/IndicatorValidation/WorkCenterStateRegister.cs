@@ -173,7 +173,7 @@ namespace Lanlafen.DORSANEX.Host.IndicatorValidation
             var jobIds = jobRunPeriodServiceExecutor.ExecuteRead(service => service.Get()
                 .Where(period => period.Job.Equipment.Id == workCenterId
                     && (period.Job.ChannelNumber == null || period.Job.ChannelNumber == channel))
-                .Where(period => period.Status == JobStatus.Executing)
+                .Where(period => period.Status == RunPeriodStatus.Running)
                 .Where(period => period.Start <= timestamp && (period.End == null || period.End.Value > timestamp))
                 .Select(period => period.Job.Id)
                 .ToArray());
