@@ -74,6 +74,34 @@ namespace Lanlafen.Aldelin.Host.DORSANEX {
 		}
 
 		/// <summary>
+		/// Gets pending job requests approvals, that current user can approve
+		/// </summary>
+		/// <param name="foremanUserSid">SID of current foreman-user</param>
+		/// <returns>Pending requests for this foreman, with the names of requester, job and work center</returns>
+		public ApprovalRequestModel[] GetPendingForForeman(string foremanUserSid, System.DateTimeOffset timestamp)
+		{
+			var foremanWorkCenterIds = workCenterStaffGuard.GetAccessibleWorkCenterIds(foremanUserSid, EquipmentStaffRole.Foreman, timestamp, true).ToHashSet();
+			return approvalRepository.Get().Where(x => x.ApprovedByUserSid == null).Where(x => foremanWorkCenterIds.Contains(x.WorkCenterId))
+				.Select(x => {
+					var job = jobRepository.Get(x.JobId);
+					return new ApprovalRequestModel {
+						Id = x.Id,
+						RequestedByUserSid = x.RequestedByUserSid,
+						RequestedByUserName = userStore.GetUserInfoBySid(x.RequestedByUserSid, true).DisplayName,
+						ApprovedByUserSid = x.ApprovedByUserSid,
+						Timestamp = x.Timestamp,
+						JobId = x.JobId,
+						JobName = job.Name,
+						EquipmentId = x.WorkCenterId,
+						EquipmentName = job.Equipment?.Name,
+						Action = x.Action,
+						Data = x.Data
+					};
+				})
+				.ToArray();
+		}
+
+		/// <summary>
 		/// Creates approval request in the repository.
 		/// </summary>
 		/// <param name="action">Approval action be applied.</param>

@@ -70,5 +70,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// change DTO.
 		/// </summary>
 		Task ShiftTargetChanged(ShiftTargetChangedResponse data);
+		Task MasterRegistrationChanged(MasterRegistrationChanged data);
 	}
 }

@@ -1535,6 +1535,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       services
         .AddWatcher<WorkCenterSettingsWatcher>()
         .AddSingleton<WorkCenterStateRegister>()
+        .AddSingleton<ChannelStateRegister>()
         .AddSingleton<ThresholdIndicatorService>()
         .AddSingleton<IndicatorValidationService>()
         .AddSingleton<IndicatorValidationJournalService>()

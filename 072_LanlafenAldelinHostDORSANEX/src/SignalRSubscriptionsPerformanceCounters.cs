@@ -26,6 +26,7 @@ public class SignalRSubscriptionsPerformanceCounters : ISignalRSubscriptionsMetr
     public static ISingleInstancePerformanceCounter SubscribeRequestsTotal { get; private set; }
     public static ISingleInstancePerformanceCounter SubscribeSuccessTotal { get; private set; }
     public static ISingleInstancePerformanceCounter SubscribeErrorTotal { get; private set; }
+    public static ISingleInstancePerformanceCounter SubscribeDeniedTotal { get; private set; }
 
     public static ISingleInstancePerformanceCounter UnsubscribeRequestsTotal { get; private set; }
     public static ISingleInstancePerformanceCounter UnsubscribeSuccessTotal { get; private set; }
@@ -40,6 +41,7 @@ public class SignalRSubscriptionsPerformanceCounters : ISignalRSubscriptionsMetr
     public static IMultiInstancePerformanceCounter SubscribeRequestsByTypeTotal { get; private set; }
     public static IMultiInstancePerformanceCounter SubscribeSuccessByTypeTotal { get; private set; }
     public static IMultiInstancePerformanceCounter SubscribeErrorByTypeTotal { get; private set; }
+    public static IMultiInstancePerformanceCounter SubscribeDeniedByTypeTotal { get; private set; }
 
     public static IMultiInstancePerformanceCounter UnsubscribeSuccessByTypeTotal { get; private set; }
     public static IMultiInstancePerformanceCounter UnsubscribeNotFoundByTypeTotal { get; private set; }
@@ -67,6 +69,7 @@ public class SignalRSubscriptionsPerformanceCounters : ISignalRSubscriptionsMetr
             SubscribeRequestsTotal = scope.RegisterCounter("Subscribe requests total", "Total subscribe requests", DorsanexPerformanceCounterType.NumberOfItems64);
             SubscribeSuccessTotal = scope.RegisterCounter("Subscribe requests success total", "Total successful subscribe requests", DorsanexPerformanceCounterType.NumberOfItems64);
             SubscribeErrorTotal = scope.RegisterCounter("Subscribe requests error total", "Total failed subscribe requests", DorsanexPerformanceCounterType.NumberOfItems64);
+            SubscribeDeniedTotal = scope.RegisterCounter("Subscribe requests denied total", "Total subscribe requests denied for want of authentication or permission", DorsanexPerformanceCounterType.NumberOfItems64);
 
             UnsubscribeRequestsTotal = scope.RegisterCounter("Unsubscribe requests total", "Total unsubscribe requests", DorsanexPerformanceCounterType.NumberOfItems64);
             UnsubscribeSuccessTotal = scope.RegisterCounter("Unsubscribe requests success total", "Total successful unsubscribe requests", DorsanexPerformanceCounterType.NumberOfItems64);
@@ -88,6 +91,7 @@ public class SignalRSubscriptionsPerformanceCounters : ISignalRSubscriptionsMetr
             SubscribeRequestsByTypeTotal = scope.RegisterCounter("Subscribe requests total", "Total subscribe requests by subscription type", DorsanexPerformanceCounterType.NumberOfItems64);
             SubscribeSuccessByTypeTotal = scope.RegisterCounter("Subscribe requests success total", "Total successful subscribe requests by subscription type", DorsanexPerformanceCounterType.NumberOfItems64);
             SubscribeErrorByTypeTotal = scope.RegisterCounter("Subscribe requests error total", "Total failed subscribe requests by subscription type", DorsanexPerformanceCounterType.NumberOfItems64);
+            SubscribeDeniedByTypeTotal = scope.RegisterCounter("Subscribe requests denied total", "Total denied subscribe requests by subscription type", DorsanexPerformanceCounterType.NumberOfItems64);
 
             UnsubscribeSuccessByTypeTotal = scope.RegisterCounter("Unsubscribe requests success total", "Total successful unsubscribe requests by subscription type", DorsanexPerformanceCounterType.NumberOfItems64);
             UnsubscribeNotFoundByTypeTotal = scope.RegisterCounter("Unsubscribe requests not found total", "Total unsubscribe requests with unknown subscription id by subscription type", DorsanexPerformanceCounterType.NumberOfItems64);
@@ -116,6 +120,7 @@ public class SignalRSubscriptionsPerformanceCounters : ISignalRSubscriptionsMetr
     public static void IncrementTypeSubscribeRequest(string subscriptionTypeName) => IncrementByType(SubscribeRequestsByTypeTotal, subscriptionTypeName);
     public static void IncrementTypeSubscribeSuccess(string subscriptionTypeName) => IncrementByType(SubscribeSuccessByTypeTotal, subscriptionTypeName);
     public static void IncrementTypeSubscribeError(string subscriptionTypeName) => IncrementByType(SubscribeErrorByTypeTotal, subscriptionTypeName);
+    public static void IncrementTypeSubscribeDenied(string subscriptionTypeName) => IncrementByType(SubscribeDeniedByTypeTotal, subscriptionTypeName);
 
     public static void IncrementTypeUnsubscribeSuccess(string subscriptionTypeName) => IncrementByType(UnsubscribeSuccessByTypeTotal, subscriptionTypeName);
     public static void IncrementTypeUnsubscribeNotFound(string subscriptionTypeName) => IncrementByType(UnsubscribeNotFoundByTypeTotal, subscriptionTypeName);

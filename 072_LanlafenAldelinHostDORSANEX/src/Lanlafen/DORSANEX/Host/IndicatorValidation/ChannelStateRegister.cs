@@ -125,7 +125,7 @@ namespace Lanlafen.DORSANEX.Host.IndicatorValidation
                 service.Get()
                     .Where(period => period.Job.Equipment.Id == workCenterId)
                     .Where(period => period.Job.ChannelNumber == null || period.Job.ChannelNumber == channel)
-                    .Where(period => period.Status == JobStatus.InWork)
+                    .Where(period => period.Status == RunPeriodStatus.Running)
                     .Where(period => period.Start <= timestamp && (period.End == null || period.End.Value > timestamp))
                     .Select(period => period.Job.Id)
                     .ToArray());
