@@ -10,7 +10,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
   /// Base for structural units whose visibility is either inherited, open to all users, or limited
   /// to the listed groups.
   /// </summary>
-  public abstract class AvailableToTheGroup : StructuralUnit, IAvailableToTheGroupStructuralUnit
+  public abstract class AvailableToTheGroup : StructuralUnit, IAvailableToTheGroupStructuralUnit, IInheritAvailableToTheGroup
   {
     [Field]
     public bool Inherit

@@ -354,7 +354,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         [HttpPost("getEquipmentsByDepartment")]
         public IEnumerable<EquipmentShortModel> GetEquipmentsByDepartment([FromBody] long[] departmentIds)
         {
-            return equipmentDataService.GetAvailableEquipments<EquipmentShortModel>(departmentIds: departmentIds);
+            return equipmentDataService.GetAvailableEquipments<EquipmentShortModel>(null, departmentIds);
         }
 
         #region Методы для формы привязок

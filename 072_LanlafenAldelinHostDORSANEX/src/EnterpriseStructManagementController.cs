@@ -6,6 +6,7 @@ using DORSANEX.Core.DO.Repository;
 using DORSANEX.Core.Grid;
 using DORSANEX.Core.ImportExport;
 using DORSANEX.Core.Localization;
+using DORSANEX.Core.Security;
 using DORSANEX.Core.Services;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
@@ -45,6 +46,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		private readonly IWorkCenterInfoRepository workCenterInfoRepository;
 		private readonly IWorkCenterSettingsRepository workCenterSettingsRepository;
 		private readonly IDriverStateFieldsRegistry driverStateFieldsRegistry;
+		private readonly ICurrentUserProvider userProvider;
 
 		/// <summary>
 		/// Returns tree view model for dynamic filtering subtask
@@ -65,7 +67,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 				var length = parentType.ToString().Length;
 				long.TryParse(parentId.Substring(length), out parentKey);
 			}
-			return enterpriseTreeFactory.GetDynamicTree(parentType, parentId, parentKey);
+			return enterpriseTreeFactory.GetDynamicTree(parentType, parentId, parentKey, userProvider.GetCurrentUserSid());
 		}
 
 		/// <summary>
@@ -113,7 +115,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 			// returned with 201 Created.
 			if (!ModelState.IsValid || enterpriseModel == null)
 			{
-				return Request.CreateResponse(new BadRequestResult());
+				return new BadRequestResult();
 			}
 
 			var newEnterpriseModel = enterpriseService.Create(enterpriseModel);
@@ -160,7 +162,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		[Demand("000F43D7-28EA-4EF4-8069-5E38BB9FE41A", "1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
 		public EnterpriseModel GetEnterprise(long enterpriseId)
 		{
-			return enterpriseService.GetFor<EnterpriseModel>(enterpriseId);
+			return enterpriseService.GetFor<EnterpriseModel>(enterpriseId, userProvider.GetCurrentUserSid());
 		}
 
 		/// <summary>
@@ -176,7 +178,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 			// otherwise.
 			if (!ModelState.IsValid || siteModel == null)
 			{
-				return Request.CreateResponse(new BadRequestResult());
+				return new BadRequestResult();
 			}
 
 			var newSiteModel = siteService.Create(siteModel);
@@ -222,7 +224,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		[Demand("000F43D7-28EA-4EF4-8069-5E38BB9FE41A", "1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
 		public SiteModel GetSite(long siteId)
 		{
-			return siteService.GetFor(siteId);
+			return siteService.GetFor(siteId, userProvider.GetCurrentUserSid());
 		}
 
 		/// <summary>
@@ -303,7 +305,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 			// equipment otherwise.
 			if (!ModelState.IsValid|| equipmentModel == null)
 			{
-				return Request.CreateResponse(new BadRequestResult());
+				return new BadRequestResult();
 			}
 
 			var newModel = equipmentService.Create(equipmentModel);
@@ -442,7 +444,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 			// Returns 400 for a null or invalid module, and 201 with the created module otherwise.
 			if (!ModelState.IsValid || equipmentModuleModel == null)
 			{
-				return Request.CreateResponse(new BadRequestResult());
+				return new BadRequestResult();
 			}
 
 			var newModel = equipmentModuleService.Create(equipmentModuleModel);
@@ -729,18 +731,18 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		{
 			// Only assignments for this equipment and this exact staff role are offered to the
 			// grid. The query starts from the service's user-scoped set.
-			var filter = equipmentStaffService.GetAsUser()
+			var filter = equipmentStaffService.GetAsUser(userProvider.GetCurrentUserSid())
 				.Where(a => a.Equipment.Id == equipmentId && a.StaffRole.Value == role);
 
 			// нужен для перекодирования атрибутов в родственных сущностях (staff в EquipmentStaffDto) в соответствии с конвенциями
 			var renames = new Dictionary<string, string>
 			{
-				{ "staff.personnelNumber", nameof(EquipmentStaffDto.Staff) + '.' + nameof(PersonnelBaseDto.PersonnelNumber)},
-				{ "staff.displayName", nameof(EquipmentStaffDto.Staff) + '.' + nameof(PersonnelBaseDto.DisplayName)},
-				{ "staff.position", nameof(EquipmentStaffDto.Staff) + '.' + nameof(PersonnelBaseDto.Position)},
-				{ "staff.surname", nameof(EquipmentStaffDto.Staff) + '.' + nameof(PersonnelBaseDto.Surname)},
-				{ "staff.firstName", nameof(EquipmentStaffDto.Staff) + '.' + nameof(PersonnelBaseDto.FirstName)},
-				{ "staff.patronymic", nameof(EquipmentStaffDto.Staff) + '.' + nameof(PersonnelBaseDto.Patronymic)},
+				{ "staff.personnelNumber", nameof(EquipmentStaffDto.Staff) + '.' + nameof(StaffDto.PersonnelNumber)},
+				{ "staff.displayName", nameof(EquipmentStaffDto.Staff) + '.' + nameof(StaffDto.DisplayName)},
+				{ "staff.position", nameof(EquipmentStaffDto.Staff) + '.' + nameof(StaffDto.Position)},
+				{ "staff.surname", nameof(EquipmentStaffDto.Staff) + '.' + nameof(StaffDto.Surname)},
+				{ "staff.firstName", nameof(EquipmentStaffDto.Staff) + '.' + nameof(StaffDto.FirstName)},
+				{ "staff.patronymic", nameof(EquipmentStaffDto.Staff) + '.' + nameof(StaffDto.Patronymic)},
 			};
 
 			// Grid field names arrive in client casing, for example "staff.displayName", and are
@@ -999,7 +1001,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		IDepartmentService departmentService, ISiteService siteService, IEnterpriseService enterpriseService, IEquipmentStaffService equipmentStaffService,
 		IAvailabilitySettingsService availabilitySettingsService, IIndicatorDataService indicatorDataService, EnterpriseTreeFactory enterpriseTreeFactory, ILocalizationService<LocalizationResources> localizer,
         IStorageZoneService storageZoneService, IStorageUnitService storageUnitService, IStorageLocationService storageLocationService,
-        IWorkCenterInfoRepository workCenterInfoRepository, IWorkCenterSettingsRepository workCenterSettingsRepository, IDriverStateFieldsRegistry driverStateFieldsRegistry)
+        IWorkCenterInfoRepository workCenterInfoRepository, IWorkCenterSettingsRepository workCenterSettingsRepository, IDriverStateFieldsRegistry driverStateFieldsRegistry, ICurrentUserProvider userProvider)
 		{
 		this.dbContext = dbContext;
 		this.serverManager = serverManager;
@@ -1021,6 +1023,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 	    this.workCenterInfoRepository = workCenterInfoRepository;
 	    this.workCenterSettingsRepository = workCenterSettingsRepository;
         this.driverStateFieldsRegistry = driverStateFieldsRegistry;
+        this.userProvider = userProvider;
 		}
 	}
 }

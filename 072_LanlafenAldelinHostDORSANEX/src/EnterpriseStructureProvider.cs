@@ -75,10 +75,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       // work centres are returned.
       if (!string.IsNullOrEmpty(userSid) && role.HasValue)
       {
-        staffWorCenterIds = workCenterStaffGuard.GetAccessibleWorkCenters(userSid, role.Value);
+        staffWorCenterIds = workCenterStaffGuard.GetAccessibleWorkCenterIds(userSid, role.Value, clock.Now, false);
       }
 
-      var workCenterQuery = session.Query.All<DORSANEXWorkCenter>();
+      var workCenterQuery = session.Query.All<Equipment>();
       if (staffWorCenterIds != null)
       {
         // An empty accessible list gives an empty tree, not an unfiltered one.
@@ -92,7 +92,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           Id = x.Id,
           Name = x.Name,
           DepartmentId = x.Department.Id,
-          GroupIds = x.WorkCenterGroups.Select(grp => grp.Id)
+          GroupIds = x.EquipmentGroups.Select(grp => grp.Id)
         })        
         .ToArrayAsync(cancellationToken: cancellationToken);
 
@@ -107,7 +107,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       var groupIds = workCenters.SelectMany(x => x.GroupIds).ToArray();
 
       var workCenterGroupDtos = await session.Query
-        .All<WorkCenterGroup>()
+        .All<ReferenceBookOfGroupOfWorkingCenters>()
         .Where(g => groupIds.Contains(g.Id))
         .OrderBy(g => g.Name)
         .Select(g => new WorkCenterGroupDto()
@@ -123,7 +123,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       var siteIds = departments.Select(x => x.SiteId).ToArray();
 
       var sites = await session.Query
-        .All<DORSANEXSite>()
+        .All<Site>()
         .Where(x => siteIds.Contains(x.Id))
         .OrderBy(x => x.Name)
         .Select(x => new SiteTreeItemDto

@@ -235,35 +235,25 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         /// <summary>
-        /// A parameter's value comes from its control-program indicator when there is one,
-        /// otherwise from its subprogram indicator. Indicators are matched either by the context's
-        /// program and subprogram, or by the parameter sets their links belong to.
+        /// A parameter's value comes from the indicators linked to it that the context's work
+        /// centre owns.
         /// </summary>
         private ParameterValue[] GetParameterValuesFromIndicators(long[] parameterIds, ParameterSetContext context, CancellationToken cancellationToken)
         {
             var parameters =
                 from controlProgramParameter in dbContext.Session.Query.All<ControlProgramParameter>()
-                join controlProgramParameterLink in dbContext.Session.Query.All<ControlProgramParameterLink>() on controlProgramParameter.Id equals controlProgramParameterLink.ControlProgramParameter.Id
-                join subProgramParameterLink in dbContext.Session.Query.All<SubProgramParameterLink>() on 1 equals 1
-                    
-                join indicatorLink in dbContext.Session.Query.All<IndicatorLink<ControlProgramReference>>() on
-                    controlProgramParameterLink.Parameter.Id equals indicatorLink.Entity.Id into controlProgramIndicatorGroup
-                    from controlProgramIndicator in controlProgramIndicatorGroup.DefaultIfEmpty()
-                join indicatorLink in dbContext.Session.Query.All<IndicatorLink<SubProgramReference>>() on
-                    subProgramParameterLink.Parameter.Id equals indicatorLink.Entity.Id into subProgramIndicatorGroup
-                    from subProgramIndicator in subProgramIndicatorGroup.DefaultIfEmpty()
+                from indicator in controlProgramParameter.LinkedIndicators
 
                 where parameterIds.Contains(controlProgramParameter.Id)
 
-                where ((controlProgramIndicator.ControlProgram.Id == context.ControlProgramId && subProgramIndicator.Subprogram.Id == context.SubprogramId) || 
-                       (controlProgramIndicator.ParameterSet.Id == controlProgramParameterLink.Owner.Id && subProgramIndicator.ParameterSet.ParameterSetId == subProgramParameterLink.ParameterSet.ParameterSetId))
+                where indicator.Owner.Id == context.WorkCenterId
 
                 select new
                 {
-                    // One parameter can produce several rows, one per matching indicator pair.
+                    // One parameter can produce several rows, one per matching indicator.
                     // Each row becomes a separate value under the same name.
                     Id = controlProgramParameter.Id,
-                    IndicatorId = controlProgramIndicator != null ? (long?)controlProgramIndicator.Indicator.Id : subProgramIndicator.Indicator.Id,
+                    IndicatorId = (long?)indicator.Id,
                     controlProgramParameter.Name,
                     controlProgramParameter.Description,
                     controlProgramParameter.Type,
@@ -288,7 +278,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
 
          /// <summary>
-         /// A null indicator value and any parameter type other than Decimal or Text both give
+         /// A null indicator value and any parameter type other than Numeric or Text both give
          /// null, which is validated like a missing value.
          /// </summary>
          private static object GetIndicatorValue(ParameterType parameterType, IndicatorValue indicatorValue)
@@ -298,7 +288,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                  return null;
              }
 
-             if (parameterType == ParameterType.Decimal)
+             if (parameterType == ParameterType.Numeric)
              {
                  return ValidationHelper.CovertToDecimal(IndicatorSimpleModel.GetDoubleValue(indicatorValue.Value));
              }

@@ -26,11 +26,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         public string EditTextPermission(TextPermissionEditModel model)
         {
             // Starts empty so a caller can treat an empty result as success; TryEdit fills it
-            // through ref only on failure.
+            // only on failure.
             var error = string.Empty;
             EditPermission(model.Id, (pid, validation) =>
             {
-                permissionService.TryEdit(model, pid, validation, ref error);
+                if (!permissionService.TryEdit(model, pid, validation, out var failure)) error = failure;
             });
             return error;
         }
@@ -40,7 +40,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             var error = string.Empty;
             EditPermission(model.Id, (pid, validation) =>
             {
-                permissionService.TryEdit(model, pid, validation, ref error);
+                if (!permissionService.TryEdit(model, pid, validation, out var failure)) error = failure;
             });
             return error;
         }
@@ -50,7 +50,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             var error = string.Empty;
             EditPermission(model.Id, (pid, validation) =>
             {
-                permissionService.TryEdit(model, pid, validation, ref error);
+                if (!permissionService.TryEdit(model, pid, validation, out var failure)) error = failure;
             });
             return error;
         }

@@ -209,9 +209,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public static IServiceCollection AddDataServices(this IServiceCollection services)
     {
       return services
-#if WAITS_FOR_072_AREAS
         .AddTransient<WorkCenterMonitoring.WorkCenterMonitoringService>()
-#endif
         .AddTransient<JobEquipmentMonitoring.JobEquipmentMonitoringService>()
         .AddTransient<IAvailableReasonService, AvailableReasonService>()
         .AddTransient<IStructuralUnitService, StructuralUnitService>()
@@ -955,12 +953,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           ReferenceBookOfControlProgramProcessingType>()
         .WithReadonlyMapping<ControlProgramTypeMapSetup, ControlProgramTypeModel, ReferenceBookOfControlProgramType>()
         .AddTransient<ParameterValidationService>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<ParameterSetValidationService>()
         .AddScoped<ControlProgramValidationService>()
         .AddScoped<WorkCenterValidationService>()
         .AddScoped<BulkParameterSetValidationService>()
-#endif
         .AddTransient<IProductService, ProductAndVersionService>()
         .AddTransient<IProductTaskService, ProductAndVersionTaskService>()
         .AddTransient<IJobPoolTaskService, JobPoolTaskService>()
@@ -1094,9 +1090,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<UserGridRepository>()
         .AddScoped<UserGridMapper>()
         .AddScoped<UserRepository>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<IPermissionEditService, PermissionEditService>()
-#endif
         .AddScoped<ISecurityDataHelper, SecurityDataHelper>()
         .AddTransient<ILdapService, LdapService>()
         .AddSingleton<IPermissionMapper, Security.PermissionMapper>()
@@ -1207,11 +1201,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       services
         .AddMemoryCache()
         .AddSingleton<IDriverStateFieldsRegistry, DriverStateFieldsRegistry>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<EnterpriseStructureProvider>();
-#else
-        ;
-#endif
     }
 
     /// <summary>

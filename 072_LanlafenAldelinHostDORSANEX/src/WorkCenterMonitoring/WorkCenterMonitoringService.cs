@@ -168,7 +168,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.WorkCenterMonitoring
 						}
 						: new QuantityModel(0, 0, 0),
 					PlannedQuantity = item.ProductionJob != null ? item.ProductionJob.PlannedCount : 0,
-					ProductionType = item.ProductionJob != null ? item.ProductionJob.ProductionType : ProductionType.UndefinedProduction
+					ProductionType = item.ProductionJob != null ? item.ProductionJob.ProductionType : ProductionType.Undefined
 				})
 				.GroupBy(job => job.WorkCenterId)
 				.ToDictionary(
@@ -194,7 +194,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.WorkCenterMonitoring
 		private Dictionary<long, long[]> GetScheduledJobItems(long[] workCenterIds)
 		{
 			return this.jobService.GetByEquipmentList(workCenterIds)
-				.Where(job => job.Status == JobStatus.Queued)
+				.Where(job => job.Status == JobStatus.Scheduled)
 				.GroupBy(job => job.Equipment.Id)
 				.ToDictionary(group => group.Key, group => group.Select(job => job.Id).ToArray());
 		}
