@@ -209,9 +209,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public static IServiceCollection AddDataServices(this IServiceCollection services)
     {
       return services
-#if WAITS_FOR_072_AREAS
         .AddTransient<WorkCenterMonitoring.WorkCenterMonitoringService>()
-#endif
         .AddTransient<JobEquipmentMonitoring.JobEquipmentMonitoringService>()
         .AddTransient<IAvailableReasonService, AvailableReasonService>()
         .AddTransient<IStructuralUnitService, StructuralUnitService>()
@@ -943,9 +941,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<ParameterValidationService>()
         .AddScoped<ParameterSetValidationService>()
         .AddScoped<ControlProgramValidationService>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<WorkCenterValidationService>()
-#endif
         .AddScoped<BulkParameterSetValidationService>()
         .AddTransient<IProductService, ProductAndVersionService>()
         .AddTransient<IProductTaskService, ProductAndVersionTaskService>()
@@ -1078,9 +1074,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<UserGridRepository>()
         .AddScoped<UserGridMapper>()
         .AddScoped<UserRepository>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<IPermissionEditService, PermissionEditService>()
-#endif
         .AddScoped<ISecurityDataHelper, SecurityDataHelper>()
         .AddTransient<ILdapService, LdapService>()
         .AddSingleton<IPermissionMapper, Security.PermissionMapper>()
@@ -1191,11 +1185,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       services
         .AddMemoryCache()
         .AddSingleton<IDriverStateFieldsRegistry, DriverStateFieldsRegistry>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<EnterpriseStructureProvider>();
-#else
-        ;
-#endif
     }
 
     /// <summary>
