@@ -1,0 +1,62 @@
+using System.Net;
+using System.Net.Http.Json;
+using System.Text;
+using Lanlafen.DORSANEX.Contracts;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Hosting.Server;
+using Microsoft.AspNetCore.Hosting.Server.Features;
+using Microsoft.Extensions.DependencyInjection;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using Xunit;
+using DataCollectionServerStandIn = DataCollectionServer.Program;
+
+namespace Web.Tests;
+
+/// <summary>
+/// A data-collection server (the stand-in, on 127.0.0.1) registered through api/DorsanexServer, and a driver
+/// configured on it through the host's proxy to that server (/dorsanex-server/{id}/...).
+/// </summary>
+[Collection(nameof(WebHost))]
+public class DriverTests(WebHost host)
+{
+    [Fact]
+    public async Task A_driver_configured_through_the_host_is_installed_on_the_registered_server()
+    {
+        await using var server = DataCollectionServerStandIn.Build(["--urls=http://127.0.0.1:0", "--Grpc:Port=0"]);
+        await server.StartAsync();
+        var port = new Uri(server.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>()!.Addresses.First()).Port;
+        var client = await host.LoggedInClientAsync();
+
+        var created = await client.PostAsJsonAsync("api/DorsanexServer", new { Name = "Shop floor server", HostName = "127.0.0.1", Port = port });
+        Assert.True(created.IsSuccessStatusCode, await created.Content.ReadAsStringAsync());
+        var serverId = JObject.Parse(await created.Content.ReadAsStringAsync()).Value<long>("Id");
+        // Registering enrolls the host with the server: it sends its public key.
+        Assert.False(string.IsNullOrEmpty(server.Services.GetRequiredService<DataCollectionServer.ServerSettings>().HostPublicKey));
+
+        var configuration = new FanucDriverConfigurationInfo
+        {
+            Name = "Lathe 7", Type = DorsanexDriverType.Fanuc, Host = "127.0.0.1", Port = 8193, CncType = FanucCncType.Series0i, Enabled = true
+        };
+        var installed = await client.PostAsync($"dorsanex-server/{serverId}/api/Drivers/install",
+            new StringContent(JsonConvert.SerializeObject(configuration), Encoding.UTF8, "application/json"));
+        Assert.True(installed.IsSuccessStatusCode, await installed.Content.ReadAsStringAsync());
+        var driverId = JsonConvert.DeserializeObject<Guid>(await installed.Content.ReadAsStringAsync());
+
+        var received = Assert.IsType<FanucDriverConfigurationInfo>(server.Services.GetRequiredService<DataCollectionServer.Drivers>().GetDriverConfiguration(driverId));
+        Assert.Equal(("Lathe 7", "127.0.0.1", (ushort)8193, FanucCncType.Series0i, true),
+            (received.Name, received.Host, received.Port, received.CncType, received.Enabled));
+    }
+
+    [Fact]
+    public async Task A_server_without_a_name_or_that_does_not_answer_is_refused()
+    {
+        var client = await host.LoggedInClientAsync();
+
+        var unnamed = await client.PostAsJsonAsync("api/DorsanexServer", new { Name = "", HostName = "127.0.0.1", Port = 1 });
+        Assert.False(unnamed.IsSuccessStatusCode);
+        // Nothing listens on the port: the enrollment fails and the registration with it.
+        var silent = await client.PostAsJsonAsync("api/DorsanexServer", new { Name = "Silent server", HostName = "127.0.0.1", Port = 1 });
+        Assert.False(silent.IsSuccessStatusCode);
+    }
+}
