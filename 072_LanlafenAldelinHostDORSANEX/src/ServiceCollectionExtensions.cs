@@ -527,12 +527,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       serviceCollection.AddSingleton<IRuntimeService>(c => c.GetRequiredService<EquipmentStatisticService>());
 #endif
       serviceCollection.AddSingleton<IRuntimeService, EquipmentSwitchedOffStatisticService>();
-#if WAITS_FOR_072_AREAS
       serviceCollection.AddSingleton<IRuntimeService, WorkCenterStateSubscription>();
       serviceCollection.AddSingleton<IRuntimeService, ActiveJobSubscription>();
       serviceCollection.AddSingleton<IRuntimeService, ControlProgramsSubscription>();
       serviceCollection.AddSingleton<IRuntimeService, SubProgramsSubscription>();
-#endif
       serviceCollection.AddSingleton<IRuntimeService, MaintenanceJournalService>();
       
       return serviceCollection;

@@ -17,7 +17,7 @@ public class ActiveJobSubscription(IJobNotificationService jobNotificationServic
     protected override void InnerStart()
     {
         jobActionSubscription = jobNotificationService.Subscribe<JobActionBaseDto>(
-            jobAction => jobAction is { Job: { EquipmentId: not null, ProductionType: ProductionType.Automatic }, }
+            jobAction => jobAction is { Job: { EquipmentId: not null, ProductionType: ProductionType.Production }, }
                 && jobAction is JobRunnedActionDto or JobSuspendedActionDto or JobResumedActionDto or JobCompletedActionDto,
             validationEventsHeapService.EnqueueEvent
         );
