@@ -209,9 +209,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public static IServiceCollection AddDataServices(this IServiceCollection services)
     {
       return services
-#if WAITS_FOR_072_AREAS
         .AddTransient<WorkCenterMonitoring.WorkCenterMonitoringService>()
-#endif
         .AddTransient<JobEquipmentMonitoring.JobEquipmentMonitoringService>()
         .AddTransient<IAvailableReasonService, AvailableReasonService>()
         .AddTransient<IStructuralUnitService, StructuralUnitService>()
@@ -523,12 +521,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       serviceCollection.AddSingleton<IRuntimeService>(c => c.GetRequiredService<EquipmentStatisticService>());
 #endif
       serviceCollection.AddSingleton<IRuntimeService, EquipmentSwitchedOffStatisticService>();
-#if WAITS_FOR_072_AREAS
       serviceCollection.AddSingleton<IRuntimeService, WorkCenterStateSubscription>();
       serviceCollection.AddSingleton<IRuntimeService, ActiveJobSubscription>();
       serviceCollection.AddSingleton<IRuntimeService, ControlProgramsSubscription>();
       serviceCollection.AddSingleton<IRuntimeService, SubProgramsSubscription>();
-#endif
       serviceCollection.AddSingleton<IRuntimeService, MaintenanceJournalService>();
       
       return serviceCollection;
@@ -943,9 +939,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<ParameterValidationService>()
         .AddScoped<ParameterSetValidationService>()
         .AddScoped<ControlProgramValidationService>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<WorkCenterValidationService>()
-#endif
         .AddScoped<BulkParameterSetValidationService>()
         .AddTransient<IProductService, ProductAndVersionService>()
         .AddTransient<IProductTaskService, ProductAndVersionTaskService>()
@@ -1031,8 +1025,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<PeriodService>()
 #if WAITS_FOR_072_AREAS
         .AddTransient<EventLogDiagramManager>()
-        .AddScoped<Analytics.AssessmentTimeAnalytics>()
 #endif
+        .AddScoped<Analytics.AssessmentTimeAnalytics>()
         .AddSingleton<MachineStateDataService>()
         .AddSingleton<ExcelReportService>()
         .AddSingleton<IExcelReportTemplateService, ExcelReportTemplateService>()
@@ -1078,9 +1072,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<UserGridRepository>()
         .AddScoped<UserGridMapper>()
         .AddScoped<UserRepository>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<IPermissionEditService, PermissionEditService>()
-#endif
         .AddScoped<ISecurityDataHelper, SecurityDataHelper>()
         .AddTransient<ILdapService, LdapService>()
         .AddSingleton<IPermissionMapper, Security.PermissionMapper>()
@@ -1191,11 +1183,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       services
         .AddMemoryCache()
         .AddSingleton<IDriverStateFieldsRegistry, DriverStateFieldsRegistry>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<EnterpriseStructureProvider>();
-#else
-        ;
-#endif
     }
 
     /// <summary>
@@ -1509,26 +1497,19 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IndicatorToWorkCenterCache>();
       services
         .AddWatcher<IndicatorToParameterCacheWatcher>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IndicatorToParameterFactory>()
-#endif
         .AddSingleton<IndicatorToParameterCache>();
       services
         .AddWatcher<ThresholdDescriptorCacheWatcher>()
         .AddSingleton<ThresholdDescriptorCache>();
       services
-#if WAITS_FOR_072_AREAS
         .AddWatcher<WorkCenterSettingsWatcher>()
         .AddSingleton<WorkCenterStateRegister>()
-#endif
+        .AddSingleton<ChannelStateRegister>()
         .AddSingleton<ThresholdIndicatorService>()
         .AddSingleton<IndicatorValidationService>()
         .AddSingleton<IndicatorValidationJournalService>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<ValidationEventsHeapService>();
-#else
-        ;
-#endif
       services
         .AddWatcher<IndicatorValidationSubscriptionServiceWatcher>()
         .AddSingleton<IndicatorValidationSubscriptionService>()
