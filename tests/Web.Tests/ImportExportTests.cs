@@ -154,4 +154,35 @@ public class ImportExportTests(WebHost host)
         (await SaveSettingsAsync(client, (export.ExportDowntime, false))).EnsureSuccessStatusCode();
         Directory.Delete(folder, true);
     }
+
+    [Fact]
+    public async Task A_finished_program_run_is_exported_as_xml_into_the_event_export_path()
+    {
+        var client = await host.LoggedInClientAsync();
+        var folder = TempFolder("event-export");
+        (await SaveSettingsAsync(client, (Settings.Export.ExportPath, folder))).EnsureSuccessStatusCode();
+
+        var at = DateTimeOffset.Now.AddHours(-2);
+        var run = Write(() =>
+        {
+            var driver = Guid.NewGuid();
+            var site = new Site(Query.All<Enterprise>().First(), "Event export site");
+            var equipment = new Equipment(new DORSANEXDepartment(site, null, "Event export department"), "Exported mill")
+                { DriverIdentifier = driver, AvailableToAll = true, Inherit = false, InventoryNumber = "INV-EV" };
+            equipment.RootDevice = new Device(equipment, 0, "CNC", DriverDeviceClass.CNC);
+            _ = new MessageEvent(driver, Guid.NewGuid(), at.AddMinutes(5)) { Type = MachineMessageType.Alarm, Code = "A9", Text = "Tool broken" };
+            return new ProcessingProgramRecord(driver, Guid.NewGuid(), "O1234", at, 1) { EndDate = at.AddMinutes(30) }.Id;
+        });
+        // The pipeline raises the record's change when the program run ends; the export queues it once the transaction is done.
+        Write(() => { host.Services.GetRequiredService<DORSANEX.Adapter.Contracts.IEventSource>().HandleAsync(new ProcessingProgramRecordModel(Query.Single<ProcessingProgramRecord>(run))).GetAwaiter().GetResult(); return 0; });
+
+        await WaitForAsync(() => Directory.Exists(folder) && Directory.GetFiles(folder, "*.xml").Any(), "the program run export");
+        var xml = ReadShared(Directory.GetFiles(folder, "*.xml").Single());
+        Assert.Contains("Exported mill", xml);
+        Assert.Contains("O1234", xml);
+        Assert.Contains("Tool broken", xml);
+
+        (await SaveSettingsAsync(client, (Settings.Export.ExportPath, ""))).EnsureSuccessStatusCode();
+        Directory.Delete(folder, true);
+    }
 }
