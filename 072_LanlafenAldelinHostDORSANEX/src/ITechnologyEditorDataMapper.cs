@@ -17,5 +17,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// Needs the owning operation as well as the field.
         /// </summary>
         TechnologyOperationInputField GetTechnologyOperationInputField(DataInputTechnologyOperationInputField field, DataInputTechnologyOperation dataInputTechnologyOperation);
+        TechnologyEditorTree GetEditorTree(long technologyId);
     }
 }

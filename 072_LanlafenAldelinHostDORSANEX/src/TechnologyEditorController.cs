@@ -8,11 +8,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     [Authorize]
     public class TechnologyEditorController(ITechnologyEditorDataMapper technologyEditorDataProvider) : ControllerBase
     {
-        /// <summary>
-        /// The route segment is named technologyKey while the parameter is technologyId, so the
-        /// path value is not bound to it by name.
-        /// </summary>
-        [HttpGet("getTechnologyTree/{technologyKey}")]
+        [HttpGet("getTechnologyTree/{technologyId}")]
         public TechnologyEditorTree GetTechnologyTree(long technologyId)
         {
             return technologyEditorDataProvider.GetEditorTree(technologyId);          

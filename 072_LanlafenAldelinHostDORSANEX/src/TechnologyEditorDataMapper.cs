@@ -107,6 +107,35 @@ public class TechnologyEditorDataMapper: ITechnologyEditorDataMapper
                 .ToArray()
         };
 
+    /// <summary>
+    /// The technology with its versions, their stages and the stages' operations, each level in its order.
+    /// </summary>
+    public TechnologyEditorTree GetEditorTree(long technologyId)
+    {
+        var technology = Query.Single<Technology>(technologyId);
+        return new TechnologyEditorTree {
+            Root = new TechnologyEditorTreeNode {
+                Id = technology.Id,
+                Children = technology.Versions
+                    .OrderBy(x => x.VersionNumber)
+                    .Select(version => new TechnologyVersionEditorTreeNode {
+                        Id = version.Id,
+                        Children = version.Stages
+                            .OrderBy(x => x.Order)
+                            .Select(stage => new TechnologyStageEditorTreeNode {
+                                Id = stage.Id,
+                                Children = stage.Operations
+                                    .OrderBy(x => x.Order)
+                                    .Select(operation => new TechnologyOperationEditorTreeNode { Id = operation.Id })
+                                    .ToArray<ItemEditorTreeNode>()
+                            })
+                            .ToArray<ItemEditorTreeNode>()
+                    })
+                    .ToArray<ItemEditorTreeNode>()
+            }
+        };
+    }
+
     public TechnologyStageEquipmentBaseItem GetStageEquipmentItem(
         TechnologyStageEquipment technologyStageEquipment, long[] visibleWorkCenters) {
         // A stage entry with a group lists every work centre of that group; visibility is checked

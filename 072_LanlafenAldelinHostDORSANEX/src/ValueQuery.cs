@@ -122,7 +122,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 											equipment, 
 											start, 
 											endForQueries,
-											shouldTrimToEse: false
+											false
 											);
 			// The first program starting at or after endForQueries is appended so records near the
 			// end can match it.

@@ -18,7 +18,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// Single throws when no server has this id; a channel manager failure also throws, unlike
         /// ServerModel.
         /// </summary>
-        public VersionsOfComponentsModel(long serverId, ServerManager serverManager)
+        public VersionsOfComponentsModel(long serverId, IDorsanexChannelManagerResolver serverManager)
         {
             var server = Query.Single<Server>(serverId); 
 
