@@ -1521,6 +1521,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     private static void RegisterIndicatorValidationService(this IServiceCollection services)
     {
       services
+        .AddScoped(typeof(IReadEntityRepository<>), typeof(ReadDataObjectsRepository<>));
+      services
         .AddWatcher<IndicatorToWorkCenterCacheWatcher>()
         .AddSingleton<IndicatorToWorkCenterCache>();
       services

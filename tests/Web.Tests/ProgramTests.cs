@@ -1,0 +1,72 @@
+using System.Net.Http.Json;
+using Lanlafen.Aldelin.Host.DORSANEX;
+using Lanlafen.Aldelin.Host.Security;
+using Lanlafen.Orm;
+using Microsoft.Extensions.DependencyInjection;
+using Newtonsoft.Json.Linq;
+using Xunit;
+using ValidationResult = Lanlafen.Aldelin.Host.DORSANEX.ValidationResult;
+
+namespace Web.Tests;
+
+/// <summary>Control programs: parameter sets checked on the work centres they are linked to.</summary>
+[Collection(nameof(WebHost))]
+public class ProgramTests(WebHost host)
+{
+    private T Write<T>(Func<T> action) =>
+        host.Services.GetRequiredService<IUpdateSessionExecutor>().ExecuteTransactionally(action);
+
+    private long AddWorkCenter(string name) => Write(() =>
+    {
+        var site = new Site(Query.All<Enterprise>().First(), name + " site");
+        return new Equipment(new DORSANEXDepartment(site, null, name + " department"), name) { AvailableToAll = true, Inherit = false }.Id;
+    });
+
+    [Fact]
+    public async Task A_parameter_set_is_validated_on_each_linked_work_centre_by_its_calculated_values()
+    {
+        var client = await host.LoggedInClientAsync();
+        var lathe = AddWorkCenter("Validated lathe");
+        var mill = AddWorkCenter("Validated mill");
+        var upper = Write(() => Query.All<ThresholdDescriptor>().First(descriptor => descriptor.Type == ThresholdType.Upper).Id);
+
+        async Task<JToken> Post(string route, object model)
+        {
+            var response = await client.PostAsJsonAsync(route, model);
+            var body = await response.Content.ReadAsStringAsync();
+            Assert.True(response.IsSuccessStatusCode, body);
+            return body.Length == 0 ? null : JToken.Parse(body);
+        }
+
+        var set = (await Post("api/ControlProgramParametersSet/create", new { Name = "Turning limits" })).Value<long>("Id");
+        await Post("api/ControlProgramParameters/create", new
+        {
+            ParameterSetId = set, Name = "Spindle load", Type = ParameterType.Numeric, CalculatedExpression = "(40 + 20) * 2",
+            Thresholds = new[] { new { ThresholdDescriptorId = upper, Value = 100m } }
+        });
+        await Post($"api/ControlProgramParametersSet/{set}/linkToWorkCenters", new[] { lathe, mill });
+
+        var results = (JArray)await Post($"api/ControlProgramParametersSet/{set}/validate", new { });
+
+        Assert.Equal(new[] { lathe, mill }, results.Select(result => result["WorkCenter"]!.Value<long>("Id")).Order());
+        foreach (var result in results)
+        {
+            Assert.Equal(ValidationResult.Invalid, (ValidationResult)result.Value<int>("Result"));
+            var parameter = Assert.Single(result["ControlProgramValidationResults"]!.Single()["ParameterSetValidationResults"]!.Single()["ParameterValidationResults"]!);
+            Assert.Equal(120m, parameter.Value<decimal>("CalculatedValue"));
+            Assert.Equal(upper, parameter.Value<long>("ThresholdDescriptorId"));
+        }
+    }
+
+    [Fact]
+    public async Task Validating_an_unknown_parameter_set_fails()
+    {
+        var client = await host.LoggedInClientAsync();
+
+        var response = await client.PostAsJsonAsync("api/ControlProgramParametersSet/987654321/validate", new { WorkCenterId = AddWorkCenter("Unchecked lathe") });
+
+        // The host's exception handler answers with the failed lookup of the set.
+        Assert.False(response.IsSuccessStatusCode);
+        Assert.Contains("987654321", JObject.Parse(await response.Content.ReadAsStringAsync()).Value<string>("ExceptionMessage"));
+    }
+}
