@@ -1,197 +1,128 @@
 using System.Globalization;
+using System.Reflection;
 using DORSANEX.Core.Localization;
+using Sprache;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
 /// <summary>
-/// Calculated expression of a control program parameter: numbers, parameter names (plain, or in
-/// square brackets when they hold other characters), + - * / ^, unary minus and parentheses.
-/// The text is parsed once; each evaluation asks the resolver for the parameter values it names.
+/// A parameter's calculated expression, parsed once into expression nodes: numbers, parameter
+/// names, function calls of <see cref="Math"/> (abs, min, max, sqrt, round...), parentheses,
+/// unary minus and the operators ^, * /, + - (highest first, left to right). Evaluating asks the
+/// caller for the value of each parameter name it meets.
 /// </summary>
-internal sealed class CompiledExpression
+internal class CompiledExpression
 {
-    private readonly string text;
-    private readonly ILocalizationService<LocalizationResources> localizer;
-    private readonly Func<Func<string, double>, double> compiled;
-    private int position;
-
-    internal CompiledExpression(string text, ILocalizationService<LocalizationResources> localizer)
+    private static readonly string[][] PrecedenceTable =
     {
-        this.text = text ?? string.Empty;
-        this.localizer = localizer;
-        compiled = ParseSum();
-        SkipSpaces();
-        if (position < this.text.Length)
-        {
-            throw Error();
-        }
-    }
+        new[] { "^" },
+        new[] { "*", "/" },
+        new[] { "+", "-" }
+    };
+
+    private static readonly Parser<IExpression> Parser = CreateParser();
+
+    private readonly IExpression expression;
+    private readonly ILocalizationService<LocalizationResources> localizer;
 
     /// <summary>
-    /// Evaluates the expression; <paramref name="resolveParameter"/> gives the value of a named parameter.
+    /// A syntax error throws Sprache's ParseException, whose message gives the line and column.
     /// </summary>
-    internal double Evaluate(Func<string, double> resolveParameter) => compiled(resolveParameter);
-
-    private Func<Func<string, double>, double> ParseSum()
+    public CompiledExpression(string expression, ILocalizationService<LocalizationResources> localizer)
     {
-        var left = ParseProduct();
-        while (true)
-        {
-            SkipSpaces();
-            if (Take('+'))
-            {
-                var (l, r) = (left, ParseProduct());
-                left = resolve => l(resolve) + r(resolve);
-            }
-            else if (Take('-'))
-            {
-                var (l, r) = (left, ParseProduct());
-                left = resolve => l(resolve) - r(resolve);
-            }
-            else
-            {
-                return left;
-            }
-        }
+        this.expression = Parser.Parse(expression ?? string.Empty);
+        this.localizer = localizer;
     }
 
-    private Func<Func<string, double>, double> ParseProduct()
+    public double Evaluate(Func<string, double> parameterValue)
     {
-        var left = ParseUnary();
-        while (true)
-        {
-            SkipSpaces();
-            if (Take('*'))
-            {
-                var (l, r) = (left, ParseUnary());
-                left = resolve => l(resolve) * r(resolve);
-            }
-            else if (Take('/'))
-            {
-                var (l, r) = (left, ParseUnary());
-                left = resolve => l(resolve) / r(resolve);
-            }
-            else
-            {
-                return left;
-            }
-        }
+        return expression.GetValue(new Interpretator(parameterValue, localizer));
     }
 
-    private Func<Func<string, double>, double> ParseUnary()
+    private static Parser<IExpression> CreateParser()
     {
-        SkipSpaces();
-        if (Take('-'))
+        Parser<IExpression> expression = null;
+        var expressionRef = Parse.Ref(() => expression);
+
+        var identifier =
+            from first in Parse.Letter.Or(Parse.Char('_'))
+            from rest in Parse.LetterOrDigit.Or(Parse.Char('_')).Many().Text()
+            select first + rest;
+
+        var digits = Parse.Digit.AtLeastOnce().Text();
+        var number =
+            from integral in digits
+            from fraction in Parse.Char('.').Then(_ => digits).Optional()
+            select (IExpression)new Constant(double.Parse(integral + (fraction.IsDefined ? "." + fraction.Get() : ""), CultureInfo.InvariantCulture));
+
+        var call =
+            from name in identifier
+            from open in Parse.Char('(').Token()
+            from args in expressionRef.DelimitedBy(Parse.Char(',').Token()).Optional()
+            from close in Parse.Char(')').Token()
+            select (IExpression)new Function(name, args.GetOrElse(Enumerable.Empty<IExpression>()).ToArray());
+
+        var variable = identifier.Select(name => (IExpression)new Variable(name));
+
+        var parenthesized =
+            from open in Parse.Char('(').Token()
+            from inner in expressionRef
+            from close in Parse.Char(')').Token()
+            select inner;
+
+        Parser<IExpression> operand = null;
+        var operandRef = Parse.Ref(() => operand);
+        var negation =
+            from minus in Parse.Char('-').Token()
+            from inner in operandRef
+            select (IExpression)new BinaryExpression("-", new Constant(0), inner);
+
+        operand = number.Or(call).Or(variable).Or(parenthesized).Or(negation).Token();
+
+        var level = operand;
+        foreach (var row in PrecedenceTable)
         {
-            var operand = ParseUnary();
-            return resolve => -operand(resolve);
+            var op = row.Select(o => Parse.String(o).Text().Token()).Aggregate((a, b) => a.Or(b));
+            level = Parse.ChainOperator(op, level, (o, l, r) => (IExpression)new BinaryExpression(o, l, r));
         }
 
-        if (Take('+'))
-        {
-            return ParseUnary();
-        }
-
-        var value = ParsePrimary();
-        SkipSpaces();
-        if (Take('^'))
-        {
-            var exponent = ParseUnary();
-            return resolve => Math.Pow(value(resolve), exponent(resolve));
-        }
-
-        return value;
+        expression = level;
+        return expression.Token().End();
     }
 
-    private Func<Func<string, double>, double> ParsePrimary()
+    private class Interpretator(Func<string, double> parameterValue, ILocalizationService<LocalizationResources> localizer) : IInterpretator<double>
     {
-        SkipSpaces();
-        if (Take('('))
+        public double Variable(string name) => parameterValue(name);
+
+        public double Constant(double value) => value;
+
+        public double BinaryExpression(string operand, IExpression left, IExpression right)
         {
-            var inner = ParseSum();
-            SkipSpaces();
-            if (!Take(')'))
+            var l = left.GetValue(this);
+            var r = right.GetValue(this);
+            return operand switch
             {
-                throw Error();
-            }
-
-            return inner;
+                "^" => Math.Pow(l, r),
+                "*" => l * r,
+                "/" => l / r,
+                "+" => l + r,
+                "-" => l - r,
+                _ => throw new NotSupportedException(operand)
+            };
         }
 
-        if (Take('['))
+        /// <summary>
+        /// Calls the <see cref="Math"/> method of that name (any case) taking that many doubles.
+        /// </summary>
+        public double Function(string functionName, IExpression[] args)
         {
-            var end = text.IndexOf(']', position);
-            if (end < 0)
-            {
-                throw Error();
-            }
-
-            var bracketedName = text.Substring(position, end - position).Trim();
-            position = end + 1;
-            return resolve => resolve(bracketedName);
-        }
-
-        var start = position;
-        if (position < text.Length && (char.IsDigit(text[position]) || text[position] == '.'))
-        {
-            while (position < text.Length && (char.IsDigit(text[position]) || text[position] == '.'))
-            {
-                position++;
-            }
-
-            if (position < text.Length && (text[position] == 'e' || text[position] == 'E'))
-            {
-                position++;
-                Take('-');
-                Take('+');
-                while (position < text.Length && char.IsDigit(text[position]))
-                {
-                    position++;
-                }
-            }
-
-            if (!double.TryParse(text.AsSpan(start, position - start), NumberStyles.Float, CultureInfo.InvariantCulture, out var number))
-            {
-                position = start;
-                throw Error();
-            }
-
-            return _ => number;
-        }
-
-        while (position < text.Length && (char.IsLetterOrDigit(text[position]) || text[position] == '_' || text[position] == '.'))
-        {
-            position++;
-        }
-
-        if (position == start)
-        {
-            throw Error();
-        }
-
-        var name = text.Substring(start, position - start);
-        return resolve => resolve(name);
-    }
-
-    private bool Take(char symbol)
-    {
-        if (position < text.Length && text[position] == symbol)
-        {
-            position++;
-            return true;
-        }
-
-        return false;
-    }
-
-    private void SkipSpaces()
-    {
-        while (position < text.Length && char.IsWhiteSpace(text[position]))
-        {
-            position++;
+            var method = typeof(Math).GetMethods(BindingFlags.Public | BindingFlags.Static)
+                .FirstOrDefault(m => string.Equals(m.Name, functionName, StringComparison.OrdinalIgnoreCase)
+                                     && m.ReturnType == typeof(double)
+                                     && m.GetParameters().Length == args.Length
+                                     && m.GetParameters().All(p => p.ParameterType == typeof(double)))
+                ?? throw new Exception(localizer.Translate("calculatedExpressionParameter0IsUnknownOrNotConfigured", functionName));
+            return (double)method.Invoke(null, args.Select(arg => (object)arg.GetValue(this)).ToArray());
         }
     }
-
-    private Exception Error() =>
-        new FormatException(localizer.Translate("errorInCalculatedExpression0AtPosition1", text, position + 1));
 }

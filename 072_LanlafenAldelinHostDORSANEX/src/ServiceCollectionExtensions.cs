@@ -209,9 +209,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public static IServiceCollection AddDataServices(this IServiceCollection services)
     {
       return services
-#if WAITS_FOR_072_AREAS
         .AddTransient<WorkCenterMonitoring.WorkCenterMonitoringService>()
-#endif
         .AddTransient<JobEquipmentMonitoring.JobEquipmentMonitoringService>()
         .AddTransient<IAvailableReasonService, AvailableReasonService>()
         .AddTransient<IStructuralUnitService, StructuralUnitService>()
@@ -243,9 +241,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           MediaFileInputModel,
           MediaFileFactory<MediaFileInputModel>,
           MediaFileMapper<MediaFileViewModel>>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<IMediaFilesService, MediaFilesService>()
-#endif
         .AddTransient<IExcelReportLogoGenerator, ExcelReportLogoGenerator>();
     }
 
@@ -514,9 +510,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       serviceCollection.AddSingleton<IRuntimeService, FileSystemTaskSource>();
       serviceCollection.AddSingleton<IRuntimeService, RabbitTaskSource>();
       serviceCollection.AddSingleton<IRuntimeService>(c => c.GetRequiredService<TaskService>());
-#if WAITS_FOR_072_AREAS
       serviceCollection.AddSingleton<IRuntimeService, EventExporterService>();
-#endif
       serviceCollection.AddSingleton<IRuntimeService, DowntimeReasonWatcher>();
       serviceCollection.AddSingleton<IRuntimeService>(c => c.GetRequiredService<IDowntimeExportService>());
       serviceCollection.AddSingleton<IRuntimeService, JobExportWatcher>();
@@ -527,12 +521,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       serviceCollection.AddSingleton<IRuntimeService>(c => c.GetRequiredService<EquipmentStatisticService>());
 #endif
       serviceCollection.AddSingleton<IRuntimeService, EquipmentSwitchedOffStatisticService>();
-#if WAITS_FOR_072_AREAS
       serviceCollection.AddSingleton<IRuntimeService, WorkCenterStateSubscription>();
       serviceCollection.AddSingleton<IRuntimeService, ActiveJobSubscription>();
       serviceCollection.AddSingleton<IRuntimeService, ControlProgramsSubscription>();
       serviceCollection.AddSingleton<IRuntimeService, SubProgramsSubscription>();
-#endif
       serviceCollection.AddSingleton<IRuntimeService, MaintenanceJournalService>();
       
       return serviceCollection;
@@ -677,11 +669,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public static IServiceCollection AddXmlEventExport(this IServiceCollection services)
     {
       return services
-#if WAITS_FOR_072_AREAS
         .AddSingleton<EventExporterService>();
-#else
-        ;
-#endif
     }
 
     public static IServiceCollection AddXmlExport(this IServiceCollection services)
@@ -703,16 +691,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       return services
         .AddSingleton<IDowntimeExportService, DowntimeExportService>()
         .AddTransient<IDowntimeExportSender, DowntimeExportSender>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IDowntimeExportBuilder, XmlDowntimeExportBuilder>()
-#endif
         .AddTransient<IExportBuilder<DowntimeExportRequest, XmlDowntimeExportRoot>>(
           c => c.GetRequiredService<IDowntimeExportBuilder>())
-#if WAITS_FOR_072_AREAS
         .AddTransient<IXmlExportDowntimeDataProvider, XmlExportDowntimeDataProvider>();
-#else
-        ;
-#endif
     }
 
     public static IServiceCollection AddXmlExportJob(this IServiceCollection services)
@@ -957,9 +939,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<ParameterValidationService>()
         .AddScoped<ParameterSetValidationService>()
         .AddScoped<ControlProgramValidationService>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<WorkCenterValidationService>()
-#endif
         .AddScoped<BulkParameterSetValidationService>()
         .AddTransient<IProductService, ProductAndVersionService>()
         .AddTransient<IProductTaskService, ProductAndVersionTaskService>()
@@ -1045,16 +1025,16 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<PeriodService>()
 #if WAITS_FOR_072_AREAS
         .AddTransient<EventLogDiagramManager>()
+#endif
         .AddScoped<Analytics.AssessmentTimeAnalytics>()
         .AddSingleton<MachineStateDataService>()
-#endif
         .AddSingleton<ExcelReportService>()
         .AddSingleton<IExcelReportTemplateService, ExcelReportTemplateService>()
         .AddTransient<IPredefinedExcelTemplateService, PredefinedExcelTemplateService>()
         .AddScoped<MaintenanceHelper>()
         .AddScoped<EquipmentStateHelper>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<EquipmentStatesWithDowntimeReasonsService>()
+#if WAITS_FOR_072_AREAS
         .AddScoped<DepartmentStatesWithDowntimeReasonsService>()
 #endif
         .AddTransient<IToolManagementEventService, ToolManagementEventService>()
@@ -1092,9 +1072,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<UserGridRepository>()
         .AddScoped<UserGridMapper>()
         .AddScoped<UserRepository>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<IPermissionEditService, PermissionEditService>()
-#endif
         .AddScoped<ISecurityDataHelper, SecurityDataHelper>()
         .AddTransient<ILdapService, LdapService>()
         .AddSingleton<IPermissionMapper, Security.PermissionMapper>()
@@ -1205,11 +1183,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       services
         .AddMemoryCache()
         .AddSingleton<IDriverStateFieldsRegistry, DriverStateFieldsRegistry>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<EnterpriseStructureProvider>();
-#else
-        ;
-#endif
     }
 
     /// <summary>
@@ -1415,10 +1389,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           ProcessingTypeFactory<ProcessingTypeInputModel>,
           ProcessingTypeMapper<ProcessingTypeViewModel>
         >()
-#if WAITS_FOR_072_AREAS
         .AddScoped<IDowntimeReasonRepository<DowntimeReasonViewModel, DowntimeReasonInputModel>,
           DowntimeReasonRepository<DowntimeReasonViewModel, DowntimeReasonInputModel>>()
-#endif
         .AddReadEntity<ReferenceBookReasonsOfDowntime, DowntimeReasonViewModel,
           DowntimeReasonMapper<DowntimeReasonViewModel>>()
         .AddEntityFactory<DowntimeReasonFactory<DowntimeReasonInputModel>, ReferenceBookReasonsOfDowntime,
@@ -1527,26 +1499,19 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IndicatorToWorkCenterCache>();
       services
         .AddWatcher<IndicatorToParameterCacheWatcher>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IndicatorToParameterFactory>()
-#endif
         .AddSingleton<IndicatorToParameterCache>();
       services
         .AddWatcher<ThresholdDescriptorCacheWatcher>()
         .AddSingleton<ThresholdDescriptorCache>();
       services
-#if WAITS_FOR_072_AREAS
         .AddWatcher<WorkCenterSettingsWatcher>()
         .AddSingleton<WorkCenterStateRegister>()
-#endif
+        .AddSingleton<ChannelStateRegister>()
         .AddSingleton<ThresholdIndicatorService>()
         .AddSingleton<IndicatorValidationService>()
         .AddSingleton<IndicatorValidationJournalService>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<ValidationEventsHeapService>();
-#else
-        ;
-#endif
       services
         .AddWatcher<IndicatorValidationSubscriptionServiceWatcher>()
         .AddSingleton<IndicatorValidationSubscriptionService>()
