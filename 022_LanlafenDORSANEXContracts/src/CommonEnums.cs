@@ -410,7 +410,12 @@ public enum DriverDeviceClass
     /// <summary>
     /// PCD antenna; a job's channel number names one of them on its equipment.
     /// </summary>
-    PCDAntenna
+    PCDAntenna,
+
+    /// <summary>
+    /// Data monitoring device (the device tree shows it with its own icon and colour).
+    /// </summary>
+    DataMonitoring
 }
 
 /// <summary>

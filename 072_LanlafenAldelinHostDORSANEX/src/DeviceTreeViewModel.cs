@@ -22,9 +22,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             switch (type)
             {
                 case DriverDeviceClass.General: return string.Empty;
-                case DriverDeviceClass.NumericalControl: return "Indigo";
+                case DriverDeviceClass.CNC: return "Indigo";
                 case DriverDeviceClass.PLC: return "OrangeRed";
-                case DriverDeviceClass.PowerMeter: return "Red";
+                case DriverDeviceClass.PMC: return "Red";
                 case DriverDeviceClass.Channel: return "Blue";
                 case DriverDeviceClass.Spindle: return "SaddleBrown";
                 case DriverDeviceClass.Axis: return "Orange";
@@ -39,9 +39,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             switch (type)
             {
                 case DriverDeviceClass.General: return default(FontAwesomeIcon);
-                case DriverDeviceClass.NumericalControl: return default(FontAwesomeIcon);
+                case DriverDeviceClass.CNC: return default(FontAwesomeIcon);
                 case DriverDeviceClass.PLC: return default(FontAwesomeIcon);
-                case DriverDeviceClass.PowerMeter: return default(FontAwesomeIcon);
+                case DriverDeviceClass.PMC: return default(FontAwesomeIcon);
                 case DriverDeviceClass.Channel: return default(FontAwesomeIcon);
                 case DriverDeviceClass.Spindle: return default(FontAwesomeIcon);
                 case DriverDeviceClass.Axis: return default(FontAwesomeIcon);
@@ -76,9 +76,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             return type switch
             {
                 DriverDeviceClass.General => ResourceManager.GetString("generals"),
-                DriverDeviceClass.NumericalControl => ResourceManager.GetString("cnCs"),
+                DriverDeviceClass.CNC => ResourceManager.GetString("cnCs"),
                 DriverDeviceClass.PLC => ResourceManager.GetString("plCs"),
-                DriverDeviceClass.PowerMeter => ResourceManager.GetString("pmCs"),
+                DriverDeviceClass.PMC => ResourceManager.GetString("pmCs"),
                 DriverDeviceClass.Channel => ResourceManager.GetString("channels"),
                 DriverDeviceClass.Spindle => ResourceManager.GetString("spindles"),
                 DriverDeviceClass.Axis => ResourceManager.GetString("axiss"),
