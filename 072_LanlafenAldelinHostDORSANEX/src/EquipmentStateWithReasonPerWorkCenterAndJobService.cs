@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Lanlafen.DORSANEX.Contracts;
+using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.Aldelin.Host.DORSANEX.Analitycs;
 using Lanlafen.Aldelin.Host.DORSANEX.Analitycs.EquipmentStateByStaffReport;
 using Lanlafen.Aldelin.Host.DORSANEX.Services.Segments.Segments;

@@ -1056,6 +1056,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<MaintenanceHelper>()
         .AddScoped<EquipmentStateHelper>()
         .AddScoped<EquipmentStatesWithDowntimeReasonsService>()
+        .AddScoped<Analitycs.AnalitycsJobsInfoService>()
+        .AddScoped<EquipmentStateWithReasonPerEquipmentAndJobService>()
 #if WAITS_FOR_072_AREAS
         .AddScoped<DepartmentStatesWithDowntimeReasonsService>()
 #endif
