@@ -209,9 +209,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public static IServiceCollection AddDataServices(this IServiceCollection services)
     {
       return services
-#if WAITS_FOR_072_AREAS
         .AddTransient<WorkCenterMonitoring.WorkCenterMonitoringService>()
-#endif
         .AddTransient<JobEquipmentMonitoring.JobEquipmentMonitoringService>()
         .AddTransient<IAvailableReasonService, AvailableReasonService>()
         .AddTransient<IStructuralUnitService, StructuralUnitService>()
@@ -243,9 +241,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           MediaFileInputModel,
           MediaFileFactory<MediaFileInputModel>,
           MediaFileMapper<MediaFileViewModel>>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<IMediaFilesService, MediaFilesService>()
-#endif
         .AddTransient<IExcelReportLogoGenerator, ExcelReportLogoGenerator>();
     }
 
@@ -514,9 +510,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       serviceCollection.AddSingleton<IRuntimeService, FileSystemTaskSource>();
       serviceCollection.AddSingleton<IRuntimeService, RabbitTaskSource>();
       serviceCollection.AddSingleton<IRuntimeService>(c => c.GetRequiredService<TaskService>());
-#if WAITS_FOR_072_AREAS
       serviceCollection.AddSingleton<IRuntimeService, EventExporterService>();
-#endif
       serviceCollection.AddSingleton<IRuntimeService, DowntimeReasonWatcher>();
       serviceCollection.AddSingleton<IRuntimeService>(c => c.GetRequiredService<IDowntimeExportService>());
       serviceCollection.AddSingleton<IRuntimeService, JobExportWatcher>();
@@ -527,12 +521,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       serviceCollection.AddSingleton<IRuntimeService>(c => c.GetRequiredService<EquipmentStatisticService>());
 #endif
       serviceCollection.AddSingleton<IRuntimeService, EquipmentSwitchedOffStatisticService>();
-#if WAITS_FOR_072_AREAS
       serviceCollection.AddSingleton<IRuntimeService, WorkCenterStateSubscription>();
       serviceCollection.AddSingleton<IRuntimeService, ActiveJobSubscription>();
       serviceCollection.AddSingleton<IRuntimeService, ControlProgramsSubscription>();
       serviceCollection.AddSingleton<IRuntimeService, SubProgramsSubscription>();
-#endif
       serviceCollection.AddSingleton<IRuntimeService, MaintenanceJournalService>();
       
       return serviceCollection;
@@ -677,11 +669,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public static IServiceCollection AddXmlEventExport(this IServiceCollection services)
     {
       return services
-#if WAITS_FOR_072_AREAS
         .AddSingleton<EventExporterService>();
-#else
-        ;
-#endif
     }
 
     public static IServiceCollection AddXmlExport(this IServiceCollection services)
@@ -703,16 +691,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       return services
         .AddSingleton<IDowntimeExportService, DowntimeExportService>()
         .AddTransient<IDowntimeExportSender, DowntimeExportSender>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<IDowntimeExportBuilder, XmlDowntimeExportBuilder>()
-#endif
         .AddTransient<IExportBuilder<DowntimeExportRequest, XmlDowntimeExportRoot>>(
           c => c.GetRequiredService<IDowntimeExportBuilder>())
-#if WAITS_FOR_072_AREAS
         .AddTransient<IXmlExportDowntimeDataProvider, XmlExportDowntimeDataProvider>();
-#else
-        ;
-#endif
     }
 
     public static IServiceCollection AddXmlExportJob(this IServiceCollection services)
@@ -955,12 +937,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           ReferenceBookOfControlProgramProcessingType>()
         .WithReadonlyMapping<ControlProgramTypeMapSetup, ControlProgramTypeModel, ReferenceBookOfControlProgramType>()
         .AddTransient<ParameterValidationService>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<ParameterSetValidationService>()
         .AddScoped<ControlProgramValidationService>()
         .AddScoped<WorkCenterValidationService>()
         .AddScoped<BulkParameterSetValidationService>()
-#endif
         .AddTransient<IProductService, ProductAndVersionService>()
         .AddTransient<IProductTaskService, ProductAndVersionTaskService>()
         .AddTransient<IJobPoolTaskService, JobPoolTaskService>()
@@ -987,9 +967,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddDataServices();
       services.AddScheduleServices();
       services.AddDiagramServices();
-#if WAITS_FOR_072_AREAS
       services.AddUploadProgramServices();
-#endif
       // AddAutoMapper runs here, after all other Profile registrations made so far, but the mapper
       // is built lazily. Any Profile added to the container later still ends up in the mapper.
       services
@@ -1047,8 +1025,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<PeriodService>()
 #if WAITS_FOR_072_AREAS
         .AddTransient<EventLogDiagramManager>()
-        .AddScoped<Analytics.AssessmentTimeAnalytics>()
 #endif
+        .AddScoped<Analytics.AssessmentTimeAnalytics>()
         .AddSingleton<MachineStateDataService>()
         .AddSingleton<ExcelReportService>()
         .AddSingleton<IExcelReportTemplateService, ExcelReportTemplateService>()
@@ -1096,9 +1074,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<UserGridRepository>()
         .AddScoped<UserGridMapper>()
         .AddScoped<UserRepository>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<IPermissionEditService, PermissionEditService>()
-#endif
         .AddScoped<ISecurityDataHelper, SecurityDataHelper>()
         .AddTransient<ILdapService, LdapService>()
         .AddSingleton<IPermissionMapper, Security.PermissionMapper>()
@@ -1209,11 +1185,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       services
         .AddMemoryCache()
         .AddSingleton<IDriverStateFieldsRegistry, DriverStateFieldsRegistry>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<EnterpriseStructureProvider>();
-#else
-        ;
-#endif
     }
 
     /// <summary>
@@ -1527,26 +1499,19 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IndicatorToWorkCenterCache>();
       services
         .AddWatcher<IndicatorToParameterCacheWatcher>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<IndicatorToParameterFactory>()
-#endif
         .AddSingleton<IndicatorToParameterCache>();
       services
         .AddWatcher<ThresholdDescriptorCacheWatcher>()
         .AddSingleton<ThresholdDescriptorCache>();
       services
-#if WAITS_FOR_072_AREAS
         .AddWatcher<WorkCenterSettingsWatcher>()
         .AddSingleton<WorkCenterStateRegister>()
-#endif
+        .AddSingleton<ChannelStateRegister>()
         .AddSingleton<ThresholdIndicatorService>()
         .AddSingleton<IndicatorValidationService>()
         .AddSingleton<IndicatorValidationJournalService>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<ValidationEventsHeapService>();
-#else
-        ;
-#endif
       services
         .AddWatcher<IndicatorValidationSubscriptionServiceWatcher>()
         .AddSingleton<IndicatorValidationSubscriptionService>()
