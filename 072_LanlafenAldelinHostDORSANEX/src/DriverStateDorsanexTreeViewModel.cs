@@ -1,4 +1,5 @@
 using Lanlafen.DORSANEX.Contracts;
+using Lanlafen.DORSANEX.Host.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {
