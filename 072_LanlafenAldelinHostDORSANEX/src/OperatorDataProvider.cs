@@ -6,8 +6,8 @@ using Lanlafen.Aldelin.Host.Security;
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
 /// <summary>
-/// Lists a user's open personal shifts, each with its count of unclassified downtimes on that
-/// shift's work center.
+/// Lists the work centres a user can open a personal shift on, and the user's open personal shifts,
+/// each with its count of unclassified downtimes on that shift's work center.
 /// </summary>
 public class OperatorDataProvider
 {
@@ -29,6 +29,25 @@ public class OperatorDataProvider
         this.personalShiftService = personalShiftService;
         this.equipmentSummaryService = equipmentSummaryService;
         this.userStore = userStore;
+    }
+
+    /// <summary>
+    /// Work centres where the user is an operator at the moment and has no open personal shift yet,
+    /// by name: those on which a personal shift can be opened.
+    /// </summary>
+    public Lanlafen.DORSANEX.Host.Contracts.IdNameModel[] GetWorkCentersAvailableForShift(string operatorSid, DateTimeOffset timestamp)
+    {
+        var user = userStore.GetUserBySid<DorsanexUser>(operatorSid);
+        var open = personalShiftService.GetOpenUserShifts(user.Id).Select(shift => shift.WorkCenter.Id).ToArray();
+        var available = workCenterStaffGuard.GetAccessibleWorkCenterIds(operatorSid, EquipmentStaffRole.Operator, timestamp, false)
+            .Except(open)
+            .ToArray();
+
+        return dbContext.Session.Query.All<Equipment>()
+            .Where(workCenter => available.Contains(workCenter.Id))
+            .OrderBy(workCenter => workCenter.Name)
+            .Select(workCenter => new Lanlafen.DORSANEX.Host.Contracts.IdNameModel { Id = workCenter.Id, Name = workCenter.Name })
+            .ToArray();
     }
 
     /// <summary>

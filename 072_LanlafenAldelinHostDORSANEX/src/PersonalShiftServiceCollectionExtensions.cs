@@ -20,9 +20,7 @@ public static class PersonalShiftServiceCollectionExtensions
             .AddSingleton<PersonalShiftNotificationService>()
             .AddTransient<IPersonalShiftService, PersonalShiftService>()
             .AddSingleton<PersonalShiftMapper>()
-#if WAITS_FOR_072_AREAS
             .AddScoped<OperatorDataProvider>()
-#endif
             ;
     }
 }

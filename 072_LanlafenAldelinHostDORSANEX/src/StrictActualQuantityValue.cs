@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Lanlafen.DORSANEX.Host.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {
@@ -25,7 +26,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 			// searches below see them in time order.
 			var runPeriods = ActualProductionJobsOnEquipmentCrossed(equipment, start, end)
 				.Join(Lanlafen.Orm.Query.All<JobRunPeriod>(), j => j, rp => rp.Job, (j, rp) => rp)
-				.Where(rp => rp.Status == JobRunStatus.Running)
+				.Where(rp => rp.Status == RunPeriodStatus.Running)
 				.OrderBy(rp => rp.Start)
 				.ToList();
 

@@ -121,8 +121,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 			productionIntervals = ProductManufacturingNCTag.GetEquipmentControlProgramIntervals(
 											equipment, 
 											start, 
-											endForQueries,
-											shouldTrimToEse: false
+											endForQueries
 											);
 			// The first program starting at or after endForQueries is appended so records near the
 			// end can match it.
