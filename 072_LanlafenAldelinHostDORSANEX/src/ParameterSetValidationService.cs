@@ -235,22 +235,20 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         /// <summary>
-        /// A parameter's value comes from the indicators linked to it that the context's work
-        /// centre owns.
+        /// A parameter's value comes from the indicators linked to it that belong to the context's
+        /// work center.
         /// </summary>
         private ParameterValue[] GetParameterValuesFromIndicators(long[] parameterIds, ParameterSetContext context, CancellationToken cancellationToken)
         {
             var parameters =
                 from controlProgramParameter in dbContext.Session.Query.All<ControlProgramParameter>()
-                from indicator in controlProgramParameter.LinkedIndicators
-
                 where parameterIds.Contains(controlProgramParameter.Id)
-
+                from indicator in controlProgramParameter.LinkedIndicators
                 where indicator.Owner.Id == context.WorkCenterId
 
                 select new
                 {
-                    // One parameter can produce several rows, one per matching indicator.
+                    // One parameter can produce several rows, one per linked indicator.
                     // Each row becomes a separate value under the same name.
                     Id = controlProgramParameter.Id,
                     IndicatorId = (long?)indicator.Id,
@@ -278,7 +276,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
 
          /// <summary>
-         /// A null indicator value and any parameter type other than Numeric or Text both give
+         /// A null indicator value and any parameter type other than Decimal or Text both give
          /// null, which is validated like a missing value.
          /// </summary>
          private static object GetIndicatorValue(ParameterType parameterType, IndicatorValue indicatorValue)
