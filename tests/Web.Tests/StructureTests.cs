@@ -46,6 +46,9 @@ public class StructureTests(WebHost host)
         var equipment = (await ReadAsync(equipmentCreated)).Value<long>("Id");
         var equipmentRead = await ReadAsync(await client.GetAsync(Api + $"getEquipment/{equipment}"));
         Assert.Equal(("Lathe 7", "L-7", department), (equipmentRead.Value<string>("Name"), equipmentRead.Value<string>("Model"), equipmentRead.Value<long>("DepartmentId")));
+        var tree = await ReadAsync(await client.PostAsync("api/EnterpriseStruct/structure", null));
+        Assert.Contains(tree["WorkCenters"]!, x => x.Value<long>("Id") == equipment && x.Value<long>("DepartmentId") == department);
+        Assert.Contains(tree["Sites"]!, x => x.Value<long>("Id") == site && x.Value<long>("EnterpriseId") == enterprise);
 
         await ReadAsync(await client.PostAsync(Api + $"removeEquipment/{equipment}", null));
         await ReadAsync(await client.PostAsync(Api + $"removeSite/{site}", null));
