@@ -6,6 +6,10 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
+// Each service's start scans every loaded assembly's types; one test's XmlSerializer assembly being
+// generated at that moment fails the scan, so the test classes run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace ToolManagement.Tests;
 
 /// <summary>
