@@ -38,7 +38,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
             // All ids are passed in one call. The result shape is whatever the job service
             // returns, serialized as is by Ok.
-            var maintenanceInfo = operatorEquipmentJobService.GetMaintenanceInfo(equipmentIds, now);
+            var maintenanceInfo = operatorEquipmentJobService.GetMaintenanceState(equipmentIds, now);
 
             return Ok(maintenanceInfo);
         }

@@ -225,7 +225,7 @@ public partial class ProgramController : Controller
     // The not-found model puts the localized "program not found" text in both the name and the
     // text fields.
     if (downloadProgram == null)
-      return new ProgramModel(equipmentId, 0, localizer.Translate(nameof(LocalizationResourcesData.programNotFound)), localizer.Translate(nameof(LocalizationResourcesData.programNotFound)), null, string.Empty);
+      return new ProgramModel(equipmentId, 0, localizer.Translate("programNotFound"), localizer.Translate("programNotFound"), null, string.Empty);
 
     return new ProgramModel(
       equipmentId,
@@ -350,7 +350,7 @@ public partial class ProgramController : Controller
     var end = period.End ?? DateTimeOffset.Now;
     // The model starts out as the not-found result and is filled in only when a subprogram
     // matches.
-    var programModel = new ProgramModel(equipmentId, localizer.Translate(nameof(LocalizationResourcesData.programNotFound)), localizer.Translate(nameof(LocalizationResourcesData.programNotFound)), null);
+    var programModel = new ProgramModel(equipmentId, localizer.Translate("programNotFound"), localizer.Translate("programNotFound"), null);
     // There is no ordering here, so which subprogram is returned among several in the period is
     // not fixed by this query.
     var subProgram = dbContext.Session.Query.All<DownloadSubProgramRecord>()
@@ -516,6 +516,26 @@ public partial class ProgramController : Controller
     extraFieldsService.FillDomainExtraFieldValues(arg.Select(x => (x.Item1.ControlProgram, x.Item2.ControlProgram)));
     // Rows without a version are skipped, so only rows that have one get version extra fields.
     extraFieldsService.FillDomainExtraFieldValues(arg.Where(c => c.Item1.ControlProgramVersion != null).Select(x => (x.Item1.ControlProgramVersion, x.Item2.ControlProgramVersion)));
+  }
+
+  /// <summary>
+  /// Main programs of the processing runs of the given work centres (of all when none is given)
+  /// that overlap the period; a run still going has no end date.
+  /// </summary>
+  private IQueryable<string> GetProcessingProgramByEquipmentAndPeriodQuery(long[] equipmentIds, DateTimeOffset start, DateTimeOffset end)
+  {
+    var records = dbContext.Session.Query.All<ProcessingProgramRecord>()
+      .Where(r => r.StartDate < end && (r.EndDate == null || r.EndDate > start));
+    if (equipmentIds is { Length: > 0 })
+    {
+      var driverIdentifiers = dbContext.Session.Query.All<Equipment>()
+        .Where(e => equipmentIds.Contains(e.Id))
+        .Select(e => e.DriverIdentifier)
+        .ToArray();
+      records = records.Where(r => driverIdentifiers.Contains(r.DriverIdentifier));
+    }
+
+    return records.Select(r => r.MainProgram);
   }
 
   /// <summary>

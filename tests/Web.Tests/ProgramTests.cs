@@ -9,18 +9,43 @@ using ValidationResult = Lanlafen.Aldelin.Host.DORSANEX.ValidationResult;
 
 namespace Web.Tests;
 
-/// <summary>Control programs: parameter sets checked on the work centres they are linked to.</summary>
+/// <summary>Control programs: the programs run on a work centre, and parameter sets checked on the work centres they are linked to.</summary>
 [Collection(nameof(WebHost))]
 public class ProgramTests(WebHost host)
 {
     private T Write<T>(Func<T> action) =>
         host.Services.GetRequiredService<IUpdateSessionExecutor>().ExecuteTransactionally(action);
 
-    private long AddWorkCenter(string name) => Write(() =>
+    private long AddWorkCenter(string name, Guid driver = default) => Write(() =>
     {
         var site = new Site(Query.All<Enterprise>().First(), name + " site");
-        return new Equipment(new DORSANEXDepartment(site, null, name + " department"), name) { AvailableToAll = true, Inherit = false }.Id;
+        return new Equipment(new DORSANEXDepartment(site, null, name + " department"), name) { DriverIdentifier = driver, AvailableToAll = true, Inherit = false }.Id;
     });
+
+    [Fact]
+    public async Task The_programs_a_work_centre_ran_in_a_period_are_listed_once_by_file_name()
+    {
+        var client = await host.LoggedInClientAsync();
+        Guid lathe = Guid.NewGuid(), mill = Guid.NewGuid();
+        var latheId = AddWorkCenter("Program lathe", lathe);
+        AddWorkCenter("Program mill", mill);
+        var at = new DateTimeOffset(2026, 4, 1, 8, 0, 0, TimeSpan.Zero);
+        Write(() =>
+        {
+            new ProcessingProgramRecord(lathe, Guid.NewGuid(), "/nc/O1001.nc", at, 1) { EndDate = at.AddHours(1) };
+            new ProcessingProgramRecord(lathe, Guid.NewGuid(), @"C:\nc\O1001.nc", at.AddHours(2), 1);            // still running
+            new ProcessingProgramRecord(lathe, Guid.NewGuid(), "/nc/O2002.nc", at.AddDays(-2), 1) { EndDate = at.AddDays(-1) }; // before the period
+            new ProcessingProgramRecord(mill, Guid.NewGuid(), "/nc/O3003.nc", at, 1);                              // another work centre
+            return 0;
+        });
+
+        var response = await client.PostAsJsonAsync("api/dorsanex/Program/getProcessingProgrammByEqipmentAndPeriod",
+            new { EquipmentIds = new long?[] { latheId }, StartDate = at.AddMinutes(-30), EndDate = at.AddHours(3) });
+        var body = await response.Content.ReadAsStringAsync();
+        Assert.True(response.IsSuccessStatusCode, body);
+
+        Assert.Equal(["O1001.nc"], JObject.Parse(body)["Data"]!.Select(row => row.Value<string>("programName")));
+    }
 
     [Fact]
     public async Task A_parameter_set_is_validated_on_each_linked_work_centre_by_its_calculated_values()
