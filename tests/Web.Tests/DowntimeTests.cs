@@ -88,15 +88,18 @@ public class DowntimeTests(WebHost host)
     }
 
     [Fact]
-    public async Task A_downtime_reason_without_a_name_is_refused()
+    public async Task A_downtime_reason_without_a_name_is_refused_and_a_predefined_one_is_not_removed()
     {
         var client = await host.LoggedInClientAsync();
-        var reasonType = Write(() => Query.All<ReferenceBookOfDowntimeReasonType>().First().Id);
+        var (reasonType, defaultReason) = Write(() =>
+            (Query.All<ReferenceBookOfDowntimeReasonType>().First().Id, SystemReason(SystemDefinedReasonOfDowntime.Default).Id));
 
         var response = await client.PostAsJsonAsync("api/DowntimeReason/create",
             new { Name = "", Color = "#12AB34", ReasonTypeId = reasonType, SortOrder = 501 });
-
         Assert.False(response.IsSuccessStatusCode);
         Assert.Contains("Name", await response.Content.ReadAsStringAsync());
+
+        Assert.False((await client.PostAsync($"api/DowntimeReason/{defaultReason}/delete", null)).IsSuccessStatusCode);
+        Assert.Contains(defaultReason, (await ReadAsync(await client.GetAsync("api/DowntimeReason/list"))).Select(x => x.Value<long>("Id")));
     }
 }
