@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.DORSANEX.EventManager;
+using EventInfo = Lanlafen.DORSANEX.EventManager.EventInfo;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {

@@ -38,9 +38,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 var report = GetTemplate(model.InnerGuid);
                 if (report == null)
                 {
-                    // forceCreate is passed so the template is created here; the record is then
+                    // reloadEmpty is passed so the template is created here; the record is then
                     // read again because the service does not return it.
-                    templateService.CreatePredefinedTemplate(model.InnerGuid, model.ResourceName, model.FileName, model.Widgets, forceCreate: true);
+                    templateService.CreatePredefinedTemplate(model.InnerGuid, model.ResourceName, model.FileName, model.Widgets, reloadEmpty: true);
                     report = GetTemplate(model.InnerGuid);
                 }
 
