@@ -1034,6 +1034,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<MaintenanceHelper>()
         .AddScoped<EquipmentStateHelper>()
         .AddScoped<EquipmentStatesWithDowntimeReasonsService>()
+        .AddScoped<Analitycs.AnalitycsJobsInfoService>()
+        .AddScoped<EquipmentStateWithReasonPerEquipmentAndJobService>()
 #if WAITS_FOR_072_AREAS
         .AddScoped<DepartmentStatesWithDowntimeReasonsService>()
 #endif
@@ -1492,6 +1494,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// </summary>
     private static void RegisterIndicatorValidationService(this IServiceCollection services)
     {
+      services
+        .AddScoped(typeof(IReadEntityRepository<>), typeof(ReadDataObjectsRepository<>));
       services
         .AddWatcher<IndicatorToWorkCenterCacheWatcher>()
         .AddSingleton<IndicatorToWorkCenterCache>();
