@@ -6,6 +6,7 @@ using AutoMapper;
 using global::DORSANEX.Core.Services;
 using Microsoft.Extensions.Logging;
 using Lanlafen.DORSANEX.Contracts;
+using Lanlafen.DORSANEX.DorsanexClient;
 using Lanlafen.DORSANEX.EventManager;
 using Lanlafen.DORSANEX.LicenseManagement;
 using Lanlafen.Orm;
@@ -13,7 +14,7 @@ using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Aldelin.Host.Security;
 
 /// <inheritdoc />
-public class ServerManager : IServerManager, IServerDataResolver
+public class ServerManager : IServerManager, IServerDataResolver, IDorsanexChannelManagerResolver
 {
     /// <summary>
     /// Keyed by server id, so adding or updating a server with an existing id replaces its entry,
@@ -34,6 +35,7 @@ public class ServerManager : IServerManager, IServerDataResolver
     private readonly ISystemSessionExecutor systemSessionExecutor;
     private readonly IDateTimeOffsetProvider dateTimeOffsetProvider;
     private readonly ILicenseManager licenseManager;
+    private readonly IDorsanexChannelManagerFactory channelManagerFactory;
     private readonly ILogger<ServerManager> logger;
 
     /// <inheritdoc />
@@ -42,13 +44,23 @@ public class ServerManager : IServerManager, IServerDataResolver
     /// <inheritdoc />
     public event Action? ServerDeactivated;
 
+    /// <summary>
+    /// Raised for the data of every server's channel manager, so a subscriber needs no server name.
+    /// </summary>
+    public event DorsanexChannelManagerBase.ClientSnapshotDataHandler? ClientSnapshotDataChanged;
+
+    public event DorsanexChannelManagerBase.ClientStateDataHandler? ClientStateDataChanged;
+
+    public event DorsanexChannelManagerBase.DetectEquipmentProgressDataHandler? DetectEquipmentProgressChanged;
+
     public ServerManager(
         IDorsanexServerSettingsRestClient dorsanexServerSettingsRestClient,
         IServerStatusService serverStatusService,
         ILogger<ServerManager> logger,
         ISystemSessionExecutor systemSessionExecutor,
         IDateTimeOffsetProvider dateTimeOffsetProvider,
-        ILicenseManager licenseManager)
+        ILicenseManager licenseManager,
+        IDorsanexChannelManagerFactory channelManagerFactory)
     {
         this.dorsanexServerSettingsRestClient = dorsanexServerSettingsRestClient;
         this.serverStatusService = serverStatusService;
@@ -56,6 +68,7 @@ public class ServerManager : IServerManager, IServerDataResolver
         this.systemSessionExecutor = systemSessionExecutor;
         this.dateTimeOffsetProvider = dateTimeOffsetProvider;
         this.licenseManager = licenseManager;
+        this.channelManagerFactory = channelManagerFactory;
     }
 
     /// <summary>
@@ -217,8 +230,27 @@ public class ServerManager : IServerManager, IServerDataResolver
     /// </summary>
     private void UpsertServer(long id, string name, string hostName, uint? port)
     {
-        var serverInformation = new ServerInformation(id, name, hostName, port);
+        var serverInformation = new ServerInformation(id, name, hostName, port, CreateChannelManager);
+        if (servers.TryGetValue(id, out var replaced))
+        {
+            replaced.ShutdownChannelManager();
+        }
+
         servers[id] = serverInformation;
+    }
+
+    /// <summary>
+    /// One gRPC channel manager per server, on the server's host and port, made on first use; it
+    /// hands its data events on to this manager's events.
+    /// </summary>
+    private IDorsanexChannelManager CreateChannelManager(ServerInformation server)
+    {
+        var channelManager = channelManagerFactory.Create(ChannelType.Grpc, server.Host, server.Port ?? 0);
+        channelManager.ClientSnapshotDataChanged += (manager, data) => ClientSnapshotDataChanged?.Invoke(manager, data);
+        channelManager.ClientStateDataChanged += (manager, data) => ClientStateDataChanged?.Invoke(manager, data);
+        channelManager.DetectEquipmentProgressChanged += (manager, response) => DetectEquipmentProgressChanged?.Invoke(manager, response);
+        channelManager.Run();
+        return channelManager;
     }
 
     /// <summary>
@@ -250,7 +282,25 @@ public class ServerManager : IServerManager, IServerDataResolver
     public void UpdateServer(long id, string name, string hostName, uint? port) => UpsertServer(id, name, hostName, port);
 
     /// <inheritdoc />
-    public void RemoveServer(long id) => servers.TryRemove(id, out _);
+    public void RemoveServer(long id)
+    {
+        if (servers.TryRemove(id, out var server))
+        {
+            server.ShutdownChannelManager();
+        }
+    }
+
+    /// <inheritdoc />
+    public IDorsanexChannelManager? GetChannelManager(string serverName) =>
+        servers.Values.SingleOrDefault(x => x.Name == serverName)?.ChannelManager;
+
+    /// <inheritdoc />
+    public IDorsanexChannelManager? GetChannelManager(long serverId) =>
+        servers.TryGetValue(serverId, out var server) ? server.ChannelManager : null;
+
+    /// <inheritdoc />
+    public IReadOnlyCollection<IDorsanexChannelManager> GetChannelManagersOfAvailableServers() =>
+        servers.Values.Where(x => x.Available).Select(x => x.ChannelManager).ToArray();
 
     /// <inheritdoc />
     public bool ServerIsActive(long serverId) => servers.TryGetValue(serverId, out var server) && server.Available;
@@ -312,7 +362,14 @@ public class ServerManager : IServerManager, IServerDataResolver
     }
 
     /// <inheritdoc />
-    public void Stop() => cts.Cancel();
+    public void Stop()
+    {
+        cts.Cancel();
+        foreach (var server in servers.Values)
+        {
+            server.ShutdownChannelManager();
+        }
+    }
 
     public DriverStateShortDescription[] GetAllAvailableDriverStates(string serverName, out DriverDescription[] allDrivers)
     {
@@ -360,8 +417,13 @@ public class ServerManager : IServerManager, IServerDataResolver
 
     private class ServerInformation
     {
-        public ServerInformation(long id, string name, string hostName, uint? port) =>
+        private readonly Lazy<IDorsanexChannelManager> channelManager;
+
+        public ServerInformation(long id, string name, string hostName, uint? port, Func<ServerInformation, IDorsanexChannelManager> createChannelManager)
+        {
             (Id, Name, Host, Port) = (id, name, hostName, port);
+            channelManager = new Lazy<IDorsanexChannelManager>(() => createChannelManager(this));
+        }
 
         public long Id { get; }
 
@@ -372,5 +434,15 @@ public class ServerManager : IServerManager, IServerDataResolver
         public uint? Port { get; }
 
         public bool Available { get; set; }
+
+        public IDorsanexChannelManager ChannelManager => channelManager.Value;
+
+        public void ShutdownChannelManager()
+        {
+            if (channelManager.IsValueCreated)
+            {
+                channelManager.Value.Dispose();
+            }
+        }
     }
 }

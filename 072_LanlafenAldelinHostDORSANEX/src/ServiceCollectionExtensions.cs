@@ -892,14 +892,19 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 #else
         ;
 #endif
-      // ServerManager is exposed as both IServerManager and IServerDataResolver through
-      // forwarding, so there is one instance for both.
+      // ServerManager is exposed as IServerManager, IServerDataResolver and IDorsanexChannelManagerResolver
+      // through forwarding, so there is one instance for all.
       services.AddHostCleaning();
       services
         .AddSingleton<IServerStatusService, ServerStatusService>()
         .AddSingleton<ServerManager>()
         .AddSingleton<IServerManager>(x => x.GetRequiredService<ServerManager>())
         .AddSingleton<IServerDataResolver>(x => x.GetRequiredService<ServerManager>())
+        .AddSingleton<IDorsanexChannelManagerResolver>(x => x.GetRequiredService<ServerManager>())
+        .AddSingleton<DriverDetectSubscriptionService>()
+        .AddSingleton<SnapshotSubscriptionService>()
+        .AddSingleton<StateSubscriptionService>()
+        .AddSingleton<MachineStateSubscriptionService>()
         .AddSingleton<IDorsanexChannelManagerFactory, DorsanexChannelManagerFactory>()
         .AddMqttInterfaceClient()
         .AddKafkaInterfaceClient()

@@ -1,6 +1,8 @@
 using System.Net;
 using System.Net.Http.Json;
 using System.Text;
+using Lanlafen.Aldelin.Host.Base;
+using Lanlafen.Aldelin.Host.Security;
 using Lanlafen.DORSANEX.Contracts;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting.Server;
@@ -46,6 +48,32 @@ public class DriverTests(WebHost host)
         var received = Assert.IsType<FanucDriverConfigurationInfo>(server.Services.GetRequiredService<DataCollectionServer.Drivers>().GetDriverConfiguration(driverId));
         Assert.Equal(("Lathe 7", "127.0.0.1", (ushort)8193, FanucCncType.Series0i, true),
             (received.Name, received.Host, received.Port, received.CncType, received.Enabled));
+    }
+
+    [Fact]
+    public async Task A_value_written_through_the_driver_api_reaches_the_driver_over_grpc()
+    {
+        var grpcPort = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+        grpcPort.Start();
+        var grpcPortNumber = ((IPEndPoint)grpcPort.LocalEndpoint).Port;
+        grpcPort.Stop();
+        await using var server = DataCollectionServerStandIn.Build(["--urls=http://127.0.0.1:0", $"--Grpc:Port={grpcPortNumber}"]);
+        await server.StartAsync();
+        var port = new Uri(server.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>()!.Addresses.First()).Port;
+        var driverId = await server.Services.GetRequiredService<DataCollectionServer.Drivers>().InstallDriverAsync(
+            new FanucDriverConfigurationInfo { Name = "Press 2", Type = DorsanexDriverType.Fanuc, Host = "127.0.0.1", Port = 8193 }, default);
+        // Writing to drivers is a permission no group holds by default.
+        host.Services.GetRequiredService<ISystemSessionExecutor>().Execute(() =>
+            host.Services.GetRequiredService<ISecurityService>().Grant("F242EEA5-6B12-493E-8F57-490252C9930E", Group.Administrators));
+        var client = await host.LoggedInClientAsync();
+        var created = await client.PostAsJsonAsync("api/DorsanexServer", new { Name = "Press line server", HostName = "127.0.0.1", Port = port });
+        Assert.True(created.IsSuccessStatusCode, await created.Content.ReadAsStringAsync());
+
+        // The host finds the server's channel manager by name and writes over gRPC on the server's one port.
+        var written = await client.PostAsJsonAsync($"api/Driver/write/Press line server/{driverId}", new { Url = "macro/500", Values = new[] { "42" } });
+
+        Assert.True(written.IsSuccessStatusCode, await written.Content.ReadAsStringAsync());
+        Assert.Equal(["42"], server.Services.GetRequiredService<DataCollectionServer.Drivers>().GetVariable(driverId, "macro/500"));
     }
 
     [Fact]

@@ -12,6 +12,7 @@ public class Drivers
     private readonly object sync = new();
     private readonly Dictionary<Guid, DriverConfigurationInfo> configurations = new();
     private readonly Dictionary<Guid, List<DriverStateConfigurationInfo>> states = new();
+    private readonly Dictionary<(Guid, string), string[]> variables = new();
 
     public DriverDescription[] GetDrivers()
     {
@@ -96,6 +97,26 @@ public class Drivers
             configuration.Snapshots = configuration.Snapshots
                 .Select(s => s.Identifier == snapshotConfigurationInfo.Identifier ? snapshotConfigurationInfo : s).ToArray();
         }
+    }
+
+    /// <summary>
+    /// With no machine behind the driver, the values written are kept by the variable's URL.
+    /// </summary>
+    public Task WriteVariableByUrlAsync(Guid driverIdentifier, string url, string[] values, CancellationToken cancellationToken)
+    {
+        ArgumentException.ThrowIfNullOrEmpty(url);
+        lock (sync)
+        {
+            GetDriverConfiguration(driverIdentifier);
+            variables[(driverIdentifier, url)] = values ?? [];
+        }
+        return Task.CompletedTask;
+    }
+
+    public string[] GetVariable(Guid driverIdentifier, string url)
+    {
+        lock (sync)
+            return variables.GetValueOrDefault((driverIdentifier, url));
     }
 
     public string GetDorsanexServerVersion() =>

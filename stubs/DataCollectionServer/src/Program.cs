@@ -1,6 +1,6 @@
 // Starts the data-collection server stand-in on 127.0.0.1: the REST API at the ASP.NET Core URL
 // (--urls, default http://127.0.0.1:45616, the host's DefaultDorsanexServerPort) and 047's gRPC server at
-// Grpc:Host / Grpc:Port (default 127.0.0.1:45618).
+// Grpc:Host / Grpc:Port (default 127.0.0.1:45618), which the REST port also reaches for gRPC clients.
 using AutoMapper;
 using Lanlafen.DORSANEX.Common;
 using Lanlafen.DORSANEX.Contracts;
@@ -26,6 +26,10 @@ public static class Program
             builder.WebHost.UseUrls("http://127.0.0.1:45616");
         var grpcOptions = new GrpcServerOptions { Host = "127.0.0.1", Port = 45618 };
         builder.Configuration.GetSection("Grpc").Bind(grpcOptions);
+        // GrpcServer takes port 0 for 45616; the REST port hands gRPC connections on to it (see GrpcTunnel).
+        var grpcPort = grpcOptions.Port == 0 ? 45616 : grpcOptions.Port;
+        builder.WebHost.ConfigureKestrel(kestrel => kestrel.ConfigureEndpointDefaults(listen =>
+            listen.Use(next => connection => GrpcTunnel.HandleAsync(connection, next, grpcPort))));
 
         builder.Services.AddSingleton<Drivers>();
         builder.Services.AddSingleton<ServerSettings>();
