@@ -298,6 +298,12 @@ public class ServerManager : IServerManager, IServerDataResolver, IDorsanexChann
     public IDorsanexChannelManager? GetChannelManager(long serverId) =>
         servers.TryGetValue(serverId, out var server) ? server.ChannelManager : null;
 
+    /// <summary>
+    /// The client of the given kind on the named server's channel manager.
+    /// </summary>
+    public TClient GetClient<TClient>(string serverName) where TClient : IDorsanexServerClient =>
+        (GetChannelManager(serverName) ?? throw new DorsanexServerNotFound(serverName)).GetClient<TClient>();
+
     /// <inheritdoc />
     public IReadOnlyCollection<IDorsanexChannelManager> GetChannelManagersOfAvailableServers() =>
         servers.Values.Where(x => x.Available).Select(x => x.ChannelManager).ToArray();
