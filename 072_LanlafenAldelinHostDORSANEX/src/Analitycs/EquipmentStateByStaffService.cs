@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Lanlafen.DORSANEX.Host.Analytics;
 using Lanlafen.DORSANEX.Host.Contracts.Data;
 using Lanlafen.DORSANEX.Host.Contracts.Data.ControlProgram;
 using Lanlafen.Orm;
