@@ -359,7 +359,7 @@ public class PredefinedEnterpriseDataTemplate : PredefinedDataTemplate
         // span assignment below. The capacity passed to the constructor alone would leave Count at
         // 0.
         CollectionsMarshal.SetCount(driverModel.Chanels, chanelCount);
-        CollectionsMarshal.AsSpan(driverModel.Chanels)[0] = new ChannelInfo
+        CollectionsMarshal.AsSpan(driverModel.Chanels)[0] = new Lanlafen.DORSANEX.Contracts.ChannelInfo
         {
             AxisCount = 3,
             Name = "Channel1",
@@ -416,7 +416,7 @@ public class PredefinedEnterpriseDataTemplate : PredefinedDataTemplate
         // Only gRPC entries are cast, so the Cast cannot meet another transport type.
         var transportInfo = dorsanexServerSettingsRestClient.GetEventTransportsAsync(server.ToDorsanexServerEndpoint()).GetAwaiter()
                                                     .GetResult()
-                                                    .Where(t => t.Transport == EventTransportType.Grpc)
+                                                    .Where(t => t.Transport == EventTransportType.GrpcTransport)
                                                     .Cast<GrpcEventTransportInfo>()
                                                     .Where(t => string.Equals(host, t.IpAddress, StringComparison.InvariantCultureIgnoreCase)
                                                                 && t.Port == port)
@@ -431,7 +431,7 @@ public class PredefinedEnterpriseDataTemplate : PredefinedDataTemplate
                 Port = port,
                 RestPeriod = TimeSpan.FromSeconds(1),
                 ResendingPeriod = TimeSpan.FromSeconds(15),
-                Transport = EventTransportType.Grpc,
+                Transport = EventTransportType.GrpcTransport,
                 TransportIdentifier = Guid.NewGuid()
             };
 
@@ -476,8 +476,8 @@ public class PredefinedEnterpriseDataTemplate : PredefinedDataTemplate
         }
         var file = new ThreeDModelFile(fileName, fileData);
         default3DModel = new ReferenceBookOfThreeDModel(file);
-        default3DModel.SetLanguageValuesToEntity(nameof(default3DModel.Name),             new LanguageValuesModel("DORSANEX model"));
-        default3DModel.SetLanguageValuesToEntity(nameof(default3DModel.Description),      new LanguageValuesModel("DORSANEX model"));
+        InitializationHelper.SetLanguageValuesToEntity(default3DModel, nameof(default3DModel.Name),             new LanguageValuesModel("DORSANEX model"));
+        InitializationHelper.SetLanguageValuesToEntity(default3DModel, nameof(default3DModel.Description),      new LanguageValuesModel("DORSANEX model"));
         return default3DModel;
     }
 
@@ -493,6 +493,7 @@ public class PredefinedEnterpriseDataTemplate : PredefinedDataTemplate
         public IndicatorValue GetLastValue(IndicatorSimpleModel indicator, CancellationToken cancellationToken = default) => throw new NotImplementedException();
         public MultiLanguageIndicatorModel GetMultiLanguageModel(long id) => new(Query.Single<Indicator>(id), "");
         public IndicatorSimpleModel Get(long id) => new(Query.Single<Indicator>(id));
+        public IndicatorSimpleModel[] Get(long[] ids) => [.. ids.Select(Get)];
         public IndicatorSimpleModel[] GetFor(long equipmentId) => [.. Query.All<Indicator>().Where(ind => ind.Owner.Id == equipmentId).Select(c => new IndicatorSimpleModel(c))];
         /// <summary>
         /// Matches on owner, state name and state field. A device filter applies only when a device
