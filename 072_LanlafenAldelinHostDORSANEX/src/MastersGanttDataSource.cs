@@ -29,14 +29,14 @@ public class MastersGanttDataSource
       // Keeps registrations for this equipment whose period intersects start to end, so segments
       // may extend past either bound.
       masters = (await (
-        from x in Query.All<ForemanShift>().Where(x => x.WorkCenter.Id == equipmentId).WhichIntersectPeriod(start,
+        from x in Query.All<MasterRegistration>().Where(x => x.Equipment.Id == equipmentId).WhichIntersectPeriod(start,
           end)
         select new MasterGanttSegment()
         {
           Id = x.Id,
           Start = x.Start,
           End = x.End,
-          UserName = x.Foreman.DisplayName,
+          UserName = x.Master.DisplayName,
         }).ToArrayAsync(cancellationToken));
     }
 
