@@ -371,9 +371,11 @@ public class ServerManager : IServerManager, IServerDataResolver, IDorsanexChann
     public void Stop()
     {
         cts.Cancel();
-        foreach (var server in servers.Values)
+        // Each server leaves the list as its channel manager shuts down, so a second Stop (the host
+        // stopped again) shuts none down twice.
+        foreach (var id in servers.Keys)
         {
-            server.ShutdownChannelManager();
+            RemoveServer(id);
         }
     }
 
