@@ -81,17 +81,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
         public GridRequestResult<MediaFileViewModel> GetGrid(long ownerId, GridRequestOptions gridRequestOptions, Func<string, string>? renamer = null, Func<Enum, string>? localizer = null)
         {
-            var query = dbContext.Session.Query.All<MediaFile>().Where(x => x.Owner.Id == ownerId).OrderBy(x => x.Order);
-            var filterOptions = gridRequestOptions.ToFilterOptions(typeof(MediaFile), renamer);
-
-            // Filtered and paged as entities, then the page is mapped.
-            var entities = query.Options(filterOptions, localizer).ToArray();
-            var models = entityMapper.MapQuery(entities.AsQueryable()).ToArray();
-            int? totalCount = gridRequestOptions.RequireTotalCount.GetValueOrDefault()
-                ? query.Where(filterOptions.Filter).Count()
-                : null;
-
-            return new GridRequestResult<MediaFileViewModel> { Data = models, TotalCount = totalCount };
+            return dbContext.Session.Query.All<MediaFile>().Where(x => x.Owner.Id == ownerId).OrderBy(x => x.Order)
+                .ToGridRequestResult(gridRequestOptions, entityMapper.Map, renamer, localizer: localizer);
         }
 
         public void MoveUp(long id)
