@@ -87,6 +87,21 @@ public sealed class WebHost : WebApplicationFactory<Program>, IAsyncLifetime
         return client;
     }
 
+    /// <summary>
+    /// The program's own app.Run() stops and disposes the host as soon as the factory stops it, so the
+    /// factory's stop can find the host's services already disposed: that ends the host just the same.
+    /// </summary>
+    public override async ValueTask DisposeAsync()
+    {
+        try
+        {
+            await base.DisposeAsync();
+        }
+        catch (ObjectDisposedException)
+        {
+        }
+    }
+
     async Task IAsyncLifetime.DisposeAsync()
     {
         await DisposeAsync();
