@@ -26,5 +26,5 @@ public class JobsRemovedSubscriptionsParams : SignalRSubscriptionParams
     public override bool Equals(object obj)
         => obj is JobsRemovedSubscriptionsParams p
            && EquipmentId.Equals(p.EquipmentId)
-           && User.Id.Equals(p.User.Id);
+           && Equals(UserSid, p.UserSid);
 }
