@@ -68,5 +68,17 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
             return HistorySerializer.DeserializeValue(FieldType.Value, OldValue);
         }
+
+        public HistoryItem()
+        {
+        }
+
+        protected HistoryItem(Session session, EntityState state) : base(session, state)
+        {
+        }
+
+        protected HistoryItem(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
+        {
+        }
     }
 }

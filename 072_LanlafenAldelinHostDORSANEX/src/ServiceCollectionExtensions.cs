@@ -365,6 +365,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<IDataInitializer, RemoveLoginPermissionsInitializer>()
         .AddTransient<IDataInitializer, ShiftWorkingTimeDataInitializer>()
         .AddTransient<IDataInitializer, Services.InitializedDataServices.Initializers.ShortNameDataInitializer>()
+        .AddTransient<IDataInitializer, Services.InitializedDataServices.Initializers.SimplifyJobStatusesDataInitializer>()
         .AddTransient<IDataInitializer, RemoveSystemDowntimeClassificationSettings>();
     }
 

@@ -20,7 +20,7 @@ public class ShiftTypesInitializer : IDataInitializer
         {
             // The predefined Guid is kept so schedule template intervals can find this shift by
             // ShiftGuid.
-            _ = new ShiftName(values.Guid, values.Color, values.IsDefault, values.IsWorkingTime)
+            _ = new ShiftName { Guid = values.Guid, Color = values.Color, IsDefault = values.IsDefault, IsWorkingTime = values.IsWorkingTime }
                 .SetLocalizableField(x => x.Name, values.Name);
         }
     }

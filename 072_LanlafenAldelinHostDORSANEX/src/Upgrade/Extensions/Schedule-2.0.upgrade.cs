@@ -37,7 +37,7 @@ public class Schedule_2_0_UpgradeHandler : DorsanexUpgradeHandlerExtension
 
     // Need add new reference books from predefined, otherwise property references will not be removed
     new Schedule2ReferenceBooksInitializer(upgradeContext.ServiceProvider
-      .GetRequiredService<ILocalizationService<ScheduleResources>>()).OnInitialize();
+      .GetRequiredService<ILocalizationService<LocalizationResources>>()).OnInitialize();
 
     // Order matters. Schedules and templates must be converted while the non-working shift names
     // still exist, because RemoveNonWorkingShiftName deletes them afterwards.
@@ -73,7 +73,7 @@ public class Schedule_2_0_UpgradeHandler : DorsanexUpgradeHandlerExtension
   {
     // Despite the variable name, this selects intervals whose shift type is working time. These
     // are the spans that become shifts.
-    var nonWorkingTime = schedule.Intervals.Where(x => !nonWorkingShiftIds.Contains(x.Shift.Id))
+    var nonWorkingTime = Query.All<ScheduleInterval>().Where(x => x.Schedule == schedule).ToArray().Where(x => !nonWorkingShiftIds.Contains(x.Shift.Id))
       .OrderBy(x => x.Start)
       .Select(x => new { x.Start, x.End, WorkingShiftId = x.Shift.Id }).ToArray();
     // A schedule with no working intervals gets no shifts. Its intervals are still deleted later
@@ -121,7 +121,7 @@ public class Schedule_2_0_UpgradeHandler : DorsanexUpgradeHandlerExtension
     }
 
     // Despite the name, these are the non-working intervals. They are the candidates for breaks.
-    var workingTime = schedule.Intervals.Where(x => nonWorkingShiftIds.Contains(x.Shift.Id))
+    var workingTime = Query.All<ScheduleInterval>().Where(x => x.Schedule == schedule).ToArray().Where(x => nonWorkingShiftIds.Contains(x.Shift.Id))
       .OrderBy(x => x.Start)
       .Select(x => new TimeRange() { Start = x.Start, End = x.End })
       .ToArray();
@@ -204,9 +204,9 @@ public class Schedule_2_0_UpgradeHandler : DorsanexUpgradeHandlerExtension
   private void UpgradeScheduleTemplate(ScheduleTemplate scheduleTemplate, long[] nonWorkingShiftIds,
     Dictionary<long, ShiftName> shiftNames)
   {
-    var nonWorkingTime = scheduleTemplate.Intervals.Where(x => !nonWorkingShiftIds.Contains(x.Shift.Id))
+    var nonWorkingTime = Query.All<ScheduleTemplateInterval>().Where(x => x.Template == scheduleTemplate).ToArray().Where(x => !nonWorkingShiftIds.Contains(x.Shift.Id))
       .OrderBy(x => x.Start)
-      .Select(x => new { x.Start, x.End, WorkingShiftId = x.Shift.Id }).ToArray();
+      .Select(x => new { Start = x.Start.TotalMilliseconds, End = x.End.TotalMilliseconds, WorkingShiftId = x.Shift.Id }).ToArray();
     if (nonWorkingTime.Length == 0)
       return;
 
@@ -228,7 +228,7 @@ public class Schedule_2_0_UpgradeHandler : DorsanexUpgradeHandlerExtension
         continue;
 
       if (currentWorkingShiftInput.ShiftNameId != interval.WorkingShiftId ||
-        currentWorkingShiftInput.End + maxNonWorkingTimeDurationInsideOneWorkingShift < interval.Start)
+        currentWorkingShiftInput.End + maxNonWorkingTimeDurationInsideOneWorkingShift.TotalMilliseconds < interval.Start)
       {
         currentWorkingShiftInput = new ScheduleTemplateShiftModel
         {
@@ -244,9 +244,9 @@ public class Schedule_2_0_UpgradeHandler : DorsanexUpgradeHandlerExtension
       currentWorkingShiftInput.End = interval.End;
     }
 
-    var workingTime = scheduleTemplate.Intervals.Where(x => nonWorkingShiftIds.Contains(x.Shift.Id))
+    var workingTime = Query.All<ScheduleTemplateInterval>().Where(x => x.Template == scheduleTemplate).ToArray().Where(x => nonWorkingShiftIds.Contains(x.Shift.Id))
       .OrderBy(x => x.Start).Select(x => new TimeSpanRange()
-        { Start = x.Start, End = x.End })
+        { Start = x.Start.TotalMilliseconds, End = x.End.TotalMilliseconds })
       .ToArray();
 
     // Takes whichever break name the query returns first. Throws if none exist.
@@ -263,7 +263,7 @@ public class Schedule_2_0_UpgradeHandler : DorsanexUpgradeHandlerExtension
     }
 
     foreach (var shift in workingShifts)
-      _ = new ScheduleTemplateShift(scheduleTemplate, shiftNames[shift.ShiftNameId], shift.Start, shift.End,
+      _ = new ScheduleTemplateShift(scheduleTemplate, shiftNames[shift.ShiftNameId], TimeSpan.FromMilliseconds(shift.Start), TimeSpan.FromMilliseconds(shift.End),
         shift.Breaks);
   }
 
@@ -328,8 +328,8 @@ public class Schedule_2_0_UpgradeHandler : DorsanexUpgradeHandlerExtension
 
   private class TimeSpanRange
   {
-    public TimeSpan Start { get; set; }
+    public double Start { get; set; }
 
-    public TimeSpan End { get; set; }
+    public double End { get; set; }
   }
 }

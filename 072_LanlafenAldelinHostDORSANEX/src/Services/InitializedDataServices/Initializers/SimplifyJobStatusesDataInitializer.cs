@@ -6,6 +6,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Services.InitializedDataServices.Initia
     [DataInitializer("SimplifyJobStatuses")]
     public class SimplifyJobStatusesDataInitializer : IDataInitializer
     {
+        public void OnInitialize()
+        {
+        }
 
         public void OnStart()
         {
