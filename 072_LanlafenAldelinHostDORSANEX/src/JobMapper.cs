@@ -4,6 +4,8 @@ using Lanlafen.DORSANEX.Host.Contracts;
 using AutoMapper.QueryableExtensions;
 using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.Base;
+using Lanlafen.Aldelin.Host.Security;
+using DriverDeviceClass = Lanlafen.DORSANEX.Contracts.DriverDeviceClass;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {
@@ -14,10 +16,188 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public class JobMapper
     {
         private readonly IJobComponentMapper jobComponentMapper;
+        private readonly JobAvailableActionsProvider jobAvailableActionsProvider;
+        private readonly JobTechnologyOperationRunMapper jobTechnologyOperationRunMapper;
+        private readonly IPersonalShiftService personalShiftService;
+        private readonly IUserStore userStore;
 
-        public JobMapper(IJobComponentMapper jobComponentMapper)
+        public JobMapper(
+            IJobComponentMapper jobComponentMapper,
+            JobAvailableActionsProvider jobAvailableActionsProvider,
+            JobTechnologyOperationRunMapper jobTechnologyOperationRunMapper,
+            IPersonalShiftService personalShiftService,
+            IUserStore userStore)
         {
             this.jobComponentMapper = jobComponentMapper;
+            this.jobAvailableActionsProvider = jobAvailableActionsProvider;
+            this.jobTechnologyOperationRunMapper = jobTechnologyOperationRunMapper;
+            this.personalShiftService = personalShiftService;
+            this.userStore = userStore;
+        }
+
+        /// <summary>
+        /// The operator terminal's jobs. Runs inside an active session; the current personal shift
+        /// quantity of a production job is the given user's.
+        /// </summary>
+        public JobDto[] Map(IQueryable<Job> jobs, string userSid)
+        {
+            var user = userStore.GetUserInfoBySid(userSid);
+            return jobs.ToArray().Select(job => Map(job, user)).ToArray();
+        }
+
+        private JobDto Map(Job job, UserInfo user)
+        {
+            var runPeriods = Query.All<JobRunPeriod>().Where(x => x.Job.Id == job.Id).ToArray();
+            var currentPeriod = runPeriods.Where(x => x.End == null).OrderByDescending(x => x.Start).FirstOrDefault();
+            var currentRun = Query.All<JobOperationRun>().Where(x => x.Job.Id == job.Id).Where(x => x.EndTime == null).FirstOrDefault();
+            var currentRunDto = currentRun != null ? jobTechnologyOperationRunMapper.Map(currentRun) : null;
+            var jobPoolItem = Query.All<JobPoolItem>().SingleOrDefault(c => c.Job.Id == job.Id);
+            var documentTypes = job.DocumentLinks.Select(x => x.DocumentType).ToArray();
+            return new JobDto
+            {
+                Id = job.Id,
+                VersionId = job.VersionId,
+                Status = job.Status,
+                SecondaryStatus = job.SecondaryStatus,
+                EquipmentId = job.Equipment?.Id ?? 0,
+                EquipmentName = job.Equipment?.Name,
+                PlannedStart = job.PlannedStart,
+                PlannedDuration = (job.PlannedEnd - job.PlannedStart)?.TotalMilliseconds ?? 0,
+                ActualStart = job.ActualStart,
+                ActualEnd = job.ActualEnd,
+                AdjustedStart = job.AdjustedStart,
+                AdjustedEnd = job.AdjustedEnd,
+                Description = job.Description,
+                Comment = job.Comment,
+                Suspend = currentPeriod is { Status: RunPeriodStatus.Suspended }
+                    ? new SuspendDto
+                    {
+                        LastSuspendTime = currentPeriod.Start,
+                        CurrentSuspendReason = MapReason(currentPeriod.OperationRunSuspendReason, currentPeriod.StartOperator, currentPeriod.Start, currentPeriod.OperationRunSuspendComment),
+                    }
+                    : null,
+                Postpone = job.PosponeReason != null
+                    ? MapReason(job.PosponeReason, job.PostponedBy, job.PostponedAt, job.PostponeComment)
+                    : null,
+                Underproduction = job is ProductionJob { UnderproductionReason: { } underproductionReason } underproducedJob
+                    ? new OperationRunSuspendReasonDto
+                    {
+                        Name = underproductionReason.Name,
+                        Color = underproductionReason.Color,
+                        ChangedByUserName = underproducedJob.UnfinishedCompletionApprovedByUser?.DisplayName,
+                        SuspendComment = underproducedJob.UnderproductionComment,
+                    }
+                    : null,
+                // The last run's first working period and the job's latest working period.
+                LastStartTime = currentRun?.JobRunPeriods.Where(x => x.Status == RunPeriodStatus.Running).Select(x => (DateTimeOffset?)x.Start).Min(),
+                LastStartTimeOfJob = runPeriods.Where(x => x.Status == RunPeriodStatus.Running).Select(x => (DateTimeOffset?)x.Start).Max(),
+                CurrentCompletedRunDurationMilliseconds = currentRunDto?.CurrentCompletedRunDurationMilliseconds ?? 0,
+                AvailableActions = jobAvailableActionsProvider.GetAvailableActions(job.Status, job.SecondaryStatus, job.TechnologyStage?.Id, currentRun, jobPoolItem?.JobPool),
+                Maintenance = job is MaintenanceJob maintenanceJob
+                    ? new MaintenanceDto
+                    {
+                        Type = maintenanceJob.Type,
+                        Cause = maintenanceJob.Cause,
+                        Mode = maintenanceJob.Mode,
+                    }
+                    : null,
+                Production = job is ProductionJob productionJob
+                    ? new ProductionDto
+                    {
+                        Order = productionJob.Name,
+                        PlannedCount = productionJob.PlannedCount,
+                        ProductName = productionJob.ProductVersion?.Product?.Name,
+                        ProductCode = productionJob.ProductVersion?.Product?.Code,
+                        Quantity = new QuantityModel(productionJob.ActualQuantity.Accepted, productionJob.ActualQuantity.Undefined, productionJob.ActualQuantity.Rejected),
+                        ProductionType = productionJob.ProductionType,
+                        Technology = job.TechnologyStage is { } stage
+                            ? new TechnologyDto
+                            {
+                                TechnologyStageId = stage.Id,
+                                TechnologyVersionName = stage.TechnologyVersion?.Name,
+                                TechnologyStageName = stage.Name,
+                                CurrentOperation = currentRun != null
+                                    ? new TechnologyOperationDto
+                                    {
+                                        TechnologyOperationId = currentRun.TechnologyOperation.Id,
+                                        TechnologyOperationRunId = currentRun.Id,
+                                    }
+                                    : null,
+                                OperationRun = currentRunDto,
+                            }
+                            : null,
+                        CurrentPersonalShiftQuantity = GetCurrentPersonalShiftQuantity(productionJob, user),
+                    }
+                    : null,
+                IsImported = job.IsImported,
+                ExternalIdentifier = job.ExternalIdentifier,
+                HasDesignDocumentation = documentTypes.Contains(DocumentLinkType.DesignDocumentation),
+                HasTechicalDocumentation = documentTypes.Contains(DocumentLinkType.TechnicalDocumentation),
+                HasControlProgram = documentTypes.Contains(DocumentLinkType.ControlProgram),
+                HasAdjustmentMap = documentTypes.Contains(DocumentLinkType.AdjustmentMap),
+                HasMediaFiles = job.HasMedia(),
+                Tags = job.Tags.Select(x => new JobTagDto
+                {
+                    Id = x.Id,
+                    Name = x.Name,
+                    Icon = x.Icon,
+                    Color = x.Color,
+                    Text = x.Text,
+                }).ToArray(),
+                CreatedBy = userStore.TryGetUserInfo(job.CreatedBy, out var createdBy, true) ? createdBy.DisplayName : null,
+                CreatedOn = job.CreatedOn,
+                // A PCD operation in progress takes no control program, as on the job detail card.
+                ControlProgramCanBeUploaded = currentRunDto?.Category != TechnologyOperationCategory.PCD,
+                MachineStatisticsCount = (job as ProductionJob)?.MachineStatisticsCount ?? 0,
+                PoolInfo = jobPoolItem != null
+                    ? new JobPoolInfoDto
+                    {
+                        Id = jobPoolItem.JobPool.Id,
+                        Name = jobPoolItem.JobPool.Name,
+                        Order = jobPoolItem.Order,
+                        Workcenters = jobPoolItem.JobPool.Structure
+                            .ToArray()
+                            .SelectMany(s => s.Equipment is not null ? [s.Equipment.Id] : s.Group.WorkCentres.Select(c => c.Id).ToArray())
+                            .ToArray(),
+                    }
+                    : null,
+                OperatorName = (currentPeriod?.StartOperator ?? job.StartOperator)?.DisplayName,
+                ChannelName = job.Equipment?.GetDevices(DriverDeviceClass.PCDAntenna)
+                    .FirstOrDefault(x => x.Identifier == job.ChannelNumber)?.Name,
+            };
+        }
+
+        private static OperationRunSuspendReasonDto MapReason(OperationRunSuspendReason reason, DorsanexUser changedBy, DateTimeOffset? changedAt, string comment)
+        {
+            return new OperationRunSuspendReasonDto
+            {
+                Name = reason?.Name,
+                Color = reason?.Color,
+                ChangedByUserName = changedBy?.DisplayName,
+                ChangedAtDateTime = changedAt,
+                SuspendComment = comment,
+                IsAdditionalTime = reason?.IsAdditionalTime ?? false,
+            };
+        }
+
+        /// <summary>
+        /// What the user has put out on the job's work centre since the start of their open personal
+        /// shift there; nothing without an open shift.
+        /// </summary>
+        private QuantityModel GetCurrentPersonalShiftQuantity(ProductionJob job, UserInfo user)
+        {
+            var openShift = user != null && job.Equipment != null ? personalShiftService.GetOpenUserShift(user.Id, job.Equipment.Id) : null;
+            if (openShift == null)
+            {
+                return new QuantityModel();
+            }
+            var q = job.JobOutputs.Where(c => c.Operator.Id == user.Id && c.Timestamp >= openShift.Start);
+            return new QuantityModel
+            (
+                q.Sum(c => c.Quantity.Accepted),
+                q.Sum(c => c.Quantity.Undefined),
+                q.Sum(c => c.Quantity.Rejected)
+            );
         }
 
         public ProductionOrMaintenanceJobEditModel MapToEdit(Job job)

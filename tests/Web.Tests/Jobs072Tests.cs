@@ -1,0 +1,71 @@
+using System.Net.Http.Json;
+using Lanlafen.Aldelin.Host.DORSANEX;
+using Lanlafen.DORSANEX.Host.Contracts;
+using Lanlafen.Aldelin.Host.Base;
+using Lanlafen.Aldelin.Host.Security;
+using Lanlafen.Orm;
+using Microsoft.Extensions.DependencyInjection;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Web.Tests;
+
+/// <summary>The operator terminal's job list through api/OperatorV5Job.</summary>
+[Collection(nameof(WebHost))]
+public class Jobs072Tests(WebHost host)
+{
+    private T Write<T>(Func<T> action) =>
+        host.Services.GetRequiredService<IUpdateSessionExecutor>().ExecuteTransactionally(action);
+
+    private static async Task<string> ReadAsync(HttpResponseMessage response)
+    {
+        var body = await response.Content.ReadAsStringAsync();
+        Assert.True(response.IsSuccessStatusCode, body);
+        return body;
+    }
+
+    [Fact]
+    public async Task An_operator_gets_the_jobs_of_their_work_centre_with_the_actions_each_allows()
+    {
+        // The operator terminal's permission is declared by no permission list of this version (the
+        // terminal's own deployment brings it): granted to the administrators here as a deployment would.
+        Write(() =>
+        {
+            host.Services.GetRequiredService<ISecurityWrapper>().AddGroup("6E0C7C2A-3A55-4F0B-9D2B-7F1E5A0C4B21", () => "Operator terminal")
+                .AddDefaultPermission("B853B8C6-C0AD-4A65-BF31-998A0EEB93E9", () => "Operator workplace", Group.Administrators);
+            host.Services.GetRequiredService<ISecurityPermissionService>().ClearCache();
+            return 0;
+        });
+        var client = await host.LoggedInClientAsync();
+        var (workCenter, otherWorkCenter, version) = Write(() =>
+        {
+            var department = new DORSANEXDepartment(new Site(Query.All<Enterprise>().First(), "Operator site"), null, "Operator department");
+            var equipment = new Equipment(department, "Operator lathe") { AvailableToAll = true, Inherit = false };
+            new EquipmentStaff(equipment, Query.All<DorsanexUser>().Single(x => x.Name == WebHost.Login), EquipmentStaffRole.Operator);
+            var other = new Equipment(department, "Someone else's lathe") { AvailableToAll = true, Inherit = false };
+            return (equipment.Id, other.Id, new ProductVersion(new ReferenceBookOfProducts { Name = "Shaft", Code = "SH-1" }).Id);
+        });
+        var start = DateTimeOffset.Now.AddHours(1);
+        var id = long.Parse(await ReadAsync(await client.PostAsJsonAsync("api/Jobs/create", new
+        {
+            Name = "JOB-O", ProductionType = ProductionType.Production, EquipmentId = workCenter, StartDate = start, EndDate = start.AddHours(2),
+            ProductionJobData = new { Lot = "L1", ProductVersionId = version, Quantity = 5m }
+        })));
+        async Task<JToken> Job() => JArray.Parse(await ReadAsync(await client.GetAsync($"api/OperatorV5Job/getJobs/Operator/{workCenter}"))).Single();
+
+        var job = await Job();
+        Assert.Equal((id, "Operator lathe", "JOB-O", "Shaft", 5m), (job.Value<long>("Id"), job.Value<string>("EquipmentName"),
+            job["Production"]!.Value<string>("Order"), job["Production"]!.Value<string>("ProductName"), job["Production"]!.Value<decimal>("PlannedCount")));
+        Assert.Equal(AvailableJobActions.Start | AvailableJobActions.Edit | AvailableJobActions.Postpone, (AvailableJobActions)job.Value<int>("AvailableActions"));
+
+        await ReadAsync(await client.PostAsJsonAsync($"api/Jobs/start/{id}", new { Credentials = new { } }));
+        job = await Job();
+        Assert.Equal(JobStatus.Started, (JobStatus)job.Value<int>("Status"));
+        Assert.True(((AvailableJobActions)job.Value<int>("AvailableActions")).HasFlag(AvailableJobActions.Complete));
+        Assert.NotNull(job.Value<DateTime?>("LastStartTimeOfJob"));
+
+        // A work centre the operator is not on the staff of gives no jobs; an unknown job has no media.
+        Assert.False((await client.GetAsync($"api/OperatorV5Job/getJobs/Operator/{otherWorkCenter}")).IsSuccessStatusCode);
+        Assert.False(bool.Parse(await ReadAsync(await client.GetAsync("api/OperatorV5Job/hasMediaFiles/987654321"))));
+    }
+}
