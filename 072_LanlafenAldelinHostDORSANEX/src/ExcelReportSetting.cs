@@ -26,5 +26,15 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           throw;
         }
       }
+
+    /// <summary>
+    /// Takes the template, name and output file name of an edited setting (the file name already filtered by the caller).
+    /// </summary>
+    public void Update(ReportSettingModel model, string outputFileName)
+    {
+      ReportTemplateId = model.ReportTemplateId;
+      Name = model.Name;
+      OutputFileNameTemplate = outputFileName;
+    }
   }
 }

@@ -10,5 +10,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// again.
     /// </summary>
     void CreatePredefinedTemplate(Guid innerGuid, string resourceName, string fileName, string[] widgets, bool reloadEmpty);
+
+    /// <summary>
+    /// Creates a report setting of the widget for the template, with its name and output file name in every supported language.
+    /// </summary>
+    ExcelReportSetting CreateReportSetting(string widgetName, Guid templateId, string name, string outputFileName);
   }
 }

@@ -85,6 +85,17 @@ public class PredefinedExcelTemplateService : IPredefinedExcelTemplateService
 		return file;
 	}
 
+	public ExcelReportSetting CreateReportSetting(string widgetName, Guid templateId, string name, string outputFileName)
+	{
+		var setting = new ExcelReportSetting(widgetName, templateId);
+		LocalizationManager.ExecuteForSupportedLanguages(() =>
+		{
+			setting.Name = name;
+			setting.OutputFileNameTemplate = outputFileName;
+		});
+		return setting;
+	}
+
 	private ExcelReportSetting CreateReportSetting(string widgetName, Guid templateId, LanguageValuesModel names)
 	{
 		var setting = new ExcelReportSetting(widgetName, templateId);

@@ -1041,6 +1041,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<EquipmentStatesWithDowntimeReasonsService>()
         .AddScoped<Analitycs.AnalitycsJobsInfoService>()
         .AddScoped<EquipmentStateWithReasonPerEquipmentAndJobService>()
+        .AddScoped<Analitycs.DowntimeReasonsAssesmentService>()
 #if WAITS_FOR_072_AREAS
         .AddScoped<DepartmentStatesWithDowntimeReasonsService>()
 #endif

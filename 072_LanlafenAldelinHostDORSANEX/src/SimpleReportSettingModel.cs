@@ -42,8 +42,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 // template exists.
                 ReportTemplateName = currentTemplate?.GetActualName() ?? reportTemplateInfo.Name;
                 ReportTemplateDescription = currentTemplate?.Description;
-                // The type depends only on whether a matching Excel template was found.
-                ReportType = currentTemplate == null ? ReportType.Xslx : ReportType.Xslsx;
+                // The type depends only on whether a matching Excel template was found: without one the
+                // setting names a report template info only, an external report.
+                ReportType = currentTemplate == null ? ReportType.External : ReportType.Excel;
             }
         }
 

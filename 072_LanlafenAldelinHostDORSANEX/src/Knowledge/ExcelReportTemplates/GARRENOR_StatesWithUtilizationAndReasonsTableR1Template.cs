@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
+using DORSANEX.Core.Localization;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
@@ -34,10 +36,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates
             ];
         }
 
-        public override void Initialize(IServiceProvider services)
+        public GARRENOR_StatesWithUtilizationAndReasonsTableR1Template(IServiceProvider services, ILocalizationService<LocalizationResources> localizer)
+            : base(services, localizer)
         {
-
-            base.Initialize(services);
             this.services = services;
         }
 
@@ -45,7 +46,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates
         /// CreateParts must run first: every later step looks up worksheet parts by relationship
         /// id, and those parts must already exist.
         /// </summary>
-        protected override void FillDocument(SpreadsheetDocument document)
+        protected override Task FillDocumentAsync(SpreadsheetDocument document)
         {
             CreateParts(document);
             UpdateWithData(document);
@@ -56,6 +57,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates
             AddReportHeader(title, "A2");
 
             AddColumnHeaders(document);
+            return Task.CompletedTask;
         }
 
         private void AddColumnHeaders(SpreadsheetDocument document)

@@ -2,6 +2,11 @@ using DORSANEX.Core.Grid;
 using DORSANEX.Core.Repository;
 using DORSANEX.Core.Settings;
 using Lanlafen.Aldelin.Host.Base;
+using Lanlafen.Aldelin.Host.Contracts;
+using Lanlafen.Aldelin.Host.Security;
+using Lanlafen.Orm;
+using Microsoft.AspNetCore.Authorization;
+using Microsoft.AspNetCore.Mvc;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX.Controllers.ApiControllers.Dashboards;
 
@@ -15,7 +20,7 @@ public class DashboardSettingController(IPredefinedExcelTemplateService template
     public IEnumerable<SelectItem<long>> GetReportTypes()
     {
         // Lists every ReportType value as a select item.
-        return EnumExtensions.GetAllItems<ReportType>().GetEnumSelectItems();
+        return Lanlafen.Aldelin.Host.Base.EnumExtensions.GetAllItems<ReportType>().GetEnumSelectItems();
     }
 
     [HttpGet("getReportSettings")]
@@ -88,10 +93,8 @@ public class DashboardSettingController(IPredefinedExcelTemplateService template
     }
 
     [HttpPost("getReportSetting/{reportSettingId}")]
-    public ReportSettingModel GetReportSetting(long reportSettingId, [FromBody] ReportOptionsModel reportOptionsModel)
+    public ReportSettingModel GetReportSetting(long reportSettingId, [FromBody] ReportOptionsModel reportOptionsModel, [FromServices] IReportSettingsService reportSettingsService)
     {
-        var reportSetting = Query.Single<ExcelReportSetting>(reportSettingId);
-
-        return new ReportSettingModel(reportSetting, reportOptionsModel);
+        return reportSettingsService.GetWithOptions(reportSettingId, reportOptionsModel);
     }
 }

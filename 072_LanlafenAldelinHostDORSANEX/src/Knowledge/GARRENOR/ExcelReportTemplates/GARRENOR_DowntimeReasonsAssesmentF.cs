@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
+using DORSANEX.Core.Localization;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
@@ -47,7 +49,10 @@ public partial class GARRENOR_DowntimeReasonsAssesmentF : BaseExcelReportGenerat
         // per-shift rows follow, so this row sits directly above its shift rows.
         yield return new DowntimeReasonAssessmentFlatModel
         {
+            IsHead = true,
+            DepartmentId = model.DepartmentId,
             DepartmentName = model.DepartmentName,
+            EquipmentId = model.EquipmentId,
             EquipmentName = model.EquipmentName,
             ShiftName = string.Empty,
             TotalDuration = model.AssessmentByShifts.Sum((AssessmentByShift x) => x.TotalDuration),
@@ -85,8 +90,11 @@ public partial class GARRENOR_DowntimeReasonsAssesmentF : BaseExcelReportGenerat
                 // collapse them.
                 yield return new DowntimeReasonAssessmentFlatModel
                 {
+                    DepartmentId = model.DepartmentId,
                     DepartmentName = model.DepartmentName,
+                    EquipmentId = model.EquipmentId,
                     EquipmentName = model.EquipmentName,
+                    ShiftIndex = Array.IndexOf(model.AssessmentByShifts, shiftItem) + 1,
                     ShiftName = shiftItem.ShiftName,
                     TotalDuration = shiftItem.TotalDuration,
                     ProductionDuration = shiftItem.ProductionDuration,
@@ -127,9 +135,9 @@ public partial class GARRENOR_DowntimeReasonsAssesmentF : BaseExcelReportGenerat
         return new Type[1] { typeof(DepartmentEventFilter) };
     }
 
-    public override void Initialize(IServiceProvider services)
+    public GARRENOR_DowntimeReasonsAssesmentF(IServiceProvider services, ILocalizationService<LocalizationResources> localizer)
+        : base(services, localizer)
     {
-        base.Initialize(services);
         // GetRequiredService throws if a service is not registered. Both services are resolved
         // after base initialization.
         dataService = ServiceProviderServiceExtensions.GetRequiredService<DowntimeReasonsAssesmentService>(services);
@@ -158,10 +166,11 @@ public partial class GARRENOR_DowntimeReasonsAssesmentF : BaseExcelReportGenerat
         SetSharedStringValue(document.WorkbookPart, "$MachineRefill$", Localizer.Translate("MachineRefill"));
     }
 
-    protected override void FillDocument(SpreadsheetDocument document)
+    protected override Task FillDocumentAsync(SpreadsheetDocument document)
     {
         InnerFillDocument(document);
         UpdateWithData(document);
+        return Task.CompletedTask;
     }
 
     private ExcelColumnDefenitionModel<DowntimeReasonAssessmentFlatModel> Create(string columnAddress, string columnName, Func<DowntimeReasonAssessmentFlatModel, object> valueFunc)

@@ -213,9 +213,9 @@ public static class SiemensTemplateHelper
   {
     return dt switch
            {
-             DorsanexDriverType.FanucWithVariables => $"/PLC/DATABLOCK/Bit[c{block},{addr}]\" type=\"SiemensUserDefined\" valueType=\"Bool",
-             DorsanexDriverType.Mazak              => $"/Plc/DB{block}X {addr}",
-             DorsanexDriverType.Okuma              => $"nodeRoute=\"PLC/AS/DB/bit\" indexRange=\"{block},{addr.Replace('.', ',')}\"",
+             DorsanexDriverType.Fanuc              => $"/PLC/DATABLOCK/Bit[c{block},{addr}]\" type=\"SiemensUserDefined\" valueType=\"Bool",
+             DorsanexDriverType.MazakDock          => $"/Plc/DB{block}X {addr}",
+             DorsanexDriverType.OkumaDock          => $"nodeRoute=\"PLC/AS/DB/bit\" indexRange=\"{block},{addr.Replace('.', ',')}\"",
              _                                => $"/Plc/DB{block}.DBX{addr}"
            };
   }
@@ -224,9 +224,9 @@ public static class SiemensTemplateHelper
   {
     return dt switch
            {
-             DorsanexDriverType.FanucWithVariables => $"/PLC/DATABLOCK/Byte[c{block},{addr}]\" type=\"SiemensUserDefined\" valueType=\"Byte",
-             DorsanexDriverType.Mazak              => $"/Plc/DB{block}B {addr}",
-             DorsanexDriverType.Okuma              => $"nodeRoute=\"PLC/AS/DB/byte\" indexRange=\"{block},{addr}\"",
+             DorsanexDriverType.Fanuc              => $"/PLC/DATABLOCK/Byte[c{block},{addr}]\" type=\"SiemensUserDefined\" valueType=\"Byte",
+             DorsanexDriverType.MazakDock          => $"/Plc/DB{block}B {addr}",
+             DorsanexDriverType.OkumaDock          => $"nodeRoute=\"PLC/AS/DB/byte\" indexRange=\"{block},{addr}\"",
              _                                => $"/Plc/DB{block}.DBB{addr}"
            };
   }
@@ -235,9 +235,9 @@ public static class SiemensTemplateHelper
   {
     return dt switch
            {
-             DorsanexDriverType.FanucWithVariables => $"/PLC/DATABLOCK/Word[c{block},{addr}]\" type=\"SiemensUserDefined\" valueType=\"Short",
-             DorsanexDriverType.Mazak              => $"/Plc/DB{block}W {addr}",
-             DorsanexDriverType.Okuma              => $"nodeRoute=\"PLC/AS/DB/word\" indexRange=\"{block},{addr}\"",
+             DorsanexDriverType.Fanuc              => $"/PLC/DATABLOCK/Word[c{block},{addr}]\" type=\"SiemensUserDefined\" valueType=\"Short",
+             DorsanexDriverType.MazakDock          => $"/Plc/DB{block}W {addr}",
+             DorsanexDriverType.OkumaDock          => $"nodeRoute=\"PLC/AS/DB/word\" indexRange=\"{block},{addr}\"",
              _                                => $"/Plc/DB{block}.DBW{addr}"
            };
   }
@@ -246,9 +246,9 @@ public static class SiemensTemplateHelper
   {
     return dt switch
            {
-             DorsanexDriverType.FanucWithVariables => $"/PLC/DATABLOCK/DWord[c{block},{addr}]\" type=\"SiemensUserDefined\" valueType=\"Int",
-             DorsanexDriverType.Mazak              => $"/Plc/DB{block}D {addr}",
-             DorsanexDriverType.Okuma              => $"nodeRoute=\"PLC/AS/DB/dword\" indexRange=\"{block},{addr}\"",
+             DorsanexDriverType.Fanuc              => $"/PLC/DATABLOCK/DWord[c{block},{addr}]\" type=\"SiemensUserDefined\" valueType=\"Int",
+             DorsanexDriverType.MazakDock          => $"/Plc/DB{block}D {addr}",
+             DorsanexDriverType.OkumaDock          => $"nodeRoute=\"PLC/AS/DB/dword\" indexRange=\"{block},{addr}\"",
              _                                => $"/Plc/DB{block}.DBD{addr}"
            };
   }
