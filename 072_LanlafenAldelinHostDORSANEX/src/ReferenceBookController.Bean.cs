@@ -28,11 +28,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         private readonly IExtraFieldsService extraFieldsService;
         private readonly SuitableProductProgramTechnologyCache processingProgramEventUtil;
 
-        private static readonly string[] excludeFields = new string[] { nameof(VersionData.Id), nameof(VersionData.VersionId), nameof(VersionData.CreatedOn), nameof(VersionData.CreatedBy), nameof(VersionData.Site), nameof(VersionData.OwnerDepartment), nameof(VersionData.Departments), nameof(VersionData.Equipments), nameof(VersionData.WorkingHours), nameof(VersionData.OriginalModelFile), nameof(VersionData.Options), nameof(VersionData.Localizations) };
+        private static readonly string[] excludeFields = new string[] { nameof(DORSANEXDomainObject.Id), nameof(DORSANEXDomainObject.VersionId), nameof(DORSANEXDomainObject.CreatedOn), nameof(DORSANEXDomainObject.CreatedBy), nameof(DORSANEXDepartment.Site), nameof(DORSANEXDepartment.OwnerDepartment), nameof(DORSANEXDepartment.Departments), nameof(DORSANEXDepartment.Equipments), "WorkingHours", nameof(ReferenceBookOfThreeDModel.OriginalModelFile), nameof(Dashboard.Options), nameof(ReferenceBookOfProducts.Localizations) };
 
         public ReferenceBookController(IDatabaseContext dbContext,
             ReferenceBookService referenceBookService, IGridColumnService gridColumnService, ITitleService titleService,
-            ILocalizationService<LocalizationResources> localizer, IExtraFieldsService extraFieldsService)
+            ILocalizationService<LocalizationResources> localizer, IExtraFieldsService extraFieldsService,
+            SuitableProductProgramTechnologyCache processingProgramEventUtil)
         {
             this.dbContext = dbContext;
             this.referenceBookService = referenceBookService ?? throw new ArgumentNullException(nameof(referenceBookService));
@@ -40,6 +41,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             this.titleService = titleService ?? throw new ArgumentNullException(nameof(titleService));
             this.localizer = localizer ?? throw new ArgumentNullException(nameof(localizer));
             this.extraFieldsService = extraFieldsService ?? throw new ArgumentNullException(nameof(extraFieldsService));
+            this.processingProgramEventUtil = processingProgramEventUtil ?? throw new ArgumentNullException(nameof(processingProgramEventUtil));
         }
 
         #region ReferenceBookOfControlPrograms
@@ -101,7 +103,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 f.GetCustomAttribute<LocalizableFieldAttribute>() != null ||
                 (f.GetCustomAttribute<FieldAttribute>() != null && !f.GetCustomAttribute<FieldAttribute>().LazyLoad &&
                  f.GetCustomAttribute<RecycledAttribute>() == null &&
-                 f.GetCustomAttribute<IgnoreInGridAttribute>() == null && f.Name != nameof(ReferenceBookBase.Localizations)));
+                 f.GetCustomAttribute<IgnoreInGridAttribute>() == null && f.Name != nameof(ReferenceBookOfProducts.Localizations)));
             foreach (PropertyInfo propertyInfo in extraFieldsType)
             {
                 includeFields.Add(propertyInfo.Name);
@@ -133,7 +135,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 {
                     extraFieldContainer.Add(extraField.Item1.Name, extraFieldsService.GetExtraFieldValue(referenceBook, extraField.Item1));
                 }
-                dictionary.Add(nameof(ReferenceBookBase.ExtraFields), extraFieldContainer);
+                dictionary.Add(nameof(IExtraFieldOwner.ExtraFields), extraFieldContainer);
                 list.Add(dictionary);
             }
             var request = Request;
@@ -251,19 +253,19 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 }
             }
             bool newReferenceBook = id == 0;
-            BinaryExpression body;
+            System.Linq.Expressions.BinaryExpression body;
             if (!newReferenceBook)
             {
                 body = Expression.And(
                     Expression.Equal(Expression.Property(localization, propertyName), propExpression),
-                    Expression.NotEqual(Expression.Property(Expression.Property(localization, nameof(LocalizationBase.Target)), nameof(ReferenceBookBase.Id)), Expression.Constant(id)));
-                body = Expression.And(body, Expression.Equal(Expression.Property(localization, nameof(LocalizationBase.CultureName)), cultureExpression));
+                    Expression.NotEqual(Expression.Property(Expression.Property(localization, nameof(DORSANEXLocalization<L>.Target)), nameof(ReferenceBookBase.Id)), Expression.Constant(id)));
+                body = Expression.And(body, Expression.Equal(Expression.Property(localization, nameof(DORSANEXLocalization.CultureName)), cultureExpression));
             }
             else
             {
                 body = Expression.And(
                     Expression.Equal(Expression.Property(localization, propertyName), propExpression),
-                    Expression.NotEqual(Expression.Property(Expression.Property(localization, nameof(LocalizationBase.Target)), nameof(ReferenceBookBase.Id)), Expression.Constant(id)));
+                    Expression.NotEqual(Expression.Property(Expression.Property(localization, nameof(DORSANEXLocalization<L>.Target)), nameof(ReferenceBookBase.Id)), Expression.Constant(id)));
             }
             var lambda = Expression.Lambda<Func<T, bool>>(body, localization);
             return dbContext.Session.Query.All<T>().Any(lambda);
@@ -364,7 +366,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             var extraFieldsType = entityType.GetProperties(BindingFlags.Instance | BindingFlags.Public).Where(f =>
                 f.GetCustomAttribute<LocalizableFieldAttribute>() != null ||
                 (f.GetCustomAttribute<FieldAttribute>() != null && f.GetCustomAttribute<RecycledAttribute>() == null &&
-                !f.GetType().IsSubclassOf(typeof(EntitySet<>)) && f.Name != nameof(ReferenceBookBase.Localizations)));
+                !f.GetType().IsSubclassOf(typeof(EntitySet<>)) && f.Name != nameof(ReferenceBookOfProducts.Localizations)));
 
             foreach (PropertyInfo propertyInfo in extraFieldsType)
             {
@@ -427,7 +429,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 f.GetCustomAttribute<LocalizableFieldAttribute>() != null ||
                 (f.GetCustomAttribute<FieldAttribute>() != null
                  && f.GetCustomAttribute<RecycledAttribute>() == null && f.GetCustomAttribute<IgnoreInGridAttribute>() == null
-                 && !excludeFields.Contains(f.Name) && f.Name != nameof(ReferenceBookBase.Localizations)));
+                 && !excludeFields.Contains(f.Name) && f.Name != nameof(ReferenceBookOfProducts.Localizations)));
 
             foreach (PropertyInfo propertyInfo in properties)
             {
