@@ -1,5 +1,6 @@
 using Lanlafen.Orm;
 using Lanlafen.Orm.Configuration;
+using Lanlafen.Aldelin.Host.Base;
 
 namespace Lanlafen.Aldelin.Host.Security;
 
@@ -22,5 +23,15 @@ public static class DomainExtensions
         // The caller owns the returned session and must dispose it. Disposing it disposes both the
         // localization scope and the underlying session.
         return domain.OpenSession(sessionType).Impersonate(userInfo);
+    }
+
+    /// <summary>
+    ///     Opens a System session impersonating the built-in system user, the session UpdateSessionExecutor runs its work in.
+    /// </summary>
+    public static ImpersonatedSession OpenUpdateSession(this Domain domain)
+    {
+        var session = domain.OpenSession(SessionType.System);
+        var systemUser = session.ExecuteNonTransactionally(() => new UserInfo(session.Query.All<User>().Single(x => x.SID == User.SystemUser)));
+        return session.Impersonate(systemUser);
     }
 }
