@@ -4,7 +4,7 @@ using DORSANEX.Core.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
-public class AutoclassificationDowntimeSettingsFactory<TDto> : EntityFactoryBase<AutoclassificationDowntimeSettings, TDto>
+public class AutoclassificationDowntimeSettingsFactory<TDto> : EntityFactoryBase<DowntimeAutoclassificationSettings, TDto>
   where TDto : IIdContainer, IAutoclassificationDowntimeSettingsInputModel
 {
   public AutoclassificationDowntimeSettingsFactory(IDatabaseContext databaseContext) : base(databaseContext) { }
@@ -13,13 +13,13 @@ public class AutoclassificationDowntimeSettingsFactory<TDto> : EntityFactoryBase
   /// Creates the settings and links them to the owning unit in one step so they are never left
   /// unattached.
   /// </summary>
-  public override AutoclassificationDowntimeSettings Build(TDto dto)
+  public override DowntimeAutoclassificationSettings Build(TDto dto)
   {
-    var entity = new AutoclassificationDowntimeSettings(dto.OwnerId);
+    var entity = new DowntimeAutoclassificationSettings(dto.OwnerId);
     InternalUpdate(entity, dto, true);
     // Single throws when no structural unit has this OwnerId, so an invalid owner fails the build.
     var structuralUnit = Session.Query.Single<IStructuralUnit>(dto.OwnerId);
-    structuralUnit.AutoclassificationDowntimeSettings = entity;
+    structuralUnit.DowntimeAutoclassificationSettings = entity;
     return entity;
   }
 
@@ -27,7 +27,7 @@ public class AutoclassificationDowntimeSettingsFactory<TDto> : EntityFactoryBase
   /// OwnerId is not copied, so an update can never move settings to another unit; isCreation is not
   /// used here.
   /// </summary>
-  protected override void InternalUpdate(AutoclassificationDowntimeSettings entity, TDto dto, bool isCreation)
+  protected override void InternalUpdate(DowntimeAutoclassificationSettings entity, TDto dto, bool isCreation)
   {
     entity.AutoclassifyShortDowntimes = dto.AutoclassifyShortDowntimes;
     entity.ShortDowntimeDuration = dto.ShortDowntimeDuration;

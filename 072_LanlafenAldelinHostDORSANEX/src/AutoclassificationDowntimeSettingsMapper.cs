@@ -7,10 +7,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 /// <summary>
 /// Builds DTOs straight from a stored entity; the expression form lets it run inside queries.
 /// </summary>
-public class AutoclassificationDowntimeSettingsMapper<TDto> : MapperBase<AutoclassificationDowntimeSettings, TDto>
+public class AutoclassificationDowntimeSettingsMapper<TDto> : MapperBase<DowntimeAutoclassificationSettings, TDto>
   where TDto : class, IAutoclassificationDowntimeSettingsModel, new()
 {
-  protected override Expression<Func<AutoclassificationDowntimeSettings, TDto>> MapExpression =>
+  protected override Expression<Func<DowntimeAutoclassificationSettings, TDto>> MapExpression =>
     entity => new TDto {
       Id = entity.Id,
       UseParentSettings = false,

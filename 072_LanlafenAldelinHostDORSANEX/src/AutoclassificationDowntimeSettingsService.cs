@@ -19,7 +19,7 @@ internal class AutoclassificationDowntimeSettingsService : IAutoclassificationDo
 {
     private readonly DorsanexSettings dorsanexSettings;
     private readonly IStructuralUnitService structuralUnitService;
-    private readonly IMapperBase<AutoclassificationDowntimeSettings, AutoclassificationDowntimeSettingsViewModel> mapper;
+    private readonly IMapperBase<DowntimeAutoclassificationSettings, AutoclassificationDowntimeSettingsViewModel> mapper;
     private readonly IInScopeExecutor<IGridDtoRepository<AutoclassificationDowntimeSettingsViewModel, AutoclassificationDowntimeSettingsInputModel>> repositoryScopeExecutor;
     private readonly ILocalizationService localizer;
 
@@ -33,7 +33,7 @@ internal class AutoclassificationDowntimeSettingsService : IAutoclassificationDo
     public AutoclassificationDowntimeSettingsService(
         DorsanexSettings dorsanexSettings,
         IStructuralUnitService structuralUnitService,
-        IMapperBase<AutoclassificationDowntimeSettings, AutoclassificationDowntimeSettingsViewModel> mapper,
+        IMapperBase<DowntimeAutoclassificationSettings, AutoclassificationDowntimeSettingsViewModel> mapper,
         IInScopeExecutor<IGridDtoRepository<AutoclassificationDowntimeSettingsViewModel, AutoclassificationDowntimeSettingsInputModel>> repositoryScopeExecutor, 
         ILocalizationService localizer)
     {
@@ -56,17 +56,19 @@ internal class AutoclassificationDowntimeSettingsService : IAutoclassificationDo
     {
         return new AutoclassificationDowntimeSettingsViewModel
         {
-            AutoclassifyShortDowntimes = dorsanexSettings.AutoclassifyShortDowntimes.Value,
-            ShortDowntimeDuration = dorsanexSettings.ShortDowntimeDuration.Value,
-            AutoclassifyShortAdjustments = dorsanexSettings.AutoclassifyShortAdjustments.Value,
-            ShortAdjustmentDuration = dorsanexSettings.ShortAdjustmentDuration.Value,
-            AutoclassifyShortEmergencyStops = dorsanexSettings.AutoclassifyShortEmergencyStops.Value,
-            ShortEmergencyStopDuration = dorsanexSettings.ShortEmergencyStopDuration.Value,
-            IgnoreShortDowntimesInOperator = dorsanexSettings.IgnoreShortDowntimeInOperator.Value,
-            ShortDowntimeDurationInOperator = dorsanexSettings.ShortDowntimeDurationInOperator.Value,
-            AutoclassifyPlannedDowntimes = dorsanexSettings.AutoclassifyPlannedDowntimes.Value,
-            UseDowntimeClassificationForEmergencyStop = dorsanexSettings.UseDowntimeClassificationForEmergencyStop.Value,
-            UseDowntimeClassificationForAdjustment = dorsanexSettings.UseDowntimeClassificationForAdjustment.Value
+            // The system-wide settings were moved onto the enterprises (RemoveSystemDowntimeClassificationSettings);
+            // what stays at system level is the fallback that move uses: flags off, durations of one minute.
+            AutoclassifyShortDowntimes = false,
+            ShortDowntimeDuration = TimeSpan.FromMinutes(1),
+            AutoclassifyShortAdjustments = false,
+            ShortAdjustmentDuration = TimeSpan.FromMinutes(1),
+            AutoclassifyShortEmergencyStops = false,
+            ShortEmergencyStopDuration = TimeSpan.FromMinutes(1),
+            IgnoreShortDowntimesInOperator = false,
+            ShortDowntimeDurationInOperator = TimeSpan.FromMinutes(1),
+            AutoclassifyPlannedDowntimes = false,
+            UseDowntimeClassificationForEmergencyStop = false,
+            UseDowntimeClassificationForAdjustment = false
 
         };
     }
@@ -82,8 +84,8 @@ internal class AutoclassificationDowntimeSettingsService : IAutoclassificationDo
         // Only equipment is cached; other units are resolved on every call.
         if (structuralUnit is Equipment && cache.TryGetValue(id, out var cachedSettings)) return cachedSettings;
 
-        var settings = structuralUnit.AutoclassificationDowntimeSettings != null
-            ? mapper.Map(structuralUnit.AutoclassificationDowntimeSettings)
+        var settings = structuralUnit.DowntimeAutoclassificationSettings != null
+            ? mapper.Map(structuralUnit.DowntimeAutoclassificationSettings)
             : GetParentSettings(structuralUnit);
 
         // TryAdd keeps the first value if another thread cached this id in between.
@@ -137,7 +139,7 @@ internal class AutoclassificationDowntimeSettingsService : IAutoclassificationDo
 
         InvalidateCache();
 
-        structuralUnit.AutoclassificationDowntimeSettings?.Remove();
+        structuralUnit.DowntimeAutoclassificationSettings?.Remove();
     }
 
     /// <summary>
@@ -150,7 +152,7 @@ internal class AutoclassificationDowntimeSettingsService : IAutoclassificationDo
 
         InvalidateCache();
 
-        var settings = structuralUnit.AutoclassificationDowntimeSettings;
+        var settings = structuralUnit.DowntimeAutoclassificationSettings;
         if (settings == null)
         {
             if (structuralUnit is not Enterprise)
@@ -180,7 +182,7 @@ internal class AutoclassificationDowntimeSettingsService : IAutoclassificationDo
 
         InvalidateCache();
         
-        structuralUnit.AutoclassificationDowntimeSettings?.Remove();
+        structuralUnit.DowntimeAutoclassificationSettings?.Remove();
     }
 
     /// <summary>
@@ -189,11 +191,11 @@ internal class AutoclassificationDowntimeSettingsService : IAutoclassificationDo
     /// </summary>
     private AutoclassificationDowntimeSettingsViewModel GetParentSettings(IStructuralUnit unit)
     {
-        while (unit != null && unit.AutoclassificationDowntimeSettings == null)
+        while (unit != null && unit.DowntimeAutoclassificationSettings == null)
             unit = unit.ParentUnit;
 
         AutoclassificationDowntimeSettingsViewModel settings;
-        if (unit?.AutoclassificationDowntimeSettings == null)
+        if (unit?.DowntimeAutoclassificationSettings == null)
         {
             settings = GetSystemSettings();
             settings.InheritedFromSystem = true;
@@ -201,7 +203,7 @@ internal class AutoclassificationDowntimeSettingsService : IAutoclassificationDo
         }
         else
         {
-            settings = mapper.Map(unit.AutoclassificationDowntimeSettings);
+            settings = mapper.Map(unit.DowntimeAutoclassificationSettings);
             settings.InheritedFromName = unit.Name;
         }
 
@@ -221,17 +223,7 @@ internal class AutoclassificationDowntimeSettingsService : IAutoclassificationDo
     {
         var observables = new ISetting[]
         { 
-            dorsanexSettings.AutoclassifyShortDowntimes,
-            dorsanexSettings.ShortDowntimeDuration,
-            dorsanexSettings.AutoclassifyShortAdjustments,
-            dorsanexSettings.ShortAdjustmentDuration,
-            dorsanexSettings.AutoclassifyShortEmergencyStops,
-            dorsanexSettings.ShortEmergencyStopDuration,
-            dorsanexSettings.IgnoreShortDowntimeInOperator,
-            dorsanexSettings.ShortDowntimeDurationInOperator,
-            dorsanexSettings.AutoclassifyPlannedDowntimes,
-            dorsanexSettings.UseDowntimeClassificationForEmergencyStop,
-            dorsanexSettings.UseDowntimeClassificationForAdjustment,
+            // No system-wide setting is left to observe (see GetSystemSettings).
 
         }.Select<ISetting, IObservable<object>>(setting => setting.BaseObservable());
 

@@ -149,7 +149,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                         maxRecordsCount);
 
                 case ClearJournalType.MessageEvent:
-                    return ClearEntity<MessageEvent, DateTime>(
+                    return ClearEntity<MessageEvent, DateTimeOffset>(
                         session => session.Query.All<MessageEvent>(),
                         x => x.TimeStamp < toDate,
                         x => x.TimeStamp,

@@ -1,4 +1,5 @@
 using DORSANEX.Core;
+using DORSANEX.Core.DO.Repository;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
@@ -14,6 +15,13 @@ public static class DowntimesClassificationServiceCollectionExtensions
         services
             .AddSingleton<DowntimeAutoclassificationSettingsCache>()
             .AddSingleton<IDowntimeAutoclassificationSettingsService, DowntimeAutoclassificationSettingsService>()
+            .AddEntityWithGrid<
+                DowntimeAutoclassificationSettings,
+                AutoclassificationDowntimeSettingsViewModel,
+                AutoclassificationDowntimeSettingsInputModel,
+                AutoclassificationDowntimeSettingsFactory<AutoclassificationDowntimeSettingsInputModel>,
+                AutoclassificationDowntimeSettingsMapper<AutoclassificationDowntimeSettingsViewModel>>()
+            .AddScoped<IAutoclassificationDowntimeSettingsService, AutoclassificationDowntimeSettingsService>()
             .AddSingleton<DowntimeAutoclassificationService>()
             .AddSingleton<IRuntimeService>(c => c.GetRequiredService<DowntimeAutoclassificationService>())
             .AddSingleton<IDowntimeAutoclassificationService>(x => x.GetRequiredService<DowntimeAutoclassificationService>());

@@ -25,7 +25,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       var displayValue = historyItemMapper.GetDisplayValue(entity);
       var displayOldValue = historyItemMapper.GetDisplayOldValue(entity);
       var additionalData = historyItemMapper.GetAdditionalData(entity); 
-      var ownerObjectModel = commonDataProvider.GetObjectModel(entity.Owner as DORSANEXDomainObject);
+      var ownerObjectModel = commonDataProvider.GetObjectModelSafely(entity.Owner as DORSANEXDomainObject);
       // Besides the plain history fields, this model carries the owner id, type and model, so rows
       // from different owners can be told apart.
       var ownerType = HistoryItemMapper.GetOwnerType(entity);
@@ -45,6 +45,17 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         OwnerType = ownerType,
         Owner = ownerObjectModel
       };
+    }
+
+    protected override IQueryable<HistoryItem> GetData(long ownerId)
+    {
+      var owners = new List<IHistoryOwner>();
+      FillHistoryOwners(Query.Single<IHistoryOwner>(ownerId), owners);
+      var ownerIds = owners.Select(x => x.Id).ToArray();
+      return Query
+        .All<HistoryItem>()
+        .Where(x => ownerIds.Contains(x.Owner.Id))
+        .OrderByDescending(x => x.TimeStamp);
     }
 
     /// <summary>

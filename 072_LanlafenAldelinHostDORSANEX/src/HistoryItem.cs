@@ -14,6 +14,18 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     [HierarchyRoot(InheritanceSchema.SingleTable)]
     public class HistoryItem : DORSANEXDomainObject
     {
+        public HistoryItem()
+        {
+        }
+
+        protected HistoryItem(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
+        {
+        }
+
+        protected HistoryItem(Session session, EntityState state) : base(session, state)
+        {
+        }
+
         [Field]
         public required HistoryItemType ItemType { get; init; }
 

@@ -72,4 +72,6 @@ public class HistoryItemModel
     public string? FieldTitle { get; init; }
 
     public string? AdditionalData { get; init; }
+
+    public DorsanexDomainObjectModel? Owner { get; init; }
 }

@@ -50,19 +50,19 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 			if (machineStateType == null) return color;
 			switch (machineStateType)
 			{
-				case Lanlafen.DORSANEX.Contracts.MachineStateType.Programming:
+				case Lanlafen.DORSANEX.Contracts.MachineStateType.Adjustment:
 					color = "#3793e4";
 					break;
-				case Lanlafen.DORSANEX.Contracts.MachineStateType.Alarm:
+				case Lanlafen.DORSANEX.Contracts.MachineStateType.EmergencyStop:
 					color = "#d4151d";
 					break;
-				case Lanlafen.DORSANEX.Contracts.MachineStateType.Worked:
+				case Lanlafen.DORSANEX.Contracts.MachineStateType.Production:
 					color= "#5fb131";
 					break;
-				case Lanlafen.DORSANEX.Contracts.MachineStateType.Stopped:
+				case Lanlafen.DORSANEX.Contracts.MachineStateType.SwitchedOn:
 					color = "#575757";
 					break;
-				case Lanlafen.DORSANEX.Contracts.MachineStateType.NoConnection:
+				case Lanlafen.DORSANEX.Contracts.MachineStateType.Undefined:
 					color = "#8b8b8b";
 					break;
 			}
