@@ -60,7 +60,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             var equipmentEvents = equipmentSummaryService.GetModelsWithDowntimeInfoWithoutCacheManualGrouping(
                 workCenterIds,
                 start,
-                end, null, true, statusRecordEquipmentLogicOperand: false, burningTime: null);
+                end, null, true, false, null);
 
             foreach (var workCenterStateId in workCenterIds)
             {
@@ -85,7 +85,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 // time is kept.
                 var downtimes = EventLogDiagramManager
                     .GetEventLogFilteredByDateTimeSegments(
-                        events.Where(c => c.Type == MachineStateType.Downtime).SelectMany(c => c.DowntimeInfo?.Reasons ?? c.GetMissedReasonsList()).ToList(),
+                        events.Where(c => c.Type == MachineStateType.SwitchedOn).SelectMany(c => c.DowntimeInfo?.Reasons ?? c.GetMissedReasonsList()).ToList(),
                         timesSegments, now, true);
 
                 result.WorkingHoursProductionDuration += EventLogDiagramManager
@@ -137,7 +137,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             // window on the same rule as the switched-off records below. Servers with no
             // overlapping Run record keep an available duration of 0.
             var servers = Query.All<ServerStatusRecord>()
-                .Where(c=>serversInfo.Keys.Contains(c.Server.Id) && c.Type == ServerState.Run)
+                .Where(c=>serversInfo.Keys.Contains(c.Server.Id) && c.Type == ServerStatusType.Online)
                 .Where(c => c.StartDate < end && (c.EndDate == null || c.EndDate > start))
                 .Select(c => new
                 {
@@ -159,7 +159,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             // used for servers.
             var equipmentStatesWithSwitchedOffStatistic = Query.All<EquipmentStateRecord>()
                 .Where(c => equipmentIds.Contains(c.Equipment.Id))
-                .Where(c => c.Type == MachineStateType.EquipmentSwitchedOff)
+                .Where(c => c.Type == MachineStateType.SwitchedOff)
                 .Where(c => c.StartDate < end && (c.EndDate == null || c.EndDate > start));
             // Inner join, so switched-off records with no statistic row add nothing to this sum.
             var equipmentSwitchedOffDuration = equipmentStatesWithSwitchedOffStatistic
@@ -345,29 +345,29 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
             var totalExecutedProcessingProgramCount = processingPrograms.Count();
 
-            // Programs with no final status are grouped under NoData. Only Normal and Manual are
-            // read out below, so NoData and any other status count toward the total but toward
+            // Programs with no final status are grouped under Undefined. Only Complete and Cancel are
+            // read out below, so Undefined and any other status count toward the total but toward
             // neither completed nor canceled.
-            var analysisTypes = processingPrograms.Select(c=>c.FinalStatus ?? MachineProgramStatus.NoData)
+            var analysisTypes = processingPrograms.Select(c=>c.FinalStatus ?? MachineProgramStatus.Undefined)
                 .GroupBy(c => c)
                 .ToDictionary(c => c.Key, c => c.Count());
 
             // A program is counted as verified only when every download record joined to it
-            // reports Match. A program with no download record gets one row with a null right
-            // side, which is read as Match, so it also counts as verified.
+            // reports ProgramTextEquals. A program with no download record gets one row with a null right
+            // side, which is read as ProgramTextEquals, so it also counts as verified.
             var selectResult = processingPrograms.LeftJoin(Query.All<DownloadProgramRecord>(), left => left,
                 right => right.ProcessingProgramRecord,
                 (left, right) => new
                 {
                     id = left.Id,
-                    status = right == null ? ProgramTextCheckResult.Match :right.ProgramTextCheckResult
+                    status = right == null ? ProgramTextCheckResult.ProgramTextEquals :right.ProgramTextCheckResult
                 })
-                .GroupBy(c => c.id).Count(c => c.All(d => d.status == ProgramTextCheckResult.Match));
+                .GroupBy(c => c.id).Count(c => c.All(d => d.status == ProgramTextCheckResult.ProgramTextEquals));
             return new ProcessingProgramMonitoringData
             {
                 TotalExecutedProcessingProgramCount = totalExecutedProcessingProgramCount,
-                CompletedProcessingProgramCount = analysisTypes.TryGetValue(MachineProgramStatus.Normal, out var number1) ? number1 : 0,
-                CanceledProcessingProgramCount = analysisTypes.TryGetValue(MachineProgramStatus.Manual, out var number2) ? number2 : 0,
+                CompletedProcessingProgramCount = analysisTypes.TryGetValue(MachineProgramStatus.Complete, out var number1) ? number1 : 0,
+                CanceledProcessingProgramCount = analysisTypes.TryGetValue(MachineProgramStatus.Cancel, out var number2) ? number2 : 0,
                 VerifiedExecutedProcessingProgramCount = selectResult
             };
         }

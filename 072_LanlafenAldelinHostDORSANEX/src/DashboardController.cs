@@ -174,7 +174,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         public long[] GetEquipmentsByDepartments([FromBody] long[] departmentIds)
         {
             return workCenterDataService
-                .GetAvailableEquipments<EquipmentIdent>(departmentIds: departmentIds)
+                .GetAvailableEquipments<EquipmentIdent>(null, departmentIds)
                 .Select(wc => wc.Id)
                 .ToArray();
         }

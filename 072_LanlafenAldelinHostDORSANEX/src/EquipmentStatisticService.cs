@@ -64,7 +64,7 @@ public class EquipmentStatisticService : RuntimeBase
     {
       var state = GetStateByEquipment(workCenter.Id);
       var currentProgram = GetValue<NCProgramState>(workCenter.Id, EventInfoType.NCProgram);
-      var activityIndex = GetValue<int>(workCenter.Id, EventInfoType.CurrentMachineMode);
+      var activityIndex = GetValue<int>(workCenter.Id, EventInfoType.MachineMode);
       var workCenterIdNameModel = new EquipmentThinModel
       {
         Id = workCenter.Id,
@@ -140,7 +140,7 @@ public class EquipmentStatisticService : RuntimeBase
   private double[] GetStateInPeriod(IEnumerable<long> equipmentIds, UserInfo user)
   {
     var availableEquipmentIds = ExtractAvailableEquipmentIds(equipmentIds, user);
-    // Slots follow GetStateIndex: Online, Production, Network, Warning, Alarm, Offline. States
+    // Slots follow GetStateIndex: SwitchedOn, Production, Undefined, Adjustment, EmergencyStop, SwitchedOff. States
     // mapped to -1 are dropped.
     var summaryDurationsCollection = new double[6];
     lock(equipmentStates)
@@ -282,17 +282,17 @@ public class EquipmentStatisticService : RuntimeBase
   {
     switch (state)
     {
-      case MachineStateType.Online:
+      case MachineStateType.SwitchedOn:
         return 0;
       case MachineStateType.Production:
         return 1;
-      case MachineStateType.Network:
+      case MachineStateType.Undefined:
         return 2;
-      case MachineStateType.Warning:
+      case MachineStateType.Adjustment:
         return 3;
-      case MachineStateType.Alarm:
+      case MachineStateType.EmergencyStop:
         return 4;
-      case MachineStateType.Offline:
+      case MachineStateType.SwitchedOff:
         return 5;
       default:
         return -1;
@@ -440,7 +440,7 @@ public class EquipmentStatisticService : RuntimeBase
 
   private bool CheckMainChannel(EventInfo eventInfo)
   {
-    if(eventInfo.Class != DriverDeviceClass.MainChannel)
+    if(eventInfo.Class != DriverDeviceClass.Channel)
     {
       return false;
     }

@@ -64,7 +64,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// </summary>
         /// <param name="equipmentId">Идентификатор оборудования.</param>
         /// <param name="equipmentName">Наименование оборудования.</param>
-        public EquipmentWithNameStateRecordModel(long equipmentId, string equipmentName) : base(equipmentId, MachineStateType.Off)
+        public EquipmentWithNameStateRecordModel(long equipmentId, string equipmentName) : base(equipmentId, MachineStateType.SwitchedOff)
         {
             // New records without state data start as Off.
             EquipmentName = equipmentName;

@@ -5,6 +5,9 @@ using DORSANEX.Core.Grid;
 using DORSANEX.Core.Services;
 using Newtonsoft.Json;
 using Lanlafen.Orm;
+using Lanlafen.DORSANEX.Contracts;
+using Lanlafen.DORSANEX.Host.Contracts;
+using Lanlafen.DORSANEX.EventManager;
 using ProductionConfirmRecordModel = Lanlafen.Aldelin.Host.DORSANEX.ProductionConfirmRecordModel;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
@@ -608,7 +611,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                     var processingProgramRecords = this.ProcessingProgramRecordContext
                         .GetModelRecords(contextKey,
                         filter.DateTimeOffsetFrom, filter.DateTimeOffsetUntil)
-                        .Where(p => p.FinalStatus.GetValueOrDefault() == MachineProgramStatus.Successful)
+                        .Where(p => p.FinalStatus.GetValueOrDefault() == MachineProgramStatus.Complete)
                         .ToList().AsMutableSegmentList((x => x.StartDate), x => x.EndDate ?? filter.DateTimeOffsetUntil,
                             (x, left) => x.StartDate = left,
                             (x, right) => x.EndDate = right,
@@ -626,19 +629,19 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                     eventLogInfo.ProductionTime = groupedMachineStateEvents.Items.Where(i =>
                         i.Event.EventLogId == eventModel.EventLogId)
                         .Aggregate(TimeSpan.Zero, (current, item) => current + item.Duration);
-                    eventModel = machineStateService.Get(MachineStateType.Setup);
+                    eventModel = machineStateService.Get(MachineStateType.Adjustment);
                     eventLogInfo.AdjustmentTime = groupedMachineStateEvents.Items.Where(i =>
                         i.Event.EventLogId == eventModel.EventLogId)
                         .Aggregate(TimeSpan.Zero, (current, item) => current + item.Duration);
-                    eventModel = machineStateService.Get(MachineStateType.Alarm);
+                    eventModel = machineStateService.Get(MachineStateType.EmergencyStop);
                     eventLogInfo.EmergencyStopTime = groupedMachineStateEvents.Items.Where(i =>
                         i.Event.EventLogId == eventModel.EventLogId)
                         .Aggregate(TimeSpan.Zero, (current, item) => current + item.Duration);
-                    eventModel = machineStateService.Get(MachineStateType.On);
+                    eventModel = machineStateService.Get(MachineStateType.SwitchedOn);
                     eventLogInfo.SwitchedOnTime = groupedMachineStateEvents.Items.Where(i =>
                         i.Event.EventLogId == eventModel.EventLogId)
                         .Aggregate(TimeSpan.Zero, (current, item) => current + item.Duration);
-                    eventModel = machineStateService.Get(MachineStateType.Off);
+                    eventModel = machineStateService.Get(MachineStateType.SwitchedOff);
                     eventLogInfo.SwitchedOffTime = groupedMachineStateEvents.Items.Where(i =>
                         i.Event.EventLogId == eventModel.EventLogId)
                         .Aggregate(TimeSpan.Zero, (current, item) => current + item.Duration);
@@ -835,7 +838,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         private EventLogGroupedDuration GetGroupedEventLogDuration<T>(
-            IList<T> models, TimeSpan duration, DateTimeOffset alternativeEndDate)
+            IEnumerable<T> models, TimeSpan duration, DateTimeOffset alternativeEndDate)
             where T :EventLogBaseAbstractModel
         {
             // Groups events by log id and display name. Duration sums each event's length, with

@@ -85,9 +85,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// <summary>Конструктор</summary>
 		public ExtendedStateBarChartStateData(StateCoverType type, TimeSpan duration)
 		{
-			// A cover-type entry is always recorded as Stopped, with Type set. Reason durations
+			// A cover-type entry is always recorded as SwitchedOn (the downtime state), with Type set. Reason durations
 			// are then added per reason id.
-			State = Lanlafen.DORSANEX.Contracts.MachineStateType.Stopped;
+			State = Lanlafen.DORSANEX.Contracts.MachineStateType.SwitchedOn;
 			Duration = duration;
 			Type = type;
 			ReasonDurations = new Dictionary<long, TimeSpan>();

@@ -10,5 +10,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// again.
     /// </summary>
     void CreatePredefinedTemplate(Guid innerGuid, string resourceName, string fileName, string[] widgets, bool reloadEmpty);
+
+    /// <summary>
+    /// Creates the predefined template whose model has this file name (the form the report initializers call).
+    /// </summary>
+    void CreatePredefinedTemplate(string fileName, bool reloadEmpty);
   }
 }

@@ -2,6 +2,7 @@ using System.Reflection;
 using DORSANEX.Core.Contracts;
 using DORSANEX.Core.Localization;
 using Lanlafen.Orm;
+using Lanlafen.Aldelin.Host.DORSANEX.PredefinedData;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
@@ -47,6 +48,16 @@ public class PredefinedExcelTemplateService : IPredefinedExcelTemplateService
 			}
 		}
 		if(template?.ReportId == Guid.Empty) template.ReportId = Guid.NewGuid(); //Generating unique public report id
+	}
+
+	public void CreatePredefinedTemplate(string fileName, bool reloadEmpty)
+	{
+		// Nothing is created when no predefined model has this file name.
+		var model = PredefinedExcelReportTemplates.PredefinedModels.FirstOrDefault(model => model.FileName == fileName);
+		if(model != null)
+		{
+			CreatePredefinedTemplate(model.InnerGuid, model.ResourceName, model.FileName, model.Widgets, reloadEmpty);
+		}
 	}
 
 	private byte[] LoadTemplateFile(Guid templateInnerGuid, LanguageValuesModel templateNames, string fileName, ref ExcelReportTemplate? template, bool reloadEmpty)

@@ -517,9 +517,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       serviceCollection.AddSingleton<IRuntimeService, JobAutoTagService>();
       serviceCollection.AddSingleton<IRuntimeService, TicketNotifier>();
       serviceCollection.AddSingleton<IRuntimeService, TicketExportWatcher>();
-#if WAITS_FOR_072_AREAS
       serviceCollection.AddSingleton<IRuntimeService>(c => c.GetRequiredService<EquipmentStatisticService>());
-#endif
       serviceCollection.AddSingleton<IRuntimeService, EquipmentSwitchedOffStatisticService>();
       serviceCollection.AddSingleton<IRuntimeService, WorkCenterStateSubscription>();
       serviceCollection.AddSingleton<IRuntimeService, ActiveJobSubscription>();
@@ -1028,9 +1026,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton(x => (DiagramCacheService) x.GetRequiredService<IDiagramCacheService>())
         .AddScoped<IndicatorStateInfoService>()
         .AddTransient<PeriodService>()
-#if WAITS_FOR_072_AREAS
         .AddTransient<EventLogDiagramManager>()
-#endif
         .AddScoped<Analytics.AssessmentTimeAnalytics>()
         .AddSingleton<MachineStateDataService>()
         .AddSingleton<ExcelReportService>()
@@ -1056,14 +1052,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<ProductLineStatisticDataService>()
         .AddScoped<PlanActualAnalyzeDataService>()
         .AddScoped<OperatorPersonalShiftReportService>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<AnalyticMetricsManager>()
-#endif
         .AddScoped<JobReasonsDataService>()
         .AddScoped<ProcessingProgramAnalyticService>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<EquipmentStatisticService>()
-#endif
         .AddSingleton<IDriversCache, DriversCache>()
         .AddSingleton<IChannelExceptionProcessor, DORSANEXChannelManagerExceptionProcessor>()
         .AddSingleton<IndicatorProviderFactory>()
@@ -1098,11 +1090,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<IUserStore, UserStore>()
         .AddSingleton<IDashboardMapper, DashboardMapper>()
         .AddSingleton<IDashboardDataService, DashboardDataService>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<Analitycs.EquipmentStatesWithDowntimeInfoGanttDataSource>()
         .AddScoped<Analitycs.ErrorMessagesGanttDataSource>()
         .AddScoped<Analitycs.ProcessingProgramGanttDataSource>()
-#endif
         .AddScoped<Analitycs.MachineModesGanttDataSource>()
         .AddScoped<Analitycs.SubProgramsGanttDataSource>()
         .AddScoped<Analitycs.IMaintenanceGanttDataSource, Analitycs.MaintenanceGanttDataSource>()
@@ -1125,9 +1115,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<TaskRunner>()
         .AddSingleton<TaskHelper>()
         .AddSingleton<IEventConverterManager, EventConverterManager>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<Analytics.Interfaces.IGanttService, Analytics.GanttService>()
-#endif
         .AddSingleton<SuitableProductProgramTechnologyCache>()
         .AddSingleton<ISuitableProductProgramTechnologyCache>(x =>
           x.GetRequiredService<SuitableProductProgramTechnologyCache>())

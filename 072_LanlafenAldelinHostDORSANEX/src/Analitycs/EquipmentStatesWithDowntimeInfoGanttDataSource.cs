@@ -31,7 +31,9 @@ public class EquipmentStatesWithDowntimeInfoGanttDataSource(
     CancellationToken cancellationToken = default)
   {
     // Fetched once for all work centers so each work center's loop does not query it again.
-    var lastEventTimestamps = lastEventTimestampService.GetLastEventTimestampForAllWorkCenters();
+    var lastEventTimestamps = new Dictionary<long, DateTimeOffset?>();
+    foreach (var workCenterId in workCenterIds)
+      lastEventTimestamps[workCenterId] = await lastEventTimestampService.GetLastEventTimestampOrDefaultAsync(workCenterId, cancellationToken);
 
     var result = new List<EquipmentSummaryGanttSegment>();
 
@@ -47,14 +49,21 @@ public class EquipmentStatesWithDowntimeInfoGanttDataSource(
       .ToArray();
 
     // One query loads the reasons for every collected segment instead of one query per segment.
-    var stateWithReasons = (await dbContext.Session.Query.All<EquipmentStateRecordDowntimeReason>()
-        .Where(x => equipmentStateRecordIds.Contains(x.EquipmentStateRecord.Id))
+    var stateWithReasons = (await dbContext.Session.Query.All<DowntimeReason>()
+        .Where(x => equipmentStateRecordIds.Contains(x.DowntimeInfo.Record.Id))
         .Select(x => new
                      {
-                       RecordId = x.EquipmentStateRecord.Id,
-                       Reason = new EquipmentSummaryDowntimeReason(x.Reason.Id,
-                         x.ToFullName(),
-                         x.EquipmentStateRecord.StartDate)
+                       RecordId = x.DowntimeInfo.Record.Id,
+                       Reason = new EquipmentSummaryDowntimeReason
+                       {
+                         DowntimeReasonId = x.Id,
+                         ReferenceBookReasonId = x.Reason.Id,
+                         ReasonName = x.Reason.Name,
+                         ReasonColor = x.Reason.Color,
+                         Start = x.StartDate,
+                         End = x.EndDate,
+                         OperatorComment = x.OperatorComment
+                       }
                      })
         .ToArrayAsync(cancellationToken))
       .GroupBy(x => x.RecordId)
@@ -63,7 +72,7 @@ public class EquipmentStatesWithDowntimeInfoGanttDataSource(
     // Segments with no recorded reasons keep their existing Reasons value.
     foreach (var segment in result)
       if (stateWithReasons.TryGetValue(segment.Id, out var reasons))
-        segment.Reasons = reasons.OrderBy(x => x.Start).ToList();
+        segment.DowntimeInfo = new EquipmentSummaryDowntimeInfo { Reasons = reasons.OrderBy(x => x.Start).ToList() };
 
     // Segments are gathered per work center, so a final sort by Start interleaves all machines on
     // one timeline.

@@ -170,7 +170,7 @@ public class ProcessingProgramGanttDataSource(
                 // Check results are matched by the record id and the exact timestamp of the PARSED
                 // item that opens the segment, so a download whose timestamp differs from it is
                 // not shown.
-                if (itemSegment.Status == MachineProgramStatus.PARSED
+                if (itemSegment.Status == MachineProgramStatus.Waiting
                     && downloadsByRecordAndTimestamp.TryGetValue((segment.Id, itemSegment.Start), out var download))
                 {
                     itemSegment.ProgramTextCheckResult = download.ProgramTextCheckResult;

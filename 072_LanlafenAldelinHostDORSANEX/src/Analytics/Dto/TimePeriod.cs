@@ -26,5 +26,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Analytics.Dto
             Start = start;
             End = end;
         }
+
+        public void Deconstruct(out DateTimeOffset start, out DateTimeOffset end)
+        {
+            start = Start;
+            end = End;
+        }
     }
 }

@@ -23,7 +23,6 @@ using DORSANEX.Core.Localization;
 using Lanlafen.Aldelin.Host.DORSANEX.Localization;
 using Microsoft.Extensions.Options;
 using AutoMapper;
-using static Lanlafen.Aldelin.Host.DORSANEX.Analitycs.MachineModeGanttDataSourceBase;
 using DORSANEX.Core.Services;
 using Lanlafen.Aldelin.Host.DORSANEX.Analitycs;
 using DORSANEX.Core.Cleaning;
