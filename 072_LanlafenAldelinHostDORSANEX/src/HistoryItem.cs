@@ -14,18 +14,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     [HierarchyRoot(InheritanceSchema.SingleTable)]
     public class HistoryItem : DORSANEXDomainObject
     {
-        public HistoryItem()
-        {
-        }
-
-        protected HistoryItem(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
-        {
-        }
-
-        protected HistoryItem(Session session, EntityState state) : base(session, state)
-        {
-        }
-
         [Field]
         public required HistoryItemType ItemType { get; init; }
 
@@ -79,6 +67,18 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             }
 
             return HistorySerializer.DeserializeValue(FieldType.Value, OldValue);
+        }
+
+        public HistoryItem()
+        {
+        }
+
+        protected HistoryItem(Session session, EntityState state) : base(session, state)
+        {
+        }
+
+        protected HistoryItem(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
+        {
         }
     }
 }
