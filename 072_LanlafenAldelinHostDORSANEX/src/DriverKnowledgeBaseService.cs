@@ -5,6 +5,7 @@ using System.IO;
 using System.Text;
 using System.Threading.Tasks;
 using System.CodeDom.Compiler;
+using Microsoft.AspNetCore.Http;
 using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.DORSANEX.Contracts;
 
@@ -56,6 +57,30 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           }
           return memStream.ToArray();
         }
+      }
+    }
+
+    /// <summary>
+    /// The device tree script of a known template, read as UTF-8 from the embedded scripts by the
+    /// template's name.
+    /// </summary>
+    public static string GetDeviceTreeScript(string templateName)
+    {
+      return Encoding.UTF8.GetString(GetResource(templateName));
+    }
+
+    /// <summary>
+    /// The device tree script uploaded as a file, read as UTF-8 text; no file gives null.
+    /// </summary>
+    public static async Task<string> GetDeviceTreeScriptAsync(IFormFile? file)
+    {
+      if (file == null)
+      {
+        return null;
+      }
+      using (var reader = new StreamReader(file.OpenReadStream(), Encoding.UTF8))
+      {
+        return await reader.ReadToEndAsync();
       }
     }
 

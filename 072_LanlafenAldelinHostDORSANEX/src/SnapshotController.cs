@@ -70,8 +70,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       // type throws NotSupportedException.
       switch (driverStructure.DriverType)
       {
-        case DorsanexDriverType.Siemens:
-        case DorsanexDriverType.SiemensTcp:
+        case DorsanexDriverType.SiemensOperateSLD:
+        case DorsanexDriverType.SiemensOperateSL7:
           var items = ((SiemensDriverStructureInfo)driverStructure).Items.Select(x => new SnapshotItemModel(x.Name, x.Item, x.IsNode));
           return items.ToArray();
         default:
@@ -83,7 +83,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public HaasMnetDescriptionInfo[] GetDataItems(string serverName, Guid driverIdentifier)
     {
       var dorsanexManager = serverManager.GetChannelManager(serverName);
-      var driverStructure = dorsanexManager.Browse(driverIdentifier);
+      var driverStructure = dorsanexManager.Browse(driverIdentifier, null);
       switch (driverStructure.DriverType)
       {
         case DorsanexDriverType.HaasMnet:
@@ -126,7 +126,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public HaasSerialDescriptionInfo[] GetCommands(string serverName, Guid driverIdentifier)
     {
       var dorsanexManager = serverManager.GetChannelManager(serverName);
-      var driverStructure = dorsanexManager.Browse(driverIdentifier);
+      var driverStructure = dorsanexManager.Browse(driverIdentifier, null);
       switch (driverStructure.DriverType)
       {
         case DorsanexDriverType.HaasSerial:
@@ -140,10 +140,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public HaasNextGenerationDescriptionInfo[] GetTelnetCommands(string serverName, Guid driverIdentifier)
     {
       var dorsanexManager = serverManager.GetChannelManager(serverName);
-      var driverStructure = dorsanexManager.Browse(driverIdentifier);
+      var driverStructure = dorsanexManager.Browse(driverIdentifier, null);
       switch (driverStructure.DriverType)
       {
-        case DorsanexDriverType.HaasBrowser:
+        case DorsanexDriverType.HaasNextGeneration:
           return ((HaasNextGenerationDriverStructureInfo)driverStructure).Commands;
         default:
           throw new NotSupportedException();
@@ -242,12 +242,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     private string DetectDelimeter(string serverName, Guid driverIdentifier)
     {
       var dorsanexManager = serverManager.GetChannelManager(serverName);
-      var driverStructure = dorsanexManager.Browse(driverIdentifier);
+      var driverStructure = dorsanexManager.Browse(driverIdentifier, null);
 
       switch (driverStructure.DriverType)
       {
-        case DorsanexDriverType.Siemens:
-        case DorsanexDriverType.SiemensTcp:
+        case DorsanexDriverType.SiemensOperateSLD:
+        case DorsanexDriverType.SiemensOperateSL7:
           return ((SiemensDriverStructureInfo)driverStructure).Delimiter;
         case DorsanexDriverType.MtConnect:
           return "\\";

@@ -167,7 +167,7 @@ public class OpcUaController : Controller
         {
             return this.BadRequest(this.ModelState);
         }
-        return this.serverManager.GetChannelManager(serverName).Browse(driverId, route).Nodes;
+        return ((OpcUaDriverStructureInfo) this.serverManager.GetChannelManager(serverName).Browse(driverId, route)).Nodes;
     }
     
     [HttpGet("/api/server/{serverName}/opcUa/{driverId}/[action]/{nodeId}")]
@@ -177,7 +177,7 @@ public class OpcUaController : Controller
         {
             return this.BadRequest(this.ModelState);
         }
-        return this.serverManager.GetChannelManager(serverName).GetPathToNodeFromOpcUaDriver(driverId, nodeId).Nodes;
+        return ((OpcUaDriverStructureInfo) this.serverManager.GetChannelManager(serverName).GetPathToNodeFromOpcUaDriver(driverId, nodeId)).Nodes;
     }
 
     [HttpPost("/api/server/{serverName}/opcUa/[action]")]
@@ -188,7 +188,7 @@ public class OpcUaController : Controller
         {
             return this.BadRequest(this.ModelState);
         }
-        return this.serverManager.GetChannelManager(serverName).BrowseOpcUaFromEndpoint(endpoint, route).Nodes;
+        return ((OpcUaDriverStructureInfo) this.serverManager.GetChannelManager(serverName).BrowseOpcUaFromEndpoint(endpoint, route)).Nodes;
     }
     
     [HttpGet("/api/server/{serverName}/opcUa/{driverId}/[action]")]
@@ -198,7 +198,7 @@ public class OpcUaController : Controller
         {
             return this.BadRequest(this.ModelState);
         }
-        return this.serverManager.GetChannelManager(serverName).Browse(driverId, string.Empty).Nodes;
+        return ((OpcUaDriverStructureInfo) this.serverManager.GetChannelManager(serverName).Browse(driverId, string.Empty)).Nodes;
     }
     
     [HttpGet("/api/server/{serverName}/opcUa/[action]")]
@@ -208,7 +208,7 @@ public class OpcUaController : Controller
         {
             return this.BadRequest(this.ModelState);
         }
-        return this.serverManager.GetChannelManager(serverName).BrowseOpcUaFromEndpoint(endpoint, string.Empty).Nodes;
+        return ((OpcUaDriverStructureInfo) this.serverManager.GetChannelManager(serverName).BrowseOpcUaFromEndpoint(endpoint, string.Empty)).Nodes;
     }
 
     [HttpPost("/api/server/{serverName}/opcUa/{driverId}/[action]")]
@@ -277,7 +277,7 @@ public class OpcUaController : Controller
         };
     }
 
-    private static OpcUaDeviceAttributeInfo Map(DeviceAttribute attr)
+    private static OpcUaDeviceAttributeInfo Map(Lanlafen.DORSANEX.Contracts.DeviceAttribute attr)
     {
         return new ()
         {
