@@ -43,7 +43,7 @@ public class Jobs072Tests(WebHost host)
             var equipment = new Equipment(department, "Operator lathe") { AvailableToAll = true, Inherit = false };
             new EquipmentStaff(equipment, Query.All<DorsanexUser>().Single(x => x.Name == WebHost.Login), EquipmentStaffRole.Operator);
             var other = new Equipment(department, "Someone else's lathe") { AvailableToAll = true, Inherit = false };
-            return (equipment.Id, other.Id, new ProductVersion(new ReferenceBookOfProducts { Name = "Shaft", Code = "SH-1" }).Id);
+            return (equipment.Id, other.Id, new ProductVersion(new ReferenceBookOfProducts { Name = "Shaft", Code = "JB-SH-1" }).Id);
         });
         var start = DateTimeOffset.Now.AddHours(1);
         var id = long.Parse(await ReadAsync(await client.PostAsJsonAsync("api/Jobs/create", new

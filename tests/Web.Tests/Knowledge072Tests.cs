@@ -32,7 +32,7 @@ public class Knowledge072Tests(WebHost host)
         var count = await client.PostAsJsonAsync($"api/DashboardSetting/getReportSettingsTotalCount/{widget}", new { Skip = 0 });
         Assert.Equal(1, await count.Content.ReadFromJsonAsync<int>());
         var removed = await client.PostAsync($"api/DashboardSetting/removeReportSetting/{id}", null);
-        Assert.Equal("Shift summary", await removed.Content.ReadAsStringAsync());
+        Assert.Equal("Shift summary", await removed.Content.ReadFromJsonAsync<string>());
         count = await client.PostAsJsonAsync($"api/DashboardSetting/getReportSettingsTotalCount/{widget}", new { Skip = 0 });
         Assert.Equal(0, await count.Content.ReadFromJsonAsync<int>());
 
