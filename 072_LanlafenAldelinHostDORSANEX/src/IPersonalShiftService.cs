@@ -1,4 +1,5 @@
 using Lanlafen.Orm;
+using Lanlafen.DORSANEX.Host.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {
@@ -47,6 +48,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// <param name="workCenterId">Work center identifier</param>
     /// <returns>PersonalShiftDto</returns>
     public PersonalShiftDto? GetOpenUserShift(long userId, long workCenterId);
+
+    /// <summary>
+    /// Shift updates that pass the filter reach the action; dispose the result to unsubscribe.
+    /// </summary>
+    public IDisposable Subscribe(Func<PersonalShiftsUpdated, bool> filter, Action<PersonalShiftsUpdated> action);
 
     /// <summary>
     /// Moves shift

@@ -11,6 +11,11 @@ public interface ITicketService
 {
 	TicketDto Get(long ticketId);
 
+	/// <summary>
+	/// Ticket changes that pass the filter reach the action; dispose the result to unsubscribe.
+	/// </summary>
+	IDisposable SubscribeToTicketChange(Func<TicketChange, bool> filter, Action<TicketChange> action);
+
 	TicketDto[] GetList();
 
 	global::DORSANEX.Core.Grid.GridRequestResult<TicketGridDto> GetGrid(TicketsFilterDto filter);

@@ -14,10 +14,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public class JobMapper
     {
         private readonly IJobComponentMapper jobComponentMapper;
+        private readonly JobAvailableActionsProvider jobAvailableActionsProvider;
 
-        public JobMapper(IJobComponentMapper jobComponentMapper)
+        public JobMapper(IJobComponentMapper jobComponentMapper, JobAvailableActionsProvider jobAvailableActionsProvider)
         {
             this.jobComponentMapper = jobComponentMapper;
+            this.jobAvailableActionsProvider = jobAvailableActionsProvider;
         }
 
         public ProductionOrMaintenanceJobEditModel MapToEdit(Job job)
@@ -131,6 +133,118 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// translated query. That is why the value-type fields are cast to nullable: a non-nullable
         /// target could not hold those nulls.
         /// </summary>
+        /// <summary>
+        /// The operator terminal's shape of the jobs, with the output the user gave in his open personal
+        /// shift. Reads through the ambient Query, so it runs inside the user's session.
+        /// </summary>
+        public JobDto[] Map(IQueryable<Job> jobs, string userSid)
+        {
+            var user = Query.All<DorsanexUser>().FirstOrDefault(u => u.SID == userSid);
+            return jobs.ToArray().Select(job => Map(job, user)).ToArray();
+        }
+
+        private JobDto Map(Job job, DorsanexUser user)
+        {
+            var production = job as ProductionJob;
+            var maintenance = job as MaintenanceJob;
+            var documents = job.DocumentLinks.Select(d => d.DocumentType).ToArray();
+            // The open run period, if the job is running or suspended now.
+            var runPeriod = Query.All<JobRunPeriod>().Where(p => p.Job.Id == job.Id && p.End == null).OrderByDescending(p => p.Start).FirstOrDefault();
+            var jobPoolItem = Query.All<JobPoolItem>().FirstOrDefault(x => x.Job.Id == job.Id);
+            var operationRun = Query.All<JobOperationRun>().FirstOrDefault(x => x.Job.Id == job.Id && x.EndTime == null);
+            return new JobDto
+            {
+                Id = job.Id,
+                VersionId = job.VersionId,
+                Status = job.Status,
+                SecondaryStatus = job.SecondaryStatus,
+                EquipmentId = job.Equipment?.Id ?? 0,
+                EquipmentName = job.Equipment?.Name,
+                PlannedStart = job.PlannedStart,
+                PlannedDuration = (job.PlannedEnd - job.PlannedStart)?.TotalMilliseconds ?? 0,
+                ActualStart = job.ActualStart,
+                ActualEnd = job.ActualEnd,
+                AdjustedStart = job.AdjustedStart,
+                AdjustedEnd = job.AdjustedEnd,
+                Description = job.Description,
+                Comment = job.Comment,
+                Suspend = runPeriod?.OperationRunSuspendReason == null ? null : new SuspendDto
+                {
+                    LastSuspendTime = runPeriod.Start,
+                    CurrentSuspendReason = new OperationRunSuspendReasonDto
+                    {
+                        Name = runPeriod.OperationRunSuspendReason.Name,
+                        Color = runPeriod.OperationRunSuspendReason.Color,
+                        ChangedByUserName = runPeriod.StartOperator?.DisplayName,
+                        ChangedAtDateTime = runPeriod.Start,
+                        SuspendComment = runPeriod.OperationRunSuspendComment
+                    }
+                },
+                Postpone = job.PosponeReason == null ? null : new OperationRunSuspendReasonDto
+                {
+                    Name = job.PosponeReason.Name,
+                    Color = job.PosponeReason.Color,
+                    ChangedByUserName = job.PostponedBy?.DisplayName,
+                    ChangedAtDateTime = job.PostponedAt,
+                    SuspendComment = job.PostponeComment
+                },
+                Underproduction = production?.UnderproductionReason == null ? null : new OperationRunSuspendReasonDto
+                {
+                    Name = production.UnderproductionReason.Name,
+                    Color = production.UnderproductionReason.Color,
+                    ChangedByUserName = job.EndOperator?.DisplayName,
+                    ChangedAtDateTime = job.ActualEnd,
+                    SuspendComment = production.UnderproductionComment
+                },
+                LastStartTime = runPeriod?.Start,
+                LastStartTimeOfJob = job.ActualStart,
+                AvailableActions = jobAvailableActionsProvider.GetAvailableActions(job.Status, job.SecondaryStatus, job.TechnologyStage?.Id, operationRun, jobPoolItem?.JobPool),
+                Maintenance = maintenance == null ? null : new MaintenanceDto { Type = maintenance.Type, Cause = maintenance.Cause, Mode = maintenance.Mode },
+                Production = production == null ? null : new ProductionDto
+                {
+                    Order = job.Name,
+                    PlannedCount = production.PlannedCount,
+                    ProductName = production.ProductVersion?.Product?.Name,
+                    ProductCode = production.ProductVersion?.Product?.Code,
+                    Quantity = new QuantityModel(production.ActualQuantity.Accepted, production.ActualQuantity.Undefined, production.ActualQuantity.Rejected),
+                    ProductionType = production.ProductionType,
+                    CurrentPersonalShiftQuantity = GetCurrentPersonalShiftQuantity(production, user)
+                },
+                IsImported = job.IsImported,
+                ExternalIdentifier = job.ExternalIdentifier,
+                HasDesignDocumentation = documents.Contains(DocumentLinkType.DesignDocumentation),
+                HasTechicalDocumentation = documents.Contains(DocumentLinkType.TechnicalDocumentation),
+                HasControlProgram = documents.Contains(DocumentLinkType.ControlProgram),
+                HasAdjustmentMap = documents.Contains(DocumentLinkType.AdjustmentMap),
+                HasMediaFiles = job.MediaFiles.Any(),
+                Tags = job.Tags.Select(x => new JobTagDto { Id = x.Id, Name = x.Name, Text = x.Text, Icon = x.Icon, Color = x.Color }).ToArray(),
+                CreatedBy = Query.All<DorsanexUser>().Where(u => u.Id == job.CreatedBy).Select(u => u.DisplayName).FirstOrDefault(),
+                CreatedOn = job.CreatedOn,
+                MachineStatisticsCount = production?.MachineStatisticsCount ?? 0,
+                PoolInfo = jobPoolItem == null ? null : new JobPoolInfoDto { Id = jobPoolItem.JobPool.Id, Name = jobPoolItem.JobPool.Name, Order = jobPoolItem.Order,
+                    Workcenters = jobPoolItem.JobPool.Structure.ToArray().SelectMany(x => x.Equipment is not null ? [x.Equipment.Id] : x.Group.WorkCentres.Select(c => c.Id).ToArray()).ToArray() },
+                OperatorName = runPeriod?.StartOperator?.DisplayName ?? job.StartOperator?.DisplayName,
+                ChannelName = job.Equipment?.GetDevices(Lanlafen.DORSANEX.Contracts.DriverDeviceClass.PCDAntenna).FirstOrDefault(x => x.Identifier == job.ChannelNumber)?.Name
+            };
+        }
+
+        /// <summary>
+        /// The user's output on the job since his personal shift on its work center opened; none open, zero.
+        /// </summary>
+        private static QuantityModel GetCurrentPersonalShiftQuantity(ProductionJob job, DorsanexUser user)
+        {
+            var openShift = user == null || job.Equipment == null ? null : Query.All<PersonalShift>()
+                .Where(x => x.Employee.Id == user.Id && x.Equipment.Id == job.Equipment.Id && x.End == null)
+                .OrderByDescending(x => x.Start)
+                .FirstOrDefault();
+            if (openShift == null)
+            {
+                return new QuantityModel();
+            }
+            var outputs = job.JobOutputs.Where(c => c.Operator.Id == user.Id && c.Timestamp >= openShift.Start).ToArray();
+            return new QuantityModel(outputs.Sum(c => c.Quantity.Accepted), outputs.Sum(c => c.Quantity.Undefined), outputs.Sum(c => c.Quantity.Rejected));
+        }
+
         public IQueryable<JobGridDto> MapToJobGridDto(IQueryable<Job> jobs)
         {
             var productionData = Query.All<ProductionJob>();

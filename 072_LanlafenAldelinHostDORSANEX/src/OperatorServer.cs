@@ -180,7 +180,8 @@ public sealed partial class OperatorServer : IDisposable
       var state = new CurrentEquipmentStateDto
       {
         EquipmentId = lastState != null ? lastState.EquipmentId : equipmentId,
-        State = lastState != null ? lastState.Type : MachineStateType.Off
+        State = lastState != null ? lastState.Type : MachineStateType.SwitchedOff,
+        Timestamp = lastState != null ? lastState.StartDate : DateTimeOffset.Now
       };
       client.EquipmentStateChanged(state);
     }
@@ -254,9 +255,8 @@ public sealed partial class OperatorServer : IDisposable
 
   public void SubscribeToPersonalShifts()
   {
-    subscriptions.Add(personalShiftService.Subscribe(x => x is PersonalShiftUpdated, x => { client.PersonalShiftUpdated(); }));
-    subscriptions.Add(personalShiftService.Subscribe(x => x is PersonalShiftsOpened, x => { client.PersonalShiftsOpened(x as PersonalShiftsOpened); }));
-    subscriptions.Add(personalShiftService.Subscribe(x => x is PersonalShiftsClosed, x => { client.PersonalShiftsClosed(x as PersonalShiftsClosed); }));
+    // Shifts opened, closed or changed on the operator's equipment come as one update; the terminal reloads them.
+    subscriptions.Add(personalShiftService.Subscribe(x => x.WorkCenterIds.Any(equipments.Contains), x => { client.PersonalShiftUpdated(); }));
   }
 
   public void SubscribeToMasterRegistration()
@@ -266,7 +266,7 @@ public sealed partial class OperatorServer : IDisposable
 
   private void HandleEquipmentStateRecordModel(EquipmentStateRecordModel model)
   {
-    client.EquipmentStateChanged(new CurrentEquipmentStateDto { EquipmentId = model.EquipmentId, State = model.Type });
+    client.EquipmentStateChanged(new CurrentEquipmentStateDto { EquipmentId = model.EquipmentId, State = model.Type, Timestamp = model.StartDate });
   }
 
   private void SubscribeToDorsanexSettings()
@@ -321,8 +321,8 @@ public sealed partial class OperatorServer : IDisposable
     {
       Id = equipment.Id,
       Name = equipment.Name,
-      MasterMustComfirmIncompleteJobClose = equipment.MasterMustComfirmIncompleteJobClose,
-      MasterMustComfirmDisorderedJobStart = equipment.MasterMustComfirmDisorderedJobStart,
+      ForemanMustConfirmIncompleteJobClose = equipment.ForemanMustConfirmIncompleteJobClose,
+      ForemanMustConfirmDisorderedJobStart = equipment.ForemanMustConfirmDisorderedJobStart,
       AllowMultipleTasksSimultaneously = equipment.AllowMultipleTasksSimultaneously
     });
   }

@@ -63,7 +63,8 @@ public class OperatorServerContainer
     IEventSource eventSource,
     ForemanShiftNotificationService masterRegistrationService,
     ISecurityPermissionService securityPermissionService,
-    IUserStore userStore)
+    IUserStore userStore,
+    global::DORSANEX.Core.Services.IDateTimeOffsetProvider dateTimeOffsetProvider)
   {
     this.logger = logger;
     this.jobService = jobService;
@@ -72,8 +73,8 @@ public class OperatorServerContainer
     this.settings = settings;
     this.structuralUnitNotifier = structuralUnitNotifier;
     // Built once here and shared by every operator server. Its arguments are fixed: false and a
-    // zero TimeSpan.
-    this.equipmentStateRecordContext = new EquipmentStateRecordContext(downtimeReasonService, false, TimeSpan.Zero);
+    // zero TimeSpan, with the host's clock.
+    this.equipmentStateRecordContext = new EquipmentStateRecordContext(downtimeReasonService, false, TimeSpan.Zero, dateTimeOffsetProvider);
     this.jobDtoMapper = jobDtoMapper;
     this.commonSessionExecutor = commonSessionExecutor;
     this.equipmentStaffService = equipmentStaffService;

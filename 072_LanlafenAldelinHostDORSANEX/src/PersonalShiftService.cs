@@ -158,6 +158,9 @@ public partial class PersonalShiftService(
             .ToArray();
     }
 
+    public IDisposable Subscribe(Func<PersonalShiftsUpdated, bool> filter, Action<PersonalShiftsUpdated> action) =>
+        personalShiftNotificationService.Subscribe(filter, action);
+
     public PersonalShiftDto GetOpenUserShift(long userId, long workCenterId)
     {
         return GetOpenShifts()

@@ -187,6 +187,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
         #region Fetch data
 
+        public IDisposable SubscribeToTicketChange(Func<TicketChange, bool> filter, Action<TicketChange> action) =>
+            ticketNotificationService.Subscribe(filter, action);
+
         public TicketDto Get(long ticketId)
         {
             return ticketMapper.Map(InnerGet(ticketId));
