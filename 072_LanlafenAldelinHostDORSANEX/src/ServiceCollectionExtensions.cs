@@ -1183,9 +1183,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<LicenseServiceNotifier>()
         .AddTransient<ILicenseService, LicenseService>()
         .AddTransient<ILocalizationSettingsService, LocalizationSettingsService>();
-#if WAITS_FOR_072_AREAS
       services.AddScim();
-#endif
       services.AddEnterpriseStructure();
       services.AddHostDailyTasks();
       services

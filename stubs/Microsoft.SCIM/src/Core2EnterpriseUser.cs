@@ -2,14 +2,8 @@
 // extension, as provisioning clients send it and as the user repository returns it.
 namespace Microsoft.SCIM;
 
-public class Core2EnterpriseUser
+public class Core2EnterpriseUser : Resource
 {
-  /// <summary>The SCIM id of the user (the host stores its SID here).</summary>
-  public string Identifier { get; set; }
-
-  /// <summary>The id the provisioning client keeps for the user.</summary>
-  public string ExternalIdentifier { get; set; }
-
   public string UserName { get; set; }
 
   public string DisplayName { get; set; }
