@@ -1172,9 +1172,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<LicenseServiceNotifier>()
         .AddTransient<ILicenseService, LicenseService>()
         .AddTransient<ILocalizationSettingsService, LocalizationSettingsService>();
-#if WAITS_FOR_072_AREAS
       services.AddScim();
-#endif
       services.AddEnterpriseStructure();
       services.AddHostDailyTasks();
       services
