@@ -43,7 +43,7 @@ public class Jobs072Tests(WebHost host)
             var equipment = new Equipment(department, "Operator lathe") { AvailableToAll = true, Inherit = false };
             new EquipmentStaff(equipment, Query.All<DorsanexUser>().Single(x => x.Name == WebHost.Login), EquipmentStaffRole.Operator);
             var other = new Equipment(department, "Someone else's lathe") { AvailableToAll = true, Inherit = false };
-            return (equipment.Id, other.Id, new ProductVersion(new ReferenceBookOfProducts { Name = "Shaft", Code = "SH-1" }).Id);
+            return (equipment.Id, other.Id, new ProductVersion(new ReferenceBookOfProducts { Name = "Operator shaft", Code = "OPS-1" }).Id);
         });
         var start = DateTimeOffset.Now.AddHours(1);
         var id = long.Parse(await ReadAsync(await client.PostAsJsonAsync("api/Jobs/create", new
@@ -54,7 +54,7 @@ public class Jobs072Tests(WebHost host)
         async Task<JToken> Job() => JArray.Parse(await ReadAsync(await client.GetAsync($"api/OperatorV5Job/getJobs/Operator/{workCenter}"))).Single();
 
         var job = await Job();
-        Assert.Equal((id, "Operator lathe", "JOB-O", "Shaft", 5m), (job.Value<long>("Id"), job.Value<string>("EquipmentName"),
+        Assert.Equal((id, "Operator lathe", "JOB-O", "Operator shaft", 5m), (job.Value<long>("Id"), job.Value<string>("EquipmentName"),
             job["Production"]!.Value<string>("Order"), job["Production"]!.Value<string>("ProductName"), job["Production"]!.Value<decimal>("PlannedCount")));
         Assert.Equal(AvailableJobActions.Start | AvailableJobActions.Edit | AvailableJobActions.Postpone, (AvailableJobActions)job.Value<int>("AvailableActions"));
 
