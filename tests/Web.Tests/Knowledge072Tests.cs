@@ -32,7 +32,7 @@ public class Knowledge072Tests(WebHost host)
         var count = await client.PostAsJsonAsync($"api/DashboardSetting/getReportSettingsTotalCount/{widget}", new { Skip = 0 });
         Assert.Equal(1, await count.Content.ReadFromJsonAsync<int>());
         var removed = await client.PostAsync($"api/DashboardSetting/removeReportSetting/{id}", null);
-        Assert.Equal("Shift summary", await removed.Content.ReadAsStringAsync());
+        Assert.Equal("Shift summary", await removed.Content.ReadFromJsonAsync<string>());
         count = await client.PostAsJsonAsync($"api/DashboardSetting/getReportSettingsTotalCount/{widget}", new { Skip = 0 });
         Assert.Equal(0, await count.Content.ReadFromJsonAsync<int>());
 
@@ -40,41 +40,40 @@ public class Knowledge072Tests(WebHost host)
         Assert.False((await client.PostAsync($"api/DashboardSetting/removeReportSetting/{id}", null)).IsSuccessStatusCode);
     }
 
-    /// <summary>The downtime reasons assessment template as a user uploads it: a report class built on the Knowledge template.</summary>
-    private const string AssessmentSource = """
+    /// <summary>A report class as a user uploads it, built on a Knowledge template that takes the services and the localizer.</summary>
+    private static string Source(string reportClass, string templateNamespace, string template) => $$"""
         using System;
         using DORSANEX.Core.Localization;
         using Lanlafen.Aldelin.Host.DORSANEX;
-        using Lanlafen.Aldelin.Host.DORSANEX.Knowledge.GARRENOR.ExcelReportTemplates;
+        using {{templateNamespace}};
 
-        public class DowntimeAssessmentReport : GARRENOR_DowntimeReasonsAssesmentF
+        public class {{reportClass}} : {{template}}
         {
-            public DowntimeAssessmentReport(IServiceProvider services, ILocalizationService<LocalizationResources> localizer)
+            public {{reportClass}}(IServiceProvider services, ILocalizationService<LocalizationResources> localizer)
                 : base(services, localizer)
             {
             }
         }
         """;
 
-    [Fact]
-    public async Task The_downtime_reasons_assessment_template_builds_an_xlsx_report()
+    /// <summary>Uploads the template, builds its report over a day through api/ExcelReport and opens the workbook.</summary>
+    private static async Task<SpreadsheetDocument> BuildReportAsync(HttpClient client, string name, string reportClass, string source)
     {
-        var client = await host.LoggedInClientAsync();
         var form = new MultipartFormDataContent
         {
-            { new StringContent("Downtime assessment"), "name" },
-            { new ByteArrayContent(Encoding.UTF8.GetBytes(AssessmentSource)), "file", "DowntimeAssessmentReport.cs" }
+            { new StringContent(name), "name" },
+            { new ByteArrayContent(Encoding.UTF8.GetBytes(source)), "file", reportClass + ".cs" }
         };
-        var created = await client.PostAsync("api/ExcelReport/createExcelReportTemplate/Downtime assessment/test", form);
+        var created = await client.PostAsync($"api/ExcelReport/createExcelReportTemplate/{name}/test", form);
         Assert.Equal(HttpStatusCode.Created, created.StatusCode);
         var templates = await client.PostAsJsonAsync("api/ExcelReport/excelReportTemplates", new { Skip = 0 });
         var templateId = JObject.Parse(await templates.Content.ReadAsStringAsync())["Data"]!
-            .Single(t => t.Value<string>("Name") == "Downtime assessment").Value<long>("Id");
+            .Single(t => t.Value<string>("Name") == name).Value<long>("Id");
 
         var started = await client.PostAsJsonAsync($"api/ExcelReport/getReportUrl/{templateId}", new
         {
             Filter = new JObject { ["DateTimeOffsetFrom"] = "2026-03-01T00:00:00+00:00", ["DateTimeOffsetUntil"] = "2026-03-02T00:00:00+00:00" }.ToString(),
-            OutputFileName = "assessment"
+            OutputFileName = reportClass
         });
         Assert.True(started.IsSuccessStatusCode, await started.Content.ReadAsStringAsync());
         var reportId = await started.Content.ReadFromJsonAsync<Guid>();
@@ -86,9 +85,34 @@ public class Knowledge072Tests(WebHost host)
 
         var report = await client.GetAsync($"api/ExcelReport/getReport/{reportId}");
         report.EnsureSuccessStatusCode();
-        using var document = SpreadsheetDocument.Open(new MemoryStream(await report.Content.ReadAsByteArrayAsync()), false);
+        return SpreadsheetDocument.Open(new MemoryStream(await report.Content.ReadAsByteArrayAsync()), false);
+    }
+
+    [Fact]
+    public async Task The_downtime_reasons_assessment_template_builds_an_xlsx_report()
+    {
+        var client = await host.LoggedInClientAsync();
+        using var document = await BuildReportAsync(client, "Downtime assessment", "DowntimeAssessmentReport",
+            Source("DowntimeAssessmentReport", "Lanlafen.Aldelin.Host.DORSANEX.Knowledge.GARRENOR.ExcelReportTemplates", "GARRENOR_DowntimeReasonsAssesmentF"));
+
         // The table's header row (8) carries the autofilter over the fixed columns and the reason groups built from the data.
         var sheet = Assert.Single(document.WorkbookPart!.WorksheetParts).Worksheet;
         Assert.StartsWith("B8:", sheet.GetFirstChild<AutoFilter>()!.Reference!.Value);
+    }
+
+    [Fact]
+    public async Task The_states_bar_chart_with_downtimes_template_builds_an_xlsx_report_with_its_chart()
+    {
+        var client = await host.LoggedInClientAsync();
+        using var document = await BuildReportAsync(client, "States bar chart with downtimes", "StatesWithDowntimesReport",
+            Source("StatesWithDowntimesReport", "Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates", "BTL_StatesBarChartHorisontalWtihDowntimesTemplate"));
+
+        // The chart keeps a series per reported state, and the data sheet's table is rebuilt with its hidden raw columns.
+        var chart = Assert.Single(document.WorkbookPart!.WorksheetParts.Where(p => p.DrawingsPart != null).SelectMany(p => p.DrawingsPart!.ChartParts));
+        Assert.Equal(8, chart.ChartSpace.Descendants<DocumentFormat.OpenXml.Drawing.Charts.BarChartSeries>().Count());
+        Assert.Contains(document.WorkbookPart.WorksheetParts.SelectMany(p => p.TableDefinitionParts), t => t.Table.Name == "RawData");
+        Assert.Contains(document.WorkbookPart.WorksheetParts.SelectMany(p => p.TableDefinitionParts), t => t.Table.Name == "DowntimeReasonsTable");
+        // The parts written for the template and the filled chart keep the schema (a chart out of order is repaired or refused by Excel).
+        Assert.Empty(new DocumentFormat.OpenXml.Validation.OpenXmlValidator().Validate(document).Select(e => $"{e.Part?.Uri} {e.Path?.XPath}: {e.Description}"));
     }
 }

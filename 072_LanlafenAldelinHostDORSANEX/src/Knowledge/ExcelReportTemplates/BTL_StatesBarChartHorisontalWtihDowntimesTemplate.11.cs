@@ -60,7 +60,7 @@ public partial class BTL_StatesBarChartHorisontalWtihDowntimesTemplate : BaseExc
             return arg.StateDurations.GetValueOrDefault(StateType);
         }
 
-        public string GetFormattedValueFormula(BaseExcelReportGenerator parent, WorkloadAnalyticsResult arg)
+        public string GetFormattedValueFormula(BTL_StatesBarChartHorisontalWtihDowntimesTemplate parent, WorkloadAnalyticsResult arg)
         {
             // The referenced column must carry exactly the name built by GetRawDataColumnName, or
             // the formula breaks.
@@ -70,12 +70,12 @@ public partial class BTL_StatesBarChartHorisontalWtihDowntimesTemplate : BaseExc
             return $"=IF(ISBLANK({source}),\"\",{parent.BuildFormattedDuration(source)})";
         }
 
-        public Func<WorkloadAnalyticsResult, string> CacheValueGetter(ILocalizationService<ReportResources> localizer)
+        public Func<WorkloadAnalyticsResult, string> CacheValueGetter(ILocalizationService<LocalizationResources> localizer)
         {
             return o => GetLabelCache(localizer)(GetValue(o), o.StateDurations);
         }
 
-        public static Func<double, Dictionary<ExtendedMachineStateType, double>, string> GetLabelCache(ILocalizationService<ReportResources> localizer)
+        public static Func<double, Dictionary<ExtendedMachineStateType, double>, string> GetLabelCache(ILocalizationService<LocalizationResources> localizer)
         {
             return (value, Data) =>
             {
@@ -96,19 +96,19 @@ public partial class BTL_StatesBarChartHorisontalWtihDowntimesTemplate : BaseExc
             };
         }
 
-        public string GetRawDataColumnName(ILocalizationService<ReportResources> localizer)
+        public string GetRawDataColumnName(ILocalizationService<LocalizationResources> localizer)
         {
             // Gives the raw column header as the state name and the seconds suffix, joined by ",
             // ".
             return string.Join(", ", localizer.Translate(ResourceKey), localizer.Translate("Seconds_short"));
         }
 
-        public string GetFormattedDataColumnName(ILocalizationService<ReportResources> localizer)
+        public string GetFormattedDataColumnName(ILocalizationService<LocalizationResources> localizer)
         {
             return localizer.Translate(ResourceKey);
         }
 
-        public static string GetRawDataColumnsRange(ILocalizationService<ReportResources> localizer)
+        public static string GetRawDataColumnsRange(ILocalizationService<LocalizationResources> localizer)
         {
             const string format = "[{0}]:[{1}]";
             // Yields a structured-reference span from the first state's raw column to the last,

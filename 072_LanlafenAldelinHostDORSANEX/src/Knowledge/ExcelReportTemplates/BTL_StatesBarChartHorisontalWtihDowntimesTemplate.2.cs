@@ -2,6 +2,7 @@ using System;
 using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.CustomProperties;
 using DocumentFormat.OpenXml.Drawing;
@@ -20,7 +21,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates
     private void FillDowntimeReasonPage(SpreadsheetDocument document)
     {
       var rows = GetDowntimeReasonsPageData();
-      var allReasonsPreUsage = Analytics.DowntimeReasonService.GetAllReasonNames();
+      var allReasonsPreUsage = downtimeReasonService.GetAllReasonNames();
       var allUsedReasonsIds = rows.SelectMany(c => c.ReasonsDurationAndPercent.Keys).Distinct();
       // Only reasons that occur in at least one row get a column, keyed by reason id with the
       // display name as value.
@@ -159,7 +160,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates
         Shifts = filter.Shifts ?? ShiftsFilter.Empty,
         ShowJobTypes = filter.ShowJobTypes ?? Array.Empty<StateCoverType>()
       };
-      return Analytics.WorkloadAnalytic.GetData(queryFilter).ToArray();
+      return workloadAnalytic.GetDataAsync(queryFilter, CancellationToken.None).GetAwaiter().GetResult().ToArray();
     }
 
 

@@ -15,7 +15,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates
 
         private void GenerateSpreadsheetPrinterSettingsPart2Content(SpreadsheetPrinterSettingsPart spreadsheetPrinterSettingsPart2)
         {
-            var data = GetBinaryDataStream(spreadsheetPrinterSettingsPart2Data);
+            // The blob stored for this part is in the URL-safe Base64 alphabet ('-', '_'), which GetBinaryDataStream
+            // (Convert.FromBase64String) rejects: the sheet takes the printer settings of the other sheet.
+            var data = GetBinaryDataStream(spreadsheetPrinterSettingsPart1Data);
             // FeedData copies the whole stream into the part.
             spreadsheetPrinterSettingsPart2.FeedData(data);
             // The stream is opened by this method, so it is closed here once the part holds the

@@ -11,36 +11,43 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using Lanlafen.DORSANEX.Contracts;
 using Formula = DocumentFormat.OpenXml.Drawing.Charts.Formula;
 using Index = DocumentFormat.OpenXml.Drawing.Charts.Index;
+using Values = DocumentFormat.OpenXml.Drawing.Charts.Values;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates
 {
 	public partial class BTL_StatesBarChartHorisontalWtihDowntimesTemplate : BaseExcelReportGenerator
 	{
 		private EquipmentStateWithReasonPerEquipmentAndJobService equipmentStateWithReasonPerEquipmentAndJobService;
+		private readonly IWorkloadAnalytic workloadAnalytic;
+		private readonly DowntimeReasonService downtimeReasonService;
 		private string dataColumn;
 		private string labelColumn;
 
 		public override Type[] GetFilterTypes() => new[] { typeof(DepartmentEventFilter) };
 
-		public override string[] GetFilterOptions() => new[] { nameof(EventLogBaseFilter.EquipmentIdList), nameof(EventLogBaseFilter.StartDate), nameof(EventLogBaseFilter.EndDate), nameof(EventLogBaseFilter.Shifts), nameof(EventLogBaseFilter.ShowJobTypes) };
+		public override string[] GetFilterOptions() => new[] { "EquipmentIdList", "StartDate", "EndDate", nameof(EventLogBaseFilter.Shifts), nameof(EventLogBaseFilter.ShowJobTypes) };
 
-		protected override void FillDocument(SpreadsheetDocument document)
+		protected override Task FillDocumentAsync(SpreadsheetDocument document)
 		{
 			InnerFillDocument(document);
 
 			UpdateWithData(document);
 			UpdateFilterData(document);
 			AddReportHeader(Localizer.Translate("StatesBarReportHorizontal"), "E1");
+			return Task.CompletedTask;
 		}
 
-		public override void Initialize(IServiceProvider services)
+		public BTL_StatesBarChartHorisontalWtihDowntimesTemplate(IServiceProvider services, ILocalizationService<LocalizationResources> localizer)
+			: base(services, localizer)
 		{
-			base.Initialize(services);
-
 			equipmentStateWithReasonPerEquipmentAndJobService = services.GetRequiredService<EquipmentStateWithReasonPerEquipmentAndJobService>();
+			workloadAnalytic = services.GetRequiredService<IWorkloadAnalytic>();
+			downtimeReasonService = services.GetRequiredService<DowntimeReasonService>();
 		}
 
 		public static double StateDurationsSum(Dictionary<ExtendedMachineStateType, double> stateDurations) => stateDurations.Select(x => x.Value).Sum();
@@ -107,7 +114,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates
 			// Category names sit in column B from row 2 on, below the header row. Math.Max keeps
 			// the range at least B2:B2 when there are no rows, so the formula stays valid; 10 rows
 			// give B2:B11.
-			stringReference.Append(new Formula($"{Localizer.Translate("Data_sheetName")}!$B$2:$B${Math.Max(1, rowsCount) + 1}"));
+			// The formula goes before the cache, as the schema orders a string reference's children.
+			stringReference.PrependChild(new Formula($"{Localizer.Translate("Data_sheetName")}!$B$2:$B${Math.Max(1, rowsCount) + 1}"));
 
 			var dataLabel = (barChart.GetFirstChild<BarChartSeries>()).GetFirstChild<DataLabels>().CloneNode(true) as DataLabels;
 			// Series are matched to state durations by position: the n-th series reads the n-th
@@ -170,7 +178,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates
 							// The cached label text is computed from this state's duration and all
 							// durations of the row, so it can depend on the row's total.
 							Index = 0u,
-							NumericValue = new NumericValue($"{BaseExcelReportGenerator.ReportedState.GetLabelCache(Localizer)(stateToDurationMappings.ToArray()[i].StateDurations.Values.ToArray()[seriesIndex], stateToDurationMappings.ToArray()[i].StateDurations)}==="),
+							NumericValue = new NumericValue($"{ReportedState.GetLabelCache(Localizer)(stateToDurationMappings.ToArray()[i].StateDurations.Values.ToArray()[seriesIndex], stateToDurationMappings.ToArray()[i].StateDurations)}==="),
 						}
 					});
 					stringRef.Append(
