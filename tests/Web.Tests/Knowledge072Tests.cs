@@ -36,6 +36,10 @@ public class Knowledge072Tests(WebHost host)
         count = await client.PostAsJsonAsync($"api/DashboardSetting/getReportSettingsTotalCount/{widget}", new { Skip = 0 });
         Assert.Equal(0, await count.Content.ReadFromJsonAsync<int>());
 
+        // The report types to choose from are the current ReportType's.
+        var types = JArray.Parse(await client.GetStringAsync("api/DashboardSetting/getReportTypes"));
+        Assert.Equal(3, types.Count);
+
         // A setting that no longer exists can't be removed again.
         Assert.False((await client.PostAsync($"api/DashboardSetting/removeReportSetting/{id}", null)).IsSuccessStatusCode);
     }

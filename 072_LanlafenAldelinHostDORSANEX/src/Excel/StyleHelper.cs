@@ -118,6 +118,7 @@ public static class StyleHelper
         // The count taken before appending becomes the 0-based index of the font added below.
         var lastId = existen.Count();
 
+        // The typed properties keep the font's children in schema order (b, i before sz, color).
         fontEl = new()
         {
             FontSize = new() { Val = (double)cellStyle.FontSize }
@@ -125,20 +126,20 @@ public static class StyleHelper
 
         if (cellStyle.Bold != null && cellStyle.Bold.Value)
         {
-            fontEl.AppendChild(new Bold());
+            fontEl.Bold = new Bold();
         }
 
         if (cellStyle.Italic != null && cellStyle.Italic.Value)
         {
-            fontEl.AppendChild(new Italic());
+            fontEl.Italic = new Italic();
         }
 
         if (!string.IsNullOrWhiteSpace(cellStyle.FontColor))
         {
-            fontEl.AppendChild(new Color()
+            fontEl.Color = new Color()
             {
                 Rgb = cellStyle.FontColor
-            });
+            };
         }
 
         fonts.Append(fontEl);

@@ -27,11 +27,11 @@ public partial class GARRENOR_DowntimeReasonsAssesmentF
 
     private static readonly ExcelCellStyleDefinitionModel ccwwBoldStyle = ccBoldStyle.WithWordWrap();
 
-    private static readonly ExcelCellStyleDefinitionModel ccBoldBlueStyle = ccwwBoldStyle.WithFillColor("9BC2E6");
+    private static readonly ExcelCellStyleDefinitionModel ccBoldBlueStyle = ccwwBoldStyle.WithFillColor("FF9BC2E6");
 
-    private static readonly ExcelCellStyleDefinitionModel ccBoldRedStyle = ccwwBoldStyle.WithFillColor("FF7C80");
+    private static readonly ExcelCellStyleDefinitionModel ccBoldRedStyle = ccwwBoldStyle.WithFillColor("FFFF7C80");
 
-    private static readonly ExcelCellStyleDefinitionModel ccBoldYellowStyle = ccwwBoldStyle.WithFillColor("FFE699");
+    private static readonly ExcelCellStyleDefinitionModel ccBoldYellowStyle = ccwwBoldStyle.WithFillColor("FFFFE699");
 
     private static readonly ExcelCellStyleDefinitionModel tcwwStyle = new ExcelCellStyleDefinitionModel
     {
