@@ -1,4 +1,6 @@
 using System.Net.Http.Json;
+using System.Reflection;
+using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.Aldelin.Host.DORSANEX;
 using Lanlafen.Aldelin.Host.Security;
 using Lanlafen.Orm;
@@ -71,5 +73,39 @@ public class Records072Tests(WebHost host)
         Assert.False(response.IsSuccessStatusCode);
         var settings = JObject.Parse(await client.GetStringAsync($"api/AutoclassificationDowntimeSettings/get/{workCenter}"));
         Assert.True(settings.Value<bool>("UseParentSettings"));
+    }
+
+    [Fact]
+    public async Task The_state_bar_chart_gives_a_work_centres_time_per_state_and_per_downtime_reason_within_the_period()
+    {
+        var client = await host.LoggedInClientAsync();
+        var at = new DateTimeOffset(2026, 3, 2, 8, 0, 0, TimeSpan.Zero);
+        var (workCenter, reason) = Write(() =>
+        {
+            var site = new Site(Query.All<Enterprise>().First(), "Charted site");
+            var equipment = new Equipment(new DORSANEXDepartment(site, null, "Charted department"), "Charted mill") { AvailableToAll = true, Inherit = false };
+            EquipmentStateRecord Record(MachineStateType type, DateTimeOffset start, DateTimeOffset end) =>
+                (EquipmentStateRecord)typeof(EquipmentStateRecord).GetConstructor(BindingFlags.Instance | BindingFlags.NonPublic, null,
+                    [typeof(Equipment), typeof(MachineStateType), typeof(DateTimeOffset), typeof(DateTimeOffset?)], null)!
+                    .Invoke([equipment, type, start, (DateTimeOffset?)end]);
+            Record(MachineStateType.Production, at, at.AddHours(2));
+            var idle = Record(MachineStateType.SwitchedOn, at.AddHours(2), at.AddHours(4));
+            var maintenance = Query.All<ReferenceBookReasonsOfDowntime>().First(x => x.SystemDefinedReasonOfDowntime == SystemDefinedReasonOfDowntime.Maintenance);
+            new DowntimeReason(new DowntimeInfo(idle), at.AddHours(2), at.AddHours(4), maintenance, Query.All<User>().Single(x => x.Name == WebHost.Login));
+            return (equipment.Id, maintenance.Id);
+        });
+
+        // The period takes the second hour of production and the first hour of the downtime.
+        var response = await client.PostAsJsonAsync("api/MachineStatesWithDowntimeReasons/getExtendedStateBarChartData",
+            new { ItemIds = new[] { workCenter }, DateTimeOffsetFrom = at.AddHours(1), DateTimeOffsetUntil = at.AddHours(3) });
+        var body = await response.Content.ReadAsStringAsync();
+        Assert.True(response.IsSuccessStatusCode, body);
+        var chart = JObject.Parse(body);
+
+        var states = Assert.Single(chart["EquipmentDatas"]!)["StateDatas"]!;
+        Assert.Equal("01:00:00", states.Single(x => x.Value<int>("State") == (int)MachineStateType.Production).Value<string>("Duration"));
+        var idleState = states.Single(x => x.Value<int>("State") == (int)MachineStateType.SwitchedOn);
+        Assert.Equal("01:00:00", idleState["ReasonDurations"]![reason.ToString()]!.Value<string>());
+        Assert.NotNull(chart["ReasonNamesAndColors"]![reason.ToString()]);
     }
 }
