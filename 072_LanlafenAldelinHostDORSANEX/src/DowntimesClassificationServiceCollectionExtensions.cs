@@ -39,9 +39,7 @@ public static class DowntimesClassificationServiceCollectionExtensions
             .AddSingleton<IDowntimeReasonDataMapper, DowntimeReasonDataMapper>()
             .AddSingleton<DowntimeReasonNotifier>()
             .AddSingleton<OperatorDowntimeCacheService>()
-#if WAITS_FOR_072_AREAS
             .AddTransient<DowntimesStatisticsService>()
-#endif
             .AddTransient<IDowntimeReasonUpdateService, DowntimeReasonUpdateService>();
 
         return services;

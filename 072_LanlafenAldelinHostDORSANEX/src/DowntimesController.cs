@@ -59,7 +59,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             var accessibleWorkCenterIds = workCenterStaffGuard.GetAccessibleWorkCenterIds(
                 currentUserSid,
                 request.EquipmentStaffRole,
-                now);
+                now,
+                false);
             // Missing id lists are treated as empty, so omitting both lists means "all accessible
             // work centers".
             var selectedWorkCenterIds = request.WorkCenterIds ?? Array.Empty<long>();
@@ -96,12 +97,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 {
                     Downtimes = new DowntimesDataWithTotalCount
                     {
-                        Data = Array.Empty<Contracts.DowntimeReasonSegmentDto>(),
+                        Data = Array.Empty<DowntimeReasonSegmentDto>(),
                         TotalCount = 0
                     },
                     Statistics = new DowntimesStatistics
                     {
-                        StatisticsData = Array.Empty<Contracts.DowntimeReasonStatisticDto>(),
+                        StatisticsData = Array.Empty<DowntimeReasonStatisticDto>(),
                         UnclassifiedDowntimesCount = 0,
                         UnclassifiedDowntimesDuration = 0,
                         TotalDowntimesCount = 0,
@@ -112,7 +113,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
             // These period types take their bounds from the request dates. All other types are
             // computed by the resolver from the current time or the shift schedule.
-            var isCustomPeriod = request.PeriodType == FilterPeriodType.None ||
+            var isCustomPeriod = request.PeriodType == FilterPeriodType.Day ||
                                  request.PeriodType == FilterPeriodType.WorkWeek ||
                                  request.PeriodType == FilterPeriodType.Week ||
                                  request.PeriodType == FilterPeriodType.Month ||
@@ -243,9 +244,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
             // Only downtimes with Opened status are counted.
             var lastHourData = downtimeCacheService.GetData(equipmentId, lastHourDateFrom, lastHourDateUntil)
-                .Where(x => x.Status == DowntimeStatus.Opened);
+                .Where(x => x.Status == DowntimeStatus.Active);
             var todayData = downtimeCacheService.GetData(equipmentId, todayDateFrom, todayDateUntil)
-                .Where(x => x.Status == DowntimeStatus.Opened);
+                .Where(x => x.Status == DowntimeStatus.Active);
             var settings = autoclassificationDowntimeSettingsService.Get(equipmentId);
             
             // Each record type is counted only when classification is enabled for it in the

@@ -1,5 +1,6 @@
 using System.Runtime.CompilerServices;
 using DORSANEX.Adapter.Contracts;
+using Lanlafen.Orm;
 using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.DORSANEX.Host.Contracts;
 
@@ -28,28 +29,31 @@ public class DowntimesStatisticsService(
     {
         IReadOnlyCollection<long> downtimeReasonIdsOrAll = downtimeReasonIds.Count != 0
             ? downtimeReasonIds
-            : (await downtimeReasonService.GetAllAsync(cancellationToken)).Select(x => x.Id).ToArray();
-        
-        DowntimeAutoclassificationSettingsViewModel setting = await downtimeAutoclassificationSettingsService.GetAsync(cancellationToken);
-        // Started here and awaited later so it can run while the reference books load.
-        Task<Dictionary<long, DateTimeOffset?>> lastEventTimestampTask = lastEventTimestampService.GetLastEventTimestampAsync(workCenterIds, setting.MachineStateTypes, cancellationToken);
+            : downtimeReasonService.Get().Select(x => x.Id).ToArray();
 
-        Task<Dictionary<long, ReferenceBookReasonsOfDowntimeDto>> referenceBookReasonsTask = Referencebooks.GetReasonsOfDowntimeDictionaryAsync();
-        Task<Dictionary<long, IdNameModel>> workCentersTask = Referencebooks.GetWorkCentersDictionaryAsync();
-
-        Dictionary<long, DateTimeOffset?> lastEventTimestampDic = await lastEventTimestampTask;
+        Dictionary<long, DateTimeOffset?> lastEventTimestampDic = [];
+        foreach (long workCenterId in workCenterIds)
+        {
+            lastEventTimestampDic[workCenterId] = await lastEventTimestampService.GetLastEventTimestampOrDefaultAsync(workCenterId, cancellationToken);
+        }
 #pragma warning disable ASYNC0001
         // Work centers with no last event fall back to now, so open segments still get a finite
         // end.
         Dictionary<long, DateTimeOffset> lastEventTimestampOrNowDic = lastEventTimestampDic.ToDictionary(kvp => kvp.Key, kvp => kvp.Value ?? now);
 #pragma warning restore ASYNC0001
         // Both statuses mean no status filter is applied further down.
-        IReadOnlyCollection<DowntimeStatus> downtimeStatuses = showUnclassifiedOnly ? [DowntimeStatus.Unclassified] : [DowntimeStatus.Classified, DowntimeStatus.Unclassified];
+        // A downtime still on the default reason is Active, one given a reason Finished (see DowntimeReason).
+        IReadOnlyCollection<DowntimeStatus> downtimeStatuses = showUnclassifiedOnly ? [DowntimeStatus.Active] : [DowntimeStatus.Finished, DowntimeStatus.Active];
 
         List<DowntimeReasonSegment> downtimeRecords = (await GetDowntimesAsync(
             workCenterIds, from, to, downtimeStatuses, downtimeReasonIdsOrAll, lastEventTimestampOrNowDic, cancellationToken)).ToList();
-        Dictionary<long, ReferenceBookReasonsOfDowntimeDto> reasons = await referenceBookReasonsTask;
-        Dictionary<long, IdNameModel> workCenters = await workCentersTask;
+        Dictionary<long, ReferenceBookReasonsOfDowntimeDto> reasons = Query.All<ReferenceBookReasonsOfDowntime>()
+            .Select(x => new ReferenceBookReasonsOfDowntimeDto { Id = x.Id, Name = x.Name, Color = x.Color })
+            .ToDictionary(x => x.Id);
+        Dictionary<long, IdNameModel> workCenters = Query.All<Equipment>()
+            .Where(x => workCenterIds.Contains(x.Id))
+            .Select(x => new IdNameModel { Id = x.Id, Name = x.Name })
+            .ToDictionary(x => x.Id);
 
         // Counts segments per downtime info across the whole result, before paging, so Split stays
         // correct on every page.
@@ -119,7 +123,7 @@ DowntimesDataWithStatistics result = new ()
             statisticsRecord.Count++;
             totalDowntimesDuration += duration;
 
-            if (downtimeRecord.Status == DowntimeStatus.Unclassified)
+            if (downtimeRecord.Status == DowntimeStatus.Active)
             {
                 unclassifiedDowntimesCount++;
                 unclassifiedDowntimesDuration += duration;
@@ -149,54 +153,27 @@ DowntimesDataWithStatistics result = new ()
         DateTimeOffset lastEventTimestampOrNow,
         [EnumeratorCancellation] CancellationToken cancellationToken)
     {
-        using TransactionScope transactionScope = Domain.OpenReadOnlyTransaction();
+        // The states whose downtimes are classified on this work centre (its autoclassification settings).
+        MachineStateType[] machineStateTypes = downtimeReasonService.GetDowntimeClassifiedStates(workCenterId);
 
-        MachineStateType[] machineStateTypes =
-        [
-            MachineStateType.Production,
-            MachineStateType.MachineLosses,
-            MachineStateType.Adjustment,
-            MachineStateType.DirectLabourTimeInDowntimes,
-            MachineStateType.DirectLabourTimeAtWork,
-            MachineStateType.Work,
-            MachineStateType.Other
-        ];
-
-        DowntimeAutoclassificationSettingsViewModel settings = await downtimeAutoclassificationSettingsService.GetAsync(cancellationToken);
-
-        var templates = Domain
-            .Query
-            .All<EquipmentStateRecord>()
+        var templates = Query
+            .All<DowntimeReason>()
             .Where(a =>
-                a.WorkCenter.Id == workCenterId &&
-                machineStateTypes.Contains(a.MachineStateType) &&
-                a.StartDateTime < to &&
-                (a.EndDateTime == null || from < a.EndDateTime))
-            .LeftJoin(Domain.Query.All<DowntimeInfoSegment>(),
-                rr => rr.Id,
-                r => r.Record.Id,
-                (record, downtimeReasonSegment) => new
-                {
-                    ReasonId = downtimeReasonSegment.DowntimeReason.Id,
-                    DowntimeInfoId = downtimeReasonSegment.DowntimeInfo.Id,
-                    downtimeReasonSegment.DowntimeInfo.Status,
-                    RecordId = record.Id,
-                    record.WorkCenter.Id,
-                    record.StartDateTime,
-                    record.EndDateTime,
-                    record.MachineStateType
-                })
+                a.DowntimeInfo.Record.Equipment.Id == workCenterId &&
+                machineStateTypes.Contains(a.DowntimeInfo.Record.Type) &&
+                a.StartDate < to &&
+                (a.EndDate == null || from < a.EndDate))
             .Select(x => new DowntimeReasonSegment
             {
-                Id = x.RecordId,
-                DowntimeInfoId = x.DowntimeInfoId,
-                ReasonId = x.ReasonId,
-                WorkCenterId = x.Id,
+                Id = x.Id,
+                DowntimeInfoId = x.DowntimeInfo.Id,
+                ReasonId = x.Reason.Id,
+                WorkCenterId = workCenterId,
                 Status = x.Status,
-                Start = x.StartDateTime,
-                End = x.EndDateTime,
-                MachineStateType = x.MachineStateType,
-                RecordId = x.RecordId
+                Start = x.StartDate,
+                End = x.EndDate,
+                MachineStateType = x.DowntimeInfo.Record.Type,
+                RecordId = x.DowntimeInfo.Record.Id
             });
 
         // A count of 2 means both statuses were asked for, so no filter is needed.
@@ -205,13 +182,10 @@ DowntimesDataWithStatistics result = new ()
             templates = templates.Where(x => downtimeStatuses.Contains(x.Status));
         }
 
-        // Classified rows must match a requested reason and other rows must have no reason. Rows
-        // of the autoclassified state types are kept regardless.
-        templates = templates.Where(x =>
-            (x.Status == DowntimeStatus.Classified ? downtimeReasonIds.Contains(x.ReasonId) : x.ReasonId == 0L) ||
-            settings.MachineStateTypes.Contains(x.MachineStateType));
+        // Classified rows must match a requested reason; unclassified ones stay on the default reason.
+        templates = templates.Where(x => x.Status != DowntimeStatus.Finished || downtimeReasonIds.Contains(x.ReasonId));
 
-        await foreach (var t in templates.OrderBy(x => x.Start).WithCancellation(cancellationToken))
+        foreach (var t in templates.OrderBy(x => x.Start).ToArray())
         {
             // Only one end is clipped: a record that starts before from and ends after to keeps
             // its original end.

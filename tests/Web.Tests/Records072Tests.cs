@@ -108,4 +108,48 @@ public class Records072Tests(WebHost host)
         Assert.Equal("01:00:00", idleState["ReasonDurations"]![reason.ToString()]!.Value<string>());
         Assert.NotNull(chart["ReasonNamesAndColors"]![reason.ToString()]);
     }
+
+    [Fact]
+    public async Task The_downtime_list_of_a_work_centre_gives_its_downtimes_in_the_period_with_their_statistics()
+    {
+        var client = await host.LoggedInClientAsync();
+        var at = new DateTimeOffset(2026, 3, 3, 8, 0, 0, TimeSpan.Zero);
+        var (workCenter, maintenance) = Write(() =>
+        {
+            var site = new Site(Query.All<Enterprise>().First(), "Listed site");
+            var equipment = new Equipment(new DORSANEXDepartment(site, null, "Listed department"), "Listed mill") { AvailableToAll = true, Inherit = false };
+            var idle = (EquipmentStateRecord)typeof(EquipmentStateRecord).GetConstructor(BindingFlags.Instance | BindingFlags.NonPublic, null,
+                [typeof(Equipment), typeof(MachineStateType), typeof(DateTimeOffset), typeof(DateTimeOffset?)], null)!
+                .Invoke([equipment, MachineStateType.SwitchedOn, at, (DateTimeOffset?)at.AddHours(2)]);
+            var user = Query.All<DorsanexUser>().Single(x => x.Name == WebHost.Login);
+            new EquipmentStaff(equipment, user, EquipmentStaffRole.Foreman);
+            var info = new DowntimeInfo(idle);
+            var reason = Query.All<ReferenceBookReasonsOfDowntime>().First(x => x.SystemDefinedReasonOfDowntime == SystemDefinedReasonOfDowntime.Maintenance);
+            new DowntimeReason(info, at, at.AddHours(1), reason, user);
+            new DowntimeReason(info, at.AddHours(1), at.AddHours(2),
+                Query.All<ReferenceBookReasonsOfDowntime>().First(x => x.SystemDefinedReasonOfDowntime == SystemDefinedReasonOfDowntime.Default), user);
+            return (equipment.Id, reason.Id);
+        });
+        async Task<HttpResponseMessage> List(bool unclassifiedOnly, DateTimeOffset? from) =>
+            await client.PostAsJsonAsync("api/Downtimes/downtimesWithStatistics", new
+            {
+                EquipmentStaffRole = EquipmentStaffRole.Foreman, WorkCenterIds = new[] { workCenter }, ShowUnclassifiedOnly = unclassifiedOnly, DowntimeReasonIds = Array.Empty<long>(),
+                PeriodType = FilterPeriodType.CustomPeriod, DateFrom = from, DateUntil = at.AddHours(3), Skip = 0, Take = 10
+            });
+
+        var response = await List(false, at.AddHours(-1));
+        var body = await response.Content.ReadAsStringAsync();
+        Assert.True(response.IsSuccessStatusCode, body);
+        var all = JObject.Parse(body);
+        Assert.Equal(2, all["Downtimes"]!.Value<int>("TotalCount"));
+        Assert.Equal(maintenance, all["Downtimes"]!["Data"]!.Last!["Reason"]!.Value<long>("Id"));
+        Assert.Equal(1, all["Statistics"]!.Value<int>("UnclassifiedDowntimesCount"));
+        Assert.Equal(7200, all["Statistics"]!.Value<double>("TotalDowntimesDuration"));
+
+        var unclassified = JObject.Parse(await (await List(true, at.AddHours(-1))).Content.ReadAsStringAsync());
+        Assert.Equal(1, unclassified["Downtimes"]!.Value<int>("TotalCount"));
+
+        // A custom period needs both of its dates.
+        Assert.False((await List(false, null)).IsSuccessStatusCode);
+    }
 }
