@@ -1105,9 +1105,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<ForemenGanttDataSource>()
         .AddScoped<PersonalShiftsGanttDataSource>()
         .AddScoped<OperatorsGanttDataSource>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<Analitycs.JobDetailGanttDataSource>()
-#endif
         .AddScoped<Analitycs.ProductReleaseGanttDataSource>()
         .AddScoped<ProgramUploadsGanttDataSource>()
         .AddScoped<SignalRecordsGanttDataSource>()

@@ -19,10 +19,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Analitycs
             public DateTimeOffset? End { get; set; }
             public string StartOperator { get; set; }
             public string EndOperator { get; set; }
+            public long? CycleRunId { get; set; }
             public int? CycleNumber { get; set; }
             public OperationStatus Status { get; set; }
             public long? OvertimeReasonId { get; set; }
             public long TechnologyOperationId { get; set; } 
+            public TechnologyOperationCategory OperationCategory { get; set; }
         }
         private class JobRunperiodModel
         {
@@ -64,113 +66,126 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Analitycs
         /// </summary>
         public async Task<JobDetailGanttSegment> GetJobDetailAsync(long jobId, CancellationToken cancellationToken)
         {
-            var jobRunPeriods = dbContext.Session.Query.All<JobRunperiod>()
+            var jobRunPeriods = dbContext.Session.Query.All<JobRunPeriod>()
                                          .Where(r => r.Job.Id == jobId)
                                          .Select(x => new JobRunperiodModel
                                          {
-                                             OperationId = x.OperationRun.NullableOperation.Id,
+                                             OperationId = x.JobTechnologyOperationRun != null ? x.JobTechnologyOperationRun.Id : 0,
                                              Id = x.Id,
-                                             Start = x.Timestamp,
-                                             End = x.EndTimestamp,
+                                             Start = x.Start,
+                                             End = x.End,
                                              Status = x.Status,
-                                             StartOperator = x.StartOperator, 
-                                             EndOperator = x.EndOperator,
-                                             SuspendReasonId = x.SuspendReasons.OrderBy(r=>r.Timestamp).FirstOrDefault().Id
+                                             StartOperator = x.StartOperator != null ? x.StartOperator.DisplayName : null,
+                                             EndOperator = x.EndOperator != null ? x.EndOperator.DisplayName : null,
+                                             SuspendReasonId = x.OperationRunSuspendReason != null ? x.OperationRunSuspendReason.Id : null
                                          })
                                          .ToArray();
-            // Deferred sequence that is evaluated when the reasons query below is built; no period
-            // with a reason yields an empty dictionary.
+            // No period with a reason yields an empty dictionary.
             var suspendReasonIds = jobRunPeriods
                                    .Where(x => x.SuspendReasonId != null)
-                                   .Select(x => x.SuspendReasonId.Value);
-            var suspendReasons = (await dbContext.Session.Query.All<OperationSuspendReason>()
+                                   .Select(x => x.SuspendReasonId.Value)
+                                   .ToArray();
+            var suspendReasons = (await dbContext.Session.Query.All<OperationRunSuspendReason>()
                                                  .Where(x => suspendReasonIds.Contains(x.Id))
                                                  .Select(r => new
                                                  {
                                                      r.Id,
-                                                     Name = localizer[r.NameResource],
+                                                     r.Name,
                                                      r.Color
                                                  }).ToArrayAsync(cancellationToken))
                                                  .ToDictionary(x => x.Id);
 
             // job may be null if the Id does not exist; MapToOperationRun reads its planned dates
             // only when the undertime condition holds.
-            var job = dbContext.Session.Query.All<ProductionJob>().Where(x => x.Id == jobId)
-                               .Select(x => new Job
-                               {
-                                   Id = x.Id,
-                                   Order = x.Name,
-                                   PlannedStart = x.PlannedStart,
-                                   PlannedEnd = x.PlannedEnd,
-                                   PlannedDuration = x.PlannedDuration,
-                                   ActualStart = x.ActualStart,
-                                   ActualEnd = x.ActualEnd
-                               })
-                               .FirstOrDefault() as Job;
+            var job = dbContext.Session.Query.All<Job>().FirstOrDefault(x => x.Id == jobId);
 
             var jobOperationRuns = dbContext.Session.Query.All<JobOperationRun>()
                                             .Where(r => r.Job.Id == jobId)
+                                            .OrderBy(x => x.StartTime)
                                             .Select(x => new OperationRunModel
                                                 {
                                                     Id = x.Id,
-                                                    Start = x.Timestamp,
-                                                    End = x.EndTimestamp,
-                                                    StartOperator = x.StartOperator,
-                                                    EndOperator = x.EndOperator,
-                                                    CycleNumber = x.CycleNumber,
+                                                    Start = x.StartTime,
+                                                    End = x.EndTime,
+                                                    StartOperator = x.StartOperator != null ? x.StartOperator.DisplayName : null,
+                                                    EndOperator = x.EndOperator != null ? x.EndOperator.DisplayName : null,
+                                                    CycleRunId = x.CycleRun != null ? x.CycleRun.Id : null,
+                                                    CycleNumber = x.CycleRun != null ? x.CycleRun.Order : null,
                                                     Status = x.Status,
-                                                    OvertimeReasonId = x.OvertimeReason.Id,
-                                                    TechnologyOperationId = x.Operation.Id
+                                                    OvertimeReasonId = x.OvertimeReason != null ? x.OvertimeReason.Id : null,
+                                                    TechnologyOperationId = x.TechnologyOperation.Id,
+                                                    OperationCategory = x is TextJobTechnologyOperationRun ? TechnologyOperationCategory.Text
+                                                        : x is DataInputJobTechnologyOperationRun ? TechnologyOperationCategory.DataInput
+                                                        : x is NcProgramJobTechnologyOperationRun ? TechnologyOperationCategory.NcProgram
+                                                        : x is QualityControlJobTechnologyOperationRun ? TechnologyOperationCategory.QualityControl
+                                                        : TechnologyOperationCategory.Undefined
                                                 })
                                             .ToArray();
 
-            var techOperationIds = jobOperationRuns.Select(x => x.TechnologyOperationId);
+            var techOperationIds = jobOperationRuns.Select(x => x.TechnologyOperationId).ToArray();
             var techOperations = (await dbContext.Session.Query.All<TechnologyOperation>()
                                                  .Where(x => techOperationIds.Contains(x.Id))
                                                  .Select(x => new
                                                  {
                                                      x.Id,
-                                                     Name = localizer[x.NameResource],
-                                                     Duration = x.PlannedDuration.ToString(),
-                                                     x.OperationType,
-                                                     x.OperationCategory,
-                                                     x.PlannedDuration
+                                                     x.Name,
+                                                     Duration = x.Duration.ToString(),
+                                                     OperationType = x.Type,
+                                                     PlannedDuration = x.Duration
                                                  })
                                                  .ToArrayAsync(cancellationToken))
                                   .ToDictionary(x => x.Id);
-            // These are operation Ids, not program Ids; ToDictionary throws if one operation is
-            // linked to more than one control program.
-            var ncProgramIds = techOperations.Values.Select(x => x.Id);
-
-            var ncPrograms = (await dbContext.Session.Query.All<ControlProgramTechnologyOperation>()
-                                             .Where(x => ncProgramIds.Contains(x.TechnologyOperation.Id))
+            // The program versions this job runs, by NC operation; ToDictionary throws if the job
+            // links one operation to more than one program version.
+            var ncPrograms = (await dbContext.Session.Query.All<NCProgramTechnologyOperationProgramVersionAssociation>()
+                                             .Where(x => x.Job.Id == jobId)
                                              .Select(x => new
                                              {
-                                                 OperationId = x.TechnologyOperation.Id,
-                                                 ControlProgramName = x.ControlProgram.Name,
-                                                 ControlProgramId = x.ControlProgram.Id,
-                                                 x.VersionOfControlProgramNumber
+                                                 OperationId = x.Operation.Id,
+                                                 ControlProgramName = x.ProgramVersion.ControlProgram.Name,
+                                                 ControlProgramId = x.ProgramVersion.ControlProgram.Id,
+                                                 VersionOfControlProgramNumber = x.ProgramVersion.VersionNumber
                                              })
                                              .ToArrayAsync(cancellationToken))
                              .ToDictionary(x => x.OperationId);
 
-            var overtimeReasonIds = jobOperationRuns.Where(x => x.OvertimeReasonId != null).Select(x => x.OvertimeReasonId.Value);
-            var overtimeReasons = (await dbContext.Session.Query.All<OvertimeReason>()
+            var overtimeReasonIds = jobOperationRuns.Where(x => x.OvertimeReasonId != null).Select(x => x.OvertimeReasonId.Value).ToArray();
+            var overtimeReasons = (await dbContext.Session.Query.All<ReferenceBookReasonsOfOvertime>()
                                                   .Where(x => overtimeReasonIds.Contains(x.Id))
                                                   .Select(r => new
                                                   {
                                                       r.Id,
-                                                      Name = localizer[r.NameResource],
+                                                      r.Name,
                                                       r.Color
                                                   }).ToArrayAsync(cancellationToken))
                                   .ToDictionary(x => x.Id);
-            // Periods are grouped by operation Id but looked up below by run Id, so the keys only
-            // match when these two Ids coincide.
+            // Periods are grouped by the operation run they belong to.
             var jobRunPeriodsByOperation = jobRunPeriods.GroupBy(p => p.OperationId)
                                                         .ToDictionary(x => x.Key);
             // Captured once so every still-open period in this response is measured to the same
             // instant.
             var now = timeProvider.Now;
+
+            OperationSuspendReasonDto GetSuspendReason(long? suspendReasonId)
+            {
+                if (suspendReasonId != null && suspendReasons.ContainsKey(suspendReasonId.Value))
+                {
+                    var suspendReason = suspendReasons[suspendReasonId.Value];
+                    return new OperationSuspendReasonDto { ReasonName = suspendReason.Name, ReasonColor = suspendReason.Color };
+                }
+                return null;
+            }
+
+            JobRunPeriodGanttSegment MapToRunPeriod(JobRunperiodModel p) => new JobRunPeriodGanttSegment
+            {
+                Id = p.Id,
+                Start = p.Start,
+                End = p.End,
+                StartOperator = p.StartOperator,
+                EndOperator = p.EndOperator,
+                Status = p.Status,
+                SuspendReason = GetSuspendReason(p.SuspendReasonId)
+            };
 
             // techOperation is dereferenced without a null check when building the DTO, so each
             // run must reference a loaded operation.
@@ -179,11 +194,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Analitycs
                 var techOperation = techOperations.GetValueOrDefault(x.TechnologyOperationId);
                 var ncProgram = ncPrograms.GetValueOrDefault(techOperation.Id);
                 var overtimeReason = x.OvertimeReasonId != null ? overtimeReasons.GetValueOrDefault(x.OvertimeReasonId.Value) : null;
-                // Production time counts Run periods only; an open period counts up to now.
+                // Production time counts Running periods only; an open period counts up to now.
                 // Example: 10:00–10:20 closed plus 10:30 still open at 10:45 gives 35 min.
                 var productionDuration = jobRunPeriodsByOperation.ContainsKey(x.Id)
                     ? jobRunPeriodsByOperation[x.Id]
-                    .Where(p => p.Status == RunPeriodStatus.Run)
+                    .Where(p => p.Status == RunPeriodStatus.Running)
                     .Aggregate(TimeSpan.Zero,
                                (sum, p) => sum +
                                            (p.End == null
@@ -205,6 +220,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Analitycs
                     Id = x.Id,
                     Start = x.Start,
                     End = x.End,
+                    CycleRunId = x.CycleRunId,
                     StartOperator = x.StartOperator,
                     EndOperator = x.EndOperator,
                     Status = x.Status,
@@ -214,7 +230,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Analitycs
                         Name = techOperation.Name,
                         Duration = techOperation.Duration,
                         OperationType = techOperation.OperationType,
-                        OperationCategory = techOperation.OperationCategory,
+                        OperationCategory = x.OperationCategory,
                         NcProgram = ncProgram == null
                                         ? null
                                         : new NcProgramTechnologyOperationDto
@@ -230,47 +246,25 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Analitycs
                                                                          Color = overtimeReason.Color
                                                                      },
                     ProductionDuration = productionDuration,
-                    RunPeriods = jobRunPeriodsByOperation.ContainsKey(x.Id) ? jobRunPeriodsByOperation[x.Id].Select(p =>
-                                                                                                                         {
-                                                                                                                             OperationSuspendReasonDto GetSuspendReason(long? suspendReasonId)
-                                                                                                                             {
-                                                                                                                                 if (suspendReasonId!=null && suspendReasons.ContainsKey(suspendReasonId.Value)){
-                                                                                                                                 var suspendReason = suspendReasons[suspendReasonId.Value];
-                                                                                                                                 return new OperationSuspendReasonDto{ReasonName= suspendReason.Name, ReasonColor=suspendReason.Color};
-                                                                                                                                 }
-                                                                                                                                 return null;
-                                                                                                                             }
-
-                                                                                                                             return new JobRunPeriodGanttSegment
-                                                                                                                                    {
-                                                                                                                                        Id = p.Id,
-                                                                                                                                        Start = p.Start,
-                                                                                                                                        End = p.End,
-                                                                                                                                        StartOperator = p.StartOperator,
-                                                                                                                                        EndOperator = p.EndOperator,
-                                                                                                                                        Status = p.Status,
-                                                                                                                                        SuspendReason = GetSuspendReason(p.SuspendReasonId)
-                                                                                                                                    };
-                                                                                                                         }).ToArray()
+                    RunPeriods = jobRunPeriodsByOperation.ContainsKey(x.Id)
+                        ? jobRunPeriodsByOperation[x.Id].Select(MapToRunPeriod).ToArray()
                         : Array.Empty<JobRunPeriodGanttSegment>()
                 };
             }
 
-            // Runs with no cycle number are shown as top-level segments rather than inside a
-            // cycle.
-            var activeCycleNumbersByOperations =
-                jobOperationRuns.Where(x => !x.CycleNumber.HasValue)
-                                .Select(MapToOperationRun);
+            // Runs outside a cycle are shown as top-level segments rather than inside a cycle.
+            var operationRuns =
+                jobOperationRuns.Where(x => !x.CycleRunId.HasValue)
+                                .Select(MapToOperationRun)
+                                .ToArray();
             var cycles =
-                jobOperationRuns.Where(x => x.CycleNumber != null).GroupBy(x => x.CycleNumber.Value)
-                                .ToDictionary(x => x.Key)
+                jobOperationRuns.Where(x => x.CycleRunId != null).GroupBy(x => x.CycleRunId.Value)
                                 .Select(r =>
                                         {
-                                            // First and Last follow the query's return order,
-                                            // which is not explicitly sorted, so cycle bounds
-                                            // assume runs arrive in time order.
-                                            var firstOperation = r.Value.First();
-                                            var lastOperation = r.Value.Last();
+                                            // Runs are loaded in start order, so the first and
+                                            // last give the cycle bounds.
+                                            var firstOperation = r.First();
+                                            var lastOperation = r.Last();
 
                                             return new CycleRunSegment
                                                    {
@@ -279,21 +273,27 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Analitycs
                                                        End = lastOperation.End,
                                                        StartOperator = firstOperation.StartOperator,
                                                        EndOperator = lastOperation.EndOperator,
-                                                       CycleNumber = r.Key,
-                                                       OperationRuns = r.Value.Select(MapToOperationRun)
+                                                       CycleNumber = firstOperation.CycleNumber.GetValueOrDefault(),
+                                                       OperationRuns = r.Select(MapToOperationRun)
                                                                         .ToArray()
                                                    };
-                                        });
-
-            // Cycles and loose runs are merged into one list sorted by start time.
-            var operations = cycles                             .Cast<IGanttSegment>()
-                             .Concat(activeCycleNumbersByOperations)
-                             .OrderBy(x => x.Start).ToArray();
+                                        })
+                                .OrderBy(x => x.Start)
+                                .ToArray();
 
             return new JobDetailGanttSegment
                    {
                        Id = jobId,
-                       Operations = operations
+                       Start = job?.ActualStart ?? job?.PlannedStart ?? default,
+                       End = job?.ActualEnd,
+                       JobName = job?.Name,
+                       ProductionType = (job as ProductionJob)?.ProductionType ?? default,
+                       RunPeriods = jobRunPeriods.OrderBy(x => x.Start).Select(MapToRunPeriod).ToArray(),
+                       JobTechnologyRun = new JobTechnologyRun
+                       {
+                           OperationRuns = operationRuns,
+                           CycleRuns = cycles
+                       }
                    };
         }
     }

@@ -1,0 +1,91 @@
+using System.Net.Http.Json;
+using System.Reflection;
+using Lanlafen.Aldelin.Host.DORSANEX;
+using Lanlafen.Aldelin.Host.Security;
+using Lanlafen.DORSANEX.Contracts;
+using Lanlafen.Orm;
+using Microsoft.Extensions.DependencyInjection;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Web.Tests;
+
+/// <summary>The timeline chart (api/Gantt) and the work-centre statistic (api/Statistic).</summary>
+[Collection(nameof(WebHost))]
+public class Reports072Tests(WebHost host)
+{
+    private T Write<T>(Func<T> action) =>
+        host.Services.GetRequiredService<IUpdateSessionExecutor>().ExecuteTransactionally(action);
+
+    private static async Task<JToken> ReadAsync(HttpResponseMessage response)
+    {
+        var body = await response.Content.ReadAsStringAsync();
+        Assert.True(response.IsSuccessStatusCode, body);
+        return JToken.Parse(body);
+    }
+
+    private static Equipment NewWorkCenter(string name, Guid driver)
+    {
+        var site = new Site(Query.All<Enterprise>().First(), name + " site");
+        return new Equipment(new DORSANEXDepartment(site, null, name + " department"), name)
+            { DriverIdentifier = driver, AvailableToAll = true, Inherit = false };
+    }
+
+    [Fact]
+    public async Task The_gantt_summary_shows_a_work_centres_states_with_their_downtime_reasons_and_refuses_an_unknown_one()
+    {
+        var client = await host.LoggedInClientAsync();
+        var at = DateTimeOffset.Now.AddHours(-3);
+        var (workCenter, record, reason) = Write(() =>
+        {
+            var equipment = NewWorkCenter("Gantt lathe", Guid.NewGuid());
+            var state = (EquipmentStateRecord)typeof(EquipmentStateRecord).GetConstructor(BindingFlags.Instance | BindingFlags.NonPublic, null,
+                [typeof(Equipment), typeof(MachineStateType), typeof(DateTimeOffset), typeof(DateTimeOffset?)], null)!
+                .Invoke([equipment, MachineStateType.SwitchedOn, at, (DateTimeOffset?)at.AddHours(1)]);
+            var maintenance = Query.All<ReferenceBookReasonsOfDowntime>().First(x => x.SystemDefinedReasonOfDowntime == SystemDefinedReasonOfDowntime.Maintenance);
+            _ = new DowntimeReason(new DowntimeInfo(state), at, at.AddHours(1), maintenance, Query.All<User>().Single(x => x.Name == WebHost.Login));
+            return (equipment.Id, state.Id, maintenance.Id);
+        });
+        var periods = new[] { new { Start = at.AddHours(-1), End = at.AddHours(2) } };
+
+        var segment = Assert.Single(await ReadAsync(await client.PostAsJsonAsync($"api/Gantt/getEquipmentSummary/{workCenter}", periods)));
+        Assert.Equal(record, segment.Value<long>("Id"));
+        Assert.Equal(reason, Assert.Single(segment["DowntimeInfo"]!["Reasons"]!).Value<long>("ReferenceBookReasonId"));
+
+        var unknown = await client.PostAsJsonAsync($"api/Gantt/getEquipmentSummary/{long.MaxValue}", periods);
+        Assert.False(unknown.IsSuccessStatusCode);
+        Assert.Contains(nameof(EquipmentNotFoundException), await unknown.Content.ReadAsStringAsync());
+    }
+
+    [Fact]
+    public async Task The_gantt_error_messages_are_the_machine_messages_of_the_work_centre_in_the_period()
+    {
+        var client = await host.LoggedInClientAsync();
+        var at = DateTimeOffset.Now.AddHours(-3);
+        var workCenter = Write(() =>
+        {
+            var driver = Guid.NewGuid();
+            var equipment = NewWorkCenter("Gantt mill", driver);
+            _ = new MessageEvent(driver, Guid.NewGuid(), at) { Type = MachineMessageType.Error, Code = "E17", Text = "Spindle overheat" };
+            _ = new MessageEvent(driver, Guid.NewGuid(), at.AddDays(-2)) { Type = MachineMessageType.Alarm, Code = "A5", Text = "Door open", EndTimeStamp = at.AddDays(-2).AddMinutes(5) };
+            _ = new MessageEvent(Guid.NewGuid(), Guid.NewGuid(), at) { Type = MachineMessageType.Error, Code = "E1", Text = "Other machine" };
+            return equipment.Id;
+        });
+
+        var messages = await ReadAsync(await client.PostAsJsonAsync($"api/Gantt/getErrorMessages/{workCenter}",
+            new[] { new { Start = at.AddHours(-1), End = at.AddHours(1) } }));
+
+        Assert.Equal("Spindle overheat", Assert.Single(messages).Value<string>("Text"));
+    }
+
+    [Fact]
+    public async Task The_statistic_counts_the_current_states_in_its_six_state_slots()
+    {
+        var client = await host.LoggedInClientAsync();
+
+        var states = await ReadAsync(await client.GetAsync("api/Statistic/getCurrentState"));
+
+        Assert.Equal(6, states.Count());
+        Assert.All(states, x => Assert.True(x.Value<long>() >= 0));
+    }
+}
