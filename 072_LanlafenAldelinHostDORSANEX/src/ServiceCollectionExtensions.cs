@@ -365,6 +365,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<IDataInitializer, RemoveLoginPermissionsInitializer>()
         .AddTransient<IDataInitializer, ShiftWorkingTimeDataInitializer>()
         .AddTransient<IDataInitializer, Services.InitializedDataServices.Initializers.ShortNameDataInitializer>()
+        .AddTransient<IDataInitializer, Services.InitializedDataServices.Initializers.SimplifyJobStatusesDataInitializer>()
         .AddTransient<IDataInitializer, RemoveSystemDowntimeClassificationSettings>();
     }
 
@@ -1037,6 +1038,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<EquipmentStatesWithDowntimeReasonsService>()
         .AddScoped<Analitycs.AnalitycsJobsInfoService>()
         .AddScoped<EquipmentStateWithReasonPerEquipmentAndJobService>()
+        .AddScoped<Analitycs.DowntimeReasonsAssesmentService>()
 #if WAITS_FOR_072_AREAS
         .AddScoped<DepartmentStatesWithDowntimeReasonsService>()
 #endif
