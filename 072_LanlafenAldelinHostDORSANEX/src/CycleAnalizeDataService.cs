@@ -240,7 +240,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
                     cyclesWithEffectiveTimes.AddRange(effectiveTimes);
 
-                    var projectDuration = effectiveTimes.SumOrDefault(d => d.GetDuration(endDate)).TotalSeconds;
+                    var projectDuration = EmptyEnumerableExtensions.SumOrDefault(effectiveTimes, d => d.GetDuration(endDate)).TotalSeconds;
                     // Downtime is whatever part of the scheduled cycle duration was not covered by
                     // runs that started with a recommence status. For example, a 3600 s cycle with
                     // 3000 s of run time gives 600 s. Duration must already be summed by the
@@ -255,7 +255,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 foreach (var intersec in intersecArr)
                 {
                     var pmItem = intersec.pm;
-                    var intersectionSecondsCount = intersec.values.SumOrDefault(d => d.GetDuration(endDate).TotalSeconds);
+                    var intersectionSecondsCount = EmptyEnumerableExtensions.SumOrDefault(intersec.values, d => d.GetDuration(endDate).TotalSeconds);
                     // The automatic-mode share is measured against the cycle's whole scheduled
                     // Duration, not only its effective run time, so downtime makes the percentage
                     // smaller. For example, 1800 s in automatic mode within a 3600 s cycle gives
@@ -283,15 +283,15 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                     // largest of all indicators that overlap that period. The cycle's average is
                     // the mean of these per-period maxima, and it is not weighted by how long each
                     // period lasts.
-                    var avgSpindleLoad = intersec.values.AverageOrDefault(d => d.GetContexts<double>().MaxOrDefault(c => c.Value));
+                    var avgSpindleLoad = EmptyEnumerableExtensions.AverageOrDefault(intersec.values, d => EmptyEnumerableExtensions.MaxOrDefault(d.GetContexts<double>(), c => c.Value));
                     pmItem.AvgSpindleLoad = avgSpindleLoad;
                     pmItem.Type = GetCycleAnalysisType(pmItem.ProgramType, avgSpindleLoad);
 
                     var loadValues = intersec.values
-                        .Select(d => new { period = d, value = d.GetContexts<double>().MaxOrDefault(c => c.Value) })
+                        .Select(d => new { period = d, value = EmptyEnumerableExtensions.MaxOrDefault(d.GetContexts<double>(), c => c.Value) })
                         .ToArray();
-                    var durationSumWorkOnLoadValues = loadValues.Where(v => v.value > 5).SumOrDefault(v => v.period.GetDuration(endDate).TotalSeconds);
-                    var durationSumValues = loadValues.SumOrDefault(v => v.period.GetDuration(endDate).TotalSeconds);
+                    var durationSumWorkOnLoadValues = EmptyEnumerableExtensions.SumOrDefault(loadValues.Where(v => v.value > 5), v => v.period.GetDuration(endDate).TotalSeconds);
+                    var durationSumValues = EmptyEnumerableExtensions.SumOrDefault(loadValues, v => v.period.GetDuration(endDate).TotalSeconds);
                     // WorkOnLoad is the percentage of indicator-covered run time in which the peak
                     // load was above 5. For example, 300 s out of 400 s gives 75. If no period had
                     // any indicator value, durationSumValues is 0, and the double division gives
@@ -307,7 +307,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 CyclesDetails = cycles.ToArray(),
                 CyclesDurations = cycles
                     .GroupBy(m => (m.Type ?? defaultCycleType))
-                    .Select(gr => new CycleTypeDurationModel { Name = gr.Key.Name.CurrentValue, Duration = Math.Round(gr.SumOrDefault(s => s.Duration.TotalSeconds)) })
+                    .Select(gr => new CycleTypeDurationModel { Name = gr.Key.Name.CurrentValue, Duration = Math.Round(EmptyEnumerableExtensions.SumOrDefault(gr, s => s.Duration.TotalSeconds)) })
                     .ToArray()
             };
         }
@@ -328,8 +328,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 .ToArray();
 
             var schedulePeriodData = buildPrevPeriodData
-                ? schedulePeriodService.GetSubperiodsWithPreviousPeriod(workCenterIds, startDate, endDate, periodType, periodNumber, detailPeriod, shiftsFilter)
-                : schedulePeriodService.GetSubperiods(workCenterIds, startDate, endDate, periodType, detailPeriod, shiftsFilter);
+                ? schedulePeriodService.GetSubperiodsWithPreviousPeriod(workCenterIds, startDate, endDate, periodType, periodNumber, (AnalyticSubperiodType)detailPeriod, shiftsFilter)
+                : schedulePeriodService.GetSubperiods(workCenterIds, startDate, endDate, periodType, (AnalyticSubperiodType)detailPeriod, shiftsFilter);
 
             // The range is only ever widened to include the shifts, which may reach back into the
             // previous period, so state records for both are loaded.
@@ -362,13 +362,13 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                     var shifts = subperiodInfo.ScheduleSegments;
                     var groupsByMachineStates = stateContexts
                         .Intersection(shifts)
-                        .GroupBy(x => x.GetSafe<MachineStateType>(MachineStateContextName, MachineStateType.None));
+                        .GroupBy(x => x.GetSafe<MachineStateType>(MachineStateContextName, MachineStateType.Undefined));
 
                     foreach (var stateValueGroup in groupsByMachineStates)
                     {
                         // A state that is still open is measured up to endDate, the widened end of
                         // the range.
-                        var duration = stateValueGroup.SumOrDefault(x => x.GetDuration(endDate).TotalSeconds);
+                        var duration = EmptyEnumerableExtensions.SumOrDefault(stateValueGroup, x => x.GetDuration(endDate).TotalSeconds);
 
                         var period = new StatePeriodDurationModel
                         {

@@ -33,6 +33,10 @@ public class WorkCenterSchedulePeriodData
     public required DateTimeSegment Range { get; set; }
 
     public required ScheduleShiftPeriodContext[] ScheduleSegments { get; set; }
+
+    public int SubperiodNumber { get; set; }
+
+    public bool IsPreviousPeriod { get; set; }
   }
 }
 
@@ -76,7 +80,9 @@ public class SchedulePeriodService(PeriodService periodService, IScheduleAnalyti
           var s = new WorkCenterSchedulePeriodData.SubperiodInfo
           {
             Range = subperiod.Segment,
-            ScheduleSegments = workCenter.ScheduleSegments.Select(ScheduleShiftPeriodContext.Create).ToArray()
+            ScheduleSegments = workCenter.ScheduleSegments.Select(ScheduleShiftPeriodContext.Create).ToArray(),
+            SubperiodNumber = subperiod.PeriodNumber,
+            IsPreviousPeriod = subperiod.IsPreviousPeriod,
           };
           dic[id].Add(s);
         }
@@ -131,7 +137,9 @@ public class SchedulePeriodService(PeriodService periodService, IScheduleAnalyti
           var s = new WorkCenterSchedulePeriodData.SubperiodInfo
           {
             Range = subperiod.Segment,
-            ScheduleSegments = segments.ToArray()
+            ScheduleSegments = segments.ToArray(),
+            SubperiodNumber = subperiod.PeriodNumber,
+            IsPreviousPeriod = subperiod.IsPreviousPeriod,
           };
           dic[id].Add(s);
         }
@@ -186,5 +194,40 @@ public class SchedulePeriodService(PeriodService periodService, IScheduleAnalyti
     // The widened start and end are passed on, so the ShiftsRange fallback for an empty schedule
     // is the widened range.
     return FillSubperiods(workCenterIds, start, end, splitStep, shiftsFilter, subperiods);
+  }
+
+  /// <summary>
+  /// As GetSubperiods, with the subperiods of the preceding period of the same type in front of the
+  /// current ones: those are marked IsPreviousPeriod and numbered from 0 on their own, so subperiod n
+  /// of both periods can be compared.
+  /// </summary>
+  public SchedulePeriodData GetSubperiodsWithPreviousPeriod(
+    long[] workCenterIds,
+    DateTimeOffset start,
+    DateTimeOffset end,
+    FilterPeriodType filterPeriodType,
+    int periodNumber,
+    AnalyticSubperiodType splitStep,
+    ShiftsFilter shiftsFilter)
+  {
+    ScheduleFilter filter = scheduleAnalyticService.CreateScheduleFilter(start, end, shiftsFilter, filterPeriodType);
+
+    var schedule = scheduleAnalyticService.GetScheduleSegments(workCenterIds, filter);
+    var minPeriod = schedule.Where(x => x.Period is not null).Select(x => x.Period.Start).MinOrDefault(start);
+    var maxPeriod = schedule.Where(x => x.Period is not null).Select(x => x.Period.End).MaxOrDefault(end);
+
+    start = DateTimeOffsetExtensions.Min(minPeriod, start);
+    end = DateTimeOffsetExtensions.Max(maxPeriod, end);
+
+    CycleAnalizeDataService.GetPreviousPeriod(start, end, filterPeriodType, periodNumber, out var prevStart, out var prevEnd);
+
+    var previousSubperiods = periodService
+      .SplitPeriod(prevStart, prevEnd, splitStep, false)
+      .Select((s, idx) => new PeriodSegment(s, idx, true));
+    var subperiods = periodService
+      .SplitPeriod(start, end, splitStep, false)
+      .Select((s, idx) => new PeriodSegment(s, idx, false));
+
+    return FillSubperiods(workCenterIds, prevStart, end, splitStep, shiftsFilter, previousSubperiods.Concat(subperiods).ToArray());
   }
 }

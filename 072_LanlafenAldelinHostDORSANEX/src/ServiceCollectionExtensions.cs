@@ -1053,6 +1053,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddNotifications()
         .AddScoped<ProductLineStatisticDataService>()
         .AddScoped<PlanActualAnalyzeDataService>()
+        .AddScoped<CycleAnalizeDataService>()
         .AddScoped<OperatorPersonalShiftReportService>()
         .AddScoped<AnalyticMetricsManager>()
         .AddScoped<JobReasonsDataService>()

@@ -1,8 +1,14 @@
 using System.Net;
 using System.Net.Http.Json;
+using System.Reflection;
 using System.Text;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
+using Lanlafen.Aldelin.Host.DORSANEX;
+using Lanlafen.Aldelin.Host.Security;
+using Lanlafen.DORSANEX.Contracts;
+using Lanlafen.Orm;
+using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -118,5 +124,40 @@ public class Knowledge072Tests(WebHost host)
         Assert.Contains(document.WorkbookPart.WorksheetParts.SelectMany(p => p.TableDefinitionParts), t => t.Table.Name == "DowntimeReasonsTable");
         // The parts written for the template and the filled chart keep the schema (a chart out of order is repaired or refused by Excel).
         Assert.Empty(new DocumentFormat.OpenXml.Validation.OpenXmlValidator().Validate(document).Select(e => $"{e.Part?.Uri} {e.Path?.XPath}: {e.Description}"));
+    }
+
+    [Fact]
+    public async Task The_cycle_analysis_splits_a_work_centres_program_runs_into_cycles_with_their_downtime_and_automatic_share()
+    {
+        var client = await host.LoggedInClientAsync();
+        var driver = Guid.NewGuid();
+        var at = new DateTimeOffset(2026, 3, 4, 8, 0, 0, TimeSpan.Zero);
+        var workCenter = host.Services.GetRequiredService<IUpdateSessionExecutor>().ExecuteTransactionally(() =>
+        {
+            var site = new Site(Query.All<Enterprise>().First(), "Cycle site");
+            var equipment = new Equipment(new DORSANEXDepartment(site, null, "Cycle department"), "Cycle lathe") { DriverIdentifier = driver, AvailableToAll = true, Inherit = false };
+            // A two-hour run, paused for its last half hour, an hour of it in automatic mode.
+            var run = new ProcessingProgramRecord(driver, Guid.NewGuid(), "O1001", at, 1) { EndDate = at.AddHours(2) };
+            run.Items.Add(new ProcessingProgramRecordItem(MachineProgramStatus.Running, at));
+            run.Items.Add(new ProcessingProgramRecordItem(MachineProgramStatus.Waiting, at.AddMinutes(90)));
+            typeof(MachineModeRecord).GetConstructor(BindingFlags.Instance | BindingFlags.NonPublic, null,
+                    [typeof(MachineMode), typeof(Guid), typeof(Guid), typeof(int), typeof(DateTimeOffset), typeof(DateTimeOffset?)], null)!
+                .Invoke([MachineMode.Automatic, driver, Guid.NewGuid(), 1, at, (DateTimeOffset?)at.AddHours(1)]);
+            return equipment.Id;
+        });
+        var filter = new { ItemIds = new[] { workCenter }, DateTimeOffsetFrom = at.AddHours(-1), DateTimeOffsetUntil = at.AddHours(3) };
+
+        var response = await client.PostAsJsonAsync("api/CycleAnalize/getCycleAnalizeEquipmentsCyclesData", filter);
+        var body = await response.Content.ReadAsStringAsync();
+        Assert.True(response.IsSuccessStatusCode, body);
+        var cycle = Assert.Single(JObject.Parse(body)["CyclesDetails"]!);
+        Assert.Equal("O1001", cycle.Value<string>("ProgramName"));
+        Assert.Equal("02:00:00", cycle.Value<string>("Duration"));
+        Assert.Equal("00:30:00", cycle.Value<string>("DowntimeDuration"));
+        Assert.Equal(50, cycle.Value<double>("WorkOnAutomate"));
+
+        // Five-minute steps have no label format: the states-by-time chart refuses them.
+        var refused = await client.PostAsJsonAsync($"api/CycleAnalize/getCycleAnalizeEquipmentsStateDataByTimes/{FilterPeriodType.CustomPeriod}/0/{CycleAnalizeTimePeriod.FiveMinutes}/false", filter);
+        Assert.False(refused.IsSuccessStatusCode);
     }
 }
