@@ -8,6 +8,7 @@ using Lanlafen.Aldelin.Host.DORSANEX;
 using Lanlafen.Aldelin.Host.Security;
 using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.Orm;
+using Query = Lanlafen.Orm.Query;
 using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -143,8 +144,13 @@ public class Knowledge072Tests(WebHost host)
             typeof(MachineModeRecord).GetConstructor(BindingFlags.Instance | BindingFlags.NonPublic, null,
                     [typeof(MachineMode), typeof(Guid), typeof(Guid), typeof(int), typeof(DateTimeOffset), typeof(DateTimeOffset?)], null)!
                 .Invoke([MachineMode.Automatic, driver, Guid.NewGuid(), 1, at, (DateTimeOffset?)at.AddHours(1)]);
+            typeof(EquipmentStateRecord).GetConstructor(BindingFlags.Instance | BindingFlags.NonPublic, null,
+                    [typeof(Equipment), typeof(MachineStateType), typeof(DateTimeOffset), typeof(DateTimeOffset?)], null)!
+                .Invoke([equipment, MachineStateType.Production, at, (DateTimeOffset?)at.AddHours(2)]);
             return equipment.Id;
         });
+        // A work centre created past the API joins the schedules' cache when it reloads.
+        host.Services.GetRequiredService<WorkCenterScheduleCache>().Invalidate();
         var filter = new { ItemIds = new[] { workCenter }, DateTimeOffsetFrom = at.AddHours(-1), DateTimeOffsetUntil = at.AddHours(3) };
 
         var response = await client.PostAsJsonAsync("api/CycleAnalize/getCycleAnalizeEquipmentsCyclesData", filter);
@@ -156,8 +162,16 @@ public class Knowledge072Tests(WebHost host)
         Assert.Equal("00:30:00", cycle.Value<string>("DowntimeDuration"));
         Assert.Equal(50, cycle.Value<double>("WorkOnAutomate"));
 
+        // By hours along with the period before (the same length back): the production hours fall in the current one.
+        var byHours = await client.PostAsJsonAsync($"api/CycleAnalize/getCycleAnalizeEquipmentsStateDataByTimes/{FilterPeriodType.CustomPeriod}/0/{CycleAnalizeTimePeriod.Hour}/true", filter);
+        body = await byHours.Content.ReadAsStringAsync();
+        Assert.True(byHours.IsSuccessStatusCode, body);
+        var production = JArray.Parse(body).Where(p => p.Value<int>("StateType") == (int)MachineStateType.Production).ToArray();
+        Assert.Equal(7200, production.Sum(p => p.Value<double>("Duration")));
+        Assert.All(production, p => Assert.True(p.Value<bool>("IsCurrentPeriod")));
+
         // Five-minute steps have no label format: the states-by-time chart refuses them.
         var refused = await client.PostAsJsonAsync($"api/CycleAnalize/getCycleAnalizeEquipmentsStateDataByTimes/{FilterPeriodType.CustomPeriod}/0/{CycleAnalizeTimePeriod.FiveMinutes}/false", filter);
-        Assert.False(refused.IsSuccessStatusCode);
+        Assert.Contains("NotSupportedException", await refused.Content.ReadAsStringAsync());
     }
 }
