@@ -10,40 +10,40 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
   {
     /// <summary>
     /// Matching is exact and case-sensitive; null or any unlisted name falls back to
-    /// ServerStateDeviceProcessing.
+    /// Undefinded.
     /// </summary>
     public static EventInfoType GetEventInfoTypeByEventTypeName(string serverStateName)
     {
       switch (serverStateName)
       {
         case "AxisLoadEvent":
-          return EventInfoType.ServerStateAxisLoaded;
+          return EventInfoType.AxisLoad;
         case "FeedRateOverrideEvent":
-          return EventInfoType.ServerStateFeedRateOverride;
+          return EventInfoType.FeedRateOverride;
         case "MachineStatisticsEvent":
-          return EventInfoType.ServerStateMachineStatistics;
+          return EventInfoType.MachineStatistics;
         case "FeedRateEvent":
-          return EventInfoType.ServerStateFeedRate;
+          return EventInfoType.FeedRate;
         case "MachineModeEvent":
-          return EventInfoType.ServerStateMachineMode;
+          return EventInfoType.MachineMode;
         case "MachineStateEvent":
-          return EventInfoType.ServerStateMachineState;
+          return EventInfoType.MachineState;
         case "MessageEvent":
-          return EventInfoType.ServerStateMessageSent;
+          return EventInfoType.Message;
         case "NCProgramEvent":
-          return EventInfoType.ServerStateNCProgram;
+          return EventInfoType.NCProgram;
         case "NCSubProgramEvent":
-          return EventInfoType.ServerStateNCSubProgram;
+          return EventInfoType.NCSubProgram;
         case "RapidTraverseOverrideEvent":
-          return EventInfoType.ServerStateRapidTraverseOverride;
+          return EventInfoType.RapidTraverseOverride;
         case "SpindleLoadEvent":
-          return EventInfoType.ServerStateSpindleLoaded;
+          return EventInfoType.SpindleLoad;
         case "SpindleOverrideEvent":
-          return EventInfoType.ServerStateSpindleOverride;
+          return EventInfoType.SpindleOverride;
         case "SpindleSpeedEvent":
-          return EventInfoType.ServerStateSpindleSpeed;
+          return EventInfoType.SpindleSpeed;
         default:
-          return EventInfoType.ServerStateDeviceProcessing;
+          return EventInfoType.Undefinded;
       }
     }
   }

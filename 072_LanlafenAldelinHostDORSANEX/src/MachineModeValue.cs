@@ -23,30 +23,30 @@ public class MachineModeValue : KpiBasicValueSource, IKpiConfigurableBasicValueS
     /// enum value and would throw on a missing key.
     /// </summary>
     private static readonly Dictionary<MachineMode, string> modeLocalizationKeys = new (){
-        { MachineMode.undefined, "undefined" },
-        { MachineMode.manual, "machineMode_manual" },
-        { MachineMode.mdi, "mdi" },
-        { MachineMode.reference, "reference" },
-        { MachineMode.single, "single" },
-        { MachineMode.automatic, "machineMode_automatic" },
-        { MachineMode.handle, "handle" },
-        { MachineMode.memory, "memory" },
-        { MachineMode.remote, "remote" },
-        { MachineMode.incremental, "incremental" },
-        { MachineMode.jog, "jog" },
-        { MachineMode.dryRun, "dryRun" },
-        { MachineMode.machineLock, "machineLock" },
-        { MachineMode.teachIn, "teachIn" },
-        { MachineMode.edit, "machineMode_edit" },
-        { MachineMode.teachInJog, "teachInJog" },
-        { MachineMode.teachInHandle, "teachInHandle" },
-        { MachineMode.refToZero, "refToZero" },
-        { MachineMode.refToPoint, "refToPoint" },
-        { MachineMode.skipFrameAutomatic, "skipFrameAutomatic" },
-        { MachineMode.rapidAutomatic, "rapidAutomatic" },
-        { MachineMode.automaticWithM1, "automaticWithM1" },
-        { MachineMode.diagnostic, "diagnostic" },
-        { MachineMode.idle, "idle" }
+        { MachineMode.Undefined, "undefined" },
+        { MachineMode.Manual, "machineMode_manual" },
+        { MachineMode.MDI, "mdi" },
+        { MachineMode.Reference, "reference" },
+        { MachineMode.Single, "single" },
+        { MachineMode.Automatic, "machineMode_automatic" },
+        { MachineMode.Handle, "handle" },
+        { MachineMode.Memory, "memory" },
+        { MachineMode.Remote, "remote" },
+        { MachineMode.Incremental, "incremental" },
+        { MachineMode.Jog, "jog" },
+        { MachineMode.DryRun, "dryRun" },
+        { MachineMode.MachineLock, "machineLock" },
+        { MachineMode.TeachIn, "teachIn" },
+        { MachineMode.Edit, "machineMode_edit" },
+        { MachineMode.TeachInJog, "teachInJog" },
+        { MachineMode.TeachInHandle, "teachInHandle" },
+        { MachineMode.RefToZero, "refToZero" },
+        { MachineMode.RefToPoint, "refToPoint" },
+        { MachineMode.SkipFrameAutomatic, "skipFrameAutomatic" },
+        { MachineMode.RapidAutomatic, "rapidAutomatic" },
+        { MachineMode.AutomaticWithM1, "automaticWithM1" },
+        { MachineMode.Diagnostic, "diagnostic" },
+        { MachineMode.Idle, "idle" }
     };
 
     public MachineModeValue(
@@ -79,7 +79,7 @@ public class MachineModeValue : KpiBasicValueSource, IKpiConfigurableBasicValueS
         // Without usable settings this falls back to automatic mode on the main channel, the same
         // as the unconfigured GetValue.
         if(settings == null || settings.IsInvalid) {
-            return GetValueImpl(start, end, equipment, MachineMode.automatic);
+            return GetValueImpl(start, end, equipment, MachineMode.Automatic);
         }
         var config = settings.GetValue<(MachineMode machineMode, int? channel)>();
         return GetValueImpl(start, end, equipment, config.machineMode, config.channel);
@@ -107,7 +107,7 @@ public class MachineModeValue : KpiBasicValueSource, IKpiConfigurableBasicValueS
     }
 
     public override Interval<double>[] GetValue(long equipment, DateTimeOffset start, DateTimeOffset end)
-        => GetValueImpl(start, end, equipment, MachineMode.automatic);
+        => GetValueImpl(start, end, equipment, MachineMode.Automatic);
 
     private Interval<double>[] GetValueImpl(DateTimeOffset start, DateTimeOffset end, long equipmentId, MachineMode machineMode, int? channel = null)
     {

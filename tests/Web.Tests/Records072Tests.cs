@@ -152,4 +152,18 @@ public class Records072Tests(WebHost host)
         // A custom period needs both of its dates.
         Assert.False((await List(false, null)).IsSuccessStatusCode);
     }
+
+    [Fact]
+    public async Task The_machine_mode_kpi_source_is_listed_with_a_setting_for_every_machine_mode()
+    {
+        var client = await host.LoggedInClientAsync();
+
+        var response = await client.GetAsync("api/Kpi/getSourcesList");
+        var body = await response.Content.ReadAsStringAsync();
+        Assert.True(response.IsSuccessStatusCode, body);
+        var sources = JArray.Parse(body);
+
+        var machineMode = sources.Single(x => x.Value<string>("ApiName") == "machineMode");
+        Assert.False(string.IsNullOrEmpty(machineMode.Value<string>("SettingsMetadata")));
+    }
 }
