@@ -1038,6 +1038,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<EquipmentStatesWithDowntimeReasonsService>()
         .AddScoped<Analitycs.AnalitycsJobsInfoService>()
         .AddScoped<EquipmentStateWithReasonPerEquipmentAndJobService>()
+        .AddScoped<Analitycs.DowntimeReasonsAssesmentService>()
 #if WAITS_FOR_072_AREAS
         .AddScoped<DepartmentStatesWithDowntimeReasonsService>()
 #endif
@@ -1106,9 +1107,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<ForemenGanttDataSource>()
         .AddScoped<PersonalShiftsGanttDataSource>()
         .AddScoped<OperatorsGanttDataSource>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<Analitycs.JobDetailGanttDataSource>()
-#endif
         .AddScoped<Analitycs.ProductReleaseGanttDataSource>()
         .AddScoped<ProgramUploadsGanttDataSource>()
         .AddScoped<SignalRecordsGanttDataSource>()
@@ -1171,9 +1170,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSingleton<LicenseServiceNotifier>()
         .AddTransient<ILicenseService, LicenseService>()
         .AddTransient<ILocalizationSettingsService, LocalizationSettingsService>();
-#if WAITS_FOR_072_AREAS
       services.AddScim();
-#endif
       services.AddEnterpriseStructure();
       services.AddHostDailyTasks();
       services
