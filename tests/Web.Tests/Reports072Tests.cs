@@ -3,6 +3,7 @@ using System.Reflection;
 using Lanlafen.Aldelin.Host.DORSANEX;
 using Lanlafen.Aldelin.Host.Security;
 using Lanlafen.DORSANEX.Contracts;
+using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.Orm;
 using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json.Linq;
@@ -76,6 +77,43 @@ public class Reports072Tests(WebHost host)
             new[] { new { Start = at.AddHours(-1), End = at.AddHours(1) } }));
 
         Assert.Equal("Spindle overheat", Assert.Single(messages).Value<string>("Text"));
+    }
+
+    [Fact]
+    public async Task The_gantt_job_detail_shows_the_job_with_its_run_and_suspend_periods()
+    {
+        var client = await host.LoggedInClientAsync();
+        var (workCenter, version) = Write(() =>
+        {
+            var equipment = NewWorkCenter("Gantt press", Guid.NewGuid());
+            return (equipment.Id, new ProductVersion(new ReferenceBookOfProducts { Name = "Bolt", Code = "BL-1" }).Id);
+        });
+        var start = DateTimeOffset.Now.AddHours(1);
+        var created = await ReadAsync(await client.PostAsJsonAsync("api/Jobs/create", new
+        {
+            Name = "JOB-G", ProductionType = ProductionType.Production, EquipmentId = workCenter, StartDate = start, EndDate = start.AddHours(2),
+            ProductionJobData = new { Lot = "L1", ProductVersionId = version, Quantity = 5m }
+        }));
+        var jobId = long.Parse(created.ToString());
+        var at = DateTimeOffset.Now.AddHours(-2);
+        var reason = Write(() =>
+        {
+            var job = Query.Single<Job>(jobId);
+            var user = Query.All<DorsanexUser>().Single(x => x.Name == WebHost.Login);
+            var suspendReason = Query.All<OperationRunSuspendReason>().First();
+            JobRunPeriod.CreateRunning(job, at, user).Stop(at.AddMinutes(30), user);
+            JobRunPeriod.CreateSuspended(job, at.AddMinutes(30), user, suspendReason, "no material");
+            return suspendReason.Name;
+        });
+
+        var detail = await ReadAsync(await client.PostAsync($"api/Gantt/getJobDetail/{jobId}", null));
+
+        Assert.Equal("JOB-G", detail.Value<string>("JobName"));
+        var periods = detail["RunPeriods"]!.ToArray();
+        Assert.Equal(2, periods.Length);
+        Assert.Equal(JTokenType.Null, periods[0]["SuspendReason"]!.Type);
+        Assert.Equal(reason, periods[1]["SuspendReason"]!.Value<string>("ReasonName"));
+        Assert.Empty(detail["JobTechnologyRun"]!["OperationRuns"]!);
     }
 
     [Fact]
