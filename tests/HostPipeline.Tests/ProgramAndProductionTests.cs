@@ -28,7 +28,7 @@ public class ProgramAndProductionTests(HostPipeline host)
 
         var record = host.WaitFor(() => Query.All<ProcessingProgramRecord>().Where(x => x.DriverIdentifier == driver)
             .Select(x => new { x.MainProgram, x.StartDate, x.EndDate, x.FinalStatus, x.TotalTime, Items = x.Items.Count() }).ToArray(),
-            x => x.Length == 1 && x[0].EndDate != null).Single();
+            x => x.Length == 1 && x[0].EndDate != null && x[0].Items == 2).Single();
         Assert.Equal("O1001", record.MainProgram);
         Assert.Equal(start, record.StartDate);
         Assert.Equal(start.AddMinutes(5), record.EndDate);
