@@ -886,11 +886,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddSignal2()
 
         .AddSingleton<IExtraFieldsService, ExtraFieldsService>()
-#if WAITS_FOR_072_AREAS
         .AddSingleton<EventExporterService>();
-#else
-        ;
-#endif
       // ServerManager is exposed as IServerManager, IServerDataResolver and IDorsanexChannelManagerResolver
       // through forwarding, so there is one instance for all.
       services.AddHostCleaning();
