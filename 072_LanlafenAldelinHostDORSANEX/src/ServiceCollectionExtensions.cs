@@ -1035,6 +1035,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<Analitycs.AnalitycsJobsInfoService>()
         .AddScoped<EquipmentStateWithReasonPerEquipmentAndJobService>()
         .AddScoped<Analitycs.DowntimeReasonsAssesmentService>()
+        .AddScoped<Analitycs.AnalyticsProductionCalculator>()
+        .AddScoped<Analitycs.EquipmentStateByStaffService>()
 #if WAITS_FOR_072_AREAS
         .AddScoped<DepartmentStatesWithDowntimeReasonsService>()
 #endif

@@ -68,4 +68,47 @@ public class Jobs072Tests(WebHost host)
         Assert.False((await client.GetAsync($"api/OperatorV5Job/getJobs/Operator/{otherWorkCenter}")).IsSuccessStatusCode);
         Assert.False(bool.Parse(await ReadAsync(await client.GetAsync("api/OperatorV5Job/hasMediaFiles/987654321"))));
     }
+    [Fact]
+    public async Task The_operator_staff_report_template_builds_an_xlsx_report_with_its_staff_table()
+    {
+        // A report class as a user uploads it, on the operator-by-equipment-state template (output from the machines' own records).
+        const string source = """
+            using System;
+            using DORSANEX.Core.Localization;
+            using Lanlafen.Aldelin.Host.DORSANEX;
+            using Lanlafen.Aldelin.Host.DORSANEX.Knowledge.GARRENOR.ExcelReportTemplates;
+
+            public class OperatorStaffReport : GARRENOR_TR_EquipmentStateByOperatorTableTemplate
+            {
+                public OperatorStaffReport(IServiceProvider services, ILocalizationService<LocalizationResources> localizer)
+                    : base(services, localizer)
+                {
+                }
+            }
+            """;
+        var client = await host.LoggedInClientAsync();
+        var form = new MultipartFormDataContent
+        {
+            { new StringContent("Operator staff report"), "name" },
+            { new ByteArrayContent(System.Text.Encoding.UTF8.GetBytes(source)), "file", "OperatorStaffReport.cs" }
+        };
+        Assert.Equal(System.Net.HttpStatusCode.Created, (await client.PostAsync("api/ExcelReport/createExcelReportTemplate/Operator staff report/test", form)).StatusCode);
+        var templateId = JObject.Parse(await ReadAsync(await client.PostAsJsonAsync("api/ExcelReport/excelReportTemplates", new { Skip = 0 })))["Data"]!
+            .Single(t => t.Value<string>("Name") == "Operator staff report").Value<long>("Id");
+        var reportId = Guid.Parse(JToken.Parse(await ReadAsync(await client.PostAsJsonAsync($"api/ExcelReport/getReportUrl/{templateId}", new
+        {
+            Filter = new JObject { ["DateTimeOffsetFrom"] = "2026-03-01T00:00:00+00:00", ["DateTimeOffsetUntil"] = "2026-03-02T00:00:00+00:00" }.ToString(),
+            OutputFileName = "OperatorStaffReport"
+        }))).Value<string>()!);
+        HttpResponseMessage wait;
+        for (var i = 0; (wait = await client.GetAsync($"api/ExcelReport/waitForReport/{reportId}")).StatusCode == System.Net.HttpStatusCode.NoContent && i < 120; i++)
+            await Task.Delay(500);
+        Assert.True(wait.StatusCode == System.Net.HttpStatusCode.OK, await wait.Content.ReadAsStringAsync());
+
+        using var document = DocumentFormat.OpenXml.Packaging.SpreadsheetDocument.Open(
+            new MemoryStream(await (await client.GetAsync($"api/ExcelReport/getReport/{reportId}")).Content.ReadAsByteArrayAsync()), false);
+        // The template's staff table keeps its columns A..Q (record type ... downtime reason).
+        var table = Assert.Single(document.WorkbookPart!.WorksheetParts.SelectMany(p => p.TableDefinitionParts)).Table;
+        Assert.Equal(("staffProduction", 17), (table.Name!.Value, table.TableColumns!.Count()));
+    }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
+using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.DORSANEX.Host.Contracts.Data.ControlProgram;
 using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.DORSANEX.Analitycs;
@@ -16,6 +17,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Analitycs
         private const string countKey = "count";
         private readonly IIndicatorContext indicatorContext;
         private readonly IIndicatorDataService indicatorDataService;
+        private readonly IProductionConfirmDataService productionConfirmDataService;
 
         public Dictionary<long, PeriodContext[]> GetProducedQuantity(DateTimeOffset startDate, DateTimeOffset endDate, long[] userIdList, long[] equipmentIdList, OutputCalcOptions options = null)
         {
@@ -181,7 +183,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Analitycs
             // A drop of more than ResetThreshold is taken as a real reset, so the current value
             // itself is the output since the reset. For example, with threshold 10, 500 then 20
             // gives 20, and 500 then 495 gives -5. A missing value counts as 0.
-            return new Quantity((decimal)(prev > curr + options.ResetThreshold ? curr : curr - prev));
+            return new Quantity((decimal)(prev > curr + options.ResetThreshold ? curr : curr - prev), ReleaseQualityMark.Undefined);
         }
 
         private Dictionary<long, PeriodContext[]> GetProductionByFeedrate(DateTimeOffset startDate, DateTimeOffset endDate, long[] equipmentIdList, OutputCalcOptions options)
@@ -239,7 +241,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Analitycs
                         count = f.GetContext(feedrateKey).GetValue<int?>().GetValueOrDefault() * f.GetDuration(endDate).TotalMinutes
                     })
                     .Select(ss => new PeriodContext(ss.period.EndDate ?? endDate, ss.period.EndDate,
-                    new KeyContext<Quantity>(outputKey, new Quantity((decimal)ss.count))))
+                    new KeyContext<Quantity>(outputKey, new Quantity((decimal)ss.count, ReleaseQualityMark.Undefined))))
                     .ToArray();
 
                 result.Add(eqId, res);
@@ -270,10 +272,29 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Analitycs
             return x;
         }
 
-        public AnalyticsProductionCalculator(IIndicatorContext indicatorContext, IIndicatorDataService indicatorDataService)
+        /// <summary>
+        /// Output from the machine's own production records (ProductionConfirmRecord), counted the way
+        /// each equipment counts its release now, in [startDate, endDate). Each record is a point
+        /// period at its time stamp. Equipment with no records has no key, as in GetProductionByJob.
+        /// </summary>
+        private Dictionary<long, PeriodContext[]> GetProductionByMachineStat(DateTimeOffset startDate, DateTimeOffset endDate, long[] equipmentIdList)
+        {
+            return productionConfirmDataService.Get()
+                .Where(r => equipmentIdList.Contains(r.Equipment.Id))
+                .Where(r => r.TimeStamp >= startDate && r.TimeStamp < endDate)
+                .AsEnumerable()
+                .GroupBy(r => r.Equipment.Id)
+                .ToDictionary(gr => gr.Key, gr =>
+                gr.OrderBy(r => r.TimeStamp).Select(r => new PeriodContext(r.TimeStamp, r.TimeStamp,
+                new KeyContext<Quantity>(outputKey, new Quantity(r.AcceptedQuantity, r.UnknownQuantity, r.RejectedQuantity))))
+                .ToArray());
+        }
+
+        public AnalyticsProductionCalculator(IIndicatorContext indicatorContext, IIndicatorDataService indicatorDataService, IProductionConfirmDataService productionConfirmDataService)
         {
             this.indicatorContext = indicatorContext;
             this.indicatorDataService = indicatorDataService;
+            this.productionConfirmDataService = productionConfirmDataService;
         }
     }
 }

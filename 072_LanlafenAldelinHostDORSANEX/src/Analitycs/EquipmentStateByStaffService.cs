@@ -69,7 +69,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Analitycs
         {
             userIds = userIds ?? Array.Empty<long>();
 
-            var usersQuery = userStore.GetUsersQuery<DorsanexUser>(includeSimulantUsers: true);
+            var usersQuery = userStore.GetUsersQuery<DorsanexUser>();
 
             if (userIds.Any())
             {
@@ -94,7 +94,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Analitycs
                 case EquipmentStaffRole.Operator:
                     personalShiftsByWorkCenterId = GetOperatorsPersonalShifts(usersQuery, completedWorkCenterIds, startDate, endDate);
                     break;
-                case EquipmentStaffRole.Master:
+                case EquipmentStaffRole.Foreman:
                     personalShiftsByWorkCenterId = GetMastersPersonalShifts(usersQuery, completedWorkCenterIds, startDate, endDate);
                     break;
                 case EquipmentStaffRole.Mechanic:
@@ -453,7 +453,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Analitycs
 
         /// <summary>
         /// Same as the operator version but built from master registrations and tagged with the
-        /// Master role. Both store under personalShiftKey, so the rest of GetData treats them the
+        /// Foreman role. Both store under personalShiftKey, so the rest of GetData treats them the
         /// same.
         /// </summary>
         private Dictionary<long, PeriodContext[]> GetMastersPersonalShifts(
@@ -462,15 +462,15 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Analitycs
             DateTimeOffset startDate,
             DateTimeOffset endDate)
         {
-            var masterRegistrations = Query.All<MasterRegistration>()
-                .Where(mr => workCenterIds.Contains(mr.Equipment.Id))
+            var masterRegistrations = Query.All<ForemanShift>()
+                .Where(mr => workCenterIds.Contains(mr.WorkCenter.Id))
                 .Where(mr => mr.Start < endDate
                     && (mr.End == null || mr.End > startDate));
 
             var leftJoin = masterRegistrations
                 .Join(
                     users,
-                    mr => mr.Employee.Id,
+                    mr => mr.Foreman.Id,
                     u => u.Id,
                     (mr, u) => new
                     {
@@ -482,7 +482,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Analitycs
 
             return leftJoin
               .AsEnumerable()
-              .GroupBy(ss => ss.shift.Equipment.Id)
+              .GroupBy(ss => ss.shift.WorkCenter.Id)
               .ToDictionary(
                   gr => gr.Key,
                   gr => gr
@@ -494,7 +494,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Analitycs
                         StaffId = ss.userId,
                         StaffName = ss.userName,
                         StaffPersonnelNumber = ss.userPersonnelNumber,
-                        StaffRole = EquipmentStaffRole.Master,
+                        StaffRole = EquipmentStaffRole.Foreman,
                     })
                     .Select(ss => new PeriodContext(
                             ss.Start,

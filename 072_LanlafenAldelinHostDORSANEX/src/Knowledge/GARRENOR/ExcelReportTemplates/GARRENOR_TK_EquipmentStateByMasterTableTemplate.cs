@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
+using DORSANEX.Core.Localization;
+using Microsoft.Extensions.DependencyInjection;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.ExtendedProperties;
 using DocumentFormat.OpenXml.Packaging;
@@ -24,6 +27,14 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.GARRENOR.ExcelReportTemplates
   /// </summary>
   public partial class GARRENOR_TK_EquipmentStateByMasterTableTemplate : BaseExcelReportGenerator
   {
+    private readonly EquipmentStateByStaffService equipmentStateByStaffService;
+
+    public GARRENOR_TK_EquipmentStateByMasterTableTemplate(IServiceProvider services, ILocalizationService<LocalizationResources> localizer)
+      : base(services, localizer)
+    {
+      equipmentStateByStaffService = services.GetRequiredService<EquipmentStateByStaffService>();
+    }
+
     /// <inheritdoc/>
     public override string[] GetFilterOptions()
     {
@@ -43,12 +54,13 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.GARRENOR.ExcelReportTemplates
     }
 
     /// <inheritdoc/>
-    protected override void FillDocument(SpreadsheetDocument document)
+    protected override Task FillDocumentAsync(SpreadsheetDocument document)
     {
       // The skeleton workbook has to exist before UpdateWithData looks up "$Main$" and writes rows
       // into it.
       InnerFillDocument(document);
       UpdateWithData(document);
+      return Task.CompletedTask;
     }
 
 
@@ -120,11 +132,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.GARRENOR.ExcelReportTemplates
 
       // Rows are limited to the master role, the selected equipment and departments, and the
       // filter period. ToArray runs the query once before the sheet is built.
-      var data = this.Analytics.EquipmentStateByStaffService.GetData(
+      var data = equipmentStateByStaffService.GetData(
         filter.ItemIds.ToArray(),
         filter.Departments.ToArray(),
         moldingIds,
-        EquipmentStaffRole.Master,
+        EquipmentStaffRole.Foreman,
         filter.DateTimeOffsetFrom,
         filter.DateTimeOffsetUntil,
         countOptions).ToArray();

@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
+using DORSANEX.Core.Localization;
+using Microsoft.Extensions.DependencyInjection;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Aldelin.Host.DORSANEX.Excel;
 using Lanlafen.DORSANEX.Host.Contracts;
@@ -15,6 +18,14 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.GARRENOR.ExcelReportTemplates
 {
     public partial class GARRENOR_TK_EquipmentStateByOperatorTableTemplate: BaseExcelReportGenerator
     {
+        private readonly EquipmentStateByStaffService equipmentStateByStaffService;
+
+        public GARRENOR_TK_EquipmentStateByOperatorTableTemplate(IServiceProvider services, ILocalizationService<LocalizationResources> localizer)
+            : base(services, localizer)
+        {
+            equipmentStateByStaffService = services.GetRequiredService<EquipmentStateByStaffService>();
+        }
+
         public override string[] GetFilterOptions()
         {
             // These option names tell the base generator which filter inputs to offer: the
@@ -29,13 +40,14 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.GARRENOR.ExcelReportTemplates
             return new Type[] {typeof(DepartmentEventFilter)};
         }
 
-        protected override void FillDocument(SpreadsheetDocument document)
+        protected override Task FillDocumentAsync(SpreadsheetDocument document)
         {
             InnerFillDocument(document);
             // The order matters: InnerFillDocument creates the workbook and the "$Main$" sheet,
             // and UpdateWithData looks that sheet up by name. Swapping these calls would look up a
             // sheet that does not exist yet.
             UpdateWithData(document);
+            return Task.CompletedTask;
         }
 
         protected override IEnumerable<Sheet> SelectSheetsWithLogo(SpreadsheetDocument package)
@@ -108,8 +120,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.GARRENOR.ExcelReportTemplates
             
             // The result is materialised once with ToArray, so the service query is not enumerated
             // again while the table is built.
-            var testData = Analytics
-                .EquipmentStateByStaffService
+            var testData = equipmentStateByStaffService
                 .GetData(
                     eventFilter.ItemIds.ToArray(), 
                     eventFilter.Departments.ToArray(), 

@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
+using DORSANEX.Core.Localization;
+using Microsoft.Extensions.DependencyInjection;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
@@ -14,16 +17,24 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.GARRENOR.ExcelReportTemplates
 {
     public partial class GARRENOR_TR_EquipmentStateByOperatorTableTemplate : BaseExcelReportGenerator
     {
+        private readonly EquipmentStateByStaffService equipmentStateByStaffService;
+
+        public GARRENOR_TR_EquipmentStateByOperatorTableTemplate(IServiceProvider services, ILocalizationService<LocalizationResources> localizer)
+            : base(services, localizer)
+        {
+            equipmentStateByStaffService = services.GetRequiredService<EquipmentStateByStaffService>();
+        }
+
         #region Base Methods
 
         public override string[] GetFilterOptions()
         {
-            // Option names come from nameof, so renaming a filter property keeps these names in
-            // step.
+            // The same option names the other report templates offer: the department and equipment
+            // selection and the date range.
             return new string[] {
-                nameof(DepartmentEventFilter.DepartmentAndEquipment),
-                nameof(DepartmentEventFilter.StartDate),
-                nameof(DepartmentEventFilter.EndDate)
+                "DepartmentAndEquipment",
+                "StartDate",
+                "EndDate"
             };
         }
 
@@ -32,13 +43,14 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.GARRENOR.ExcelReportTemplates
             return new Type[] { typeof(DepartmentEventFilter) };
         }
 
-        protected override void FillDocument(SpreadsheetDocument document)
+        protected override Task FillDocumentAsync(SpreadsheetDocument document)
         {
             // The order matters. The template parts, including the "$Main$" sheet, must exist
             // before UpdateWithData looks the sheet up and writes rows into it.
             InnerFillDocument(document);
 
             UpdateWithData(document);
+            return Task.CompletedTask;
         }
 
         protected override IEnumerable<Sheet> SelectSheetsWithLogo(SpreadsheetDocument package)
@@ -116,7 +128,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.GARRENOR.ExcelReportTemplates
             // The data is materialized once with ToArray, so BuildSimpleTable gets a fixed set of
             // rows. Only operator roles are requested, and output is computed from machine
             // statistics.
-            var data = Analytics.EquipmentStateByStaffService.GetData(param.ItemIds.ToArray(), param.Departments.ToArray(), units, EquipmentStaffRole.Operator, param.DateTimeOffsetFrom, param.DateTimeOffsetUntil, calcOptions).ToArray();
+            var data = equipmentStateByStaffService.GetData(param.ItemIds.ToArray(), param.Departments.ToArray(), units, EquipmentStaffRole.Operator, param.DateTimeOffsetFrom, param.DateTimeOffsetUntil, calcOptions).ToArray();
 
             // Rows are written through the table model, so each column's lambda runs once per data
             // item, in the column order A through Q.
