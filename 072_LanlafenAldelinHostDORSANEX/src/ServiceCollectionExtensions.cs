@@ -1039,9 +1039,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<Analitycs.AnalitycsJobsInfoService>()
         .AddScoped<EquipmentStateWithReasonPerEquipmentAndJobService>()
         .AddScoped<Analitycs.DowntimeReasonsAssesmentService>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<DepartmentStatesWithDowntimeReasonsService>()
-#endif
         .AddTransient<IToolManagementEventService, ToolManagementEventService>()
         .AddScoped<Analitycs.IJobAnalyseService, Analitycs.JobAnalyseService>()
         .AddSingleton<Analitycs.JobAnalyseMapper>()
