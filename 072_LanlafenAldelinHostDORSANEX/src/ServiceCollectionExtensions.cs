@@ -1037,9 +1037,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<Analitycs.DowntimeReasonsAssesmentService>()
         .AddScoped<Analitycs.AnalyticsProductionCalculator>()
         .AddScoped<Analitycs.EquipmentStateByStaffService>()
-#if WAITS_FOR_072_AREAS
         .AddScoped<DepartmentStatesWithDowntimeReasonsService>()
-#endif
         .AddTransient<IToolManagementEventService, ToolManagementEventService>()
         .AddScoped<Analitycs.IJobAnalyseService, Analitycs.JobAnalyseService>()
         .AddSingleton<Analitycs.JobAnalyseMapper>()
