@@ -101,6 +101,32 @@ public class OutputAnalyticsService : OutputAnalyticsServiceBase
             .ToDictionary(x => x.Key, x => x.ToArray());
     }
 
+    /// <summary>
+    /// Output per product (and operator or shift, by the filter's grouping) in the schedule subperiods of the filter
+    /// period.
+    /// </summary>
+    public IEnumerable<OutputAnalyticsDataResult> GetData(OutputAnalyticsFilter filter, CancellationToken cancellationToken)
+    {
+        var workCenters = GetWorkCenters(equipmentService, filter);
+        var periodType = filter.PeriodType?.Id ?? FilterPeriodType.CustomPeriod;
+        var detailedPeriod = GetDetailPeriod(filter.DateTimeFrom, filter.DateTimeUntil, periodType);
+        var schedule = schedulePeriodService.GetSubperiods(workCenters.Select(x => x.Id).ToArray(), filter.DateTimeFrom, filter.DateTimeUntil, periodType, detailedPeriod, filter.Shifts);
+        var data = CollectData(workCenters, schedule, filter, cancellationToken);
+        var periods = schedule.WorkCenterData.Values.SelectMany(x => x.Subperiods)
+            .GroupBy(x => x.Range.GetHashCode())
+            .Select(x => (x.Key, x.First().SubperiodNumber, x.First().Range))
+            .ToArray();
+        var operatorIds = data.Keys.Where(x => x.OperatorId.HasValue).Select(x => x.OperatorId.Value).Distinct().ToArray();
+        var operators = dbContext.Session.Query.All<DorsanexUser>().Where(x => operatorIds.Contains(x.Id)).ToArray()
+            .ToDictionary(x => x.Id, x => new Lanlafen.DORSANEX.Host.Contracts.IdNameModel { Id = x.Id, Name = x.GetDisplayText() });
+        var shiftIds = data.Keys.Where(x => x.ShiftId.HasValue).Select(x => x.ShiftId.Value).Distinct().ToArray();
+        var shifts = dbContext.Session.Query.All<ShiftName>().Where(x => shiftIds.Contains(x.Id)).ToArray()
+            .ToDictionary(x => x.Id, x => new Lanlafen.DORSANEX.Host.Contracts.IdNameModel { Id = x.Id, Name = x.Name });
+        return ToResults(data, GetProducts(productRepository, data.Values), periods, detailedPeriod,
+            id => operators.GetValueOrDefault(id) ?? new Lanlafen.DORSANEX.Host.Contracts.IdNameModel { Id = id },
+            id => shifts.GetValueOrDefault(id) ?? new Lanlafen.DORSANEX.Host.Contracts.IdNameModel { Id = id });
+    }
+
     public OutputAnalyticsService(
         IDatabaseContext dbContext,
         IScheduleAnalyticService scheduleAnalyticService,

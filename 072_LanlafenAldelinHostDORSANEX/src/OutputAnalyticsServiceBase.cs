@@ -180,6 +180,69 @@ public abstract class OutputAnalyticsServiceBase
 		return outputAnalyticsDataModels.ToArray();
 	}
 
+	/// <summary>
+	/// Sums the points of one result row: machine, actual and planned quantities by data type.
+	/// </summary>
+	private protected static void Sum(IEnumerable<OutputAnalyticsDataModel> points, Action<decimal, decimal, decimal, decimal, decimal, decimal, double> set)
+	{
+		var rows = points.ToArray();
+		var machine = rows.Where(x => x.DataType == OutputAnalyticsDataType.Machine).ToArray();
+		var actual = rows.Where(x => x.DataType == OutputAnalyticsDataType.Actual).ToArray();
+		set(machine.Sum(x => x.AcceptedQuantity), machine.Sum(x => x.RejectedQuantity), machine.Sum(x => x.UnknownQuantity),
+			actual.Sum(x => x.AcceptedQuantity), actual.Sum(x => x.RejectedQuantity), actual.Sum(x => x.UnknownQuantity),
+			rows.Where(x => x.DataType == OutputAnalyticsDataType.Planned).Sum(x => x.PlannedData ?? 0));
+	}
+
+	/// <summary>
+	/// One result per collected key: the product, the totals, and one item per period (periods: number, range, id
+	/// the points carry as ParentSegmentId).
+	/// </summary>
+	private protected static IEnumerable<OutputAnalyticsDataResult> ToResults(IDictionary<OutputAnalyticsDataKey, OutputAnalyticsDataModel[]> data,
+		IReadOnlyDictionary<long, ProductBaseViewModel> products, (int Id, int Number, DateTimeSegment Range)[] periods,
+		AnalyticSubperiodType detailedPeriod, Func<long, Lanlafen.DORSANEX.Host.Contracts.IdNameModel> getOperator = null,
+		Func<long, Lanlafen.DORSANEX.Host.Contracts.IdNameModel> getShift = null)
+	{
+		return data.Select(item =>
+		{
+			var result = new OutputAnalyticsDataResult
+			{
+				Product = item.Key.ProductId.HasValue ? products.GetValueOrDefault(item.Key.ProductId.Value) : null,
+				Operator = item.Key.OperatorId.HasValue && getOperator != null ? getOperator(item.Key.OperatorId.Value) : null,
+				Shift = item.Key.ShiftId.HasValue && item.Key.ShiftId != 0 && getShift != null ? getShift(item.Key.ShiftId.Value) : null,
+				MainProgram = item.Key.MainProgram,
+			};
+			Sum(item.Value, (ma, mr, mu, aa, ar, au, p) =>
+			{
+				result.MachineDataAccepted = ma; result.MachineDataRejected = mr; result.MachineDataUndefined = mu;
+				result.ActualDataAccepted = aa; result.ActualDataRejected = ar; result.ActualDataUndefined = au; result.PlannedData = p;
+			});
+			result.Items = periods.OrderBy(x => x.Number).Select(period =>
+			{
+				var row = new OutputAnalyticsData { PeriodNumber = period.Number, Start = period.Range.StartDate, End = period.Range.EndDate, DetailedPeriod = detailedPeriod };
+				Sum(item.Value.Where(x => x.ParentSegmentId == period.Id), (ma, mr, mu, aa, ar, au, p) =>
+				{
+					row.MachineDataAccepted = ma; row.MachineDataRejected = mr; row.MachineDataUndefined = mu;
+					row.ActualDataAccepted = aa; row.ActualDataRejected = ar; row.ActualDataUndefined = au; row.PlannedData = p;
+				});
+				return row;
+			}).ToArray();
+			return result;
+		}).ToArray();
+	}
+
+	/// <summary>
+	/// The available work centers of the filter (its work centers and departments) and the products of the filter's
+	/// products or of all.
+	/// </summary>
+	private protected static EquipmentThinModel[] GetWorkCenters(IEquipmentDataService equipmentService, OutputProductionFilter filter)
+		=> equipmentService.GetAvailableEquipments<EquipmentThinModel>(filter.WorkCenterIds ?? Array.Empty<long>(), filter.DepartmentIds ?? Array.Empty<long>()).ToArray();
+
+	private protected static IReadOnlyDictionary<long, ProductBaseViewModel> GetProducts(global::DORSANEX.Core.DO.Repository.IReadRepository<ProductBaseViewModel> productRepository, IEnumerable<OutputAnalyticsDataModel[]> points)
+	{
+		var ids = points.SelectMany(x => x).Where(x => x.ProductId.HasValue).Select(x => x.ProductId.Value).Distinct().ToArray();
+		return productRepository.Get().Where(p => ids.Contains(p.Id)).ToArray().ToDictionary(p => p.Id);
+	}
+
 	protected AnalyticSubperiodType GetDetailPeriod(DateTimeOffset from, DateTimeOffset until, FilterPeriodType filterPeriodType)
 	{
 		// Picks the finest granularity that keeps the segment count manageable; e.g. 90 minutes

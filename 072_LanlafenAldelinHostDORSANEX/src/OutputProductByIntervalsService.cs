@@ -28,6 +28,19 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     }
 
     /// <summary>
+    /// Output per product split into the detail periods of the filter period.
+    /// </summary>
+    public IEnumerable<OutputAnalyticsDataResult> GetData(OutputProductionFilter filter, CancellationToken cancellationToken)
+    {
+      var workCenters = GetWorkCenters(equipmentService, filter);
+      var periods = SplitFilterIntervalToSegments(filter.DateTimeFrom, filter.DateTimeUntil, filter.PeriodType?.Id ?? FilterPeriodType.CustomPeriod);
+      var segments = GetSegments(workCenters.Select(x => x.Id).ToArray(), periods.Select(x => x.Segment).ToArray());
+      var data = CollectData(workCenters, segments, filter, cancellationToken);
+      var detailedPeriod = periods.Length > 0 ? periods[0].DetailedPeriod : default;
+      return ToResults(data, GetProducts(productRepository, data.Values), periods.Select(x => (x.Id, x.PeriodNumber, x.Segment)).ToArray(), detailedPeriod);
+    }
+
+    /// <summary>
     /// Returns an empty dictionary when no segments are given or no output type is selected.
     /// </summary>
     private IDictionary<OutputAnalyticsDataKey, OutputAnalyticsDataModel[]> CollectData(EquipmentThinModel[] workCenterList, WorkCenterDateTimeSegment[] schedulePeriodData, OutputProductionFilter filter, CancellationToken cancellationToken)

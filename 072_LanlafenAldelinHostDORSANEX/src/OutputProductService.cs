@@ -115,6 +115,19 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 .ToDictionary(x => x.Key.Value, x => x.ToArray());
         }
 
+        /// <summary>
+        /// Output per product over the whole filter period: machine, actual (by jobs) and planned quantities.
+        /// </summary>
+        public IEnumerable<OutputAnalyticsDataResult> GetData(OutputProductionFilter filter, CancellationToken cancellationToken)
+        {
+            var workCenters = GetWorkCenters(equipmentService, filter);
+            var segments = GetSegments(workCenters.Select(x => x.Id).ToArray(), filter);
+            var data = CollectData(workCenters, segments, filter, cancellationToken)
+                .ToDictionary(x => new OutputAnalyticsDataKey(x.Key, null, null, null), x => x.Value);
+            var period = new DateTimeSegment(filter.DateTimeFrom, filter.DateTimeUntil);
+            return ToResults(data, GetProducts(productRepository, data.Values), new[] { (0, 0, period) }, default);
+        }
+
         #region Service impl
 
         public OutputProductService(IDatabaseContext dbContext, IScheduleAnalyticService scheduleAnalyticService, IEquipmentDataService equipmentService, PeriodService periodService, IReadRepository<ProductBaseViewModel> productRepository, IOutputProductionService outputProductionService) : base(dbContext, scheduleAnalyticService, periodService)

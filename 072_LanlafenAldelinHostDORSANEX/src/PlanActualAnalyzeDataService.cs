@@ -42,6 +42,67 @@ public class PlanActualAnalyzeDataService
         this.dbContext = dbContext;
     }
 
+    /// <summary>
+    /// Plan and actual of the production jobs planned on the available equipment within the period: planned span and
+    /// quantity against the actual span, the run time on the equipment and the released quantity.
+    /// </summary>
+    public IReadOnlyList<PlanActualData> GetPlanAndActualData(long[] equipmentIds, DateTimeOffset from, DateTimeOffset until, ShiftsFilter shifts, FilterPeriod periodType)
+    {
+        var availableIds = workCenterDataService.GetAvailableEquipments<EquipmentIdent>(equipmentIds).Select(e => e.Id).ToArray();
+        if (availableIds.Length == 0)
+            return Array.Empty<PlanActualData>();
+
+        var jobs = dbContext.Session.Query.All<ProductionJob>()
+            .Where(j => j.Equipment != null && availableIds.Contains(j.Equipment.Id))
+            .Where(j => j.PlannedStart != null && j.PlannedEnd != null)
+            .Where(j => j.PlannedStart < until && j.PlannedEnd > from)
+            .ToArray();
+        var jobIds = jobs.Select(j => j.Id).ToArray();
+        var now = timeProvider.Now;
+        var runTimes = dbContext.Session.Query.All<JobRunPeriod>()
+            .Where(p => jobIds.Contains(p.Job.Id))
+            .ToArray()
+            .GroupBy(p => p.Job.Id)
+            .ToDictionary(g => g.Key, g => new TimeSpan(g.Sum(p => p.GetDuration(now).Ticks)));
+        var users = userStore.GetUsersQuery<User>(true).ToDictionary(u => u.Id, u => new StaffData(u));
+
+        return jobs.OrderBy(j => j.PlannedStart).Select(job =>
+        {
+            var plannedStart = job.PlannedStart.Value;
+            var jobInfo = new JobData(job.Id, job.ProductionType, job.Equipment.Name, job.Equipment.InventoryNumber, job.Name, job.BatchNumber, job.Status,
+                users.GetValueOrDefault(job.CreatedBy), job.CreatedOn, plannedStart, job.PlannedEnd.Value, job.ActualStart ?? plannedStart, job.ActualEnd);
+            if (job.ActualStart == null)
+                jobInfo.ActualPeriod = null;
+            var actualQuantity = job.ActualQuantity == null
+                ? new Quantity(0m, 0m, 0m)
+                : new Quantity(job.ActualQuantity.Accepted, job.ActualQuantity.Undefined, job.ActualQuantity.Rejected);
+            var actualTime = runTimes.GetValueOrDefault(job.Id);
+            var released = actualQuantity.Accepted + actualQuantity.Rejected + actualQuantity.Undefined;
+            return new PlanActualData
+            {
+                EquipmentId = job.Equipment.Id,
+                JobInfo = jobInfo,
+                ScheduledPeriod = jobInfo.ScheduledPeriod,
+                ActualPeriod = jobInfo.ActualPeriod,
+                ScheduledQuantity = job.PlannedCount,
+                StartDelay = job.ActualStart > plannedStart ? job.ActualStart.Value - plannedStart : TimeSpan.Zero,
+                StatisticData = new TimeStatisticData
+                {
+                    TotalNormTime = productionInfoDataService.GetPlannedDuration(job, job.Equipment),
+                    TotalActualTime = actualTime,
+                    AvgActualTime = released > 0 ? actualTime / (double)released : TimeSpan.Zero
+                },
+                ProductionInfo = new ProductionData
+                {
+                    ProductCode = job.ProductVersion?.Product?.Code,
+                    ProductName = job.ProductVersion?.Product?.Name,
+                    ActualQuantity = actualQuantity,
+                    Details = Array.Empty<ProductionDataItem>()
+                }
+            };
+        }).ToArray();
+    }
+
     private class Interval
     {
         public DateTimeOffset Start { get; set; }

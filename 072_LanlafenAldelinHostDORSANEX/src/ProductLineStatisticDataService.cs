@@ -123,6 +123,49 @@ public class ProductLineStatisticDataService
             .ToArray();
     }
 
+    /// <summary>
+    /// Time assessment per product (lot model) over the finished lots of the period: each station's
+    /// min, average and max duration with the expected (median) one; the line time is the lots' average
+    /// total duration, the technology time the sum of the stations' expected durations.
+    /// </summary>
+    public TimeAssessmentModel[] GetTimeAssessment(long[] equipmentIds, DateTimeOffset startDate, DateTimeOffset endDate, CancellationToken cancellationToken = default)
+    {
+        var lots = GetLineStatisticByPeriod(equipmentIds, startDate, endDate, null, [], cancellationToken)
+            .Where(lot => lot.EndTime != null && !string.IsNullOrEmpty(lot.Model))
+            .ToArray();
+        var models = lots.Select(lot => lot.Model).Distinct().ToArray();
+        var productNames = dbContext.Session.Query.All<ReferenceBookOfProducts>()
+            .Where(p => models.Contains(p.Code))
+            .Select(p => new { p.Code, p.Name })
+            .ToArray()
+            .GroupBy(p => p.Code)
+            .ToDictionary(g => g.Key, g => g.First().Name);
+
+        return lots.GroupBy(lot => lot.Model).Select(group =>
+        {
+            cancellationToken.ThrowIfCancellationRequested();
+            var equipmentTimes = group
+                .SelectMany(lot => lot.EquipmentTimes ?? [])
+                .Where(time => time.Value.End != null && !time.Value.IsOutOfPeriod)
+                .GroupBy(time => time.Key.Id)
+                .Select(times =>
+                {
+                    var durations = times.Select(time => time.Value.Duration).OrderBy(d => d).ToArray();
+                    return new EquipmentStatTime(times.First().Key, durations[durations.Length / 2], durations[0],
+                        new TimeSpan((long)durations.Average(d => d.Ticks)), durations[^1]);
+                })
+                .ToArray();
+            return new TimeAssessmentModel
+            {
+                ProductCode = group.Key,
+                ProductName = productNames.GetValueOrDefault(group.Key),
+                ConveeTime = new TimeSpan((long)group.Average(lot => lot.TotalDuration.Ticks)),
+                TechnologyTime = new TimeSpan(equipmentTimes.Sum(time => time.ExpectedDuration.Ticks)),
+                EquipmentTimes = equipmentTimes
+            };
+        }).ToArray();
+    }
+
     public ProductLineStatisticModel[] GetProductionLotInfo(
         ProductionLotFilter filter,
         IndicatorNamesInfo[] additionalIndicatorsName,

@@ -126,4 +126,38 @@ public class Reports072Tests(WebHost host)
         Assert.Equal(6, states.Count());
         Assert.All(states, x => Assert.True(x.Value<long>() >= 0));
     }
+    [Fact]
+    public async Task The_dashboard_sets_a_jobs_plan_against_its_run_time_and_refuses_downtimes_without_work_centres()
+    {
+        var client = await host.LoggedInClientAsync();
+        var (workCenter, version) = Write(() =>
+        {
+            var equipment = NewWorkCenter("Dashboard lathe", Guid.NewGuid());
+            return (equipment.Id, new ProductVersion(new ReferenceBookOfProducts { Name = "Nut", Code = "NT-1" }).Id);
+        });
+        var start = DateTimeOffset.Now.AddHours(1);
+        var jobId = long.Parse((await ReadAsync(await client.PostAsJsonAsync("api/Jobs/create", new
+        {
+            Name = "JOB-D", ProductionType = ProductionType.Production, EquipmentId = workCenter, StartDate = start, EndDate = start.AddHours(2),
+            ProductionJobData = new { Lot = "L1", ProductVersionId = version, Quantity = 7m }
+        }))).ToString());
+        Write(() =>
+        {
+            var user = Query.All<DorsanexUser>().Single(x => x.Name == WebHost.Login);
+            JobRunPeriod.CreateRunning(Query.Single<Job>(jobId), start.AddHours(-2), user).Stop(start.AddHours(-2).AddMinutes(30), user);
+            return 0;
+        });
+
+        var rows = await ReadAsync(await client.PostAsJsonAsync("api/Dashboard/getPlanAndActualData",
+            new { ItemIds = new[] { workCenter }, DateTimeOffsetFrom = start.AddHours(-1), DateTimeOffsetUntil = start.AddHours(3) }));
+
+        var row = Assert.Single(rows);
+        Assert.Equal(7m, row.Value<decimal>("ScheduledQuantity"));
+        Assert.Equal("NT-1", row["ProductionInfo"]!.Value<string>("ProductCode"));
+        Assert.Equal(TimeSpan.FromMinutes(30), TimeSpan.Parse(row["StatisticData"]!.Value<string>("TotalActualTime")!));
+
+        var refused = await client.PostAsJsonAsync("api/Dashboard/getEquipmentDowntimeData", new { ItemIds = Array.Empty<long>() });
+        Assert.False(refused.IsSuccessStatusCode);
+        Assert.Contains("ItemIds", await refused.Content.ReadAsStringAsync());
+    }
 }
