@@ -130,8 +130,6 @@ using Stateless;
 using Microsoft.Extensions.DependencyInjection.Extensions;
 using DORSANEX.Core.Cleaning;
 
-// Registrations under #if WAITS_FOR_072_AREAS name classes still left out of the build (leftout/*.props):
-// the lines stay as written and come back in by dropping the #if/#endif around them once their class builds.
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {
   using Contracts = Lanlafen.DORSANEX.Host.Contracts;
