@@ -29,7 +29,7 @@ public class MachineStateTests(HostPipeline host)
         // Production is no downtime state; the emergency stop is: its equipment state gets a downtime, open
         // until the machine produces again.
         var downtime = host.WaitFor(() => Query.All<DowntimeInfo>().Where(x => x.Record.Equipment.Id == equipment)
-            .Select(x => new { x.Record.Type, x.Record.StartDate, Reasons = x.DowntimeReasons.Count() }).ToArray(), x => x.Length == 1).Single();
+            .Select(x => new { x.Record.Type, x.Record.StartDate, Reasons = x.DowntimeReasons.Count() }).ToArray(), x => x.Length == 1 && x[0].Reasons == 1).Single();
         Assert.Equal(MachineStateType.EmergencyStop, downtime.Type);
         Assert.Equal(start.AddMinutes(10), downtime.StartDate);
         Assert.Equal(1, downtime.Reasons);
