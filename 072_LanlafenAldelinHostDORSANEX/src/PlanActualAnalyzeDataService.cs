@@ -51,6 +51,11 @@ public class PlanActualAnalyzeDataService
         var availableIds = workCenterDataService.GetAvailableEquipments<EquipmentIdent>(equipmentIds).Select(e => e.Id).ToArray();
         if (availableIds.Length == 0)
             return Array.Empty<PlanActualData>();
+        // A shift period type (current, previous, selected shift) takes the shift's bounds from the schedule.
+        var period = new EventLogBaseFilter { ItemIds = availableIds.ToList(), DateTimeOffsetFrom = from, DateTimeOffsetUntil = until, PeriodType = periodType, Shifts = shifts ?? ShiftsFilter.Empty };
+        period.ConvertSelf(scheduleAnalyticService);
+        from = period.DateTimeOffsetFrom;
+        until = period.DateTimeOffsetUntil;
 
         var jobs = dbContext.Session.Query.All<ProductionJob>()
             .Where(j => j.Equipment != null && availableIds.Contains(j.Equipment.Id))
