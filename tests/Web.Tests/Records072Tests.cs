@@ -1,4 +1,8 @@
+using System.Net;
 using System.Net.Http.Json;
+using System.Text;
+using DocumentFormat.OpenXml.Packaging;
+using C = DocumentFormat.OpenXml.Drawing.Charts;
 using System.Reflection;
 using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.Aldelin.Host.DORSANEX;
@@ -165,5 +169,58 @@ public class Records072Tests(WebHost host)
 
         var machineMode = sources.Single(x => x.Value<string>("ApiName") == "machineMode");
         Assert.False(string.IsNullOrEmpty(machineMode.Value<string>("SettingsMetadata")));
+    }
+
+    [Fact]
+    public async Task The_states_with_utilization_and_reasons_template_builds_an_xlsx_report_with_its_departments_chart()
+    {
+        var client = await host.LoggedInClientAsync();
+        // The report class as a user uploads it, built on the template.
+        const string source = """
+            using System;
+            using DORSANEX.Core.Localization;
+            using Lanlafen.Aldelin.Host.DORSANEX;
+            using Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates;
+
+            public class UtilizationReport : GARRENOR_StatesWithUtilizationAndReasonsTableR1Template
+            {
+                public UtilizationReport(IServiceProvider services, ILocalizationService<LocalizationResources> localizer) : base(services, localizer) { }
+            }
+            """;
+        var form = new MultipartFormDataContent
+        {
+            { new StringContent("Utilization with reasons"), "name" },
+            { new ByteArrayContent(Encoding.UTF8.GetBytes(source)), "file", "UtilizationReport.cs" }
+        };
+        Assert.Equal(HttpStatusCode.Created, (await client.PostAsync("api/ExcelReport/createExcelReportTemplate/Utilization with reasons/test", form)).StatusCode);
+        var templates = await client.PostAsJsonAsync("api/ExcelReport/excelReportTemplates", new { Skip = 0 });
+        var templateId = JObject.Parse(await templates.Content.ReadAsStringAsync())["Data"]!
+            .Single(t => t.Value<string>("Name") == "Utilization with reasons").Value<long>("Id");
+        var started = await client.PostAsJsonAsync($"api/ExcelReport/getReportUrl/{templateId}", new
+        {
+            Filter = new JObject
+            {
+                ["DateTimeOffsetFrom"] = "2026-03-01T00:00:00+00:00", ["DateTimeOffsetUntil"] = "2026-03-02T00:00:00+00:00",
+                ["ShowJobTypes"] = new JArray(), ["UtilizationStateTypes"] = new JArray("Production")
+            }.ToString(),
+            OutputFileName = "UtilizationReport"
+        });
+        Assert.True(started.IsSuccessStatusCode, await started.Content.ReadAsStringAsync());
+        var reportId = await started.Content.ReadFromJsonAsync<Guid>();
+        HttpResponseMessage wait;
+        for (var i = 0; (wait = await client.GetAsync($"api/ExcelReport/waitForReport/{reportId}")).StatusCode == HttpStatusCode.NoContent && i < 120; i++)
+            await Task.Delay(500);
+        Assert.True(wait.StatusCode == HttpStatusCode.OK, await wait.Content.ReadAsStringAsync());
+        var report = await client.GetAsync($"api/ExcelReport/getReport/{reportId}");
+        report.EnsureSuccessStatusCode();
+        using var document = SpreadsheetDocument.Open(new MemoryStream(await report.Content.ReadAsByteArrayAsync()), false);
+
+        // The chart's series is pointed at the departments' rows written to the second sheet (under its header row).
+        var chart = Assert.Single(document.WorkbookPart!.WorksheetParts.Where(p => p.DrawingsPart != null).SelectMany(p => p.DrawingsPart!.ChartParts));
+        var categories = chart.ChartSpace.Descendants<C.CategoryAxisData>().Single().StringReference!;
+        var departments = ((WorksheetPart)document.WorkbookPart.GetPartById("rId2")).Worksheet.Descendants<DocumentFormat.OpenXml.Spreadsheet.Row>().Count() - 1;
+        Assert.Equal((uint)departments, categories.StringCache!.PointCount!.Val!.Value);
+        Assert.Equal($"'Departments'!$A$2:$A${departments + 1}", categories.Formula!.Text);
+        Assert.Empty(new DocumentFormat.OpenXml.Validation.OpenXmlValidator().Validate(document).Select(e => $"{e.Part?.Uri} {e.Path?.XPath}: {e.Description}"));
     }
 }

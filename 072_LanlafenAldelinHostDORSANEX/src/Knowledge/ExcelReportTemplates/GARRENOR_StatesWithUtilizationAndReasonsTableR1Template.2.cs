@@ -1,3 +1,4 @@
+using Microsoft.Extensions.DependencyInjection;
 using DocumentFormat.OpenXml.Spreadsheet;
 using Lanlafen.Aldelin.Host.DORSANEX.Analitycs.EquipmentStatesWithReasonsReport;
 using Lanlafen.DORSANEX.Contracts;
@@ -75,7 +76,7 @@ public partial class GARRENOR_StatesWithUtilizationAndReasonsTableR1Template : B
             return $"{stateDuration.TotalSeconds / 3600:0.0}{Localizer.Translate("Hours_short")} ({procentStr})";
         };
 
-        var downtimeReasonNames = Analytics.DowntimeReasonService.GetAllReasonNames();
+        var downtimeReasonNames = services.GetRequiredService<DowntimeReasonService>().GetAllReasonNames();
 
         Func<FlatEquipmentData, MachineStateType, string> getCommentFunc = (data, state) =>
         {
@@ -104,7 +105,7 @@ public partial class GARRENOR_StatesWithUtilizationAndReasonsTableR1Template : B
         };
         Func<FlatEquipmentData, ExcelCellStyleDefinitionModel> getCellStyleDepartmentFunc = (data) => departmentCellStyle;
 
-        ExcelCellStyleDefinitionModel departmentUtilizationCellStyle = new()
+        ExcelCellStyleDefinitionModel departmentUtilizationCellStyle = new ExcelCellStyleDefinitionModel()
         {
             VerticalAlignment = VerticalAlignmentValues.Top,
             HorizontalAlignment = HorizontalAlignmentValues.Right
@@ -131,13 +132,13 @@ public partial class GARRENOR_StatesWithUtilizationAndReasonsTableR1Template : B
         tableDefenition.Columns.Add(new ExcelColumnDefenitionModel<FlatEquipmentData>("D", Localizer.Translate("TimeFund"),
                 o => $"{o.TotalDuration.TotalSeconds / 3600: 0.0}{Localizer.Translate("Hours_short")}", true, false) { GetMergeIndex = x => x.EquipmentId });
         tableDefenition.Columns.Add(new ExcelColumnDefenitionModel<FlatEquipmentData>("E", Localizer.Translate("Production"),
-                o => timeSpanToStrWithProcentFunc(o, ExtendedMachineStateType.Productive), true, false) { GetMergeIndex = x => x.EquipmentId });
+                o => timeSpanToStrWithProcentFunc(o, ExtendedMachineStateType.Production), true, false) { GetMergeIndex = x => x.EquipmentId });
         tableDefenition.Columns.Add(new ExcelColumnDefenitionModel<FlatEquipmentData>("F", Localizer.Translate("Adjustment"),
                 o => timeSpanToStrWithProcentFunc(o, ExtendedMachineStateType.Adjustment), true, false) { GetMergeIndex = x => x.EquipmentId });
         tableDefenition.Columns.Add(new ExcelColumnDefenitionModel<FlatEquipmentData>("G", Localizer.Translate("SwitchedOnState"),
                 o => timeSpanToStrWithProcentFunc(o, ExtendedMachineStateType.SwitchedOn), true, false) { GetMergeIndex = x => x.EquipmentId });
         tableDefenition.Columns.Add(new ExcelColumnDefenitionModel<FlatEquipmentData>("H", Localizer.Translate("EmergencyStop"),
-                o => timeSpanToStrWithProcentFunc(o, ExtendedMachineStateType.EmergencyStopped), true, false) { GetMergeIndex = x => x.EquipmentId });
+                o => timeSpanToStrWithProcentFunc(o, ExtendedMachineStateType.EmergencyStop), true, false) { GetMergeIndex = x => x.EquipmentId });
         tableDefenition.Columns.Add(new ExcelColumnDefenitionModel<FlatEquipmentData>("I", Localizer.Translate("SwitchedOff"),
                 o => timeSpanToStrWithProcentFunc(o, ExtendedMachineStateType.SwitchedOff), true, false) { GetMergeIndex = x => x.EquipmentId });
         tableDefenition.Columns.Add(new ExcelColumnDefenitionModel<FlatEquipmentData>("J", Localizer.Translate("Undefined"),
@@ -157,7 +158,7 @@ public partial class GARRENOR_StatesWithUtilizationAndReasonsTableR1Template : B
         tableDefenition.Columns.Add(new ExcelColumnDefenitionModel<FlatEquipmentData>("O", Localizer.Translate("AdjustmentComment"),
                 o => getCommentFunc(o, MachineStateType.Adjustment), true, false) { GetMergeIndex = x => x.EquipmentId });
         tableDefenition.Columns.Add(new ExcelColumnDefenitionModel<FlatEquipmentData>("P", Localizer.Translate("EmergencyStopComment"),
-                o => getCommentFunc(o, MachineStateType.EmergencyStopped), true, false) { GetMergeIndex = x => x.EquipmentId });
+                o => getCommentFunc(o, MachineStateType.EmergencyStop), true, false) { GetMergeIndex = x => x.EquipmentId });
 
         PushTableData(worksheetPart, tableDefenition, flatEquipmentData, 1);
 

@@ -31,6 +31,15 @@ public partial class GARRENOR_StatesWithUtilizationAndReasonsTableR1Template
             public required EquipmentData EquipmentResult { get; init; }
         }
 
+        /// <summary>
+        /// The departments' state and downtime-reason durations of the filter, with the given states counted as
+        /// utilization: the query stands as EquipmentStatesWithDowntimeReasonsService.GetData.
+        /// </summary>
+        public DepartmentData[] GetData(DepartmentEventFilter filter, ExtendedMachineStateType[] statesConsiderInUtilization)
+        {
+            return services.GetRequiredService<EquipmentStatesWithDowntimeReasonsService>().GetData(filter, statesConsiderInUtilization);
+        }
+
         #region Static methods
 
         private static TimeSpan GetDepartmentTotalDuration(EquipmentData[] equipmentData)

@@ -27,9 +27,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates
         {
             return
             [
-                nameof(EventLogBaseFilter.EquipmentIdList),
-                nameof(EventLogBaseFilter.StartDate),
-                nameof(EventLogBaseFilter.EndDate),
+                "EquipmentIdList",
+                "StartDate",
+                "EndDate",
                 nameof(EventLogBaseFilter.Shifts),
                 nameof(EventLogBaseFilter.ShowJobTypes),
                 nameof(UtilizationStateTypeFilter.UtilizationStateTypes)
@@ -72,22 +72,22 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates
             // If the sheet has no SheetData, no headers are written and no error is raised.
             if (sheetData != null)
             {
-                PutToCell(sheetData, $"A1", Localizer.Translate("Department"));
-                PutToCell(sheetData, $"B1", Localizer.Translate("AverageUtilization"));
-                PutToCell(sheetData, $"C1", Localizer.Translate("Equipment"));
-                PutToCell(sheetData, $"D1", Localizer.Translate("TimeFund"));
-                PutToCell(sheetData, $"E1", Localizer.Translate("Production"));
-                PutToCell(sheetData, $"F1", Localizer.Translate("Adjustment"));
-                PutToCell(sheetData, $"G1", Localizer.Translate("SwitchedOnState"));
-                PutToCell(sheetData, $"H1", Localizer.Translate("EmergencyStop"));
-                PutToCell(sheetData, $"I1", Localizer.Translate("SwitchedOff"));
-                PutToCell(sheetData, $"J1", Localizer.Translate("Undefined"));
-                PutToCell(sheetData, $"K1", Localizer.Translate("Maintenance"));
-                PutToCell(sheetData, $"L1", Localizer.Translate("Innovation"));
-                PutToCell(sheetData, $"M1", Localizer.Translate("Utilization"));
-                PutToCell(sheetData, $"N1", Localizer.Translate("SwitchedOnComment"));
-                PutToCell(sheetData, $"O1", Localizer.Translate("AdjustmentComment"));
-                PutToCell(sheetData, $"P1", Localizer.Translate("EmergencyStopComment"));
+                PutToCell(sheetData, $"A1", Localizer.Translate("Department"), null);
+                PutToCell(sheetData, $"B1", Localizer.Translate("AverageUtilization"), null);
+                PutToCell(sheetData, $"C1", Localizer.Translate("Equipment"), null);
+                PutToCell(sheetData, $"D1", Localizer.Translate("TimeFund"), null);
+                PutToCell(sheetData, $"E1", Localizer.Translate("Production"), null);
+                PutToCell(sheetData, $"F1", Localizer.Translate("Adjustment"), null);
+                PutToCell(sheetData, $"G1", Localizer.Translate("SwitchedOnState"), null);
+                PutToCell(sheetData, $"H1", Localizer.Translate("EmergencyStop"), null);
+                PutToCell(sheetData, $"I1", Localizer.Translate("SwitchedOff"), null);
+                PutToCell(sheetData, $"J1", Localizer.Translate("Undefined"), null);
+                PutToCell(sheetData, $"K1", Localizer.Translate("Maintenance"), null);
+                PutToCell(sheetData, $"L1", Localizer.Translate("Innovation"), null);
+                PutToCell(sheetData, $"M1", Localizer.Translate("Utilization"), null);
+                PutToCell(sheetData, $"N1", Localizer.Translate("SwitchedOnComment"), null);
+                PutToCell(sheetData, $"O1", Localizer.Translate("AdjustmentComment"), null);
+                PutToCell(sheetData, $"P1", Localizer.Translate("EmergencyStopComment"), null);
             }
 
             // The "rId2" sheet gets only the Department and AverageUtilization headers.
@@ -98,8 +98,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates
 
             if (sheetData2 != null)
             {
-                PutToCell(sheetData2, $"A1", Localizer.Translate("Department"));
-                PutToCell(sheetData2, $"B1", Localizer.Translate("AverageUtilization"));
+                PutToCell(sheetData2, $"A1", Localizer.Translate("Department"), null);
+                PutToCell(sheetData2, $"B1", Localizer.Translate("AverageUtilization"), null);
             }
         }
 
@@ -121,7 +121,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates
             AddEquipmentFilter(sheetData, ref filterCell);
             var period = string.Format(Localizer.Translate("PeriodFromTo"), FormatValue(dpFilter.DateTimeOffsetFrom), FormatValue(dpFilter.DateTimeOffsetUntil));
 
-            PutToCell(sheetData, "B4", period);
+            PutToCell(sheetData, "B4", period, null);
             var filterStates = string.Empty;
             foreach (var filter in GetStateCoverTypes())
             {
@@ -132,16 +132,16 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates
                 // reads "Label1: Yes          Label2: No".
                 filterStates += filterStates == string.Empty ? state : new string(' ', 10) + state;
             }
-            PutToCell(sheetData, "I4", filterStates);
+            PutToCell(sheetData, "I4", filterStates, null);
             // An empty shift selection is shown as all shifts.
             var selectedShiftNames = dpFilter.Shifts.IsEmpty() ? Localizer.Translate("All") : GetSelectedShiftNames(dpFilter.Shifts);
             var shifts = string.Format("{0}: {1}", Localizer.Translate("Shifts"), selectedShiftNames);
-            PutToCell(sheetData, "B5", shifts);
+            PutToCell(sheetData, "B5", shifts, null);
             // A missing filter or an empty state list still writes the label, followed by nothing
             // after the colon.
             var selectedUtilizationState = usFilter == null || !usFilter.UtilizationStateTypes.Any() ? string.Empty : GetSelectedUtilizationStateNames(usFilter.UtilizationStateTypes);
             var utilizationStates = string.Format("{0}: {1}", Localizer.Translate("ConsiderUtilizationStates"), selectedUtilizationState);
-            PutToCell(sheetData, "I5", utilizationStates);
+            PutToCell(sheetData, "I5", utilizationStates, null);
         }
 
         /// <summary>
@@ -155,16 +155,16 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates
             if (utilizationStates.Contains(Lanlafen.DORSANEX.Contracts.ExtendedMachineStateType.Production))
                 stateNames.Add(Localizer.Translate("Production"));
 
-            if (utilizationStates.Contains(Lanlafen.DORSANEX.Contracts.ExtendedMachineStateType.ParameterAdjustmentState))
+            if (utilizationStates.Contains(Lanlafen.DORSANEX.Contracts.ExtendedMachineStateType.Adjustment))
                 stateNames.Add(Localizer.Translate("Adjustment"));
 
-            if (utilizationStates.Contains(Lanlafen.DORSANEX.Contracts.ExtendedMachineStateType.SwitchedOnState))
+            if (utilizationStates.Contains(Lanlafen.DORSANEX.Contracts.ExtendedMachineStateType.SwitchedOn))
                 stateNames.Add(Localizer.Translate("SwitchedOn"));
 
-            if (utilizationStates.Contains(Lanlafen.DORSANEX.Contracts.ExtendedMachineStateType.EmergencyStopState))
+            if (utilizationStates.Contains(Lanlafen.DORSANEX.Contracts.ExtendedMachineStateType.EmergencyStop))
                 stateNames.Add(Localizer.Translate("EmergencyStop"));
 
-            if (utilizationStates.Contains(Lanlafen.DORSANEX.Contracts.ExtendedMachineStateType.MachineOffState))
+            if (utilizationStates.Contains(Lanlafen.DORSANEX.Contracts.ExtendedMachineStateType.SwitchedOff))
                 stateNames.Add(Localizer.Translate("SwitchedOff"));
 
             if (utilizationStates.Contains(Lanlafen.DORSANEX.Contracts.ExtendedMachineStateType.Undefined))
