@@ -6,6 +6,7 @@ using Lanlafen.DORSANEX.Host.Analytics.Analytics.FrequencyDuration;
 using Lanlafen.DORSANEX.Host.Analytics.Analytics.TimeFund;
 using Lanlafen.DORSANEX.Host.Analytics.Analytics.WorkCenterStates;
 using Lanlafen.DORSANEX.Host.Analytics.Analytics.Workload;
+using Lanlafen.DORSANEX.Host.Analytics.Analytics.WorkloadWithDowntimeReasons;
 using Lanlafen.DORSANEX.Host.Analytics.Analytics.WorkloadWithProduction;
 using Lanlafen.DORSANEX.Host.Analytics.Providers.ChannelState;
 using Lanlafen.DORSANEX.Host.Analytics.Providers.ControlProgram;
@@ -47,6 +48,7 @@ public static class AnalyticsServiceCollectionExtensions
             .AddScoped<ITimeFundAnalytic, TimeFundAnalytic>()
             .AddScoped<IWorkCenterStatesAnalytic, WorkCenterStatesAnalytic>()
             .AddScoped<IWorkloadAnalytic, WorkloadAnalytic>()
+            .AddScoped<IWorkloadWithDowntimeReasonsAnalytic, WorkloadWithDowntimeReasonsAnalytic>()
             .AddScoped<IWorkloadWithProductionAnalytic, WorkloadWithProductionAnalytic>();
     }
 }

@@ -155,4 +155,39 @@ public class ModuleTests(WebHost host)
         Assert.Equal([2, 1], rows.Select(x => x.Value<int>("Count")));
         Assert.Equal([5400d, 1800d], rows.Select(x => x.Value<double>("Duration")));
     }
+
+    [Fact]
+    public async Task The_workload_with_downtime_reasons_gives_each_reason_its_time_and_records_within_the_state()
+    {
+        var client = await host.LoggedInClientAsync();
+        var lathe = AddWorkCenter(Guid.NewGuid(), "Reasoned lathe");
+        var at = new DateTimeOffset(2026, 3, 5, 8, 0, 0, TimeSpan.Zero);
+        var record = typeof(EquipmentStateRecord).GetConstructor(BindingFlags.Instance | BindingFlags.NonPublic, null,
+            [typeof(Equipment), typeof(MachineStateType), typeof(DateTimeOffset), typeof(DateTimeOffset?)], null)!;
+        var (department, breakReason) = Write(() =>
+        {
+            var equipment = Query.Single<Equipment>(lathe);
+            var info = new DowntimeInfo((EquipmentStateRecord)record.Invoke([equipment, MachineStateType.SwitchedOn, at, (DateTimeOffset?)at.AddHours(3)]));
+            var user = Query.All<User>().Single(x => x.Name == WebHost.Login);
+            var reason = Query.All<ReferenceBookReasonsOfDowntime>().First(x => x.SystemDefinedReasonOfDowntime == SystemDefinedReasonOfDowntime.Break);
+            new DowntimeReason(info, at, at.AddHours(1), reason, user);
+            new DowntimeReason(info, at.AddHours(1.5), at.AddHours(2), reason, user);
+            return (equipment.Department.Id, reason.Id);
+        });
+
+        var response = await client.PostAsJsonAsync("api/Analytics/workloadWithDowntimeReasons", new
+        {
+            ItemIds = new[] { lathe }, Departments = new[] { department },
+            DateTimeOffsetFrom = at.AddHours(-1), DateTimeOffsetUntil = at.AddHours(3)
+        });
+        Assert.True(response.IsSuccessStatusCode, await response.Content.ReadAsStringAsync());
+        var workCenter = Assert.Single(JObject.Parse(await response.Content.ReadAsStringAsync())["WorkCentersData"]!);
+
+        Assert.Equal(lathe, workCenter.Value<long>("WorkCenterId"));
+        var switchedOn = workCenter["StateData"]!.Single(x => x.Value<int>("State") == (int)MachineStateType.SwitchedOn);
+        Assert.Equal(TimeSpan.FromHours(3), TimeSpan.Parse(switchedOn.Value<string>("Duration")!));
+        var stat = switchedOn["ReasonStats"]![breakReason.ToString()]!;
+        Assert.Equal(TimeSpan.FromHours(1.5), TimeSpan.Parse(stat.Value<string>("Duration")!));
+        Assert.Equal(2, stat.Value<int>("Count"));
+    }
 }
