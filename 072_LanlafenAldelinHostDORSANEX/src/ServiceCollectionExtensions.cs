@@ -25,6 +25,7 @@ using Microsoft.AspNetCore.Http.Features;
 using Microsoft.Extensions.DependencyInjection;
 using Lanlafen.DORSANEX.Common;
 using Lanlafen.DORSANEX.EventManager;
+using Lanlafen.DORSANEX.CSharpIntelliSense;
 using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.DORSANEX.Host.IndicatorValidation;
 using Lanlafen.DORSANEX.Host.Localization;
@@ -222,6 +223,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<IProductionDataService, ProductionDataService>()
         .AddTransient<ITechnologyMediaFileGridService, TechnologyMediaFileGridService>()
         .AddTransient<IMediaFileGridService, MediaFileGridService>()
+        .AddTransient<IGridDataService, GridDataService>()
         .AddTransient<IMediaFileDataService, MediaFileDataService>()
         .AddTransient<IConvertedMediaFilesCache, ConvertedMediaFilesCache>()
         .AddTransient<IMediaFileStorageDataService, MediaFileStorageDataService>()
@@ -548,6 +550,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
       services.AddSingleton<ISignals2ScriptService, Signals2ScriptService>();
       services.AddSingleton<ISignals2Scheduler, Signals2Scheduler>();
+      services.AddSingleton<RoslynWorkspaceManager>();
+      services.AddSingleton<CSharpIntelliSenseService>();
+      services.AddSingleton<SignalsIntelliSenseReferences>();
 
       return services;
     }

@@ -61,4 +61,19 @@ public class SignalScriptTests(WebHost host)
         Assert.Equal(Signals2State.ErrorCompile, state["State"]!.ToObject<Signals2State>());
         Assert.Contains("UndeclaredName", state.Value<string>("StateInfo"));
     }
+
+    [Fact]
+    public async Task A_signal_script_gets_completions_of_the_host_types()
+    {
+        var client = await host.LoggedInClientAsync();
+        const string code = "class IntelliSenseTrigger : Lanlafen.Aldelin.Host.DORSANEX.Signals2Trig";
+        var open = JObject.Parse(await (await client.PostAsJsonAsync("api/CSharpIntelliSense/session/open", new { Code = code, Version = 1 })).Content.ReadAsStringAsync());
+        var sessionId = open.Value<string>("SessionId");
+
+        var completion = await client.PostAsJsonAsync("api/CSharpIntelliSense/completion", new { SessionId = sessionId, Version = 1, Position = code.Length });
+        var text = await completion.Content.ReadAsStringAsync();
+        Assert.True(completion.IsSuccessStatusCode, text);
+        Assert.Contains(JObject.Parse(text)["Data"]!["Items"]!, item => item.Value<string>("Label") == "Signals2TriggerBase");
+        (await client.PostAsync($"api/CSharpIntelliSense/session/{sessionId}/close", null)).EnsureSuccessStatusCode();
+    }
 }
