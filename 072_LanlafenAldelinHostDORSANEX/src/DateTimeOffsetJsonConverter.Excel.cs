@@ -33,6 +33,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             // with a +03:00 offset becomes 13:00 local.
             utcDateTime = new DateTime(dateTime.Ticks + localOffset.Ticks, DateTimeKind.Local);
             break;
+          case DateTimeKind.Local:
+            // The reader's DateTimeZoneHandling.Local reads every dated value so: already local.
+            utcDateTime = dateTime;
+            break;
         }
 
         dateTimeOffset = new DateTimeOffset(dateTime);

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Lanlafen.Orm;
@@ -18,20 +19,16 @@ public partial class EquipmentDataService
 	}
 
 	/// <summary>
-	/// All equipment, narrowed to the listed ids and to the listed departments with their child
-	/// departments; a null list does not narrow.
+	/// All equipment when both lists are null; else the listed equipment together with that of the
+	/// listed departments and their child departments (the structural units a filter selects).
 	/// </summary>
 	private IEnumerable<Equipment> SurelyGetEquipments(IReadOnlyCollection<long> equipmentIdList, IReadOnlyCollection<long> departmentIdList)
 	{
 		IEnumerable<Equipment> equipments = Query.All<Equipment>().ToArray();
-		if (equipmentIdList != null)
+		if (equipmentIdList != null || departmentIdList != null)
 		{
-			equipments = equipments.Where(x => equipmentIdList.Contains(x.Id));
-		}
-		if (departmentIdList != null)
-		{
-			var departments = GetAllChildDepartments(departmentIdList);
-			equipments = equipments.Where(x => departments.Contains(x.Department));
+			var departments = GetAllChildDepartments(departmentIdList ?? Array.Empty<long>());
+			equipments = equipments.Where(x => equipmentIdList?.Contains(x.Id) == true || departments.Contains(x.Department));
 		}
 		return equipments.ToArray();
 	}

@@ -1,5 +1,6 @@
 using System.Net.Http.Json;
 using Lanlafen.Aldelin.Host.DORSANEX;
+using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Aldelin.Host.Security;
@@ -87,6 +88,21 @@ public class Jobs072Tests(WebHost host)
             }
             """;
         var client = await host.LoggedInClientAsync();
+        // A work centre in production for two hours of the day, with the operator's shift open over it.
+        var at = new DateTimeOffset(2026, 3, 1, 8, 0, 0, TimeSpan.Zero);
+        var department = Write(() =>
+        {
+            var department = new DORSANEXDepartment(new Site(Query.All<Enterprise>().First(), "Staff report site"), null, "Staff report department");
+            var equipment = new Equipment(department, "Staff report lathe") { InventoryNumber = "INV-STAFF-1", AvailableToAll = true, Inherit = false };
+            typeof(EquipmentStateRecord).GetConstructor(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic, null,
+                    [typeof(Equipment), typeof(MachineStateType), typeof(DateTimeOffset), typeof(DateTimeOffset?)], null)!
+                .Invoke([equipment, MachineStateType.Production, at, (DateTimeOffset?)at.AddHours(2)]);
+            var user = Query.All<DorsanexUser>().Single(x => x.Name == WebHost.Login);
+            new PersonalShift(Session.Current, equipment, user, user, at.AddHours(-1));
+            return department.Id;
+        });
+        // A work centre created past the API joins the schedules' cache when it reloads.
+        host.Services.GetRequiredService<WorkCenterScheduleCache>().Invalidate();
         var form = new MultipartFormDataContent
         {
             { new StringContent("Operator staff report"), "name" },
@@ -97,7 +113,7 @@ public class Jobs072Tests(WebHost host)
             .Single(t => t.Value<string>("Name") == "Operator staff report").Value<long>("Id");
         var reportId = Guid.Parse(JToken.Parse(await ReadAsync(await client.PostAsJsonAsync($"api/ExcelReport/getReportUrl/{templateId}", new
         {
-            Filter = new JObject { ["DateTimeOffsetFrom"] = "2026-03-01T00:00:00+00:00", ["DateTimeOffsetUntil"] = "2026-03-02T00:00:00+00:00" }.ToString(),
+            Filter = new JObject { ["DateTimeOffsetFrom"] = "2026-03-01T00:00:00+00:00", ["DateTimeOffsetUntil"] = "2026-03-02T00:00:00+00:00", ["Departments"] = new JArray(department) }.ToString(),
             OutputFileName = "OperatorStaffReport"
         }))).Value<string>()!);
         HttpResponseMessage wait;
@@ -110,5 +126,10 @@ public class Jobs072Tests(WebHost host)
         // The template's staff table keeps its columns A..Q (record type ... downtime reason).
         var table = Assert.Single(document.WorkbookPart!.WorksheetParts.SelectMany(p => p.TableDefinitionParts)).Table;
         Assert.Equal(("staffProduction", 17), (table.Name!.Value, table.TableColumns!.Count()));
+        // One row, the production state, with the work centre's inventory number (E) and the operator (G).
+        var strings = document.WorkbookPart.SharedStringTablePart!.SharedStringTable.Elements<DocumentFormat.OpenXml.Spreadsheet.SharedStringItem>().Select(x => x.InnerText).ToArray();
+        var rows = document.WorkbookPart.WorksheetParts.Single().Worksheet.Descendants<DocumentFormat.OpenXml.Spreadsheet.Row>().Skip(1).ToArray();
+        string Text(string cell) => strings[int.Parse(rows.Single().Elements<DocumentFormat.OpenXml.Spreadsheet.Cell>().Single(c => c.CellReference == cell).CellValue!.Text)];
+        Assert.Equal(("INV-STAFF-1", WebHost.Login), (Text("E2"), Text("G2")));
     }
 }

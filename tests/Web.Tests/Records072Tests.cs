@@ -175,6 +175,19 @@ public class Records072Tests(WebHost host)
     public async Task The_states_with_utilization_and_reasons_template_builds_an_xlsx_report_with_its_departments_chart()
     {
         var client = await host.LoggedInClientAsync();
+        // A work centre in production for two hours of the day.
+        var at = new DateTimeOffset(2026, 3, 1, 8, 0, 0, TimeSpan.Zero);
+        var department = Write(() =>
+        {
+            var department = new DORSANEXDepartment(new Site(Query.All<Enterprise>().First(), "Utilization site"), null, "Utilization department");
+            var equipment = new Equipment(department, "Utilization lathe") { AvailableToAll = true, Inherit = false };
+            typeof(EquipmentStateRecord).GetConstructor(BindingFlags.Instance | BindingFlags.NonPublic, null,
+                    [typeof(Equipment), typeof(MachineStateType), typeof(DateTimeOffset), typeof(DateTimeOffset?)], null)!
+                .Invoke([equipment, MachineStateType.Production, at, (DateTimeOffset?)at.AddHours(2)]);
+            return department.Id;
+        });
+        // A work centre created past the API joins the schedules' cache when it reloads.
+        host.Services.GetRequiredService<WorkCenterScheduleCache>().Invalidate();
         // The report class as a user uploads it, built on the template.
         const string source = """
             using System;
@@ -201,7 +214,7 @@ public class Records072Tests(WebHost host)
             Filter = new JObject
             {
                 ["DateTimeOffsetFrom"] = "2026-03-01T00:00:00+00:00", ["DateTimeOffsetUntil"] = "2026-03-02T00:00:00+00:00",
-                ["ShowJobTypes"] = new JArray(), ["UtilizationStateTypes"] = new JArray("Production")
+                ["ShowJobTypes"] = new JArray(), ["UtilizationStateTypes"] = new JArray("Production"), ["Departments"] = new JArray(department)
             }.ToString(),
             OutputFileName = "UtilizationReport"
         });
@@ -221,6 +234,12 @@ public class Records072Tests(WebHost host)
         var departments = ((WorksheetPart)document.WorkbookPart.GetPartById("rId2")).Worksheet.Descendants<DocumentFormat.OpenXml.Spreadsheet.Row>().Count() - 1;
         Assert.Equal((uint)departments, categories.StringCache!.PointCount!.Val!.Value);
         Assert.Equal($"'Departments'!$A$2:$A${departments + 1}", categories.Formula!.Text);
+        // The work centre's row on the RawData sheet: its department, its name and its utilization, 2 of the day's 24 hours.
+        var strings = document.WorkbookPart.SharedStringTablePart!.SharedStringTable.Elements<DocumentFormat.OpenXml.Spreadsheet.SharedStringItem>().Select(x => x.InnerText).ToArray();
+        var row = ((WorksheetPart)document.WorkbookPart.GetPartById("rId3")).Worksheet.Descendants<DocumentFormat.OpenXml.Spreadsheet.Row>().Single(r => r.RowIndex! == 2)
+            .Elements<DocumentFormat.OpenXml.Spreadsheet.Cell>().ToDictionary(c => c.CellReference!.Value!, c => c.CellValue?.Text);
+        Assert.Equal(("Utilization department", "Utilization lathe"), (strings[int.Parse(row["A2"]!)], strings[int.Parse(row["C2"]!)]));
+        Assert.Equal(2 / 24d, double.Parse(row["M2"]!, System.Globalization.CultureInfo.InvariantCulture), 3);
         Assert.Empty(new DocumentFormat.OpenXml.Validation.OpenXmlValidator().Validate(document).Select(e => $"{e.Part?.Uri} {e.Path?.XPath}: {e.Description}"));
     }
 }

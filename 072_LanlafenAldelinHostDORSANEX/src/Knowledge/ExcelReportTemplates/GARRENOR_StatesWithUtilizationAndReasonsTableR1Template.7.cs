@@ -153,7 +153,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates
         }
 
         // The held sheets' cells and columns use style indexes up to 13: the plainest style sheet has that many, all of
-        // the default font, fill and border (the report's own styles are added by StyleHelper as it writes).
+        // the default font, fill and border (the report's own styles are added by StyleHelper as it writes, a number
+        // format also to the differential formats, which stand here empty).
         private static void GenerateWorkbookStylesPartContent(WorkbookStylesPart workbookStylesPart)
         {
             const int cellFormatCount = 14;
@@ -170,7 +171,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates
                 new Borders(new Border(new LeftBorder(), new RightBorder(), new TopBorder(), new BottomBorder(), new DiagonalBorder())) { Count = 1U },
                 new CellStyleFormats(new CellFormat { NumberFormatId = 0U, FontId = 0U, FillId = 0U, BorderId = 0U }) { Count = 1U },
                 cellFormats,
-                new CellStyles(new CellStyle { Name = "Normal", FormatId = 0U, BuiltinId = 0U }) { Count = 1U });
+                new CellStyles(new CellStyle { Name = "Normal", FormatId = 0U, BuiltinId = 0U }) { Count = 1U },
+                new DifferentialFormats { Count = 0U });
         }
 
         /// <summary>
