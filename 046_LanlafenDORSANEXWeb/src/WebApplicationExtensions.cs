@@ -95,6 +95,13 @@ public static class WebApplicationExtensions
             options.TransportMaxBufferSize = long.MaxValue;
         });
 
+        app.MapHub<OperatorHub>(SignalRConstants.OperatorHub, options =>
+        {
+            options.Transports = Microsoft.AspNetCore.Http.Connections.HttpTransportType.WebSockets |
+                                 Microsoft.AspNetCore.Http.Connections.HttpTransportType.LongPolling;
+            options.TransportMaxBufferSize = long.MaxValue;
+        });
+
         app.MapHub<SignalRHub>("/signalr", options =>
         {
             options.Transports = Microsoft.AspNetCore.Http.Connections.HttpTransportType.WebSockets |

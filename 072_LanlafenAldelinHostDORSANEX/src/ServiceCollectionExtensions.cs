@@ -462,7 +462,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       return serviceCollection
         .AddTransient<IJobOperationRunService, JobOperationRunService>()
         .AddTransient<IJobCycleRunService, JobCycleRunService>()
-        .AddTransient<IJobRunPeriodService, JobRunPeriodService>();
+        .AddTransient<IJobRunPeriodService, JobRunPeriodService>()
+        // One container for every hub connection; the scoped job and ticket services it hands on come
+        // from a scope of its own, as their database context refuses the root scope.
+        .AddSingleton(x => ActivatorUtilities.CreateInstance<OperatorServerContainer>(x.CreateScope().ServiceProvider));
     }
 
     /// <summary>
