@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.Orm;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
@@ -62,7 +63,7 @@ public class ShutdownAnalyticsDataService
 				.ByDriver(equipment.DriverIdentifier)
 				.Where(x => x.Number == channelNumber)
 				.Where(x => x.TimeStamp > data.LatestBefore.TimeStamp && x.TimeStamp < data.EarlestAfter.TimeStamp)
-				.Where(x => x.Status == NCProgramStatus.Executing)
+				.Where(x => x.Status == MachineProgramStatus.Running)
 				.ToArray()
 				.SelectMany(x => GetProgramVersion(equipment, x.MainProgram))
 				.Where(x => x != null)
@@ -120,7 +121,7 @@ public class ShutdownAnalyticsDataService
 	protected virtual MachineStateRecord[] GetShutdownPeriods(DateTimeOffset startTime, DateTimeOffset endTime, Guid driverId, int channelNumber) => Query.All<MachineStateRecord>()
 			.Where(x => x.DriverIdentifier == driverId &&
 					  x.Number == channelNumber &&
-					  x.Type == MachineTimeStatuses.Shutdown &&
+					  x.Type == MachineStateType.SwitchedOff &&
 					  x.EndDate != null)
 			.Where(x => x.StartDate < endTime && x.EndDate!.Value > startTime)
 			.ToArray();
