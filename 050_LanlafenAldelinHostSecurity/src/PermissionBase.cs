@@ -56,8 +56,8 @@ namespace Lanlafen.Aldelin.Host.Security
 		}
 
 		/// <summary>
-		/// A group cannot be removed while it still holds permissions; removing a permission also
-		/// detaches it from its group's Permissions set.
+		/// Removing a group removes the permissions it holds; removing a permission only detaches it
+		/// from its group's Permissions set.
 		/// </summary>
 		[Field(), Association(OnTargetRemove = OnRemoveAction.Deny, OnOwnerRemove = OnRemoveAction.Cascade, PairTo = "Permissions")]
 		public PermissionGroup Group

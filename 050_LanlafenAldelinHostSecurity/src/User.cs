@@ -129,8 +129,8 @@ namespace Lanlafen.Aldelin.Host.Security
 		}
 
 		/// <summary>
-		/// Removing the user clears these links rather than deleting logins or contacts, while
-		/// removing a login or contact also removes it from this set.
+		/// Removing the user removes its logins and contacts, while removing a login or contact only
+		/// removes it from this set.
 		/// </summary>
 		[Field(), Association(OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Cascade, PairTo = "User")]
 		protected internal EntitySet<Login> Logins

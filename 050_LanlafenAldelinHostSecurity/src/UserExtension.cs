@@ -12,8 +12,8 @@ public class UserExtension : Entity
     public long Id { get; private set; }
 
     /// <summary>
-    /// Paired with User.Extension. The extension is deleted together with its owner, and the link
-    /// is cleared when the user is removed.
+    /// Paired with User.Extension, this side stating the pair: removing the extension removes its
+    /// user, and the link is cleared when the user is removed.
     /// </summary>
     [Field]
     [Association(PairTo = nameof(User.Extension), OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Clear)]

@@ -24,7 +24,7 @@ namespace DORSANEX.ToolManagement.Domain
         public string EdgeName { get; set; }
         /// <summary>
         /// PairTo makes this the same link as ToolEdgeParametersIcon.Owner, so setting either side
-        /// updates the other; removing the icon cascades to this preset.
+        /// updates the other; removing this preset cascades to the icon.
         /// </summary>
         [Field, Association(PairTo = "Owner", OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Cascade)]
         public ToolEdgeParametersIcon Icon { get; set; }

@@ -26,8 +26,8 @@ namespace DORSANEX.ToolManagement.Domain
         public ToolSymbolsPreset SymbolPreset { get; set; }
 
         /// <summary>
-        /// Paired with ToolEdgeParametersPreset.Owner; removing a listed preset cascades to this
-        /// one.
+        /// Paired with ToolEdgeParametersPreset.Owner; removing this one cascades to the listed
+        /// presets.
         /// </summary>
         [Field, Association(PairTo = "Owner", OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Cascade)]
         public EntitySet<ToolEdgeParametersPreset> EdgeParameters { get; set; }

@@ -41,14 +41,14 @@ namespace DORSANEX.ToolManagement.Domain
         public int Ident { get; set; }
 
         /// <summary>
-        /// Deleting the default rule is refused while a generator still points to it; deleting the
-        /// generator removes the rule with it.
+        /// Deleting the generator removes the rule with it; deleting the rule only clears this
+        /// reference.
         /// </summary>
         [Field, Association(PairTo = "Owner", OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Deny)]
         public ToolIdGeneratorDefaultRule DefaultRule { get; set; }
 
         /// <summary>
-        /// Unlike the default rule, deleting the composite rule only clears this reference.
+        /// As with the default rule, deleting the composite rule only clears this reference.
         /// </summary>
         [Field, Association(PairTo = "Owner", OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Clear)]
         public ToolIdGeneratorCompositeRule CompositeRule { get; set; }

@@ -39,8 +39,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public DORSANEXLocalizationSet<ControlProgramParameterLocalization> Localizations { get; private set; }
 
     /// <summary>
-    /// Thresholds are cleared along with the parameter, but a threshold still paired here cannot be
-    /// removed on its own.
+    /// Thresholds are removed along with the parameter (the threshold's own rule cascades), and a
+    /// threshold can be removed on its own.
     /// </summary>
     [Field]
     [Association(OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Deny, PairTo = nameof(ParameterThreshold.Parameter))]

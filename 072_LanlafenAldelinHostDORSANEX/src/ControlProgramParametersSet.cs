@@ -30,16 +30,16 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         public string Description { get => Localizations.Current.Description; set => Localizations.Current.Description = value; }
 
         /// <summary>
-        /// Parameters are paired through their Owner field, and a parameter that is still in this
-        /// set blocks its own removal.
+        /// Parameters are paired through their Owner field, and the set cannot be removed while it
+        /// still holds parameters.
         /// </summary>
         [Field]
         [Association(PairTo = nameof(ControlProgramParameter.Owner), OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Deny)]
         public DORSANEXEntitySet<ControlProgramParameter> Parameters { get; private set; }
 
         /// <summary>
-        /// Links to structures are cleared together with the set, and a link still attached here
-        /// cannot be removed directly.
+        /// Links to structures are removed together with the set (the link's own rule cascades),
+        /// and removing a link only drops it from here.
         /// </summary>
         [Field]
         [Association(OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Deny, PairTo = nameof(ParameterSetToStructureLink.ParameterSet))]

@@ -30,7 +30,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public string Comment { get; set; }
 
     /// <summary>
-    /// Deleting the list clears the link; deleting a defect does not remove the list. Changes go
+    /// Deleting the list deletes its defects; deleting a defect does not remove the list. Changes go
     /// through DORSANEXEntitySet and so respect read-only lists.
     /// </summary>
     [Association(PairTo = nameof(Defect.Owner), OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Cascade)]

@@ -25,7 +25,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
     [Field]
     [Title("title_downtimeReasons")]
-    [Association(PairTo = nameof(Lanlafen.Aldelin.Host.DORSANEX.DowntimeReason.DowntimeInfo), OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Clear)]
+    [Association(PairTo = nameof(Lanlafen.Aldelin.Host.DORSANEX.DowntimeReason.DowntimeInfo), OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Cascade)]
     public EntitySet<DowntimeReason> DowntimeReasons { get; private set; }
     #endregion
 

@@ -77,7 +77,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     }
 
     /// <summary>
-    /// Removing the override also removes this template, while removing the template only clears
+    /// Removing the template also removes the override, while removing the override only clears
     /// the link.
     /// </summary>
     [Field,Association(PairTo = nameof(ExcelReportTemplateOverride.Owner), OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Cascade )]

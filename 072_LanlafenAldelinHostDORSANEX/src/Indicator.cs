@@ -16,7 +16,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public class Indicator : DORSANEXDomainObject, IDPALocalizable<IndicatorLocalization>
     {
         /// <summary>
-        /// An owner or device cannot be removed while an indicator still refers to it.
+        /// A device cannot be removed while an indicator still refers to it; removing the owner
+        /// removes its indicators (the owner's Indicators set states it, with Cascade).
         /// </summary>
         [Field, NotNullConstraint, Association(OnTargetRemove = OnRemoveAction.Deny)]
         public ISettingEventStorageBase Owner { get; protected set; }

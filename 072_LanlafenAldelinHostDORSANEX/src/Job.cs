@@ -16,7 +16,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 	{
         /// <summary>
         /// Removing the job cascades to its program version associations, while removing an
-        /// association that still points at a job is denied.
+        /// association only drops it from this set.
         /// </summary>
         [Field]
         [Association(PairTo = nameof(NCProgramTechnologyOperationProgramVersionAssociation.Job), OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Deny)]

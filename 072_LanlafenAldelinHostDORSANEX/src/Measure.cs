@@ -34,8 +34,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		public MeasureUnit MainMeasureUnit { get; set; }
 
 		/// <summary>
-		/// Removing the measure clears this set, while removing a unit cascades according to the
-		/// association.
+		/// Removing the measure removes its units, while removing a unit only drops it from this
+		/// set.
 		/// </summary>
 		[Field]
 		[Association(PairTo = "Measure", OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Cascade)]

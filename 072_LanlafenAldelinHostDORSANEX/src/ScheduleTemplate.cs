@@ -44,8 +44,8 @@ public class ScheduleTemplate : ReferenceBookBase, IDPALocalizable<ScheduleTempl
     }
 
     /// <summary>
-    /// A cascade on owner removal deletes the shifts together with the template. Deny blocks
-    /// removing a shift that still refers to this template.
+    /// Removing the template deletes its shifts with it; removing a shift only drops it from
+    /// this set.
     /// </summary>
     [Field]
     [Association(PairTo = nameof(ScheduleTemplateShift.Template), OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Deny)]

@@ -29,8 +29,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public DateTimeOffset End { get; set; }
 
     /// <summary>
-    /// Items with this target as owner are cleared when the target is removed, and an item still
-    /// listed here cannot be removed.
+    /// The target cannot be removed while it still lists items; removing an item only drops it
+    /// from here.
     /// </summary>
     [Field]
     [Association(OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Deny, PairTo = nameof(ShiftTargetItem.ShiftTarget))]

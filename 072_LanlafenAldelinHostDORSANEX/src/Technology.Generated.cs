@@ -105,8 +105,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		}
 		
 		/// <summary>
-		/// Removing a version drops it from this set. Removing the technology clears each version's
-		/// Technology reference instead of deleting the versions.
+		/// Removing a version drops it from this set. Removing the technology removes its versions.
 		/// </summary>
 		[Field()]
 		[TitleAttribute("title_versions")]

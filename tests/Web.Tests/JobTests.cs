@@ -100,5 +100,10 @@ public class JobTests(WebHost host)
         // A second file of the same name on the same owner is refused.
         Assert.False((await client.PostAsJsonAsync("api/MediaFile/update", new { Id = b, FileName = "drawing.txt", Description = "" })).IsSuccessStatusCode);
         Assert.Equal("b.txt", JObject.Parse(await ReadAsync(await client.GetAsync($"api/MediaFile/{b}/get"))).Value<string>("FileName"));
+
+        // Deleting a file takes it off its job and keeps the job.
+        Assert.Equal(job, long.Parse(await ReadAsync(await client.PostAsync($"api/MediaFile/{a}/delete", null))));
+        Assert.Equal([b], (await Grid()).Select(x => x.Value<long>("Id")));
+        Assert.True(Write(() => Query.SingleOrDefault<Job>(job) != null));
     }
 }

@@ -317,9 +317,18 @@ namespace Lanlafen.Orm.Model
         }
       }
       var pairAttribute = pair?.AssociationAttribute;
-      // A side with no rule of its own mirrors the rule its pair states for the opposite direction.
-      var onOwnerRemove = attribute?.onOwnerRemove ?? pairAttribute?.onTargetRemove ?? OnRemoveAction.None;
-      var onTargetRemove = attribute?.onTargetRemove ?? pairAttribute?.onOwnerRemove ?? (IsEntitySet ? OnRemoveAction.Clear : OnRemoveAction.Deny);
+      // A pair's parent is the side holding the entity set, or of two references the side stating PairTo. What either
+      // side states as OnOwnerRemove or OnTargetRemove tells what removing the parent does to the child (the strongest
+      // of them: Cascade, then Deny, then Clear); removing the child only clears the parent's side. Two paired sets keep
+      // their own rules, a side with none mirroring the rule its pair states for the other direction.
+      bool? isParent = pair == null || IsEntitySet && pair.IsEntitySet ? null : IsEntitySet || pair.IsEntity && !string.IsNullOrEmpty(attribute?.PairTo);
+      var parentRemove = new[] { attribute?.onOwnerRemove, attribute?.onTargetRemove, pairAttribute?.onOwnerRemove, pairAttribute?.onTargetRemove }
+        .Where(a => a is OnRemoveAction.Cascade or OnRemoveAction.Deny or OnRemoveAction.Clear)
+        .OrderBy(a => a == OnRemoveAction.Cascade ? 0 : a == OnRemoveAction.Deny ? 1 : 2).FirstOrDefault();
+      var onOwnerRemove = isParent == true ? parentRemove ?? OnRemoveAction.None : isParent == false ? OnRemoveAction.None
+        : attribute?.onOwnerRemove ?? pairAttribute?.onTargetRemove ?? OnRemoveAction.None;
+      var onTargetRemove = isParent == true ? OnRemoveAction.Clear : isParent == false ? parentRemove ?? OnRemoveAction.Deny
+        : attribute?.onTargetRemove ?? pairAttribute?.onOwnerRemove ?? (IsEntitySet ? OnRemoveAction.Clear : OnRemoveAction.Deny);
       if (onOwnerRemove == OnRemoveAction.Default)
         onOwnerRemove = OnRemoveAction.None;
       if (onTargetRemove == OnRemoveAction.Default)
