@@ -84,6 +84,27 @@ public class ProgramTests(WebHost host)
     }
 
     [Fact]
+    public async Task A_dropped_parameter_redefinition_goes_alone_and_leaves_its_work_centre_and_program_link()
+    {
+        var client = await host.LoggedInClientAsync();
+        var workCenter = AddWorkCenter("Redefined lathe");
+        var (parameter, link) = Write(() =>
+        {
+            var set = new ControlProgramParametersSet { Name = "Redefined limits" };
+            var parameter = new ControlProgramParameter(set) { Name = "Feed mode", Type = ParameterType.Text };
+            var link = new VersionOfControlProgramToParametersSetLink(new VersionOfControlProgram(new ReferenceBookOfControlPrograms { Name = "O2002" }), set);
+            new ControlProgramParameterRedefinition(parameter, link, Query.Single<Equipment>(workCenter)) { TextValue = "slow" };
+            return (parameter.Id, link.Id);
+        });
+
+        // Redefinitions the model no longer holds are removed.
+        var response = await client.PostAsJsonAsync("api/ControlProgramParameters/redefine", new { ParameterId = parameter, Context = new { ControlProgramVersionLinkId = link } });
+        Assert.True(response.IsSuccessStatusCode, await response.Content.ReadAsStringAsync());
+        Assert.Equal((false, true, true), Write(() => (Query.All<ControlProgramParameterRedefinition>().Any(x => x.Parameter.Id == parameter),
+            Query.SingleOrDefault<Equipment>(workCenter) != null, Query.SingleOrDefault<VersionOfControlProgramToParametersSetLink>(link) != null)));
+    }
+
+    [Fact]
     public async Task Validating_an_unknown_parameter_set_fails()
     {
         var client = await host.LoggedInClientAsync();

@@ -169,6 +169,15 @@ namespace Lanlafen.Orm.Linq
         return Guard(inner, updated);
       }
 
+      /// <summary>A value read through a null reference and lifted to nullable is null, as the join's NULL is.</summary>
+      protected override Expression VisitUnary(UnaryExpression node)
+      {
+        if (node.NodeType != ExpressionType.Convert || Nullable.GetUnderlyingType(node.Type) == null || node.Operand is not MemberExpression { Expression: { } } member)
+          return base.VisitUnary(node);
+        var inner = Visit(member.Expression);
+        return Guard(inner, Expression.Convert(member.Update(inner), node.Type));
+      }
+
       protected override Expression VisitMethodCall(MethodCallExpression node)
       {
         var updated = (MethodCallExpression)base.VisitMethodCall(node);
