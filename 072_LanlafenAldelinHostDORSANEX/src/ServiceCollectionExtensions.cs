@@ -366,7 +366,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddTransient<IDataInitializer, ShiftWorkingTimeDataInitializer>()
         .AddTransient<IDataInitializer, Services.InitializedDataServices.Initializers.ShortNameDataInitializer>()
         .AddTransient<IDataInitializer, Services.InitializedDataServices.Initializers.SimplifyJobStatusesDataInitializer>()
-        .AddTransient<IDataInitializer, RemoveSystemDowntimeClassificationSettings>();
+        .AddTransient<IDataInitializer, RemoveSystemDowntimeClassificationSettings>()
+        .AddTransient<IDataInitializer, RemoveLineLotInfoTableTemplateReportInitializer>()
+        .AddTransient<IDataInitializer, OpenDowntimeFixInitializer>();
     }
 
     public static IServiceCollection AddJobComponent(this IServiceCollection services)
