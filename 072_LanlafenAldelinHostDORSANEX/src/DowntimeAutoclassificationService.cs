@@ -91,7 +91,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         {
             cts.Cancel();
             try {
-                task?.Wait();
+                task?.GetAwaiter().GetResult();
             } catch (OperationCanceledException) {// do nothing
             } catch (Exception ex) {
                 logger.LogError(ex, "Error stopping.");

@@ -5,6 +5,8 @@ using Lanlafen.Aldelin.Host.Security;
 using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.Orm;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Logging;
+using LogLevel = Microsoft.Extensions.Logging.LogLevel;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -101,5 +103,34 @@ public class DowntimeTests(WebHost host)
 
         Assert.False((await client.PostAsync($"api/DowntimeReason/{defaultReason}/delete", null)).IsSuccessStatusCode);
         Assert.Contains(defaultReason, (await ReadAsync(await client.GetAsync("api/DowntimeReason/list"))).Select(x => x.Value<long>("Id")));
+    }
+
+    /// <summary>
+    /// The autoclassification's loop ends on the cancellation its stop asks for: the host's stop logs no error for it.
+    /// A second instance of the host's service, so the host's own one keeps running.
+    /// </summary>
+    [Fact]
+    public void Stopping_the_downtime_autoclassification_logs_no_error()
+    {
+        var logger = new ErrorLogger();
+        var service = ActivatorUtilities.CreateInstance<DowntimeAutoclassificationService>(host.Services, logger);
+        service.Start();
+        service.Stop();
+        Assert.Empty(logger.Errors);
+    }
+
+    private sealed class ErrorLogger : ILogger<DowntimeAutoclassificationService>
+    {
+        public List<Exception> Errors { get; } = [];
+
+        public IDisposable BeginScope<TState>(TState state) where TState : notnull => null;
+
+        public bool IsEnabled(LogLevel logLevel) => true;
+
+        public void Log<TState>(LogLevel logLevel, EventId eventId, TState state, Exception exception, Func<TState, Exception, string> formatter)
+        {
+            if (logLevel >= LogLevel.Error)
+                Errors.Add(exception);
+        }
     }
 }
