@@ -1,6 +1,8 @@
 using System.Collections.Concurrent;
 using Microsoft.Extensions.Logging;
+using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.DORSANEX.Host.Contracts;
+using Lanlafen.DORSANEX.Host.IndicatorValidation;
 using Lanlafen.DORSANEX.Host.WorkCenterContext;
 using Lanlafen.Aldelin.Host.DORSANEX.Adapter;
 
@@ -8,7 +10,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 
 /// <summary>
 /// Checks each indicator value against the thresholds for the program running on its work center
-/// and keeps the journal matching the result.
+/// and keeps the journal matching the result; listeners are told when checking turns on or off for
+/// an indicator.
 /// </summary>
 public class IndicatorValidationService
 {
@@ -17,25 +20,32 @@ public class IndicatorValidationService
     /// different indicators run in parallel.
     /// </summary>
     private readonly ConcurrentDictionary<long, SemaphoreSlim> indicatorSemaphores = new();
+    private readonly ConcurrentDictionary<long, bool> indicatorValidationStates = new();
+    private readonly WorkCenterStateRegister workCenterStateRegister;
     private readonly IndicatorToWorkCenterCache indicatorToWorkCenterCache;
     private readonly IndicatorToParameterCache indicatorToParameterCache;
     private readonly IWorkCenterContextService workCenterContextService;
     private readonly ThresholdIndicatorService thresholdIndicatorService;
     private readonly IndicatorValidationJournalService indicatorValidationJournalService;
+    private readonly IndicatorValidationStateNotifier indicatorValidationStateNotifier;
     private readonly ILogger<IndicatorValidationService> logger;
 
-    public IndicatorValidationService(IndicatorToWorkCenterCache indicatorToWorkCenterCache,
+    public IndicatorValidationService(WorkCenterStateRegister workCenterStateRegister,
+        IndicatorToWorkCenterCache indicatorToWorkCenterCache,
         IndicatorToParameterCache indicatorToParameterCache,
         IWorkCenterContextService workCenterContextService,
         ThresholdIndicatorService thresholdIndicatorService,
         IndicatorValidationJournalService indicatorValidationJournalService,
+        IndicatorValidationStateNotifier indicatorValidationStateNotifier,
         ILogger<IndicatorValidationService> logger)
     {
+        this.workCenterStateRegister = workCenterStateRegister;
         this.indicatorToWorkCenterCache = indicatorToWorkCenterCache;
         this.indicatorToParameterCache = indicatorToParameterCache;
         this.workCenterContextService = workCenterContextService;
         this.thresholdIndicatorService = thresholdIndicatorService;
         this.indicatorValidationJournalService = indicatorValidationJournalService;
+        this.indicatorValidationStateNotifier = indicatorValidationStateNotifier;
         this.logger = logger;
     }
 
@@ -61,6 +71,13 @@ public class IndicatorValidationService
 
             var workCenterId = workCenterItem.WorkCenterId;
             var channel = workCenterItem.MainChannel;
+            // Values are checked only while the machine produces.
+            if (workCenterStateRegister.GetWorkCenterState(workCenterId, timestamp).MachineStateType != MachineStateType.Production)
+            {
+                HandleMissingThresholds(indicatorId, timestamp);
+                return;
+            }
+
             var context = GetProgramContext(workCenterItem, timestamp);
             if (context == null)
             {
@@ -82,6 +99,13 @@ public class IndicatorValidationService
             // Null when the value is null or no threshold is violated; the journal then closes any
             // open record.
             var validationResultThreshold = ValidateInternal(value.Value, thresholds);
+            // A notice is sent only when the state changes; the first check of an indicator always
+            // sends one.
+            if (!indicatorValidationStates.GetValueOrDefault(indicatorId))
+            {
+                indicatorValidationStates[indicatorId] = true;
+                indicatorValidationStateNotifier.Register(new IndicatorValidationStateDto { IndicatorId = indicatorId, Enabled = true });
+            }
 
             indicatorValidationJournalService.CreateOrUpdateJournalRecord(
                 workCenterItem.DriverIdentifier,
@@ -112,9 +136,7 @@ public class IndicatorValidationService
 
         try
         {
-            var timestamp = DateTimeOffset.UtcNow;
-            thresholdIndicatorService.WriteNull(indicatorId, timestamp);
-            indicatorValidationJournalService.CloseJournalRecord(indicatorId, timestamp);
+            HandleMissingThresholds(indicatorId, DateTimeOffset.UtcNow);
         }
         finally
         {
@@ -139,6 +161,11 @@ public class IndicatorValidationService
     {
         thresholdIndicatorService.WriteNull(indicatorId, timestamp);
         indicatorValidationJournalService.CloseJournalRecord(indicatorId, timestamp);
+        if (indicatorValidationStates.GetValueOrDefault(indicatorId, true))
+        {
+            indicatorValidationStates[indicatorId] = false;
+            indicatorValidationStateNotifier.Register(new IndicatorValidationStateDto { IndicatorId = indicatorId, Enabled = false });
+        }
     }
 
     private ProgramContext? GetProgramContext(WorkCenterItem workCenterItem, DateTimeOffset timestamp)

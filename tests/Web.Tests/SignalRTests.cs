@@ -26,15 +26,7 @@ public class SignalRTests(WebHost host)
             var site = new Site(Query.All<Enterprise>().First(), "SignalR site");
             return new Equipment(new DORSANEXDepartment(site, null, "SignalR department"), "SignalR lathe") { DriverIdentifier = driver }.Id;
         });
-        // The client logs in through api/Account/Login and connects with its auth cookie.
-        var cookies = new CookieContainer();
-        using (var client = new HttpClient(new HttpClientHandler { CookieContainer = cookies }) { BaseAddress = host.ClientOptions.BaseAddress })
-            (await client.PostAsJsonAsync("api/Account/Login", new { UserName = WebHost.Login, Password = WebHost.Password })).EnsureSuccessStatusCode();
-        await using var connection = new HubConnectionBuilder()
-            .WithUrl(new Uri(host.ClientOptions.BaseAddress, "signalr"), options => options.Cookies = cookies)
-            .AddNewtonsoftJsonProtocol()
-            .Build();
-        await connection.StartAsync();
+        await using var connection = await ConnectAsync();
         var received = new TaskCompletionSource<JObject>(TaskCreationOptions.RunContinuationsAsynchronously);
         connection.On<JObject>(nameof(ISignalRClient.EquipmentStateChanged), data => received.TrySetResult(data));
         Assert.NotEqual(Guid.Empty, await connection.InvokeAsync<Guid>(nameof(SignalRHub.OnEquipmentStateChanged), new { EquipmentIds = new[] { equipment } }));
@@ -55,6 +47,59 @@ public class SignalRTests(WebHost host)
     }
 
     [Fact]
+    public async Task A_validated_indicator_value_sends_the_indicator_validation_state_to_the_subscribed_client()
+    {
+        // An indicator of a work centre, linked through a parameter to an active control program version.
+        var driver = Guid.NewGuid();
+        var stateName = "Validated load " + driver;
+        var (equipment, indicator) = host.Services.GetRequiredService<IUpdateSessionExecutor>().ExecuteTransactionally(() =>
+        {
+            var site = new Site(Query.All<Enterprise>().First(), "Validation site");
+            var lathe = new Equipment(new DORSANEXDepartment(site, null, "Validation department"), "Validation lathe") { DriverIdentifier = driver };
+            var load = new Indicator(lathe, new LanguageValuesModel("Spindle load"), stateName, "Load", new Device(lathe, 1, "CNC", DriverDeviceClass.CNC), 100, null);
+            var version = new VersionOfControlProgram(new ReferenceBookOfControlPrograms
+            {
+                Name = stateName, ProgramType = Query.All<ReferenceBookOfControlProgramType>().First(),
+                ProcessingType = Query.All<ReferenceBookOfControlProgramProcessingType>().First()
+            });
+            version.SetVersionStatus(Status.Active);
+            var set = new ControlProgramParametersSet { Name = stateName };
+            new ControlProgramParameter(set) { Name = "Spindle load" }.LinkedIndicators.Add(load);
+            new VersionOfControlProgramToParametersSetLink(version, set);
+            return (lathe.Id, load.Id);
+        });
+        await using var connection = await ConnectAsync();
+        var received = new TaskCompletionSource<JObject>(TaskCreationOptions.RunContinuationsAsynchronously);
+        connection.On<JObject>(nameof(ISignalRClient.IndicatorValidationStateChanged), data => received.TrySetResult(data));
+        Assert.NotEqual(Guid.Empty, await connection.InvokeAsync<Guid>(nameof(SignalRHub.OnIndicatorValidationStateChanged), new { IndicatorId = indicator }));
+        // Real-time validation turned on in the work centre's settings.
+        var client = await host.LoggedInClientAsync();
+        var settings = await client.PostAsJsonAsync("api/EnterpriseStructManagement/workCenter/settings/update", new
+        {
+            Id = equipment, DriverIdentifier = driver, MainChannel = 1, IgnoredInSummaryStateChannels = Array.Empty<int>(),
+            ReleaseDiscreteness = 1, NormativeReleaseDiscreteness = 1m, EnableRealTimeValidation = true
+        });
+        Assert.True(settings.IsSuccessStatusCode, await settings.Content.ReadAsStringAsync());
+
+        // A new value of the indicator from the driver each second: validation takes them up once the settings are stored.
+        var stateId = Guid.NewGuid();
+        for (var i = 0; i < 30 && !received.Task.IsCompleted; i++)
+        {
+            host.Services.GetRequiredService<IServerEventHandler>().OnEvent(new ServerEvent
+            {
+                DriverIdentifier = driver, DriverStateIdentifier = stateId, StateName = stateName,
+                Class = DriverDeviceClass.CNC, Number = 1, TimeStamp = DateTimeOffset.UtcNow, Names = ["Load"], Values = [40.0 + i]
+            });
+            await Task.WhenAny(received.Task, Task.Delay(1000));
+        }
+
+        // The machine is not producing, so the value is not checked: validation is off for the indicator.
+        var state = await received.Task.WaitAsync(TimeSpan.FromSeconds(10));
+        Assert.Equal(indicator, state.Value<long>("indicatorId"));
+        Assert.False(state.Value<bool>("enabled"));
+    }
+
+    [Fact]
     public async Task A_client_that_is_not_logged_in_is_sent_to_the_login_page_instead_of_the_hub()
     {
         using var client = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false }) { BaseAddress = host.ClientOptions.BaseAddress };
@@ -63,5 +108,19 @@ public class SignalRTests(WebHost host)
 
         Assert.Equal(HttpStatusCode.Redirect, negotiation.StatusCode);
         Assert.Equal("/Account/Login", new Uri(client.BaseAddress!, negotiation.Headers.Location!).AbsolutePath);
+    }
+
+    /// <summary>A client logged in through api/Account/Login, connected to the hub with its auth cookie.</summary>
+    private async Task<HubConnection> ConnectAsync()
+    {
+        var cookies = new CookieContainer();
+        using (var client = new HttpClient(new HttpClientHandler { CookieContainer = cookies }) { BaseAddress = host.ClientOptions.BaseAddress })
+            (await client.PostAsJsonAsync("api/Account/Login", new { UserName = WebHost.Login, Password = WebHost.Password })).EnsureSuccessStatusCode();
+        var connection = new HubConnectionBuilder()
+            .WithUrl(new Uri(host.ClientOptions.BaseAddress, "signalr"), options => options.Cookies = cookies)
+            .AddNewtonsoftJsonProtocol()
+            .Build();
+        await connection.StartAsync();
+        return connection;
     }
 }
