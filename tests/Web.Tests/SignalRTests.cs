@@ -49,14 +49,31 @@ public class SignalRTests(WebHost host)
     [Fact]
     public async Task A_validated_indicator_value_sends_the_indicator_validation_state_to_the_subscribed_client()
     {
-        // An indicator of a work centre, linked through a parameter to an active control program version.
         var driver = Guid.NewGuid();
         var stateName = "Validated load " + driver;
-        var (equipment, indicator) = host.Services.GetRequiredService<IUpdateSessionExecutor>().ExecuteTransactionally(() =>
+        T Write<T>(Func<T> action) => host.Services.GetRequiredService<IUpdateSessionExecutor>().ExecuteTransactionally(action);
+        var (equipment, device) = Write(() =>
         {
             var site = new Site(Query.All<Enterprise>().First(), "Validation site");
             var lathe = new Equipment(new DORSANEXDepartment(site, null, "Validation department"), "Validation lathe") { DriverIdentifier = driver };
-            var load = new Indicator(lathe, new LanguageValuesModel("Spindle load"), stateName, "Load", new Device(lathe, 1, "CNC", DriverDeviceClass.CNC), 100, null);
+            return (lathe.Id, new Device(lathe, 1, "CNC", DriverDeviceClass.CNC).Id);
+        });
+        var client = await host.LoggedInClientAsync();
+        async Task<JObject> Post(string route, object model)
+        {
+            var response = await client.PostAsJsonAsync("api/EnterpriseStructManagement/" + route, model);
+            var body = await response.Content.ReadAsStringAsync();
+            Assert.True(response.IsSuccessStatusCode, body);
+            return JObject.Parse(body);
+        }
+        // The work centre's indicator, linked through a parameter to an active control program version.
+        var indicator = (await Post("CreateIndicator", new
+        {
+            OwnerId = equipment, DeviceId = device, StateName = stateName, StateField = "Load",
+            Names = new { Values = new[] { new { CultureName = "en-US", Value = "Spindle load" } } }
+        })).Value<long>("Id");
+        Write(() =>
+        {
             var version = new VersionOfControlProgram(new ReferenceBookOfControlPrograms
             {
                 Name = stateName, ProgramType = Query.All<ReferenceBookOfControlProgramType>().First(),
@@ -64,22 +81,19 @@ public class SignalRTests(WebHost host)
             });
             version.SetVersionStatus(Status.Active);
             var set = new ControlProgramParametersSet { Name = stateName };
-            new ControlProgramParameter(set) { Name = "Spindle load" }.LinkedIndicators.Add(load);
-            new VersionOfControlProgramToParametersSetLink(version, set);
-            return (lathe.Id, load.Id);
+            new ControlProgramParameter(set) { Name = "Spindle load" }.LinkedIndicators.Add(Query.Single<Indicator>(indicator));
+            return new VersionOfControlProgramToParametersSetLink(version, set);
         });
         await using var connection = await ConnectAsync();
         var received = new TaskCompletionSource<JObject>(TaskCreationOptions.RunContinuationsAsynchronously);
         connection.On<JObject>(nameof(ISignalRClient.IndicatorValidationStateChanged), data => received.TrySetResult(data));
         Assert.NotEqual(Guid.Empty, await connection.InvokeAsync<Guid>(nameof(SignalRHub.OnIndicatorValidationStateChanged), new { IndicatorId = indicator }));
         // Real-time validation turned on in the work centre's settings.
-        var client = await host.LoggedInClientAsync();
-        var settings = await client.PostAsJsonAsync("api/EnterpriseStructManagement/workCenter/settings/update", new
+        await Post("workCenter/settings/update", new
         {
             Id = equipment, DriverIdentifier = driver, MainChannel = 1, IgnoredInSummaryStateChannels = Array.Empty<int>(),
             ReleaseDiscreteness = 1, NormativeReleaseDiscreteness = 1m, EnableRealTimeValidation = true
         });
-        Assert.True(settings.IsSuccessStatusCode, await settings.Content.ReadAsStringAsync());
 
         // A new value of the indicator from the driver each second: validation takes them up once the settings are stored.
         var stateId = Guid.NewGuid();
