@@ -54,13 +54,13 @@ public class StorageWorker : IHostedService
         this.options = options;
     }
 
-    public Task StartAsync(CancellationToken cancellationToken)
+    public async Task StartAsync(CancellationToken cancellationToken)
     {
         cancellationTokenSource = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken);
-        // The maintenance loop runs in the background and is not awaited. Startup waits only for
-        // the default storage to be created, with retries.
+        // Startup waits only for the default storage to be created, with retries; the maintenance
+        // loop then runs in the background and is not awaited, and finds at least that storage.
+        await CreateRetryPolicy(cancellationToken).ExecuteAsync(CreateDefaultStorage);
         this.storageBackgroundProcessingTask = Task.Run(() => CreateRetryPolicy(this.cancellationTokenSource.Token).ExecuteAsync(StorageBackgroundProcessingCycleHandlerAsync), cancellationToken);
-        return CreateRetryPolicy(cancellationToken).ExecuteAsync(CreateDefaultStorage);
     }
 
     /// <summary>

@@ -105,14 +105,6 @@ public sealed class KpiService : IAsyncDisposable
     public async ValueTask DisposeAsync()
     {
         Client.Dispose();
-        try
-        {
-            await factory.DisposeAsync();
-        }
-        catch (IndexOutOfRangeException)
-        {
-            // The storage worker's loop starts before the default storage exists, finds no storage
-            // to plan for and waits 10 s to retry; stopped in that wait, it rethrows that fault.
-        }
+        await factory.DisposeAsync();
     }
 }

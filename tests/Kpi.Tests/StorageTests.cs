@@ -34,6 +34,13 @@ public class StorageTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task Service_stopped_right_after_its_start_stops_cleanly()
+    {
+        // The storage worker's loop starts once the default storage exists, so it has work to plan.
+        Assert.Null(await Record.ExceptionAsync(() => service.DisposeAsync().AsTask()));
+    }
+
+    [Fact]
     public async Task Storages_are_kept_through_the_api_and_odata_beside_the_default_one()
     {
         var storages = await KpiService.EventuallyAsync(() => service.CallAsync(HttpMethod.Get, "api/Storage/list"), s => s!.AsArray().Count > 0);
