@@ -10,14 +10,14 @@ namespace Lanlafen.DORSANEX.Web
     public IEnumerable<Route> GetReRoutesForMicroservice(
       MicroserviceSettingsDto settings,
       MicroserviceRouteSettingsDto[] routes, int? timeout) {
-      // One POST route per microservice, keyed "{Id}_codegen", forwarding "{Name}/codegen" to
+      // One GET route per microservice, keyed "{Id}_codegen", forwarding "{Name}/codegen" to
       // "codegen" on the service's own address.
       yield return new OcelotHttpReRouteBuilder(
           settings.AsUri(),
           $"{settings.Id}_codegen",
           settings.Name + "/codegen",
           "codegen",
-          MicroserviceHttpMethod.Post)
+          MicroserviceHttpMethod.Get)
         .WithTimeout(timeout)
         .Build();
     }

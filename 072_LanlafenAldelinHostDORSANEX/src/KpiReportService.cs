@@ -258,7 +258,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           { "descriptionIds", descriptionIds },
           {
             "aggregationRange", workCenterGroups.Select(group => new {
-                scheduleRange = group.Item1, dynamicRange = group.segments.Select(s => new { Start = s.Start, End = s.End })
+                equipmentIds = group.Item1, periods = group.segments.Select(s => new { Start = s.Start, End = s.End })
                   .ToArray()
               }
             ).ToArray()

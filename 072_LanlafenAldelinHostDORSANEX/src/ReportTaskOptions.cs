@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel.DataAnnotations;
-using Newtonsoft.Json;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
@@ -18,10 +17,6 @@ public class ReportTaskOptions
     [Required]
     public string ApiKey { get; set; }
 
-    /// <summary>
-    /// Sent as "filter" in the JSON.
-    /// </summary>
     [Required]
-    [JsonProperty("filter")]
     public string Filters { get; set; }         
 }

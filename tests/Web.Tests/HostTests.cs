@@ -64,6 +64,8 @@ public class HostTests(WebHost host)
                 await Task.Delay(200);
         }
         Assert.Equal("audit GET /api/UserAction/ping", answer);
+        // Codegen is forwarded as GET, the one method the services' codegen middleware (023) answers.
+        Assert.Equal("audit GET /codegen/odata/cs/audit", await client.GetStringAsync("Audit/codegen/odata/cs/audit"));
     }
 
     [Fact]

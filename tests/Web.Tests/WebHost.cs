@@ -45,7 +45,7 @@ public sealed class WebHost : WebApplicationFactory<Program>, IAsyncLifetime
             AvailablePermissions = Array.Empty<object>(),
             AvailableRootRoutes = new[] { new { Route = "api", HttpMethods = 0x1F, IsSocket = false } }
         }, new System.Text.Json.JsonSerializerOptions()));
-        microservice.Map("api/{**rest}", (HttpContext context) => Results.Text($"audit {context.Request.Method} {context.Request.Path}"));
+        microservice.Map("{**rest}", (HttpContext context) => Results.Text($"audit {context.Request.Method} {context.Request.Path}"));
         await microservice.StartAsync();
         MicroservicePort = new Uri(microservice.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>()!.Addresses.First()).Port;
 
