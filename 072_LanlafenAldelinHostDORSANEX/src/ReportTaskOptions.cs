@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel.DataAnnotations;
+using Newtonsoft.Json;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
@@ -17,6 +18,10 @@ public class ReportTaskOptions
     [Required]
     public string ApiKey { get; set; }
 
+    /// <summary>
+    /// Sent as "filter" in the JSON.
+    /// </summary>
     [Required]
+    [JsonProperty("filter")]
     public string Filters { get; set; }         
 }
