@@ -89,7 +89,8 @@ public class ReportTests : IAsyncLifetime
             Assert.Contains(host.Messages, m => m.Contains("TemplatesSnapshot") && m.Contains(guid.ToString()));
 
             var reportId = Guid.NewGuid();
-            await service.CallAsync(HttpMethod.Post, $"api/Reports/{reportId}", new { reportTemplateId = guid, name = "shift", filters = "{\"shift\":1}" });
+            // The body as the host's ReportBuilderClient posts it: the filters go as "filter".
+            await service.CallAsync(HttpMethod.Post, $"api/Reports/{reportId}", new { reportTemplateId = guid, name = "shift", filter = "{\"shift\":1}" });
             var report = await AwaitReportAsync(reportId);
             Assert.Equal(HttpStatusCode.OK, report.StatusCode);
             Assert.Equal("filters {\"shift\":1}", await report.Content.ReadAsStringAsync());
@@ -107,7 +108,7 @@ public class ReportTests : IAsyncLifetime
     {
         var reportId = Guid.NewGuid();
         await service.CallAsync(HttpMethod.Post, $"api/Reports/{reportId}",
-            new { reportTemplateId = KpiPdf, name = "kpi", apiKey = "key", filters = "{\"stateTypes\":false,\"enableAutoUpdate\":true}" });
+            new { reportTemplateId = KpiPdf, name = "kpi", apiKey = "key", filter = "{\"stateTypes\":false,\"enableAutoUpdate\":true}" });
 
         var report = await AwaitReportAsync(reportId);
         Assert.Equal(HttpStatusCode.OK, report.StatusCode);

@@ -8,5 +8,6 @@ public class ReportTaskOptions
     public Guid ReportTemplateId { get; set; }
     public string? Name { get; set; }
     public string? ApiKey { get; set; }
+    [Newtonsoft.Json.JsonProperty("filter")]
     public string? Filters { get; set; }
 }
