@@ -485,6 +485,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .AddScoped<ReportService>()
         .AddSingleton<LocalReportBuilder, LocalExcelReportBuilder>()
         .AddTransient<IReportBuilderClient, ReportBuilderClient>();
+      // The report template and report-task notifications (api/messages) reach their handlers here.
+      services.AddMediatR(cfg => cfg.RegisterServicesFromAssembly(typeof(ReportNotification).Assembly));
       
       return services
         .WithDorsanexMapping<ReportMapSetup, ReportTemplateInfoDto, ReportTemplateInfo>()

@@ -3,12 +3,16 @@ using System.Net.Http.Json;
 using System.Text;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
+using Lanlafen.Aldelin.Host.DORSANEX;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace Web.Tests;
 
-/// <summary>Excel reports (072's ExcelReportController): a template uploaded, built through the compiler child program, downloaded.</summary>
+/// <summary>
+/// Excel reports (072's ExcelReportController): a template uploaded, built through the compiler child program, downloaded;
+/// a microservice's report templates published to api/messages.
+/// </summary>
 [Collection(nameof(WebHost))]
 public class ReportTests(WebHost host)
 {
@@ -81,5 +85,27 @@ public class ReportTests(WebHost host)
 
         Assert.Equal(HttpStatusCode.BadRequest, none.StatusCode);
         Assert.Equal(HttpStatusCode.BadRequest, two.StatusCode);
+    }
+
+    [Fact]
+    public async Task A_microservices_template_snapshot_put_to_api_messages_is_listed_in_the_report_templates()
+    {
+        // As the KPI's DorsanexReportsClient publishes it: the notification plus "$type", with the host's token in "apiToken".
+        var template = Guid.NewGuid();
+        var snapshot = JObject.FromObject(new TemplateNotification.TemplatesSnapshot
+        {
+            BuilderGuid = WebHost.MicroserviceGuid,
+            Reports = [new ReportTemplateInfoDto { Guid = template, BuilderGuid = WebHost.MicroserviceGuid, Names = new() { ["en"] = "KPI by period" } }]
+        });
+        snapshot["$type"] = typeof(TemplateNotification.TemplatesSnapshot).FullName;
+        var microservice = host.CreateClient(new() { BaseAddress = host.ClientOptions.BaseAddress });
+        microservice.DefaultRequestHeaders.Add("apiToken", host.MicroserviceToken.ToString());
+
+        var put = await microservice.PutAsync("api/messages", new StringContent(snapshot.ToString(), Encoding.UTF8, "application/json"));
+        Assert.True(put.IsSuccessStatusCode, await put.Content.ReadAsStringAsync());
+
+        var templates = await (await host.LoggedInClientAsync()).PostAsJsonAsync("api/ReportTemplates", new { Skip = 0 });
+        var listed = JObject.Parse(await templates.Content.ReadAsStringAsync())["Data"]!.Single(t => t.Value<string>("Guid") == template.ToString());
+        Assert.Equal(WebHost.MicroserviceGuid.ToString(), listed.Value<string>("BuilderGuid"));
     }
 }

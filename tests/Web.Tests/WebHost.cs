@@ -29,6 +29,14 @@ public sealed class WebHost : WebApplicationFactory<Program>, IAsyncLifetime
 
     public int MicroservicePort { get; private set; }
 
+    /// <summary>The stand-in microservice's module GUID (its descriptor's Guid).</summary>
+    public static readonly Guid MicroserviceGuid = new("0B5C3D1E-7A10-4A51-9F3B-1E2D7C4A9B60");
+
+    /// <summary>The security token the host gave the microservice; it calls the host with it in the apiToken header.</summary>
+    public Guid MicroserviceToken { get; private set; }
+
+    private sealed record GatewaySecurity(Guid Token);
+
     public async Task InitializeAsync()
     {
         var builder = WebApplication.CreateBuilder();
@@ -36,12 +44,12 @@ public sealed class WebHost : WebApplicationFactory<Program>, IAsyncLifetime
         microservice = builder.Build();
         // Every microservice answers with its version (002's VersionInjectionMiddleware); the host reads it with the descriptor.
         microservice.Use((context, next) => { context.Response.Headers.Append("Microservice-version", "1.0.0.0"); return next(context); });
-        microservice.MapPost("api/Security/RefreshSecurityToken", () => Results.Ok());
+        microservice.MapPost("api/Security/RefreshSecurityToken", (GatewaySecurity security) => { MicroserviceToken = security.Token; return Results.Ok(); });
         microservice.MapGet("api/ApplicationDescriptor", () => Results.Json(new
         {
             Name = "Audit",
             DisplayName = "Audit",
-            Guid = new Guid("0B5C3D1E-7A10-4A51-9F3B-1E2D7C4A9B60"),
+            Guid = MicroserviceGuid,
             AvailablePermissions = Array.Empty<object>(),
             AvailableRootRoutes = new[] { new { Route = "api", HttpMethods = 0x1F, IsSocket = false } }
         }, new System.Text.Json.JsonSerializerOptions()));
