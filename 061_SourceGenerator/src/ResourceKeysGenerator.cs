@@ -54,9 +54,10 @@ namespace SourceGenerator
 
             private string GenerateLine(string key)
             {
-                // Spaces become underscores only in the constant name; the value keeps the
-                // original key, so "Save file" gives Save_file = "Save file".
-                return $"public const string {key.Replace(" ", "_")} = \"{key}\";";
+                // Spaces become underscores only in the property name; the value keeps the
+                // original key, so "Save file" gives Save_file => "Save file". A static property
+                // (not a const) is what DataAnnotations' ErrorMessageResourceName looks up.
+                return $"public static string {key.Replace(" ", "_")} => \"{key}\";";
             }
 
             public void Generate(GeneratorExecutionContext context)

@@ -19,6 +19,20 @@ public class HostTests(WebHost host)
     }
 
     [Fact]
+    public async Task Empty_or_unmatched_sign_in_fields_are_refused_with_their_messages()
+    {
+        var client = host.CreateClient();
+        var login = await client.PostAsJsonAsync("api/Account/Login", new { });
+        var change = await client.PostAsJsonAsync("api/Account/changePassword", new { UserName = WebHost.Login, OldPassword = "old", NewPassword = "new-1", ConfirmNewPassword = "new-2" });
+
+        // The account controller answers every sign-in error 401 and every password-change error 400.
+        Assert.Equal(HttpStatusCode.Unauthorized, login.StatusCode);
+        Assert.Equal(["Str_Password_Required", "Str_UserName_Required"], (await login.Content.ReadFromJsonAsync<string>())!.Split(Environment.NewLine).Order());
+        Assert.Equal(HttpStatusCode.BadRequest, change.StatusCode);
+        Assert.Equal("Str_Password_And_Confirm_Doesnt_Match", await change.Content.ReadFromJsonAsync<string>());
+    }
+
+    [Fact]
     public async Task A_reference_book_is_created_read_updated_and_removed_through_the_api()
     {
         var client = await host.LoggedInClientAsync();
