@@ -709,7 +709,23 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                     () => localizer.Translate("permissionViewEnterpriseStructure"),
                     "B4AFD427-206E-4CBF-B13A-FA109BC3F8D1")
                 .AddDefaultPermission("F242EEA5-6B12-493E-8F57-490252C9930E",
-                    () => localizer.Translate("permissionWriteToDriver"));
+                    () => localizer.Translate("permissionWriteToDriver"))
+                // The workplace permissions of the operator API (api/OperatorV5Job) and the media
+                // viewer: the whole operator workplace, reading its jobs, runs and media, and two
+                // that read the job list only (the code tells these two apart by nothing else).
+                .AddDefaultPermission("B853B8C6-C0AD-4A65-BF31-998A0EEB93E9",
+                    () => localizer.Translate("permissionOperatorWorkplace"),
+                    "B4AFD427-206E-4CBF-B13A-FA109BC3F8D1",
+                    DORSANEXDefaultSecurityGroups.Operators)
+                .AddDefaultPermission("F8F33864-0BBB-471A-8536-0811232B8D7D",
+                    () => localizer.Translate("permissionViewWorkplaceJobs"),
+                    "B4AFD427-206E-4CBF-B13A-FA109BC3F8D1")
+                .AddDefaultPermission("F9DEA333-1D8D-408C-B853-548EBF649D56",
+                    () => localizer.Translate("permissionViewWorkplaceJobList1"),
+                    "B4AFD427-206E-4CBF-B13A-FA109BC3F8D1")
+                .AddDefaultPermission("71921D66-1993-443B-947E-142182C18C0F",
+                    () => localizer.Translate("permissionViewWorkplaceJobList2"),
+                    "B4AFD427-206E-4CBF-B13A-FA109BC3F8D1");
 
             // This is a separate permission group holding the single id used by the
             // report-settings and report-template routes.

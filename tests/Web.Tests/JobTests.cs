@@ -96,6 +96,8 @@ public class JobTests(WebHost host)
         var read = JObject.Parse(await ReadAsync(await client.GetAsync($"api/MediaFile/{a}/get")));
         Assert.Equal(("Front view", true), (read.Value<string>("Description"), read.Value<bool>("IsRequiredToView")));
         Assert.Equal("first drawing", await client.GetStringAsync($"api/MediaFile/{a}/download"));
+        // The media viewer demands the operator workplace permission, which the administrators hold.
+        Assert.Equal("first drawing", await client.GetStringAsync($"api/Mediafiles/getMediaContent/{a}/MediaFile/0"));
 
         // A second file of the same name on the same owner is refused.
         Assert.False((await client.PostAsJsonAsync("api/MediaFile/update", new { Id = b, FileName = "drawing.txt", Description = "" })).IsSuccessStatusCode);

@@ -2,7 +2,6 @@ using System.Net.Http.Json;
 using Lanlafen.Aldelin.Host.DORSANEX;
 using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.DORSANEX.Host.Contracts;
-using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Aldelin.Host.Security;
 using Lanlafen.Orm;
 using Microsoft.Extensions.DependencyInjection;
@@ -28,15 +27,7 @@ public class Jobs072Tests(WebHost host)
     [Fact]
     public async Task An_operator_gets_the_jobs_of_their_work_centre_with_the_actions_each_allows()
     {
-        // The operator terminal's permission is declared by no permission list of this version (the
-        // terminal's own deployment brings it): granted to the administrators here as a deployment would.
-        Write(() =>
-        {
-            host.Services.GetRequiredService<ISecurityWrapper>().AddGroup("6E0C7C2A-3A55-4F0B-9D2B-7F1E5A0C4B21", () => "Operator terminal")
-                .AddDefaultPermission("B853B8C6-C0AD-4A65-BF31-998A0EEB93E9", () => "Operator workplace", Group.Administrators);
-            host.Services.GetRequiredService<ISecurityPermissionService>().ClearCache();
-            return 0;
-        });
+        // The operator workplace permission the operator API demands is the administrators' by default.
         var client = await host.LoggedInClientAsync();
         var (workCenter, otherWorkCenter, version) = Write(() =>
         {
