@@ -1,5 +1,6 @@
 using DORSANEX.Core.Localization;
 using DORSANEX.Core.Settings;
+using Microsoft.AspNetCore.Identity;
 using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Aldelin.Host.Security.IdentityProviders;
@@ -41,9 +42,10 @@ namespace Lanlafen.Aldelin.Host.Security
     }
 
     /// <summary>
-    /// Ensures the Administrators and Users groups and registers the sign-in, password and
-    /// directory settings and the security permissions with their defaults; what is already
-    /// stored keeps its value and its grants. Runs inside the caller's session and transaction.
+    /// Ensures the Administrators and Users groups and the built-in administrator, and registers
+    /// the sign-in, password and directory settings and the security permissions with their
+    /// defaults; what is already stored keeps its value and its grants. Runs inside the caller's
+    /// session and transaction.
     /// </summary>
     public void EnsureSubjectPermission()
     {
@@ -61,6 +63,15 @@ namespace Lanlafen.Aldelin.Host.Security
         {
           Name = localizer.Translate("usersGroupName")
         };
+      }
+
+      // The built-in administrator, in the Administrators group, with the form login "admin" whose
+      // first password "admin" must be changed (api/Account/changePassword) before it signs in.
+      if (!Query.All<User>().Any(u => u.SID == User.Administrator))
+      {
+        var administrator = securityService.CreateUserNoGroup(User.Administrator, new UserModel { DisplayName = localizer.Translate(SecurityResources.AdministratorName) });
+        administrator.Logins.Add(new FormLogin("admin") { NeverExpired = true, PasswordMustBeChanged = true, Password = new PasswordHasher<string>().HashPassword("admin", "admin") });
+        securityService.Include(administrator, Query.All<Group>().Single(g => g.SID == Group.Administrators));
       }
 
       // Forms sign-in is on by default, so a new system can be entered with a login and password.

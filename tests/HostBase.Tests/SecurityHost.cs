@@ -44,7 +44,7 @@ public class TestSecurityDataService : ISecurityDataService
     public ActiveDirectoryUser[] GetActiveDirectoryUserList() => throw new NotSupportedException();
     public T GetSystem<T>() => throw new NotSupportedException();
     public UserInfo GetUserByBarcodeLogin(string barcode) => throw new NotSupportedException();
-    public UserInfo GetUserByFormLogin(string login) => throw new NotSupportedException();
+    public UserInfo GetUserByFormLogin(string login) => new(Query.All<FormLogin>().Single(l => l.Login == login).User);
     public UserInfo GetUserByWindowsUserSid(string SID) => throw new NotSupportedException();
     public string GetSidByWinLogin(string login) => throw new NotSupportedException();
     public Contact GetUserContact(long contactId) => throw new NotSupportedException();

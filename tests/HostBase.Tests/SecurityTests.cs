@@ -10,17 +10,11 @@ namespace HostBase.Tests;
 [Collection(nameof(SessionManager))]
 public class SecurityTests
 {
-    private static long CreateUserWithLogin(SecurityHost host, string login, string password, bool administrator)
+    private static long CreateUserWithLogin(SecurityHost host, string login, string password)
         => host.Execute(services =>
         {
-            var securityService = services.GetRequiredService<ISecurityService>();
-            var userId = securityService.CreateUser(new UserModel { DisplayName = login, Name = login });
+            var userId = services.GetRequiredService<ISecurityService>().CreateUser(new UserModel { DisplayName = login, Name = login });
             services.GetRequiredService<ISecurityManagmentService>().AddFormLogin(userId, login, password);
-            if (administrator)
-            {
-                var user = services.GetRequiredService<IUserStore>().GetUser<User>(userId);
-                securityService.Include(user, Lanlafen.Orm.Query.All<Group>().Single(g => g.SID == Group.Administrators));
-            }
             return userId;
         });
 
@@ -38,7 +32,7 @@ public class SecurityTests
     public async Task A_created_user_logs_in_with_the_right_password_only_and_logs_out()
     {
         await using var host = await SecurityHost.StartAsync();
-        CreateUserWithLogin(host, "anna", "secret-1", administrator: false);
+        CreateUserWithLogin(host, "anna", "secret-1");
         var client = host.CreateClient();
 
         var refused = await LogInAsync(client, "anna", "wrong");
@@ -65,11 +59,13 @@ public class SecurityTests
     public async Task Demand_lets_a_user_holding_the_permission_through_and_refuses_one_without_it()
     {
         await using var host = await SecurityHost.StartAsync();
-        CreateUserWithLogin(host, "admin1", "admin-pass", administrator: true);
-        CreateUserWithLogin(host, "user1", "user-pass", administrator: false);
-        var admin = await LoggedInClientAsync(host, "admin1", "admin-pass");
+        CreateUserWithLogin(host, "user1", "user-pass");
+        // The built-in administrator signs in by changing its first password.
+        var admin = host.CreateClient();
+        Assert.Equal(HttpStatusCode.OK, (await admin.PostAsJsonAsync("api/Account/changePassword",
+            new { UserName = "admin", OldPassword = "admin", NewPassword = "admin-pass", ConfirmNewPassword = "admin-pass" })).StatusCode);
         var user = await LoggedInClientAsync(host, "user1", "user-pass");
-        var adminLoginId = host.Execute(_ => Lanlafen.Orm.Query.All<FormLogin>().Single(l => l.Login == "admin1").Id);
+        var adminLoginId = host.Execute(_ => Lanlafen.Orm.Query.All<FormLogin>().Single(l => l.Login == "admin").Id);
 
         // loginGet demands ViewSecurity (or user create/edit/drop), granted to Administrators.
         var allowed = await admin.GetAsync($"api/SecurityManagment/loginGet/{adminLoginId}");

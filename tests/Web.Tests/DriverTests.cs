@@ -1,8 +1,6 @@
 using System.Net;
 using System.Net.Http.Json;
 using System.Text;
-using Lanlafen.Aldelin.Host.Base;
-using Lanlafen.Aldelin.Host.Security;
 using Lanlafen.DORSANEX.Contracts;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting.Server;
@@ -62,10 +60,9 @@ public class DriverTests(WebHost host)
         var port = new Uri(server.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>()!.Addresses.First()).Port;
         var driverId = await server.Services.GetRequiredService<DataCollectionServer.Drivers>().InstallDriverAsync(
             new FanucDriverConfigurationInfo { Name = "Press 2", Type = DorsanexDriverType.Fanuc, Host = "127.0.0.1", Port = 8193 }, default);
-        // Writing to drivers is a permission no group holds by default.
-        host.Services.GetRequiredService<ISystemSessionExecutor>().Execute(() =>
-            host.Services.GetRequiredService<ISecurityService>().Grant("F242EEA5-6B12-493E-8F57-490252C9930E", Group.Administrators));
+        // Writing to drivers is a permission no group holds by default: the administrator grants it to itself.
         var client = await host.LoggedInClientAsync();
+        await WebHost.GrantAsync(client, "permissionWriteToDriver", host.AdministratorId);
         var created = await client.PostAsJsonAsync("api/DorsanexServer", new { Name = "Press line server", HostName = "127.0.0.1", Port = port });
         Assert.True(created.IsSuccessStatusCode, await created.Content.ReadAsStringAsync());
 

@@ -19,6 +19,21 @@ public class HostTests(WebHost host)
     }
 
     [Fact]
+    public async Task The_administrator_makes_a_user_and_grants_it_a_permission_that_the_user_then_uses()
+    {
+        var administrator = await host.LoggedInClientAsync();
+        var userId = JObject.Parse(await (await administrator.PostAsJsonAsync("api/User/create", new { DisplayName = "Anna Turner", Name = "Anna" })).Content.ReadAsStringAsync()).Value<long>("Id");
+        var loginId = await (await administrator.PutAsJsonAsync($"api/SecurityManagment/createUserLoginFormAdd/{userId}", new { ProviderKey = "anna", NeverExpired = true })).Content.ReadAsStringAsync();
+        (await administrator.PostAsJsonAsync($"api/SecurityManagment/loginCreatePassword/{loginId}", "anna-pass-1")).EnsureSuccessStatusCode();
+        var user = await host.LoggedInClientAsync("anna", "anna-pass-1");
+        Assert.Equal(HttpStatusCode.Forbidden, (await user.GetAsync("api/OperatorV5Job/hasMediaFiles/987654321")).StatusCode);
+
+        await WebHost.GrantAsync(administrator, "permissionOperatorWorkplace", userId);
+
+        Assert.Equal("false", await user.GetStringAsync("api/OperatorV5Job/hasMediaFiles/987654321"));
+    }
+
+    [Fact]
     public async Task Empty_or_unmatched_sign_in_fields_are_refused_with_their_messages()
     {
         var client = host.CreateClient();

@@ -1,7 +1,6 @@
 using System.Net;
 using System.Net.Http.Json;
 using Lanlafen.Aldelin.Host.Base;
-using Lanlafen.Aldelin.Host.Security;
 using Lanlafen.DORSANEX.Web;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
@@ -10,6 +9,7 @@ using Microsoft.AspNetCore.Hosting.Server.Features;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.Extensions.DependencyInjection;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace Web.Tests;
@@ -22,8 +22,12 @@ namespace Web.Tests;
 /// </summary>
 public sealed class WebHost : WebApplicationFactory<Program>, IAsyncLifetime
 {
-    public const string Login = "web-admin";
+    /// <summary>The built-in administrator's form login; the start changes its first password "admin" to Password.</summary>
+    public const string Login = "admin";
     public const string Password = "web-admin-1";
+
+    /// <summary>The built-in administrator's user id.</summary>
+    public long AdministratorId { get; private set; }
 
     private WebApplication microservice;
 
@@ -77,22 +81,37 @@ public sealed class WebHost : WebApplicationFactory<Program>, IAsyncLifetime
         Assert.Equal(SystemStatus.Running, status.SystemStatus);
         ClientOptions.BaseAddress = new Uri(Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>()!.Addresses.First());
 
-        Services.GetRequiredService<ISystemSessionExecutor>().Execute(() =>
-        {
-            var securityService = Services.GetRequiredService<ISecurityService>();
-            var userId = securityService.CreateUser(new UserModel { DisplayName = Login, Name = Login });
-            Services.GetRequiredService<ISecurityManagmentService>().AddFormLogin(userId, Login, Password);
-            var user = Services.GetRequiredService<IUserStore>().GetUser<User>(userId);
-            securityService.Include(user, Lanlafen.Orm.Query.All<Group>().Single(g => g.SID == Group.Administrators));
-        });
+        // The administrator's first sign-in asks for a new password; signed in with it, the
+        // administrator names itself as the tests know it.
+        var client = CreateClient();
+        var first = JObject.Parse(await (await client.PostAsJsonAsync("api/Account/Login", new { UserName = Login, Password = "admin" })).Content.ReadAsStringAsync());
+        Assert.Equal((false, true), (first.Value<bool>("IsAuth"), first.Value<bool>("PasswordMustChanged")));
+        var changed = await client.PostAsJsonAsync("api/Account/changePassword", new { UserName = Login, OldPassword = "admin", NewPassword = Password, ConfirmNewPassword = Password });
+        AdministratorId = JObject.Parse(await changed.Content.ReadAsStringAsync()).Value<long>("Id");
+        (await client.PostAsJsonAsync("api/User/update", new { Id = AdministratorId, DisplayName = Login, Name = Login })).EnsureSuccessStatusCode();
     }
 
-    public async Task<HttpClient> LoggedInClientAsync()
+    public async Task<HttpClient> LoggedInClientAsync(string login = Login, string password = Password)
     {
         var client = CreateClient(new WebApplicationFactoryClientOptions { BaseAddress = ClientOptions.BaseAddress, HandleCookies = true, AllowAutoRedirect = false });
-        var login = await client.PostAsJsonAsync("api/Account/Login", new { UserName = Login, Password });
-        Assert.Equal(HttpStatusCode.OK, login.StatusCode);
+        var response = await client.PostAsJsonAsync("api/Account/Login", new { UserName = login, Password = password });
+        Assert.Equal(HttpStatusCode.OK, response.StatusCode);
         return client;
+    }
+
+    /// <summary>Grants the permission of that name to a user or a group, as an administrator does through api/Permission.</summary>
+    public static async Task GrantAsync(HttpClient administrator, string permissionName, long subjectId)
+    {
+        foreach (var group in JArray.Parse(await administrator.GetStringAsync("api/Permission/groups")))
+        {
+            var permission = JArray.Parse(await administrator.GetStringAsync($"api/Permission/group/{group["Id"]}/list")).SingleOrDefault(p => p.Value<string>("Name") == permissionName);
+            if (permission != null)
+            {
+                (await administrator.PostAsJsonAsync("api/Permission/subjectPermission/edit", new { Id = permission.Value<long>("Id"), ChangeItems = new { Added = new[] { subjectId } } })).EnsureSuccessStatusCode();
+                return;
+            }
+        }
+        Assert.Fail($"No permission {permissionName}");
     }
 
     /// <summary>
