@@ -70,7 +70,7 @@ public class DriverTests(WebHost host)
         var written = await client.PostAsJsonAsync($"api/Driver/write/Press line server/{driverId}", new { Url = "macro/500", Values = new[] { "42" } });
 
         Assert.True(written.IsSuccessStatusCode, await written.Content.ReadAsStringAsync());
-        Assert.Equal(["42"], server.Services.GetRequiredService<DataCollectionServer.Drivers>().GetVariable(driverId, "macro/500"));
+        Assert.Equal(["42"], server.Services.GetRequiredService<DataCollectionServer.Drivers>().GetVariables(driverId)["macro/500"]);
     }
 
     [Fact]

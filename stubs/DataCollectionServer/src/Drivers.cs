@@ -1,18 +1,21 @@
 // Stands in for the data-collection server's drivers (022's IDriverService and
 // IDriverStateConfigurationService, as 047's DriverServiceGrpc and DriverStateConfigurationServiceGrpc
-// call them, and the host's REST calls on api/Drivers): the configurations the host installs, their
-// snapshots and driver states, kept in memory. No machine stands behind a driver.
+// call them, and the host's REST calls on api/Drivers and api/Settings): the configurations the host
+// installs, their snapshots and driver states (those of the driver settings the host imports), kept in
+// memory. No machine stands behind a driver: the events sent for it (see Events) are its machine's answers.
 using System.Reflection;
+using AutoMapper;
 using Lanlafen.DORSANEX.Contracts;
 
 namespace DataCollectionServer;
 
-public class Drivers
+public class Drivers(IMapper mapper)
 {
     private readonly object sync = new();
     private readonly Dictionary<Guid, DriverConfigurationInfo> configurations = new();
     private readonly Dictionary<Guid, List<DriverStateConfigurationInfo>> states = new();
     private readonly Dictionary<(Guid, string), string[]> variables = new();
+    private readonly Dictionary<Guid, DateTime> answers = new();
 
     public DriverDescription[] GetDrivers()
     {
@@ -31,22 +34,60 @@ public class Drivers
     }
 
     /// <summary>
-    /// What the server knows of the driver without a machine: its name and type, and its configured
-    /// states as the devices under the root.
+    /// What the server knows of the driver without a machine: its name and type, and the devices its
+    /// configured states are of (each once) under the root.
     /// </summary>
     public DriverInfo GetDriverInfo(Guid driverIdentifier)
     {
         var configuration = GetDriverConfiguration(driverIdentifier);
-        return new DriverInfo
-        {
-            Identifier = configuration.Identifier, Name = configuration.Name, Type = configuration.Type,
-            Root = new DriverDevice
+        var root = new DriverDevice { Name = configuration.Name };
+        root.Children = GetDriverStates(driverIdentifier)
+            .Where(s => (s.DeviceClass, s.DeviceNumber) != (root.Class, root.Identifier))
+            .DistinctBy(s => (s.DeviceClass, s.DeviceNumber))
+            .Select(s => new DriverDevice { Identifier = s.DeviceNumber, Name = $"{s.DeviceClass} {s.DeviceNumber}", Class = s.DeviceClass }).ToArray();
+        return new DriverInfo { Identifier = configuration.Identifier, Name = configuration.Name, Type = configuration.Type, Root = root };
+    }
+
+    /// <summary>
+    /// A status for each enabled driver: its machine is down until it has answered (an event sent for it).
+    /// </summary>
+    public DriverStatusInfo[] GetDriversStatus()
+    {
+        lock (sync)
+            return configurations.Values.Where(c => c.Enabled).Select(c => new DriverStatusInfo
             {
-                Name = configuration.Name,
-                Children = GetDriverStates(driverIdentifier)
-                    .Select(s => new DriverDevice { Identifier = s.DeviceNumber, Name = s.Name, Class = s.DeviceClass }).ToArray(),
-            },
-        };
+                DriverIdentifier = c.Identifier, IsMachineDown = !answers.ContainsKey(c.Identifier),
+                MachineGoodResponseTimeStamp = answers.GetValueOrDefault(c.Identifier),
+            }).ToArray();
+    }
+
+    public void Answered(Guid driverIdentifier, DateTime at)
+    {
+        lock (sync)
+            answers[driverIdentifier] = at;
+    }
+
+    /// <summary>
+    /// Imported driver settings (022's XmlDriverSettings) replace the driver's states with theirs: the
+    /// driver states of the document and of its driver element.
+    /// </summary>
+    public void ImportDriverSettings(Guid driverIdentifier, string xmlDriverImport)
+    {
+        ArgumentException.ThrowIfNullOrWhiteSpace(xmlDriverImport);
+        var settings = XmlDorsanexUtility<XmlDriverSettings>.CreateXmlContentFromString(xmlDriverImport);
+        var imported = (settings.DriverStates ?? []).Concat(settings.Driver?.States ?? []).DistinctBy(s => s.Identifier)
+            .Select(mapper.Map<DriverStateConfigurationInfo>).ToList();
+        foreach (var state in imported)
+        {
+            state.DriverIdentifier = driverIdentifier;
+            if (state.Identifier == Guid.Empty)
+                state.Identifier = Guid.NewGuid();
+        }
+        lock (sync)
+        {
+            GetDriverConfiguration(driverIdentifier);
+            states[driverIdentifier] = imported;
+        }
     }
 
     public SnapshotConfigurationBaseInfo[] GetDriverSnapshotConfigurations(Guid driverIdentifier) =>
@@ -113,10 +154,13 @@ public class Drivers
         return Task.CompletedTask;
     }
 
-    public string[] GetVariable(Guid driverIdentifier, string url)
+    /// <summary>
+    /// The values last written to each variable of the driver, by URL.
+    /// </summary>
+    public Dictionary<string, string[]> GetVariables(Guid driverIdentifier)
     {
         lock (sync)
-            return variables.GetValueOrDefault((driverIdentifier, url));
+            return variables.Where(v => v.Key.Item1 == driverIdentifier).ToDictionary(v => v.Key.Item2, v => v.Value);
     }
 
     public string GetDorsanexServerVersion() =>

@@ -1,7 +1,7 @@
 // Stands in for the data-collection server's event publishing: an event of a configured driver state
 // goes, with 047's GrpcEventInfoServiceClient, to every gRPC event transport the host has added (the
 // host's event service, 011's GrpcEventService). With no machine behind the drivers, the events come
-// from POST standin/events.
+// from POST standin/events, each one the driver's machine answering (see Drivers.GetDriversStatus).
 using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.DORSANEX.Grpc.Client;
 using Lanlafen.DORSANEX.Grpc.Mapping;
@@ -25,6 +25,7 @@ public class Events(Drivers drivers, ServerSettings settings, IOptionsMonitor<Gr
             Class = state.DeviceClass, Number = state.DeviceNumber, TimeStamp = DateTimeOffset.Now,
             Names = names ?? [], Values = values ?? [],
         };
+        drivers.Answered(driverIdentifier, DateTime.Now);
         var targets = settings.GetEventTransports().OfType<GrpcEventTransportInfo>().ToArray();
         foreach (var target in targets)
             new GrpcEventInfoServiceClient(target.IpAddress, target.Port, logger, clientOptions).SendEvents([eventInfo]);

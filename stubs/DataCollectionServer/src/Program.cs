@@ -40,6 +40,9 @@ public static class Program
             cfg.AddProfile<ProtoMappingProfile>();
             cfg.AddProfile<CommonProtoMapProfile>();
             cfg.AddProfile<ExternalInterfacesProtoMapProfile>();
+            cfg.AddProfile<CommonMapProfile>();
+            cfg.AddProfile<DORSANEX.Interface.OPCUA.Contracts.OpcUaInterfaceGrpcMapProfile>();
+            cfg.AddProfile<DORSANEX.Interface.Mqtt.Contracts.MqttInterfaceGrpcMapProfile>();
         }).CreateMapper());
         builder.Services.AddSingleton(sp =>
         {
@@ -47,7 +50,8 @@ public static class Program
             var settings = sp.GetRequiredService<ServerSettings>();
             return new GrpcServer(ContractProxy<IDriverService>.Over(drivers), ContractProxy<IDriverDetectionService>.Over(null),
                 ContractProxy<ISnapshotSubscriptionService>.Over(null), ContractProxy<IStateSubscriptionService>.Over(null), settings,
-                ContractProxy<IDriverStateConfigurationService>.Over(drivers), ContractProxy<IEventTransportService>.Over(settings), ContractProxy<ISettingsService>.Over(null), settings, [],
+                ContractProxy<IDriverStateConfigurationService>.Over(drivers), ContractProxy<IEventTransportService>.Over(settings), ContractProxy<ISettingsService>.Over(null), settings,
+                [ActivatorUtilities.CreateInstance<OpcUaInterface>(sp), ActivatorUtilities.CreateInstance<MqttInterface>(sp)],
                 ContractProxy<ICertificateService>.Over(null), ContractProxy<ICertificateProvider>.Over(null), sp.GetRequiredService<IMapper>(),
                 ContractProxy<ILoggerManager>.Over(null), sp.GetRequiredService<ILoggerFactory>(), ContractProxy<ILogLevelFilter>.Over(null),
                 grpcOptions, settings);

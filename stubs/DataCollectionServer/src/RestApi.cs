@@ -1,7 +1,8 @@
 // Stands in for the data-collection server's REST API, the routes the host's
 // DorsanexServerSettingsRestClient and DorsanexServerEnrollmentClient (072) call, with bodies in
-// Newtonsoft JSON as they send and read them; plus POST standin/events, the stand-in's own route for
-// an event of a driver state (see Events).
+// Newtonsoft JSON as they send and read them; plus the stand-in's own routes: POST standin/events for
+// an event of a driver state (see Events), GET standin/drivers/{id}/variables for the values written to
+// a driver (by variable URL), which no machine takes.
 using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.DORSANEX.Contracts.Security;
 using Newtonsoft.Json;
@@ -48,6 +49,7 @@ public static class RestApi
         app.MapGet("api/Licenses/validate", () => Json(settings.ValidateLicense().Fields));
 
         app.MapGet("api/Drivers", () => Json(drivers.GetDrivers()));
+        app.MapGet("api/Drivers/driversStatus", () => Json(drivers.GetDriversStatus()));
         app.MapPost("api/Drivers/install", async (HttpRequest request) =>
             Json(await drivers.InstallDriverAsync(await Body<DriverConfigurationInfo>(request), request.HttpContext.RequestAborted)));
         app.MapGet("api/Drivers/{driverIdentifier:guid}/configuration", (Guid driverIdentifier) => Json(drivers.GetDriverConfiguration(driverIdentifier)));
@@ -55,6 +57,18 @@ public static class RestApi
         app.MapGet("api/Drivers/{driverIdentifier:guid}/states", (Guid driverIdentifier) => Json(drivers.GetDriverStates(driverIdentifier)));
         app.MapGet("api/Drivers/{driverIdentifier:guid}/states/{driverStateIdentifier:guid}", (Guid driverIdentifier, Guid driverStateIdentifier) =>
             Json(drivers.GetDriverState(driverIdentifier, driverStateIdentifier)));
+        app.MapPost("api/Drivers/{driverIdentifier:guid}/writeVariable", async (Guid driverIdentifier, HttpRequest request) =>
+        {
+            var write = await Body<WriteVariableRequest>(request);
+            await drivers.WriteVariableByUrlAsync(driverIdentifier, write.Url, write.Values, request.HttpContext.RequestAborted);
+            return Results.Ok();
+        });
+        app.MapPost("api/Settings/importDriverSettings", async (HttpRequest request) =>
+        {
+            var import = await Body<ImportDriverSettingsRequest>(request);
+            drivers.ImportDriverSettings(import.DriverIdentifier, import.XmlDriverImport);
+            return Results.Ok();
+        });
 
         app.MapGet("api/EventTransports", () => Json(settings.GetEventTransports()));
         app.MapPost("api/EventTransports", async (HttpRequest request) =>
@@ -68,6 +82,7 @@ public static class RestApi
             var sent = await Body<EventInfo>(request);
             return Json(events.Emit(sent.DriverIdentifier, sent.DriverStateIdentifier, sent.Names, sent.Values));
         });
+        app.MapGet("standin/drivers/{driverIdentifier:guid}/variables", (Guid driverIdentifier) => Json(drivers.GetVariables(driverIdentifier)));
     }
 
     private static async Task<T> Body<T>(HttpRequest request)
@@ -82,5 +97,19 @@ public static class RestApi
     private sealed class InstallLicenseRequest
     {
         public string License { get; set; }
+    }
+
+    private sealed class WriteVariableRequest
+    {
+        public string Url { get; set; }
+
+        public string[] Values { get; set; }
+    }
+
+    private sealed class ImportDriverSettingsRequest
+    {
+        public Guid DriverIdentifier { get; set; }
+
+        public string XmlDriverImport { get; set; }
     }
 }
