@@ -5,6 +5,7 @@ using DORSANEX.Core.DO.Context;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Lanlafen.DORSANEX.Host.Contracts;
+using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Orm;
 using Lanlafen.Orm.Model;
 
@@ -25,13 +26,14 @@ public class DataController : ControllerBase
 
   public DataController(
     IDatabaseContext dbContext,
-    Domain domain,
+    IDomainResolver domainResolver,
     ITypeInfoRegister typeInfoRegister,
     ICommonDataMapper commonDataMapper,
     ITitleService titleService)
   {
     this.dbContext = dbContext;
-    this.domain = domain;
+    // Through the resolver: a Domain resolved from the request's container would be disposed with it.
+    this.domain = domainResolver.Demand();
     this.typeInfoRegister = typeInfoRegister;
     this.commonDataMapper = commonDataMapper;
     // Only the title service is null-checked at construction; a missing one fails here instead of
