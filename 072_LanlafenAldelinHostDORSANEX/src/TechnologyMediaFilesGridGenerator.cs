@@ -19,7 +19,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 				new TechnologyMediaFileGridModel
 				{
 					Id = entity.Id,
-					Owner = commonDataProvider.GetObjectModel(entity.Owner as DORSANEXDomainObject),
+					OwnerType = Enum.Parse<MediaFileOwnerType>(entity.Owner.GetType().Name),
+					OwnerName = commonDataProvider.GetObjectModelSafely(entity.Owner as DORSANEXDomainObject)?.DisplayText,
 					OwnerOrder = GetOwnerOrder(entity.Owner),
 					Description = entity.Description,
 					FileNameOverride = entity.FileNameOverride,
