@@ -24,7 +24,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
         /// <summary>
         /// Checks every model in turn and throws on the first one that fails the equipment-access
-        /// or staff checks.
+        /// or staff checks; then each tuple's reason takes the model's reason and comment.
         /// </summary>
         public async Task MultipleUpdateAsync(MultipleDowntimeReasonSetterDto[] models, string userSid, CancellationToken cancellationToken)
         {
@@ -52,6 +52,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
                 await ValidateStaffAsync(staffRole, workCenterId, userSid, cancellationToken);
             }
+
+            foreach (var model in models)
+                foreach (var x in model.IdTuples)
+                    await downtimeAutoclassificationService.HandleChangeDowntimeReasonAsync(x.DowntimeReasonId, model.ReferenceBookReasonsOfDowntimeId, model.OperatorComment);
         }
 
         public async Task<DowntimeInfoModel> UpdateAsync(long recordId, DowntimeInfoModel model, string userSid, CancellationToken cancellationToken)
