@@ -42,6 +42,12 @@ public partial class EquipmentDataService(IEquipmentMapper mapper, IAvailability
 			.Select(x => mapper.Map<T>(x));
 	}
 
+	public IEnumerable<Equipment> GetAvailableEquipments(IReadOnlyCollection<long>? equipmentIdList)
+	{
+		string? userSid = userProvider.GetCurrentUserSid();
+		return SurelyGetEquipments(equipmentIdList, null).Where(x => IsAvailable(x, userSid));
+	}
+
 	public IEnumerable<StorageZoneIdent> GetAvailableStorageZones(IReadOnlyCollection<long>? departmentIdList = null)
 	{
 		departmentIdList ??= Array.Empty<long>();

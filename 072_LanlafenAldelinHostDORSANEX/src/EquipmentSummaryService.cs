@@ -50,7 +50,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
       // Replaces the requested ids with those the service reports as available, so unavailable
       // equipment is silently dropped.
-      equipmentIds = equipmentDataService.GetAvailableEquipments<Equipment>(equipmentIds)
+      equipmentIds = equipmentDataService.GetAvailableEquipments(equipmentIds)
         .Select(equipment => equipment.Id)
         .ToArray();
 
@@ -196,7 +196,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// </summary>
     public (long EquipmentId, MachineStateType Type)[] GetCurrentStateType(long[] equipmentIds)
     {
-      equipmentIds = equipmentDataService.GetAvailableEquipments<Equipment>(equipmentIds)
+      equipmentIds = equipmentDataService.GetAvailableEquipments(equipmentIds)
         .Select(eq => eq.Id)
         .ToArray();
 

@@ -15,6 +15,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         IEnumerable<T> GetAvailableEquipments<T>(IReadOnlyCollection<long> equipmentIdList, IReadOnlyCollection<long> departmentIdList);
 
         /// <summary>
+        /// The listed equipment the current user may see, as entities.
+        /// </summary>
+        IEnumerable<Equipment> GetAvailableEquipments(IReadOnlyCollection<long> equipmentIdList);
+
+        /// <summary>
         /// Null filters mean no restriction is passed for that list.
         /// </summary>
         IEnumerable<long> GetAvailableWorkCenterIds(
