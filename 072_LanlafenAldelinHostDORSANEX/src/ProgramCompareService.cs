@@ -106,9 +106,9 @@ public class ProgramCompareService : IProgramCompareService
       return string.Empty;
     }
 
-    // A missing Data field gives an empty string; a value that is not base64 makes
-    // FromBase64String throw.
-    var dataBody = versionOfControlProgram.Fields.FirstOrDefault(x => x.FieldName == "Data")?.Value.ToString() ??
+    // A missing Data field, or no fields at all (a removed file's), gives an empty string; a value
+    // that is not base64 makes FromBase64String throw.
+    var dataBody = versionOfControlProgram.Fields?.FirstOrDefault(x => x.FieldName == "Data")?.Value.ToString() ??
                    string.Empty;
     return DorsanexFileManager.GetHumanReadableText(Convert.FromBase64String(dataBody), fileFormat);
   }
