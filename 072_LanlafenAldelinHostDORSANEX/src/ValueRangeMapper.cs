@@ -1,5 +1,6 @@
 using System.Linq.Expressions;
 using Lanlafen.DORSANEX.Host.Contracts;
+using Newtonsoft.Json;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
@@ -9,14 +10,14 @@ public class ValueRangeMapper<TDto>(IExtraFieldsService extraFieldsService) : Ma
   protected override ExtraFieldOwnerType OwnerType => ExtraFieldOwnerType.ValueRange;
 
   /// <summary>
-  /// The colormap is not projected here, so mapped models keep a null Colormap unless it is set
-  /// elsewhere.
+  /// The colormap is read back from the JSON text the factory stores (null when none is stored).
   /// </summary>
   protected override Expression<Func<ValueRange, TDto>> MapExpression =>
     entity => new TDto
     {
       Id = entity.Id,
       Name = entity.Name,
+      Colormap = entity.Colormap == null ? null : JsonConvert.DeserializeObject<ValueRangeColormapModel>(entity.Colormap),
       Min = entity.Min,
       Max = entity.Max,
     };
