@@ -20,7 +20,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     {
       { ExtraFieldState.Suspecious, new[] { ExtraFieldState.AwaitForAddition, ExtraFieldState.Added } },
       { ExtraFieldState.Added, new[] { ExtraFieldState.Disabled }  },
-      { ExtraFieldState.Disabled, new []{ExtraFieldState.Added, ExtraFieldState.AwaitForDeletion }},
+      { ExtraFieldState.Disabled, new []{ExtraFieldState.AwaitForAddition, ExtraFieldState.AwaitForDeletion }},
       { ExtraFieldState.AwaitForAddition, new[] { ExtraFieldState.Added } }
     };
 
