@@ -31,7 +31,7 @@ using Lanlafen.DORSANEX.LicenseManagement;
 using Lanlafen.Orm;
 using Lanlafen.Orm.Configuration;
 using ServiceFolderProviderExtensions = DORSANEX.Core.Configuration.ServiceFolderProviderExtensions;
-using SwaggerServiceCollectionExtensions = DORSANEX.Core.Microservice.SwaggerServiceCollectionExtensions;
+using Lanlafen.DORSANEX.Swagger;
 using DorsanexMicroserviceOptionsBuilderStart = DORSANEX.Core.Microservice.MicroserviceOptions.DorsanexMicroserviceOptionsBuilderStart;
 using DorsanexMicroserviceOptionsBuilderEnd = DORSANEX.Core.Microservice.MicroserviceOptions.DorsanexMicroserviceOptionsBuilderEnd;
 using Microsoft.FeatureManagement;

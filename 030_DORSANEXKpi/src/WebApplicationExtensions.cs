@@ -5,6 +5,7 @@ using Microsoft.AspNetCore.Builder;
 using DORSANEX.Core.Odata.ModelFactory;
 using Microsoft.AspNet.OData.Extensions;
 using Microsoft.Extensions.Hosting;
+using Lanlafen.DORSANEX.Swagger;
 
 namespace DORSANEX.Kpi;
 

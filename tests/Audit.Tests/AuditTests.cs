@@ -80,6 +80,18 @@ public class AuditTests
     }
 
     [Fact]
+    public async Task The_code_generation_answers_a_CSharp_and_a_TypeScript_client_of_the_service()
+    {
+        await using var service = await AuditService.StartAsync();
+
+        var csharp = await service.SendAsync(HttpMethod.Get, "codegen/oas/cs/common", Permissions.ViewEvents);
+        var typeScript = await service.SendAsync(HttpMethod.Get, "codegen/oas/ts/common", Permissions.ViewEvents);
+
+        Assert.Contains("public partial class UserActionClient", await csharp.Content.ReadAsStringAsync());
+        Assert.Contains("export class UserActionClient", await typeScript.Content.ReadAsStringAsync());
+    }
+
+    [Fact]
     public async Task A_clear_on_request_removes_the_records_older_than_its_setting()
     {
         await using var service = await AuditService.StartAsync();

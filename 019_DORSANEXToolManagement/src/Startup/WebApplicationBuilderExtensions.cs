@@ -23,6 +23,7 @@ using Microsoft.OpenApi.Models;
 using Newtonsoft.Json;
 using Lanlafen.DORSANEX.Core.Startup;
 using Lanlafen.DORSANEX.LicenseManagement;
+using Lanlafen.DORSANEX.Swagger;
 using Lanlafen.Orm;
 using Lanlafen.Orm.Configuration;
 using SessionOptions = Lanlafen.Orm.Configuration.SessionOptions;

@@ -1,5 +1,6 @@
 using DORSANEX.Core.Microservice;
 using DORSANEX.Core.Microservice.Startup;
+using Lanlafen.DORSANEX.Swagger;
 
 namespace DORSANEX.ToolManagement.Startup;
 

@@ -17,6 +17,7 @@ using Microsoft.Extensions.Hosting;
 using Microsoft.OpenApi.Models;
 using Lanlafen.DORSANEX.Core.Startup;
 using Lanlafen.DORSANEX.LicenseManagement;
+using Lanlafen.DORSANEX.Swagger;
 
 namespace DORSANEX.VNC.Startup;
 

@@ -29,6 +29,7 @@ using Newtonsoft.Json;
 using Serilog;
 using Lanlafen.DORSANEX.Core.Startup;
 using Lanlafen.DORSANEX.LicenseManagement;
+using Lanlafen.DORSANEX.Swagger;
 using Lanlafen.Orm;
 using Lanlafen.Orm.Configuration;
 

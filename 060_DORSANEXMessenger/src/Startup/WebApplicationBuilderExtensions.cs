@@ -20,6 +20,7 @@ using Microsoft.OpenApi.Models;
 using NSwag.Generation.AspNetCore;
 using Lanlafen.DORSANEX.Core.Startup;
 using Lanlafen.DORSANEX.LicenseManagement;
+using Lanlafen.DORSANEX.Swagger;
 using Lanlafen.Orm;
 using Lanlafen.Orm.Configuration;
 

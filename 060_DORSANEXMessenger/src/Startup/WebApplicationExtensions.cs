@@ -1,6 +1,7 @@
 using DORSANEX.Core.Microservice;
 using DORSANEX.Core.Microservice.Startup;
 using Microsoft.AspNetCore.Builder;
+using Lanlafen.DORSANEX.Swagger;
 
 namespace DORSANEX.Messenger.Startup;
 
