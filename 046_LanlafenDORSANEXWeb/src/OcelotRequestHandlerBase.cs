@@ -50,7 +50,8 @@ internal abstract class OcelotRequestHandlerBase(
   private HttpResponseMessage BuildErrorResult(HttpRequestMessage request, Exception ex)
   {
     logger.LogError(ex, "Error invoking microservice request '{MicroserviceHttpRequest}'.", request.RequestUri);
-    var sid = currentUserProvider.GetCurrentUserSid();
+    // An anonymous call has no user: its sid stays empty, so the service's answer still comes through.
+    currentUserProvider.TryGetCurrentUserSid(out var sid);
     var errorInfo = exceptionHandler.BuildExceptionInfo(ex, sid);
     var jsonString = JsonConvert.SerializeObject(
       errorInfo.ExceptionObject,
