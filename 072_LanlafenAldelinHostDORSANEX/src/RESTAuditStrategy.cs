@@ -5,6 +5,7 @@ using System.Net.Http;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using Lanlafen.Aldelin.Host.Security;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
@@ -143,8 +144,10 @@ public class RESTAuditStrategy : IAuditStrategy
     {
         var json = JsonConvert.SerializeObject(data);
         var content = new StringContent(json, Encoding.UTF8, "application/json");
+        // Sent as the system user, who holds every permission the audit service declares; the user
+        // behind the record travels in the record itself.
         var response = await microserviceClient.HandleImpersonatedRequestAsync(
-            "AUDIT_MICROSERVICE_ID",
+            User.SystemUser,
             new HttpRequestMessage(HttpMethod.Post, uri)
             {
                 Content = content,
