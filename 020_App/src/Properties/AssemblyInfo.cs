@@ -1,4 +1,5 @@
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using BuildInfo;
 
 // The licence code reads the file version as the version it reports (LicenseManager2.AppVersion).
@@ -8,3 +9,6 @@ using BuildInfo;
 [assembly: AssemblyVersion(ProductMetadata.AssemblyVersion)]
 [assembly: AssemblyFileVersion(ProductMetadata.FileVersion)]
 [assembly: AssemblyInformationalVersion(ProductMetadata.FullVersion)]
+
+// The tests read the window's strings and start the task mode (Launcher.RunTask) on its pipe.
+[assembly: InternalsVisibleTo("LicenseManager.Tests")]
