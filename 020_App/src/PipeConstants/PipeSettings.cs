@@ -33,8 +33,8 @@ namespace PipeConstants
 
 
             /// <summary>
-            /// These tag strings must match, character for character, what the receiving side
-            /// reads.
+            /// The task mode's argument tags (/c, /lf:file, /hlf:file, /extra:info), which
+            /// Launcher.RunTask reads.
             /// </summary>
             internal static class ResultTags
             {

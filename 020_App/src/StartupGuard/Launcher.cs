@@ -10,6 +10,12 @@ using Licensing;
 using LicenseProviders;
 using LicenseManager;
 using Initialization;
+using jaSGqrplax850rmv4T;
+using Licensing.CompanyFiles;
+using Licensing.FileHandling;
+using Licensing.HardwareFiles;
+using Licensing.StatusReport;
+using PipeConstants;
 
 namespace StartupGuard
 {
@@ -31,6 +37,9 @@ namespace StartupGuard
             // Quits silently on anything but Windows NT, since the single-instance signal below
             // relies on user32 window messages.
             if (Environment.OSVersion.Platform != PlatformID.Win32NT) return;
+            // Task mode: the arguments name a job, which sends its result over the licence manager
+            // pipe; no window opens.
+            if (RunTask(args)) return;
             // Must run before the licence file is read, so a second launch only signals the first
             // copy and exits.
             if (NotifyRunningInstance()) return;
@@ -41,6 +50,33 @@ namespace StartupGuard
             System.ComponentModel.LicenseManager.Validate(typeof(Launcher));
             ComponentInitializer.Prepare();
             Application.Run(new LicenseForm(licenseFile));
+        }
+
+        /// <summary>
+        /// Runs the job of the first argument that names one: /c reports the licence status, /lf:file
+        /// installs a company licence file, /hlf:file a hardware licence file, /extra[:info] asks the
+        /// licence service for this machine's hardware licence. False when no argument names a job.
+        /// </summary>
+        internal static Boolean RunTask(String[] args)
+        {
+            foreach (String arg in args)
+            {
+                if (arg.Length < 2 || arg[0] != PipeSettings.PipeSettings2.PathSeparators.ForwardSlash) continue;
+                int colon = arg.IndexOf(PipeSettings.PipeSettings2.PathSeparators.Colon);
+                String value = colon < 0 ? null : arg.Substring(colon + 1);
+                LicenseTask task;
+                switch (colon < 0 ? arg.Substring(1) : arg.Substring(1, colon - 1))
+                {
+                    case PipeSettings.PipeSettings2.ResultTags.ClientTag: task = new LicenseStatusReport(); break;
+                    case PipeSettings.PipeSettings2.ResultTags.LicenseFileTag: task = new CompanyLicenseFileReader(value); break;
+                    case PipeSettings.PipeSettings2.ResultTags.HelperFileTag: task = new HardwareLicenseFileReader(value); break;
+                    case PipeSettings.PipeSettings2.ResultTags.ExtraTag: task = new LicenseFileHandlerBase(value); break;
+                    default: continue;
+                }
+                task.Execute();
+                return true;
+            }
+            return false;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

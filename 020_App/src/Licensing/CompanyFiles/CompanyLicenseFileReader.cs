@@ -13,6 +13,11 @@ namespace Licensing.CompanyFiles
     {
         private object licenseFilePath;
 
+        public CompanyLicenseFileReader(string licenseFilePath)
+        {
+            this.licenseFilePath = licenseFilePath;
+        }
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override void Execute()
         {

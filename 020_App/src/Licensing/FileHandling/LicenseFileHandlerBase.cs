@@ -16,6 +16,11 @@ namespace Licensing.FileHandling
     {
         private object additionalInfo;
 
+        public LicenseFileHandlerBase(string additionalInfo)
+        {
+            this.additionalInfo = additionalInfo;
+        }
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override void Execute()
         {

@@ -12,6 +12,12 @@ namespace Licensing.HardwareFiles
     {
         private object licenseFilePath;
 
+        public HardwareLicenseFileReader(string licenseFilePath)
+            : base(null)
+        {
+            this.licenseFilePath = licenseFilePath;
+        }
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override void Execute()
         {
