@@ -37,9 +37,6 @@ namespace StartupGuard
             // Quits silently on anything but Windows NT, since the single-instance signal below
             // relies on user32 window messages.
             if (Environment.OSVersion.Platform != PlatformID.Win32NT) return;
-            // Task mode: the arguments name a job, which sends its result over the licence manager
-            // pipe; no window opens.
-            if (RunTask(args)) return;
             // Must run before the licence file is read, so a second launch only signals the first
             // copy and exits.
             if (NotifyRunningInstance()) return;
@@ -48,6 +45,9 @@ namespace StartupGuard
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             System.ComponentModel.LicenseManager.Validate(typeof(Launcher));
+            // Task mode, past the licence check: the arguments name a job, which sends its result over
+            // the licence manager pipe; no window opens.
+            if (RunTask(args)) return;
             ComponentInitializer.Prepare();
             Application.Run(new LicenseForm(licenseFile));
         }
