@@ -10,6 +10,12 @@ using Licensing;
 using LicenseProviders;
 using LicenseManager;
 using Initialization;
+using jaSGqrplax850rmv4T;
+using Licensing.CompanyFiles;
+using Licensing.FileHandling;
+using Licensing.HardwareFiles;
+using Licensing.StatusReport;
+using PipeConstants;
 
 namespace StartupGuard
 {
@@ -39,8 +45,38 @@ namespace StartupGuard
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             System.ComponentModel.LicenseManager.Validate(typeof(Launcher));
+            // Task mode, past the licence check: the arguments name a job, which sends its result over
+            // the licence manager pipe; no window opens.
+            if (RunTask(args)) return;
             ComponentInitializer.Prepare();
             Application.Run(new LicenseForm(licenseFile));
+        }
+
+        /// <summary>
+        /// Runs the job of the first argument that names one: /c reports the licence status, /lf:file
+        /// installs a company licence file, /hlf:file a hardware licence file, /extra[:info] asks the
+        /// licence service for this machine's hardware licence. False when no argument names a job.
+        /// </summary>
+        internal static Boolean RunTask(String[] args)
+        {
+            foreach (String arg in args)
+            {
+                if (arg.Length < 2 || arg[0] != PipeSettings.PipeSettings2.PathSeparators.ForwardSlash) continue;
+                int colon = arg.IndexOf(PipeSettings.PipeSettings2.PathSeparators.Colon);
+                String value = colon < 0 ? null : arg.Substring(colon + 1);
+                LicenseTask task;
+                switch (colon < 0 ? arg.Substring(1) : arg.Substring(1, colon - 1))
+                {
+                    case PipeSettings.PipeSettings2.ResultTags.ClientTag: task = new LicenseStatusReport(); break;
+                    case PipeSettings.PipeSettings2.ResultTags.LicenseFileTag: task = new CompanyLicenseFileReader(value); break;
+                    case PipeSettings.PipeSettings2.ResultTags.HelperFileTag: task = new HardwareLicenseFileReader(value); break;
+                    case PipeSettings.PipeSettings2.ResultTags.ExtraTag: task = new LicenseFileHandlerBase(value); break;
+                    default: continue;
+                }
+                task.Execute();
+                return true;
+            }
+            return false;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
