@@ -63,6 +63,12 @@ public static class WebApplicationBuilderExtensions
         builder.Services.AddScoped<ConfigurationsService>();
 
         builder.AddSerilog(Constants.FullServiceName,logFileName: "DorsanexKpi");
+        // Serilog's settings add the sink that lists the log messages at odata/LogMessages.
+        builder.Configuration.AddInMemoryCollection(new Dictionary<string, string>
+        {
+            ["Serilog:WriteTo:Diagnostics:Name"] = "Sink",
+            ["Serilog:WriteTo:Diagnostics:Args:sink"] = typeof(DiagnosticService.DiagnosticSink).AssemblyQualifiedName
+        });
 
         var serviceFolderProvider = new DefaultServiceFolderProvider(Constants.FullServiceName);
         services.AddServiceFolderProvider(serviceFolderProvider);

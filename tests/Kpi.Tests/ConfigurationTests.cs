@@ -4,6 +4,12 @@ using Xunit;
 
 namespace Kpi.Tests;
 
+/// <summary>
+/// Run alone: each service in this process logs through Serilog's static logger, which a service
+/// stopping in a parallel test closes, and the log messages are read here.
+/// </summary>
+[CollectionDefinition(nameof(ConfigurationTests), DisableParallelization = true)]
+[Collection(nameof(ConfigurationTests))]
 public class ConfigurationTests : IAsyncLifetime
 {
     private HostResponder host;
@@ -78,6 +84,18 @@ public class ConfigurationTests : IAsyncLifetime
             KpiService.ManageKpi);
         Assert.Equal(HttpStatusCode.InternalServerError, invalid.StatusCode);
         Assert.Empty((await service.CallAsync(HttpMethod.Get, "api/Configuration/list"))!.AsArray());
+    }
+
+    [Fact]
+    public async Task Formula_that_fails_to_parse_is_listed_in_the_log_messages()
+    {
+        await service.CallAsync(HttpMethod.Post, "api/Configuration/create", Configuration("unparsed", stopped: false, derived: "a * ("));
+
+        static IEnumerable<JsonNode> Failures(JsonNode log) => log?["value"]!.AsArray()
+            .Where(m => ((string)m!["message"]!).StartsWith("Error adding equipment 1 to configuration unparsed. Parsing failure")) ?? [];
+        var log = await KpiService.EventuallyAsync(() => service.CallAsync(HttpMethod.Get, "odata/LogMessages"), l => Failures(l).Any());
+        var failure = Assert.Single(Failures(log));
+        Assert.Equal(("Error", "DORSANEX.Kpi.Runtime.Dataflow.ConfigurationRuntime"), ((string)failure["level"]!, (string)failure["logger"]!));
     }
 
     [Fact]

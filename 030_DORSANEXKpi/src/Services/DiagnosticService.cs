@@ -1,6 +1,9 @@
 using DORSANEX.Kpi.Contracts;
 using NLog;
 using NLog.Targets;
+using Serilog.Core;
+using Serilog.Events;
+using Serilog.Formatting.Display;
 using LogLevel = NLog.LogLevel;
 using System;
 using System.Collections.Generic;
@@ -28,6 +31,33 @@ public class DiagnosticService
             };
 
             AddMessage(message);
+        }
+    }
+
+    /// <summary>
+    /// The service logs through Serilog (its settings name this sink): each event goes on to NLog,
+    /// whose configuration writes it to <see cref="DiagonsticLogTarget"/>.
+    /// </summary>
+    public class DiagnosticSink : ILogEventSink
+    {
+        // The message as the log file writes it (strings unquoted).
+        private static readonly MessageTemplateTextFormatter Formatter = new("{Message:lj}");
+
+        static DiagnosticSink() => LogManager.Setup().LoadConfiguration(c => c.ForLogger().WriteTo(new DiagonsticLogTarget()));
+
+        public void Emit(LogEvent logEvent)
+        {
+            var logger = logEvent.Properties.TryGetValue("SourceContext", out var context) ? ((ScalarValue)context).Value?.ToString() : "";
+            var message = new StringWriter();
+            Formatter.Format(logEvent, message);
+            var info = new LogEventInfo(LogLevel.FromOrdinal((int)logEvent.Level), logger, message.ToString())
+            {
+                TimeStamp = logEvent.Timestamp.LocalDateTime,
+                Exception = logEvent.Exception
+            };
+            foreach (var property in logEvent.Properties)
+                info.Properties[property.Key] = property.Value is ScalarValue scalar ? scalar.Value : property.Value;
+            LogManager.GetLogger(logger).Log(info);
         }
     }
 
