@@ -38,17 +38,16 @@ public class ReportTests : IAsyncLifetime
     }
 
     /// <summary>
-    /// Debian's chromium; run as root it needs --no-sandbox, which a wrapper script adds.
+    /// A folder holding chrome.exe, as README starts the service: a wrapper around Debian's chromium
+    /// adding --no-sandbox, which it needs as root.
     /// </summary>
     private static string ChromiumPath()
     {
-        const string chromium = "/usr/bin/chromium";
-        if (Environment.UserName != "root")
-            return chromium;
-        var wrapper = Path.Combine(Path.GetTempPath(), "kpi-tests-chromium");
-        File.WriteAllText(wrapper, $"#!/bin/sh\nexec {chromium} --no-sandbox \"$@\"\n");
+        var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "kpi-tests-chrome")).FullName;
+        var wrapper = Path.Combine(folder, "chrome.exe");
+        File.WriteAllText(wrapper, "#!/bin/sh\nexec /usr/bin/chromium --no-sandbox \"$@\"\n");
         File.SetUnixFileMode(wrapper, UnixFileMode.UserRead | UnixFileMode.UserWrite | UnixFileMode.UserExecute);
-        return wrapper;
+        return folder;
     }
 
     private async Task<HttpResponseMessage> AwaitReportAsync(Guid reportId) =>
@@ -101,6 +100,14 @@ public class ReportTests : IAsyncLifetime
             (await service.Client.DeleteAsync($"api/ReportTemplates/{guid}")).EnsureSuccessStatusCode();
         }
         Assert.Empty((await service.CallAsync(HttpMethod.Get, "api/ReportTemplates/getAll"))!.AsArray());
+    }
+
+    [Fact]
+    public async Task Template_snapshot_reaches_the_host_at_start()
+    {
+        var messages = await KpiService.EventuallyAsync(() => Task.FromResult(host.Messages.ToArray()), m => m.Any(x => x.Contains("TemplatesSnapshot")));
+
+        Assert.Contains(messages, m => m.Contains("TemplatesSnapshot") && m.Contains(KpiPdf.ToString()));
     }
 
     [Fact]
