@@ -337,8 +337,10 @@ namespace DORSANEX.Messenger.Core.YandexWorker
 
         private readonly IInScopeExecutor<IDatabaseContext> dbContextExecutor;
 
-        private readonly YandexBotClient sendClient;
-        private readonly YandexBotClient poolingClient;
+        private readonly YandexBotClientFactory clientFactory;
+        // Made on each use, so the bot options set at run time (the token) reach them.
+        private YandexBotClient SendClient => this.clientFactory.CreateSendClient();
+        private YandexBotClient PoolingClient => this.clientFactory.CreatePollingClient();
         private readonly ILogger<YandexListener> logger;
 
         private CancellationTokenSource? listeningCt;
@@ -371,7 +373,7 @@ namespace DORSANEX.Messenger.Core.YandexWorker
 
                 if (messageDelivery is null)
                 {
-                    await this.sendClient.SendTextAsync(new SendTextRequest()
+                    await this.SendClient.SendTextAsync(new SendTextRequest()
                     {
                         Login = update.From.Login,
                         Text = "Вы не обнаружены в числе получателей данного вложения"
@@ -384,7 +386,7 @@ namespace DORSANEX.Messenger.Core.YandexWorker
                     .Where(attachment => attachment.Message.Id == messageId).ToArray();
                 if (attachments.Length == 0)
                 {
-                    await this.sendClient.SendTextAsync(new SendTextRequest()
+                    await this.SendClient.SendTextAsync(new SendTextRequest()
                     {
                         Login = update.From.Login,
                         Text = "Вложения не найдены"
@@ -398,7 +400,7 @@ namespace DORSANEX.Messenger.Core.YandexWorker
                     {
                         await using MemoryStream contentStream = StreamManager.GetStream(attachment.Data);
 
-                        await this.sendClient.SendFileAsync(
+                        await this.SendClient.SendFileAsync(
                             new SendFileRequest()
                             {
                                 Login = update.From.Login,
@@ -419,7 +421,7 @@ namespace DORSANEX.Messenger.Core.YandexWorker
         {
             try
             {
-                await this.poolingClient.DeleteAllHooksAsync(cancellationToken);
+                await this.PoolingClient.DeleteAllHooksAsync(cancellationToken);
             }
             catch (Exception e)
             {
@@ -436,7 +438,7 @@ namespace DORSANEX.Messenger.Core.YandexWorker
                 {
                     await Task.Delay(5000, cancellationToken);
 
-                    result = await this.poolingClient.GetUpdatesAsync(new GetUpdatesRequest
+                    result = await this.PoolingClient.GetUpdatesAsync(new GetUpdatesRequest
                     {
                         Limit = 10,
                         Offset = offset + 1
@@ -498,8 +500,7 @@ namespace DORSANEX.Messenger.Core.YandexWorker
             ILogger<YandexListener> logger)
         {
             this.dbContextExecutor = dbContextExecutor;
-            this.sendClient = clientFactory.CreateSendClient();
-            this.poolingClient = clientFactory.CreatePollingClient();
+            this.clientFactory = clientFactory;
             this.logger = logger;
         }
     }

@@ -2,6 +2,7 @@ using System.Net;
 using System.Net.Http.Json;
 using System.Text;
 using System.Text.Json;
+using System.Text.Json.Nodes;
 using DORSANEX.Messenger.Client.Models;
 using MimeKit;
 using Xunit;
@@ -106,7 +107,7 @@ public class SendingTests(MessengerService service) : IClassFixture<MessengerSer
     }
 
     [Fact]
-    public async Task Yandex_message_carries_the_attachments_button()
+    public async Task Yandex_message_offers_its_attachments_and_the_action_sends_them()
     {
         await service.PostOptionsAsync("YandexBotOptions", new { BotName = "dorsanex", BotToken = "yandex-token" });
 
@@ -119,7 +120,22 @@ public class SendingTests(MessengerService service) : IClassFixture<MessengerSer
             (sent.Authorization, sent.Fields["login"], sent.Fields["text"]));
         var buttons = sent.Fields["suggest_buttons"];
         Assert.Contains("\"name\":\"get_attachments\"", buttons);
-        Assert.Contains($"\"messageId\":{delivery.GetProperty("messageId").GetInt64()}", buttons);
+        var messageId = delivery.GetProperty("messageId").GetInt64();
+        Assert.Contains($"\"messageId\":{messageId}", buttons);
+
+        // The listener polls with the options set above, over HTTP after its start.
+        service.Yandex.Updates.Add(new JsonObject
+        {
+            ["from"] = new JsonObject { ["login"] = "master@plant.test" },
+            ["chat"] = new JsonObject { ["type"] = "private" },
+            ["bot_request"] = new JsonObject
+            {
+                ["server_action"] = new JsonObject { ["name"] = "get_attachments", ["payload"] = new JsonObject { ["messageId"] = messageId } }
+            }
+        });
+        var file = await MessengerService.RequestAsync(service.Yandex, x => x.Path == "/bot/v1/messages/sendFile/");
+        Assert.Equal(("OAuth yandex-token", "master@plant.test", "report.txt", "shift report"),
+            (file.Authorization, file.Fields["login"], file.Files["document"].FileName, Encoding.UTF8.GetString(file.Files["document"].Data)));
     }
 
     [Fact]
