@@ -3,6 +3,7 @@
 // 5082, 5083, 5084). The Yandex stand-in's certificate is written with the system's CA bundle to
 // the file given as the fifth argument, for the messenger's SSL_CERT_FILE. It also prints a token as
 // the host's gateway hands it to microservices, with the messenger's and the options' permissions.
+using System.Runtime.InteropServices;
 using System.Security.Claims;
 using DORSANEX.Core.Microservice;
 using DORSANEX.Core.Security;
@@ -43,9 +44,12 @@ public static class Program
             SigningCredentials = new SigningCredentials(JsonWebTokenSigningKey.Key, SecurityAlgorithms.HmacSha256)
         }));
 
+        // The stand-ins' hosts take SIGTERM and SIGINT from the runtime and only flag their stop,
+        // so the program stops on them itself.
         var stopped = new TaskCompletionSource();
-        Console.CancelKeyPress += (_, e) => { e.Cancel = true; stopped.TrySetResult(); };
-        AppDomain.CurrentDomain.ProcessExit += (_, _) => stopped.TrySetResult();
+        Action<PosixSignalContext> stop = signal => { signal.Cancel = true; stopped.TrySetResult(); };
+        using var sigterm = PosixSignalRegistration.Create(PosixSignal.SIGTERM, stop);
+        using var sigint = PosixSignalRegistration.Create(PosixSignal.SIGINT, stop);
         await stopped.Task;
     }
 }
