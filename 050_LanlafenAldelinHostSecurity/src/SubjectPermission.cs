@@ -31,8 +31,8 @@ namespace Lanlafen.Aldelin.Host.Security
 		public const string DefaultGroupsFroNewUser = @"31BFC457-E8EB-4E4C-9133-B62AC973E215";
 
 		/// <summary>
-		/// Subjects pairs with Subject.Permissions; removing either side cascades, so deleting this
-		/// permission also deletes the subjects linked to it.
+		/// Subjects pairs with Subject.Permissions; removing either side removes the links between
+		/// them, not the other side.
 		/// </summary>
 		[Field(), Association(OnTargetRemove = OnRemoveAction.Cascade, OnOwnerRemove = OnRemoveAction.Cascade, PairTo = "Permissions")]
 		public EntitySet<Subject> Subjects

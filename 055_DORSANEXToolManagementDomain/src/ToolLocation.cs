@@ -38,7 +38,7 @@ namespace DORSANEX.ToolManagement.Domain
         public DateTimeOffset? End { get; set; }
 
         /// <summary>
-        /// Removing the location also removes its action.
+        /// Removing the location leaves its action.
         /// </summary>
         [Field, Association(OnOwnerRemove = OnRemoveAction.Cascade)]
         public ToolAction Action { get; set; }

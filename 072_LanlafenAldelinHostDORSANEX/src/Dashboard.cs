@@ -27,15 +27,14 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public bool IsSingle { get; set; }
 
     /// <summary>
-    /// Removing a dashboard or a user cascades, so a shared dashboard disappears when a linked user
-    /// is deleted.
+    /// Removing a dashboard or a user removes the links between them; both stay otherwise.
     /// </summary>
     [Field]
     [Association(OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Cascade)]
     public EntitySet<User> Users { get; set; }
 
     /// <summary>
-    /// Removing a widget deletes its dashboard; removing the dashboard only clears the links.
+    /// Removing a widget or the dashboard only removes the links between them.
     /// </summary>
     [Field]
     [Association(OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Cascade)]

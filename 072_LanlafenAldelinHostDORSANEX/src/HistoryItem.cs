@@ -18,7 +18,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         public required HistoryItemType ItemType { get; init; }
 
         /// <summary>
-        /// Removing the owner removes its history rows, while removing the target only clears this
+        /// Removing a history row leaves its owner, while removing the owner only clears this
         /// reference.
         /// </summary>
         [Field, Association(OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Clear)]

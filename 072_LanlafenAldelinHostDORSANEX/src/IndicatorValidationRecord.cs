@@ -52,8 +52,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     }
 
     /// <summary>
-    /// Cascade on both sides: deleting this record deletes the program record, and deleting the
-    /// program record deletes this record.
+    /// Deleting the program record deletes this record; deleting this record leaves the program
+    /// record.
     /// </summary>
     [Field(Nullable = true)]
     [Association(OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Cascade)]

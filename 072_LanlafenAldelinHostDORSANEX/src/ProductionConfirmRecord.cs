@@ -29,8 +29,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		[Association(OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Clear)]
 		public Equipment Equipment
 		{
-			// Removing this record cascades to the equipment side, and deleting the equipment
-			// clears this reference, so records may outlive their equipment with a null Equipment.
+			// Removing this record leaves the equipment, and deleting the equipment clears this
+			// reference, so records may outlive their equipment with a null Equipment.
 			get { return GetFieldValue<Equipment>(nameof(Equipment)); }
 			set { SetFieldValue(nameof(Equipment), value); }
 		}

@@ -435,8 +435,7 @@ public abstract class SettingEventStorageBase : Aldelin.Host.DORSANEX.Structural
     }
     
     /// <summary>
-    /// Removing this unit cascades to its Server, and removing the Server cascades back to the
-    /// unit.
+    /// Removing the Server removes the unit; removing the unit leaves its Server.
     /// </summary>
     [Lanlafen.Orm.AssociationAttribute(OnOwnerRemove=Lanlafen.Orm.OnRemoveAction.Cascade, OnTargetRemove=Lanlafen.Orm.OnRemoveAction.Cascade)]
     public Aldelin.Host.DORSANEX.Server Server {

@@ -77,7 +77,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     [Orm.Association(OnTargetRemove = OnRemoveAction.Cascade)]
     public EntitySet<Equipment> Equipment
     {
-      // The association is set to cascade when a referenced equipment item is removed.
+      // A referenced equipment item that is removed leaves this set.
       get { return GetFieldValue<EntitySet<Equipment>>(nameof(Equipment)); }
       private set { SetFieldValue(nameof(Equipment), value); }
     }

@@ -45,7 +45,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX {
 
     #region Schedule
     /// <summary>
-    /// Deleting the unit deletes its schedule; deleting the schedule only clears this link.
+    /// Deleting the unit leaves its schedule; deleting the schedule only clears this link.
     /// </summary>
     [Field]
     [Association(OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Clear)]
@@ -175,7 +175,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX {
 
     #region DowntimeAutoclassificationSettings
     /// <summary>
-    /// Settings are owned by the unit and deleted with it.
+    /// Deleting the unit leaves its settings; deleting the settings only clears this link.
     /// </summary>
     [Field]
     [Association(OnTargetRemove = OnRemoveAction.Clear, OnOwnerRemove = OnRemoveAction.Cascade)]

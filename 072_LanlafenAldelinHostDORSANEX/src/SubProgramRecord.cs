@@ -96,8 +96,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		[Association(OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Cascade)]
 		public DownloadSubProgramRecord DownloadSubProgramRecord
 		{
-			// Cascade on both sides: deleting either this record or its download record deletes
-			// the other.
+			// Deleting the download record deletes this record; deleting this record leaves the
+			// download record.
 			get { return GetFieldValue<DownloadSubProgramRecord>(nameof(DownloadSubProgramRecord)); }
 			set { SetFieldValue(nameof(DownloadSubProgramRecord), value); }
 		}

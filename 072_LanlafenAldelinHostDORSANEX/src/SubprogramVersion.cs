@@ -115,7 +115,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 FileName = source.FileName;
                 FileFormat = source.FileFormat;
                 // A new File is built from the source's name and data so the copy owns its own
-                // file, because removing a version cascades to its file.
+                // file, because replacing a version's file removes the old one.
                 if (source.File != null)
                     File = new File(source.File.FileName, source.File.Data);
 

@@ -235,8 +235,8 @@ public class VersionOfControlProgram : Version, IHistoryOwner
   protected VersionOfControlProgram(VersionOfControlProgram source, int version)
     : base(source, version)
   {
-    // The file is copied into a new File entity so the clone owns its own file, and cascade
-    // removal of one version does not delete the other's file.
+    // The file is copied into a new File entity so the clone owns its own file, and replacing
+    // one version's file does not delete the other's.
     if (source.File!=null)
       File = new File(source.File.FileName, source.File.Data);
 

@@ -74,7 +74,7 @@ public class ToolActionTests
     }
 
     [Fact]
-    public async Task Tool_edit_changes_name_and_description_and_delete_removes_the_tool()
+    public async Task Tool_edit_changes_name_and_description_and_a_tool_with_actions_is_not_deleted()
     {
         await using var service = new ToolManagementService();
         var tool = await RegisterAsync(service);
@@ -85,7 +85,8 @@ public class ToolActionTests
         Assert.Equal("T2", (string)edited["name"]);
         Assert.Equal("reground", (string)edited["description"]);
 
-        await service.PostAsync($"api/Tool/{toolId}/delete", null);
-        Assert.Equal(0, (int)(await service.PostAsync("api/Tool/grid", Grid))["totalCount"]);
+        // Its registration is a recorded action, which a tool keeps (Tool.Actions: Deny).
+        await ToolManagementService.FailureAsync(service.SendAsync(HttpMethod.Post, $"api/Tool/{toolId}/delete"));
+        Assert.Equal(1, (int)(await service.PostAsync("api/Tool/grid", Grid))["totalCount"]);
     }
 }

@@ -319,7 +319,7 @@ namespace Lanlafen.Orm.Model
       var pairAttribute = pair?.AssociationAttribute;
       // A pair's parent is the side holding the entity set, or of two references the side stating PairTo. What either
       // side states as OnOwnerRemove or OnTargetRemove tells what removing the parent does to the child (the strongest
-      // of them: Cascade, then Deny, then Clear); removing the child only clears the parent's side. Two paired sets keep
+      // of them: Cascade, then Deny, then Clear); removing the child only clears the parent's side. Two paired sets read
       // their own rules, a side with none mirroring the rule its pair states for the other direction.
       bool? isParent = pair == null || IsEntitySet && pair.IsEntitySet ? null : IsEntitySet || pair.IsEntity && !string.IsNullOrEmpty(attribute?.PairTo);
       var parentRemove = new[] { attribute?.onOwnerRemove, attribute?.onTargetRemove, pairAttribute?.onOwnerRemove, pairAttribute?.onTargetRemove }
@@ -333,6 +333,13 @@ namespace Lanlafen.Orm.Model
         onOwnerRemove = OnRemoveAction.None;
       if (onTargetRemove == OnRemoveAction.Default)
         onTargetRemove = IsEntitySet ? OnRemoveAction.Clear : OnRemoveAction.Deny;
+      // With no parent and child (a reference or a set alone, or two paired sets) the rules act on the link: removing
+      // the owner drops its reference or its set's links and leaves the targets, removing a target drops the links a
+      // set holds to it (a reference's owner gets the rule); Deny refuses either while the link stands.
+      if (isParent == null && onOwnerRemove != OnRemoveAction.Deny)
+        onOwnerRemove = OnRemoveAction.None;
+      if (isParent == null && IsEntitySet && onTargetRemove != OnRemoveAction.Deny)
+        onTargetRemove = OnRemoveAction.Clear;
       Association = new AssociationInfo(this, targetType, pair, onOwnerRemove, onTargetRemove);
     }
 
