@@ -18,7 +18,7 @@ namespace DORSANEX.ToolManagement.Domain
         public string BSUClassCode { get; set; }
 
         [Field]
-        [Association(PairTo = "Owner", OnOwnerRemove = OnRemoveAction.Deny, OnTargetRemove = OnRemoveAction.Clear)]
+        [Association(PairTo = "Owner", OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Clear)]
         public EntitySet<ToolIdGeneratorConstOrPropertyParameter> Parameters { get; set; }
 
         public ToolIdGeneratorClassItemRule(Session session) : base(session)

@@ -10,11 +10,10 @@ namespace DORSANEX.ToolManagement.Domain
     public class ToolIdGeneratorCompositeParameter : ToolIdGeneratorBaseParameter
     {
         /// <summary>
-        /// Removing this parameter is denied while it still has items; removing an item only clears
-        /// it from this set.
+        /// Removing this parameter removes its items; removing an item only clears it from this set.
         /// </summary>
         [Field]
-        [Association(PairTo = "Owner", OnOwnerRemove = OnRemoveAction.Deny, OnTargetRemove = OnRemoveAction.Clear)]
+        [Association(PairTo = "Owner", OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Clear)]
         public EntitySet<ToolIdGeneratorCompositeParameterItem> Items { get; private set; }
 
         public ToolIdGeneratorCompositeParameter(Session session) : base(session)

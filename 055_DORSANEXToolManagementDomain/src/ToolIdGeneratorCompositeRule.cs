@@ -15,11 +15,10 @@ namespace DORSANEX.ToolManagement.Domain
     public class ToolIdGeneratorCompositeRule : ToolIdGeneratorBaseRule
     {
         /// <summary>
-        /// The owner cannot be removed while parameters remain; removing a parameter only clears it
-        /// here.
+        /// Removing the rule removes its parameters; removing a parameter only clears it here.
         /// </summary>
         [Field]
-        [Association("Owner", OnOwnerRemove = OnRemoveAction.Deny, OnTargetRemove = OnRemoveAction.Clear)]
+        [Association("Owner", OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Clear)]
         public EntitySet<ToolIdGeneratorCompositeParameter> Parameters { get; private set; }
 
         public ToolIdGeneratorCompositeRule(Session session) : base(session)

@@ -12,7 +12,7 @@ namespace DORSANEX.ToolManagement.Domain
     public class ToolIdGeneratorDefaultRule : ToolIdGeneratorBaseRule
     {
         [Field]
-        [Association(PairTo = "Owner", OnOwnerRemove = OnRemoveAction.Deny, OnTargetRemove = OnRemoveAction.Clear)]
+        [Association(PairTo = "Owner", OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Clear)]
         public EntitySet<ToolIdGeneratorConstParameter> Parameters { get; private set; }
 
         public ToolIdGeneratorDefaultRule(Session session) : base(session)

@@ -18,7 +18,7 @@ namespace DORSANEX.ToolManagement.Domain
         public IsoClassType RootItemClassType { get; set; }
 
         [Field]
-        [Association(PairTo = "Owner", OnOwnerRemove = OnRemoveAction.Deny, OnTargetRemove = OnRemoveAction.Clear)]
+        [Association(PairTo = "Owner", OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Clear)]
         public EntitySet<ToolIdGeneratorConstParameter> Parameters { get; private set; }
 
         public ToolIdGeneratorRootItemRule(Session session) : base(session)

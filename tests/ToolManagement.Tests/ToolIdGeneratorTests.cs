@@ -78,4 +78,21 @@ public class ToolIdGeneratorTests
         var left = await service.PostAsync("api/ToolIdGenerator/grid", new { requireTotalCount = true });
         Assert.Equal((long)generator["id"], (long)Assert.Single(left["data"])["id"]);
     }
+
+    [Fact]
+    public async Task A_generator_with_parameters_drops_a_rule_and_is_deleted()
+    {
+        await using var service = new ToolManagementService();
+        var saved = await service.PostAsync("api/ToolIdGeneratorFull/Save", Generator("two rules", "{0}-{ident}", Constants("T"),
+            rootItemRules: new[] { new { RootItemClassType = 9, Parameters = Constants("DRL") } }));
+
+        saved["rootItemRules"] = new JArray();
+        var changed = await service.PostAsync("api/ToolIdGeneratorFull/Save", saved);
+        Assert.Empty(changed["rootItemRules"]);
+        Assert.Equal("T", (string)Assert.Single(changed["defaultRule"]["parameters"])["constValue"]);
+
+        await service.PostAsync($"api/ToolIdGenerator/{saved["id"]}/delete", null);
+        Assert.Equal(0, (int)(await service.PostAsync("api/ToolIdGenerator/grid", new { requireTotalCount = true }))["totalCount"]);
+    }
+
 }
