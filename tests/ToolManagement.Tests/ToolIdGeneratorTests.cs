@@ -95,4 +95,21 @@ public class ToolIdGeneratorTests
         Assert.Equal(0, (int)(await service.PostAsync("api/ToolIdGenerator/grid", new { requireTotalCount = true }))["totalCount"]);
     }
 
+    [Fact]
+    public async Task A_class_item_rule_reads_a_component_of_a_sub_class()
+    {
+        await using var service = new ToolManagementService();
+        // TI_TIT, the tool items' base class, declares the overall length (OAL, 71D078EB7C086) that TI_MILL inherits.
+        var generator = await service.PostAsync("api/ToolIdGeneratorFull/Save", Generator("by length", "L{0}/{ident}", Constants("0"),
+            classItemRules: new[] { new { BSUClassCode = "TI_TIT", Parameters = new[] { new { Order = 0, ParameterType = 1, BSUPropertyCode = "71D078EB7C086" } } } }));
+        await service.PostAsync("api/ToolIdGeneratorFull/MakeToolIdGeneratorDefault", (long)generator["id"]);
+        var mill = await ToolTypeTests.SaveAsync(service, new
+        {
+            Id = 0, Name = "Mill", Kind = 2,
+            Components = new[] { new { Id = 0, Order = 1, Code = "TI_MILL", DisplayName = "Mill", Properties = new[] { new { Property = new { Id = 0, BSU = "71D078EB7C086", Value = "120" } } }, UploadedImages = Array.Empty<string>(), Images = Array.Empty<object>() } }
+        });
+
+        var tool = await service.PostAsync("api/ToolAction/Register", new { Name = "M", ToolTypeId = (long)mill["id"], StorageLocation = new { StorageZoneId = 1 } }, withUser: true);
+        Assert.Equal("L120/1", (string)Assert.Single(await service.GetAsync($"api/Tool/{tool["id"]}/generatedIds"))["value"]);
+    }
 }

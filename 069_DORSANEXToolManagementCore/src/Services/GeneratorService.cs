@@ -233,15 +233,15 @@ public class GeneratorService
         {
             return true;
         }
-        // A code not present in any of the four class families only matches by exact equality
-        // above.
-        if (!bsuClassDictionary.TryGetValue(ancestorBSUClassCode, out var baseClass))
+        // A component code not present in any of the four class families only matches by exact
+        // equality above.
+        if (!bsuClassDictionary.TryGetValue(toolTypeComponent.Code, out var componentClass))
         {
             return false;
         }
-        for (var @class = baseClass; @class is not null; @class = @class.BaseClass)
+        for (var @class = componentClass; @class is not null; @class = @class.BaseClass)
         {
-            if (@class.BSU == toolTypeComponent.Code)
+            if (@class.BSU == ancestorBSUClassCode)
             {
                 return true;
             }
