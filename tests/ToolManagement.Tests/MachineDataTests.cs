@@ -150,4 +150,24 @@ public class MachineDataTests
         Assert.Equal("T-", (string)stored["toolIdPrefix"]);
         Assert.Equal(presetId, (long)stored["toolEdgeTypesPresetId"]);
     }
+
+    [Fact]
+    public async Task A_magazine_record_keeps_its_start_and_an_unchanged_event_adds_no_readings()
+    {
+        await using var service = new ToolManagementService();
+        await PrepareAsync(service);
+        var start = DateTimeOffset.Now.AddHours(-1);
+
+        // The first event opens the record, the second writes its readings, the third repeats them.
+        foreach (var minutes in new[] { 0, 10, 20 })
+            await service.PostAsync("api/ToolMachineData/PostMagazinePlaceEvent", Place(start.AddMinutes(minutes), 50, 100.5));
+
+        var record = Assert.Single(await service.GetAsync($"api/MagazineInfo/getMagazineInfo/{Machine}/1"));
+        Assert.Equal(start, (DateTimeOffset)record["startDate"]);
+        var life = Assert.Single(await service.PostAsync("api/MagazineInfo/getMagazineToolEdgeLife", new[] { (long)record["id"] }));
+        Assert.Equal(start.AddMinutes(10), (DateTimeOffset)life["timestamp"]);
+        var byLocation = new { EquipmentIds = new[] { Machine }, StartMoment = start.AddMinutes(-1).UtcDateTime, EndMoment = DateTime.UtcNow };
+        var readings = await service.PostAsync("api/MagazineInfo/loadEdgeCorrectionsData", new { requireTotalCount = true, CorrectionsData = new { LocationDto = byLocation } });
+        Assert.Equal(1, (int)readings["totalCount"]);
+    }
 }

@@ -192,6 +192,7 @@ public class ToolMachineDataService
             var magazineRecordEntry = new MagazineRecord(_dbContext.Session)
             {
                 EquipmentToolData = _dbContext.Session.Query.Single<EquipmentToolData>(magazineRecord.EquipmentToolDataId),
+                StartDate = magazineRecord.StartDate,
                 MagazineNumber = magazineRecord.MagazineNumber,
                 PlaceNumber = magazineRecord.PlaceNumber,
                 ToolNumber = magazineRecord.ToolNumber,
@@ -264,6 +265,7 @@ public class ToolMachineDataService
                     Timestamp = magazinePlaceEvent.TimeStamp,
                     ToolEdgeParametersPreset = edgeParamsPreset
                 };
+                _cache.Remove(GetToolEdgeParamsKey(magazineRecord.Id, edge.Number));
             }
 
             foreach (var monitoringType in edge.Monitoring)
@@ -275,6 +277,7 @@ public class ToolMachineDataService
                 if (toolEdgeLife == null || toolEdgeLife.Remaining != monitoringType.Remaining ||
                     toolEdgeLife.PreWarning != monitoringType.PreWarning ||
                     toolEdgeLife.Desired != monitoringType.Desired)
+                {
                     _ = new ToolEdgeLife(_dbContext.Session)
                     {
                         MagazineRecord = magazineRecord,
@@ -285,6 +288,8 @@ public class ToolMachineDataService
                         Remaining = monitoringType.Remaining,
                         Desired = monitoringType.Desired
                     };
+                    _cache.Remove(GetToolEdgeLifeKey(magazineRecord.Id, edge.Number, monitoringType.Type));
+                }
             }
         }
     }
@@ -303,8 +308,8 @@ public class ToolMachineDataService
 
     private ToolEdgeLifeDto? GetCurrentEdgeLife(long magazineRecordId, int edgeNumber, ToolMonitoringType type)
     {
-        // The latest entry is served from the cache for CacheDuration, and a null result (no row
-        // yet) is cached as well.
+        // The latest entry is served from the cache for CacheDuration, or until a row is written,
+        // and a null result (no row yet) is cached as well.
         return _cache.GetOrCreate(GetToolEdgeLifeKey(magazineRecordId, edgeNumber, type), c =>
         {
             // The duration is read on each cache miss, so a settings change applies to entries
@@ -332,8 +337,7 @@ public class ToolMachineDataService
 
     private ToolEdgeParamsDto? GetLastToolEdgeParams(long magazineRecordId, int edgeNumber)
     {
-        // Same caching as edge life. The entry reflects the database when it was loaded, not rows
-        // written later in this service.
+        // Same caching as edge life.
         return _cache.GetOrCreate(GetToolEdgeParamsKey(magazineRecordId, edgeNumber), c =>
         {
             c.AbsoluteExpirationRelativeToNow = _settings.CurrentValue.CacheDuration;
