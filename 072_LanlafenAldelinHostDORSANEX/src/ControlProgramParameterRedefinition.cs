@@ -18,21 +18,20 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
     /// <summary>
     /// If the link is removed, this reference is cleared rather than the redefinition being
-    /// deleted; removing the redefinition leaves its links and work center alone (the parameter
-    /// redefinition service drops redefinitions on their own).
+    /// deleted.
     /// </summary>
     [Field]
-    [Association(OnOwnerRemove = OnRemoveAction.None, OnTargetRemove = OnRemoveAction.Clear)]
+    [Association(OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Clear)]
     public VersionOfControlProgramToParametersSetLink ControlProgramVersionLink { get; private set; }
     [Field]
-    [Association(OnOwnerRemove = OnRemoveAction.None, OnTargetRemove = OnRemoveAction.Clear)]
+    [Association(OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Clear)]
     public SubprogramToParametersSetLink SubprogramLink { get; private set; }
     /// <summary>
     /// Leaving the work center null makes the override apply to every work center within the chosen
     /// scope.
     /// </summary>
     [Field]
-    [Association(OnOwnerRemove = OnRemoveAction.None, OnTargetRemove = OnRemoveAction.Clear)]
+    [Association(OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Clear)]
     public Equipment WorkCenter { get; private set; }
 
     [Field]

@@ -21,10 +21,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
   [Index(nameof(Equipment), nameof(Status), nameof(EndDate), "StartDate:DESC")]
   public class DowntimeReason : JournalBase
   {
-    // Removing this record leaves the equipment alone (as Ticket's reference does); removing the
-    // equipment clears this reference rather than blocking.
+    // Removing this record cascades to the equipment link; removing the equipment clears this
+    // reference rather than blocking.
     [Field]
-    [Association(OnOwnerRemove = OnRemoveAction.None, OnTargetRemove = OnRemoveAction.Clear)]
+    [Association(OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Clear)]
     public Equipment Equipment
     {
       get { return GetFieldValue<Equipment>(nameof(Equipment)); }
