@@ -158,14 +158,14 @@ public class MachineDataTests
         await PrepareAsync(service);
         var start = DateTimeOffset.Now.AddHours(-1);
 
-        // The first event opens the record, the second writes its readings, the third repeats them.
-        foreach (var minutes in new[] { 0, 10, 20 })
+        // The first event opens the record and writes its readings, the second repeats them.
+        foreach (var minutes in new[] { 0, 10 })
             await service.PostAsync("api/ToolMachineData/PostMagazinePlaceEvent", Place(start.AddMinutes(minutes), 50, 100.5));
 
         var record = Assert.Single(await service.GetAsync($"api/MagazineInfo/getMagazineInfo/{Machine}/1"));
         Assert.Equal(start, (DateTimeOffset)record["startDate"]);
         var life = Assert.Single(await service.PostAsync("api/MagazineInfo/getMagazineToolEdgeLife", new[] { (long)record["id"] }));
-        Assert.Equal(start.AddMinutes(10), (DateTimeOffset)life["timestamp"]);
+        Assert.Equal(start, (DateTimeOffset)life["timestamp"]);
         var byLocation = new { EquipmentIds = new[] { Machine }, StartMoment = start.AddMinutes(-1).UtcDateTime, EndMoment = DateTime.UtcNow };
         var readings = await service.PostAsync("api/MagazineInfo/loadEdgeCorrectionsData", new { requireTotalCount = true, CorrectionsData = new { LocationDto = byLocation } });
         Assert.Equal(1, (int)readings["totalCount"]);

@@ -149,8 +149,7 @@ public class ToolMachineDataService
         if(!string.IsNullOrEmpty(magazinePlaceEvent.Error)) return;
 
         // AddMagazineRecord is a lazy iterator, so its record closing and creation run only as
-        // this loop enumerates it. Only reused open records are yielded; a record created in it is
-        // not returned here, so its params and edge data are written on a later event.
+        // this loop enumerates it. It yields the reused open records and the ones it creates.
         var magazineRecords = AddMagazineRecord(magazinePlaceEvent);
         foreach (var magazineRecord in magazineRecords)
         {
@@ -204,6 +203,7 @@ public class ToolMachineDataService
                     ? _dbContext.Session.Query.Single<Tool>(magazineRecord.ToolInstanceId)
                     : null
             };
+            yield return magazineRecordEntry;
         }
     }
 
