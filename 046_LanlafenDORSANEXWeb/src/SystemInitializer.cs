@@ -124,6 +124,9 @@ namespace Lanlafen.DORSANEX.Web
             // The system user is created in its own transaction before data initialization and
             // background services run.
             securityService.EnsureSystemUserExist();
+            // The Administrators group exists before the data initializers, so a microservice
+            // registered and synchronized by them grants it its permissions.
+            serviceProvider.GetRequiredService<SecurityInitializer>().EnsureGroupsAndAdministrator();
           });
 
           InitializeData(); // not need to init in a single transaction because it's depend on tenant from ssession

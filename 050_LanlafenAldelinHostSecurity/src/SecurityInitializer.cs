@@ -42,12 +42,10 @@ namespace Lanlafen.Aldelin.Host.Security
     }
 
     /// <summary>
-    /// Ensures the Administrators and Users groups and the built-in administrator, and registers
-    /// the sign-in, password and directory settings and the security permissions with their
-    /// defaults; what is already stored keeps its value and its grants. Runs inside the caller's
-    /// session and transaction.
+    /// Ensures the Administrators and Users groups and the built-in administrator; the host calls it
+    /// before its data initializers too, as these grant the Administrators permissions.
     /// </summary>
-    public void EnsureSubjectPermission()
+    public void EnsureGroupsAndAdministrator()
     {
       if (Query.All<Group>().SingleOrDefault(g => g.SID == Group.Administrators) == null)
       {
@@ -73,6 +71,16 @@ namespace Lanlafen.Aldelin.Host.Security
         administrator.Logins.Add(new FormLogin("admin") { NeverExpired = true, PasswordMustBeChanged = true, Password = new PasswordHasher<string>().HashPassword("admin", "admin") });
         securityService.Include(administrator, Query.All<Group>().Single(g => g.SID == Group.Administrators));
       }
+    }
+
+    /// <summary>
+    /// Ensures the groups and the built-in administrator, and registers the sign-in, password and
+    /// directory settings and the security permissions with their defaults; what is already stored
+    /// keeps its value and its grants. Runs inside the caller's session and transaction.
+    /// </summary>
+    public void EnsureSubjectPermission()
+    {
+      EnsureGroupsAndAdministrator();
 
       // Forms sign-in is on by default, so a new system can be entered with a login and password.
       securityWrapper.AddGroup("8E9ACF08-9279-475D-BEBA-A4A02E5F816C",

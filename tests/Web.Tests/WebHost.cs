@@ -54,7 +54,7 @@ public sealed class WebHost : WebApplicationFactory<Program>, IAsyncLifetime
             Name = "Audit",
             DisplayName = "Audit",
             Guid = MicroserviceGuid,
-            AvailablePermissions = Array.Empty<object>(),
+            AvailablePermissions = new[] { new { Key = "5D6E7F80-1A2B-4C3D-8E9F-0A1B2C3D4E5F", DisplayName = "Echo" } },
             AvailableRootRoutes = new[] { new { Route = "api", HttpMethods = 0x1F, IsSocket = false } }
         }, new System.Text.Json.JsonSerializerOptions()));
         microservice.Map("{**rest}", (HttpContext context) => Results.Text($"audit {context.Request.Method} {context.Request.Path}"));
@@ -89,6 +89,11 @@ public sealed class WebHost : WebApplicationFactory<Program>, IAsyncLifetime
         var changed = await client.PostAsJsonAsync("api/Account/changePassword", new { UserName = Login, OldPassword = "admin", NewPassword = Password, ConfirmNewPassword = Password });
         AdministratorId = JObject.Parse(await changed.Content.ReadAsStringAsync()).Value<long>("Id");
         (await client.PostAsJsonAsync("api/User/update", new { Id = AdministratorId, DisplayName = Login, Name = Login })).EnsureSuccessStatusCode();
+
+        // The microservice registered and synchronized at the start granted its permission to the Administrators.
+        var group = JArray.Parse(await client.GetStringAsync("api/Permission/groups")).Single(g => g.Value<string>("Name") == "Audit");
+        var echo = JArray.Parse(await client.GetStringAsync($"api/Permission/group/{group["Id"]}/list")).Single();
+        Assert.Equal("administratorsGroupName", JObject.Parse(await client.GetStringAsync($"api/Permission/{echo["Id"]}/subjectPermission")).Value<string>("TextValue"));
     }
 
     public async Task<HttpClient> LoggedInClientAsync(string login = Login, string password = Password)
