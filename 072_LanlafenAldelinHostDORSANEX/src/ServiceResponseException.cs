@@ -43,8 +43,9 @@ public class ServiceResponseException : Exception
         if (exceptionInfo is { ExceptionMessage: null, ExceptionType: null, ExceptionGroup: null })
             exceptionInfo = null;
 
+        // Another body (e.g. a validation problem) is shown after the status, so the reply's text comes through.
         var message = exceptionInfo?.ExceptionMessage
-            ?? $"{response.RequestMessage?.Method} {response.RequestMessage?.RequestUri} answered {(int)response.StatusCode} {response.ReasonPhrase}.";
+            ?? $"{response.RequestMessage?.Method} {response.RequestMessage?.RequestUri} answered {(int)response.StatusCode} {response.ReasonPhrase}.{(string.IsNullOrWhiteSpace(body) ? null : " " + body)}";
         return new ServiceResponseException(response.StatusCode, exceptionInfo, message);
     }
 }

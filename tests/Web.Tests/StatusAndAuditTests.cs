@@ -98,6 +98,8 @@ public class AuditServiceTests(WebHost host) : IAsyncLifetime
         Assert.Equal(HttpStatusCode.BadRequest, refused.StatusCode);
         var error = JObject.Parse(await refused.Content.ReadAsStringAsync());
         Assert.Equal(("BadResponse", "ServiceResponseException"), (error.Value<string>("ExceptionGroup"), error.Value<string>("ExceptionType")));
+        // Audit's own answer, its validation problem, comes through in the message.
+        Assert.Contains("The ActionName field is required.", error.Value<string>("ExceptionMessage"));
     }
 
     [Fact]
