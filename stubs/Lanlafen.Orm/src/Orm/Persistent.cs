@@ -195,6 +195,9 @@ namespace Lanlafen.Orm
 
     internal bool IsRegistered { get; set; }
 
+    /// <summary>The auto-property values last reported by a field-change event (null: none reported yet), one for all sessions as they share the entity.</summary>
+    internal object[] Reported;
+
     protected Entity()
       : this(Session.Demand())
     {

@@ -314,7 +314,8 @@ namespace Lanlafen.Orm
 
     /// <summary>
     /// Raises the field-change events of plain auto-properties, which the woven form raises as it sets them:
-    /// each value that differs from what the running transactions logged (or last reported) is reported once.
+    /// each value that differs from what was last reported of the entity (else from what the running transactions
+    /// logged) is reported once, by whichever session comes first: sessions share the entity and what was reported of it.
     /// Runs where the ORM would save changes: before a query, on SaveChanges and at commit.
     /// </summary>
     internal void ReportAutoPropertyChanges()
@@ -331,15 +332,18 @@ namespace Lanlafen.Orm
           if (!seen.Add(entity) || entity.IsRemoved)
             continue;
           var fields = entity.TypeInfo.Fields.ToArray();
-          snapshot.Reported ??= (object[])snapshot.Values.Clone();
           for (var i = 0; i < fields.Length; i++) {
             if (!fields[i].IsAutoProperty || fields[i].IsEntitySet)
               continue;
             var value = fields[i].GetRaw(entity);
-            var oldValue = snapshot.Reported[i];
-            if (Equals(value, oldValue))
-              continue;
-            snapshot.Reported[i] = value;
+            object oldValue;
+            lock (entity) {
+              var reported = entity.Reported ??= (object[])snapshot.Values.Clone();
+              oldValue = reported[i];
+              if (Equals(value, oldValue))
+                continue;
+              reported[i] = value;
+            }
             RaiseFieldValueSetCompleted(entity, fields[i], oldValue, value, null);
           }
         }

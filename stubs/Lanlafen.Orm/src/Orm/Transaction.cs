@@ -108,7 +108,7 @@ namespace Lanlafen.Orm.Internals
     public PersistenceState State;
     public object[] Values;
     public Entity[][] SetItems;
-    /// <summary>The auto-property values last reported by a field-change event (null: none reported yet).</summary>
+    /// <summary>The entity's reported auto-property values when taken, which a rollback puts back with the values.</summary>
     public object[] Reported;
 
     public static EntitySnapshot Take(Entity entity, bool created)
@@ -120,6 +120,7 @@ namespace Lanlafen.Orm.Internals
         State = entity.PersistenceState,
         Values = new object[fields.Length],
         SetItems = new Entity[fields.Length][],
+        Reported = (object[])entity.Reported?.Clone(),
       };
       for (var i = 0; i < fields.Length; i++) {
         var value = fields[i].GetRaw(entity);
@@ -145,6 +146,7 @@ namespace Lanlafen.Orm.Internals
           store.NotePair(entity, fields[i], Values[i] as Entity);
       }
       entity.PersistenceState = State;
+      entity.Reported = Reported;
       if (Created) {
         store.Unregister(entity);
         entity.IsRemoved = true;
