@@ -27,7 +27,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             "/api/Account/Login",
             "/api/Account/BarcodeLogin",
             "/api/Account/WindowsLogin",
-            "/api/Account/ApplicationLogin"
+            "/api/Account/ApplicationLogin",
+            "/api/Account/changePassword"
         };
 
         public bool Apply(AuditActionContext context, AuditActionModel resultModel)

@@ -1,8 +1,11 @@
 using System.Security.Principal;
 using DORSANEX.Audit.Entities;
+using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc.ModelBinding;
+using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
+using Microsoft.Extensions.Options;
 using Lanlafen.Aldelin.Host.Security;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
@@ -76,6 +79,8 @@ internal class SecuritySignInServiceWrapper : ISecuritySignInService
             logger.LogWarning("Error with logging SignOut");
         }
         await securitySignInService.SignOutAsync(httpContext);
+        // The session cookie goes with the sign-out, so the next sign-in opens a session of its own.
+        httpContext.Response.Cookies.Delete(httpContext.RequestServices.GetRequiredService<IOptions<SessionOptions>>().Value.Cookie.Name);
     }
 
     public async Task<SecuritySignInModel> ChangePasswordAndSignInAsync(ChangePasswordModel model, ModelStateDictionary modelState, HttpContext httpContext)

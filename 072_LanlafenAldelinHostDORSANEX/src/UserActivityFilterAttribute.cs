@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.Filters;
 using Microsoft.AspNetCore.Mvc.ModelBinding;
@@ -53,6 +54,13 @@ public class UserActivityFilterAttribute : ActionFilterAttribute
 
     public override async Task OnResultExecutionAsync(ResultExecutingContext context, ResultExecutionDelegate next)
     {
+        if (context.Result is ObjectResult { Value: SecuritySignInResult { IsAuth: true } })
+        {
+            // Written at sign-in, the session issues its cookie, so the requests of this sign-in, its
+            // sign-out included, keep the Session.Id recorded above.
+            context.HttpContext.Session.SetString(AuditSessionId, context.HttpContext.Session.Id);
+        }
+
         // The result runs first, so the sign-in outcome is captured only after the response has
         // executed.
         await next();
