@@ -32,7 +32,7 @@ public class StatusPageTests(WebHost host)
 /// the host's "Audit" setting is pointed at it for the test, then back at the stand-in.
 /// </summary>
 [Collection(nameof(WebHost))]
-public class AuditServiceTests(WebHost host) : IAsyncLifetime
+public partial class AuditServiceTests(WebHost host) : IAsyncLifetime
 {
     private Process audit;
 
