@@ -195,7 +195,7 @@ namespace Lanlafen.Orm
 
     internal bool IsRegistered { get; set; }
 
-    /// <summary>The auto-property values last reported by a field-change event (null: none reported yet), one for all sessions as they share the entity.</summary>
+    /// <summary>The auto-property values last reported by a field-change event (null: not logged yet), one for all sessions as they share the entity.</summary>
     internal object[] Reported;
 
     protected Entity()

@@ -129,6 +129,9 @@ namespace Lanlafen.Orm.Internals
           lock (set.Items)
             snapshot.SetItems[i] = set.Items.ToArray();
       }
+      // What the entity held when first logged is what its changes are reported against, whichever session reports them.
+      lock (entity)
+        entity.Reported ??= (object[])snapshot.Values.Clone();
       return snapshot;
     }
 
