@@ -283,8 +283,9 @@ namespace Lanlafen.Orm.Model
     {
       if (backingField != null)
         return backingField.GetValue(owner);
-      if (owner.WovenValues.TryGetValue(Name, out var value))
-        return value;
+      lock (owner.WovenValues)
+        if (owner.WovenValues.TryGetValue(Name, out var value))
+          return value;
       return ValueType.IsValueType ? Activator.CreateInstance(ValueType) : null;
     }
 
@@ -294,7 +295,8 @@ namespace Lanlafen.Orm.Model
       if (backingField != null)
         backingField.SetValue(owner, value);
       else
-        owner.WovenValues[Name] = value;
+        lock (owner.WovenValues)
+          owner.WovenValues[Name] = value;
     }
 
     internal void ResolveAssociation()
