@@ -65,7 +65,9 @@ public partial class AuditServiceTests(WebHost host) : IAsyncLifetime
     }
 
     /// <summary>
-    /// Points the host's Audit setting at a port and synchronizes it until it carries the guid of the service there.
+    /// Points the host's Audit setting at a port and synchronizes it until it carries the guid of the service there
+    /// and, for the Audit service, until the host's proxy reaches it (the host rebuilds its routes and audit senders
+    /// on the settings' change event, after the synchronization).
     /// </summary>
     private async Task PointAuditAtAsync(int port, Guid guid)
     {
@@ -75,7 +77,8 @@ public partial class AuditServiceTests(WebHost host) : IAsyncLifetime
         for (var i = 0; i < 150; i++)
         {
             await client.PostAsync($"api/MicroserviceSettings/{id}/synchronize", null);
-            if (Setting(await client.GetStringAsync("api/MicroserviceSettings/list")).Value<string>("Guid") == guid.ToString())
+            if (Setting(await client.GetStringAsync("api/MicroserviceSettings/list")).Value<string>("Guid") == guid.ToString()
+                && (guid != DORSANEX.Audit.Constants.Guid || (await client.PostAsJsonAsync("Audit/api/UserAction/grid", new { })).IsSuccessStatusCode))
                 return;
             await Task.Delay(200);
         }
