@@ -333,7 +333,7 @@ namespace Lanlafen.Orm
             continue;
           var fields = entity.TypeInfo.Fields.ToArray();
           for (var i = 0; i < fields.Length; i++) {
-            if (!fields[i].IsAutoProperty || fields[i].IsEntitySet)
+            if (!fields[i].IsAutoProperty || fields[i].IsEntitySet || fields[i].IsVersion)
               continue;
             var value = fields[i].GetRaw(entity);
             object oldValue;
