@@ -17,8 +17,8 @@ namespace Web.Tests;
 /// <summary>
 /// The host's server-facing jobs on a data-collection server (the stand-in, on 127.0.0.1) registered through
 /// api/DorsanexServer: a driver installed through the host's proxy with its settings imported through
-/// api/DORSANEX, bound to a work centre, its states' events, values written to it, its status, and the
-/// server's OPC UA and MQTT interfaces.
+/// api/DORSANEX, bound to a work centre, its states' events and the cleaning of the records they make, values
+/// written to it, its status, and the server's OPC UA and MQTT interfaces.
 /// </summary>
 [Collection(nameof(WebHost))]
 public class DataCollectionServerTests(WebHost host)
@@ -45,24 +45,36 @@ public class DataCollectionServerTests(WebHost host)
         await using var server = await RegisterAsync();
         var driver = await InstallAsync(server);
         var workCentre = await WorkCentreAsync(server, driver.Id);
-        // The host's event service added as the server's event transport through the host's proxy, as its UI does.
-        var events = host.Services.GetRequiredService<IOptions<GrpcEventServiceOptions>>().Value;
-        await ReadAsync(await server.Client.PostAsync($"dorsanex-server/{server.Id}/api/EventTransports", Json(new GrpcEventTransportInfo
-        {
-            Name = "DORSANEX Host", Transport = EventTransportType.GrpcTransport, IpAddress = "127.0.0.1",
-            Port = events.Port == 0 ? GrpcEventServiceOptions.DefaultPort : events.Port
-        })));
+        await AddHostTransportAsync(server);
 
-        await SendAsync(server, driver.Id, driver.MachineState, "Machine state", (int)MachineStateType.EmergencyStop);
+        await SendStateAsync(server, driver, workCentre, MachineStateType.EmergencyStop);
+    }
 
-        for (var i = 0; ; i++)
+    [Fact]
+    public async Task The_equipment_state_record_cleaning_removes_records_whose_downtimes_it_clears()
+    {
+        await using var server = await RegisterAsync();
+        var driver = await InstallAsync(server);
+        var workCentre = await WorkCentreAsync(server, driver.Id);
+        await AddHostTransportAsync(server);
+        // Two downtime records closed, each leaving a downtime entry whose record the cleaning clears.
+        foreach (var state in new[] { MachineStateType.EmergencyStop, MachineStateType.Production, MachineStateType.SwitchedOn, MachineStateType.Production })
+            await SendStateAsync(server, driver, workCentre, state);
+
+        var settings = await ReadAsync(await server.Client.PostAsJsonAsync("api/Clear/grid", new { Skip = 0, Take = 100 }));
+        var setting = settings["Data"]!.Single(x => x.Value<string>("EntityName") == "title_equipmentStateRecord").Value<long>("Id");
+        await ReadAsync(await server.Client.PutAsJsonAsync("api/Clear/update", new { Id = setting, Days = 100, MaxRecordCount = 1, Enabled = true }));
+        await ReadAsync(await server.Client.GetAsync($"api/Clear/{setting}/clear"));
+
+        JToken result;
+        for (var i = 0; (result = (await ReadAsync(await server.Client.PostAsJsonAsync("api/Clear/grid", new { Skip = 0, Take = 100 })))["Data"]!
+            .Single(x => x.Value<long>("Id") == setting)["ClearResult"]!).Type == JTokenType.Null; i++)
         {
-            var states = await server.Client.PostAsJsonAsync("api/Equipment/GetCurrentEquipmentState", new[] { workCentre });
-            if (JArray.Parse(await states.Content.ReadAsStringAsync())[0]!["State"]!.ToObject<MachineStateType>() == MachineStateType.EmergencyStop)
-                break;
-            Assert.True(i < 60, "The work centre's state did not change.");
+            Assert.True(i < 60, "The cleaning did not finish.");
             await Task.Delay(500);
         }
+        Assert.True(result.Value<bool>("IsSuccess"), result.ToString());
+        Assert.True(result.Value<int>("RemovedItemsCount") >= 3, result.ToString());
     }
 
     [Fact]
@@ -188,6 +200,31 @@ public class DataCollectionServerTests(WebHost host)
             ReleaseDiscreteness = 1, NormativeReleaseDiscreteness = 1m
         }));
         return workCentre;
+    }
+
+    /// <summary>The host's event service added as the server's event transport through the host's proxy, as its UI does.</summary>
+    private async Task AddHostTransportAsync(Server server)
+    {
+        var events = host.Services.GetRequiredService<IOptions<GrpcEventServiceOptions>>().Value;
+        await ReadAsync(await server.Client.PostAsync($"dorsanex-server/{server.Id}/api/EventTransports", Json(new GrpcEventTransportInfo
+        {
+            Name = "DORSANEX Host", Transport = EventTransportType.GrpcTransport, IpAddress = "127.0.0.1",
+            Port = events.Port == 0 ? GrpcEventServiceOptions.DefaultPort : events.Port
+        })));
+    }
+
+    /// <summary>A machine state sent from the stand-in, awaited until the work centre shows it.</summary>
+    private static async Task SendStateAsync(Server server, Driver driver, long workCentre, MachineStateType state)
+    {
+        await SendAsync(server, driver.Id, driver.MachineState, "Machine state", (int)state);
+        for (var i = 0; ; i++)
+        {
+            var states = await server.Client.PostAsJsonAsync("api/Equipment/GetCurrentEquipmentState", new[] { workCentre });
+            if (JArray.Parse(await states.Content.ReadAsStringAsync())[0]!["State"]!.ToObject<MachineStateType>() == state)
+                break;
+            Assert.True(i < 60, "The work centre's state did not change.");
+            await Task.Delay(500);
+        }
     }
 
     /// <summary>An event of the driver state from the stand-in, as its machine would send it.</summary>

@@ -1,4 +1,5 @@
 // Part of the in-memory stand-in for Lanlafen.Orm: enforces [Index(..., Unique = true)] when changes are saved.
+// A key holding a NULL conflicts with none, as in SQL (PostgreSQL): several cleared references may coexist.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,6 +18,8 @@ namespace Lanlafen.Orm.Internals
           var others = store.All(declaring);
           foreach (var entity in group) {
             var key = fields.Select(f => f.GetRaw(entity)).ToArray();
+            if (key.Contains(null))
+              continue;
             foreach (var other in others) {
               if (ReferenceEquals(other, entity))
                 continue;
