@@ -8,11 +8,12 @@ namespace Web.Tests;
 [Collection(nameof(WebHost))]
 public class HistoryUploadTests(WebHost host)
 {
+    private static async Task<JToken> Read(Task<HttpResponseMessage> call) => JToken.Parse(await (await call).EnsureSuccessStatusCode().Content.ReadAsStringAsync());
+
     [Fact]
     public async Task Twenty_uploads_of_a_control_programs_file_give_twenty_File_rows()
     {
         var client = await host.LoggedInClientAsync();
-        async Task<JToken> Read(Task<HttpResponseMessage> call) => JToken.Parse(await (await call).EnsureSuccessStatusCode().Content.ReadAsStringAsync());
         var type = (await Read(client.GetAsync("api/ControlProgramType/default"))).Value<long>("Id");
         var processing = (await Read(client.GetAsync("api/ProcessingType/default"))).Value<long>("Id");
         var program = (await Read(client.PostAsJsonAsync("api/ControlProgram/create", new { Name = "O2020", ProgramTypeId = type, ProcessingTypeId = processing }))).Value<long>("Id");
@@ -34,7 +35,6 @@ public class HistoryUploadTests(WebHost host)
     public async Task Stages_made_at_once_on_four_technology_versions_give_each_new_operation_its_Name_row()
     {
         var client = await host.LoggedInClientAsync();
-        async Task<JToken> Read(Task<HttpResponseMessage> call) => JToken.Parse(await (await call).EnsureSuccessStatusCode().Content.ReadAsStringAsync());
         var product = (await Read(client.PostAsJsonAsync("api/Product/create", new { Name = "Staged", Code = "ST-1" }))).Value<long>("Id");
         var productVersion = (await Read(client.PostAsync($"api/Product/{product}/addVersion", null))).Value<long>("Id");
         var technology = (await Read(client.PostAsJsonAsync("api/Technology/createTechnology", new { Name = "Staged", ProductVersionId = productVersion, Description = "" }))).Value<long>();
