@@ -42,12 +42,13 @@ namespace DORSANEX.Core.Microservice.Permissions.Providers
         private IEnumerable<string> GetPermissionsFromAttributes(ControllerActionDescriptor descriptor)
         {
             // Method attributes come first, then controller attributes; Distinct drops a policy
-            // named on both. An [Authorize] without a policy yields a null entry.
+            // named on both. An [Authorize] without a policy is skipped.
             return (descriptor.MethodInfo?.GetCustomAttributes<AuthorizeAttribute>() ??
                         Array.Empty<AuthorizeAttribute>())
                         .Concat(descriptor.ControllerTypeInfo?.GetCustomAttributes<AuthorizeAttribute>() ??
                                 Array.Empty<AuthorizeAttribute>())
                         .Select(x => x.Policy)
+                        .Where(x => x != null)
                         .Distinct();
         }
     }
