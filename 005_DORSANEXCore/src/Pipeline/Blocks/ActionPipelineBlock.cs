@@ -44,16 +44,17 @@ public class ActionPipelineBlock<TInput> : PipelineBlock, IPipelineBlockTarget<T
     public PipelineResult Send(TInput input)
     {
         AwaitableMessage message = new(input!);
-        // Post result is ignored; a refused message, for example after shutdown, leaves the
-        // returned task pending.
-        block.Post(message);
+        // A refused message, for example after shutdown, completes the returned task with an
+        // exception.
+        if (!block.Post(message)) message.Complete(new InvalidOperationException("The message was declined by the block."));
         return new PipelineResult(message.Task);
     }
-    public Task HandleAsync(TInput input)
+    public async Task HandleAsync(TInput input)
     {
         AwaitableMessage message = new(input!);
         // Awaits both delivery into the block and full processing of the message.
-        return Task.WhenAll(block.SendAsync(message), message.Task);
+        if (!await block.SendAsync(message)) message.Complete(new InvalidOperationException("The message was declined by the block."));
+        await message.Task;
     }
     public Task ShutDownAsync()
     {
