@@ -133,9 +133,9 @@ public class AwaitableMessage
     public IEnumerable<AwaitableMessage> Split<TData>(TData[] data)
     {
         // Example: 3 parts add 2 to the counter, so three part completions replace the original
-        // single step. An empty array subtracts one, and the three completions needed become the
-        // single Complete a part would make.
-        awaiter.Continue(data.Length - 1);
+        // single step. An empty array has no parts, so the original step is completed at once.
+        if (data.Length == 0) awaiter.Complete();
+        else awaiter.Continue(data.Length - 1);
         // Each part gets its own awaiter joined to the parent; Select is lazy, so each enumeration
         // creates new messages.
         return data.Select(x => new AwaitableMessage(x!, new MessageAwaiter().Join(awaiter), Data));
