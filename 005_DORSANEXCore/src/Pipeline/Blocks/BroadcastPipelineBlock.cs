@@ -187,9 +187,12 @@ namespace DORSANEX.Core.Pipeline.Blocks
 
         public Task ShutDownAsync()
         {
-            block.Complete();
             entry.Complete();
-            return Task.WhenAll(block.Completion, entry.Completion);
+            return entry.Completion.ContinueWith(_ =>
+            {
+                block.Complete();
+                return Task.WhenAll(block.Completion, entry.Completion);
+            }, TaskScheduler.Default).Unwrap();
         }
 
         IDisposable IPipelineBlockTarget<T>.SetLink(Link<T> link)
