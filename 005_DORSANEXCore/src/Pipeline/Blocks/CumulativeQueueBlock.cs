@@ -170,13 +170,15 @@ namespace DORSANEX.Core.Pipeline.Blocks
             return (link ?? throw new ArgumentNullException(nameof(link))).SetEndPartOfLink(entryPoint);
         }
 
-        public Task ShutDownAsync()
+        public async Task ShutDownAsync()
         {
             entryPoint.Complete();
+            await entryPoint.Completion;
             batch.Complete();
+            await batch.Completion;
             exit.Complete();
             // Includes the trigger task, which ends once the entry point completion is seen.
-            return Task.WhenAll(trigger, entryPoint.Completion, exit.Completion, batch.Completion);
+            await Task.WhenAll(trigger, entryPoint.Completion, exit.Completion, batch.Completion);
         }
     }
 }
