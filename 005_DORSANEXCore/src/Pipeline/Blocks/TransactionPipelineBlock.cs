@@ -226,9 +226,9 @@ namespace DORSANEX.Core.Pipeline.Blocks
 		{
 			handler ??= ((m, ex) => { });
 			// The caller's handler runs first, then the awaiter is completed with the exception,
-			// so a caller waiting on the message sees the failure. A throwing handler skips the
-			// completion.
-			return (m, ex) => { handler(m, ex); awaiter.Complete(ex); };
+			// so a caller waiting on the message sees the failure. The awaiter is completed even
+			// when the handler throws.
+			return (m, ex) => { try { handler(m, ex); } finally { awaiter.Complete(ex); } };
 		}
 
 		public IPipelineBlockTarget<TMessage> AddEntryPoint<TMessage, THandler>(Action<TMessage, Exception> exceptionHandler = null) where THandler : IMessageHandler<TMessage, IEnumerable<IRepositoryCommand>>
