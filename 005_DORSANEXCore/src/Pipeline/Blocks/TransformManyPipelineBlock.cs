@@ -101,20 +101,28 @@ namespace DORSANEX.Core.Pipeline.Blocks
         public PipelineResult Send(TInput input)
         {
             AwaitableMessage awaitableMessage = new AwaitableMessage(input);
-            // Post returns false if the block is already completed, and that return value is
-            // ignored here.
-            entryPoint.Post(awaitableMessage);
+            // Post returns false if the block is already completed; the message is then reported
+            // as terminated and completed, so the result task still finishes.
+            if (!entryPoint.Post(awaitableMessage))
+            {
+                monitor.MessageTerminated(Info(awaitableMessage.Data));
+                awaitableMessage.Complete();
+            }
             return new PipelineResult(awaitableMessage.Task);
         }
 
-        public Task HandleAsync(TInput input)
+        public async Task HandleAsync(TInput input)
         {
             AwaitableMessage awaitableMessage = new AwaitableMessage(input);
             // The returned task completes only after the message has been accepted and the whole
-            // processing chain has finished with it.
-            return Task.WhenAll(
-                entryPoint.SendAsync(awaitableMessage),
-                awaitableMessage.Task);
+            // processing chain has finished with it; a declined message is reported as terminated
+            // and completed, as in Send.
+            if (!await entryPoint.SendAsync(awaitableMessage))
+            {
+                monitor.MessageTerminated(Info(awaitableMessage.Data));
+                awaitableMessage.Complete();
+            }
+            await awaitableMessage.Task;
         }
 
         public Task ShutDownAsync()
