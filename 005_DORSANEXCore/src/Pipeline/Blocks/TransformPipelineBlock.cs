@@ -63,7 +63,10 @@ namespace DORSANEX.Core.Pipeline.Blocks
         public PipelineResult Send(TInput input)
         {
             AwaitableMessage awaitableMessage = new AwaitableMessage(input!);
-            entry.Post(awaitableMessage);
+            if (!entry.Post(awaitableMessage))
+            {
+                awaitableMessage.Complete(new InvalidOperationException("The block did not accept the message."));
+            }
             return new PipelineResult(awaitableMessage.Task);
         }
 
@@ -73,8 +76,16 @@ namespace DORSANEX.Core.Pipeline.Blocks
             // The task completes only once delivery has succeeded and the message's processing has
             // ended.
             return Task.WhenAll(
-                entry.SendAsync(awaitableMessage),
+                SendOrCompleteAsync(awaitableMessage),
                 awaitableMessage.Task);
+        }
+
+        private async Task SendOrCompleteAsync(AwaitableMessage message)
+        {
+            if (!await entry.SendAsync(message))
+            {
+                message.Complete(new InvalidOperationException("The block did not accept the message."));
+            }
         }
 
         private async Task<AwaitableMessage> ExecuteAsync(AwaitableMessage input, Func<TInput, Task<TOutput>> action)
