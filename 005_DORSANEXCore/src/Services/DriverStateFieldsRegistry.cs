@@ -27,8 +27,10 @@ public class DriverStateFieldsRegistry : IDriverStateFieldsRegistry
         var key = BuildFieldSetKey(driverIdentifier, driverStateIdentifier);
         AddToDriverIndex(driverIdentifier, key);
 
-        var fieldSet = memoryCache.GetOrCreate(key, CreateFieldSet);
-        fieldSet?.UnionWith(fieldNames.Where(NotEmpty));
+        var fieldSet = new HashSet<string>(fieldNames.Where(NotEmpty), StringComparer.InvariantCultureIgnoreCase);
+        // A record without fields, such as a driver's error record, leaves the stored set as it is.
+        if (fieldSet.Count > 0)
+            memoryCache.Set(key, fieldSet, memoryCacheEntryOptions);
     }
 
     public IReadOnlySet<string> Get(Guid driverIdentifier, Guid driverStateIdentifier)
@@ -96,12 +98,6 @@ public class DriverStateFieldsRegistry : IDriverStateFieldsRegistry
     }
 
     private static bool NotEmpty(string arg) => !string.IsNullOrWhiteSpace(arg);
-
-    private static HashSet<string> CreateFieldSet(ICacheEntry entry)
-    {
-        _ = entry.SetOptions(memoryCacheEntryOptions);
-        return new HashSet<string>(StringComparer.InvariantCultureIgnoreCase);
-    }
 
     private static ConcurrentDictionary<string, bool> CreateDriverIndex(ICacheEntry entry)
     {
