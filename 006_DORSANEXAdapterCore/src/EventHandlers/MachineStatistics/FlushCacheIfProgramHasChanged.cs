@@ -12,7 +12,7 @@ public class FlushCacheIfProgramHasChanged : MachineStatisticsCalculationRule<Mi
 
     /// <summary>
     /// Flush when the cache has a program but none is active now, or the cache has none but one is
-    /// active now. When both exist, flush if they are different objects with the same non-zero Id.
+    /// active now. When both exist, flush if they are different objects with different non-zero Ids.
     /// </summary>
     protected override bool IsApplicable(MinimalCalculatorData data) 
         => data.TryGetCurrentProduction(out var current) &&
@@ -22,6 +22,6 @@ public class FlushCacheIfProgramHasChanged : MachineStatisticsCalculationRule<Mi
                     (currentProcessingProgram != current.ProcessingRecord)
                     && currentProcessingProgram.Id is not 0
                     && current.ProcessingRecord.Id is not 0 &&
-                        (currentProcessingProgram.Id == current.ProcessingRecord.Id)
+                        (currentProcessingProgram.Id != current.ProcessingRecord.Id)
                 : current.ProcessingRecord is not null);
 }
