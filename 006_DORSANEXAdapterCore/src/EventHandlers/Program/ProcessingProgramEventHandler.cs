@@ -194,7 +194,7 @@ public class ProcessingProgramEventHandler : IMessageHandler<NCProgramEventInfo,
                 var operation = SingleIfIdNotNull<TechnologyOperation>(info?.Main.Operation?.Id)?.Id;
                 // Each distinct program version among all matches is added once as a suitable
                 // version for this record.
-                var suitableVersionOfControlPrograms = info.All
+                var suitableVersionOfControlPrograms = info?.All
                     .Select(x => x.VersionOfControlProgram.VersionId)
                     .Distinct()
                     .ToArray()
@@ -202,7 +202,10 @@ public class ProcessingProgramEventHandler : IMessageHandler<NCProgramEventInfo,
                     .Select(version => new SuitableVersionOfControlProgramDto(version, record))
                     .Select(suitableVersion => RepositoryCommands.Add(suitableVersion));
                 // AddRange enumerates the query here, inside the session.
-                result.AddRange(suitableVersionOfControlPrograms);
+                if (suitableVersionOfControlPrograms != null)
+                {
+                    result.AddRange(suitableVersionOfControlPrograms);
+                }
                 var update = RepositoryCommands.Update(record, x =>
                 {
                     // Only references that were found are set, leaving the others on the record
