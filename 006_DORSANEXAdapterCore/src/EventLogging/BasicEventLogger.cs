@@ -81,15 +81,20 @@ public class BasicEventLogger : IMessageHandler<EventInfo, IEnumerable<IReposito
     }
 
     /// <summary>
-    /// Shared across instances without locking; concurrent first use for one DTO type can race on
-    /// Add.
+    /// Shared across instances; access is guarded by locking on the dictionary itself.
     /// </summary>
     private static readonly Dictionary<Type, Func<GenericDto, IRepositoryCommand>> commandConstructorsCache = new();
 
     private IRepositoryCommand BuildCommand(GenericDto dto)
     {
         var dtoType = dto.GetType();
-        if (!commandConstructorsCache.TryGetValue(dtoType, out var result))
+        Func<GenericDto, IRepositoryCommand>? result;
+        lock (commandConstructorsCache)
+        {
+            commandConstructorsCache.TryGetValue(dtoType, out result);
+        }
+
+        if (result == null)
         {
             // Builds a compiled constructor for Add<T> with the runtime DTO type, because the
             // command is generic over the concrete type.
@@ -99,7 +104,10 @@ public class BasicEventLogger : IMessageHandler<EventInfo, IEnumerable<IReposito
             result = Expression.Lambda<Func<GenericDto, IRepositoryCommand>>(
                 Expression.New(commandType.GetConstructor(new[] { dtoType })!, convertExpr),
                 paramArg).Compile();
-            commandConstructorsCache.Add(dtoType, result);
+            lock (commandConstructorsCache)
+            {
+                commandConstructorsCache[dtoType] = result;
+            }
         }
 
         return result(dto);
