@@ -96,6 +96,9 @@ namespace DORSANEX.Adapter.Core.EventSourcing {
             }
             // Double-checked lock: the first check avoids locking after startup, the second stops
             // two threads from replaying twice.
+            if (currentType.IsGenericType && currentType.GetGenericTypeDefinition() == typeof(ObjectChanged<>)) {
+                currentType = currentType.GetGenericArguments().Single();
+            }
             if(currentType != typeof(EventInfo) && !currentType.IsSubclassOf(typeof(EventInfo))) {
                 return;
             }
