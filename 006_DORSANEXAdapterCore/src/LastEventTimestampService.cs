@@ -1,6 +1,7 @@
 using System.Collections.Concurrent;
 using System.Diagnostics.CodeAnalysis;
 using DORSANEX.Adapter.Contracts;
+using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
 using Lanlafen.DORSANEX.Contracts;
@@ -20,13 +21,17 @@ public class LastEventTimestampService : ILastEventTimestampService, IDisposable
     private readonly ILogger<LastEventTimestampService> logger;
 
     public LastEventTimestampService(ILastEventTimestampRepository repository, IServerDataResolver serverDataResolver,
-        IOptionsMonitor<HostPipelineOptions> optionsMonitor, ILogger<LastEventTimestampService> logger)
+        IOptionsMonitor<HostPipelineOptions> optionsMonitor, ILogger<LastEventTimestampService> logger,
+        IHostApplicationLifetime applicationLifetime)
     {
         this.repository = repository;
         this.optionsMonitor = optionsMonitor;
         this.logger = logger;
         // Starts the background flush loop, which runs until the service is disposed.
         _ = Task.Run(FlushCacheAsync, disposeToken.Token);
+        // The updates since the last flush are written once the host has stopped its services (the
+        // pipeline among them); by the time this singleton is disposed the domain is disposed too.
+        applicationLifetime.ApplicationStopped.Register(() => FinalFlushAsync().GetAwaiter().GetResult());
     }
 
     /// <summary>
@@ -204,6 +209,18 @@ public class LastEventTimestampService : ILastEventTimestampService, IDisposable
     {
         await disposeToken.CancelAsync();
         disposeToken.Dispose();
+    }
+
+    private async Task FinalFlushAsync()
+    {
+        try
+        {
+            await repository.WriteAsync(cache.Values.ToArray(), CancellationToken.None);
+        }
+        catch (Exception e)
+        {
+            logger.LogError(e, "Unable to flush cache of LastEventTimestamp");
+        }
     }
 
     private readonly record struct DriverEventTypeDeviceKey(Guid DriverIdentifier, string StateName, int DeviceNumber);
