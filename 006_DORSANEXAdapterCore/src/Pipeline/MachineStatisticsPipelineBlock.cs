@@ -1,3 +1,4 @@
+using System;
 using System.Threading;
 using System.Threading.Tasks;
 using DORSANEX.Core.Pipeline.Blocks;
@@ -44,8 +45,8 @@ public class MachineStatisticsPipelineBlock : BasePipelineBlock<MachineStatistic
     }
 
     /// <summary>
-    /// Cancelling makes the pending Task.Delay throw, so the loop task ends as canceled; awaiting
-    /// it through WhenAll will surface that cancellation.
+    /// Cancelling makes the pending Task.Delay throw, which the loop catches before it returns, so
+    /// awaiting it through WhenAll does not surface a cancellation.
     /// </summary>
     public override Task ShutDownAsync()
     {
@@ -60,7 +61,14 @@ public class MachineStatisticsPipelineBlock : BasePipelineBlock<MachineStatistic
         var delay = options.DelayBeforeProgramIsDeterminedAsStopped;
         while (!tokenSource.IsCancellationRequested)
         {
-            await Task.Delay(delay, tokenSource.Token);
+            try
+            {
+                await Task.Delay(delay, tokenSource.Token);
+            }
+            catch (OperationCanceledException)
+            {
+                return;
+            }
             // Guards against sending after cancellation arrives between the delay ending and this
             // check.
             if (tokenSource.IsCancellationRequested)
