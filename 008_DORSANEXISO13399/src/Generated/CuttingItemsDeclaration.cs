@@ -694,7 +694,7 @@ namespace DORSANEX.ISO13399.Generated
                 new BSU_Property("71DF153FA5F85", 1, tctr_def, "TCTR", "tctr", "STRING_TYPE", "", "X17", tctr_desc, new BSU_PropertyCode[] { }),
                 new BSU_Property("71D1A6A16E6ED", 2, ttp_def, "TTP", "ttp", "NON_QUANTITATIVE_CODE_TYPE", "", "X3", ttp_desc, new [] { ttp_INT, ttp_EXT }),
                 new BSU_Property("72550E426D771", 1, thl_def, "THL", "thl", "REAL_MEASURE_TYPE", "mm", "NR2 S..3.3", thl_desc, new BSU_PropertyCode[] { }),
-                new BSU_Property("71D1A6AAC8707", 2, tpi_def, "TPI", "tp", "REAL_TYPE", "", "NR2 S..3.3", tpi_desc, new BSU_PropertyCode[] { }),
+                new BSU_Property("71D1A6AAC8707", 2, tpi_def, "TPI", "tpi", "REAL_TYPE", "", "NR2 S..3.3", tpi_desc, new BSU_PropertyCode[] { }),
                 new BSU_Property("71D1A6AB8F739", 2, tpix_def, "TPIX", "tpix", "LEVEL_TYPE", "", "NR2 S..3.3", tpix_desc, new BSU_PropertyCode[] { }),
                 new BSU_Property("71D1A6AB6FB19", 2, tpin_def, "TPIN", "tpin", "LEVEL_TYPE", "", "NR2 S..3.3", tpin_desc, new BSU_PropertyCode[] { }),
                 new BSU_Property("71CE7AA1E3D75", 1, tce_def, "TCE", "tce", "NON_QUANTITATIVE_CODE_TYPE", "", "X1", tce_desc, new [] { tce_S, tce_F, tce_E, tce_A, tce_B, tce_C, tce_D, tce_G, tce_H, tce_J, tce_K, tce_L, tce_M, tce_N, tce_P, tce_Q, tce_R, tce_T, tce_U, tce_V, tce_W, tce_X, tce_Y, tce_Z }),
