@@ -190,8 +190,8 @@ namespace Lanlafen.DORSANEX.RealtimeContext.JsonDynamicTree
     }
 
     /// <summary>
-    /// Writes the children in dictionary order with a comma between each pair; names and values are
-    /// written as stored, with no escaping.
+    /// Writes the children in dictionary order with a comma between each pair; names are escaped
+    /// as JSON strings, values are written as stored.
     /// </summary>
     public override void RenderJson(StringBuilder sb, bool appendName = false)
     {

@@ -52,7 +52,7 @@ namespace Lanlafen.DORSANEX.RealtimeContext.JsonDynamicTree
     public virtual void RenderJson(StringBuilder sb, bool appendName = false)
     {
       if (appendName)
-        sb.Append($"\"{Name}\":");
+        sb.Append(JsonSerializer.Serialize(Name)).Append(':');
     }
 
     public virtual void PropagateIndirectChange(MergeContext ctx, ChangeKind change, string currentPath)
