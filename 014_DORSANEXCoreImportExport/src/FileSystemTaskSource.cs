@@ -141,7 +141,7 @@ namespace DORSANEX.Core.ImportExport
     /// <inheritdoc />
     public void Stop()
     {
-      if (State!=RuntimeState.Running)
+      if (State!=RuntimeState.Running && statusSubscription==null)
         return;
 
       settingsSubscription?.Dispose();
