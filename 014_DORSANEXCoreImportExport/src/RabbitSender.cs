@@ -12,7 +12,7 @@ public class RabbitSender : IRabbitSender
   public void Send(IRabbitMQPublishSettings settings, byte[] data)
   {
     var factory = new ConnectionFactory {
-      HostName = settings.HostName.Value,
+      Endpoint = AmqpTcpEndpoint.Parse(settings.HostName.Value),
       UserName = settings.UserName.Value,
       Password = settings.Password.Value,
     };
