@@ -35,12 +35,20 @@ public class RabbitSubscriber : IDisposable
       Password = settings.Password,
     };
     connection = factory.CreateConnection();
-    model = connection.CreateModel();
-    // Passive declare throws when the queue is missing rather than creating it.
-    var ok = model.QueueDeclarePassive(settings.QueueName);
-    var consumer = new RabbitConsumer(model);
-    // AutoAck is false, so each message stays unacknowledged until Confirm is called.
-    model.BasicConsume(ok.QueueName, false, consumer);
-    this.DataSource = consumer;
+    try
+    {
+      model = connection.CreateModel();
+      // Passive declare throws when the queue is missing rather than creating it.
+      var ok = model.QueueDeclarePassive(settings.QueueName);
+      var consumer = new RabbitConsumer(model);
+      // AutoAck is false, so each message stays unacknowledged until Confirm is called.
+      model.BasicConsume(ok.QueueName, false, consumer);
+      this.DataSource = consumer;
+    }
+    catch
+    {
+      Dispose();
+      throw;
+    }
   }
 }
