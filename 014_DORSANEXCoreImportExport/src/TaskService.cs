@@ -51,7 +51,7 @@ public class TaskService : IRuntimeService, IDisposable
         lock (currentQueue)
         {
             currentQueue.Enqueue(new QueueEntry(taskContext, taskProvider));
-            newTaskEvent.Set();
+            newTaskEvent?.Set();
         }
     }
 
@@ -116,9 +116,12 @@ public class TaskService : IRuntimeService, IDisposable
             turnOffEvent = new ManualResetEvent(false);
         }
 
-        if (newTaskEvent == null)
+        lock (currentQueue)
         {
-            newTaskEvent = new ManualResetEvent(false);
+            if (newTaskEvent == null)
+            {
+                newTaskEvent = new ManualResetEvent(currentQueue.Count > 0);
+            }
         }
 
         doThread = new Thread(Do);
@@ -141,9 +144,12 @@ public class TaskService : IRuntimeService, IDisposable
             doThread = null;
 
             turnOffEvent.Dispose();
-            newTaskEvent.Dispose();
             turnOffEvent = null;
-            newTaskEvent = null;
+            lock (currentQueue)
+            {
+                newTaskEvent.Dispose();
+                newTaskEvent = null;
+            }
         }
 
         State = RuntimeState.NotStarted;
