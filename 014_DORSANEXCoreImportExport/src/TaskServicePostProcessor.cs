@@ -90,12 +90,15 @@ namespace DORSANEX.Core.ImportExport
                       taskReportWriter.WriteAttributeString("identifier", task.Identifier?? "");
             taskReportWriter.WriteStartElement("results");
             var multilineTasks = multilineTask.Tasks;
-            // Any other result type leaves the results element empty.
+            // A single fail result is written as one nested report; any other result type leaves the
+            // results element empty.
             if (executionResult is XmlTaskResultCollection collection) {
               for (int i = 0; i < multilineTasks.Length; i++) {
                 WriteTaskReport(multilineTasks[i], collection[i], taskReportWriter, string.Empty);
                 taskReportWriter.Flush();
               }
+            } else if (executionResult is XmlTaskResultFail) {
+              WriteTaskReport(task, executionResult, taskReportWriter, string.Empty);
             }
             // Closes results, taskResult and taskReport, in that order.
             taskReportWriter.WriteEndElement();
@@ -117,7 +120,7 @@ namespace DORSANEX.Core.ImportExport
       }
       catch (Exception e) {
         logger.LogError(e, e.Message);
-        // Null goes back to the caller, which calls ToString on it.
+        // Null goes back to the caller, which then sends no report.
         return null;
       }
     }
@@ -189,7 +192,8 @@ namespace DORSANEX.Core.ImportExport
         return;
 
       var result = BuildTaskReport(taskItem, executionResult);
-      taskItem.Source.SendToOut(taskContext, result.ToString());
+      if (result != null)
+        taskItem.Source.SendToOut(taskContext, result.ToString());
     }
 
     private void InnerTaskFailed([NotNull] ITaskContext taskContext, [CanBeNull] TaskItem taskItem, [NotNull] ITaskSource source, [NotNull] Exception exception)
@@ -203,7 +207,8 @@ namespace DORSANEX.Core.ImportExport
       // FAIL result.
       XDocument result = exception is XmlTaskPartialFailException exc ? BuildTaskReport(taskItem, exc.Result) : BuildTaskReport(taskItem,new XmlTaskResultFail(exception.Message, exception.StackTrace));
 
-      source.SendToOut(taskContext, result.ToString());
+      if (result != null)
+        source.SendToOut(taskContext, result.ToString());
     }
 
     public TaskServicePostProcessor(TaskService taskService, IXmlTransformer xmlTransformer,
