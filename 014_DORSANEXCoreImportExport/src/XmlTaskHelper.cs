@@ -35,7 +35,7 @@ public static class XmlTaskHelper
             switch (source.NodeType)
             {
                 case XmlNodeType.Element:
-                    destination.WriteStartElement(source.Prefix, source.Name, source.NamespaceURI);
+                    destination.WriteStartElement(source.Prefix, source.LocalName, source.NamespaceURI);
 
                     if (source.HasAttributes)
                     {
@@ -57,9 +57,12 @@ public static class XmlTaskHelper
 
                 case XmlNodeType.ProcessingInstruction:
                 case XmlNodeType.XmlDeclaration:
-                    // The XML declaration is written as a processing instruction named "xml", so a
-                    // destination that already wrote its own declaration can end up with two.
-                    destination.WriteProcessingInstruction(source.Name, source.Value);
+                    // The XML declaration is written as a processing instruction named "xml", so it
+                    // is only copied while the destination has not written anything yet.
+                    if (source.NodeType != XmlNodeType.XmlDeclaration || destination.WriteState == WriteState.Start)
+                    {
+                        destination.WriteProcessingInstruction(source.Name, source.Value);
+                    }
                     break;
 
                 case XmlNodeType.Comment:
