@@ -20,6 +20,7 @@ public class XmlTaskTransformer : IXmlTransformer
   private static readonly object syncRoot = new object();
   private readonly IFileSystemWatcher configFileWatcher;
   private readonly IFileSystem fileSystem;
+  private readonly ILogger<XmlTaskTransformer> logger;
   private const string transformSchemaFilename = "transformSchema.xslt";
 
   private string mainFolder;
@@ -76,15 +77,16 @@ public class XmlTaskTransformer : IXmlTransformer
 
   /// <summary>
   /// Script blocks are enabled in the stylesheet; a malformed file throws out of this method and
-  /// out of the watcher callback.
+  /// leaves the stylesheet loaded before in use.
   /// </summary>
   private void ReloadSchema()
   {
     lock (syncRoot) {
-      isEmptySchema = false;
       XmlReader reader = XmlReader.Create(new MemoryStream(fileSystem.ReadAllBytes(transformSchemaFile)));
-      transformSchema = new XslCompiledTransform();
-      transformSchema.Load(reader, new XsltSettings { EnableScript = true }, null);
+      var loadedSchema = new XslCompiledTransform();
+      loadedSchema.Load(reader, new XsltSettings { EnableScript = true }, null);
+      transformSchema = loadedSchema;
+      isEmptySchema = false;
     }
   }
 
@@ -94,10 +96,16 @@ public class XmlTaskTransformer : IXmlTransformer
   /// </summary>
   private void OnConfigFileChanged(object sender, FileSystemEventArgs e)
   {
-    if (fileSystem.FileExists(transformSchemaFile))
-      ReloadSchema();
-    else
-      ClearSchema();
+    // An exception out of the callback would stop the watcher, so a file still being written is
+    // logged here and loaded on its next change.
+    try {
+      if (fileSystem.FileExists(transformSchemaFile))
+        ReloadSchema();
+      else
+        ClearSchema();
+    } catch (Exception ex) {
+      logger.LogError(ex, "Transform schema load failed");
+    }
   }
 
   /// <summary>
@@ -107,6 +115,7 @@ public class XmlTaskTransformer : IXmlTransformer
   {
     configFileWatcher = fileSystemWatcher;
     this.fileSystem = fileSystem;
+    this.logger = logger;
 
     integrationOptions.Import.FileSystemTaskFolder.AsObservable().Subscribe(path => {
       mainFolder = path;
