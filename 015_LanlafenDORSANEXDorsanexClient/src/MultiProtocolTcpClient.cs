@@ -39,6 +39,7 @@ namespace Lanlafen.DORSANEX.DorsanexClient
       if (tcpListener.Server == null || !tcpListener.Server.IsBound)
         return;
 
+      var acceptIssued = false;
       try
       {
         byte[] bytes;
@@ -55,10 +56,21 @@ namespace Lanlafen.DORSANEX.DorsanexClient
           }
         }
         tcpListener.BeginAcceptTcpClient(AcceptCallback, tcpListener);
+        acceptIssued = true;
         receiveCallback?.Invoke(bytes);
       }
       catch
       {
+        if (!acceptIssued && tcpListener.Server != null && tcpListener.Server.IsBound)
+        {
+          try
+          {
+            tcpListener.BeginAcceptTcpClient(AcceptCallback, tcpListener);
+          }
+          catch
+          {
+          }
+        }
         return;
       }
     }
