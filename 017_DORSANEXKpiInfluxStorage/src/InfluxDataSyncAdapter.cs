@@ -45,9 +45,11 @@ public class InfluxDataSyncAdapter : InfluxAdapterBase
     /// </summary>
     public async Task SynchronizeContextValuesAsync(long contextId, long[] valuesIds)
     {
-        // With an empty list the predicate ends in a trailing "and", which the server rejects.
+        // With an empty list the predicate matches all data of the context.
         var interpolatedIds = string.Join(" and ", valuesIds.Select(id => $"{Utility.ValueIdTag}!=\"{id}\""));
-        await DeleteWithPredicateAsync($"{Utility.ContextIdTag}=\"{contextId}\" and {interpolatedIds}");
+        await DeleteWithPredicateAsync(valuesIds.Length == 0
+            ? $"{Utility.ContextIdTag}=\"{contextId}\""
+            : $"{Utility.ContextIdTag}=\"{contextId}\" and {interpolatedIds}");
     }
 
     /// <summary>
@@ -56,6 +58,8 @@ public class InfluxDataSyncAdapter : InfluxAdapterBase
     public async Task SynchronizeContextEquipmentAsync(long contextId, long[] equipmentIds)
     {
         var interpolatedIds = string.Join(" and ", equipmentIds.Select(id => $"{Utility.EquipmentIdTag}!=\"{id}\""));
-        await DeleteWithPredicateAsync($"{Utility.ContextIdTag}=\"{contextId}\" and {interpolatedIds}");
+        await DeleteWithPredicateAsync(equipmentIds.Length == 0
+            ? $"{Utility.ContextIdTag}=\"{contextId}\""
+            : $"{Utility.ContextIdTag}=\"{contextId}\" and {interpolatedIds}");
     }
 }
