@@ -30,8 +30,8 @@ public class InfluxDeleteAdapter : InfluxAdapterBase
     {
         return deleteApi.Delete(
             new DeletePredicateRequest(
-                (start ?? FlexQueryExtensions.MinTimestamp).DateTime,
-                (stop ?? FlexQueryExtensions.MaxTimestamp).DateTime,
+                (start ?? FlexQueryExtensions.MinTimestamp).UtcDateTime,
+                (stop ?? FlexQueryExtensions.MaxTimestamp).UtcDateTime,
                 predicate), Schema.Bucket, Schema.Organization, CancellationToken);
     }
 
