@@ -90,9 +90,18 @@ namespace DORSANEX.Core.MessageQueues.RabbitMQ
             {
                 var body = ea.Body.ToArray();
                 var message = Encoding.UTF8.GetString(body);
-                // Deserialization runs outside the try, so malformed JSON throws before any ack or
-                // nack and the message stays unacknowledged.
-                var model = JsonConvert.DeserializeObject<TModel>(message);
+                // Malformed JSON is logged and nacked without requeue, like a handler failure.
+                TModel model;
+                try
+                {
+                    model = JsonConvert.DeserializeObject<TModel>(message);
+                }
+                catch (Exception ex)
+                {
+                    Logging?.Invoke(this, ex.ToString());
+                    connection.Model.BasicNack(ea.DeliveryTag, false, false);
+                    return;
+                }
 
                 Logging?.Invoke(this, "RabbitMQ Receive. Body of message: " + message);
 
@@ -117,11 +126,12 @@ namespace DORSANEX.Core.MessageQueues.RabbitMQ
         {
             IsStarted = true;
 
-            // This reopens only when the whole connection is down; a closed channel on an open
-            // connection is not reopened here.
-            if (!connection.Connection.IsOpen)
+            // This reopens the channel and rebinds the consumer when the connection or its
+            // channel is down.
+            if (!connection.Connection.IsOpen || !connection.Model.IsOpen)
             {
                 connection.OpenConnection();
+                InitConsumer();
             }
 
             if (consumer == null)
