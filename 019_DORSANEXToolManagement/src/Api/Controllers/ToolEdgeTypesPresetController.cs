@@ -142,7 +142,7 @@ public class ToolEdgeTypesPresetController(
 		// itself was removed.
 		edgeParameterRepository.DeleteMany(edgeParametersPresetRepository.Get()
 			.Where(x => x.ToolEdgeTypesPresetId == presetId).ToArray()
-			.SelectMany(x => x.Parameters)
+			.SelectMany(x => GetToolEdgeParameters(x.Id))
 			.Select(x => x.Id));
 		// Removes every parameter preset that belonged to the deleted type preset.
 		edgeParametersPresetRepository.DeleteManyWhere(x => x.ToolEdgeTypesPresetId == presetId);
