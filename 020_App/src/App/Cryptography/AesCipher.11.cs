@@ -123,6 +123,7 @@ namespace App.Cryptography
                         }
 
                         AppendText(rowBuffer, pending.ToString());
+                        continue;
                     }
 
                     // A delimiter ends the value only when ignoreBlankLines is set. A line end
