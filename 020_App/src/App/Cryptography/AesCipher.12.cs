@@ -124,11 +124,11 @@ namespace App.Cryptography
             private string QuoteIfNeeded(string e)
             {
                 string o;
-                // Quoting follows the autoFlush flag. The surrounding quotes are added before
-                // EscapeQuotes runs, so they go through the same replacement as the value.
+                // Quoting follows the autoFlush flag. The surrounding quotes are added after
+                // EscapeQuotes runs, so only the value goes through the replacement.
                 if (autoFlush)
                 {
-                    o = EscapeQuotes('"' + e + '"');
+                    o = '"' + EscapeQuotes(e) + '"';
                 }
                 else
                 {
