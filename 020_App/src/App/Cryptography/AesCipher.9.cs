@@ -91,8 +91,8 @@ namespace App.Cryptography
 					try
 					{
 						// The file holds key and XML in the same order that ParseSettings'
-						// delimited branch splits them. Write failures are swallowed, so the
-						// caller gets no error.
+						// delimited branch splits them. Write failures are passed on to the
+						// caller.
 						WriteText(writer, ConcatStrings(EncodeBase64(keyBytes), Native.Interop.IntegrityGuard.DecodeStringTable(10644), licenseName));
 					}
 					finally
@@ -105,6 +105,7 @@ namespace App.Cryptography
 				}
 				catch
 				{
+					throw;
 				}
 			}
 
