@@ -143,7 +143,6 @@ namespace Checksums
                 {
                     entry = (ConfigEntry)GetItem(entries, key);
                     AddRecordValue(entry, value);
-                    SetRecordName(entry, comment);
                 }
                 else
                 {
