@@ -115,7 +115,8 @@ namespace Checksums
                             break;
 
                         case EntryKind.Key:
-                            section.Set(source.KeyText(), source.ValueText(), source.CommentText());
+                            if (inSection)
+                                section.Set(source.KeyText(), source.ValueText(), source.CommentText());
                             break;
                     }
                 }
