@@ -65,7 +65,7 @@ namespace Lanlafen.DORSANEX.Contracts
       get => connection;
       init
       {
-        ArgumentNullException.ThrowIfNull(Connection);
+        ArgumentNullException.ThrowIfNull(value);
         connection = value;
       }
     }
@@ -78,7 +78,7 @@ namespace Lanlafen.DORSANEX.Contracts
       get => authentication;
       init
       {
-        ArgumentNullException.ThrowIfNull(Authentication);
+        ArgumentNullException.ThrowIfNull(value);
         authentication = value;
       }
     }
@@ -91,7 +91,7 @@ namespace Lanlafen.DORSANEX.Contracts
       get => tls;
       init
       {
-        ArgumentNullException.ThrowIfNull(Tls);
+        ArgumentNullException.ThrowIfNull(value);
         tls = value;
       }
     }
