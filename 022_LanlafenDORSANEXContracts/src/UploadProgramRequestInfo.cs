@@ -54,7 +54,7 @@ public class UploadProgramRequestInfo
 
         var finalUri = new Uri(baseUri, ProgramInfo.ProgramName);
         var relativePath = Uri.UnescapeDataString(baseUri.MakeRelativeUri(finalUri).ToString());
-        if (relativePath == ".." || relativePath.StartsWith("../", StringComparison.Ordinal)) {
+        if (relativePath == ".." || relativePath.StartsWith("../", StringComparison.Ordinal) || !baseUri.IsBaseOf(finalUri)) {
           throw new Exception(exceptionMessage);
         }
 
