@@ -104,7 +104,16 @@ public class WebSocketService
       remoteSock.BeginReceive(exchange.Buffer, 0, exchange.Buffer.Length, SocketFlags.None, Callback, exchange);
 
       var buffer = new byte[4096];
-      var result = await webSocket.ReceiveAsync(new ArraySegment<byte>(buffer), _cancellationTokenSource.Token);
+      WebSocketReceiveResult result;
+      try
+      {
+        result = await webSocket.ReceiveAsync(new ArraySegment<byte>(buffer), _cancellationTokenSource.Token);
+      }
+      catch
+      {
+        remoteSock.Close();
+        throw;
+      }
       while (!result.CloseStatus.HasValue)
       {
         try
@@ -112,14 +121,15 @@ public class WebSocketService
           // Forwards each websocket frame's bytes as-is, including partial frames, with no message
           // boundaries.
           remoteSock.Send(buffer, 0, result.Count, SocketFlags.None);
+
+          result = await webSocket.ReceiveAsync(new ArraySegment<byte>(buffer), _cancellationTokenSource.Token);
         }
         catch(Exception ex)
         {
+          remoteSock.Close();
           await webSocket.CloseAsync(WebSocketCloseStatus.EndpointUnavailable, ex.Message, _cancellationTokenSource.Token);
           return;
         }
-
-        result = await webSocket.ReceiveAsync(new ArraySegment<byte>(buffer), _cancellationTokenSource.Token);
       }
 
       remoteSock.Close();
