@@ -380,7 +380,7 @@ namespace DORSANEX.Core.Grid
                         if (query.GetType().BaseType == typeof(EnumerableQuery))
                         {
                             var selector = exp.Compile();
-                            var projected = query.Select(x => new { Value = enumNames[selector(x) ?? 0], x });
+                            var projected = queryOrder.Select(x => new { Value = enumNames[selector(x) ?? 0], x });
                             queryOrder = (fieldOrder.IsDesc ? projected.OrderByDescending(p => p.Value) : projected.OrderBy(p => p.Value))
                                 .Select(p => p.x);
                         }
@@ -390,7 +390,7 @@ namespace DORSANEX.Core.Grid
                             // left-joined on the numeric value. The session comes from the query's
                             // provider when it has one, otherwise from Session.Current.
                             var innerCollection = ((query.Provider as QueryProvider)?.Session ?? Session.Current).Query.Store(enumNames);
-                            var joined = query
+                            var joined = queryOrder
                                 .LeftJoin(innerCollection, exp, innerKey => innerKey.Key, (a, b) => new { Value = b.Value, a });
                             queryOrder = (fieldOrder.IsDesc ? joined.OrderByDescending(p => p.Value) : joined.OrderBy(p => p.Value))
                                 .Select(p => p.a);
@@ -500,7 +500,7 @@ namespace DORSANEX.Core.Grid
                 if (!options.Take.HasValue && !options.Skip.HasValue)
                     return resultQuery;
                 //Для сущностей (классов - сохраняемых в БД) обеспечиваем стабильную сортировку
-                if (typeof(Entity).IsAssignableFrom(asType) && query is not IOrderedQueryable<T>)
+                if (typeof(Entity).IsAssignableFrom(asType) && query is not IOrderedQueryable<T> && options.Order?.Any() != true)
                 {
                     var orderFields = asType.GetProperties()
                         .Where(prop => Attribute.IsDefined(prop, typeof(KeyAttribute)))
