@@ -470,9 +470,9 @@ namespace DORSANEX.Core.Grid {
             // least one search field.
             if (SearchOperation == "contains" && SearchValue != null && searchExpressions != null && searchExpressions.Length > 0) {
                 // The search text is split on spaces; every word must match: each word gives a
-                // condition per field, the conditions for all fields are combined with AND, and so
-                // are the words. For example "ab cd" over fields A and B yields (A∋ab AND B∋ab)
-                // AND (A∋cd AND B∋cd).
+                // condition per field, the conditions for all fields are combined with OR, and the
+                // words with AND. For example "ab cd" over fields A and B yields (A∋ab OR B∋ab)
+                // AND (A∋cd OR B∋cd).
                 string[] searchValues = SearchValue?.ToString()?.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)
                         .Select(s => s.Trim()).Where(s => !string.IsNullOrEmpty(s)).ToArray();
 
@@ -486,7 +486,7 @@ namespace DORSANEX.Core.Grid {
 
                     foreach (string searchValue in searchValues) {
                         FilterList andFilterList = new FilterList {
-                            Or = false,
+                            Or = true,
                             IsNot = false
                         };
 
