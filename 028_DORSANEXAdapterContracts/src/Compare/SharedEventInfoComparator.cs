@@ -121,7 +121,7 @@ namespace DORSANEX.Adapter.Contracts.Compare
                 return false;
 
             // Also true when both Names are null.
-            if (ReferenceEquals(left.Names, right.Names))
+            if (ReferenceEquals(left.Names, right.Names) && (left.Names is null || ReferenceEquals(left.Values, right.Values)))
                 return true;
 
             if (left.Names is null || right.Names is null)
