@@ -49,8 +49,11 @@ public class ReportTemplateInfoDto : ReportTemplateInfoBaseDto
     /// </summary>
     public void UpdateWith(ReportTemplateInfoDto report)
     {
-        if (report.BuilderGuid != Guid.Empty)
+        if (report.Guid != Guid.Empty)
             Guid = report.Guid;
+
+        if (report.BuilderGuid != Guid.Empty)
+            BuilderGuid = report.BuilderGuid;
 
         if (report.Filters != null)
             Filters = report.Filters;
