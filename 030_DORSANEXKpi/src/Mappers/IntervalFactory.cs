@@ -21,9 +21,9 @@ public class IntervalFactory : EntityFactoryBase<Interval, Contracts.Interval>
   {
     entity.Start = dto.Start;
     entity.End = dto.End;
-    // Written as given; the mapper turns a stored null back into NaN, so no conversion happens
+    // The mapper turns a stored null into NaN, so NaN is turned back into null
     // here.
-    entity.Value = dto.Value;
+    entity.Value = dto.Value is Double.NaN ? null : dto.Value;
   }
 
   public IntervalFactory(IDatabaseContext databaseContext) : base(databaseContext)
