@@ -3,9 +3,9 @@ namespace DORSANEX.Kpi.Options
     public class DorsanexApiOptions
     {
         /// <summary>
-        /// Both switches are on unless configuration turns them off.
+        /// NormalizeInvalidResponses is on and IgnoreCertificate is off unless configuration changes them.
         /// </summary>
         public bool NormalizeInvalidResponses { get; set; } = true;
-        public bool IgnoreCertificate { get; set; } = true;
+        public bool IgnoreCertificate { get; set; } = false;
     }
 }
