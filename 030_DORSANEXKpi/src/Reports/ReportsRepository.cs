@@ -72,6 +72,18 @@ public class ReportsRepository : IReportsRepository
             catch (Exception e)
             {
                 logger.LogError(e, "Error reading reports settings:");
+                if (reportsFile == CustomReportsFile)
+                {
+                    var backupFile = reportsFile + "." + DateTime.Now.ToString("yyyyMMddHHmmss") + ".bak";
+                    try
+                    {
+                        File.Copy(reportsFile, backupFile, true);
+                    }
+                    catch (Exception copyError)
+                    {
+                        logger.LogError(copyError, "Unable to copy file {File} to {Backup}", reportsFile, backupFile);
+                    }
+                }
             }
         }
 
