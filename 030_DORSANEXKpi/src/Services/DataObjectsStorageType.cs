@@ -292,11 +292,11 @@ namespace DORSANEX.Kpi.Services {
 					var lastInterval = InitWithBoundaryInterval(intervals, options.End.Value);
 					if (boundaryIntervalId != null) {
 						// Intervals strictly before the boundary interval's start are removed, and
-						// the boundary interval itself is kept. When no interval starts before
+						// the boundary interval itself is handled last. When no interval starts before
 						// End, nothing is deleted, so the loop ends after one pass.
 						deleted = TryLimitedDelete(intervals.Where(i => i.Start < boundaryIntervalStart).OrderBy(i => i.Start), maxDelete);
 						logger.LogInformation("Deleted {intervalsCount} intervals for function {functionId}", deleted, functionId);
-						// The boundary interval is trimmed only after every earlier interval is
+						// The boundary interval is trimmed or removed only after every earlier interval is
 						// gone, which happens on the final, empty pass.
 						if (deleted == 0) AdjustLastInterval(dbContext, lastInterval);
 					}
@@ -349,6 +349,11 @@ namespace DORSANEX.Kpi.Services {
 					logger.LogInformation("Last interval {lastIntervalId} start changed from {oldStart} to {newStart}",
 						boundaryIntervalId, lastInterval.Start, options.End.Value);
 					lastInterval.Start = options.End.Value;
+				}
+				else if (lastInterval?.End <= options.End) {
+					// An interval ending at or before End lies wholly inside the range and is removed.
+					logger.LogInformation("Last interval {lastIntervalId} removed", boundaryIntervalId);
+					lastInterval.Remove();
 				}
 			}
 			private void AdjustFirstInterval(IDatabaseContext dbContext, Interval firstInterval) {
