@@ -360,8 +360,8 @@ namespace DORSANEX.Kpi.Services
 						deleted = TryLimitedDelete(intervals.Where(i => i.Start < boundaryIntervalStart).OrderBy(i => i.Start), maxDelete);
 						logger.LogInformation("Deleted {intervalsCount} intervals for function {functionId}", deleted, functionId);
 						// Once nothing earlier remains, the boundary interval's start is moved to
-						// End. This is done only here, so it happens after all earlier batches are
-						// gone.
+						// End, or it is removed when it ends at or before End. This is done only
+						// here, so it happens after all earlier batches are gone.
 						if (deleted == 0)
 						{
 							AdjustLastInterval(intervalRepository, lastInterval);
@@ -428,6 +428,11 @@ namespace DORSANEX.Kpi.Services
 				{
 					logger.LogInformation("Last interval {lastIntervalId} start changed from {oldStart} to {newStart}", boundaryIntervalId, lastInterval.Start, options.End.Value);
 					lastInterval.Start = options.End.Value;
+				}
+				else if (lastInterval != null && lastInterval.End <= options.End)
+				{
+					logger.LogInformation("Last interval {lastIntervalId} lies within the delete range and is removed", boundaryIntervalId);
+					lastInterval.Remove();
 				}
 			}
 
