@@ -326,7 +326,7 @@ namespace Lanlafen.DORSANEX.Protocols.Heidenhain
       var buffers = binaryMode ? GetBinaryBuffer(stream, tcpTransferSize) : GetNonBinaryBuffer(bstrSourceFileName, tcpTransferSize);
       foreach(var bDatum in buffers)
       {
-        var commandWithAdditionalData = new TcpCommandTemplate(TcpCommandType.C_FD).GetCommandWithAdditionalData(bDatum).AssembledData;
+        var commandWithAdditionalData = new TcpCommandTemplate(TcpCommandType.S_FL).GetCommandWithAdditionalData(bDatum).AssembledData;
 
         if((returnCode = machineInProcess.ActiveTcpClient.ProcessTcpRequestWithCheck(commandWithAdditionalData, out receivedData, out errNo)) != Result.OK)
         {
@@ -398,8 +398,17 @@ namespace Lanlafen.DORSANEX.Protocols.Heidenhain
         // 3067, 3067 and 866.
         if(tBuffer.Length > bufferLength)
         {
+          // Pending short lines in outerList are sent first, ended the same way as on overflow.
+          if(outerList.Count != 0)
+          {
+            outerList.RemoveAt(outerList.Count - 1);
+            outerList.Add(0);
+            yield return outerList.ToArray();
+            outerList.Clear();
+            bufferLengthCounter = 0;
+          }
           var lastBufferLength = tBuffer.Length % bufferLength;
-          // Also sent as its own packets, so pending short lines in outerList are sent after it.
+          // Also sent as its own packets.
           var cycles = lastBufferLength == 0 ? tBuffer.Length / bufferLength : tBuffer.Length / bufferLength + 1;
           for(var j = 0; j < cycles; j++)
           {
