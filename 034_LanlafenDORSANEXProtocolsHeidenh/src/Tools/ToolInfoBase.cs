@@ -76,8 +76,8 @@ namespace Lanlafen.DORSANEX.Protocols.Heidenhain.Tools
                // A map name with no matching property returns null here, and the following
                // SetValue then throws, which the catch swallows.
                PropertyInfo propertyInfo = GetType().GetProperty(GetMagazineFieldName(key));
-               // The raw text is not trimmed here; ParseAndCast trims only for strings and
-               // unsigned numbers. A field running past the row end throws outside the try.
+               // The raw text is not trimmed here; ParseAndCast trims only for strings, unsigned
+               // numbers and booleans. A field running past the row end throws outside the try.
                var rawItemData = toolItem.Substring(magazineHeaderField.Idx, magazineHeaderField.Length);
                try
                {

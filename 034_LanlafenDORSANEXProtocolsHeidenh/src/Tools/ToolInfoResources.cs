@@ -192,7 +192,7 @@ namespace Lanlafen.DORSANEX.Protocols.Heidenhain.Tools
                return (uint.TryParse(rawItemData.Trim(), out uIntResult)) ? uIntResult : 0;
             case TypeCode.UInt16:
                ushort uShortResult;
-               return (ushort.TryParse(rawItemData.Trim(), out uShortResult)) ? uShortResult : 0;
+               return (ushort.TryParse(rawItemData.Trim(), out uShortResult)) ? uShortResult : (ushort)0;
             case TypeCode.DateTime:
                DateTime dResult;
                // DateTime.TryParse here uses the current culture, unlike the invariant Double
@@ -204,7 +204,7 @@ namespace Lanlafen.DORSANEX.Protocols.Heidenhain.Tools
             case TypeCode.Boolean:
                // Only "1", "Y" or "ENT", ignoring case, count as true; anything else, including
                // blank, is false.
-               return (string.Equals(rawItemData, "1", StringComparison.InvariantCultureIgnoreCase) || string.Equals(rawItemData, "Y", StringComparison.InvariantCultureIgnoreCase) || string.Equals(rawItemData, "ENT", StringComparison.InvariantCultureIgnoreCase));
+               return (string.Equals(rawItemData.Trim(), "1", StringComparison.InvariantCultureIgnoreCase) || string.Equals(rawItemData.Trim(), "Y", StringComparison.InvariantCultureIgnoreCase) || string.Equals(rawItemData.Trim(), "ENT", StringComparison.InvariantCultureIgnoreCase));
             default:
                //enum
                if (string.IsNullOrWhiteSpace(rawItemData))
