@@ -123,7 +123,14 @@ namespace Lanlafen.DORSANEX.Protocols.Heidenhain
                 // IS lines declare structure instances and are expanded into their members.
                 if (varType == VariableType.IS)
                 {
-                    AddStructureType(infoStrings, structureDeclarations);
+                    try
+                    {
+                        AddStructureType(infoStrings, structureDeclarations);
+                    }
+                    catch (InvalidOperationException)
+                    {
+                        // Unknown structure type, so only this structure is skipped.
+                    }
                     continue;
                 }
 
@@ -300,8 +307,8 @@ namespace Lanlafen.DORSANEX.Protocols.Heidenhain
 
             for (var j = 0; j < arrayLength; j++)
             {
-                elementAddress += elementLength;
                 AddVariable(CreateVariable($"{elementName}[{j}]", elementType, elementAddress));
+                elementAddress += elementLength;
             }
         }
 
