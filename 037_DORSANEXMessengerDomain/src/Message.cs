@@ -32,12 +32,12 @@ namespace DORSANEX.Messenger.Domain
         /// Paired with MessageDelivery.Message. Removing the message deletes its deliveries;
         /// removing a delivery only unlinks it from this set.
         /// </summary>
-        [Field, Association(PairTo = nameof(MessageDelivery.Message), OnTargetRemove = OnRemoveAction.Cascade, OnOwnerRemove = OnRemoveAction.Clear)]
+        [Field, Association(PairTo = nameof(MessageDelivery.Message), OnTargetRemove = OnRemoveAction.Clear, OnOwnerRemove = OnRemoveAction.Cascade)]
         public EntitySet<MessageDelivery>? Deliveries { get; set; }
         /// <summary>
         /// Same pairing and removal rules as Deliveries, applied to attachments.
         /// </summary>
-        [Field, Association(PairTo = nameof(MessageAttachment.Message), OnTargetRemove = OnRemoveAction.Cascade, OnOwnerRemove = OnRemoveAction.Clear)]
+        [Field, Association(PairTo = nameof(MessageAttachment.Message), OnTargetRemove = OnRemoveAction.Clear, OnOwnerRemove = OnRemoveAction.Cascade)]
         public EntitySet<MessageAttachment>? Attachments { get; set; }
 
         public Message(Session session) : base(session)
