@@ -34,21 +34,21 @@ public class ControlProgramEventRecordJournalService(
             .GroupBy(x => x.DriverIdentifier)
             .ToDictionary(x => x.Key, x => x.ToArray());
 
-        // This holds only drivers of available work centers. An empty set leaves the driver filter
-        // off and keeps records from all drivers.
+        // This holds only drivers of available work centers; only their records are listed, so an
+        // empty set lists none.
         var driverIdentifiers = workCenters.Keys.ToArray();
 
         var queryable =
             GetQueryable()
                 .Where(e => e.TimeStamp >= filter.DateTimeFrom && e.TimeStamp <= filter.DateTimeUntil)
-                .WhereOnCondition(driverIdentifiers.Length > 0, r => driverIdentifiers.Contains(r.DriverIdentifier));
+                .Where(r => driverIdentifiers.Contains(r.DriverIdentifier));
 
         var (queryableData, total) = GetData(queryable, filter);
 
         foreach (var data in queryableData)
         {
-            // The indexer throws if a record's driver has no available work center. That can
-            // happen only when the driver filter was skipped because no work centers were found.
+            // The driver filter leaves only records whose driver has an available work center, so
+            // the indexer finds each one.
             data.WorkCenters = workCenters[data.DriverIdentifier]
                 .Select(x => new IdNameModel
                 {
