@@ -29,10 +29,10 @@ namespace Lanlafen.DORSANEX.Host.Journals
    var filteredByDateTimeRangeQueryable = GetQueryable()
     .Where(e => e.Timestamp >= filter.DateTimeFrom && e.Timestamp <= filter.DateTimeUntil);
 
-   // An empty driver list means no work-center filter, so every driver's records in the range are
-   // returned.
+   // Only records of the selected work centers' drivers are returned; an empty driver list returns
+   // none.
    var queryable = filteredByDateTimeRangeQueryable
-    .WhereOnCondition(driverIdentifiers.Length != 0, r => driverIdentifiers.Contains(r.DriverIdentifier));
+    .Where(r => driverIdentifiers.Contains(r.DriverIdentifier));
    var (data, totalCount) = GetData(queryable, filter);
    // Indexing taskGroups assumes every returned record's driver appears among the selected work
    // centers.
