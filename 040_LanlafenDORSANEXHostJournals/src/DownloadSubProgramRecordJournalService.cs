@@ -32,10 +32,10 @@ namespace Lanlafen.DORSANEX.Host.Journals
    var filteredByDateTimeRangeQueryable = GetQueryable()
     .Where(e => e.Timestamp >= filter.DateTimeFrom && e.Timestamp <= filter.DateTimeUntil);
 
-   // With no driver identifiers the Contains filter is skipped, so records from all drivers in the
-   // time range are paged.
+   // Only records of the selected work centers' drivers in the time range are paged; with no driver
+   // identifiers the result is empty.
    var queryable = filteredByDateTimeRangeQueryable
-    .WhereOnCondition(driverIdentifiers.Length != 0, r => driverIdentifiers.Contains(r.DriverIdentifier));
+    .Where(r => driverIdentifiers.Contains(r.DriverIdentifier));
    var (data, totalCount) = GetData(queryable, filter);
    // Work centers are attached after paging, so only the current page is tagged.
    foreach (var t in data)
