@@ -28,12 +28,12 @@ public class MachineModeEventJournalService : BaseJournalService<MachineModeEven
         // listed.
         var qbl = GetQueryable()
           .Where(e => (e.TimeStamp >= filter.DateTimeFrom && e.TimeStamp <= filter.DateTimeUntil))
-          .WhereOnCondition(driverIdentifiers.Length != 0, r => driverIdentifiers.Contains(r.DriverIdentifier));
+          .Where(r => driverIdentifiers.Contains(r.DriverIdentifier));
         var (entities, totalCount) = GetData(qbl, filter);
 
         foreach (var entity in entities) {
             // Indexing the dictionary throws KeyNotFoundException for a driver with no work
-            // center, which can only happen when the driver filter was skipped.
+            // center, which the driver filter rules out.
             entity.WorkCenters = workCenters[entity.DriverIdentifier].Select(x => new IdNameModel { Id = x.Id, Name = x.Name }).ToArray();
         }
 
