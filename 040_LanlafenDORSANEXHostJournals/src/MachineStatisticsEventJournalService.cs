@@ -22,7 +22,7 @@ public class MachineStatisticsEventJournalService : BaseJournalService<MachineSt
         var driverIdentifiers = workCenters.Keys.ToArray();
         var filteredQuery = GetQueryable()
             .Where(e => e.TimeStamp >= filter.DateTimeFrom && e.TimeStamp <= filter.DateTimeUntil)
-            .WhereOnCondition(driverIdentifiers.Length != 0, r => driverIdentifiers.Contains(r.DriverIdentifier));
+            .Where(r => driverIdentifiers.Contains(r.DriverIdentifier));
 
         var (data, totalCount) = GetData(filteredQuery, filter);
         foreach (var result in data)
