@@ -18,15 +18,15 @@ public class MessageEventJournalService(
 {
   public override GridRequestResult<MessageEventJournalViewModel> GetJournalData(JournalFilter filter)
   {
-    // Groups work centers by driver, since one machine can serve several work centers; an empty
-    // selection leaves the driver filter off.
+    // Groups work centers by driver, since one machine can serve several work centers; only events
+    // of these drivers are listed.
     var workCenterFilter = GetWorkCenters(filter.ItemIds).Values.GroupBy(x => x.DriverIdentifier).ToDictionary(x => x.Key, x=>x.ToArray());
     var driverIdentifiers = workCenterFilter.Keys.ToArray();
     // Overlap test: starts before the window ends and either is still open (no end stamp) or ends
     // after the window starts.
     var query = GetQueryable()
       .Where(e => e.TimeStamp <= filter.DateTimeUntil && (e.EndTimeStamp == null || e.EndTimeStamp >= filter.DateTimeFrom))
-      .WhereOnCondition(driverIdentifiers.Length != 0, r => driverIdentifiers.Contains(r.DriverIdentifier));
+      .Where(r => driverIdentifiers.Contains(r.DriverIdentifier));
     var (data, totalCount) = GetData(query, filter);
     foreach (var row in data) {
       // The indexer throws if a row's driver has no entry, so this relies on every returned row's
