@@ -17,13 +17,12 @@ public class NCSubProgramEventJournalService(
 {
   public override GridRequestResult<NCSubProgramEventJournalViewModel> GetJournalData(JournalFilter filter)
   {
-    // Groups work centers by driver; an empty selection leaves the driver filter off and lists all
-    // drivers.
+    // Groups work centers by driver; only events of these drivers are listed.
     var workCenterFilter = GetWorkCenters(filter.ItemIds).Values.GroupBy(x => x.DriverIdentifier).ToDictionary(x => x.Key, x=>x.ToArray());
     var driverIdentifiers = workCenterFilter.Keys.ToArray();
     var query = GetQueryable()
       .Where(e => e.TimeStamp >= filter.DateTimeFrom && e.TimeStamp <= filter.DateTimeUntil)
-      .WhereOnCondition(driverIdentifiers.Length != 0, r => driverIdentifiers.Contains(r.DriverIdentifier));
+      .Where(r => driverIdentifiers.Contains(r.DriverIdentifier));
     var (data, totalCount) = GetData(query, filter);
     foreach (var row in data) {
       // The indexer throws if a row's driver has no entry, so this relies on every returned row's
