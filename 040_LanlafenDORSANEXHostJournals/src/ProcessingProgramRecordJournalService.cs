@@ -32,11 +32,11 @@ public class ProcessingProgramRecordJournalService : BaseJournalService<
         var driverIdentifiers = workCenters.Keys.ToArray();
 
         // A run overlaps the range when it starts by the end of the range and ends at or after its
-        // start; a run with no end date counts as still running. When no work center resolves, the
-        // driver filter is skipped.
+        // start; a run with no end date counts as still running. When no work center resolves, no
+        // run matches the driver filter.
         var entities = GetQueryable()
             .Where(e => e.StartDate <= filter.DateTimeUntil && (e.EndDate == null || e.EndDate >= filter.DateTimeFrom))
-            .WhereOnCondition((driverIdentifiers.Length != 0), r => driverIdentifiers.Contains(r.DriverIdentifier));
+            .Where(r => driverIdentifiers.Contains(r.DriverIdentifier));
 
         var (data, totalCount) = GetData(entities, filter);
         // Only the returned page is tagged, after paging.
