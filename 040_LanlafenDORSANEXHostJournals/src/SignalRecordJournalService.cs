@@ -22,19 +22,19 @@ public class SignalRecordJournalService(IDatabaseContext dbContext, IMapperBase<
             .Keys
             .ToArray();
         
-        // With no driver identifiers the Contains filter is skipped, so an empty list still
-        // returns records from the whole date range.
+        // The Contains filter is always applied, so an empty list of driver identifiers
+        // returns no records.
         var records = GetQueryable()
             .Where(e => e.Date >= filter.DateTimeFrom && e.Date <= filter.DateTimeUntil)
-            .WhereOnCondition(driverIdentifiers.Length != 0, r => driverIdentifiers.Contains(r.DriverIdentifier));
+            .Where(r => driverIdentifiers.Contains(r.DriverIdentifier));
             
         // Work centres are attached only after paging, so the lookup runs once per returned item.
         var(items, totalCount) = GetData(records, filter);
 
         foreach (var item in items)
         {
-            // Indexing throws KeyNotFoundException if a record's driver identifier has no entry,
-            // as can happen when the driver filter was skipped.
+            // Every returned record's driver identifier has an entry, since the driver filter
+            // is always applied.
             item.WorkCenters = equipmentsByDriverIdentifier[item.DriverIdentifier]
                 .Select(x => new IdNameModel()
                     {
