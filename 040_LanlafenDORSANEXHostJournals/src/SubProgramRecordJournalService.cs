@@ -26,10 +26,10 @@ public class SubProgramRecordJournalService : BaseJournalService<SubProgramRecor
 		// still open and matches any later window.
 		var query = GetQueryable()
 			.Where(e => e.StartDate <= filter.DateTimeUntil && (e.EndDate == null || e.EndDate >= filter.DateTimeFrom))
-			.WhereOnCondition(driverIdentifiers.Length != 0, r => driverIdentifiers.Contains(r.DriverIdentifier));
+			.Where(r => driverIdentifiers.Contains(r.DriverIdentifier));
 
 		// The lookup below throws if a returned row's driver identifier has no work centre, which
-		// can happen when no driver filter was applied.
+		// the driver filter rules out.
 		var (data, totalCount) = GetData(query, filter);
 		foreach (var item in data)
 		{
