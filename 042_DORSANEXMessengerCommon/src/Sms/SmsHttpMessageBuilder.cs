@@ -10,25 +10,29 @@ namespace DORSANEX.Messenger.Common.Sms
     {
         /// <summary>
         /// For GET, all parameters go into the query string; for every other method the configured
-        /// URL is used as is.
+        /// URL is used as is, except that UrlParams authentication puts user and password in the query.
         /// </summary>
         public static Uri BuildUrl(HttpOptions options, string to, string message)
         {
             if (options.HttpMethod != HttpMethod.Get)
-                return new Uri(options.Url);
+            {
+                if (options.Authorization != Authorization.UrlParams)
+                    return new Uri(options.Url);
+                return new Uri(new Uri(options.Url), $"?{options.UserParameterName}={Uri.EscapeDataString(options.User ?? string.Empty)}&{options.PasswordParameterName}={Uri.EscapeDataString(options.Password.Value ?? string.Empty)}");
+            }
 
             var url = options.Url;
             // Recipient and message are escaped and null becomes empty; the signature, user and
-            // password below are appended unescaped.
+            // password below are escaped the same way.
             var queryParams = new StringBuilder($"?{options.ToParameterName}={Uri.EscapeDataString(to ?? string.Empty)}&{options.MessageParameterName}={Uri.EscapeDataString(message ?? string.Empty)}");
             if (!string.IsNullOrEmpty(options.SignatureParameterName))
             {
-                queryParams.Append($"&{options.SignatureParameterName}={options.HttpSignature}");
+                queryParams.Append($"&{options.SignatureParameterName}={Uri.EscapeDataString(options.HttpSignature ?? string.Empty)}");
             }
             if (options.Authorization == Authorization.UrlParams)
             {
-                queryParams.Append($"&{options.UserParameterName}={options.User}");
-                queryParams.Append($"&{options.PasswordParameterName}={options.Password.Value}");
+                queryParams.Append($"&{options.UserParameterName}={Uri.EscapeDataString(options.User ?? string.Empty)}");
+                queryParams.Append($"&{options.PasswordParameterName}={Uri.EscapeDataString(options.Password.Value ?? string.Empty)}");
             }
 
             // Joining with a relative "?..." keeps the base path and replaces any query already in
