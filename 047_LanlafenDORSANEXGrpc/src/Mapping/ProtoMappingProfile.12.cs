@@ -16,6 +16,17 @@ namespace Lanlafen.DORSANEX.Grpc.Mapping;
 /// </summary>
 public class ProtoMappingProfile : Profile
 {
+    private static SnapshotConfigurationBaseInfo AsPlainSnapshotConfiguration(SnapshotConfigurationBaseInfo s) =>
+        s is OpcUaSnapshotConfigurationInfo or DornierSnapshotConfigurationInfo or FanucSnapshotConfigurationInfo
+            or HaasMnetSnapshotConfigurationInfo or HaasNextGenerationSnapshotConfigurationInfo or HaasSerialSnapshotConfigurationInfo
+            or IfmSnapshotConfigurationInfo or MayerAndCieSnapshotConfigurationInfo or MazakSnapshotConfigurationInfo
+            or MitsubishiSnapshotConfigurationInfo or MtConnectSnapshotConfigurationInfo or MtConnectSubscriptionSnapshotConfigurationInfo
+            or OkumaSnapshotConfigurationInfo or OkumaSubscriptionSnapshotConfigurationInfo or SiemensAdvancedRequestSnapshotConfigurationInfo
+            or SiemensAdvancedSubscriptionSnapshotConfigurationInfo or SiemensOperateSnapshotConfigurationInfo
+            or SiemensParameterSnapshotConfigurationInfo or VirtualSnapshotConfigurationInfo
+            ? null
+            : s;
+
     /// <summary>
     /// Registers all maps once when the profile is loaded. Order between CreateMap calls does not
     /// matter, because nested Map calls are resolved against the finished configuration.
@@ -41,8 +52,8 @@ public class ProtoMappingProfile : Profile
 
         // Each member receives the source cast with "as", which gives null unless the runtime type
         // is that exact type or one derived from it. Only the variant field that matches the
-        // source is meant to carry a value. Unlike the reverse map, no member targets the plain
-        // SnapshotConfigurationBaseInfo variant.
+        // source is meant to carry a value. The plain SnapshotConfigurationBaseInfo variant is used
+        // only for a source without its own variant, and null members are not assigned.
         CreateMap<SnapshotConfigurationBaseInfo, SnapshotConfigurationBaseInfoOneOf>()
             .ForMember(x => x.OpcUaSnapshotConfigurationInfo, x => x.MapFrom(static s => s as OpcUaSnapshotConfigurationInfo))
             .ForMember(x => x.DornierSnapshotConfigurationInfo, x => x.MapFrom(static s => s as DornierSnapshotConfigurationInfo))
@@ -63,6 +74,8 @@ public class ProtoMappingProfile : Profile
             .ForMember(x => x.SiemensOperateSnapshotConfigurationInfo, x => x.MapFrom(static s => s as SiemensOperateSnapshotConfigurationInfo))
             .ForMember(x => x.SiemensParameterSnapshotConfigurationInfo, x => x.MapFrom(static s => s as SiemensParameterSnapshotConfigurationInfo))
             .ForMember(x => x.VirtualSnapshotConfigurationInfo, x => x.MapFrom(static s => s as VirtualSnapshotConfigurationInfo))
+            .ForMember(x => x.SnapshotConfigurationBaseInfo, x => x.MapFrom(static s => AsPlainSnapshotConfiguration(s)))
+            .ForAllMembers(static x => x.Condition(static (src, dest, srcMember) => srcMember != null))
             ;
             
         // Dispatches on ValueCase, so the concrete type is chosen by whichever field was set in
