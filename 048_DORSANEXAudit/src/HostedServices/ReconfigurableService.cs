@@ -101,6 +101,11 @@ namespace DORSANEX.Audit.HostedServices
                     state = State.Idle;
                 }
             }
+
+            if (obj.IsFaulted)
+            {
+                obj.GetAwaiter().GetResult();
+            }
         }
 
         private enum State
