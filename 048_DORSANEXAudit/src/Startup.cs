@@ -78,7 +78,7 @@ public class Startup
                 options.SerializerSettings.Converters.Add(new GridRequestJsonConverter());
                 options.SerializerSettings.Converters.Add(new DateTimeOffsetJsonConverter());
                 options.SerializerSettings.TypeNameAssemblyFormatHandling = TypeNameAssemblyFormatHandling.Full;
-                options.SerializerSettings.TypeNameHandling = TypeNameHandling.Objects;
+                options.SerializerSettings.TypeNameHandling = TypeNameHandling.None;
                 options.SerializerSettings.DateTimeZoneHandling = DateTimeZoneHandling.Local;
                 options.SerializerSettings.ReferenceLoopHandling = ReferenceLoopHandling.Ignore;
             });
