@@ -44,7 +44,15 @@ public class BasicAuthenticationHandler : AuthenticationHandler<BasicAuthenticat
             return Task.FromResult(AuthenticateResult.NoResult());
         }
 
-        var encBytes = Convert.FromBase64String(authorizationHeader.Parameter);
+        byte[] encBytes;
+        try
+        {
+            encBytes = Convert.FromBase64String(authorizationHeader.Parameter);
+        }
+        catch (Exception e) when (e is FormatException || e is ArgumentNullException)
+        {
+            return Task.FromResult(AuthenticateResult.Fail(e));
+        }
         // Splitting at the first colon only lets the password itself contain colons, e.g.
         // "bob:a:b" gives user "bob", password "a:b".
         var credentials = Encoding.UTF8.GetString(encBytes).Split(new[] { ':' }, 2);
