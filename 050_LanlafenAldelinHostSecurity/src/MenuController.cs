@@ -100,8 +100,12 @@ public class MenuController : Controller
           Css = routeInfo.Css,
           Text = routeInfo.Text,
           IsModule = routeInfo.IsModule,
+          IsSettings = routeInfo.IsSettings,
           Url = routeInfo.Url ?? routeInfo.Route,
-          Childs = GetPermittedChildRoutes(routeInfo.ChildRoutes).ToArray()
+          IsOutside = routeInfo.IsOutside,
+          Childs = GetPermittedChildRoutes(routeInfo.ChildRoutes).ToArray(),
+          MenuGroup = routeInfo.MenuGroup,
+          IsAvaliable = true
         });
     }
   }
