@@ -56,10 +56,10 @@ namespace Lanlafen.Aldelin.Host.Security
 		}
 
 		/// <summary>
-		/// Removing a group removes the permissions it holds; removing a permission only detaches it
-		/// from its group's Permissions set.
+		/// Removing a group is denied while it holds permissions; removing a permission only detaches
+		/// it from its group's Permissions set.
 		/// </summary>
-		[Field(), Association(OnTargetRemove = OnRemoveAction.Deny, OnOwnerRemove = OnRemoveAction.Cascade, PairTo = "Permissions")]
+		[Field(), Association(OnTargetRemove = OnRemoveAction.Deny, OnOwnerRemove = OnRemoveAction.Clear, PairTo = "Permissions")]
 		public PermissionGroup Group
 		{
 			get
