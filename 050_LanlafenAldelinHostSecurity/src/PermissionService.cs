@@ -179,6 +179,10 @@ public class PermissionService(IPermissionMapper mapper, IAfterTransactionExecut
             {
                 permissionByPid[pid] = value;
             }
+            else
+            {
+                permissionByPid.Remove(pid);
+            }
         }
         finally
         {
@@ -187,7 +191,7 @@ public class PermissionService(IPermissionMapper mapper, IAfterTransactionExecut
     }
 
     /// <summary>
-    /// Unknown permission kinds give null, which UpdateInCache ignores.
+    /// Unknown permission kinds give null, which UpdateInCache does not store.
     /// </summary>
     private object? GetPermissionValue(PermissionBase permission)
     {
