@@ -29,8 +29,8 @@ public class PredefinedDataService
     {
         return new FormLogin(login)
         {
-            PasswordMustBeChanged = false,
-            NeverExpired = true,
+            PasswordMustBeChanged = true,
+            NeverExpired = false,
             Password = passHasher.HashPassword(login, pass)
         };
     }
