@@ -202,6 +202,10 @@ public class SecurityManagmentService : ISecurityManagmentService
     public UserLoginModel UpdateFormLogin(FormLoginModel formLoginModel)
     {
         var formLogin = Query.Single<FormLogin>(formLoginModel.Id);
+        if (!string.Equals(formLogin.Login, formLoginModel.ProviderKey, StringComparison.OrdinalIgnoreCase))
+        {
+            ValidateFormLogin(formLoginModel.ProviderKey);
+        }
         formLogin.Login = formLoginModel.ProviderKey;
         formLogin.NeverExpired = formLoginModel.NeverExpired;
         formLogin.PasswordMustBeChanged = formLoginModel.PasswordMustBeChanged;
