@@ -129,10 +129,10 @@ namespace Lanlafen.Aldelin.Host.Security
 		}
 
 		/// <summary>
-		/// Removing the user removes its logins and contacts, while removing a login or contact only
-		/// removes it from this set.
+		/// Removing the user clears its logins' and contacts' link to it, while removing a login or
+		/// contact only removes it from this set.
 		/// </summary>
-		[Field(), Association(OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Cascade, PairTo = "User")]
+		[Field(), Association(OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Clear, PairTo = "User")]
 		protected internal EntitySet<Login> Logins
 		{
 			get
@@ -145,7 +145,7 @@ namespace Lanlafen.Aldelin.Host.Security
 			}
 		}
 
-		[Field(), Association(OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Cascade, PairTo = "User")]
+		[Field(), Association(OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Clear, PairTo = "User")]
 		protected internal EntitySet<Contact> Contacts
 		{
 			get
