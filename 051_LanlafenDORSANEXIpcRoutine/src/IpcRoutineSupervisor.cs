@@ -43,13 +43,15 @@ public sealed class IpcRoutineSupervisor<TAssets, TOutcome> :
         ipcRoutine.Outcome.TrySetResult(outcome);
         break;
       }
-      catch (OperationCanceledException) {
+      catch (OperationCanceledException) when (cancellationToken.IsCancellationRequested) {
         ipcRoutine.Outcome.TrySetCanceled();
         break;
       }
       catch (Exception exception) {
-        // Once cancellation is requested, the error goes up to RunAsync and the outcome is not set
-        // here.
+        // Once cancellation is requested, the routine ends as canceled and the error goes up to
+        // RunAsync.
+        if (cancellationToken.IsCancellationRequested)
+          ipcRoutine.Outcome.TrySetCanceled();
         cancellationToken.ThrowIfCancellationRequested();
         try {
           // The failed invoker is disposed so the retry builds a new one; errors while disposing
