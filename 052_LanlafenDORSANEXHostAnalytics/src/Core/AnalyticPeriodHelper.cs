@@ -62,8 +62,8 @@ namespace Lanlafen.DORSANEX.Host.Analytics.Core
           case FilterPeriodType.CurrentMonth:
             return new TimeSegment(from.AddMonths(-1), from);
           case FilterPeriodType.Yesterday:
-            // This segment ends two days before from rather than at from.
-            return new TimeSegment(from.AddDays(-7), from.AddDays(-2));
+            // The preceding day, ending at from.
+            return new TimeSegment(from.AddDays(-1), from);
           case FilterPeriodType.CurrentWeek:
           case FilterPeriodType.Week:
             return new TimeSegment(from.AddDays(-7), from);
