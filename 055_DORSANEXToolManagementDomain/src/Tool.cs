@@ -33,18 +33,18 @@ public class Tool : Entity, IIdContainer
     /// Deleting a tool cascades to its generated identifiers and stored locations.
     /// </summary>
     [Field]
-    [Association(PairTo = nameof(ToolGeneratedId.Tool), OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Cascade)]
+    [Association(PairTo = nameof(ToolGeneratedId.Tool), OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Clear)]
     public EntitySet<ToolGeneratedId> GeneratedIds { get; private set; }
 
     [Field]
-    [Association(PairTo = nameof(ToolLocation.Tool), OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Cascade)]
+    [Association(PairTo = nameof(ToolLocation.Tool), OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Clear)]
     public EntitySet<ToolLocation> Locations { get; private set; }
 
     /// <summary>
     /// Deny blocks deleting a tool that still has recorded actions, so the history is kept.
     /// </summary>
     [Field]
-    [Association(PairTo = nameof(ToolAction.Tool), OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Deny)]
+    [Association(PairTo = nameof(ToolAction.Tool), OnOwnerRemove = OnRemoveAction.Deny, OnTargetRemove = OnRemoveAction.Clear)]
     public EntitySet<ToolAction> Actions { get; private set; }
 
     /// <summary>
