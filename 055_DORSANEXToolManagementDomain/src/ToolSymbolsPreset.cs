@@ -25,7 +25,7 @@ public class ToolSymbolsPreset : Entity, IPreset, IIdContainer
     /// Removing a symbol only drops it from this set.
     /// </summary>
     [Field]
-    [Association(PairTo = nameof(ToolSymbol.Preset), OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Cascade)]
+    [Association(PairTo = nameof(ToolSymbol.Preset), OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Clear)]
     public EntitySet<ToolSymbol> PresetItems { get; set; }
 
     public ToolSymbolsPreset(Session session)
