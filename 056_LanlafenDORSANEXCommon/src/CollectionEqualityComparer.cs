@@ -23,7 +23,7 @@ namespace Lanlafen.DORSANEX.Common
 
     private CollectionEqualityComparer(int depth)
     {
-      ArgumentOutOfRangeException.ThrowIfGreaterThan(depth, 3);
+      ArgumentOutOfRangeException.ThrowIfGreaterThan(depth, 4);
       this.depth = depth;
     }
 
@@ -52,12 +52,12 @@ namespace Lanlafen.DORSANEX.Common
       }
 
       var hash = new HashCode();
-      // The runtime type is part of the hash, so equal items in a list and in an array hash
-      // differently even though Equals reports them equal.
-      hash.Add(obj.GetType().GetHashCode());
+      // Only the fact that the value is a collection is part of the hash, so equal items in a
+      // list and in an array hash the same, as Equals reports them equal.
+      hash.Add(typeof(IEnumerable).GetHashCode());
 
       foreach(var item in collection.OfType<object>().Where(x => x != null)) {
-        hash.Add(item);
+        hash.Add(item, this);
       }
 
       return hash.ToHashCode();
