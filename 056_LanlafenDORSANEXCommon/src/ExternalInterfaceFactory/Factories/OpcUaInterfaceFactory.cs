@@ -55,12 +55,16 @@ namespace Lanlafen.DORSANEX.Common.ExternalInterfaceFactory.Factories
                     var storeType = result.CertificateInfo.StoreType;
                     var subject = result.CertificateInfo.Subject;
 
-                    // On a failed lookup the parsed certificate details are kept; only an
-                    // exception clears them.
+                    // A failed lookup clears the parsed certificate details, as does an
+                    // exception.
                     if (сertificateProvider.TryGetCertificateFromStore(storeType, storePath, subject,
                         out var certToCheck))
                     {
                         result.CertificateInfo = certToCheck;
+                    }
+                    else
+                    {
+                        result.CertificateInfo = null;
                     }
                 }
                 catch (Exception)
@@ -87,12 +91,13 @@ namespace Lanlafen.DORSANEX.Common.ExternalInterfaceFactory.Factories
         {
             if (externalInterfaceConfigurationInfo is OpcUaInterfaceConfigurationInfo opcUaInterfaceConfigurationInfo)
             {
-                // Only name, type and raw XML are written back; Enabled and the parsed fields are
+                // Only name, type, Enabled and raw XML are written back; the parsed fields are
                 // not part of the produced object.
                 return new XmlExternalInterface()
                 {
                     Name = opcUaInterfaceConfigurationInfo.Name,
                     Type = opcUaInterfaceConfigurationInfo.Type,
+                    Enabled = opcUaInterfaceConfigurationInfo.Enabled,
                     Interface = new XmlExternalInterfaceExtension()
                     {
                         OpcUaInterface = new XmlOpcUaInterfaceExtension()
