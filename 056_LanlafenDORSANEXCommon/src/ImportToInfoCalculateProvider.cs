@@ -244,11 +244,11 @@ namespace Lanlafen.DORSANEX.Common
         /// <summary>
         /// Moves into the sorted list every pending state that has a state trigger pointing at a
         /// state already sorted, then recurses on the rest, so each state comes after a state whose
-        /// change triggers it. A pass that moves nothing still recurses, so states whose state
-        /// triggers only reach each other, or only reach states outside the sorted set, are never
-        /// placed. The call counter then stops this with InvalidOperationException after 65000
-        /// calls. The counter is never reset, so the limit covers every Calculate call on the same
-        /// instance.
+        /// change triggers it. A pass that moves nothing appends the remaining states in their
+        /// original order and stops, so states whose state triggers only reach each other, or only
+        /// reach states outside the sorted set, are placed last. The call counter throws
+        /// InvalidOperationException after 65000 calls. The counter is never reset, so the limit
+        /// covers every Calculate call on the same instance.
         /// </summary>
         private DriverStateSettingsInfo[] SortDriverStates(DriverStateSettingsInfo[] sortArray, DriverStateSettingsInfo[] unsortArray)
         {
@@ -258,6 +258,9 @@ namespace Lanlafen.DORSANEX.Common
             var temp = unsortArray
                 .Where(ds => ds.Triggers.OfType<StateStateTriggerSettingsInfo>().Select(tr => tr.DriverState).Any(dsref => sortArray.Contains(dsref)))
                 .ToArray();
+            if (temp.Length == 0) {
+                return sortArray.Union(unsortArray).ToArray();
+            }
             unsortArray = unsortArray.Except(temp).ToArray();
             sortArray = sortArray.Union(temp).ToArray();
             if (!unsortArray.Any()) {
