@@ -85,9 +85,9 @@ namespace Lanlafen.DORSANEX.Common
     /// <inheritdoc />
     public static bool operator ==(LogEntryKey v1, LogEntryKey v2)
     {
-      // A null left side is never equal, even when the right side is also null.
+      // A null left side is equal only when the right side is also null.
       if(v1 is null) {
-        return false;
+        return v2 is null;
       }
 
       return v1.Equals(v2);
