@@ -39,12 +39,12 @@ public class MazakDockDriverFactory : CommonDriverFactoryBase {
   }
   SnapshotItemDescriptorInfo Get (XmlSnapshotItemDescriptor xmlSnapshotItemDescriptor)
   {
-    // The stored item is "valueType:url", split on every colon, so a url that itself contains a
-    // colon loses everything after its first colon; an item with no colon throws from
+    // The stored item is "valueType:url", split on the first colon only, so a url that itself
+    // contains a colon is kept whole; an item with no colon throws from
     // ElementAt(1).
     return new DockSnapshotItemDescriptorInfo {
       Name = xmlSnapshotItemDescriptor.Name,
-      Url = xmlSnapshotItemDescriptor.Item.Split (':').ElementAt (1),
+      Url = xmlSnapshotItemDescriptor.Item.Split (new[] { ':' }, 2).ElementAt (1),
       ValueType = xmlSnapshotItemDescriptor.Item.Split (':').ElementAt (0)
     };
   }
