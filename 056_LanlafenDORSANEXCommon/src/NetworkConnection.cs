@@ -54,8 +54,9 @@ namespace Lanlafen.DORSANEX.Common
     protected virtual void Dispose(bool disposing)
     {
       // Force is true, so the connection is dropped even with files still open. The finalizer also
-      // reaches this when the constructor threw.
-      WNetCancelConnection2(networkName, 0, true);
+      // reaches this when the constructor threw, so only a connection this object made is cancelled.
+      if (IsConnect)
+        WNetCancelConnection2(networkName, 0, true);
     }
   }
 }
