@@ -22,6 +22,7 @@ public class SingleInstanceCounter : ISingleInstancePerformanceCounter
 
     public SingleInstanceCounter(string name, Meter meter)
     {
+        Name = name;
         counter = meter.CreateCounter<long>(name);
     }
 
