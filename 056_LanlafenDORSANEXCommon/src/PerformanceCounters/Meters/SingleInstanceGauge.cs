@@ -21,6 +21,7 @@ public class SingleInstanceGauge : ISingleInstancePerformanceCounter
 
     public SingleInstanceGauge(string name, Meter meter)
     {
+        Name = name;
         // The callback reads the field at observation time, so set and Interlocked updates are
         // both seen.
         gauge = meter.CreateObservableGauge(name, () => RawValue);
