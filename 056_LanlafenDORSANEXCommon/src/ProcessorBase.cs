@@ -31,8 +31,8 @@ namespace Lanlafen.DORSANEX.Common
         {
             lock (startStopSync)
             {
-                // Start is allowed only from Stopped, the default state; any other state throws.
-                if (state != ProcessorState.Stopped)
+                // Start is allowed only from Idle, the default state; any other state throws.
+                if (state != ProcessorState.Idle)
                     throw new InvalidOperationException();
 
                 StopEvent.Reset();
