@@ -43,7 +43,8 @@ namespace Lanlafen.DORSANEX.Common
             snapshotConfigurationInfo.Type = xmlSnapshot.Type;
             snapshotConfigurationInfo.ReadPeriod = xmlSnapshot.Configuration.ReadPeriod;
             snapshotConfigurationInfo.ReadType = xmlSnapshot.Configuration.ReadType;
-            snapshotConfigurationInfo.Items = xmlSnapshot.Configuration.Items.Select(Get).Cast<SnapshotItemDescriptorInfo>().ToArray();
+            snapshotConfigurationInfo.Items = xmlSnapshot.Configuration.Items?.Select(Get).Cast<SnapshotItemDescriptorInfo>().ToArray()
+                ?? new SnapshotItemDescriptorInfo[0];
         }
 
         /// <summary>
