@@ -17,9 +17,9 @@ public abstract class SinumerikAlarms<T> where T : SinumerikAlarms<T>, new()
 
     private static SinumerikAlarms<T> CreateInstance()
     {
-        instance = new T();
-        instance.messagesTypes = instance.GetMessagesTypes();
-        return instance;
+        var created = new T();
+        created.messagesTypes = created.GetMessagesTypes();
+        return created;
     }
 
 
