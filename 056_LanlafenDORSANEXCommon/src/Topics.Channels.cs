@@ -498,7 +498,16 @@ public class SingleElementWithValueTaskStrategy<TItem>(
             // A comparator that throws is treated as "different", so both items are handled rather
             // than one being dropped.
             if (!AreEqual(currentItem, nextItem))
-                await this.handler(currentItem, cancellationToken).ConfigureAwait(false);
+            {
+                try
+                {
+                    await this.handler(currentItem, cancellationToken).ConfigureAwait(false);
+                }
+                catch (Exception exception)
+                {
+                    this.logger.LogError(exception, "Unable to process item <{item}> by strategy <{strategy}>", currentItem, this);
+                }
+            }
             // The newer item replaces the current one even when equal, so the handler always
             // receives the newest of a run of equal items.
             currentItem = nextItem;
