@@ -71,7 +71,7 @@ namespace Lanlafen.DORSANEX.Common
       // Validate all properties recursively.
       var objectTypeProperties = validatableObject.GetType()
         .GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.SetProperty)
-        .Where(x => x.PropertyType.IsClass)
+        .Where(x => x.PropertyType.IsClass && x.GetIndexParameters().Length == 0)
         .Select(x => (info: x, value: x.GetValue(validatableObject)));
       string prefix = path == null ? string.Empty : path + ".";
       foreach(var (info, value) in objectTypeProperties) {
