@@ -44,7 +44,7 @@ namespace Lanlafen.DORSANEX.Setup.MBALibrary
         Engine.Log(LogLevel.Standard, "Restarting installer under admin privileges.");
         try
         {
-          var startInfo = new ProcessStartInfo {FileName = exePath, Verb = "runas"};
+          var startInfo = new ProcessStartInfo {FileName = exePath, Arguments = GetRelaunchArguments(), Verb = "runas"};
           Process.Start(startInfo);
           Engine.Log(LogLevel.Standard, "Installer restarted under admin privileges.");
         }
@@ -73,6 +73,29 @@ namespace Lanlafen.DORSANEX.Setup.MBALibrary
       // Blocks until the dispatcher is shut down; only then does the engine quit.
       Dispatcher.Run();
       Engine.Quit(0);
+    }
+
+    /// <summary>
+    /// Burn takes its own switches out of the command line, so the display mode, the action and
+    /// /norestart are given again from <see cref="BootstrapperApplication.Command"/>; the arguments
+    /// Burn did not process follow as they came.
+    /// </summary>
+    private string GetRelaunchArguments()
+    {
+      var arguments = string.Empty;
+      if (Command.Display == Display.None)
+        arguments += " /quiet";
+      else if (Command.Display == Display.Passive)
+        arguments += " /passive";
+      if (Command.Action == LaunchAction.Uninstall)
+        arguments += " /uninstall";
+      else if (Command.Action == LaunchAction.Repair)
+        arguments += " /repair";
+      else if (Command.Action == LaunchAction.Modify)
+        arguments += " /modify";
+      if (Command.Restart == Restart.Never)
+        arguments += " /norestart";
+      return (arguments + " " + Command.CommandLine).Trim();
     }
 
     private void CurrentDomainOnUnhandledException(object sender, UnhandledExceptionEventArgs eventArgs)
