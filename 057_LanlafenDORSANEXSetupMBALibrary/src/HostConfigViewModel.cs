@@ -28,6 +28,9 @@ namespace Lanlafen.DORSANEX.Setup.MBALibrary
       urls = string.IsNullOrWhiteSpace(wizard.model.Host.WebAddresses)
           ? new[] { new UrlModel { Protocol = WebProtocol.Http, Domain = "*", Port = wizard.model.Host.WebPort } }
           : UrlModel.ParseMany(wizard.model.Host.WebAddresses.Split(new[] { InstallerDelimiter }, StringSplitOptions.RemoveEmptyEntries)).ToArray();
+
+      if (wizard.model.Host.DataExchangePort != 0)
+        dataExchangePort = Convert.ToUInt16(wizard.model.Host.DataExchangePort);
     }
 
     public override string StepTitle
