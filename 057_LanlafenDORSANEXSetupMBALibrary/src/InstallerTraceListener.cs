@@ -57,8 +57,8 @@ namespace Lanlafen.DORSANEX.Setup.MBALibrary
       {
         return;
       }
-      // Throws FormatException if the format has placeholders without matching arguments.
-      var message = string.Format(format, args);
+      // With arguments given, throws FormatException if the format has placeholders without matching arguments.
+      var message = args == null || args.Length == 0 ? format : string.Format(format, args);
       switch (eventType)
       {
       // Critical and Error both map to the engine error level, Verbose to verbose, and every other
