@@ -170,7 +170,7 @@ public class LsaUtility
         if (LsaNtStatusToWinError(LsaEnumerateAccountRights(policyHandle, pSid, out var userRightsPtr, out var countOfRights)) == 0)
         {
           // Walks the returned array one LsaUnicodeString at a time by raw address.
-          var num = userRightsPtr.ToInt32();
+          var num = userRightsPtr.ToInt64();
           for (var index = 0; index < countOfRights; ++index)
           {
             var structure = (LsaUnicodeString)Marshal.PtrToStructure(new IntPtr(num), typeof(LsaUnicodeString));
