@@ -146,7 +146,7 @@ namespace Lanlafen.DORSANEX.Setup.MBALibrary
     /// </summary>
     internal static void PrepareDatabase(DbAuthType authType, string userId, string password, string recoveryMode, bool setIsolationLevel, IModelWithAccountWebPortDb hostModel)
     {
-      // Stays empty unless a Windows login is looked up; an empty SID then matches no database
+      // Stays empty unless a server login is looked up; an empty SID then matches no database
       // principal.
       var identity = Array.Empty<byte>();
 
@@ -193,8 +193,8 @@ namespace Lanlafen.DORSANEX.Setup.MBALibrary
             command.ExecuteNonQuery();
           }
         }
-        // Server logins are looked up or created only for Windows accounts; SQL logins must
-        // already exist.
+        // Server logins are created only for Windows accounts; SQL logins must already exist and
+        // are only looked up.
         if (hostModel.DatabaseAuthType == DbAuthType.Integrated) {
           bool userExists;
           using (var command = new SqlCommand(
@@ -224,6 +224,13 @@ namespace Lanlafen.DORSANEX.Setup.MBALibrary
             }
             else
               throw new Exception(string.Format(Strings.Str_User_Not_Found, hostModel.DatabaseAuthUserName));
+          }
+        }
+        else {
+          using (var command = new SqlCommand(
+            "SELECT sid FROM master.sys.server_principals WHERE name = @name AND type_desc='SQL_LOGIN'", connection)) {
+            command.Parameters.AddWithValue("@name", hostModel.DatabaseAuthUserName ?? string.Empty);
+            identity = command.ExecuteScalar() as byte[] ?? Array.Empty<byte>();
           }
         }
       }
