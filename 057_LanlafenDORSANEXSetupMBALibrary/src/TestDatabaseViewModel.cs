@@ -276,7 +276,11 @@ namespace Lanlafen.DORSANEX.Setup.MBALibrary
 
           // Advances only after preparation succeeds; the dispatcher is needed because the step
           // change raises UI notifications.
-          BootstrapApplication.Dispatcher.Invoke(() => { Wizard.CurrentStep = Wizard.Next(this); });
+          BootstrapApplication.Dispatcher.Invoke(() =>
+          {
+            wizardModel.IsDatabaseAlreadyConfigured = true;
+            Wizard.CurrentStep = Wizard.Next(this);
+          });
         }
         catch (Exception ex)
         {
@@ -321,9 +325,7 @@ namespace Lanlafen.DORSANEX.Setup.MBALibrary
       }
 
       TestTask();
-      // Set right after the asynchronous task starts, before its result is known, so a later Next
-      // treats the step as done even if the task failed.
-      wizardModel.IsDatabaseAlreadyConfigured = true;
+      // The step is marked configured by the task itself, only after preparation succeeds.
       return false;
     }
   }
