@@ -146,6 +146,7 @@ namespace Lanlafen.DORSANEX.Setup.MBALibrary
             {
                 Wizard.model.Vnc.IsLocalSystem = true;
             } else {
+                Wizard.model.Vnc.IsLocalSystem = false;
                 // An account without a domain is qualified with the current user's domain. For
                 // example, "vnc" becomes "DOMAIN\vnc".
                 Wizard.model.Vnc.UserNameFull = VncUserName.Contains(@"\") ? VncUserName : Environment.UserDomainName + @"\" + VncUserName;
