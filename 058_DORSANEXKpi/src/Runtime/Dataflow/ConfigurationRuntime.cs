@@ -82,14 +82,18 @@ namespace DORSANEX.Kpi.Runtime.Dataflow
         {
             Logger.LogInformation("Adding equipment {id}.", id);
 
+            if (equipmentToFabricMap.ContainsKey(id))
+            {
+                return DeleteEquipmentUnsafeAsync(id).ContinueWith(_ => AddEquipmentUnsafeAsync(id)).Unwrap();
+            }
+
             var flowCompiler = new Compiler<DataSourceBlock, DataSourceTransformationBase>(new DefinitionParser(), id);
             // Each fabric gets its own token source, so stopping one equipment cancels only its
             // storage operations.
             var storageOperationsCts = new CancellationTokenSource();
             var fabric = new DataSourceBlockFabric(apiSource, id, storagePropsFabric(storageOperationsCts.Token), storageOperationsCts)
             { LoggerFactory = LoggerFactory, Tag = this.Configuration.Name};
-            // Re-adding an existing id replaces the map entry without stopping the previous
-            // fabric.
+            // A previous fabric for this id has already been stopped and removed above.
             equipmentToFabricMap[id] = fabric; //First assignment, so in case of exceptions, fabric would be disposed on Terminate.
 
             try
