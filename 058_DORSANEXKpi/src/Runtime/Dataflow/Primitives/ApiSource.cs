@@ -133,8 +133,16 @@ public class ApiSource : IApiSource
                 // finish, which spaces out the polling.
                 onIterationInvoke().ContinueWith(async _ =>
                 {
-                    await fetchTask.OnIteration();
-                    actor.Post(f);
+                    try
+                    {
+                        await fetchTask.OnIteration();
+                        actor.Post(f);
+                    }
+                    catch (Exception e)
+                    {
+                        Logger.LogError(e, "Exception thrown in fetch task iteration. Initiated by {tag}", fetchTask.Tag);
+                        fetchTask.Complete();
+                    }
                 });
             }
             else
