@@ -97,6 +97,7 @@ public class DataSource<T, TD> where TD : DataFrame<T>
 
     private class StorageCompleted : Command
     {
+        public bool Failed;
     }
 
     private class SubscribeCommand : Command
@@ -142,14 +143,17 @@ public class DataSource<T, TD> where TD : DataFrame<T>
                     break;
                 }
 
-                case StorageCompleted:
+                case StorageCompleted completed:
                 {
                     Logger.LogTrace(
                         "{Tag} receives storage completed notification",
                         Tag
                     );
 
-                    HandleStorageCompleted();
+                    if (completed.Failed)
+                        lastStoringFrameIndex = 0;
+                    else
+                        HandleStorageCompleted();
                     break;
                 }
 
@@ -301,10 +305,16 @@ public class DataSource<T, TD> where TD : DataFrame<T>
         if (pendingFrames.Any())
         {
             this.lastStoringFrameIndex = pendingFrames.Count;
-            // The continuation posts StorageCompleted even when the store call fails, so the queue
-            // keeps draining.
+            // The continuation posts StorageCompleted also when the store call fails; failed frames
+            // stay queued and are sent again with the next added frames.
             this.StoreHistoryData(pendingFrames.ToArray())
-                .ContinueWith(_ => actor.Post(new StorageCompleted()));
+                .ContinueWith(t =>
+                {
+                    var failed = t.IsFaulted || t.IsCanceled;
+                    if (failed)
+                        Logger.LogError(t.Exception, "{Tag} failed to store frames", Tag);
+                    actor.Post(new StorageCompleted() { Failed = failed });
+                });
         }
     }
 
