@@ -12,11 +12,11 @@ public class WindowFunctionDetector : IInterpretator<bool>
     public bool Variable(string name) => false;
 
     /// <summary>
-    /// Both sides are evaluated before the &amp;&amp; is applied, so a window function in the right
+    /// Both sides are evaluated before the &amp; is applied, so a window function in the right
     /// operand is still recorded when the left has none.
     /// </summary>
     public bool BinaryExpression(string operand, IExpression left, IExpression right) =>
-        left.GetValue(this) && right.GetValue(this);
+        left.GetValue(this) & right.GetValue(this);
 
     public bool Constant(double value) => false;
 
