@@ -111,7 +111,7 @@ namespace DORSANEX.Kpi.Runtime
                     // ties move together.
                     for (var i = 0; i < en.Length; i++)
                     {
-                        if (en[i].Current.End == minEnd)
+                        if ((en[i].Current.End ?? DateTimeOffset.MaxValue) == minEnd)
                             hasNext[i] = en[i].MoveNext();
                     }
                 }
@@ -298,7 +298,7 @@ namespace DORSANEX.Kpi.Runtime
 
                 // An item wholly inside the previous one is dropped; a partial overlap keeps only
                 // the tail past prev.End.
-                if(prev.End < item.End)
+                if(prev.End < item.End || (prev.End != null && item.End == null))
                     yield return prev = new Interval<T>(prev.End.Value, item.End, item.Value);
             }
         }
