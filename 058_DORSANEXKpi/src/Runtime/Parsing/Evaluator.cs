@@ -494,7 +494,7 @@ public class Evaluator
                 return new Variable(newVariableName);
             }
 
-            return new Function(functionName, Array.ConvertAll(args, Substitute));
+            return function;
         }
 
         IExpression? IInterpretator<IExpression?>.Variable(string name)
