@@ -199,6 +199,7 @@ namespace DORSANEX.Kpi.Services
         private async Task<IEnumerable<TotalValue>> GetTotalImplAsync(long configId, VariableFormulaEval[] variables, long? tagId, AggregationRange[] aggregationRange)
         {
             var nameToId = variables.ToDictionary(v => v.Name, v => v.Id);
+            aggregationCache.Clear();
             InitNameToVariableMap(variables);
             // Only the first equipment id is used to label every result; this throws if the ranges
             // contain no equipment.
