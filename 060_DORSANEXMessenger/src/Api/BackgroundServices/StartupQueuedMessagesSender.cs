@@ -21,14 +21,14 @@ public class StartupQueuedMessagesSender : BackgroundService
     public StartupQueuedMessagesSender(StartupQueuedMessageProcessor queuedMessageSender, ILogger logger)
     {
         this.queuedMessageSender = queuedMessageSender;
-        this.retryPolicy = Policy.Handle<Exception>()
+        this.retryPolicy = Policy.Handle<Exception>(ex => ex is not OperationCanceledException)
             .WaitAndRetryForeverAsync(retry => TimeSpan.FromSeconds(30),
                 (ex, time) => logger.LogError(ex, "Error send queued messages on startup"));
     }
 
     /// <summary>
-    /// Cancellation is passed to the processor; the retry policy itself does not check the token.
+    /// Cancellation is passed to the processor and to the retry policy, which stops retrying once the token is cancelled.
     /// </summary>
     protected override Task ExecuteAsync(CancellationToken stoppingToken) 
-        => this.retryPolicy.ExecuteAsync(() => this.queuedMessageSender.SendQueuedMessagesAsync(stoppingToken));
+        => this.retryPolicy.ExecuteAsync(ct => this.queuedMessageSender.SendQueuedMessagesAsync(ct), stoppingToken);
 }
