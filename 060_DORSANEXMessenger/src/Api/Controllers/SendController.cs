@@ -32,7 +32,7 @@ public class SendController : ControllerBase {
             // The buffer is sized from the declared file length, so each attachment is held fully
             // in memory.
             var data = new byte[x.Length];
-            await x.OpenReadStream().ReadAsync(data);
+            await x.OpenReadStream().ReadExactlyAsync(data);
 
             return new Attachment {
                 FileName = x.FileName,
