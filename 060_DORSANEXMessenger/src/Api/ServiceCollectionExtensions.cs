@@ -133,7 +133,6 @@ public static class ServiceCollectionExtensions
         // Handlers run in the order they are added: the authorization handler is innermost, so
         // every retry goes through it again and picks up fresh credentials.
         services.AddHttpClient(TelegramBotHttpClientNames.RunDORSANEXMessengerClient)
-            .AddHttpMessageHandler<UpstreamAuthorizationHandler>()
             .AddPolicyHandler((container, request) =>
             {
                 // A 401 is retried once, after resetting the upstream authorization and waiting
@@ -158,7 +157,8 @@ public static class ServiceCollectionExtensions
                             // request is cancelled.
                             await container.GetRequiredService<ITelegramIdToDORSANEXInstanceBinder>().BindAllAsync(CancellationToken.None);
                         });
-            });
+            })
+            .AddHttpMessageHandler<UpstreamAuthorizationHandler>();
         
         services.AddApiWithRetryPolicy<HostApi, HostAuthorizationHandler>(
             configureClient: (container, client) =>
@@ -211,7 +211,6 @@ public static class ServiceCollectionExtensions
         // The client is named after the implementation type, so two APIs with the same class name
         // would share one client.
         return services.AddHttpClient(typeof(TApiImplementation).Name, configureClient)
-            .AddHttpMessageHandler<TAuthorizationHandler>()
             .AddPolicyHandler((container, request) =>
             {
                 return Policy.HandleResult<HttpResponseMessage>(response => response.StatusCode == HttpStatusCode.Unauthorized)
@@ -223,6 +222,7 @@ public static class ServiceCollectionExtensions
                             if (onRetry != null)
                                 await onRetry(container.GetRequiredService<TAuthorizationHandler>());
                         });
-            });
+            })
+            .AddHttpMessageHandler<TAuthorizationHandler>();
     }
 }
