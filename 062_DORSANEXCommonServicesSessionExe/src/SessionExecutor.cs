@@ -61,7 +61,7 @@ namespace DORSANEX.CommonServices.SessionExecutor
     public void ExecuteAsync(Action action)
     {
       // With an active session the callback waits for the outermost transaction; if that session
-      // has no transaction it runs at once, synchronously, on this thread.
+      // has no transaction it goes to the thread pool at once.
       if (Session.Current != null) {
         Session.Current.ExecuteAsyncAfterOutermostTransactionCompleted(_ => action(), null);
       }

@@ -81,11 +81,11 @@ namespace DORSANEX.CommonServices.SessionExecutor
       if (waitCallback==null) {
         throw new ArgumentNullException(nameof(waitCallback));
       }
-      // With no running transaction there is nothing to wait for, so the callback runs
-      // synchronously on the caller's thread rather than on a pool thread.
+      // With no running transaction there is nothing to wait for, so the callback is queued to a
+      // pool thread at once.
       var transaction = session.Transaction;
       if (transaction==null) {
-        waitCallback(userState);
+        ThreadPool.QueueUserWorkItem(WaitCallbackListWrapper, new List<Task> { new Task(waitCallback, userState, null!) });
         return;
       }
       lock (sessionDict) {
