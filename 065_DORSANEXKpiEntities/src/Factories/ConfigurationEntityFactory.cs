@@ -29,7 +29,12 @@ public class ConfigurationEntityFactory : IDataObjectsEntityFactory<Entities.Con
 	public Entities.Configuration Build(Contracts.Configuration? model)
 	{
 
-		// The model is dereferenced here before the null check below, so a null model throws.
+		// A null model yields a configuration with default settings and no values or equipment.
+		if (model is null)
+		{
+			return new Entities.Configuration(dbContext.Session);
+		}
+
 		var result = new Entities.Configuration(dbContext.Session)
 		{
 			Name = model.Name,
