@@ -99,13 +99,8 @@ public class KpiRepository : IKpiRepository, IRepositoryWriter
                     }
                     else
                     {
+                        // Map has already appended the result to the same collection.
                         loadedIntervals = Map(req, basicValue, range, valuesRequired);
-                        if (loadedIntervals.Length > 0)
-                        {
-                            // Map has already appended the result to the same collection, so a
-                            // non-empty load is appended twice here.
-                            basicValue.Append(loadedIntervals);
-                        }
                     }
                 }
 
@@ -300,6 +295,10 @@ public class KpiRepository : IKpiRepository, IRepositoryWriter
             {
                 // Find, not FindOrCreate: reading a derived value never creates the configuration.
                 Configuration config = new ConfigRequest(mapper.ConfigurationIdentity, kpiConfiguration).Find(session);
+                if (config is null)
+                {
+                    return (default(long?), default(Interval<double>[]));
+                }
                 ValueDescription? valueDescription = FindDerivedValueDescription(mapper, kpiConfiguration, derivedValueName, config);
 
                 if (valueDescription is null)
