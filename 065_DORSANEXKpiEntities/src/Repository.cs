@@ -200,6 +200,9 @@ public class Repository : IRepository, IRepositoryWriter
         {
             var config = new ConfigRequest(mapper.ConfigurationIdentity, kpiConfiguration).Find(session);
 
+            if (config == null)
+                return (null, null);
+
             var derivedValueDescription = FindDerivedValueDescription(mapper, kpiConfiguration, derivedValueName, config);
 
             if (derivedValueDescription == null)
