@@ -282,7 +282,7 @@ namespace DORSANEX.Kpi.Entities.Services
                                             interval.interval.End.Value,
                             })
                        )
-                       .Where(x => x.vStart <= x.pEnd && x.vEnd >= x.pStart)
+                       .Where(x => x.vStart <= x.pEnd && (!x.vEnd.HasValue || x.vEnd.Value >= x.pStart))
                        .Where(v => v.value.HasValue)
                        .Select(x =>
                             new IntervalValue
