@@ -30,7 +30,7 @@ internal class NonGroupingRequest : RequestBase
                             : interval.interval.End.Value
                 })
             )
-            .Where(x => x.vStart <= x.pEnd && x.vEnd >= x.pStart)
+            .Where(x => x.vStart <= x.pEnd && (!x.vEnd.HasValue || x.vEnd >= x.pStart))
             .Where(v => v.value.HasValue);
 
         // Duration covers only the clipped part. For example, an interval from 08:00 to 12:00 and
