@@ -6,7 +6,7 @@ namespace Lanlafen.Aldelin.Host.Base;
 
 /// <summary>
 /// Write-only converter that turns any exception into an object with its type name and each
-/// readable non-null public property.
+/// readable non-null public property; stack trace, target site and source only when IsDebug is set.
 /// </summary>
 public class ExceptionJsonConverter : JsonConverter
 {
@@ -39,7 +39,9 @@ public class ExceptionJsonConverter : JsonConverter
         var exceptionTypeProperties = exceptionType.GetProperties();
         foreach (var exceptionProperty in exceptionTypeProperties)
         {
-            if(exceptionProperty.CanRead)
+            if(exceptionProperty.CanRead && (IsDebug || (exceptionProperty.Name != nameof(Exception.StackTrace)
+                && exceptionProperty.Name != nameof(Exception.TargetSite)
+                && exceptionProperty.Name != nameof(Exception.Source))))
             {
                 var propertyValue = exceptionProperty.GetValue(value, null);
                 if (propertyValue != null)
