@@ -117,7 +117,7 @@ public static class D2OConverterFactory
         // String hash codes are randomized per process, so the key is only stable within one run;
         // minus signs become N to keep the name free of dashes.
         var assemblyStringName = $"CorrectorDtoAsm_{string.Join(',', propNames).GetHashCode()}_{
-            string.Join(',', kvps.Select(pnt => pnt.Value.Name)).GetHashCode()}"
+            string.Join(',', kvps.Select(pnt => pnt.Value.AssemblyQualifiedName)).GetHashCode()}"
                                  .Replace('-', 'N');
 
         // Lazy ensures concurrent callers for the same key build the type only once.
