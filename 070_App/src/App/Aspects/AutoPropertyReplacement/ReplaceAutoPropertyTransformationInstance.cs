@@ -66,7 +66,7 @@ namespace App.Aspects.AutoPropertyReplacement
 
         var propertyName = fieldName;
         if (isExplicitImplementation) {
-          var interfaceAccessor = (MethodDefDeclaration) accessor.InterfaceImplementations.Single().ImplementedMethod;
+          var interfaceAccessor = accessor.InterfaceImplementations.Single().ImplementedMethod.GetMethodDefinition();
           var interfaceType = interfaceAccessor.DeclaringType;
           var interfaceProperty = interfaceType
             .Properties

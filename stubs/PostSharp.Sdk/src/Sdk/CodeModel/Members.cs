@@ -99,6 +99,11 @@ namespace PostSharp.Sdk.CodeModel
             }
         }
 
+        public MethodDefDeclaration GetMethodDefinition()
+        {
+            return this;
+        }
+
         public IMethod Translate(ModuleDeclaration module)
         {
             if (module == Module)
@@ -204,6 +209,11 @@ namespace PostSharp.Sdk.CodeModel
         public ITypeSignature ReturnType
         {
             get { return GenericMethod.ReturnType; }
+        }
+
+        public MethodDefDeclaration GetMethodDefinition()
+        {
+            return GenericMethod;
         }
 
         public IMethod Translate(ModuleDeclaration module)

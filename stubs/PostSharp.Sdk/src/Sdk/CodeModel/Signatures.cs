@@ -31,6 +31,9 @@ namespace PostSharp.Sdk.CodeModel
     {
         ITypeSignature ReturnType { get; }
 
+        // The definition this reference names (for a generic method instance, its generic method).
+        MethodDefDeclaration GetMethodDefinition();
+
         IMethod Translate(ModuleDeclaration module);
 
         IMethod TranslateMethod(ModuleDeclaration module);
