@@ -112,7 +112,7 @@ namespace App.Cryptography.Rsa
                 BigNumber firstMinusOne = (BigNumber)Subtract(prime1, FromInt(1));
                 BigNumber secondMinusOne = (BigNumber)Subtract(prime2, FromInt(1));
                 BigNumber phi = (BigNumber)Multiply(firstMinusOne, secondMinusOne);
-                BigNumber remainder = (BigNumber)Modulo(exponent, phi);
+                BigNumber remainder = (BigNumber)Modulo(Multiply(exponent, keyCache), phi);
                 if (IsNotEqualWord(remainder, 1u))
                 {
                     return false;
