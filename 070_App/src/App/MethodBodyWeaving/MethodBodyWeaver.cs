@@ -44,10 +44,10 @@ namespace App.MethodBodyWeaving
      var mainInstrSeq = methodBody.CreateInstructionSequence();
      var module = (ModuleDeclaration) AspectWeaver.Module;
      // Constructor references are looked up through the module cache, so repeated weaving reuses
-     // one reference. OnlyExisting binding means the lookup finds an existing reference and does
-     // not add a new one.
-     var args = module.Cache.GetItem(() => module.FindMethod(typeof (InvalidOperationException).GetConstructor(new[] { typeof (string) }), BindingOptions.OnlyExisting));
-     var empty = module.Cache.GetItem(() => module.FindMethod(typeof (InvalidOperationException).GetConstructor(new Type[] { }), BindingOptions.OnlyExisting));
+     // one reference. Default binding adds a reference when the module does not already have
+     // one.
+     var args = module.Cache.GetItem(() => module.FindMethod(typeof (InvalidOperationException).GetConstructor(new[] { typeof (string) }), BindingOptions.Default));
+     var empty = module.Cache.GetItem(() => module.FindMethod(typeof (InvalidOperationException).GetConstructor(new Type[] { }), BindingOptions.Default));
 
      // A null or empty Text selects the parameterless constructor, so the exception has no message
      // rather than an empty one.
