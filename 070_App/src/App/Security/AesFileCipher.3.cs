@@ -202,6 +202,7 @@ catch
 {
 LazyValue03="";
 }
+LazyValue03="";
 return "";
 }
 
