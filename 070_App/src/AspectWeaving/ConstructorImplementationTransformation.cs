@@ -115,8 +115,8 @@ namespace AspectWeaving
         IMethod baseCtor = null;
 
         // Signature of the wanted base constructor: instance, void, same parameter types in order;
-        // taking the module from the first type throws when there are no parameters.
-        MethodSignature methodSignature = new MethodSignature(this.parameterTypes[0].Module, CallingConvention.HasThis, module.Cache.GetIntrinsic(IntrinsicType.Void), this.parameterTypes, 0);
+        // the signature is created in the module being woven.
+        MethodSignature methodSignature = new MethodSignature(module, CallingConvention.HasThis, module.Cache.GetIntrinsic(IntrinsicType.Void), this.parameterTypes, 0);
 
         try
         {
