@@ -80,7 +80,7 @@ namespace AutoPropertyAspects
         string propertyName = attributeValue;
 
         if (isExplicitImplementation) {
-          var interfaceMember = (MethodDefDeclaration) methodDeclaration.InterfaceImplementations.Single().ImplementedMethod;
+          var interfaceMember = methodDeclaration.InterfaceImplementations.Single().ImplementedMethod.GetMethodDefinition();
           var implementedType = (TypeDefDeclaration) interfaceMember.DeclaringType;
           var implementedProperty = implementedType.Properties.Single(GetAccessorTest(interfaceMember, isGetter));
           attributeValue = string.Format(StringTable.ResourceStrings.f2ZLu9HUqh(368), implementedType.ShortName, implementedProperty.Name);
