@@ -77,9 +77,9 @@ namespace ConstructorAspects
         constructor.MethodBody.RootInstructionBlock = constructor.MethodBody.CreateInstructionBlock();
 
         IMethod baseConstructor;
-        // Needs at least one parameter type, because sigArray[0] is read here, outside the try
-        // below, to pick the signature's module.
-        MethodSignature signature = new MethodSignature((ModuleDeclaration) ((IModuleElement) sigArray[0]).Module,
+        // The signature's module comes from the first parameter type, or from this module when
+        // there are no parameter types.
+        MethodSignature signature = new MethodSignature(sigArray.Length > 0 ? (ModuleDeclaration) ((IModuleElement) sigArray[0]).Module : module,
           CallingConvention.HasThis,
           module.Cache.GetIntrinsic(IntrinsicType.Void), sigArray, 0);
         try
