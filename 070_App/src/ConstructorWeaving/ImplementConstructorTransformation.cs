@@ -123,9 +123,9 @@ namespace ConstructorWeaving
               $"arg{newMethod.Parameters.Count}", type.TranslateType(m.module)));
           newMethod.MethodBody = new MethodBodyDeclaration();
           newMethod.MethodBody.RootInstructionBlock = newMethod.MethodBody.CreateInstructionBlock();
-          // The signature's module comes from the first parameter type, so an empty parameter list
-          // throws here; at least one parameter type is required.
-          var baseSignature = new MethodSignature(this.parameterTypes[0].Module, CallingConvention.HasThis,
+          // The signature is built in the target module, so an empty parameter list describes the
+          // parameterless base constructor.
+          var baseSignature = new MethodSignature(m.module, CallingConvention.HasThis,
             m.module.Cache.GetIntrinsic(IntrinsicType.Void), this.parameterTypes, 0);
           try {
             // The base constructor must match the requested parameter types exactly; a lookup
