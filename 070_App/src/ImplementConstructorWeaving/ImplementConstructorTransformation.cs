@@ -106,7 +106,7 @@ namespace ImplementConstructorWeaving
         constructor.MethodBody.RootInstructionBlock = constructor.MethodBody.CreateInstructionBlock();
 
         IMethod implementConstructor = null;
-        var signature = new MethodSignature(parameterTypes[0].Module,
+        var signature = new MethodSignature(parameterTypes.Length > 0 ? parameterTypes[0].Module : module,
                                             CallingConvention.HasThis,
                                             module.Cache.GetIntrinsic(IntrinsicType.Void),
                                             parameterTypes,
