@@ -66,7 +66,7 @@ namespace WeavingTransforms
         IMethod baseCtor = null;
         // The signature lists exactly the requested parameter types with a void return, so only a
         // base constructor with the same parameter types in the same order can match.
-        MethodSignature signature = new MethodSignature(((IModuleElement) types[0]).Module, CallingConvention.HasThis, (ITypeSignature) module.Cache.GetIntrinsic(IntrinsicType.Void), (ICollection<ITypeSignature>) types, 0);
+        MethodSignature signature = new MethodSignature((ModuleDeclaration) module, CallingConvention.HasThis, (ITypeSignature) module.Cache.GetIntrinsic(IntrinsicType.Void), (ICollection<ITypeSignature>) types, 0);
         try {
           // Lookup failure is reported here as an error on the target type and the method returns
           // before any IL is emitted.
