@@ -33,7 +33,17 @@ public static class Validator
     private static IEnumerable<ValidationResult> Validate(
         object validatableObject, string? path = null)
     {
+        return Validate(validatableObject, path, new HashSet<object>(ReferenceEqualityComparer.Instance));
+    }
+
+    private static IEnumerable<ValidationResult> Validate(
+        object validatableObject, string? path, HashSet<object> visited)
+    {
         ArgumentNullException.ThrowIfNull(validatableObject);
+        if (!visited.Add(validatableObject))
+        {
+            yield break;
+        }
 
         var results = new List<ValidationResult>();
         // Passing true checks every validation attribute, not only Required, and yields the
@@ -57,18 +67,20 @@ public static class Validator
 
         var properties = validatableObject.GetType()
             .GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.SetProperty)
-            .Where(x => x.PropertyType.IsClass)
+            .Where(x => x.PropertyType.IsClass && x.GetIndexParameters().Length == 0)
             .Select(x => (x, x.GetValue(validatableObject)));
         var prefix = path == null ? string.Empty : path + ".";
         foreach (var (propertyInfo, propertyValue) in properties)
         {
             if (propertyValue is not null)
             {
-                foreach (var validationResult in Validate(propertyValue, prefix + propertyInfo.Name))
+                foreach (var validationResult in Validate(propertyValue, prefix + propertyInfo.Name, visited))
                 {
                     yield return validationResult;
                 }
             }
         }
+
+        visited.Remove(validatableObject);
     }
 }
