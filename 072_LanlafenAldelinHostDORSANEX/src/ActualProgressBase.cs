@@ -27,8 +27,8 @@ public abstract class ActualProgressBase : KpiBasicValueSource
     }
 
     if (OverlapsWithJobPausePeriod(workCenterId, end, jobDtos)) {
-      // An open pause means no settled progress yet, so the empty result spans zero time at start.
-      return GetEmptyResult(start, start);
+      // An open pause means no settled progress yet, so the empty result spans the requested range.
+      return GetEmptyResult(start, end);
     }
 
     var quantities = GetQuantityIntervals(workCenterId, start, end, jobDtos);
