@@ -31,7 +31,7 @@ public class JobData
         CreatedBy = createdBy;
         // createdOn is taken to be UTC whatever its Kind, and gets a zero offset. For example,
         // 2:00 local time with Kind Local still becomes 02:00+00:00.
-        CreatedOn = new DateTimeOffset(createdOn, TimeSpan.Zero);
+        CreatedOn = new DateTimeOffset(DateTime.SpecifyKind(createdOn, DateTimeKind.Utc), TimeSpan.Zero);
         // The scheduled end is always given, so the scheduled duration is end minus start.
         ScheduledPeriod = new PeriodData(scheduledStart, scheduledEnd);
         // A null actual end leaves ActualPeriod open with zero Duration.
