@@ -241,10 +241,10 @@ public class ProcessingProgramGanttDataSource(
                 (record, download) => new
                 {
                     RecordId = record.Id,
-                    Timestamp = download.Timestamp,
-                    ProgramTextCheckResult = download.ProgramTextCheckResult
+                    Download = download
                 })
-            .Select(x => new DownloadProgramRecordData(x.RecordId, x.Timestamp, x.ProgramTextCheckResult))
+            .Where(x => x.Download != null)
+            .Select(x => new DownloadProgramRecordData(x.RecordId, x.Download.Timestamp, x.Download.ProgramTextCheckResult))
             .ToArrayAsync(cancellationToken);
 
         // Several downloads can share a record and timestamp; the last one read wins, and the
