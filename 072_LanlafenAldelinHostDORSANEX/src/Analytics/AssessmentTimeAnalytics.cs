@@ -133,10 +133,10 @@ public class AssessmentTimeAnalytics
 		var operationIds = dbContext.Session.Query.All<TechnologyOperation>()
 			.Where(op => operationIdList.Contains(op.Id))
 			.Select(op => op.Id);
-		// totalMin starts at zero and only moves down, so MinTime is always zero; totalMax starts
-		// at MaxValue and never moves up, so MaxTime also falls back to totalMin.
-		var totalMin = TimeSpan.Zero;
-		var totalMax = TimeSpan.MaxValue;
+		// totalMin and totalMax start at the opposite extremes and both fall back to zero when no
+		// run matches.
+		var totalMin = TimeSpan.MaxValue;
+		var totalMax = TimeSpan.MinValue;
 		var result = new TimeChart
 		{
 			Items = dbContext.Session.Query.All<JobOperationRun>()
@@ -167,8 +167,8 @@ public class AssessmentTimeAnalytics
 				})
 				.OrderBy(g => g.Time)
 				.ToList(),
-			MinTime = totalMin,
-			MaxTime = totalMax == TimeSpan.MaxValue ? totalMin : totalMax
+			MinTime = totalMin == TimeSpan.MaxValue ? TimeSpan.Zero : totalMin,
+			MaxTime = totalMax == TimeSpan.MinValue ? TimeSpan.Zero : totalMax
 		};
 
 		return result;
@@ -216,7 +216,7 @@ public class AssessmentTimeAnalytics
 			.ToArray();
 		var programRecords = dbContext.Session.Query.All<ProcessingProgramRecord>()
 			.Where(r => r.StartDate < endTime && (r.EndDate == null || r.EndDate > startTime))
-			.WhereOnCondition(driverIdentifiers.Any(), r => driverIdentifiers.Contains(r.DriverIdentifier));
+			.WhereOnCondition(driverIdentifiers.Any() || equipmentIds?.Length > 0, r => driverIdentifiers.Contains(r.DriverIdentifier));
 
 		cancellationToken.ThrowIfCancellationRequested();
 
