@@ -17,10 +17,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX {
 		/// <returns>Approver SID, or <see langword="null"/> if no approved request is found.</returns>
 		public string GetApproverSID(OperatorLoginModel credentials, string currentUserSid, System.DateTimeOffset timestamp, bool removeRequest = true)
 		{
-			// An approval ID takes precedence. If the request exists, its ApprovedByUserSid is
-			// returned even while still null (pending), and the credentials are not checked.
+			// An approval ID takes precedence. If the request exists and is approved, its
+			// ApprovedByUserSid is returned and the credentials are not checked.
 			if (credentials.ApprovalId.HasValue) {
-				if (TryGet(credentials.ApprovalId.Value, out var request)) {
+				if (TryGet(credentials.ApprovalId.Value, out var request) && request.ApprovedByUserSid != null) {
 					if (removeRequest) {
 						// The request is deleted before its SID is returned. RemoveRequest throws
 						// unless currentUserSid is the requester or a foreman of the request's
@@ -30,7 +30,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX {
 					return request.ApprovedByUserSid;
 				}
 			}
-			// Fallback when there is no approval ID or the request no longer exists.
+			// Fallback when there is no approval ID, or the request no longer exists or is still pending.
 			if (!credentials.IsEmpty()) {
 				return securityService.GetAuthorizedUserSID(credentials, true);
 			}
