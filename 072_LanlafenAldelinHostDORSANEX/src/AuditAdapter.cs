@@ -28,21 +28,24 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
 		public void Reinitialize()
 		{
-			try
+			lock (reinitializeLock)
 			{
-				var strategy = factory.Build<T>(auditDescriptor);
-				// Counter starts at 0, meaning no calls in flight. Retiring it decrements, so -1
-				// marks an idle retired strategy.
-				tasks.TryAdd(strategy, new TaskInfo { auditStrategy = strategy });
-				currentStrategy = strategy;
-			}
-			catch (Exception e)
-			{
-				// On failure the previous strategy stays current.
-				logger.LogError(e, "Unable to initialize audit strategy");
-			}
+				try
+				{
+					var strategy = factory.Build<T>(auditDescriptor);
+					// Counter starts at 0, meaning no calls in flight. Retiring it decrements, so -1
+					// marks an idle retired strategy.
+					tasks.TryAdd(strategy, new TaskInfo { auditStrategy = strategy });
+					currentStrategy = strategy;
+				}
+				catch (Exception e)
+				{
+					// On failure the previous strategy stays current.
+					logger.LogError(e, "Unable to initialize audit strategy");
+				}
 
-			DisposeExcessiveStrategies();
+				DisposeExcessiveStrategies();
+			}
 		}
 
 		private void Subscribe(IAuditSettings settings)
@@ -66,10 +69,26 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 			TaskInfo info;
 			// Loop until a counter is taken on a live entry. An increment result of 0 or less
 			// means the entry was already retired.
-			do
+			while (true)
 			{
+				var strategy = Volatile.Read(ref currentStrategy);
+				if (strategy == null)
+				{
+					throw new InvalidOperationException("Audit strategy is not initialized");
+				}
+
+				if (tasks.TryGetValue(strategy, out info))
+				{
+					if (Interlocked.Increment(ref info.Counter) > 0)
+					{
+						break;
+					}
+				}
+				else if (strategy == Volatile.Read(ref currentStrategy))
+				{
+					throw new ObjectDisposedException(GetType().Name);
+				}
 			}
-			while (tasks.TryGetValue(currentStrategy, out info) && Interlocked.Increment(ref info.Counter) <=0);
 
 			try
 			{
@@ -141,6 +160,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
 		private readonly List<IDisposable> Subscriptions = new();
 		private BooleanLock disposeLock = new();
+		private readonly object reinitializeLock = new();
 		private ConcurrentDictionary<IAuditStrategy, TaskInfo> tasks = new();
 
 		private readonly IAuditStrategyFactory factory;
