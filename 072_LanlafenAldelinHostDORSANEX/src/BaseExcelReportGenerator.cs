@@ -409,6 +409,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           // Template columns are matched by their exact name. A definition whose name is missing
           // from the template gives null here.
           var tableColumn = tableDefenition.Table.TableColumns.Elements<TableColumn>().FirstOrDefault(c => c.Name.Value == columnDef.ColumnName);
+          if (tableColumn == null)
+          {
+            continue;
+          }
           // Without a built-in totals function, the template's own formula (prefixed with "=" when
           // absent) or its label is carried over. Otherwise the column gets no totals cell.
           if (tableColumn.TotalsRowFunction == null)
@@ -873,7 +877,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         // An existing one is already in the worksheet.
         if (mergeCells.HasChildren & isNewMergeCell)
         {
-          workSheetPart.Worksheet.Append(mergeCells);
+          workSheetPart.Worksheet.AddChild(mergeCells);
         }
       }
     }
@@ -926,7 +930,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
         if (mergeCells.HasChildren & isNewMergeCell)
         {
-          workSheetPart.Worksheet.Append(mergeCells);
+          workSheetPart.Worksheet.AddChild(mergeCells);
         }
       }
     }
@@ -1154,7 +1158,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     {
       workbook.GetPartsOfType<SharedStringTablePart>()
        .SelectMany(x => x.SharedStringTable.OfType<SharedStringItem>())
-       .Where(x => x.Text.Text == sharedStringTemplate)
+       .Where(x => x.Text != null && x.Text.Text == sharedStringTemplate)
        .ToList()
        .ForEach(x => x.Text.Text = value);
     }
@@ -1922,7 +1926,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         // none of them present, it is appended.
         var insertPosition = sheet
           .Elements()
-          .FirstOrDefault(element => element.LocalName == "drawingHF"
+          .FirstOrDefault(element => element.LocalName == "legacyDrawing"
+            || element.LocalName == "legacyDrawingHF"
+            || element.LocalName == "drawingHF"
             || element.LocalName == "picture"
             || element.LocalName == "oleObjects"
             || element.LocalName == "tableParts"
