@@ -49,9 +49,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     {
       // deleting employees
       var deletingEmployees = entity.Employees
-        .Where(c => !dto.EmployeesIds.Contains(c.Id));
-      // The query is lazy and reads the collection it changes; materialize it before removing if
-      // this is changed.
+        .Where(c => !dto.EmployeesIds.Contains(c.Id)).ToList();
+      // The query reads the collection it changes, so it is materialized before removing.
       foreach (var employee in deletingEmployees) {
         entity.Employees.Remove(employee);
       }
