@@ -266,6 +266,7 @@ namespace Lanlafen.DORSANEX.Setup.MBALibrary
                 }
                 
                 // fill service account data
+                Model.IsLocalSystem = IsLocalSystem;
                 if (IsLocalSystem) {
                     Model.UserNameFull = SecurityService.SystemUserNameFull;
                     Model.UserPassword = string.Empty;
