@@ -158,6 +158,7 @@ namespace App.Licensing
                             continue;
                         }
                         ((StringBuilder)this.valueBuffer).Append(escaped.ToString());
+                        continue;
                     }
                     // Delimiters end the value only while finished is set, and otherwise are kept
                     // as text. The newline or end of input is peeked here, not consumed.
