@@ -188,6 +188,7 @@ namespace App.Licensing
             }
 
             d8QLFv3ukXTT7AomWtt(recordBuffer, escaped.ToString());
+            continue;
           }
 
           if (skipEmptyLines && IsWhitespace(next))
