@@ -293,6 +293,7 @@ namespace App.Cryptography.Rsa
 						// No newline came after the backslash, so the backslash and the whitespace
 						// read after it are kept as literal text.
 						valueBuilder.Append(buffer.ToString());
+						continue;
 					}
 					// With trimValues set, a comment character ends the value, and the rest of the
 					// line is left for ReadTrailingComment.
