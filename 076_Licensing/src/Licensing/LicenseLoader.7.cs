@@ -150,6 +150,7 @@ namespace Licensing
                         }
 
                         valueBuilder.Append(escaped.ToString());
+                        continue;
                     }
 
                     // A comment delimiter ends an unquoted value only when isDirty is set;
