@@ -44,7 +44,9 @@ namespace App.Cryptography {
             case EntryKind.Key:
               // Each key goes to the most recently opened section, together with its trailing
               // comment.
-              WriteEntry(section, ReadNodeText(source), ReadNodeValue(source), ReadNodeName(source));
+              if (sectionFound) {
+                WriteEntry(section, ReadNodeText(source), ReadNodeValue(source), ReadNodeName(source));
+              }
               break;
           }
         }
