@@ -109,7 +109,10 @@ namespace App.Licensing
                             break;
                         case Crc32Support.ReaderState.Property:
                             // The property is added to the section opened most recently.
-                            AddEntry(section, GetReadName(reader), GetReadValue(reader), GetReadToken(reader));
+                            if (inSection)
+                            {
+                                AddEntry(section, GetReadName(reader), GetReadValue(reader), GetReadToken(reader));
+                            }
                             break;
                         case Crc32Support.ReaderState.Section:
                             inSection = true;
