@@ -78,7 +78,6 @@ namespace App.Cryptography
                 {
                     info = (ConfigEntry)GetItem(entries, optionName);
                     SetSettingComment(info, value);
-                    SetSettingValue(info, comment);
                 }
                 else
                 {
