@@ -141,7 +141,6 @@ namespace App.Licensing
         else {
           entry = (ConfigEntry) children[key];
           entry.SetName(value);
-          entry.SetLabel(comment);
         }
       }
 
