@@ -260,7 +260,6 @@ namespace App.Security
 				}
 				field = (CsvField)GetEntryByKey(entries, key);
 				AddField(field, value);
-				RemoveField(field, description);
 			}
 
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
