@@ -36,7 +36,6 @@ namespace Licensing
                 {
                     entry = (ConfigEntry)((OrderedMap)items)[name];
                     entry.SetValue(value);
-                    entry.SetComment((string)title);
                 }
                 else
                 {
