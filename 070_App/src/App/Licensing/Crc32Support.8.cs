@@ -254,6 +254,7 @@ global::System.IO.FileMode.Open, global::System.IO.FileAccess.Read, global::Syst
             }
             catch
             {
+                throw;
             }
         }
 
