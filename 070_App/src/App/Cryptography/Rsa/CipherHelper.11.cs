@@ -345,6 +345,7 @@ namespace App.Cryptography.Rsa
 				}
 				catch
 				{
+					throw;
 				}
 			}
 
