@@ -96,8 +96,8 @@ namespace Licensing
 			{
 				try
 				{
-					// StreamWriter replaces an existing file, and any I/O failure is swallowed, so
-					// the caller gets no error.
+					// StreamWriter replaces an existing file, and any I/O failure is passed on to
+					// the caller.
 					using (StreamWriter writer = new StreamWriter(path))
 					{
 						WriteText(writer, JoinStrings(EncodeBase64(keyBytes), ResourceKeys.GetString(11328), keyXml));
@@ -105,6 +105,7 @@ namespace Licensing
 				}
 				catch
 				{
+					throw;
 				}
 			}
 
