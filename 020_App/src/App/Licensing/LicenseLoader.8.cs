@@ -139,7 +139,7 @@ namespace App.Licensing
 				BigNumber pMinusOne = (BigNumber)SubtractBigNumbers(keyHolder2, IntToBigNumber(1));
 				BigNumber qMinusOne = (BigNumber)SubtractBigNumbers(keyHolder3, IntToBigNumber(1));
 				BigNumber phi = (BigNumber)MultiplyBigNumbers(pMinusOne, qMinusOne);
-				BigNumber remainder = (BigNumber)ModBigNumber(keyHolder1, phi);
+				BigNumber remainder = (BigNumber)ModBigNumber(MultiplyBigNumbers(keyHolder1, keyHolder7), phi);
 				if (BigNumberNotEqualToUInt(remainder, 1u))
 				{
 					return false;
