@@ -84,7 +84,7 @@ namespace PropertyWeaving
         var propertyName = name;
 
         if (isExplicitImplementation) {
-          var interfaceMethod = (MethodDefDeclaration) Enumerable.Single(method.InterfaceImplementations).ImplementedMethod;
+          var interfaceMethod = Enumerable.Single(method.InterfaceImplementations).ImplementedMethod.GetMethodDefinition();
           var interfaceType = (TypeDefDeclaration) interfaceMethod.DeclaringType;
           var interfaceProperty = Enumerable.Single<PropertyDeclaration>(interfaceType.Properties,
             DelegateBindExtensions.Bind(accessorOf, interfaceMethod));
