@@ -78,7 +78,7 @@ namespace AutoPropertyAspects
 
         if (explicitInterface)
         {
-          MethodDefDeclaration interfaceMethod = (MethodDefDeclaration) targetMethod.InterfaceImplementations.Single().ImplementedMethod;
+          MethodDefDeclaration interfaceMethod = targetMethod.InterfaceImplementations.Single().ImplementedMethod.GetMethodDefinition();
           TypeDefDeclaration intf = interfaceMethod.DeclaringType;
           PropertyDeclaration interfaceProperty = intf.Properties.Single(CompareGetter(interfaceMethod, isGetter));
 
