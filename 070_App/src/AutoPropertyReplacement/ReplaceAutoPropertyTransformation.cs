@@ -87,7 +87,7 @@ namespace AutoPropertyReplacement
         // declared property, not after the stored name.
         string originalPropertyName = propertyName;
         if (isExplicitImplementation) {
-          var interfaceMethod = (MethodDefDeclaration) target.InterfaceImplementations.Single().ImplementedMethod;
+          var interfaceMethod = target.InterfaceImplementations.Single().ImplementedMethod.GetMethodDefinition();
           var interfaceType = interfaceMethod.DeclaringType;
           var interfaceProperty = interfaceType.Properties.Single(isAccessor.Bind(interfaceMethod));
           propertyName = string.Format(ResourceStrings.ali(978), interfaceType.ShortName, interfaceProperty.Name);
