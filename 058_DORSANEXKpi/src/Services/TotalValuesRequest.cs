@@ -200,6 +200,7 @@ namespace DORSANEX.Kpi.Services
         {
             var nameToId = variables.ToDictionary(v => v.Name, v => v.Id);
             aggregationCache.Clear();
+            requestsLog.Clear();
             InitNameToVariableMap(variables);
             // Only the first equipment id is used to label every result; this throws if the ranges
             // contain no equipment.
