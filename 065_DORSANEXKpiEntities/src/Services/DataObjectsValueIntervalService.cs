@@ -79,7 +79,7 @@ internal static class IntervalFilterExtension
         source
         .Where((Expression<Func<Entities.Interval, bool>>)(s =>
                 s.Start <= period.End &&
-                s.End >= period.Start));
+                (!s.End.HasValue || s.End >= period.Start)));
 
     /// <summary>
     /// Trimming is part of the query projection, so CutBy must be something the query provider can
