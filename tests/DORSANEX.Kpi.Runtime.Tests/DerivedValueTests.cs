@@ -10,12 +10,13 @@ namespace DORSANEX.Kpi.Runtime.Tests;
 
 public class DerivedValueTests
 {
-    private const long A = 1, B = 2, Derived = 10;
+    private const long A = 1, B = 2, C = 3, Derived = 10, Other = 11;
 
     /// <summary>
-    /// Totals service over fixed aggregates of the basic values a and b.
+    /// Totals service over fixed aggregates of the basic values a and b, and with another definition
+    /// a second configuration over its basic value c.
     /// </summary>
-    private class GivenTotals(string definition) : TotalValuesServiceBase
+    private class GivenTotals(string definition, string otherDefinition = null) : TotalValuesServiceBase
     {
         protected override Contracts.Configuration[] GetConfigurationsOfDescriptions(long[] descriptionIds) =>
         [
@@ -32,6 +33,16 @@ public class DerivedValueTests
                 [
                     new ValueDescription { Id = Derived, Name = "d", Content = definition, Metadata = ValueMetadata.Empty }
                 ]
+            },
+            .. otherDefinition == null ? [] : new[]
+            {
+                new Contracts.Configuration
+                {
+                    Id = 8,
+                    Name = "cell",
+                    BasicValues = [new BasicValueDescription { Id = C, Name = "c", Content = "c", Metadata = ValueMetadata.Empty }],
+                    DerivedValues = [new ValueDescription { Id = Other, Name = "e", Content = otherDefinition, Metadata = ValueMetadata.Empty }]
+                }
             }
         ];
 
@@ -40,6 +51,7 @@ public class DerivedValueTests
             {
                 (A, Aggregation.Sum) => 3,
                 (B, Aggregation.Average) => 2,
+                (C, Aggregation.Sum) => 5,
                 _ => double.NaN
             }));
     }
@@ -77,5 +89,19 @@ public class DerivedValueTests
         var unknown = await TotalAsync("sum(a) + sum(z)");
         Assert.Contains(unknown.ExecutionInfo.Exceptions, e => e.Type == nameof(UnknownVariableException));
         Assert.True(double.IsNaN(unknown.Value));
+    }
+
+    [Fact]
+    public async Task Totals_of_two_configurations_are_each_evaluated_on_their_own_values()
+    {
+        var period = new Period { Start = DateTimeOffset.UnixEpoch, End = DateTimeOffset.UnixEpoch.AddHours(1) };
+        var request = new ValuesRequest([Derived, Other], [new AggregationRange([5, 6], [period])], null, CancellationToken.None);
+        var totals = (await new GivenTotals("sum(a)", "sum(c) * 2").GetTotalValuesAsync(request)).ToArray();
+
+        Assert.Equal([(5L, Derived, 3d), (5L, Other, 10d), (6L, Derived, 3d), (6L, Other, 10d)],
+            totals.Select(t => (t.Equipment, t.DescriptionId, t.Value)));
+        Assert.All(totals, t => Assert.Empty(t.ExecutionInfo.Exceptions));
+        // Each total lists the one request its own evaluation made.
+        Assert.All(totals, t => Assert.Single(t.ExecutionInfo.Requests));
     }
 }
