@@ -95,5 +95,16 @@ public class StorageTests : IAsyncLifetime
         var left = DerivedValueTests.HoursByValue(await DerivedValueTests.IntervalsAsync(service, b, 1, T0, T0.AddHours(2)));
         Assert.Equal([6d], left.Keys);
         Assert.Equal(0.5, left[6], 3);
+
+        // A delete up to the end of the last interval left removes that interval too.
+        await service.CallAsync(HttpMethod.Post, "api/StorageOperation/create", new
+        {
+            storageId, configurationId, shouldSuspendContext = false, priority = 5,
+            operationOptions = JsonSerializer.Serialize(new { type = "delete", end = T0.AddHours(2) })
+        });
+        await KpiService.EventuallyAsync(() => service.CallAsync(HttpMethod.Get, "api/StorageOperation/list"), q => q!.AsArray().Count == 0);
+        await KpiService.EventuallyAsync(() => service.CallAsync(HttpMethod.Get, "api/StorageOperation/runningOperations"), r => r!.AsArray().Count == 0);
+        left = DerivedValueTests.HoursByValue(await DerivedValueTests.IntervalsAsync(service, b, 1, T0, T0.AddHours(2)));
+        Assert.Equal(0, left.Values.Sum(), 3);
     }
 }
