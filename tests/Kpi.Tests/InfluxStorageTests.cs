@@ -76,5 +76,15 @@ public class InfluxStorageTests : IAsyncLifetime
         var left = DerivedValueTests.HoursByValue(await DerivedValueTests.IntervalsAsync(service, b, 1, T0, T0.AddHours(2)));
         Assert.Equal([6d], left.Keys);
         Assert.Equal(0.5, left[6], 3);
+
+        // The same kind of delete with its end given in another time zone deletes up to that instant.
+        await service.CallAsync(HttpMethod.Post, "api/StorageOperation/create", new
+        {
+            storageId, configurationId, shouldSuspendContext = false, priority = 4,
+            operationOptions = JsonSerializer.Serialize(new { type = "delete", values = new[] { b }, equipment = Array.Empty<long>(), end = T0.AddHours(1.75).ToOffset(TimeSpan.FromHours(-3)) })
+        });
+        await KpiService.EventuallyAsync(() => service.CallAsync(HttpMethod.Get, "api/StorageOperation/list"), q => q!.AsArray().Count == 0);
+        left = DerivedValueTests.HoursByValue(await DerivedValueTests.IntervalsAsync(service, b, 1, T0, T0.AddHours(2)));
+        Assert.Equal(0.25, left[6], 3);
     }
 }
