@@ -46,8 +46,8 @@ namespace Lanlafen.DORSANEX.Common
         private SnapshotConfigurationBaseInfo Get(XmlSnapshot xmlSnapshot)
         {
             // Each item string is stored as "ValueType:Url", so "int:/path/x" yields ValueType
-            // "int" and Url "/path/x". A string with no colon throws IndexOutOfRangeException, and
-            // anything after a second colon is dropped.
+            // "int" and Url "/path/x". A string with no colon throws IndexOutOfRangeException; the
+            // split stops at the first colon, so a Url that itself contains a colon is kept whole.
             if (xmlSnapshot.Type == DorsanexSnapshotType.Okuma)
                 return new OkumaSnapshotConfigurationInfo()
                 {
@@ -60,7 +60,7 @@ namespace Lanlafen.DORSANEX.Common
                     Items = xmlSnapshot.Configuration.Items.Select(i => new DockSnapshotItemDescriptorInfo()
                     {
                         Name = i.Name,
-                        Url = i.Item.Split(':')[1],
+                        Url = i.Item.Split(':', 2)[1],
                         ValueType = i.Item.Split(':')[0]
                     }).Cast<SnapshotItemDescriptorInfo>().ToArray()
                 };
@@ -99,7 +99,7 @@ namespace Lanlafen.DORSANEX.Common
 
         /// <summary>
         /// Rebuilds the "ValueType:Url" item string, the inverse of the split in the other
-        /// direction, so round trips stay stable only while neither part contains a colon.
+        /// direction, so round trips stay stable while the ValueType contains no colon.
         /// </summary>
         private XmlSnapshot Get(SnapshotConfigurationBaseInfo configurationBaseInfo)
         {
