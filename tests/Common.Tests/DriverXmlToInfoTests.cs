@@ -81,4 +81,36 @@ public class DriverXmlToInfoTests
     Assert.False(mayak.IsValid);
     Assert.Equal("Lathe 7", mayak.Name);
   }
+
+  [Theory]
+  [InlineData("MazakDock", "Mazak", "mazakSnapshotConfiguration", "")]
+  [InlineData("OkumaDock", "Okuma", "snapshotConfiguration", "<okuma machineType=\"Lathe\" />")]
+  public void DockDriverItemKeepsAUrlWithAPort(string driverType, string snapshotType, string configuration, string vendor)
+  {
+    var xml = $"""
+      <root xmlns="http://x-tensive.com/dorsanex/driver-config">
+        <driver type="{driverType}" identifier="5b0e3b4e-6f1f-4a57-9a47-0b6a2d1f5e12" name="Dock" enabled="true">
+          <device ipAddress="10.1.2.4" port="5000">{vendor}</device>
+          <snapshots>
+            <snapshot type="{snapshotType}" identifier="9d7f6a1e-2c3b-4d5e-8f90-112233445567" name="Main" group="g1">
+              <{configuration}>
+                <readPeriod>00:00:02</readPeriod>
+                <snapshotItemDescriptors>
+                  <snapshotItemDescriptor name="Spindle speed" item="double:http://10.1.2.4:5000/current/S1" />
+                </snapshotItemDescriptors>
+              </{configuration}>
+            </snapshot>
+          </snapshots>
+        </driver>
+      </root>
+      """;
+
+    var info = CreateProvider().Get(Read(xml).Driver);
+
+    Assert.True(info.IsValid);
+    var snapshot = Assert.IsAssignableFrom<IHasSnapshotItemDescriptorsInfo>(Assert.Single(info.Snapshots));
+    var item = Assert.IsType<DockSnapshotItemDescriptorInfo>(Assert.Single(snapshot.Items));
+    Assert.Equal("double", item.ValueType);
+    Assert.Equal("http://10.1.2.4:5000/current/S1", item.Url);
+  }
 }
