@@ -170,4 +170,16 @@ public class MachineDataTests
         var readings = await service.PostAsync("api/MagazineInfo/loadEdgeCorrectionsData", new { requireTotalCount = true, CorrectionsData = new { LocationDto = byLocation } });
         Assert.Equal(1, (int)readings["totalCount"]);
     }
+
+    [Fact]
+    public void Edge_correction_rows_of_alike_named_columns_of_other_types_get_a_type_of_their_own()
+    {
+        // One reading's symbol typed Int32, another's typed Double: both columns are nullable.
+        var whole = DORSANEX.ToolManagement.Core.Models.D2OConverterFactory.GetConverter(new() { ["EdgeNumber"] = typeof(int), ["DT1"] = typeof(int?) });
+        var fractional = DORSANEX.ToolManagement.Core.Models.D2OConverterFactory.GetConverter(new() { ["EdgeNumber"] = typeof(int), ["DT1"] = typeof(double?) });
+
+        var row = fractional.Convert(new() { ["EdgeNumber"] = 1, ["DT1"] = (double?)0.25 });
+        Assert.Equal(0.25, fractional.ObjType.GetProperty("DT1")!.GetValue(row));
+        Assert.NotEqual(whole.ObjType, fractional.ObjType);
+    }
 }
