@@ -135,7 +135,7 @@ namespace DORSANEX.Core.Mapping
             var wideActions = propertiesMap.GetWideActions(entityParameter, dtoParameter);
             foreach (var wideAction in wideActions)
             {
-                methodExpressions.Add(wideAction);
+                methodExpressions.Add(Expression.Invoke(wideAction, entityParameter, dtoParameter));
             }
 
             // Values are computed first, then assigned to properties, then the wide actions run;
