@@ -66,13 +66,14 @@ public class BatchPipelineBlock<T> : PipelineBlock, IPipelineBlockTarget<T>, IPi
     public PipelineResult Send(T input)
     {
         AwaitableMessage message = new(input!);
-        entry.Post(message);
+        if (!entry.Post(message)) message.Complete(new InvalidOperationException("The message was declined by the block."));
         return new PipelineResult(message.Task);
     }
-    public Task HandleAsync(T input)
+    public async Task HandleAsync(T input)
     {
         AwaitableMessage message = new(input!);
-        return Task.WhenAll(entry.SendAsync(message), message.Task);
+        if (!await entry.SendAsync(message)) message.Complete(new InvalidOperationException("The message was declined by the block."));
+        await message.Task;
     }
 
     IDisposable IPipelineBlockTarget<T>.SetLink(Link<T> link)
