@@ -171,18 +171,19 @@ namespace DORSANEX.Core.Pipeline.Blocks
         public PipelineResult Send(T input)
         {
             var message = new AwaitableMessage(input);
-            // Post returns false when the entry declines, so the returned task may then never
-            // complete.
-            entry.Post(message);
+            // Post returns false when the entry declines, for example after shutdown; the returned
+            // task then fails.
+            if (!entry.Post(message)) message.Complete(new InvalidOperationException("The message was declined by the block."));
             return new PipelineResult(message.Task);
         }
 
-        public Task HandleAsync(T input)
+        public async Task HandleAsync(T input)
         {
             var message = new AwaitableMessage(input);
             // Completes only after the entry accepts the message and the message is fully handled
             // downstream.
-            return Task.WhenAll(entry.SendAsync(message), message.Task);
+            if (!await entry.SendAsync(message)) message.Complete(new InvalidOperationException("The message was declined by the block."));
+            await message.Task;
         }
 
         public Task ShutDownAsync()
