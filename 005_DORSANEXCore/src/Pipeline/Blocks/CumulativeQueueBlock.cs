@@ -155,14 +155,15 @@ namespace DORSANEX.Core.Pipeline.Blocks
         public PipelineResult Send(T input)
         {
             var message = new AwaitableMessage(input);
-            entryPoint.Post(message);
+            if (!entryPoint.Post(message)) message.Complete(new InvalidOperationException("The message was declined by the block."));
             return new PipelineResult(message.Task);
         }
 
-        public Task HandleAsync(T input)
+        public async Task HandleAsync(T input)
         {
             var message = new AwaitableMessage(input);
-            return Task.WhenAll(entryPoint.SendAsync(message), message.Task);
+            if (!await entryPoint.SendAsync(message)) message.Complete(new InvalidOperationException("The message was declined by the block."));
+            await message.Task;
         }
 
         IDisposable IPipelineBlockTarget<T>.SetLink(Link<T> link)
