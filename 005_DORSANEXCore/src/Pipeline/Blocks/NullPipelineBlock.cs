@@ -19,18 +19,18 @@ public class NullPipelineBlock<TInput> : IPipelineBlockTarget<TInput>, IPipeline
     public PipelineResult Send(TInput input)
     {
         var msg = new AwaitableMessage(input);
-        entry.Post(msg);
+        // Post returns false when the block is shut down; the message's task then fails.
+        if (!entry.Post(msg)) msg.Complete(new InvalidOperationException("The message was declined by the block."));
 
-        // Post returns false when the block is shut down; the message is then never completed and
-        // its task stays pending.
         return new PipelineResult(msg.Task);
     }
 
-    public Task HandleAsync(TInput input)
+    public async Task HandleAsync(TInput input)
     {
         var msg = new AwaitableMessage(input);
         // Completes only after the message is both accepted and completed.
-        return Task.WhenAll(entry.SendAsync(msg), msg.Task);
+        if (!await entry.SendAsync(msg)) msg.Complete(new InvalidOperationException("The message was declined by the block."));
+        await msg.Task;
     }
 
     public IDisposable SetLink(Link<TInput> link)
