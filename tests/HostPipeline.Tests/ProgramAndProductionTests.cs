@@ -1,6 +1,8 @@
 using Lanlafen.Aldelin.Host.DORSANEX;
+using Lanlafen.Aldelin.Host.Security;
 using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.Orm;
+using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 
 namespace HostPipeline.Tests;
@@ -52,5 +54,33 @@ public class ProgramAndProductionTests(HostPipeline host)
             x => x.Length == 2);
         Assert.Equal([10, 13], confirmations.Select(x => x.TotalNumberOfMachinedParts));
         Assert.Equal(3, confirmations[1].AcceptedQuantity + confirmations[1].UnknownQuantity);
+    }
+
+    [Fact]
+    public void Parts_cached_under_a_program_are_confirmed_for_it_when_the_next_program_starts()
+    {
+        var driver = Guid.NewGuid();
+        var equipment = host.AddEquipment(driver, "Turning centre");
+        // Parts are cached until 100 have gathered, unless something else flushes them.
+        host.Services.GetRequiredService<IUpdateSessionExecutor>().ExecuteTransactionally(() => Query.Single<Equipment>(equipment).ReleaseDiscreteness = 100);
+        var start = DateTimeOffset.UtcNow.AddMinutes(-20);
+        string[] Programs() => host.Read(() => Query.All<ProcessingProgramRecord>().Where(x => x.DriverIdentifier == driver).OrderBy(x => x.StartDate).Select(x => x.MainProgram).ToArray());
+
+        Program(driver, "O1001", MachineProgramStatus.Running, start);
+        host.WaitFor(Programs, x => x.Length == 1);
+        Statistics(driver, 10, start.AddMinutes(1));
+        host.WaitFor(() => Query.All<ProductionConfirmRecord>().Count(x => x.Equipment.Id == equipment), x => x == 1);
+        Statistics(driver, 13, start.AddMinutes(2));
+        // The transaction takes the parts in before the machine goes over to the next program.
+        Thread.Sleep(1000);
+        Program(driver, "O1002", MachineProgramStatus.Running, start.AddMinutes(3));
+        host.WaitFor(Programs, x => x.Length == 2);
+        Statistics(driver, 15, start.AddMinutes(4));
+
+        var confirmations = host.WaitFor(() => Query.All<ProductionConfirmRecord>().Where(x => x.Equipment.Id == equipment)
+            .OrderBy(x => x.TimeStamp).Select(x => new { x.TotalNumberOfMachinedParts, x.ProgramRecord.MainProgram }).ToArray(),
+            x => x.Length == 2);
+        Assert.Equal([10, 13], confirmations.Select(x => x.TotalNumberOfMachinedParts));
+        Assert.All(confirmations, x => Assert.Equal("O1001", x.MainProgram));
     }
 }
