@@ -30,7 +30,7 @@ public class RabbitSubscriber : IDisposable
   public RabbitSubscriber(RabbitSubscribeSettings settings)
   {
     var factory = new ConnectionFactory() {
-      HostName = settings.HostName,
+      Endpoint = AmqpTcpEndpoint.Parse(settings.HostName),
       UserName = settings.UserName,
       Password = settings.Password,
     };
