@@ -56,7 +56,7 @@ namespace DORSANEX.Core.MessageQueues.RabbitMQ
 
             if (!string.IsNullOrWhiteSpace(hostName))
             {
-                connectionFactory.HostName = hostName;
+                connectionFactory.Endpoint = AmqpTcpEndpoint.Parse(hostName);
             }
 
             Connection = connectionFactory.CreateConnection();
