@@ -97,6 +97,20 @@ public class DataObjectsTests
     }
 
     [Fact]
+    public void Grid_search_finds_a_word_in_any_of_its_fields()
+    {
+        using var provider = BuildServices();
+        AddMachine(provider, "L1", "Lathe one");
+        AddMachine(provider, "M1", "Mill");
+
+        // The word is in the name only: each word must be found in one of the search fields, not in all.
+        var found = InScope(provider, s => s.GetRequiredService<IGridDtoRepository<MachineDto, MachineDto>>().GetGrid(
+            JsonConvert.DeserializeObject<GridRequestOptions>(
+                """{"searchOperation":"contains","searchValue":"lathe","searchExpr":["Code","Name"]}""")));
+        Assert.Equal(new[] { "L1" }, found.Data.Select(m => m.Code).ToArray());
+    }
+
+    [Fact]
     public void Commit_refuses_broken_rules_and_rolls_the_work_back()
     {
         using var provider = BuildServices();
