@@ -1,5 +1,7 @@
 using System.Collections.Concurrent;
+using System.Text;
 using DORSANEX.Core.MessageQueues.RabbitMQ;
+using RabbitMQ.Client;
 using Xunit;
 
 namespace LeafLibrariesB.Tests;
@@ -39,5 +41,41 @@ public class MessageQueuesTests
     // The failed message is rejected without requeue, so it is not delivered a second time.
     await Task.Delay(500);
     Assert.Equal(["bad", "good"], received.Select(x => x.Text));
+  }
+
+  [Fact]
+  public async Task ConsumerDropsAMalformedMessageAndListensAgainAfterAStop()
+  {
+    var queue = "leafb-test-" + Guid.NewGuid().ToString("N");
+    var factory = new ConnectionFactory { HostName = "127.0.0.1" };
+    using var connection = factory.CreateConnection();
+    using var channel = connection.CreateModel();
+    var received = new ConcurrentQueue<Note>();
+    using (var consumer = new RabbitMQConsumer<Note>("127.0.0.1", queue))
+    using (var producer = new RabbitMQProducer("127.0.0.1", queue))
+    {
+      consumer.ReceiveMessage += (_, note) => received.Enqueue(note);
+      consumer.StartListen();
+      channel.BasicPublish(queue, queue, null, Encoding.UTF8.GetBytes("not json"));
+      producer.SendMessage(new Note { Text = "first", Number = 1 });
+      await WaitForAsync(() => received.Count == 1);
+
+      consumer.StopListen();
+      consumer.StartListen();
+      producer.SendMessage(new Note { Text = "second", Number = 2 });
+      await WaitForAsync(() => received.Count == 2);
+    }
+
+    Assert.Equal(["first", "second"], received.Select(x => x.Text));
+    // The malformed message was rejected, not left unacknowledged to come back to the queue.
+    Assert.Equal(0u, channel.QueueDeclarePassive(queue).MessageCount);
+    channel.QueueDelete(queue);
+  }
+
+  private static async Task WaitForAsync(Func<bool> condition)
+  {
+    for (var i = 0; i < 200 && !condition(); i++)
+      await Task.Delay(100);
+    Assert.True(condition());
   }
 }
