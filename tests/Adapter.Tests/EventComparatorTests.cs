@@ -64,4 +64,18 @@ public class EventComparatorTests
         Assert.True(AreEqual(tempOnly, first, otherLevel));
         Assert.False(AreEqual(tempOnly, first, Shared(["Level"], [5])));
     }
+
+    [Fact]
+    public void Shared_events_holding_one_names_array_are_compared_by_their_values()
+    {
+        string[] names = ["Level", "Temp"];
+        SharedEventInfo Shared(object[] values) => new(new ServerEvent
+        {
+            DriverIdentifier = Driver, DriverStateIdentifier = State, StateName = "Coolant", Class = DriverDeviceClass.CNC,
+            Number = 1, TimeStamp = DateTimeOffset.UtcNow, Names = names, Values = values
+        });
+
+        Assert.False(AreEqual(new SharedEventInfoComparator(), Shared([5, 20.5]), Shared([6, 20.5])));
+        Assert.True(AreEqual(new SharedEventInfoComparator(), Shared([5, 20.5]), Shared([5, 20.5])));
+    }
 }
