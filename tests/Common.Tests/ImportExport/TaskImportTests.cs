@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reactive.Linq;
+using System.Reactive.Threading.Tasks;
 using System.Text;
 using System.Threading;
 using DORSANEX.Core;
@@ -242,5 +244,32 @@ public class TaskImportTests(ImportHost host) : IClassFixture<ImportHost>
     Assert.Contains("<error text=\"", errorText);
     Assert.Contains("'text'", errorText);
     Assert.Equal(0u, channel.MessageCount(ImportHost.InQueue));
+  }
+
+  [Fact]
+  public void RabbitMQHostSettingMayNameThePort()
+  {
+    const string queue = "common-tests.port";
+    var factory = new ConnectionFactory { HostName = "127.0.0.1", UserName = "guest", Password = "guest" };
+    using var connection = factory.CreateConnection();
+    using var channel = connection.CreateModel();
+    channel.QueueDeclare(queue, false, false, true);
+    channel.QueuePurge(queue);
+    channel.ExchangeDeclare(queue, ExchangeType.Direct, false, true);
+    channel.QueueBind(queue, queue, queue);
+
+    // A host with its port passes the host settings' HostWithPort rule.
+    var export = host.Settings.JobExport.RabbitMQ;
+    host.Set((StringSetting)export.HostName, (s, x) => s.SetValue(x, "127.0.0.1:5672"));
+    host.Set((StringSetting)export.ExchangeName, (s, x) => s.SetValue(x, queue));
+    host.Set((StringSetting)export.RoutingKey, (s, x) => s.SetValue(x, queue));
+    using var subscriber = new RabbitSubscriber(new RabbitSubscribeSettings {
+      HostName = "127.0.0.1:5672", QueueName = queue, UserName = "guest", Password = "guest"
+    });
+    var received = subscriber.DataSource.FirstAsync().Timeout(TimeSpan.FromSeconds(20)).ToTask();
+    new RabbitSender().Send(export, "job");
+
+    var message = received.GetAwaiter().GetResult();
+    Assert.Equal("job", Encoding.UTF8.GetString(message.Body));
   }
 }
