@@ -52,7 +52,8 @@ public class MessageQueuesTests
     using var channel = connection.CreateModel();
     var received = new ConcurrentQueue<Note>();
     using (var consumer = new RabbitMQConsumer<Note>("127.0.0.1", queue))
-    using (var producer = new RabbitMQProducer("127.0.0.1", queue))
+    // The host's queue settings may give the port with the host name.
+    using (var producer = new RabbitMQProducer("127.0.0.1:5672", queue))
     {
       consumer.ReceiveMessage += (_, note) => received.Enqueue(note);
       consumer.StartListen();
