@@ -272,4 +272,33 @@ public class TaskImportTests(ImportHost host) : IClassFixture<ImportHost>
     var message = received.GetAwaiter().GetResult();
     Assert.Equal("job", Encoding.UTF8.GetString(message.Body));
   }
+
+  private static string MarkingStylesheet(string mark) =>
+    $"""<xsl:stylesheet version="1.0" xmlns:xsl="http://www.w3.org/1999/XSL/Transform"><xsl:template match="/"><marked by="{mark}"/></xsl:template></xsl:stylesheet>""";
+
+  [Fact]
+  public void TransformStylesheetSavedBrokenKeepsTheLoadedOneAndTakesTheNextGoodOne()
+  {
+    host.Set((StringSetting)host.Settings.Import.FileSystemTaskFolder, (s, x) => s.SetValue(x, host.TaskFolder));
+    var fileSystem = host.Services.GetRequiredService<IFileSystem>();
+    var transformer = new XmlTaskTransformer(new FileSystemWatcher(fileSystem), fileSystem, host.Settings,
+      host.Services.GetRequiredService<Microsoft.Extensions.Logging.ILogger<XmlTaskTransformer>>());
+    var stylesheet = Path.Combine(host.TaskFolder, "Config", "transformSchema.xslt");
+    string Transform() => transformer.Transform("<task/>", Encoding.UTF8);
+    try {
+      System.IO.File.WriteAllText(stylesheet, MarkingStylesheet("first"));
+      WaitFor(() => Transform().Contains("first"), "the first stylesheet");
+
+      // A save that leaves the file broken (e.g. half-written) is not taken.
+      System.IO.File.WriteAllText(stylesheet, "<xsl:stylesheet");
+      Thread.Sleep(1000);
+      Assert.Contains("first", Transform());
+
+      System.IO.File.WriteAllText(stylesheet, MarkingStylesheet("second"));
+      WaitFor(() => Transform().Contains("second"), "the second stylesheet");
+    }
+    finally {
+      System.IO.File.Delete(stylesheet);
+    }
+  }
 }
