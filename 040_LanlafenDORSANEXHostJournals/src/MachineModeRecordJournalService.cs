@@ -27,12 +27,12 @@ public class MachineModeRecordJournalService : BaseJournalService<MachineModeRec
         // started by DateTimeUntil.
         var qbl = GetQueryable()
           .Where(e => e.StartDate <= filter.DateTimeUntil && (e.EndDate == null || e.EndDate >= filter.DateTimeFrom))
-          .WhereOnCondition(driverIdentifiers.Length != 0, r => driverIdentifiers.Contains(r.DriverIdentifier));
+          .Where(r => driverIdentifiers.Contains(r.DriverIdentifier));
         var (entities, totalCount) = GetData(qbl, filter);
 
         foreach (var entity in entities) {
-            // Throws for a driver missing from the work center map, possible only when no driver
-            // filter was applied.
+            // Throws for a driver missing from the work center map, which the driver filter rules
+            // out.
             entity.WorkCenters = workCenters[entity.DriverIdentifier].Select(x => new IdNameModel { Id = x.Id, Name = x.Name }).ToArray();
         }
 
