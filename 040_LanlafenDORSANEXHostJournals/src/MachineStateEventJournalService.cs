@@ -21,16 +21,15 @@ public class MachineStateEventJournalService : BaseJournalService<MachineStateEv
           .ToDictionary(x => x.Key, x => x.ToArray());
         var driverIdentifiers = workCenters.Keys.ToArray();
 
-        // Equipment filter applies only when at least one driver identifier was resolved from the
-        // selected items.
+        // Only events of the driver identifiers resolved from the selected items are listed; none
+        // resolved lists none.
         var qbl = GetQueryable()
           .Where(e => (e.TimeStamp >= filter.DateTimeFrom && e.TimeStamp <= filter.DateTimeUntil))
-          .WhereOnCondition(driverIdentifiers.Length != 0, r => driverIdentifiers.Contains(r.DriverIdentifier));
+          .Where(r => driverIdentifiers.Contains(r.DriverIdentifier));
         var (entities, totalCount) = GetData(qbl, filter);
 
         foreach (var entity in entities) {
-            // Throws for a driver with no work center, possible only when the driver filter was
-            // skipped.
+            // Throws for a driver with no work center, which the driver filter rules out.
             entity.WorkCenters = workCenters[entity.DriverIdentifier].Select(x => new IdNameModel { Id = x.Id, Name = x.Name }).ToArray();
         }
 
