@@ -24,7 +24,7 @@ public class MachineStateRecordJournalService : BaseJournalService<MachineStateR
         // after its start.
         var filteredQuery = GetQueryable()
             .Where(e => e.StartDate <= filter.DateTimeUntil && (e.EndDate == null || e.EndDate >= filter.DateTimeFrom))
-            .WhereOnCondition(driverIdentifiers.Length != 0, r => driverIdentifiers.Contains(r.DriverIdentifier));
+            .Where(r => driverIdentifiers.Contains(r.DriverIdentifier));
 
         var (data, totalCount) = GetData(filteredQuery, filter);
         foreach (var result in data)
