@@ -21,7 +21,7 @@ namespace Lanlafen.DORSANEX.Host.Journals
    // A downtime is listed when its period overlaps the range; one with no end is still open.
    var filteredQuery = GetQueryable()
     .Where(e => e.StartDate <= filter.DateTimeUntil && (e.EndDate == null || e.EndDate >= filter.DateTimeFrom))
-    .WhereOnCondition(workCenterIds.Length != 0, r => workCenterIds.Contains(r.DowntimeInfo.Record.Equipment.Id));
+    .Where(r => workCenterIds.Contains(r.DowntimeInfo.Record.Equipment.Id));
 
    var (data, totalCount) = GetData(filteredQuery, filter);
    return new GridRequestResult<DowntimeJournalViewModel>
