@@ -16,7 +16,7 @@ public class ProductionConfirmRecordJournalService(IDatabaseContext dbContext, I
 
         var filteredQuery = GetQueryable()
             .Where(e => e.TimeStamp >= filter.DateTimeFrom && e.TimeStamp <= filter.DateTimeUntil)
-            .WhereOnCondition(workCenterIds.Length != 0, r => workCenterIds.Contains(r.Equipment.Id));
+            .Where(r => workCenterIds.Contains(r.Equipment.Id));
 
         var (data, totalCount) = GetData(filteredQuery, filter);
         return new GridRequestResult<ProductionConfirmRecordJournalViewModel>
