@@ -38,7 +38,7 @@ public class WorkCenterSwitchedOffStatisticRecordJournalService : BaseJournalSer
 		// A statistic is listed when the switched-off state it belongs to overlaps the range.
 		var filteredQuery = GetQueryable()
 			.Where(e => e.Record.StartDate <= filter.DateTimeUntil && (e.Record.EndDate == null || e.Record.EndDate >= filter.DateTimeFrom))
-			.WhereOnCondition(workCenterIds.Length != 0, r => workCenterIds.Contains(r.Record.Equipment.Id));
+			.Where(r => workCenterIds.Contains(r.Record.Equipment.Id));
 
 		var (data, totalCount) = GetData(filteredQuery, filter);
 		return new GridRequestResult<WorkCenterSwitchedOffStatisticRecordJournalViewModel>
