@@ -17,7 +17,7 @@ public class ServerStatusRecordJournalService(IDatabaseContext dbContext, IMappe
         // A status period is listed when it overlaps the range; one with no end is still current.
         var filteredQuery = GetQueryable()
             .Where(e => e.StartDate <= filter.DateTimeUntil && (e.EndDate == null || e.EndDate >= filter.DateTimeFrom))
-            .WhereOnCondition(serverIds.Length != 0, r => serverIds.Contains(r.Server.Id));
+            .Where(r => serverIds.Contains(r.Server.Id));
 
         var (data, totalCount) = GetData(filteredQuery, filter);
         return new GridRequestResult<ServerStatusRecordJournalViewModel>
