@@ -54,6 +54,35 @@ public class ModuleTests(WebHost host)
     }
 
     [Fact]
+    public async Task Journal_grids_of_a_removed_work_centre_are_empty()
+    {
+        var client = await host.LoggedInClientAsync();
+        var drill = Guid.NewGuid();
+        AddWorkCenter(drill, "Journal drill");
+        var removed = AddWorkCenter(Guid.NewGuid(), "Journal removed");
+        var at = new DateTimeOffset(2026, 3, 4, 10, 0, 0, TimeSpan.Zero);
+        Write(() =>
+        {
+            Query.Single<Equipment>(removed).Remove();
+            new MachineStateEvent(drill, Guid.NewGuid(), at);
+            new MachineModeEvent(drill, Guid.NewGuid(), at);
+            new NCProgramEvent(drill, Guid.NewGuid(), at);
+            new NCSubProgramEvent(drill, Guid.NewGuid(), at);
+            new MessageEvent(drill, Guid.NewGuid(), at);
+            new MachineStatisticsEvent(drill, Guid.NewGuid(), at);
+            return 0;
+        });
+
+        foreach (var journal in new[] { "MachineStateEvent", "MachineModeEvent", "NCProgramEvent", "NCSubProgramEvent", "MessageEvent", "MachineStatisticsEvent" })
+        {
+            var response = await client.PostAsJsonAsync($"api/Journals/journal/{journal}",
+                new { ItemIds = new[] { removed }, DateTimeFrom = at.AddHours(-1), DateTimeUntil = at.AddHours(1) });
+            Assert.True(response.IsSuccessStatusCode, journal + ": " + await response.Content.ReadAsStringAsync());
+            Assert.Empty((JArray)JObject.Parse(await response.Content.ReadAsStringAsync())["Data"]!);
+        }
+    }
+
+    [Fact]
     public async Task A_maintenance_rule_version_activated_applies_to_the_work_centres_of_its_profile()
     {
         var client = await host.LoggedInClientAsync();
