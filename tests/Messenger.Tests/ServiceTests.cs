@@ -4,10 +4,12 @@ using System.Text;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using DORSANEX.Core.DependencyInjection;
+using DORSANEX.Core.Microservice.Authorization;
 using DORSANEX.Core.Options;
 using DORSANEX.Messenger.Client.Models;
 using DORSANEX.Messenger.Common.Options;
 using DORSANEX.Messenger.Common.Sms;
+using DORSANEX.Messenger.Core.ApiClients;
 using DORSANEX.Messenger.Core.Storage;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
@@ -178,6 +180,45 @@ public class StartupTests
         {
             var sms = await MessengerService.RequestAsync(gateway, x => x.Path == "/queued");
             Assert.Equal(("79160000001", "Left over\r\nfrom before the restart"), (sms.Fields["to"], sms.Fields["text"]));
+        }
+        finally
+        {
+            await service.DisposeAsync();
+        }
+    }
+}
+
+/// <summary>
+/// The host's session held by the messenger has expired: the host answers 401, and the call is
+/// repeated with the cookies of a new sign-in.
+/// </summary>
+public class HostSessionTests
+{
+    private sealed class ExpiredFirst(IGatewayCookiesProvider signIn) : IGatewayCookiesProvider
+    {
+        private bool expired = true;
+
+        public Task<string[]> GetCookiesAsync(CancellationToken cancellationToken = default) =>
+            expired ? Task.FromResult(new[] { "DORSANEX.Session=expired" }) : signIn.GetCookiesAsync(cancellationToken);
+
+        public Task ResetCookiesAsync(CancellationToken cancellationToken = default)
+        {
+            expired = false;
+            return signIn.ResetCookiesAsync(cancellationToken);
+        }
+    }
+
+    [Fact]
+    public async Task Host_call_after_the_session_expired_is_repeated_with_new_cookies()
+    {
+        var service = new MessengerService(services => services.AddSingleton<IGatewayCookiesProvider>(x =>
+            new ExpiredFirst(ActivatorUtilities.CreateInstance<GatewayCookiesProvider>(x))));
+        await service.InitializeAsync();
+        try
+        {
+            service.Host.IssueToken("deep-2");
+            Assert.True(await service.Services.GetRequiredService<HostApi>().ApproveTokenAsync("deep-2", 778, CancellationToken.None));
+            Assert.Contains(778L, service.Host.TelegramUserIds);
         }
         finally
         {
