@@ -77,6 +77,35 @@ public class SendingTests(MessengerService service) : IClassFixture<MessengerSer
     }
 
     [Fact]
+    public async Task Sms_posted_to_the_http_gateway_carries_the_url_credentials()
+    {
+        await service.PostOptionsAsync("SmsOptions", new
+        {
+            CurrentProvider = 1, // Http
+            HttpSettings = new
+            {
+                Url = new Uri(service.Sms.BaseAddress, "post").ToString(),
+                HttpMethod = 2, // Post
+                BodyContentType = 1, // FormUrlEncoded
+                Authorization = 2, // UrlParams
+                ToParameterName = "to",
+                MessageParameterName = "text",
+                UserParameterName = "login",
+                PasswordParameterName = "psw",
+                User = "plant",
+                Password = new { Value = "p&ss=1" }
+            }
+        });
+
+        var response = await service.PostAsync("api/send/testMessage",
+            new { Transport = MessageTransportType.Sms, Contact = "89161234567", Subject = "Test", Body = "Hello" });
+        response.EnsureSuccessStatusCode();
+
+        var sms = await MessengerService.RequestAsync(service.Sms, x => x.Path == "/post");
+        Assert.Equal(("79161234567", "plant", "p&ss=1"), (sms.Fields["to"], sms.Fields["login"], sms.Fields["psw"]));
+    }
+
+    [Fact]
     public async Task Telegram_message_offers_its_attachments_and_the_button_sends_them()
     {
         await service.PostOptionsAsync("TelegramBotOptions", new { BotName = "dorsanex_bot", BotToken = "123:telegram" });
