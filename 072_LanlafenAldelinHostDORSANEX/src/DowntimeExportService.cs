@@ -39,6 +39,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public void Start()
     {
       // Only closed-downtime actions are queued, so a downtime is exported once it has ended.
+      subscription?.Dispose();
       subscription = downtimeInfoNotifier
         .Subscribe(
           x => x is DowntimeInfoClosedActionDto,
