@@ -219,4 +219,37 @@ public class ModuleTests(WebHost host)
         Assert.Equal(TimeSpan.FromHours(1.5), TimeSpan.Parse(stat.Value<string>("Duration")!));
         Assert.Equal(2, stat.Value<int>("Count"));
     }
+
+    [Fact]
+    public async Task The_dynamics_of_downtime_reasons_of_yesterday_compare_it_with_the_day_before()
+    {
+        var client = await host.LoggedInClientAsync();
+        var lathe = AddWorkCenter(Guid.NewGuid(), "Compared lathe");
+        var day = new DateTimeOffset(2026, 3, 10, 0, 0, 0, TimeSpan.Zero);
+        var record = typeof(EquipmentStateRecord).GetConstructor(BindingFlags.Instance | BindingFlags.NonPublic, null,
+            [typeof(Equipment), typeof(MachineStateType), typeof(DateTimeOffset), typeof(DateTimeOffset?)], null)!;
+        // Two hours of stop on the day, one on the day before.
+        var breakReason = Write(() =>
+        {
+            var equipment = Query.Single<Equipment>(lathe);
+            var user = Query.All<User>().Single(x => x.Name == WebHost.Login);
+            var reason = Query.All<ReferenceBookReasonsOfDowntime>().First(x => x.SystemDefinedReasonOfDowntime == SystemDefinedReasonOfDowntime.Break);
+            foreach (var (start, end) in new[] { (day.AddHours(-16), day.AddHours(-15)), (day.AddHours(8), day.AddHours(10)) })
+                new DowntimeReason(new DowntimeInfo((EquipmentStateRecord)record.Invoke([equipment, MachineStateType.SwitchedOn, start, (DateTimeOffset?)end])), start, end, reason, user);
+            return reason.Id;
+        });
+
+        var response = await client.PostAsJsonAsync("api/Analytics/dynamicsOfDowntimeReasons", new
+        {
+            WorkCenterIds = new[] { lathe }, DowntimeStatuses = new[] { Lanlafen.DORSANEX.Host.Contracts.DowntimeStatus.Finished },
+            From = day, To = day.AddDays(1), FilterPeriodType = FilterPeriodType.Yesterday,
+            DetailPeriodType = AnalyticSubperiodType.Day, BuildPreviousPeriodData = true
+        });
+        Assert.True(response.IsSuccessStatusCode, await response.Content.ReadAsStringAsync());
+        var durations = JArray.Parse(await response.Content.ReadAsStringAsync())
+            .ToDictionary(x => x.Value<bool>("IsPreviousPeriod"), x => Assert.Single(x["Items"]!, i => i["Reason"]!.Value<long>("Id") == breakReason).Value<double>("Duration"));
+
+        Assert.Equal(3_600_000d, durations[true]);
+        Assert.Equal(7_200_000d, durations[false]);
+    }
 }
