@@ -1,5 +1,7 @@
 using System.Net;
+using System.Net.Http.Headers;
 using System.Net.Http.Json;
+using System.Text;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -45,6 +47,20 @@ public class HostTests(WebHost host)
         Assert.Equal(["Str_Password_Required", "Str_UserName_Required"], (await login.Content.ReadFromJsonAsync<string>())!.Split(Environment.NewLine).Order());
         Assert.Equal(HttpStatusCode.BadRequest, change.StatusCode);
         Assert.Equal("Str_Password_And_Confirm_Doesnt_Match", await change.Content.ReadFromJsonAsync<string>());
+    }
+
+    [Fact]
+    public async Task A_call_with_basic_credentials_is_served_and_one_with_unencoded_credentials_is_refused()
+    {
+        var client = host.CreateClient();
+        HttpRequestMessage Call(string credentials) => new(HttpMethod.Get, "api/Permission/groups")
+            { Headers = { Authorization = new AuthenticationHeaderValue("Basic", credentials) } };
+
+        var encoded = await client.SendAsync(Call(Convert.ToBase64String(Encoding.UTF8.GetBytes($"{WebHost.Login}:{WebHost.Password}"))));
+        var unencoded = await client.SendAsync(Call($"{WebHost.Login}:{WebHost.Password}"));
+
+        Assert.Equal(HttpStatusCode.OK, encoded.StatusCode);
+        Assert.Equal(HttpStatusCode.Unauthorized, unencoded.StatusCode);
     }
 
     [Fact]
