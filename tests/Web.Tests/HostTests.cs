@@ -64,6 +64,17 @@ public class HostTests(WebHost host)
     }
 
     [Fact]
+    public async Task The_menu_gives_the_permitted_child_entries_of_a_route_as_available()
+    {
+        var client = await host.LoggedInClientAsync();
+        var menu = JArray.Parse(await client.GetStringAsync("api/Menu/getMenuItems"));
+
+        var statistic = menu.Single(x => x.Value<string>("Route") == "statistic");
+        Assert.True(statistic.Value<bool>("IsAvaliable"));
+        Assert.Equal([true, true], statistic["Childs"]!.Select(x => x.Value<bool>("IsAvaliable")));
+    }
+
+    [Fact]
     public async Task A_reference_book_is_created_read_updated_and_removed_through_the_api()
     {
         var client = await host.LoggedInClientAsync();
