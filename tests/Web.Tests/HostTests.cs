@@ -36,6 +36,27 @@ public class HostTests(WebHost host)
     }
 
     [Fact]
+    public async Task A_form_login_renamed_to_a_login_in_use_is_refused_and_one_given_other_case_is_kept()
+    {
+        var administrator = await host.LoggedInClientAsync();
+        async Task<long> FormLogin(string name, string login)
+        {
+            var userId = JObject.Parse(await (await administrator.PostAsJsonAsync("api/User/create", new { DisplayName = name, Name = name })).Content.ReadAsStringAsync()).Value<long>("Id");
+            return long.Parse(await (await administrator.PutAsJsonAsync($"api/SecurityManagment/createUserLoginFormAdd/{userId}", new { ProviderKey = login, NeverExpired = true })).Content.ReadAsStringAsync());
+        }
+        await FormLogin("Ben", "ben");
+        var carl = await FormLogin("Carl", "carl");
+
+        // Sign-in finds a login ignoring case, so "BEN" is Ben's login.
+        var taken = await administrator.PostAsJsonAsync("api/SecurityManagment/loginFormEdit", new { Id = carl, ProviderKey = "BEN", NeverExpired = true });
+        var recased = await administrator.PostAsJsonAsync("api/SecurityManagment/loginFormEdit", new { Id = carl, ProviderKey = "Carl", NeverExpired = true });
+
+        Assert.Equal(HttpStatusCode.BadRequest, taken.StatusCode);
+        Assert.Equal("strLoginInUse", JObject.Parse(await taken.Content.ReadAsStringAsync()).Value<string>("ExceptionMessage"));
+        Assert.Equal("Carl", JObject.Parse(await recased.Content.ReadAsStringAsync()).Value<string>("ProviderKey"));
+    }
+
+    [Fact]
     public async Task Empty_or_unmatched_sign_in_fields_are_refused_with_their_messages()
     {
         var client = host.CreateClient();
