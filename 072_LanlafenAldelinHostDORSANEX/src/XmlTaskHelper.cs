@@ -428,7 +428,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                         // Attributes are written right after the start tag, while the reader still
                         // sits on the element. They must be written before anything else, or the
                         // writer can no longer accept them.
-                        destination.WriteStartElement(source.Prefix, source.Name, source.NamespaceURI);
+                        destination.WriteStartElement(source.Prefix, source.LocalName, source.NamespaceURI);
                         if (source.HasAttributes)
                             destination.WriteAttributes(source, true);
                         // An empty element produces no EndElement node, so it is closed here.
@@ -441,8 +441,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                         break;
                     case System.Xml.XmlNodeType.ProcessingInstruction:
                     case System.Xml.XmlNodeType.XmlDeclaration:
-                        // The XML declaration is replayed as a processing instruction named xml.
-                        destination.WriteProcessingInstruction(source.Name, source.Value);
+                        // The XML declaration is replayed as a processing instruction named xml, so it
+                        // is only copied while the destination has not written anything yet.
+                        if (source.NodeType != System.Xml.XmlNodeType.XmlDeclaration || destination.WriteState == System.Xml.WriteState.Start)
+                            destination.WriteProcessingInstruction(source.Name, source.Value);
                         break;
                     case System.Xml.XmlNodeType.Comment:
                         destination.WriteComment(source.Value);
