@@ -28,6 +28,7 @@ public class HostAuthorizationHandler: System.Net.Http.DelegatingHandler
     protected override async Task<System.Net.Http.HttpResponseMessage> SendAsync(System.Net.Http.HttpRequestMessage request, CancellationToken cancellationToken)
     {
         var cookies = await gatewayCookiesProvider.GetCookiesAsync(cancellationToken);
+        request.Headers.Remove("Cookie");
         request.Headers.Add("Cookie", string.Join(";", cookies));
         return await base.SendAsync(request, cancellationToken);
     }

@@ -42,6 +42,7 @@ public class UpstreamAuthorizationHandler: DelegatingHandler
         try
         {
             var cookies = await upstreamRequestCookieProvider.GetCookiesAsync(cancellationToken);
+            request.Headers.Remove("Cookie");
             request.Headers.Add("Cookie",  string.Join(";", cookies));
         }
         catch (Exception exception)
