@@ -18,7 +18,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
             var filteredQuery = GetQueryable()
                 .Where(e => e.Timestamp >= filter.DateTimeFrom && e.Timestamp <= filter.DateTimeUntil)
-                .WhereOnCondition(workCenterIds.Length != 0, r => workCenterIds.Contains(r.DataInputJobTechnologyOperationRun.Job.Equipment.Id));
+                .Where(r => workCenterIds.Contains(r.DataInputJobTechnologyOperationRun.Job.Equipment.Id));
 
             var (data, totalCount) = GetData(filteredQuery, filter);
             return new global::DORSANEX.Core.Grid.GridRequestResult<OperationDataInputJournalViewModel>
