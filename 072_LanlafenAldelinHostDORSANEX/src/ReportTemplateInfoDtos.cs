@@ -19,7 +19,8 @@ public class ReportTemplateInfoDto: ReportTemplateInfoBaseDto
 
 	public void UpdateWith(ReportTemplateInfoDto report)
 	{
-		if(report.BuilderGuid != Guid.Empty) Guid = report.Guid;
+		if(report.Guid != Guid.Empty) Guid = report.Guid;
+		if(report.BuilderGuid != Guid.Empty) BuilderGuid = report.BuilderGuid;
 		if(report.Filters != null) Filters = report.Filters;
 		if(report.Names != null) Names = report.Names;
 	}
