@@ -30,17 +30,25 @@ public class RabbitSubscriber : IDisposable
   public RabbitSubscriber(RabbitSubscribeSettings settings)
   {
     var factory = new ConnectionFactory() {
-      HostName = settings.HostName,
+      Endpoint = AmqpTcpEndpoint.Parse(settings.HostName),
       UserName = settings.UserName,
       Password = settings.Password,
     };
     connection = factory.CreateConnection();
-    model = connection.CreateModel();
-    // Passive declare throws when the queue is missing rather than creating it.
-    var ok = model.QueueDeclarePassive(settings.QueueName);
-    var consumer = new RabbitConsumer(model);
-    // AutoAck is false, so each message stays unacknowledged until Confirm is called.
-    model.BasicConsume(ok.QueueName, false, consumer);
-    this.DataSource = consumer;
+    try
+    {
+      model = connection.CreateModel();
+      // Passive declare throws when the queue is missing rather than creating it.
+      var ok = model.QueueDeclarePassive(settings.QueueName);
+      var consumer = new RabbitConsumer(model);
+      // AutoAck is false, so each message stays unacknowledged until Confirm is called.
+      model.BasicConsume(ok.QueueName, false, consumer);
+      this.DataSource = consumer;
+    }
+    catch
+    {
+      Dispose();
+      throw;
+    }
   }
 }

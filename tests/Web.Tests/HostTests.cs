@@ -1,5 +1,7 @@
 using System.Net;
+using System.Net.Http.Headers;
 using System.Net.Http.Json;
+using System.Text;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -34,6 +36,27 @@ public class HostTests(WebHost host)
     }
 
     [Fact]
+    public async Task A_form_login_renamed_to_a_login_in_use_is_refused_and_one_given_other_case_is_kept()
+    {
+        var administrator = await host.LoggedInClientAsync();
+        async Task<long> FormLogin(string name, string login)
+        {
+            var userId = JObject.Parse(await (await administrator.PostAsJsonAsync("api/User/create", new { DisplayName = name, Name = name })).Content.ReadAsStringAsync()).Value<long>("Id");
+            return long.Parse(await (await administrator.PutAsJsonAsync($"api/SecurityManagment/createUserLoginFormAdd/{userId}", new { ProviderKey = login, NeverExpired = true })).Content.ReadAsStringAsync());
+        }
+        await FormLogin("Ben", "ben");
+        var carl = await FormLogin("Carl", "carl");
+
+        // Sign-in finds a login ignoring case, so "BEN" is Ben's login.
+        var taken = await administrator.PostAsJsonAsync("api/SecurityManagment/loginFormEdit", new { Id = carl, ProviderKey = "BEN", NeverExpired = true });
+        var recased = await administrator.PostAsJsonAsync("api/SecurityManagment/loginFormEdit", new { Id = carl, ProviderKey = "Carl", NeverExpired = true });
+
+        Assert.Equal(HttpStatusCode.BadRequest, taken.StatusCode);
+        Assert.Equal("strLoginInUse", JObject.Parse(await taken.Content.ReadAsStringAsync()).Value<string>("ExceptionMessage"));
+        Assert.Equal("Carl", JObject.Parse(await recased.Content.ReadAsStringAsync()).Value<string>("ProviderKey"));
+    }
+
+    [Fact]
     public async Task Empty_or_unmatched_sign_in_fields_are_refused_with_their_messages()
     {
         var client = host.CreateClient();
@@ -45,6 +68,31 @@ public class HostTests(WebHost host)
         Assert.Equal(["Str_Password_Required", "Str_UserName_Required"], (await login.Content.ReadFromJsonAsync<string>())!.Split(Environment.NewLine).Order());
         Assert.Equal(HttpStatusCode.BadRequest, change.StatusCode);
         Assert.Equal("Str_Password_And_Confirm_Doesnt_Match", await change.Content.ReadFromJsonAsync<string>());
+    }
+
+    [Fact]
+    public async Task A_call_with_basic_credentials_is_served_and_one_with_unencoded_credentials_is_refused()
+    {
+        var client = host.CreateClient();
+        HttpRequestMessage Call(string credentials) => new(HttpMethod.Get, "api/Permission/groups")
+            { Headers = { Authorization = new AuthenticationHeaderValue("Basic", credentials) } };
+
+        var encoded = await client.SendAsync(Call(Convert.ToBase64String(Encoding.UTF8.GetBytes($"{WebHost.Login}:{WebHost.Password}"))));
+        var unencoded = await client.SendAsync(Call($"{WebHost.Login}:{WebHost.Password}"));
+
+        Assert.Equal(HttpStatusCode.OK, encoded.StatusCode);
+        Assert.Equal(HttpStatusCode.Unauthorized, unencoded.StatusCode);
+    }
+
+    [Fact]
+    public async Task The_menu_gives_the_permitted_child_entries_of_a_route_as_available()
+    {
+        var client = await host.LoggedInClientAsync();
+        var menu = JArray.Parse(await client.GetStringAsync("api/Menu/getMenuItems"));
+
+        var statistic = menu.Single(x => x.Value<string>("Route") == "statistic");
+        Assert.True(statistic.Value<bool>("IsAvaliable"));
+        Assert.Equal([true, true], statistic["Childs"]!.Select(x => x.Value<bool>("IsAvaliable")));
     }
 
     [Fact]

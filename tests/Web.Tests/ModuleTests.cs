@@ -54,6 +54,35 @@ public class ModuleTests(WebHost host)
     }
 
     [Fact]
+    public async Task Journal_grids_of_a_removed_work_centre_are_empty()
+    {
+        var client = await host.LoggedInClientAsync();
+        var drill = Guid.NewGuid();
+        AddWorkCenter(drill, "Journal drill");
+        var removed = AddWorkCenter(Guid.NewGuid(), "Journal removed");
+        var at = new DateTimeOffset(2026, 3, 4, 10, 0, 0, TimeSpan.Zero);
+        Write(() =>
+        {
+            Query.Single<Equipment>(removed).Remove();
+            new MachineStateEvent(drill, Guid.NewGuid(), at);
+            new MachineModeEvent(drill, Guid.NewGuid(), at);
+            new NCProgramEvent(drill, Guid.NewGuid(), at);
+            new NCSubProgramEvent(drill, Guid.NewGuid(), at);
+            new MessageEvent(drill, Guid.NewGuid(), at);
+            new MachineStatisticsEvent(drill, Guid.NewGuid(), at);
+            return 0;
+        });
+
+        foreach (var journal in new[] { "MachineStateEvent", "MachineModeEvent", "NCProgramEvent", "NCSubProgramEvent", "MessageEvent", "MachineStatisticsEvent" })
+        {
+            var response = await client.PostAsJsonAsync($"api/Journals/journal/{journal}",
+                new { ItemIds = new[] { removed }, DateTimeFrom = at.AddHours(-1), DateTimeUntil = at.AddHours(1) });
+            Assert.True(response.IsSuccessStatusCode, journal + ": " + await response.Content.ReadAsStringAsync());
+            Assert.Empty((JArray)JObject.Parse(await response.Content.ReadAsStringAsync())["Data"]!);
+        }
+    }
+
+    [Fact]
     public async Task A_maintenance_rule_version_activated_applies_to_the_work_centres_of_its_profile()
     {
         var client = await host.LoggedInClientAsync();
@@ -189,5 +218,38 @@ public class ModuleTests(WebHost host)
         var stat = switchedOn["ReasonStats"]![breakReason.ToString()]!;
         Assert.Equal(TimeSpan.FromHours(1.5), TimeSpan.Parse(stat.Value<string>("Duration")!));
         Assert.Equal(2, stat.Value<int>("Count"));
+    }
+
+    [Fact]
+    public async Task The_dynamics_of_downtime_reasons_of_yesterday_compare_it_with_the_day_before()
+    {
+        var client = await host.LoggedInClientAsync();
+        var lathe = AddWorkCenter(Guid.NewGuid(), "Compared lathe");
+        var day = new DateTimeOffset(2026, 3, 10, 0, 0, 0, TimeSpan.Zero);
+        var record = typeof(EquipmentStateRecord).GetConstructor(BindingFlags.Instance | BindingFlags.NonPublic, null,
+            [typeof(Equipment), typeof(MachineStateType), typeof(DateTimeOffset), typeof(DateTimeOffset?)], null)!;
+        // Two hours of stop on the day, one on the day before.
+        var breakReason = Write(() =>
+        {
+            var equipment = Query.Single<Equipment>(lathe);
+            var user = Query.All<User>().Single(x => x.Name == WebHost.Login);
+            var reason = Query.All<ReferenceBookReasonsOfDowntime>().First(x => x.SystemDefinedReasonOfDowntime == SystemDefinedReasonOfDowntime.Break);
+            foreach (var (start, end) in new[] { (day.AddHours(-16), day.AddHours(-15)), (day.AddHours(8), day.AddHours(10)) })
+                new DowntimeReason(new DowntimeInfo((EquipmentStateRecord)record.Invoke([equipment, MachineStateType.SwitchedOn, start, (DateTimeOffset?)end])), start, end, reason, user);
+            return reason.Id;
+        });
+
+        var response = await client.PostAsJsonAsync("api/Analytics/dynamicsOfDowntimeReasons", new
+        {
+            WorkCenterIds = new[] { lathe }, DowntimeStatuses = new[] { Lanlafen.DORSANEX.Host.Contracts.DowntimeStatus.Finished },
+            From = day, To = day.AddDays(1), FilterPeriodType = FilterPeriodType.Yesterday,
+            DetailPeriodType = AnalyticSubperiodType.Day, BuildPreviousPeriodData = true
+        });
+        Assert.True(response.IsSuccessStatusCode, await response.Content.ReadAsStringAsync());
+        var durations = JArray.Parse(await response.Content.ReadAsStringAsync())
+            .ToDictionary(x => x.Value<bool>("IsPreviousPeriod"), x => Assert.Single(x["Items"]!, i => i["Reason"]!.Value<long>("Id") == breakReason).Value<double>("Duration"));
+
+        Assert.Equal(3_600_000d, durations[true]);
+        Assert.Equal(7_200_000d, durations[false]);
     }
 }

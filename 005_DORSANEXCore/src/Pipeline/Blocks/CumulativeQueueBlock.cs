@@ -155,14 +155,15 @@ namespace DORSANEX.Core.Pipeline.Blocks
         public PipelineResult Send(T input)
         {
             var message = new AwaitableMessage(input);
-            entryPoint.Post(message);
+            if (!entryPoint.Post(message)) message.Complete(new InvalidOperationException("The message was declined by the block."));
             return new PipelineResult(message.Task);
         }
 
-        public Task HandleAsync(T input)
+        public async Task HandleAsync(T input)
         {
             var message = new AwaitableMessage(input);
-            return Task.WhenAll(entryPoint.SendAsync(message), message.Task);
+            if (!await entryPoint.SendAsync(message)) message.Complete(new InvalidOperationException("The message was declined by the block."));
+            await message.Task;
         }
 
         IDisposable IPipelineBlockTarget<T>.SetLink(Link<T> link)
@@ -170,13 +171,15 @@ namespace DORSANEX.Core.Pipeline.Blocks
             return (link ?? throw new ArgumentNullException(nameof(link))).SetEndPartOfLink(entryPoint);
         }
 
-        public Task ShutDownAsync()
+        public async Task ShutDownAsync()
         {
             entryPoint.Complete();
+            await entryPoint.Completion;
             batch.Complete();
+            await batch.Completion;
             exit.Complete();
             // Includes the trigger task, which ends once the entry point completion is seen.
-            return Task.WhenAll(trigger, entryPoint.Completion, exit.Completion, batch.Completion);
+            await Task.WhenAll(trigger, entryPoint.Completion, exit.Completion, batch.Completion);
         }
     }
 }
