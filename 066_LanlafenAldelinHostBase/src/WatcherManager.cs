@@ -252,7 +252,7 @@ internal class WatcherManager : IWatcherManager
         }
         else
         {
-            foreach (var type in domain.Model.Types.Where(t => t.UnderlyingType.IsSubclassOf(entityType)))
+            foreach (var type in domain.Model.Types[entityType].AllDescendants)
             {
                 InnerUnRegisterWatcher(watcher, type.UnderlyingType);
             }
@@ -261,7 +261,7 @@ internal class WatcherManager : IWatcherManager
 
     /// <summary>
     /// Containers are keyed by exact type, so the watcher is added to each implementor or descendant too; events
-    /// on a subtype then reach it. Interfaces absent from the domain model throw on lookup.
+    /// on a subtype then reach it. Types absent from the domain model throw on lookup.
     /// </summary>
     private void RegisterWatcherWithDescendants(IEntityWatcher watcher, Type entityType)
     {
@@ -275,7 +275,7 @@ internal class WatcherManager : IWatcherManager
         }
         else
         {
-            foreach (var type in domain.Model.Types.Where(t => t.UnderlyingType.IsSubclassOf(entityType)))
+            foreach (var type in domain.Model.Types[entityType].AllDescendants)
             {
                 InnerRegisterWatcher(watcher, type.UnderlyingType);
             }

@@ -58,6 +58,17 @@ namespace Lanlafen.Orm.Model
       }
     }
 
+    /// <summary>Every known class derived from this one, abstract ones included.</summary>
+    public IEnumerable<TypeInfo> AllDescendants
+    {
+      get {
+        TypeInfo[] known;
+        lock (sync)
+          known = cache.Values.ToArray();
+        return known.Where(t => t.UnderlyingType.IsSubclassOf(UnderlyingType)).ToArray();
+      }
+    }
+
     internal IReadOnlyList<(IndexAttribute Attribute, Type DeclaringType)> Indexes => indexes;
 
     internal FieldInfo KeyField { get; private set; }
