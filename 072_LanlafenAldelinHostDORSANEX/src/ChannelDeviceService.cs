@@ -85,6 +85,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// <inheritdoc/>
         public void SetChannelDeviceInfo(ChannelDeviceDto dto, string userSid)
         {
+            ChannelDeviceDto stored = dto;
             sessionExecutor.Execute(userSid, () =>
             {
                 var channel = Lanlafen.Orm.Query.All<ChannelDevice>().SingleOrDefault(d => d.DriverIdentifier == dto.DriverIdentifier && d.ChannelNumber == dto.ChannelNumber) ??
@@ -105,19 +106,19 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 channel.DownloadSubprogramInterval = dto.DownloadSubprogramInterval;
                 channel.UploadToNetworkFolder = dto.UploadToNetworkFolder;
                 channel.ClearNetworkFolder = dto.ClearNetworkFolder;
+                stored = new ChannelDeviceDto(channel);
             });
-            // The cache keeps the incoming dto as given, so a cached UploadSubProgram can differ
-            // from the stored value when UploadProgram is false.
+            // The cache keeps a dto built from the stored values, so it matches what was persisted.
             var channels = GetChannelCache(dto.DriverIdentifier);
             lock (channels)
             {
                 if (channels.ContainsKey(dto.ChannelNumber))
                 {
-                    channels[dto.ChannelNumber] = dto;
+                    channels[dto.ChannelNumber] = stored;
                 }
                 else
                 {
-                    channels.Add(dto.ChannelNumber, dto);
+                    channels.Add(dto.ChannelNumber, stored);
                 }
             }
         }
