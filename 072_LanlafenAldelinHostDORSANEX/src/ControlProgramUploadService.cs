@@ -96,9 +96,14 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 				}
 
 				// MainProgramId is an upload item id within this session, not a database id.
-				if (!data.TryGetValue(model.CommonFields.MainProgramId.Value, out _))
+				if (!data.TryGetValue(model.CommonFields.MainProgramId.Value, out var mainProgramData))
 				{
 					throw new ValidationFailedException("Can't find control program by MainProgramId");
+				}
+
+				if (!mainProgramData.SavedVersionId.HasValue && !model.Items.Any(x => x.Id == model.CommonFields.MainProgramId.Value))
+				{
+					throw new ValidationFailedException("Control program by MainProgramId is not submitted");
 				}
 			}
 
