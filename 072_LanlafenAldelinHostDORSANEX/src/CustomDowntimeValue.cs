@@ -3,6 +3,7 @@ using Newtonsoft.Json.Linq;
 using System;
 using System.Linq;
 using System.Linq.Expressions;
+using System.Threading;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {
@@ -15,6 +16,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		private readonly DowntimeReasonService downtimeReasonService;
 		private readonly ILocalizationService<LocalizationResources> localizer;
 		private Expression<Func<DowntimeReason, bool>> reasonFilter;
+		private readonly AsyncLocal<Expression<Func<DowntimeReason, bool>>> settingsFilter = new AsyncLocal<Expression<Func<DowntimeReason, bool>>>();
 		
 		public CustomDowntimeValue(DowntimeReasonService downtimeReasonService, ILocalizationService<LocalizationResources> localizer)
 			: base("customDowntimes")
@@ -30,7 +32,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 			this.localizer = localizer;
 		}
 
-		protected override Expression<Func<DowntimeReason, bool>> ReasonFilter => reasonFilter;
+		protected override Expression<Func<DowntimeReason, bool>> ReasonFilter => settingsFilter.Value ?? reasonFilter;
 
 		public string GetSettingsMetadata()
 		{
@@ -46,11 +48,18 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             if (settings != null && !settings.IsInvalid)
             {
                 var downtimeId = settings.GetValue<int>();
-                // The setting replaces the filter field, and it stays in place for later calls.
-                reasonFilter = reason => reason.Reason.Id == downtimeId;
+                // The setting applies only to this call.
+                settingsFilter.Value = reason => reason.Reason.Id == downtimeId;
             }
 
-			return GetValue(equipment, start, end);
+			try
+			{
+				return GetValue(equipment, start, end);
+			}
+			finally
+			{
+				settingsFilter.Value = null;
+			}
         }
 
         public SourceProviderSettings ParseSettings(JObject value)
