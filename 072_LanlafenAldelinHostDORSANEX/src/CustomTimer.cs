@@ -88,6 +88,7 @@ public class CustomTimer<TIdentifier>
 		if (!scheduledAction.TryGetStartDelayTime(programRecordId, out var startTimerDelay))
 		{
 			currentTasks.TryRemove(programRecordId, out _);
+			newTaskInfo.Awaiter.TrySetResult(true);
 			return;
 		}
 
