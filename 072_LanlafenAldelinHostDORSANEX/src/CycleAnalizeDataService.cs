@@ -205,10 +205,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 {
                     var cycle = cyclePeriod.GetContext("pm").GetValue<CycleDetailModel>();
                     // A cycle can be split by several shift segments, so its Duration is built up
-                    // across those pieces. The same model object is then added once for each
-                    // piece, which means cycles can hold duplicate references to one cycle.
+                    // across those pieces. The model object is added to cycles only once, on its
+                    // first piece.
                     cycle.Duration += cyclePeriod.GetDuration(endDate);
-                    cycles.Add(cycle);
+                    if (!cycles.Any(c => ReferenceEquals(c, cycle)))
+                        cycles.Add(cycle);
                 }
 
                 // рассчитываем длительности простоя
