@@ -190,9 +190,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                     driverKnowledgeBaseName,
                     uploadedFile,
                     fileType);
-            // The helper returns an empty string rather than null, so an empty configuration still
-            // reaches the update.
-            if (driverConfiguration == null)
+            // The helper returns an empty string rather than null, so an empty configuration is
+            // treated as not found.
+            if (string.IsNullOrEmpty(driverConfiguration))
                 throw new InvalidOperationBusinessException(localizer.Translate("cantImportLoggingOptionsOptionsFileNotFound"));
             // A module id of 0 means "create the module first"; the new id is then used for the
             // log update.
