@@ -60,12 +60,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public Guid Subscribe(string clientId, long equipmentId, string connectionId,
       DashboardSubscriptionTypes subscriptionTypes, int number, long? indicatorId)
     {
-      // The check and the insert are separate steps. If two calls race, the second assignment
-      // replaces the list, and subscriptions added to the replaced list are no longer reachable
-      // through the dictionary.
+      // The check and the insert are separate steps. If two calls race, TryAdd keeps the list
+      // that was stored first, so every subscription stays reachable through the dictionary.
       if (!subscriptions.ContainsKey(clientId))
       {
-        subscriptions[clientId] = new List<DashboardServiceSubscription>();
+        subscriptions.TryAdd(clientId, new List<DashboardServiceSubscription>());
       }
 
       var tokenList = subscriptions[clientId];
