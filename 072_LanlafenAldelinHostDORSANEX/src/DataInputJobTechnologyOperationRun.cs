@@ -16,12 +16,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// Entered fields.
         /// </summary>
         [Field]
-        [Association(PairTo = nameof(DataInputItem.DataInputJobTechnologyOperationRun), OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Cascade)]
+        [Association(PairTo = nameof(DataInputItem.DataInputJobTechnologyOperationRun), OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Clear)]
         public EntitySet<DataInputItem> Items { get; private set; }
 
         /// <summary>
-        /// Run of a data-entry operation attached directly to a job. The Items association clears
-        /// the items when the run is removed, and removing an item cascades back to this run.
+        /// Run of a data-entry operation attached directly to a job. The Items association removes
+        /// the items when the run is removed, and removing an item clears it from this run.
         /// </summary>
         public DataInputJobTechnologyOperationRun(Job job, DataInputTechnologyOperation technologyOperation, DateTimeOffset timestamp, User @operator, JobRunPeriod jobRunPeriod)
             : base(job, technologyOperation, timestamp, @operator, jobRunPeriod)
