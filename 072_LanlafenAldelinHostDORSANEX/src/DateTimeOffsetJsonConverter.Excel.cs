@@ -18,10 +18,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
       var localOffset = DateTimeOffset.Now.Offset;
 
-      // Every branch below is overwritten at the end: the result is always built from utcDateTime
+      // Except for DateTimeOffset tokens, the result is built from utcDateTime
       // as a local-time offset, starting from the current time when no branch assigns it.
       if (value is DateTimeOffset)
-        dateTimeOffset = (DateTimeOffset) value;
+        return (DateTimeOffset) value;
       else if (value is DateTime)
       {
         var dateTime = (DateTime) value;
@@ -43,7 +43,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       }
       else if (value is string strValue && DateTimeOffset.TryParse(strValue, out DateTimeOffset dateTimeOffsetValue))
       {
-        if (dateTimeOffset.Offset == TimeSpan.Zero)
+        if (dateTimeOffsetValue.Offset == TimeSpan.Zero)
           utcDateTime = new DateTime((dateTimeOffsetValue + localOffset).DateTime.Ticks, DateTimeKind.Local);
         else
           utcDateTime = new DateTime((dateTimeOffsetValue.Date).Ticks, DateTimeKind.Local);
