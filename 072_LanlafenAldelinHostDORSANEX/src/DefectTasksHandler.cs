@@ -42,6 +42,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                     defectListDto = defectsListService.Add(defectListDto);
 
                     var defectsList = new List<DefectDto>();
+                    if (defectListXml.DefectList != null)
                     foreach(var defevtXml in defectListXml.DefectList)
                     {
                         var defectDto = new DefectDto
