@@ -101,7 +101,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             machineStateRecordContext = new MachineStateRecordContext(this, dateTimeOffsetProvider);
             processingProgramRecordContext = new ProcessingProgramRecordContext(this, dateTimeOffsetProvider);
             machineModeContext = new MachineModeRecordContext(this, dateTimeOffsetProvider);
-            var now = dateTimeOffsetProvider.Now.LocalDateTime;
 
             // Loader for a missing key: reads the two hours ending at the requested date inside a
             // system session.
@@ -122,12 +121,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 (k, d) => systemSessionExecutor.Execute(() => ((RecordContextBase<MessageEvent, MessageEventModel, Guid>)messageEventContext).GetModelRecords(k, d.Subtract(duration), d, true)),
                 dateTimeOffsetProvider);
 
-            // Handlers pass the "now" taken once at construction, not the event time, so every
-            // live update carries that same date.
-            machineStateEventHandler = (sender, model) => OnMachineStateChangeHandler(model, now);
-            machineModeEventHandler = (sender, model) => OnMachineModeChangeHandler(model, now);
-            processingProgramEventHandler = (sender, model) => OnProcessingProgramChangeHandler(model, now);
-            messageEventHandler = (sender, model) => OnMessageChangeHandler(model, now);
+            // Handlers pass the current time read when each live update arrives.
+            machineStateEventHandler = (sender, model) => OnMachineStateChangeHandler(model, dateTimeOffsetProvider.Now.LocalDateTime);
+            machineModeEventHandler = (sender, model) => OnMachineModeChangeHandler(model, dateTimeOffsetProvider.Now.LocalDateTime);
+            processingProgramEventHandler = (sender, model) => OnProcessingProgramChangeHandler(model, dateTimeOffsetProvider.Now.LocalDateTime);
+            messageEventHandler = (sender, model) => OnMessageChangeHandler(model, dateTimeOffsetProvider.Now.LocalDateTime);
 
             // Each subscription is joined into one disposable so Dispose releases all four event
             // streams at once.
@@ -150,9 +148,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                     machineStatesCache.Remove(cacheFilter);
                     machineModeCache.Remove(cacheFilter);
                     programRecordModelCache.Remove(cacheFilter);
-                    // Messages are trimmed by start date, so a message that began before the
-                    // cutoff is removed even if it is still open.
-                    messageModelCache.Remove(x => x.StartDate < (DateTimeOffset)date);
+                    // Messages are trimmed by end date, so a message that is still open is kept.
+                    messageModelCache.Remove(x => x.EndDate < (DateTimeOffset)date);
                     await Task.Delay(TimeSpan.FromHours(1));
                 }
             }, TaskCreationOptions.LongRunning);
