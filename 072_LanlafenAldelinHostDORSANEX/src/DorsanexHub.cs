@@ -134,7 +134,7 @@ public class DorsanexHub : Hub
 
     /// <summary>
     /// Runs the stored unsubscribe callback for this connection when one exists; an unknown method
-    /// or connection does nothing. The entry stays in the dictionary.
+    /// or connection does nothing. The entry is then removed from the dictionary.
     /// </summary>
     private void RemoveFilter(string forMethod)
     {
@@ -153,6 +153,7 @@ public class DorsanexHub : Hub
             if (value.ContainsKey(this.Context.ConnectionId))
             {
                 value[this.Context.ConnectionId].Invoke(this.Context.ConnectionId);
+                value.Remove(this.Context.ConnectionId);
             }
         }
     }
