@@ -259,10 +259,9 @@ public class DorsanexServerSettingsRestClient : IDorsanexServerSettingsRestClien
     {
         ArgumentNullException.ThrowIfNull(endpoint);
         using var client = CreateClient();
-        // The query text from BuildQueryString is appended to the relative path passed to
-        // BuildUri, which sets it as the path. Whether "?path=" reaches the server as a real query
-        // depends on how UriBuilder treats "?" in Path.
-        using var response = await client.GetAsync(BuildUri(endpoint, $"api/Drivers/{driverIdentifier}/browse{BuildQueryString("path", path)}"), cancellationToken);
+        // The query text from BuildQueryString is appended to the absolute URI built by
+        // BuildUri, so "?path=" reaches the server as a real query rather than as part of the path.
+        using var response = await client.GetAsync(new Uri(BuildUri(endpoint, $"api/Drivers/{driverIdentifier}/browse").AbsoluteUri + BuildQueryString("path", path)), cancellationToken);
 
         if (!response.IsSuccessStatusCode)
             throw await ServiceResponseException.CreateAsync(response);
