@@ -66,13 +66,14 @@ public class DorsanexUserAndGroupModel : SubjectModel
             PositionId = dorsanexUser.Position?.Id;
         }
 
+        IsUser = true;
         Surname = user.Surname;
         Name = user.Name;
         Patronymic = user.Patronymic;        
     }
 
     /// <summary>
-    /// Group models leave the name fields and IsUser unset; IsUser is never set by either
+    /// Group models leave the name fields and IsUser unset; IsUser is set only by the user
     /// constructor.
     /// </summary>
     public DorsanexUserAndGroupModel(Group group) : base(group)
