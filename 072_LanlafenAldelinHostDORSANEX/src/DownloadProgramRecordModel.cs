@@ -10,7 +10,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// Модель события загрузки программы.
     /// </summary>
     [Title("title_downloadProgramRecordModel")]
-    public class DownloadProgramRecordModel : IHasDatePeriod, ICloneable, IRecordEventInfo, ILighweightEventInfo
+    public partial class DownloadProgramRecordModel : IHasDatePeriod, ICloneable, IRecordEventInfo, ILighweightEventInfo
     {
         /// <summary>
         /// Создает новый экземпляр <see cref="DownloadProgramRecordModel" />
