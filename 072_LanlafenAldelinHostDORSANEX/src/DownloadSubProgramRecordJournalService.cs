@@ -22,11 +22,11 @@ public class DownloadSubProgramRecordJournalService(
         var workCentersByDriver = workCenters.Values.GroupBy(x => x.DriverIdentifier).ToDictionary(x => x.Key, x => x.ToArray());
         var driverIdentifiers = workCentersByDriver.Keys.ToArray();
 
-        // Both ends of the date range are inclusive. The driver restriction applies only when at
-        // least one work center is visible.
+        // Both ends of the date range are inclusive. Only entries of drivers of visible work
+        // centers are returned.
         var dbQueryable = this.GetQueryable()
             .Where(e => e.Timestamp >= filter.DateTimeFrom && e.Timestamp <= filter.DateTimeUntil)
-            .WhereOnCondition(driverIdentifiers.Length != 0, r => driverIdentifiers.Contains(r.DriverIdentifier));
+            .Where(r => driverIdentifiers.Contains(r.DriverIdentifier));
 
         var (journalData, totalCount) = this.GetData(dbQueryable, filter);
 
