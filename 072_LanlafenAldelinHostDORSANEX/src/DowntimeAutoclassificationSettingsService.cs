@@ -127,6 +127,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             try {
                 var entity = structuralUnitService.GetStructuralUnit(id);
                 InvalidateCache();
+                inputModel.OwnerId = entity.Id;
 
                 if (entity.DowntimeAutoclassificationSettings == null) {
                     // Parent settings will be inherited automatically when model and model settings will be hidden on the frontend.
