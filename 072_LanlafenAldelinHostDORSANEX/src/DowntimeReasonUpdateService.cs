@@ -121,13 +121,13 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 // that. For example, with minStart at 10:00 on day 1, a reason from 08:00 to 12:00
                 // on day 1 can have its end moved, but it cannot be reclassified.
                 var dbEndedReasonsSet = dbDts
-                    .Where(x => x.StartDate < minStart && x.EndDate > minStart)
+                    .Where(x => x.StartDate < minStart && (x.EndDate == null || x.EndDate > minStart))
                     .Select(x => x with { EndDate = null })
                     .ToHashSet();
 
                 // EndDate is cleared here as well, so only ReasonId and StartDate take part in the
                 // comparison.
-                var reasonsEndedSet = record.model.Reasons.Where(x => x.StartDate < minStart && x.EndDate > minStart)
+                var reasonsEndedSet = record.model.Reasons.Where(x => x.StartDate < minStart && (x.EndDate == null || x.EndDate > minStart))
                     .Select(x => new DowntimeReasonRecord(x.ReasonId, x.StartDate, null))
                     .ToHashSet();
 
