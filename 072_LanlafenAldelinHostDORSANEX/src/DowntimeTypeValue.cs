@@ -18,6 +18,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// Without settings, every reason matches.
 		/// </summary>
 		private Expression<Func<DowntimeReason, bool>> reasonFilter = reason => true;
+		private readonly object filterLock = new object();
 
 		public DowntimeTypeValue(ILocalizationService<LocalizationResources> localizer)
 			: base("downtimeType")
@@ -38,14 +39,21 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
         public Interval<double>[] GetValue(SourceProviderSettings settings, long equipment, DateTimeOffset start, DateTimeOffset end)
         {
-            if (settings != null && !settings.IsInvalid)
+            lock (filterLock)
             {
-                var downtimeTypeId = settings.GetValue<int>();
-                // The setting replaces the filter field, and it stays in place for later calls.
-                reasonFilter = reason => reason.Reason.ReasonType.Id == downtimeTypeId;
-            }
+                if (settings != null && !settings.IsInvalid)
+                {
+                    var downtimeTypeId = settings.GetValue<int>();
+                    // The setting replaces the filter field for this call.
+                    reasonFilter = reason => reason.Reason.ReasonType.Id == downtimeTypeId;
+                }
+                else
+                {
+                    reasonFilter = reason => true;
+                }
 
-			return GetValue(equipment, start, end);
+                return GetValue(equipment, start, end);
+            }
         }
 
         public SourceProviderSettings ParseSettings(JObject value)
