@@ -187,8 +187,7 @@ DowntimesDataWithStatistics result = new ()
 
         foreach (var t in templates.OrderBy(x => x.Start).ToArray())
         {
-            // Only one end is clipped: a record that starts before from and ends after to keeps
-            // its original end.
+            // A record that starts before from and ends after to is clipped at both ends.
             if (t.Start < from)
             {
                 yield return new DowntimeReasonSegment
@@ -198,7 +197,7 @@ DowntimesDataWithStatistics result = new ()
                     DowntimeInfoId = t.DowntimeInfoId,
                     WorkCenterId = t.WorkCenterId,
                     Start = from,
-                    End = t.End,
+                    End = t.End != null && to < t.End ? to : t.End,
                     MachineStateType = t.MachineStateType,
                     RecordId = t.RecordId,
                     Status = t.Status
