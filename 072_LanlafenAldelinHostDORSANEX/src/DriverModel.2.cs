@@ -35,7 +35,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             : this(driverName, driverIdentifier, stateName, driverStateIdentifier)
         {
             // The result is "state (device)", for example "Running (Press 1)".
-            FriendlyName = string.Format($"{stateName} ({deviceName})");
+            FriendlyName = $"{stateName} ({deviceName})";
         }
     }
 
