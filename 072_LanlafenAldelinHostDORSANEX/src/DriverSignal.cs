@@ -58,10 +58,11 @@ public class DriverSignal : IDisposable
             // Events for another driver are rejected inside ShouldFireOnEvent before any trigger
             // sees them.
             needFire = ShouldFireOnEvent(eventInfo) && IsOutsideGroupPeriod(eventInfo.TimeStamp);
+            if (needFire)
+                lastFireTime = eventInfo.TimeStamp;
         }
         if (needFire)
         {
-            lastFireTime = eventInfo.TimeStamp;
             Fired?.Invoke(eventInfo);
         }
     }
@@ -76,10 +77,11 @@ public class DriverSignal : IDisposable
             // Delayed fires are measured against the clock's current time, not the event
             // timestamp, because the event may be old by the time the delay ends.
             needFire = ShouldFireOnTrigger() && IsOutsideGroupPeriod(time);
+            if (needFire)
+                lastFireTime = time;
         }
         if (needFire)
         {
-            lastFireTime = time;
             Fired?.Invoke(eventInfo);
         }
     }
