@@ -38,7 +38,7 @@ public partial class DynamicsOfDowntimeReasonsAnalytics(
                 IntervalEnd = segmentInfo.Segment.EndDate,
                 PeriodNumber = segmentInfo.PeriodNumber,
                 IsPreviousPeriod = segmentInfo.IsPreviousPeriod,
-                Data = GetSegmentItems(data.Where(x => x.ParentSegmentId == segmentInfo.Id), filter.GroupByType, downtimeReasons, downtimeReasonTypes).ToArray()
+                Data = GetSegmentItems(data.Where(x => x.ParentSegmentId == segmentInfo.Id), filter.GroupByDowntimeReasonType, downtimeReasons, downtimeReasonTypes).ToArray()
             })
             .ToArray(),
         };
@@ -55,10 +55,10 @@ public partial class DynamicsOfDowntimeReasonsAnalytics(
                 PeriodNumber = idx
             });
         var prevPeriod = new List<PeriodDateTimeSegment>();
-        if (filter.BuildPrevPeriodData)
+        if (filter.BuildPreviousPeriodData)
         {
             // Without a selected period type the previous range is taken as a custom period.
-            var period = periodService.GetPreviousPeriod(filter.DateTimeFrom, filter.DateTimeUntil, filter.PeriodType?.Id ?? FilterPeriodType.CustomPeriod, 0);
+            var period = periodService.GetPreviousPeriod(filter.DateTimeFrom, filter.DateTimeUntil, filter.FilterPeriodType?.Id ?? FilterPeriodType.CustomPeriod, 0);
             prevPeriod = periodService.SplitPeriod(period.StartDate, period.EndDate, filter.DetailPeriodType, false)
                 .Select((x, idx) => new PeriodDateTimeSegment
                 {
