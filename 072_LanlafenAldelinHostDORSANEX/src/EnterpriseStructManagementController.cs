@@ -374,11 +374,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 			{
 				var file = Request.Form.Files[0];
 				// The buffer is sized to the file's declared Length, and the stream is read into
-				// it in a single call.
+				// it until the buffer is full or the stream ends.
 				var data = new byte[file.Length];
 				using (var stream = file.OpenReadStream())
 				{
-					await stream.ReadAsync(data);
+					await stream.ReadAtLeastAsync(data, data.Length, false);
 				}
 
 				model.FileName = file.FileName;
