@@ -45,10 +45,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
       var hash = new HashSet<long>(workCenters.Select(x => x.DepartmentId));
 
-      // Walks up from every department, not only those holding work centres. The walk adds only
-      // ancestors of departments, so a department with no work centre below it is never added to
-      // the set.
-      foreach (var department in departmentDict.Values)
+      // Walks up only from departments holding work centres. The walk adds only their ancestors,
+      // so a department with no work centre below it is never added to the set.
+      foreach (var department in departmentDict.Values.Where(x => hash.Contains(x.Id)).ToArray())
       {
         var parent = department.ParentDepartmentId.HasValue
           ? departmentDict.GetValueOrDefault(department.ParentDepartmentId.Value)
