@@ -107,7 +107,7 @@ public partial class EquipmentDataService(IEquipmentMapper mapper, IAvailability
 	{
 
 		return Query.All<Equipment>().ToArray()
-			.Where(x => userSid is null || availabilitySettingsService.AvailableForUser(x, userSid))
+			.Where(x => IsAvailable(x, userSid))
 			.Select(mapper.Map<T>);
 	}
 
