@@ -210,7 +210,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .ForMember(x => x.Id, o => o.MapFrom(x => x.Id))
         .ForMember(x => x.Name, o => o.MapFrom(x => x.Name))
         .ForMember(x => x.DepartmentName, o => o.MapFrom(x => x.Department.Name))
-        .ForMember(x => x.InventoryNumber, o => o.MapFrom(x => x.Description))
+        .ForMember(x => x.InventoryNumber, o => o.MapFrom(x => x.InventoryNumber))
         .ForMember(x => x.Shifts, o => o.Ignore());
 
       cfg.CreateMap<Equipment, OperatorEquipmentDto>()
