@@ -214,6 +214,8 @@ public class EquipmentService : IEquipmentService
             equipment.Remove();
         }
 
+        equipmentByDriverId.Clear();
+
         NotifyEquipmentRemoved(equipmentModel);
 
         return equipmentModel;
