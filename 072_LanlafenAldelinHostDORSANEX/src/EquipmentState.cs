@@ -12,6 +12,7 @@ public class EquipmentState
 
   private readonly Dictionary<EventInfoType, object> customValues = new Dictionary<EventInfoType, object>();
   private Dictionary<long, EquipmentStateInterval> intervals;
+  private readonly object intervalsLock = new object();
   private EquipmentStateInterval? lastInterval;
 
   /// <summary>
@@ -41,7 +42,7 @@ public class EquipmentState
   public void ChangeState(EquipmentStateRecordModel model)
   {
     var interval = new EquipmentStateInterval(model);
-    lock (intervals) {
+    lock (intervalsLock) {
       intervals[model.Id] = interval;
       // An open interval always becomes the current one. A closed interval replaces it only if
       // both are closed and the new one ends later.
@@ -79,7 +80,7 @@ public class EquipmentState
   {
     var until = DateTime.Now;
     var from = until - InPeriod;
-    lock (intervals) {
+    lock (intervalsLock) {
       // Intervals that ended before the window start are dropped for good. Open intervals, where
       // To is null, always stay.
       intervals = intervals.Values
