@@ -17,8 +17,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
     public EquipmentStateRecordModel Get(long id)
     {
-      // An unknown id passes null to the model constructor.
-      var result = new EquipmentStateRecordModel(GetEntity(id));
+      // An unknown id returns null.
+      var entity = GetEntity(id);
+      if (entity == null)
+        return null;
+      var result = new EquipmentStateRecordModel(entity);
       return result;
     }
 
