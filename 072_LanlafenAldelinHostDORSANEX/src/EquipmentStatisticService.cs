@@ -86,9 +86,9 @@ public class EquipmentStatisticService : RuntimeBase
       if( availabilitySettingsService.AvailableForUser(item, user.SID)
           || availabilitySettingsService.HasItemsAvailableForUser(item, user.SID))
       {
-        // The department totals here are computed without a user filter, while equipment rows pass
-        // the user.
-        var state = GetStateInPeriodByDepartment(item.Id, null);
+        // The department totals here are computed with the user filter, as the equipment rows
+        // are.
+        var state = GetStateInPeriodByDepartment(item.Id, user);
         itemStatCollection.Add(DepartmentItemStat.GetInPeriod(item, state));
       }
     }
