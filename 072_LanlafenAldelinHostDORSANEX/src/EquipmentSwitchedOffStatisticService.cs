@@ -22,6 +22,7 @@ public class EquipmentSwitchedOffStatisticService : RuntimeBase
     /// </summary>
     private readonly ConcurrentDictionary<long, EquipmentStateRecordModel> unprocessedRecordModels = new();
     private List<IDisposable> subscriptions = new();
+    private CancellationTokenSource? processingCts;
 
     private static readonly TimeSpan IntervalBetweenProcess = TimeSpan.FromMinutes(5);
     private static readonly TimeSpan ProcessedPeriod = new TimeSpan(100, 0, 0, 0);
@@ -238,18 +239,21 @@ public class EquipmentSwitchedOffStatisticService : RuntimeBase
             .Where(x => x.Type == MachineStateType.SwitchedOff && x.EndDate.HasValue)
             .Subscribe(HandleEquipmentSwitchedOffRecord));
 
-        // The loop has no exit and keeps running after InnerStop. Processing errors are caught
+        // The loop runs until InnerStop cancels it. Processing errors are caught
         // inside ProcessRecordModels, so one failure does not end the loop.
+        processingCts?.Cancel();
+        processingCts = new CancellationTokenSource();
+        var token = processingCts.Token;
         Task.Factory.StartNew(async () =>
         {
             // Loads the backlog once before the first cycle. Records that end later arrive through
             // the subscription above.
             updateSessionExecutor.ExecuteTransactionally(AddUnprocessedRecordModels);
-            while (true)
+            while (!token.IsCancellationRequested)
             {
                 ProcessRecordModels();
 
-                await Task.Delay(IntervalBetweenProcess);
+                await Task.Delay(IntervalBetweenProcess, token);
             }
         });
     }
@@ -257,6 +261,10 @@ public class EquipmentSwitchedOffStatisticService : RuntimeBase
     protected override void InnerStop()
     {
         base.InnerStop();
+
+        processingCts?.Cancel();
+        processingCts?.Dispose();
+        processingCts = null;
 
         subscriptions.ForEach(x => x?.Dispose());
         subscriptions.Clear();
