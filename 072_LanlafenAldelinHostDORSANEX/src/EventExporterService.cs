@@ -38,7 +38,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     private readonly IPerformanceCounterService performanceCounterService;
     private readonly IEventSource eventSource;
     private readonly ILogger<EventExporterService> logger;
-    private readonly CancellationTokenSource cts = new CancellationTokenSource();
+    private CancellationTokenSource cts = new CancellationTokenSource();
     private readonly DowntimeReasonService downtimeReasonService;
     private readonly IDateTimeOffsetProvider dateTimeOffsetProvider;
 
@@ -662,6 +662,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
       // A single worker task drains the queue, so items are handled one at a time in arrival
       // order.
+      if (cts.IsCancellationRequested)
+      {
+        cts.Dispose();
+        cts = new CancellationTokenSource();
+      }
       task = Task.Run(() => Process(cts.Token), cts.Token);
     }
 
