@@ -11,7 +11,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// Представляет данные модели события состояний DORSANEX.
     /// </summary>
     [KnownType(typeof(ProductionConfirmRecordModel))]
-    public abstract class EventLogBaseAbstractModel : IEquatable<EventLogBaseAbstractModel>, IRecordEventInfo,
+    public abstract partial class EventLogBaseAbstractModel : IEquatable<EventLogBaseAbstractModel>, IRecordEventInfo,
         ILighweightEventInfo, IHasDatePeriod, ICloneable, IHasId
     {
         /// <summary>
