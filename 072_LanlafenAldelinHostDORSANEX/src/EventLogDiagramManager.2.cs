@@ -28,7 +28,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 			// slice, largest first.
 			var eventsSummary = stateEvents
 				.Where(x => x.EndDate.HasValue || x.StartDate < alternativeEndDate)
-				.GroupBy(m => idNames[m.Id])
+				.GroupBy(m => idNames[m.EventLog.Id])
 				.Select(m => (name: m.Key, timeSpan: m.Sum(x => (x.EndDate.GetValueOrDefault(alternativeEndDate) - x.StartDate).TotalSeconds)))
 				.OrderByDescending(x => x.timeSpan)
 				.Select(m => new EventLogDurationSummaryModel((int)m.timeSpan, m.name))
