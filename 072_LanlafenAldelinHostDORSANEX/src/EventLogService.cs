@@ -60,7 +60,10 @@ public class EventLogService : IEventLogService
     public void UpdateSubscription(SettingEventStorage settings)
     {
         if (!string.IsNullOrEmpty(settings.EntityName) && settings.IsActive)
+        {
+            subscriptions?.TryRemove(settings.DriverStateIdentifier, out _);
             subscriptions?.TryAdd(settings.DriverStateIdentifier, new EventLogSubscription(settings.EntityName, settings.SettingsValueStorages.Select(x => new { x.ValueName, x.EntityFieldName }).ToArray().Select(x => (x.ValueName, x.EntityFieldName)).ToArray()));
+        }
         else
             subscriptions?.TryRemove(settings.DriverStateIdentifier, out _);
     }
@@ -151,6 +154,7 @@ public class EventLogService : IEventLogService
             foreach (var updatedItem in diff.Update)
             {
                 updatedItem.InitialItem.Update(updatedItem.InItem);
+                UpdateSubscription(updatedItem.InitialItem);
             }
 
             foreach (var item in diff.Add)
@@ -165,8 +169,8 @@ public class EventLogService : IEventLogService
                     }
                 }
 
-                // Only newly added storages get their subscription refreshed here. Storages that
-                // were updated keep whatever subscription they already had.
+                // Newly added storages get their subscription refreshed here, as updated storages
+                // do in the loop above.
                 UpdateSubscription(settingEventStorage);
             }
         }
@@ -178,7 +182,7 @@ public class EventLogService : IEventLogService
         // Both groupings use the same four-part key. IsIndicatorMatched reads them by index, which
         // works because every record and every XML indicator comes from the collection that was
         // grouped.
-        var similarIndicators = indicators.GroupBy(item => (item.Indicator.StateName, item.Indicator.StateField, item.Device.Class, item.Device.Identifier))
+        var similarIndicators = indicators.GroupBy(item => (item.Indicator.StateName, item.Indicator.StateField, item.Device?.Class, item.Device?.Identifier))
                                           .ToDictionary(group => group.Key, group => group.ToArray());
 
         var similarXmlIndicators = eventLogConfiguration.Indicators.GroupBy(xmlIndicator => (xmlIndicator.StateName, xmlIndicator.StateField, xmlIndicator.Class, xmlIndicator.Number))
@@ -191,8 +195,8 @@ public class EventLogService : IEventLogService
             eventLogConfiguration.Indicators,
             (record, xmlIndicator) => record.Indicator.StateName == xmlIndicator.StateName &&
                                      record.Indicator.StateField == xmlIndicator.StateField &&
-                                     record.Device.Class == xmlIndicator.Class &&
-                                     record.Device.Identifier == xmlIndicator.Number &&
+                                     record.Device?.Class == xmlIndicator.Class &&
+                                     record.Device?.Identifier == xmlIndicator.Number &&
                                      IsIndicatorMatched(record, xmlIndicator));
 
         // Matching rule. When exactly one stored indicator and exactly one XML indicator share a
@@ -200,7 +204,7 @@ public class EventLogService : IEventLogService
         // on either side throws instead.
         bool IsIndicatorMatched(IndicatorRecord record, XmlIndicator xmlIndicator)
         {
-            var recordKey = (record.Indicator.StateName, record.Indicator.StateField, record.Device.Class, record.Device.Identifier);
+            var recordKey = (record.Indicator.StateName, record.Indicator.StateField, record.Device?.Class, record.Device?.Identifier);
             var xmlKey = (xmlIndicator.StateName, xmlIndicator.StateField, xmlIndicator.Class, xmlIndicator.Number);
 
             var recordGroup = similarIndicators[recordKey];
