@@ -135,7 +135,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Excel
                         {
                             foreach (var chartTag in possibleChartTags)
                             {
-                                if (TryGetElement(plotAreaElement, chartTag, out var typedChartElement))
+                                foreach (var typedChartElement in GetElements(plotAreaElement, chartTag))
                                 {
                                     foreach (var serElement in GetElements(typedChartElement, "ser"))
                                     {
