@@ -65,6 +65,7 @@ public static class ChartHelper
     {
       Index = new Index { Val = index }
     };
+    dataLabel.Append(new Layout());
     // Labels without a formula get no custom text and show only what the Show* flags select.
     if (!string.IsNullOrWhiteSpace(formula))
     {
@@ -74,6 +75,7 @@ public static class ChartHelper
         ? new StringCache(
           new StringPoint
           {
+            Index = 0U,
             NumericValue = new(val)
           })
         {
@@ -92,10 +94,9 @@ public static class ChartHelper
       );
     }
 
-    // Appended after the optional ChartText, so the text stays first among the label's children
-    // after the index.
+    // Appended after the layout and the optional ChartText, keeping the label's children in
+    // schema order.
     dataLabel.Append(
-      new Layout(),
       new DataLabelPosition
       {
         Val = dataLabelOptions.Position
