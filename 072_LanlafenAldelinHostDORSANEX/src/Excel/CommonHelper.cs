@@ -143,6 +143,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Excel
             if (value is double)
                 return ((double)value).ToString("0.000000", CultureInfo.InvariantCulture);
 
+            if (value is decimal)
+                return ((decimal)value).ToString("0.000000", CultureInfo.InvariantCulture);
+
             if (value is System.DateTime || (value is System.DateTime? && value != null))
                 return FormatValue((value as System.DateTime? ?? ((System.DateTime?)value).Value).ToOADate());
 
@@ -185,12 +188,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Excel
                 foreach (var item in shareStringPart.SharedStringTable.Elements<SharedStringItem>())
                 {
                     // Only the first Text child is read. Items made only of rich-text runs have no
-                    // such child.
-                    var text = item.GetFirstChild<Text>();
+                    // such child, so their whole inner text is used instead.
+                    var text = item.GetFirstChild<Text>()?.Text ?? item.InnerText;
 
-                    if (!dictionary.ContainsKey(text.Text))
+                    if (!dictionary.ContainsKey(text))
                     {
-                        dictionary.Add(text.Text, ind++);
+                        dictionary.Add(text, ind++);
                     }
                     else
                     {
@@ -203,9 +206,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Excel
 
             if (!dictionary.TryGetValue(value, out index))
             {
-                // The new item is appended at the end, so its index equals the number of known
-                // texts. This holds only while the table has no duplicate texts.
-                index = dictionary.Count;
+                // The new item is appended at the end, so its index equals the number of items
+                // already in the table.
+                index = shareStringPart.SharedStringTable.Elements<SharedStringItem>().Count();
 
                 dictionary.Add(value, index);
 
