@@ -62,9 +62,13 @@ public static class StyleHelper
             FormatCode = format
         };
 
-        // A copy of the new format is also added as a differential format; this assumes the
-        // stylesheet already has DifferentialFormats, since the append is not guarded against
-        // null.
+        // A copy of the new format is also added as a differential format; DifferentialFormats
+        // is created first when the stylesheet has none.
+        if (stylesheet.DifferentialFormats == null)
+        {
+            stylesheet.DifferentialFormats = new DifferentialFormats();
+        }
+
         stylesheet.DifferentialFormats
             .Append(
                 new DifferentialFormat()
