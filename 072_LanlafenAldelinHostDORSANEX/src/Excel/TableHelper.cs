@@ -44,7 +44,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Excel
             var rId = CommonHelper.GetNew_rId(document, sheetName);
             // An existing table is matched by name or by id, so calling this again on the same
             // sheet reuses and rebuilds that table instead of adding a second one.
-            var tableDefPart = workSheetPart.TableDefinitionParts.FirstOrDefault(t => t.Table.Name == tableDefenition.TableName || t.Table.Id == tableDefenition.TableName);
+            var tableDefPart = workSheetPart.TableDefinitionParts.FirstOrDefault(t => t.Table.Name == tableDefenition.TableName || t.Table.Id?.InnerText == tableDefenition.TableName);
             if (tableDefPart == null)
             {
                 tableDefPart = workSheetPart.AddNewPart<TableDefinitionPart>(rId);
@@ -54,10 +54,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Excel
 
             int tableStartRowNum = tableDefenition.StartRow;
 
-            // Column letters are compared as strings, so "AA" sorts before "B"; the range is only
-            // right while all columns use one-letter addresses.
-            var columnAddressFrom = columnDefenitions.OrderBy(c => c.ColumnAddress).First().ColumnAddress;
-            var columnAddressTo = columnDefenitions.OrderBy(c => c.ColumnAddress).Last().ColumnAddress;
+            // Column letters are ordered by length first and then as strings, so "B" sorts before
+            // "AA" and the range spans the first to the last column.
+            var columnAddressFrom = columnDefenitions.OrderBy(c => c.ColumnAddress.Length).ThenBy(c => c.ColumnAddress).First().ColumnAddress;
+            var columnAddressTo = columnDefenitions.OrderBy(c => c.ColumnAddress.Length).ThenBy(c => c.ColumnAddress).Last().ColumnAddress;
 
             // The reference spans the header row and one data row, e.g. columns A..D at start row
             // 3 gives "A3:D4".
