@@ -85,7 +85,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       if (obj is ExcelCellStyleDefinitionModel model)
         return model.VerticalAlignment == VerticalAlignment
             && model.HorizontalAlignment == HorizontalAlignment
+            && model.FontSize == FontSize
             && model.Format == Format
+            && model.WordWrap == WordWrap
             && model.Bold == Bold
             && model.Italic == Italic
             && model.FontColor == FontColor
