@@ -42,8 +42,8 @@ public class ExcelNotificationReportSettingsService : NotificationReportSettings
 
         if (context.WorkCenters != null)
         {
-            var reportOptions = await reportServiceExecutor.ExecuteRead(reportService =>
-                reportService.GetReportOptionsAsync(reportTemplateId));
+            var reportOptions = await reportServiceExecutor.ExecuteReadAsync(async reportService =>
+                await reportService.GetReportOptionsAsync(reportTemplateId));
             // Templates with any of these options accept several machines, so one report can cover
             // a group. Templates with only "EquipmentId" get one report per work center.
             var departmentFilterOptions = new[] { "EquipmentIdList", "DepartmentAndEquipment", "Department", "Departments" };
