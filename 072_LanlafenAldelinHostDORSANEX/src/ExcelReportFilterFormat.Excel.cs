@@ -149,8 +149,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       // The period is always forced to a custom period, so the dates carried in the settings
       // decide the range.
       templateSettings["periodType"] = JObject.FromObject(new { PeriodType = FilterPeriodType.CustomPeriod });
-      templateSettings["dateFrom"] = templateSettings.Property("dateTimeFrom")?.Value;
-      templateSettings["dateUntil"] = templateSettings.Property("dateTimeUntil")?.Value;
+      templateSettings["dateFrom"] = templateSettings.Property("dateTimeOffsetFrom")?.Value;
+      templateSettings["dateUntil"] = templateSettings.Property("dateTimeOffsetUntil")?.Value;
 
       var serializer = JsonSerializer.CreateDefault(
         new JsonSerializerSettings
