@@ -150,7 +150,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       var report = Get(excelReportTemplateId);
 
       // delete overrides
-      report.OverrideData.Remove();
+      report.OverrideData?.Remove();
 
       // for runtime update (e.g. names)
       NotifyTemplateUpdated(new ReportTemplateInfoDto {
