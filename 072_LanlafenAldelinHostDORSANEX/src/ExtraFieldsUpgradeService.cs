@@ -70,7 +70,7 @@ public class ExtraFieldsUpgradeService
                 ExtraFieldsSqlUtils.GetExtraFieldsForDomain(clonedType.Name,
                     upgradeContext?.Configuration?.ConnectionInfo);
             foreach (var field in proxyExtraFields.Except(extraFields))
-                hints.Add(new MoveFieldHint(originalType, field, originalType, field));
+                hints.Add(new MoveFieldHint(originalType, field, clonedType, field));
         }
     }
     
