@@ -153,7 +153,7 @@ public class ForemanShiftService(
 
             // A second open shift for the same user on one work center is always refused, even
             // with closeExisting.
-            if (currentShifts.Any(shift => shift.Foreman.SID == foremanUserSid))
+            if (currentShifts.Any(shift => shift.Foreman?.SID == foremanUserSid))
             {
                 throw new InvalidOperationException(
                     $"User {foremanUserSid} already has an open foreman shift " +
