@@ -12,6 +12,14 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
     public GridRequestOptionsWithParameters(GridRequestOptions gridRequestOptions, object parameters)
     {
+      if (gridRequestOptions != null)
+      {
+        foreach (var property in typeof(GridRequestOptions).GetProperties())
+        {
+          if (property.CanRead && property.CanWrite && property.GetIndexParameters().Length == 0)
+            property.SetValue(this, property.GetValue(gridRequestOptions, null), null);
+        }
+      }
       Parameters = parameters;
     }
   }
