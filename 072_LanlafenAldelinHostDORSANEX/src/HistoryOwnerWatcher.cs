@@ -36,7 +36,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         {
             // Only fields that HistoryManager marks as history fields are recorded; the same check
             // guards each collection event below.
-            if (!HistoryManager.IsHistoryField(fieldInfo))
+            if (!HistoryManager.IsHistoryInit(entity) || !HistoryManager.IsHistoryField(fieldInfo))
             {
                 return;
             }
@@ -46,7 +46,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
         public void OnEntityPropertySetAdd(IHistoryOwner entity, FieldInfo fieldInfo, EntitySetBase entitySetBase, Entity item)
         {
-            if (!HistoryManager.IsHistoryField(fieldInfo))
+            if (!HistoryManager.IsHistoryInit(entity) || !HistoryManager.IsHistoryField(fieldInfo))
             {
                 return;
             }
@@ -56,7 +56,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
         public void OnEntityPropertySetRemove(IHistoryOwner entity, FieldInfo fieldInfo, EntitySetBase entitySetBase, Entity item)
         {
-            if (!HistoryManager.IsHistoryField(fieldInfo))
+            if (!HistoryManager.IsHistoryInit(entity) || !HistoryManager.IsHistoryField(fieldInfo))
             {
                 return;
             }
@@ -66,7 +66,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
         public void OnEntityPropertySetClear(IHistoryOwner entity, FieldInfo fieldInfo)
         {
-            if (!HistoryManager.IsHistoryField(fieldInfo))
+            if (!HistoryManager.IsHistoryInit(entity) || !HistoryManager.IsHistoryField(fieldInfo))
             {
                 return;
             }
