@@ -19,6 +19,10 @@ public class IgnorePropertyConverter<T> : JsonConverter where T : new()
 
 	public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
 	{
+		if (reader.TokenType == JsonToken.Null)
+		{
+			return null;
+		}
 		var jObject = JObject.Load(reader);
 		var targetObj = Activator.CreateInstance(objectType);
 		if (targetObj != null)
