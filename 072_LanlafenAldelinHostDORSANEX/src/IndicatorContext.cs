@@ -98,6 +98,7 @@ public class IndicatorContext(IndicatorProviderFactory indicatorProviderFactory,
         foreach (var range in segments.GetUnionRanges())
         {
             var achievements = GetIndicatorData(indicator, range.StartDate.LocalDateTime, range.EndDate.LocalDateTime, cancellationToken);
+            achievements.RemoveAll(x => x.Value == null);
             // Ranges without data, or whose value type does not support math, add nothing to min,
             // max or the average.
             if (achievements.Count <= 0 || !achievements[0].ValueType.SupportMathOperations())
