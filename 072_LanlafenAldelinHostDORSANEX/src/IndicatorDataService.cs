@@ -348,6 +348,12 @@ public class IndicatorDataService(
     var thresholdDescriptor = Query.SingleOrDefault<ThresholdDescriptor>(thresholdDescriptorId);
     var thresholdIndicator = new ThresholdIndicator(indicator, thresholdDescriptor);
     indicatorSubscriptionService.Subscribe(new IndicatorSimpleModel(thresholdIndicator));
+
+    var workCenterId = GetWorkCenterId(indicator.Owner);
+    afterTransactionExecutor.Execute(_ =>
+    {
+      workCenterContextService.InvalidateIndicatorItems(workCenterId);
+    });
     return thresholdIndicator.Id;
   }
 
