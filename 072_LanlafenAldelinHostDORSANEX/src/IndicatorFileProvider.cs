@@ -692,10 +692,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 				var buff = GetWriteBuffer(dt, this.indicatorValueType, value);
 				if (buff != null)
 				{
-					this.stream.Write(buff, 0, buff.Length);
-					WriteCounter(buff.Length);
 					lock (this)
 					{
+						this.stream.Write(buff, 0, buff.Length);
+						WriteCounter(buff.Length);
 						if (this.FlushTimer == null)
 						{
 							// A one-shot flush 5 s after the first write since the last flush.
