@@ -56,11 +56,13 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
         /// <summary>
         /// Runs lazily on the first event or Fire call while _sync is held; the flag is set first
-        /// so that calls made during loading skip a second run.
+        /// so that calls made during loading skip a second run, and cleared if loading fails.
         /// </summary>
         private void Initialize()
         {
             _isInitialized = true;
+            try
+            {
             sessionExecutor.Execute(() =>
             {
                 foreach (var se in Query.All<Equipment>().Select(e => new KeyValuePair<Guid, long>(e.DriverIdentifier, e.Id)))
@@ -71,11 +73,17 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 {
                     driverEquipment.Add(se);
                 }
-                foreach (var indicator in Query.All<Indicator>().Select(i => new IndicatorSimpleModel(i)))
+                foreach (var indicator in Query.All<Indicator>().Select(i => new IndicatorSimpleModel(i)).ToList())
                 {
                     SubscribeInternal(indicator);
                 }
             });
+            }
+            catch
+            {
+                _isInitialized = false;
+                throw;
+            }
 
             structuralUnitNotifier.Subscribe<EquipmentCreatedActionDto>((dto =>
             {
@@ -197,7 +205,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             var exceptions = new List<Exception>();
             // One driver can serve several pieces of equipment, so a single event can reach
             // several event keys.
-            foreach (var equipmentId in driverEquipment.Where(d => d.Key==eventInfo.DriverIdentifier).Select(d=>d.Value))
+            List<long> equipmentIds;
+            lock (driverEquipment)
+            {
+                equipmentIds = driverEquipment.Where(d => d.Key==eventInfo.DriverIdentifier).Select(d=>d.Value).ToList();
+            }
+            foreach (var equipmentId in equipmentIds)
             {
                 var key = new EventKey
                 {
