@@ -196,7 +196,7 @@ public class IndicatorToParameterCache(ISystemSessionExecutor systemSessionExecu
                 return;
             }
 
-            if (currentValue == null) {
+            if (currentValue.Value == null) {
                 thresholds[thresholdDescriptorId] = new(parameterId, thresholdDescriptorId, type, tolerantValue, newValue);
             }
             else {
