@@ -34,8 +34,9 @@ public class IndicatorToWorkCenterCacheWatcher
     public void OnEntityPropertyChanged(Equipment entity, FieldInfo fieldInfo, object oldValue, object newValue)
     {
         // Only the fields copied into WorkCenterItem are checked; other equipment changes keep the
-        // cache. DriverIdentifier is cached too but is not in this list.
+        // cache. DriverIdentifier is cached too and is in this list.
         if (fieldInfo.Name != nameof(Equipment.MainChannel)
+            && fieldInfo.Name != nameof(Equipment.DriverIdentifier)
             && fieldInfo.Name != nameof(Equipment.EnableRealTimeValidation)
             && fieldInfo.Name != nameof(Equipment.RealTimeValidationDetermineNcStrategy))
         {
