@@ -35,6 +35,8 @@ public class IndicatorValidationRecordJournalService(
     public GridRequestResult<IndicatorValidationRecordJournalGridModel> GetJournalData(JournalFilter filter)
     {
         var workCenterIds = this.GetWorkCenterIds(filter.ItemIds);
+        var driverIdentifiers = this.equipmentDataService.GetAvailableEquipments<EquipmentThinModel>(workCenterIds)
+            .Select(workCenter => workCenter.DriverIdentifier).ToArray();
 
         // Only trigger-channel records with an end date are listed, and the range is tested
         // against that end date with both ends inclusive. Records that are still open never
@@ -42,6 +44,7 @@ public class IndicatorValidationRecordJournalService(
         // parameter set has no matching descriptor is dropped.
         var dbQueryable = this.dbContext.Session.Query.All<IndicatorValidationRecord>()
           .Where(r => r.Channel == DorsanexChannel.Trigger)
+          .Where(r => driverIdentifiers.Contains(r.DriverIdentifier))
           .Where(r => r.EndDate != null && r.EndDate >= filter.DateTimeFrom && r.EndDate <= filter.DateTimeUntil)
           .Join(
               this.dbContext.Session.Query.All<IndicatorDescriptor>().Select(x => new
