@@ -67,11 +67,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         /// <summary>
-        /// Lazy iterator: the read lock is taken on the first MoveNext and held until the
-        /// enumeration ends or is disposed, including across the caller's awaits.
+        /// Lazy iterator: on the first MoveNext the read lock is taken, all values are collected
+        /// and the lock is released before any value is yielded to the caller.
         /// </summary>
         public IEnumerable<KeyValuePair<long, IndicatorValue>> HandleEventInfo(EventInfo eventInfo)
         {
+            var results = new List<KeyValuePair<long, IndicatorValue>>();
             sync.EnterReadLock();
             try
             {
@@ -106,7 +107,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                     {
                         if (indicator.TryHandle(value, eventInfo.TimeStamp, out var indicatorValue))
                         {
-                            yield return new KeyValuePair<long, IndicatorValue>(indicator.Id, indicatorValue);
+                            results.Add(new KeyValuePair<long, IndicatorValue>(indicator.Id, indicatorValue));
                         }
                     }
                 }
@@ -114,6 +115,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             finally
             {
                 sync.ExitReadLock();
+            }
+
+            foreach (var result in results)
+            {
+                yield return result;
             }
         }
     }
