@@ -204,7 +204,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             bool moved = false;
 
             if (!e.MoveNext())
-                yield break;
+                moved = true;
 
             foreach (var w in windows)
             {
