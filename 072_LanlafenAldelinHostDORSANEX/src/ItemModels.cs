@@ -178,9 +178,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 			{
 				EquipmentId = m.Equipment.Id;
 				Name = m.Name;
-				// Module rows take the owning equipment's id here, not a department id, so
-				// DepartmentId on a module row cannot be looked up as a department.
-				DepartmentId = m.Equipment.Id;
+				// Module rows take the department id of the owning equipment.
+				DepartmentId = m.Equipment.Department.Id;
 				// For a module the department column shows "DepartmentName/EquipmentName", so the
 				// module is placed under its machine.
 				DepartmentName = m.Equipment.Department.Name + "/" + m.Equipment.Name;
@@ -566,9 +565,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 			Name = indicator.Name;
 			StateName = indicator.StateName;
 			StateField = indicator.StateField;
-			// Device is dereferenced here before the null pattern below, so a missing device
-			// throws at this line and the later check never guards anything.
-			DeviceId = indicator.Device.Id;
+			// A missing device leaves DeviceId at 0.
+			DeviceId = indicator.Device?.Id ?? 0;
 			// Number, DeviceName and DeviceClass stay at their defaults unless the pattern
 			// matches.
 			if (indicator.Device is { } device)
