@@ -204,6 +204,16 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                     }
 
                 },
+                //Postponed, in progress
+                {
+                    (JobStatus.InProgress, SecondaryJobStatus.Postponed),
+                    new[]
+                    {
+                        (JobStatus.Ready, SecondaryJobStatus.None),
+                        (JobStatus.InProgress, SecondaryJobStatus.None),
+                        (JobStatus.InProgress, SecondaryJobStatus.NC)
+                    }
+                },
                 //Completed, no secondary
                 {
                     (JobStatus.Completed, SecondaryJobStatus.None),
