@@ -70,7 +70,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                                   Duration = gr.Sum(r => r.Duration), Count = gr.Count()})
                                 .OrderByDescending(r => r.Duration)
                                 .ToArray(),
-        JobReasons = jobReasons.Select(ss => new JobReasonsData { JobInfo = jobInfos[ss.Key], ProductInfo = jobProducts[ss.Key], Reasons = ss.Value.ToArray()})
+        JobReasons = jobReasons.Where(ss => jobInfos.ContainsKey(ss.Key))
+                               .Select(ss => new JobReasonsData { JobInfo = jobInfos[ss.Key], ProductInfo = jobProducts[ss.Key], Reasons = ss.Value.ToArray()})
                                .ToArray()
       };
 
