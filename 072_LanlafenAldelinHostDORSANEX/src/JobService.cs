@@ -566,9 +566,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 return;
             }
 
-            var updateIds = updateDocumentLinks.Where(x => x.Id == 0).Select(u => u.Id).ToArray();
+            var updateIds = updateDocumentLinks.Where(x => x.Id != 0).Select(u => u.Id).ToArray();
+            job.DocumentLinks.Where(x => updateIds.Contains(x.Id) == false).ToList().ForEach(x => x.Remove());
             updateDocumentLinks.Where(x => x.Id == 0).ForEach(x => new JobDocumentLink(job, x.DocumentType, x.Link));
-            job.DocumentLinks.Where(x => updateIds.Contains(x.Id) == false).ForEach(x =>
+            job.DocumentLinks.Where(x => updateIds.Contains(x.Id)).ForEach(x =>
             {
                 var dto = updateDocumentLinks.FirstOrDefault(u => u.Id == x.Id);
                 if(dto != null)
@@ -591,7 +592,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 var jobTag = jobTags.FirstOrDefault(x => x.Name == tag.Name);
                 if(jobTag == null)
                 {
-                    jobTag = new JobTag { Owner = job };
+                    jobTag = new JobTag { Owner = job, Name = tag.Name };
                 }
                 else
                 {
@@ -833,7 +834,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 throw new DateMustBeGreaterOrEqualThanException(serverTimestamp);
             }
 
-            var duration = productionInfoDataService.GetPlannedDuration(job, job.Equipment);
+            var equipment = dbContext.Session.Query.Single<Equipment>(equipmentId);
+            var duration = productionInfoDataService.GetPlannedDuration(job, equipment);
             Schedule(jobId, equipmentId, start, start + duration, timestamp, userSid);
         }
 
