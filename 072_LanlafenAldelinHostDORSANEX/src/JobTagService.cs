@@ -66,7 +66,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                     Name = tagDto.Name,
                     Icon = tagDto.Icon,
                     Color = tagDto.Color,
-                    Text = tagDto.Name
+                    Text = tagDto.Text ?? tagDto.Name
                 };
 
                 var currentUserLogin = userProvider.GetCurrentUserSid();
