@@ -75,7 +75,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates
             // on the locale's separators. If the divisor cell is zero, the division yields an
             // error value instead of text.
             CalculatedColumnFormula calculatedColumnFormula2 = new CalculatedColumnFormula();
-            calculatedColumnFormula2.Text = "IF(RawData[[#This Row],[Производство]]*100/RawData[[#This Row],[Не определено]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[Производство]]/3600,\"0,0\"), \"ч. (\", TEXT(RawData[[#This Row],[Производство]]*100/RawData[[#This Row],[Не определено]],\"0,0\"), \" %)\"))";
+            calculatedColumnFormula2.Text = "IF(RawData[[#This Row],[Производство]]*100/RawData[[#This Row],[Итого]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[Производство]]/3600,\"0,0\"), \"ч. (\", TEXT(RawData[[#This Row],[Производство]]*100/RawData[[#This Row],[Итого]],\"0,0\"), \" %)\"))";
 
             tableColumn21.Append(calculatedColumnFormula2);
             // Same pattern as the production legend: the ratio is tested against 4 before the text
@@ -84,47 +84,46 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates
             TableColumn tableColumn22 = new TableColumn() { Id = (UInt32Value)13U, Name = "Наладка_легенда", DataFormatId = (UInt32Value)13U, TotalsRowDifferentialFormattingId = (UInt32Value)12U };
             tableColumn22.SetAttribute(new OpenXmlAttribute("xr3", "uid", "http://schemas.microsoft.com/office/spreadsheetml/2016/revision3", "{00000000-0010-0000-0000-00000D000000}"));
             CalculatedColumnFormula calculatedColumnFormula3 = new CalculatedColumnFormula();
-            calculatedColumnFormula3.Text = "IF(RawData[[#This Row],[Наладка]]*100/RawData[[#This Row],[Не определено]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[Наладка]]/3600,\"0,0\"), \"ч. (\", TEXT( RawData[[#This Row],[Наладка]]*100/RawData[[#This Row],[Не определено]],\"0,0\"), \" %)\"))";
+            calculatedColumnFormula3.Text = "IF(RawData[[#This Row],[Наладка]]*100/RawData[[#This Row],[Итого]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[Наладка]]/3600,\"0,0\"), \"ч. (\", TEXT( RawData[[#This Row],[Наладка]]*100/RawData[[#This Row],[Итого]],\"0,0\"), \" %)\"))";
 
             tableColumn22.Append(calculatedColumnFormula3);
             TableColumn tableColumn23 = new TableColumn() { Id = (UInt32Value)14U, Name = "Аварийный стоп_легенда", DataFormatId = (UInt32Value)11U, TotalsRowDifferentialFormattingId = (UInt32Value)10U };
             tableColumn23.SetAttribute(new OpenXmlAttribute("xr3", "uid", "http://schemas.microsoft.com/office/spreadsheetml/2016/revision3", "{00000000-0010-0000-0000-00000E000000}"));
             CalculatedColumnFormula calculatedColumnFormula4 = new CalculatedColumnFormula();
-            calculatedColumnFormula4.Text = "IF(RawData[[#This Row],[Аварийный стоп]]*100/RawData[[#This Row],[Не определено]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[Аварийный стоп]]/3600,\"0,0\"), \"ч. (\", TEXT( RawData[[#This Row],[Аварийный стоп]]*100/RawData[[#This Row],[Не определено]],\"0,0\"), \" %)\"))";
+            calculatedColumnFormula4.Text = "IF(RawData[[#This Row],[Аварийный стоп]]*100/RawData[[#This Row],[Итого]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[Аварийный стоп]]/3600,\"0,0\"), \"ч. (\", TEXT( RawData[[#This Row],[Аварийный стоп]]*100/RawData[[#This Row],[Итого]],\"0,0\"), \" %)\"))";
 
             tableColumn23.Append(calculatedColumnFormula4);
             TableColumn tableColumn24 = new TableColumn() { Id = (UInt32Value)15U, Name = "Простой_легенда", DataFormatId = (UInt32Value)9U, TotalsRowDifferentialFormattingId = (UInt32Value)8U };
             tableColumn24.SetAttribute(new OpenXmlAttribute("xr3", "uid", "http://schemas.microsoft.com/office/spreadsheetml/2016/revision3", "{00000000-0010-0000-0000-00000F000000}"));
             CalculatedColumnFormula calculatedColumnFormula5 = new CalculatedColumnFormula();
-            calculatedColumnFormula5.Text = "IF(RawData[[#This Row],[Простой]]*100/RawData[[#This Row],[Не определено]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[Простой]]/3600,\"0,0\"), \"ч. (\", TEXT( RawData[[#This Row],[Простой]]*100/RawData[[#This Row],[Не определено]],\"0,0\"), \" %)\"))";
+            calculatedColumnFormula5.Text = "IF(RawData[[#This Row],[Простой]]*100/RawData[[#This Row],[Итого]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[Простой]]/3600,\"0,0\"), \"ч. (\", TEXT( RawData[[#This Row],[Простой]]*100/RawData[[#This Row],[Итого]],\"0,0\"), \" %)\"))";
 
             tableColumn24.Append(calculatedColumnFormula5);
             TableColumn tableColumn25 = new TableColumn() { Id = (UInt32Value)16U, Name = "Не доступен_легенда", DataFormatId = (UInt32Value)7U, TotalsRowDifferentialFormattingId = (UInt32Value)6U };
             tableColumn25.SetAttribute(new OpenXmlAttribute("xr3", "uid", "http://schemas.microsoft.com/office/spreadsheetml/2016/revision3", "{00000000-0010-0000-0000-000010000000}"));
             CalculatedColumnFormula calculatedColumnFormula6 = new CalculatedColumnFormula();
-            calculatedColumnFormula6.Text = "IF(RawData[[#This Row],[Не доступен]]*100/RawData[[#This Row],[Не определено]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[Не доступен]]/3600,\"0,0\"), \"ч. (\", TEXT(RawData[[#This Row],[Не доступен]]*100/RawData[[#This Row],[Не определено]],\"0,0\"), \" %)\"))";
+            calculatedColumnFormula6.Text = "IF(RawData[[#This Row],[Не доступен]]*100/RawData[[#This Row],[Итого]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[Не доступен]]/3600,\"0,0\"), \"ч. (\", TEXT(RawData[[#This Row],[Не доступен]]*100/RawData[[#This Row],[Итого]],\"0,0\"), \" %)\"))";
 
             tableColumn25.Append(calculatedColumnFormula6);
             TableColumn tableColumn26 = new TableColumn() { Id = (UInt32Value)17U, Name = "ТОиР_легенда", DataFormatId = (UInt32Value)5U, TotalsRowDifferentialFormattingId = (UInt32Value)4U };
             tableColumn26.SetAttribute(new OpenXmlAttribute("xr3", "uid", "http://schemas.microsoft.com/office/spreadsheetml/2016/revision3", "{00000000-0010-0000-0000-000011000000}"));
             CalculatedColumnFormula calculatedColumnFormula7 = new CalculatedColumnFormula();
-            calculatedColumnFormula7.Text = "IF(RawData[[#This Row],[ТОиР]]*100/RawData[[#This Row],[Не определено]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[ТОиР]]/3600,\"0,0\"), \"ч. (\", TEXT(RawData[[#This Row],[ТОиР]]*100/RawData[[#This Row],[Не определено]],\"0,0\"), \" %)\"))";
+            calculatedColumnFormula7.Text = "IF(RawData[[#This Row],[ТОиР]]*100/RawData[[#This Row],[Итого]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[ТОиР]]/3600,\"0,0\"), \"ч. (\", TEXT(RawData[[#This Row],[ТОиР]]*100/RawData[[#This Row],[Итого]],\"0,0\"), \" %)\"))";
 
             tableColumn26.Append(calculatedColumnFormula7);
             TableColumn tableColumn27 = new TableColumn() { Id = (UInt32Value)18U, Name = "Внедрение_легенда", DataFormatId = (UInt32Value)3U, TotalsRowDifferentialFormattingId = (UInt32Value)2U };
             tableColumn27.SetAttribute(new OpenXmlAttribute("xr3", "uid", "http://schemas.microsoft.com/office/spreadsheetml/2016/revision3", "{945C2297-C353-4CF6-9084-CBE17154A12B}"));
             CalculatedColumnFormula calculatedColumnFormula8 = new CalculatedColumnFormula();
-            calculatedColumnFormula8.Text = "IF(RawData[[#This Row],[Внедрение]]*100/RawData[[#This Row],[Не определено]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[Внедрение]]/3600,\"0,0\"), \"ч. (\", TEXT(RawData[[#This Row],[Внедрение]]*100/RawData[[#This Row],[Не определено]],\"0,0\"), \" %)\"))";
+            calculatedColumnFormula8.Text = "IF(RawData[[#This Row],[Внедрение]]*100/RawData[[#This Row],[Итого]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[Внедрение]]/3600,\"0,0\"), \"ч. (\", TEXT(RawData[[#This Row],[Внедрение]]*100/RawData[[#This Row],[Итого]],\"0,0\"), \" %)\"))";
 
             tableColumn27.Append(calculatedColumnFormula8);
             // The last column's name ends in "_легенда2" rather than "_легенда". Anything that
             // looks up this column by name must use it exactly as written here.
             TableColumn tableColumn28 = new TableColumn() { Id = (UInt32Value)19U, Name = "Не определено_легенда2", DataFormatId = (UInt32Value)1U, TotalsRowDifferentialFormattingId = (UInt32Value)0U };
             tableColumn28.SetAttribute(new OpenXmlAttribute("xr3", "uid", "http://schemas.microsoft.com/office/spreadsheetml/2016/revision3", "{F3A31BB0-9D88-4CC3-BE20-D77023F2AA44}"));
-            // Column 19's formula references the same source column as column 18's, so editing one
-            // does not update the other.
+            // Column 19's formula references its own state column, like the other legend columns.
             CalculatedColumnFormula calculatedColumnFormula9 = new CalculatedColumnFormula();
-            calculatedColumnFormula9.Text = "IF(RawData[[#This Row],[Внедрение]]*100/RawData[[#This Row],[Не определено]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[Внедрение]]/3600,\"0,0\"), \"ч. (\", TEXT(RawData[[#This Row],[Внедрение]]*100/RawData[[#This Row],[Не определено]],\"0,0\"), \" %)\"))";
+            calculatedColumnFormula9.Text = "IF(RawData[[#This Row],[Не определено]]*100/RawData[[#This Row],[Итого]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[Не определено]]/3600,\"0,0\"), \"ч. (\", TEXT(RawData[[#This Row],[Не определено]]*100/RawData[[#This Row],[Итого]],\"0,0\"), \" %)\"))";
 
             tableColumn28.Append(calculatedColumnFormula9);
 
