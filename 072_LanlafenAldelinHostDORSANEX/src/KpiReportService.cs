@@ -103,12 +103,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       var kpiContext = GetContextInfoAsync(filter.KpiContext).Result;
 
       // An empty or missing item list means every equipment in the context; the list is then
-      // narrowed to equipment that is available, so ids outside the context can still pass and
-      // would fail the subject lookup below.
+      // narrowed to equipment that is available and belongs to the context.
       var workCenterIds = filter.ItemIds == null || !filter.ItemIds.Any()
         ? kpiContext.WorkCenterDataById.Keys.ToArray()
         : filter.ItemIds?.ToArray();
-      workCenterIds = equipmentDataService.GetAvailableEquipments<EquipmentThinModel>(workCenterIds).Select(eq => eq.Id).ToArray();
+      workCenterIds = equipmentDataService.GetAvailableEquipments<EquipmentThinModel>(workCenterIds).Select(eq => eq.Id)
+        .Where(id => kpiContext.WorkCenterDataById.ContainsKey(id)).ToArray();
 
       var scheduleFilter = scheduleAnalyticService.CreateScheduleFilter(
         filter.DateTimeOffsetFrom,
@@ -173,9 +173,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 Order = kpiContext.DerivedValues[valueId].Order,
               },
               Value = grandTotalValues[valueId].SingleValue.GetTaggedValue(tag.id),
-              ValueForSubject = subjects.Keys.ToDictionary(id => subjects[id],
-                id => totalValuesByWorkCenter[valueId][id].GetTaggedValue(tag.id)
-              )
+              ValueForSubject = kpiContext.DerivedValues[valueId].EquipmentGroup == null
+                ? new Dictionary<KpiSubjectModel, double>()
+                : subjects.Keys.ToDictionary(id => subjects[id],
+                  id => totalValuesByWorkCenter[valueId][id].GetTaggedValue(tag.id)
+                )
             })).ToArray();
       }
 
