@@ -51,8 +51,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 workCenter => (workCenter.Id, workCenter.Name, workCenter.ParseNcDataType)
                 );
             
-            var driverIdentifiers = workCenters.Select(x => x.Key).ToList();
-
             cancellationToken.ThrowIfCancellationRequested();
             
             var programEventModels = 
@@ -64,10 +62,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             {
                 // The record that started just before the first one on the page is fetched so the
                 // first row also gets its setup gap. Later rows use the row before them in the
-                // list. This relies on the list order, which groups records by work center and
+                // list, or their own machine's earlier record when the machine changes. This
+                // relies on the list order, which groups records by work center and
                 // then by id, not by start time.
                 prevEventModel = dbContext.Session.Query.All<ProcessingProgramRecord>()
-                    .Where(e => driverIdentifiers.Contains(e.DriverIdentifier) && (channel == null || e.Number == channel))
+                    .Where(e => e.DriverIdentifier == programEventModels[0].DriverIdentifier && (channel == null || e.Number == channel))
                     .Where(e => e.StartDate < programEventModels[0].StartDate)
                     .Select(e => new PercentageProductiveTimeProcessingProgramRecordModel(e))
                     .OrderByDescending(e => e.StartDate)
@@ -83,6 +82,18 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                     FillProductInfo(eventModel, eventModel.EquipmentId);
                     
                     cancellationToken.ThrowIfCancellationRequested();
+
+                    if (prevEventModel != null && prevEventModel.DriverIdentifier != eventModel.DriverIdentifier)
+                    {
+                        var eventDriverIdentifier = eventModel.DriverIdentifier;
+                        var eventStartDate = eventModel.StartDate;
+                        prevEventModel = dbContext.Session.Query.All<ProcessingProgramRecord>()
+                            .Where(e => e.DriverIdentifier == eventDriverIdentifier && (channel == null || e.Number == channel))
+                            .Where(e => e.StartDate < eventStartDate)
+                            .Select(e => new PercentageProductiveTimeProcessingProgramRecordModel(e))
+                            .OrderByDescending(e => e.StartDate)
+                            .FirstOrDefault();
+                    }
 
                     CalcPercentageProductiveTime(eventModel, prevEventModel);
 
