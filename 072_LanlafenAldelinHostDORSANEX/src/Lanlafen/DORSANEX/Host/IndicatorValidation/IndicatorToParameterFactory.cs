@@ -196,7 +196,7 @@ namespace Lanlafen.DORSANEX.Host.IndicatorValidation
       }
 
       // Reached only for a stored entry with no value, so the new value simply replaces it.
-      if (item == null)
+      if (item.Value == null && thresholdType != ThresholdType.Nominal)
       {
         thresholds[thresholdDescriptorId] = new ThresholdItem(parameterId, thresholdDescriptorId, thresholdType, thresholdTolerantValue, newValue);
         return;
