@@ -35,9 +35,9 @@ public class ThresholdIndicatorService
 
     public void Write(long indicatorId, DateTimeOffset timestamp, ThresholdItem[] items)
     {
-        // A binding set that Write creates first holds only the descriptors Write has seen, and
-        // WriteNull will then reuse it without reading the rest from the database.
-        var thresholdBindings = thresholdBindingsByIndicatorId.GetOrAdd(indicatorId, new ConcurrentDictionary<long, long>());
+        // The binding set is loaded from the database on first use, whichever method comes first,
+        // so WriteNull also sees threshold indicators that Write has not touched yet.
+        var thresholdBindings = thresholdBindingsByIndicatorId.GetOrAdd(indicatorId, BuildThresholdsBindings);
         foreach (var item in items)
         {
             // The value factory can run more than once under contention, so two callers may both
