@@ -48,7 +48,14 @@ namespace Lanlafen.DORSANEX.Host.IndicatorValidation
 					result = GetWorkCenters(workCenterId);
 					// An empty result is not cached, so an unknown id queries the database again
 					// on every call.
-					if (result.Length > 0) cache.AddRange(result);
+					if (result.Length > 0)
+					{
+						var driverIdentifier = result[0].DriverIdentifier;
+						var driverItems = GetWorkCenters(driverIdentifier);
+						cache.RemoveAll(item => item.DriverIdentifier == driverIdentifier);
+						cache.AddRange(driverItems);
+						result = driverItems.Where(item => item.WorkCenterId == workCenterId).ToArray();
+					}
 				}
 				return result;
 			}
