@@ -37,16 +37,22 @@ public class WorkCenterCacheWatcher : IRemovingWatcher<Equipment>, IPropertyChan
         }
 
         var workCenterId = entity.Id;
-        // This is the value after the change. The entry under the old identifier is not
-        // invalidated here.
+        // This is the value after the change. The entry under the old identifier is
+        // invalidated as well.
         var driverIdentifier = entity.DriverIdentifier;
+        var oldDriverIdentifier = fieldInfo.Name == nameof(Equipment.DriverIdentifier)
+            ? ValueOrFallback(oldValue, driverIdentifier)
+            : driverIdentifier;
 
         _afterTransactionExecutor.Execute(_ =>
         {
             _workCenterByIdCache.Invalidate(workCenterId);
             _workCenterByDriverIdentifierCache.Invalidate(driverIdentifier);
+            _workCenterByDriverIdentifierCache.Invalidate(oldDriverIdentifier);
         });
     }
+
+    private static T ValueOrFallback<T>(object value, T fallback) => value is T typed ? typed : fallback;
 
     public WorkCenterCacheWatcher(
         IAfterTransactionExecutor afterTransactionExecutor,
