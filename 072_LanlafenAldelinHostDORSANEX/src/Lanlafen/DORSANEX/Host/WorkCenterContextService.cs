@@ -30,10 +30,10 @@ namespace Lanlafen.DORSANEX.Host
 			// fills it.
 			warnings = Array.Empty<MergeRuleViolation>();
 			var cellId = BuildCellId(workCenterId);
-			// Any outcome other than Created, an existing context included, goes straight to the
-			// status code and skips the replace below.
+			// A newly created context already holds the custom data; otherwise, an existing
+			// context included, the replace below runs and reports its own status.
 			var outcome = contextStorageService.CreateContext(cellId, customDataJson, RelativeNodePath);
-			if (outcome != Outcome.Created)
+			if (outcome == Outcome.Created)
 				return outcome.OutcomeToStatusCode();
 			// Removes the old customData subtree first so the put replaces it instead of merging
 			// into it; NotFound is accepted because there may be nothing to remove.
