@@ -186,7 +186,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             var objectSid = GetSidString(entry.Attributes["objectsid"][0] as byte[]);
             var fullName = entry.Attributes["name"]?[0].ToString();
             var firstName = entry.Attributes["givenname"]?[0].ToString();
-            var lastName = entry.Attributes["surname"]?[0].ToString();
+            var lastName = entry.Attributes["sn"]?[0].ToString();
             var login = entry.Attributes["samaccountname"]?[0].ToString();
 
             return new ActiveDirectoryUser()
