@@ -62,7 +62,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             // by its extension, and its content is never inspected.
             if (IsURL(path))
             {
-                var response = await httpClient.GetAsync(path);
+                using var response = await httpClient.GetAsync(path);
+                response.EnsureSuccessStatusCode();
                 return response.Content.Headers.ContentType.MediaType;
             }
             else
@@ -76,7 +77,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         public async Task<int> GetPageCountAsync(string path)
         {
             var mediaStream = await GetStreamAndMediaTypeAsync(path);
-            return mediaConverter.GetPageCount(mediaStream.Stream, mediaStream.MediaType.MediaType);
+            using (mediaStream.Stream)
+                return mediaConverter.GetPageCount(mediaStream.Stream, mediaStream.MediaType.MediaType);
         }
 
         public async Task<MediaInfo> GetStreamAndMediaTypeAsync(string path)
@@ -84,6 +86,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             if (IsURL(path))
             {
                 var response = await httpClient.GetAsync(path);
+                response.EnsureSuccessStatusCode();
                 // A file name is only known for local files, so remote media carries null here.
                 return new MediaInfo(await response.Content.ReadAsStreamAsync(), response.Content.Headers.ContentType, null);
             }
