@@ -167,15 +167,14 @@ namespace Lanlafen.Aldelin.Host.DORSANEX {
       var maintenanceSegments = Array.Empty<(long EquipmentId, DateTimeSegment Segment)>()
         .ToLookup(x => x.EquipmentId, x => x.Segment);
 
-      var allSegments = segmentsByWorkCenter
-        .SelectMany(c => c.Value.Select(v => (c.Key, v)))
-        .ToArray();
-
       // The loop order matters: each cover type cuts its time out of the shared segments, so a
       // type that comes earlier keeps the overlap and a later one only sees what is left.
       var showStateCovers = StateCoverTypeHelper.GetPrioritizedStateCoverTypes(showJobTypes);
 
       foreach (var showStateCover in showStateCovers) {
+        var allSegments = segmentsByWorkCenter
+          .SelectMany(c => c.Value.Select(v => (c.Key, v)))
+          .ToArray();
         SystemDefinedReasonOfDowntime reasonOfDowntime;
         switch (showStateCover) {
         case StateCoverType.Maintenance:
