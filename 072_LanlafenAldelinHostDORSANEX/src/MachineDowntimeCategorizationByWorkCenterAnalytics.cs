@@ -106,11 +106,12 @@ public class MachineDowntimeCategorizationByWorkCenterAnalytics
                     // reached, so all workcenters of one job type share one Id. When unclassified
                     // rows are hidden the Id is shifted up by one. For example, with 4 rows and
                     // showUnclassified false, the first job type gets Id 5.
-                    duration.Reason.Id = showUnclassified ? result.Count : result.Count + 1;
+                    if (duration.Reason != null)
+                        duration.Reason.Id = showUnclassified ? result.Count : result.Count + 1;
+                    duration.IsPreviousPeriod = isPreviousPeriod;
                 }
-                // The same productTypeInfo instance is passed for both the current and the
-                // previous period, so on the second call the Durations from the first call are
-                // still present. Any workcenter whose entry was not overwritten is appended again.
+                // Each period gets its own productTypeInfo instance, so Durations holds only the
+                // entries found for this call.
                 result.AddRange(durations.Values);
             }
         }
@@ -377,7 +378,7 @@ public class MachineDowntimeCategorizationByWorkCenterAnalytics
         if (filter.BuildPrevPeriodData)
         {
             prevResult = GetResult(prevDatesByWorkCenters, workCenterNames, filter.ShowJobTypes?.ToArray(),
-                filter.DowntimeTypes?.ToArray(), statesWithDowntime, productTypeInfo, filter.ShowUnclassified,
+                filter.DowntimeTypes?.ToArray(), statesWithDowntime, GetProductTypeInfo(filter.ShowJobTypes), filter.ShowUnclassified,
                 filter.GroupBy, true, now);
         }
 
