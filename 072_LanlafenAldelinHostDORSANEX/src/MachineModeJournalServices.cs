@@ -29,7 +29,7 @@ public class MachineModeEventJournalService(
 
         var dbQueryable = this.GetQueryable()
             .Where(e => e.TimeStamp >= filter.DateTimeFrom && e.TimeStamp <= filter.DateTimeUntil)
-            .WhereOnCondition(driverIdentifiers.Length != 0, r => driverIdentifiers.Contains(r.DriverIdentifier));
+            .Where(r => driverIdentifiers.Contains(r.DriverIdentifier));
 
         var (journalData, totalCount) = this.GetData(dbQueryable, filter);
 
@@ -68,7 +68,7 @@ public class MachineModeRecordJournalService(
         // 10:30 is kept, and so is an open period starting at 11:00.
         var dbQueryable = this.GetQueryable()
             .Where(e => e.StartDate <= filter.DateTimeUntil && (e.EndDate == null || e.EndDate >= filter.DateTimeFrom))
-            .WhereOnCondition(driverIdentifiers.Length != 0, r => driverIdentifiers.Contains(r.DriverIdentifier));
+            .Where(r => driverIdentifiers.Contains(r.DriverIdentifier));
 
         var (journalData, totalCount) = this.GetData(dbQueryable, filter);
 
