@@ -8,7 +8,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 
 using Query = Lanlafen.Orm.Query;
 
-public class MachineModeRecordContext(
+public partial class MachineModeRecordContext(
     DiagramCacheService diagramCacheService,
     global::DORSANEX.Core.Services.IDateTimeOffsetProvider dateTimeOffsetProvider
 ) : RecordContextBase<MachineModeRecord, MachineModeRecordModel, ContextKey>(dateTimeOffsetProvider)
