@@ -25,11 +25,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
            
             MachineStateEventJournalViewModel[] events;
             var driverIdentifiers = result.Keys.ToArray();
-            // Both bounds are inclusive. With no driver identifiers the driver filter is skipped
-            // and the time range alone applies.
+            // Both bounds are inclusive. Only events whose driver maps to a requested work centre
+            // are returned.
             var itemsFiltered = GetQueryable().Where(e => e.TimeStamp >= filter.DateTimeFrom &&
                                                e.TimeStamp <= filter.DateTimeUntil)
-                                              .WhereOnCondition(driverIdentifiers.Length > 0, r => driverIdentifiers.Contains(r.DriverIdentifier));                                               
+                                              .Where(r => driverIdentifiers.Contains(r.DriverIdentifier));
             (events, int? recordsFiltered) = GetData(itemsFiltered, filter);
 
             foreach (var row in events)
