@@ -9,7 +9,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 
 using Query = Lanlafen.Orm.Query;
 
-public class MachineStateRecordContext : RecordContextBase<MachineStateRecord, MachineStateEventModel, ContextKey>
+public partial class MachineStateRecordContext : RecordContextBase<MachineStateRecord, MachineStateEventModel, ContextKey>
 {
     private readonly DiagramCacheService diagramCacheService;
     private readonly IDowntimeReasonService downtimeReasonService;
