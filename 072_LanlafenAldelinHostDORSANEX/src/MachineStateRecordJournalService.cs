@@ -28,7 +28,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             // 09:00–10:00 range.
             var itemsFiltered = GetQueryable().Where(e => e.StartDate <= filter.DateTimeUntil &&
                                                (e.EndDate == null || e.EndDate >= filter.DateTimeFrom))
-                                              .WhereOnCondition(driverIdentifiers.Length > 0, r => driverIdentifiers.Contains(r.DriverIdentifier));
+                                              .Where(r => driverIdentifiers.Contains(r.DriverIdentifier));
 
             (materials, int? recordsFiltered) = GetData(itemsFiltered, filter);
 
