@@ -24,11 +24,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             workCenters.Values.GroupBy(x => x.DriverIdentifier).ToDictionary(x => x.Key, x => x.ToArray());
             MachineStatisticsEventJournalViewModel[] events;
             var driverIdentifiers = result.Keys.ToArray();
-            // TimeStamp must fall inside the range, with both ends inclusive. An empty driver list
-            // leaves the driver filter off, so only time limits the rows.
+            // TimeStamp must fall inside the range, with both ends inclusive, and the driver must be
+            // one of the work centres' drivers.
             var itemsFiltered = GetQueryable().Where(e => e.TimeStamp >= filter.DateTimeFrom &&
                                                e.TimeStamp <= filter.DateTimeUntil)
-                                              .WhereOnCondition(driverIdentifiers.Length > 0, r => driverIdentifiers.Contains(r.DriverIdentifier));
+                                              .Where(r => driverIdentifiers.Contains(r.DriverIdentifier));
             (events, int? recordsFiltered) = GetData(itemsFiltered, filter);
             
             foreach (var row in events)
