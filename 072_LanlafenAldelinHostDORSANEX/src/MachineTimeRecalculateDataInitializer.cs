@@ -54,14 +54,17 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 var isError = false;
                 systemSessionExecutor.Execute(() =>
                 {
-                    var data = LoadInitializerData();
+                    MachineTimeInitializerData? data = null;
                     try
                     {
+                        data = LoadInitializerData();
                         // Another thread or an earlier run may have already finished. In that case
-                        // the loop keeps going until the error limit, because taskCompleted stays
-                        // false.
+                        // the loop ends as completed.
                         if (data.IsCompleted)
+                        {
+                            taskCompleted = true;
                             return;
+                        }
                         (data.IsCompleted, data.LastRecalculateFrom) = ProcessChunk(data);
                         if (data.IsCompleted)
                         {
@@ -80,6 +83,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                     {
                         errorsCount++;
                         isError = true;
+                        if (data is null)
+                        {
+                            logger.LogError(e, "Machine time recalculation exception: ");
+                            return;
+                        }
                         var message = e.Message ?? string.Empty;
                         // Each message is truncated to 500 characters so the accumulated JSON
                         // state does not grow without bound across retries.
