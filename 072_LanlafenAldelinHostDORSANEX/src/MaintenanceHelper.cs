@@ -26,7 +26,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
     /// <summary>
     /// Clips each job to every segment of its machine that it overlaps, reading a missing ActualEnd
-    /// as "now". Example: job 08:00–open, segment 09:00–10:00, now 09:30 gives 09:00–10:00.
+    /// as "now". Example: job 08:00–open, segment 09:00–10:00, now 09:30 gives 09:00–09:30.
     /// </summary>
     private ILookup<long, DateTimeSegment> GetSegments(IQueryable<Job> query, IEnumerable<(long EquipmentId, DateTimeSegment Segment)> segments)
     {
@@ -51,7 +51,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 SegmentStartDate = segment.StartDate,
                 SegmentEndDate = segment.EndDate,
                 StartTime = !job.ActualStart.HasValue || job.ActualStart < segment.StartDate ? segment.StartDate : job.ActualStart.Value,
-                EndTime = !job.ActualEnd.HasValue || job.ActualEnd > segment.EndDate ? segment.EndDate : job.ActualEnd.Value
+                EndTime = (job.ActualEnd.HasValue ? job.ActualEnd.Value : now) > segment.EndDate ? segment.EndDate : (job.ActualEnd.HasValue ? job.ActualEnd.Value : now)
               })
         .Where(x => x.StateStartDate <= x.SegmentEndDate && x.StateEndDate >= x.SegmentStartDate)
         .Select(x => new {
