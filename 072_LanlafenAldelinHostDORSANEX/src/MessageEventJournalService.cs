@@ -30,7 +30,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                                                (e.EndTimeStamp == null ||
                                                e.EndTimeStamp >= filter.DateTimeFrom))
 
-                                              .WhereOnCondition(driverIdentifiers.Length>0, r => driverIdentifiers.Contains( r.DriverIdentifier));
+                                              .Where(r => driverIdentifiers.Contains( r.DriverIdentifier));
             (events, int? recordsFiltered) = GetData(itemsFiltered, filter);
 
             foreach (var row in events)
