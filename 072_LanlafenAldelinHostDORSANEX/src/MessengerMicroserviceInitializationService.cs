@@ -182,8 +182,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
         /// <summary>
         /// Counts as configured when any provider has its address set. SerialPortNumber defaults to
-        /// 1 in the model, so it is non-default both when a stored value set it to 1 and when it
-        /// was never stored at all.
+        /// 1 in the model, so it counts only when a stored value differs from that model default.
         /// </summary>
         private bool SomeOptionsAreNotDefault(EmailerOptions emailerOptions, SmsOptions smsOptions)
         {
@@ -192,7 +191,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 !string.IsNullOrEmpty(smsOptions.SmppModuleOptions.Host) ||
                 !string.IsNullOrEmpty(smsOptions.HttpSettings.Url) ||
                 !string.IsNullOrEmpty(smsOptions.SmtpOptions.SmtpServerName) ||
-                smsOptions.GsmModemModuleOptions.SerialPortNumber != default;
+                smsOptions.GsmModemModuleOptions.SerialPortNumber != new GsmModemModuleOptions().SerialPortNumber;
         }
 
         public MessengerMicroserviceInitializationService(ISettingsService settingsService, IMicroserviceAdapter microserviceAdapter)
