@@ -62,7 +62,7 @@ public class MicroserviceAdapter : IMicroserviceAdapter
     {
       response = await client.SendAsync(request, cancellationToken);
     }
-    catch (HttpRequestException e)
+    catch (Exception e) when (e is TaskCanceledException or HttpRequestException)
     {
       throw new MicroserviceIsUnavailableException(e);
     }
