@@ -21,7 +21,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 OutgoingRoute = entity.OutgoingRoute,
                 IsSocket = entity.IsSocket,
                 HttpMethods = entity.HttpMethods,
-                ParentSettingId = entity.ParentSettings.Id
+                ParentSettingId = entity.ParentSettings != null ? entity.ParentSettings.Id : default
             };
     }
 
