@@ -180,7 +180,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                     ? MicroserviceHttpMethod.None
                     : routeDescriptor.HttpMethods,
                 OutgoingRoute = routeDescriptor.Route.Trim('/'),
-                IncomingRoute = $"{serviceName}/{routeDescriptor.Route}".Trim('/'),
+                IncomingRoute = $"{serviceName}/{routeDescriptor.Route.Trim('/')}".Trim('/'),
                 ParentSettingId = settingId,
             };
         }
