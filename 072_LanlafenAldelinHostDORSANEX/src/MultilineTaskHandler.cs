@@ -34,6 +34,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 // typeof(object) marks "no group open".
                 var currPackType = typeof(object);
                 var taskGroup = new List<XmlTaskBase>();
+                var packSizes = new Dictionary<XmlTaskBase, int>();
                 Func<XmlTaskBase> CreateGroupTask = () => {
                     // A run of one task is passed through unchanged. Only two or more tasks become
                     // a pack.
@@ -47,6 +48,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                         // Pack tasks are built here rather than parsed, so they need initializing
                         // with the task factory.
                         xmlTask.Initialize(null, factory);
+                        packSizes[xmlTask] = taskGroup.Count;
                         return xmlTask;
                     }
                     else if (taskGroup.Count > 0)
@@ -133,6 +135,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                     {
                         foreach(var packResult in packResults)
                             results[i++] = packResult;
+                    }
+                    else if (subTask is IPackTask)
+                    {
+                        for (var k = 0; k < packSizes[subTask]; k++)
+                            results[i++] = result;
                     }
                     else
                         results[i++] = result;
