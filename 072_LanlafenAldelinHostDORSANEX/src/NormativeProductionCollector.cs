@@ -219,7 +219,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       }
 
       decimal actualCount = default;
-      double overrideTimeCoefficient = default;
+      double overrideTimeCoefficient = -1;
       var durations = (NormalizedDuration: TimeSpan.Zero, FullDuration: TimeSpan.Zero); // нормализованное время (нормативное), фактическое время (то, что в логах)
       var isGoodRelease = true;
 
