@@ -14,6 +14,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       var str = (value?.ToString()) ?? string.Empty;
       if (string.IsNullOrEmpty(str) && destinationType.IsValueType)
         return Activator.CreateInstance(destinationType);
+      destinationType = Nullable.GetUnderlyingType(destinationType) ?? destinationType;
       if (destinationType == typeof(decimal))
       {
         // Commas are read as decimal points, so "1,5" gives 1.5.
