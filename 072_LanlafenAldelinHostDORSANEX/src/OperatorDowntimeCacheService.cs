@@ -213,10 +213,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
       public void AddOrUpdateItem(DowntimeCacheItem item)
       {
-        // Closed items expire at midnight CacheDays after their end day, when they fall behind the
-        // GetData cutoff. For example, an end on day 5 at 14:00 expires at midnight starting day
-        // 7. Open items never expire.
-        var absoluteExpirationTime = item.EndDate.HasValue ? item.EndDate.Value.AddDays(CacheDays).StartOfDay() : DateTimeOffset.MaxValue;
+        // Closed items expire at the midnight ending the day CacheDays after their end day, when they
+        // fall behind the GetData cutoff. For example, an end on day 5 at 14:00 expires at midnight
+        // starting day 8. Open items never expire.
+        var absoluteExpirationTime = item.EndDate.HasValue ? item.EndDate.Value.AddDays(CacheDays + 1).StartOfDay() : DateTimeOffset.MaxValue;
         cache.Set(GetItemKey(item.Id), item, absoluteExpirationTime, null);
       }
 
