@@ -43,10 +43,10 @@ public class OperatorOutputTag : ActualProgressBase
                 JobStartTimestamp = j.ActualStart!.Value,
             }));
 
-        // Outputs inside (start, end] plus the single first output after end from the
-        // earliest-started job, so the last in-window gap can still be attributed to an operator.
+        // Outputs inside (start, end] plus the single first output after end, so the last
+        // in-window gap can still be attributed to an operator.
         List<JobOutputOperator> filteredOutputs = outputsQ.Where(o => start < o.Timestamp && o.Timestamp <= end)
-            .Union(outputsQ.Where(o => end < o.Timestamp).OrderBy(j => j.JobStartTimestamp).Take(1))
+            .Union(outputsQ.Where(o => end < o.Timestamp).OrderBy(o => o.Timestamp).Take(1))
             .OrderBy(o => o.Timestamp).ToList();
 
         return filteredOutputs
