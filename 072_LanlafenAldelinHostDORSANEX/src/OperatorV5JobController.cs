@@ -113,7 +113,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             // HasMedia is checked before any collection is gathered, so a job it reports as
             // media-free returns an empty array without touching stage, version or operation
             // media.
-            if(!job.HasMedia())
+            if(job == null || !job.HasMedia())
             {
                 return Array.Empty<MediaInfoDto>(); // No media for job
             }           
@@ -142,6 +142,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         {
             var technologyOperation = Lanlafen.Orm.Query.SingleOrDefault<TechnologyOperation>(technologyOperationId);
 
+            if (technologyOperation == null)
+            {
+                return Array.Empty<MediaInfoDto>();
+            }
             return mediaInfoMapper.Map(technologyOperation.MediaFiles).ToArray();
         }
 
