@@ -153,8 +153,8 @@ internal class ParameterRedefinitionService : IParameterRedefinitionService
         Session.Current.Remove(existingRedefinitions);
 
         var parameterView = parameterViewMapper.Map(parameter);
-        // Thresholds are left unset here, unlike Get, so the response carries only the
-        // redefinitions that were saved.
+        // Thresholds are set as in Get, and the response carries only the redefinitions that
+        // were saved.
         return new()
         {
             Id = parameterView.Id,
@@ -164,6 +164,7 @@ internal class ParameterRedefinitionService : IParameterRedefinitionService
             Type = parameterView.Type,
             CalculatedExpression = parameterView.CalculatedExpression,
             TextValue = parameterView.TextValue,
+            Thresholds = parameterView.Thresholds,
             LinkedIndicators = parameterView.LinkedIndicators,
             //разворачиваем redefinition-ы в обратную структуру
             Redefinitions = updatedRedefinitions
