@@ -91,49 +91,49 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 				new PeriodStrategy(
 					x => x.AddDays(1),
 					x => x.StartOfDay(),
-					x => x.AddDays(1).StartOfHour())
+					x => x.AddDays(1).StartOfDay())
 			},
 			{
 				AnalyticSubperiodType.Minute,
 				new PeriodStrategy(
 					x => x.AddMinutes(1),
 					x => x.StartOfMinute(),
-					x => x.AddMinutes(1).StartOfHour())
+					x => x.AddMinutes(1).StartOfMinute())
 			},
 			{
 				AnalyticSubperiodType.Month,
 				new PeriodStrategy(
 					x => x.AddMonths(1),
 					x => x.StartOfMonth(),
-					x => x.AddMonths(1).StartOfHour())
+					x => x.AddMonths(1).StartOfMonth())
 			},
 			{
 				AnalyticSubperiodType.Week,
 				new PeriodStrategy(
 					x => x.AddDays(7),
 					x => x.StartOfWeek(),
-					x => x.AddDays(7).StartOfHour())
+					x => x.AddDays(7).StartOfWeek())
 			},
 			{
 				AnalyticSubperiodType.Quarter,
 				new PeriodStrategy(
 					x => x.AddMonths(3),
 					x => x.StartOfMonth(),
-					x => x.AddMonths(3).StartOfHour())
+					x => x.AddMonths(1).StartOfMonth())
 			},
 			{
 				AnalyticSubperiodType.FifteenMinutes,
 				new PeriodStrategy(
 					x => x.AddMinutes(15),
 					x => x.StartOfMinute(),
-					x => x.AddMinutes(15).StartOfHour())
+					x => x.AddMinutes(1).StartOfMinute())
 			},
 			{
 				AnalyticSubperiodType.FiveMinutes,
 				new PeriodStrategy(
 					x => x.AddMinutes(5),
 					x => x.StartOfMinute(),
-					x => x.AddMinutes(5).StartOfHour())
+					x => x.AddMinutes(1).StartOfMinute())
 			},
 		};
 
