@@ -25,7 +25,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 			// duration from ActualStart.
 			var pjQuery = ActualProductionJobsOnEquipment(equipment).Where(x =>
 				x.ActualStart <= end
-				&& (x.ActualEnd == null || x.ActualStart + (x.PlannedEnd - x.PlannedStart) > start))
+				&& (x.ActualEnd == null || x.ActualEnd > start))
 				.OrderBy(x => x.ActualStart);
 			// The rate is parts per hour, e.g. 120 planned parts over a 4 h plan gives 30 per
 			// hour, then multiplied by the producing flag.
