@@ -106,10 +106,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Planning
     }
 
     /// <summary>
-    /// Not stored as a field; LINQ queries translate it with the compiler below, while the plain
-    /// auto-property used in memory is separate from it.
+    /// Not stored as a field; LINQ queries translate it with the compiler below, and in memory
+    /// it is derived from ExternalIdentifier in the same way.
     /// </summary>
-    public bool Imported  { get; set; }
+    public bool Imported  { get => ExternalIdentifier != null; set { } }
 
     internal ProductionOrder(string name, ReferenceBookOfProducts product)
     {
