@@ -278,6 +278,7 @@ public class ProductionTreeService(
                                 out var componentProductVersion,
                                 out var componentTechnology,
                                 out var quantity);
+                            if (provisionedWorkOrderForComponent != null) workOrdersProvision.Remove(provisionedWorkOrderForComponent);
 
                             var foundComponent = new ComponentInfo
                             {
