@@ -47,7 +47,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Planning
         public WorkOrder DependentWorkOrder { get; set; }
 
         [Field]
-        [Association(PairTo = nameof(DependentWorkOrder), OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Cascade)]
+        [Association(PairTo = nameof(DependentWorkOrder), OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Clear)]
         public EntitySet<WorkOrder> WorkOrders { get; set; }
 
         /// <summary>
