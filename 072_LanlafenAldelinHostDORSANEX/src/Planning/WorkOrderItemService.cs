@@ -78,13 +78,13 @@ public class WorkOrderItemService(
         entity.Quantity = Math.Min(possibleWorkOrderQnt, possibleJobqnt);
 
         // When both sides are exhausted the order is reported first. A negative result from
-        // earlier over-allocation passes both checks and is saved as is.
-        if (entity.Quantity == 0 && possibleWorkOrderQnt == 0)
+        // earlier over-allocation is treated as exhausted too.
+        if (entity.Quantity <= 0 && possibleWorkOrderQnt <= 0)
         {
             throw new InvalidOperationException(localizer.Translate("orderIsFullyProvisioned"));
         }
 
-        if (entity.Quantity == 0)
+        if (entity.Quantity <= 0)
         {
             throw new InvalidOperationException(localizer.Translate("jobIsFullyDistributed"));
         }
