@@ -124,8 +124,8 @@ public class PossibleTriggerService : IPossibleTriggerService
                 // SharedEventInfo is generic across states, so its caption would not identify the
                 // state; the raw state name is shown instead.
                 var titleName = type == null || type == typeof(SharedEventInfo) ? name : this.titleService.GetCaption(type);
-                // Throws when the name has no known event info type, which aborts the rest of
-                // GetAll.
+                // A name with no known event info type gets fields with raw names and string
+                // defaults.
                 var fields = names.Select(f => CreateServerTriggerFieldInfo(name, type, f)).ToList();
 
                 yield return new SignalTriggerInfo
@@ -146,12 +146,7 @@ public class PossibleTriggerService : IPossibleTriggerService
     /// </summary>
     private TriggerFieldInfo CreateServerTriggerFieldInfo(string name, Type? type, string fieldName)
     {
-        if (type == null)
-        {
-            throw new ArgumentException($"Rule has ({name}) is unknown type.");
-        }
-        
-        var fullPropName = type.GetProperty(EventInfoTypeHelper.GetEventInfoTypePropertyName(name, fieldName));
+        var fullPropName = type?.GetProperty(EventInfoTypeHelper.GetEventInfoTypePropertyName(name, fieldName));
         return new TriggerFieldInfo
         {
             Name = fieldName,
