@@ -24,7 +24,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.PredefinedData
         /// <summary>
         /// The Main unit of every measure has Ratio 1, and the other ratios are relative to it, so
         /// changing a Main unit means rescaling all of its units. Quantity has no other units,
-        /// which is why it uses an empty array. Volume gives litre a ratio of 1000 against cubic
+        /// which is why it uses an empty array. Volume gives litre a ratio of 0.001 against cubic
         /// meter.
         /// </summary>
         internal static IReadOnlyList<MeasureModel> PredefinedModels { get; } = new List<MeasureModel>
@@ -50,7 +50,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.PredefinedData
                 new MeasureUnitModel(new LanguageValuesModel("кубический метр", "cubic meter"), new LanguageValuesModel("м³", "m³"), 1m),
                 new MeasureUnitModel[]
                 {
-                    new (new LanguageValuesModel("литр", "litre"), new LanguageValuesModel("л", "L"), 1000m)
+                    new (new LanguageValuesModel("литр", "litre"), new LanguageValuesModel("л", "L"), 0.001m)
                 }),
             new (new LanguageValuesModel("Количество", "Quantity"),
                 new MeasureUnitModel(new LanguageValuesModel("штука", "count"), new LanguageValuesModel("шт", "pcs"), 1m),
