@@ -36,7 +36,7 @@ public static class PredefinedScheduleTemplates
     new() {
       Name = new LanguageValuesModel(En: "Day off", Ru: "Выходной день"),
       Shifts    = Array.Empty<ScheduleTemplateShiftModel>(),
-      DaysCount = 7
+      DaysCount = 1
     },
     new() {
       Name = new LanguageValuesModel(En: "Standart work week, one shift", Ru: "Стандартная рабочая неделя, одна смена"),
