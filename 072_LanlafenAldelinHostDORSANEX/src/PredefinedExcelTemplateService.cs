@@ -27,6 +27,7 @@ public class PredefinedExcelTemplateService : IPredefinedExcelTemplateService
 			?? Query.All<ExcelReportTemplate>().SingleOrDefault(e => e.Name == currentName);
 		var reportFileName = $"{fileName}.cs";
 		_ = LoadTemplateFile(innerGuid, name, reportFileName, ref template, reloadEmpty);
+		if(template?.ReportId == Guid.Empty) template.ReportId = Guid.NewGuid(); //Generating unique public report id
 		if(reloadEmpty && template != null)
 		{
 			foreach(var widgetName in widgets)
@@ -47,7 +48,6 @@ public class PredefinedExcelTemplateService : IPredefinedExcelTemplateService
 				}
 			}
 		}
-		if(template?.ReportId == Guid.Empty) template.ReportId = Guid.NewGuid(); //Generating unique public report id
 	}
 
 	public void CreatePredefinedTemplate(string fileName, bool reloadEmpty)
