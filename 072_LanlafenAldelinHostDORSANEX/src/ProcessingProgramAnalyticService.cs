@@ -19,10 +19,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 			// Enumerates the input once so the repeated passes below don't re-run a query.
 			var stateEvents = models as T[] ?? models.ToArray();
 			var idNames = GetProcessingModeNames(stateEvents);
-			// Each model needs a program id that is present in the name map. A null id, or an id
-			// of 0 removed below, makes the grouping throw.
+			// Models whose program id is not in the name map (a null id, or an id of 0 removed
+			// below) are skipped, so their time is counted as unassigned.
 			var eventsSummary = stateEvents
 				.Where(x => x.EventEndTime.HasValue || x.EventStartTime < Registrar.AlternativeEndDate)
+				.Where(m => idNames.ContainsKey(m.MachineModeRecord.ProcessingProgramId.GetValueOrDefault()))
 				.GroupBy(m => idNames[m.MachineModeRecord.ProcessingProgramId.Value])
 				.Select(m => new ProgramDurationSummaryModel(
 					m.Sum(x => (int)(x.EventEndTime.GetValueOrDefault(Registrar.AlternativeEndDate) - x.StartDate).TotalSeconds),
