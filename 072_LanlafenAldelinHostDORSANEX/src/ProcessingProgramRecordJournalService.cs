@@ -27,7 +27,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             // For example, a program started at 08:00 without an end is included for 09:00–10:00.
             var itemsFiltered = GetQueryable().Where(e => e.StartDate <= filter.DateTimeUntil &&
                                                (e.EndDate == null || e.EndDate >= filter.DateTimeFrom))
-                                              .WhereOnCondition(driverIdentifiers.Length > 0, r => driverIdentifiers.Contains(r.DriverIdentifier));
+                                              .Where(r => driverIdentifiers.Contains(r.DriverIdentifier));
 
 
             (materials, int? recordsFiltered) = GetData(itemsFiltered, filter);
