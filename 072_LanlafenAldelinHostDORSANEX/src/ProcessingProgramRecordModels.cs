@@ -82,7 +82,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         public int? ControlProgramVersionNumber { get; set; }
 
         /// <summary>
-        /// Starts true; only the long constructor passes isReadOnly, and it never assigns it, so
+        /// Starts true; only the long constructor passes isReadOnly, and it assigns it; otherwise
         /// the value stays true unless set afterwards.
         /// </summary>
         public bool IsReadOnly { get; set; } = true;
@@ -233,6 +233,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             StageName = stageName;
             OldEventLogId = oldEventLogId;
             ControlProgramTag = controlProgramTag;
+            IsReadOnly = isReadOnly;
         }
     }
 
