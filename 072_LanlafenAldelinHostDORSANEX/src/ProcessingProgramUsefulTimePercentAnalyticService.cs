@@ -161,10 +161,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 var intervals = GetWaitingIntervals(items2, dataItem.EndDate ?? now)
                     .Select(c => new PeriodContext(c.start, c.end));
 
-                // Indexing throws KeyNotFoundException when the equipment has no state records
-                // overlapping the period. Only the overlap of waiting intervals with state periods
+                // Equipment with no state records overlapping the period gets no common periods.
+                // Only the overlap of waiting intervals with state periods
                 // is counted, so waiting time with no known state is left out of every bucket.
-                var commonPeriods = stateData[dataItem.EquipmentId].Intersection(intervals);
+                var commonPeriods = (stateData.TryGetValue(dataItem.EquipmentId, out var equipmentStates)
+                    ? equipmentStates
+                    : Array.Empty<PeriodContext>()).Intersection(intervals);
 
                 var waitingPeriods = new List<WaitingPeriodProcessingProgramModel>();
                 foreach (var commonPeriod in commonPeriods)
@@ -303,10 +305,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 }
                 else
                 {
-                    // Consecutive WaitTask items restart the wait at the later item, so only the
-                    // last one in a run of WaitTask statuses opens the interval; e.g. WaitTask at
-                    // 10:00 and 10:05, then Run at 10:20, gives one interval 10:05–10:20.
-                    waitStart = item;
+                    // Consecutive WaitTask items keep the earliest item as the wait start, so the
+                    // first one in a run of WaitTask statuses opens the interval; e.g. WaitTask at
+                    // 10:00 and 10:05, then Run at 10:20, gives one interval 10:00–10:20.
+                    waitStart = waitStart.Date <= item.Date ? waitStart : item;
                 }
             }
 
