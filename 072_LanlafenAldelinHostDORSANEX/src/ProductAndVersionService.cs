@@ -45,7 +45,7 @@ public class ProductAndVersionService : IProductService
 	}
 
 	/// <summary>
-	/// Maps and returns the source version, not the clone; when GetVersionClone yields something
+	/// Maps and returns the clone; when GetVersionClone yields something
 	/// other than a ProductVersion, the clone's extra fields are left uncopied.
 	/// </summary>
 	public ProductVersionViewModel CloneVersion(long versionId)
@@ -60,7 +60,7 @@ public class ProductAndVersionService : IProductService
             extraFieldsService.CloneExtraFieldValues(clonedVersion, version);
         }
 
-        return productVersionMapper.Map(version) ?? throw new Exception(ResourceManager.GetString("errorWhilePerformingOperation"));
+        return (clonedVersion == null ? null : productVersionMapper.Map(clonedVersion)) ?? throw new Exception(ResourceManager.GetString("errorWhilePerformingOperation"));
 	}
 
 	/// <summary>
