@@ -145,7 +145,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		{
 			return new ProductGridRootModel()
 			{
-				Product = BuildProductGridModel(rootEntity.Product),
+				Product = rootEntity.Product != null ? BuildProductGridModel(rootEntity.Product) : null,
 				ProductVersion = BuildProductVersionGridModel(rootEntity.ProductVersion)
 			};
 		}
@@ -225,10 +225,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
 		private void ProductGridPostprocessorAction((ProductGridRootEntity gridRoot, ProductGridRootModel model)[] arg)
 		{
-			// Product extra fields are filled for every row, while version extra fields are filled
+			// Product extra fields are filled only where a product exists, and version extra fields
 			// only where a version exists.
 			extraFieldsService
-				.FillDomainExtraFieldValues(arg.Select(x => (x.gridRoot.Product, x.model.Product)));
+				.FillDomainExtraFieldValues(arg.Where(c => c.gridRoot.Product != null)
+				.Select(x => (x.gridRoot.Product, x.model.Product)));
 			extraFieldsService.FillDomainExtraFieldValues(arg.Where(c => c.gridRoot.ProductVersion != null)
 				.Select(x => (x.gridRoot.ProductVersion, x.model.ProductVersion)));
 		}
