@@ -547,6 +547,10 @@ public class ProductLineStatisticDataService
                 if (transportStateP.Any() && numberStateP.Any())
                 {
 
+                    if (transportStateP[^1].EndDate is null || numberStateP[^1].EndDate is null)
+                    {
+                        return ProductLineLotStatus.Processing;
+                    }
                     var checkTimeTr = transportStateP[^1].EndDate!.Value;
                     var checkTimeNum = numberStateP[^1].EndDate!.Value;
                     checkTime = checkTimeTr > checkTimeNum ? checkTimeTr : checkTimeNum;
