@@ -429,7 +429,7 @@ public partial class ProgramController : Controller
     return new ControlProgramGridRootModel()
     {
       ControlProgram = BuildControlProgramGridModel(rootEntity.ControlProgram),
-      ControlProgramVersion = BuildControlProgramVersionGridModel(rootEntity.ControlProgramVersion)
+      ControlProgramVersion = rootEntity.ControlProgramVersion == null ? null : BuildControlProgramVersionGridModel(rootEntity.ControlProgramVersion)
     };
   }
 
