@@ -23,10 +23,10 @@ public class UploadPackProgress : ProgressItem, IDisposable {
     PackIdentifier = identifier;
     CreatedBy = createdBySid;
     CreatedAt = createdAt;
-    // ToDictionary throws when two work-center entries share an Id, for example the same center on
-    // two channels.
-    Items = workCenterItems.ToDictionary(wc => wc.Id,
-                                         wc => programItems.Select(pr => new UploadItem(notificationFeed, cancelSource) {
+    // Work-center entries that share an Id, for example the same center on two channels, are
+    // grouped under one key.
+    Items = workCenterItems.GroupBy(wc => wc.Id).ToDictionary(g => g.Key,
+                                         g => g.SelectMany(wc => programItems.Select(pr => new UploadItem(notificationFeed, cancelSource) {
                                                                        PackIdentifier = identifier,
                                                                        ItemIdentifier = identifierGenerator(identifier, wc.Id, wc.Channel, pr.Id),
                                                                        WorkCenterId = wc.Id,
@@ -46,7 +46,7 @@ public class UploadPackProgress : ProgressItem, IDisposable {
                                                                        InitiatorSid = createdBySid,
                                                                        ProgramCategory = pr.Category,
                                                                        ProgramComment = pr.Comment
-                                                                     })
+                                                                     }))
                                                    .ToArray());
     //Формирование хода выполнения порции загрузки в зависимости от элементов прогресса
     Subscribe<ProcessNotificationItem>(OnChanged);
@@ -76,6 +76,9 @@ public class UploadPackProgress : ProgressItem, IDisposable {
               break;
             case ProgressState.InQueue when hasRunning:
               Start();
+              break;
+            case ProgressState.InQueue when !hasQueued:
+              TryComplete();
               break;
             case ProgressState.InProgress when hasQueued || hasRunning:
               break;
