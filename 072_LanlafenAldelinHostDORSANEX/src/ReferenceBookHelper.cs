@@ -47,7 +47,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// </summary>
         public List<long> GetEntityIds(Type fieldType, object values)
         {
-            if (fieldType is IEnumerable)
+            if (fieldType.IsGenericType && typeof(IEnumerable).IsAssignableFrom(fieldType))
             {
                 fieldType = fieldType.GetGenericArguments()[0];
             }
@@ -64,7 +64,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 {
                     if (fieldType.IsArray)
                     {
-                        fieldType = fieldType.GetGenericArguments()[0];
+                        fieldType = fieldType.GetElementType();
                     }
                     if (values is IEnumerable<Entity> ienumRefBookBase2)
                     {
