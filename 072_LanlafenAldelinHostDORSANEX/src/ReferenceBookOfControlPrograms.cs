@@ -124,6 +124,7 @@ public class ReferenceBookOfControlPrograms : ReferenceBookBase, IHistoryOwner,I
     Category = model.Category;
     Department = model.Department!=null ? Query.Single<DORSANEXDepartment>(model.Department.Id) : null;
     Comment = model.Comment;
+    Channel = model.Channel;
   }
 
   /// <summary>
