@@ -22,7 +22,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Reports
         private readonly SortedDictionary<DateTimeOffset, ScheduledItem> timeouts = new SortedDictionary<DateTimeOffset, ScheduledItem>();
         /// <summary>
         /// One entry per target object; registering the same target again replaces the map entry,
-        /// but the older item stays in the sorted set.
+        /// and the older item is removed from the sorted set.
         /// </summary>
         private readonly Dictionary<object, ScheduledItem> objectTimeoutMap = new Dictionary<object, ScheduledItem>();
         /// <summary>
@@ -64,6 +64,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Reports
                     timeDependencies.Now + timeout,
                     target,
                     () => onTimeout(target));
+                if (objectTimeoutMap.TryGetValue(target, out var previousItem))
+                    _ = timeouts.Remove(previousItem.ScheduledTime);
                 AddTimeoutItem(scheduledItem);
                 // The key is the possibly shifted time set by AddTimeoutItem, so this must follow
                 // that call.
