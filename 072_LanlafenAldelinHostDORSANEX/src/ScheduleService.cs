@@ -156,10 +156,27 @@ public class ScheduleService : IScheduleService
         // is truncated to end at period.Start, dropping breaks at or after that point and clipping
         // the last remaining break.
         var startIntersectedShift = shiftsArray.OrderByDescending(c => c.Start).FirstOrDefault(c => c.Start < period.Start);
-        // A single shift covering the whole period is matched by both branches. Its start part is
-        // kept and its end part is moved to begin at period.End.
+        // A single shift covering the whole period is split here. Its start part is kept and its
+        // end part is copied into a new shift that begins at period.End.
         if (startIntersectedShift != null && startIntersectedShift.End > period.Start)
         {
+            if (startIntersectedShift.End > period.End)
+            {
+                var tailShift = new ScheduleShift(Session.Current, schedule)
+                {
+                    ShiftName = startIntersectedShift.ShiftName,
+                    Start = period.End,
+                    End = startIntersectedShift.End
+                };
+                foreach (var shiftBreak in startIntersectedShift.Breaks.Where(x => x.End > period.End).ToArray())
+                {
+                    var newBreak = new ScheduleShiftBreak(Session.Current, tailShift);
+                    newBreak.ShiftBreakName = shiftBreak.ShiftBreakName;
+                    newBreak.Start = shiftBreak.Start.Max(period.End);
+                    newBreak.End = shiftBreak.End;
+                }
+            }
+
             startIntersectedShift.End = period.Start;
             (from x in startIntersectedShift.Breaks where x.Start >= period.Start select x).Delete();
             var lastBreak = (from x in startIntersectedShift.Breaks orderby x.Start descending select x).FirstOrDefault();
