@@ -22,14 +22,13 @@ public static class ScheduleServiceExtensions
                 .GroupByCommonSchedule(equipmentIds)
                 .Select(group =>
                     {
-                        // Whole-shift mode asks for segments of all requested equipment, not just
-                        // this group, and takes the first entry's periods; every group therefore
-                        // gets the same periods.
+                        // Whole-shift mode asks for segments of this group's equipment and takes
+                        // the first entry's periods, since the group shares one schedule.
                         if (considerWholeShift)
                         {
                             var equipmentWithScheduleShiftsPeriods =
                                 scheduleService.GetEquipmentsDateTimeSegments(
-                                    equipmentIds, shiftIds, start, end,
+                                    group.ToArray(), shiftIds, start, end,
                                     considerWholeShift, false);
                             return new EquipmentWithSchedule()
                             {
