@@ -63,9 +63,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                     var existsOperation = Query.All<Job>().SingleOrDefault(j => j.ExternalIdentifier == operation.Identifier);
                     if (existsOperation != null)
                     {
-                        // Warnings from updating an existing job go into a local list and are
-                        // discarded. The caller gets the job back as if the update had succeeded.
-                        var warnings_ = new List<string>();
+                        // Warnings from updating an existing job go into the caller's list, so a
+                        // refused or failed update is reported alongside the returned job.
+                        var warnings_ = warnings ?? new List<string>();
                         UpdateOperationParams(existsOperation, operation, warnings_);
                         return existsOperation;
                     }
