@@ -58,7 +58,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 }
 
                 // DaysCount must be positive or this loop never advances; GetAppliedTemplate
-                // rejects zero before calling.
+                // rejects zero or less before calling.
                 currentDate = currentDate.AddDays(scheduleTemplateModel.DaysCount);
             }
 
@@ -107,10 +107,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         {
             var template = Get(scheduleTemplateId);
 
-            // Zero would make the cycle step zero and the loop above endless.
-            if (template.DaysCount == 0)
+            // Zero or less would make the cycle step stall or go back and the loop above endless.
+            if (template.DaysCount <= 0)
             {
-                throw new Exception("Schedule template DaysCount equals 0, fix it in database");
+                throw new Exception("Schedule template DaysCount is not positive, fix it in database");
             }
 
             OrderShiftsAndBreaks(template);
