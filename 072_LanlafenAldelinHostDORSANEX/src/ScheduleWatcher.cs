@@ -44,6 +44,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       // The polling loop is created only once; Stop resets it to null so that a later Start makes
       // a new one.
       if (shiftStartTask == null) {
+        if (cts.IsCancellationRequested) {
+          cts.Dispose();
+          cts = new CancellationTokenSource();
+        }
         shiftStartTask = CheckShiftStartTask();
       }
 
@@ -63,8 +67,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
       DisposeSubscriptions();
 
-      // The cancellation source is readonly and is never recreated, so once Stop has run, a new
-      // loop started by Start exits straight away.
+      // The cancelled source is replaced by the next Start, so a new loop can run after a
+      // restart.
       cts.Cancel();
 
       try {
@@ -126,7 +130,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         .FirstOrDefault(p => p.Value.Any(eq => eq == equipmentId))
         .Key;
       systemSessionExecutor.ExecuteAsync(() => {
-        driverIdentifierList.Remove(equipmentId);
+        lock (scheduleWorkCenters) {
+          driverIdentifierList.Remove(equipmentId);
+        }
         RemoveEquipment(scheduleId, equipmentId);
       });
     }
@@ -138,7 +144,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         if (equipmentDataService.TryGetAvailableEquipment<EquipmentThinModel>(equipmentId, out var eq)) {
           // Add throws if the id is already known, for example when a create event repeats
           // equipment loaded at Start.
-          driverIdentifierList.Add(eq.Id, eq.DriverIdentifier);
+          lock (scheduleWorkCenters) {
+            driverIdentifierList.Add(eq.Id, eq.DriverIdentifier);
+          }
           var schedule = scheduleService.GetEquipmentSchedule(eq.Id, DateTimeOffset.MaxValue, DateTimeOffset.MaxValue, true);
           AddEquipmentAndSchedule(eq.Id, schedule.Id);
         }
@@ -196,8 +204,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       case ScheduleRemovedActionDto a: {
         if (scheduleWorkCenters.TryGetValue(a.ScheduleId, out var ids)) {
           lock (scheduleWorkCenters) {
-            // The entry goes before reassignment; the timer for this schedule is not removed here.
+            // The entry and the timer for this schedule go before reassignment.
             scheduleWorkCenters.Remove(a.ScheduleId);
+            lock (timersSyncRoot) {
+              timers.RemoveWhere(t => t.ScheduleId == a.ScheduleId);
+            }
           }
 
           foreach (var id in ids) {
@@ -344,9 +355,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             lock (scheduleWorkCenters) {
               if (scheduleWorkCenters.TryGetValue(obj.ScheduleId, out var equipments)) {
                 var nextRun = scheduleInterval.End;
-                // The timer advances only if the schedule still has equipment; otherwise its
-                // NextRun stays in the past.
-                obj.SetNextRun(nextRun);
+                // The timer advances only if the schedule still has equipment and this is not a
+                // current-state refresh; otherwise its NextRun stays in the past.
+                if (!isCurrentState) {
+                  obj.SetNextRun(nextRun);
+                }
                 foreach (var eq in equipments) {
                   // The indexer throws if the equipment has no driver identifier recorded.
                   var driverIdentifier = driverIdentifierList[eq];
@@ -428,7 +441,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     private readonly Dictionary<long, HashSet<long>> scheduleWorkCenters = new Dictionary<long, HashSet<long>>();
     private readonly Dictionary<long, Guid> driverIdentifierList = new Dictionary<long, Guid>();
     private readonly Dictionary<long, ShiftNameModel> shiftList = new Dictionary<long, ShiftNameModel>();
-    private readonly CancellationTokenSource cts = new CancellationTokenSource();
+    private CancellationTokenSource cts = new CancellationTokenSource();
     private IDisposable[] subscriptions = Array.Empty<IDisposable>();
     private DateTimeOffset nextRunTime = DateTimeOffset.MaxValue;
     private Task shiftStartTask;
