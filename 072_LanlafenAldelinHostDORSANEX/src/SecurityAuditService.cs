@@ -41,6 +41,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         private SecurityAuditServiceItem actions;
+        private readonly HashSet<SecurityAuditActionModel> logins = new();
         private readonly IDateTimeOffsetProvider dateTimeOffsetProvider;
         private readonly DorsanexSettings dorsanexSettings;
         private readonly IAuditServiceFactory auditServiceFactory;
@@ -116,6 +117,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 Payload = JsonSerializer.Serialize(payload),
                 IsSuccess = isAuth,
             };
+            logins.Add(model);
 
             if (actions != null)
             {
@@ -188,9 +190,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
             foreach (SecurityAuditActionModel model in actions)
             {
-                // Each record's own IsSuccess is overwritten with the shared buffer outcome, and
-                // that includes login records.
-                model.IsSuccess = actions.IsSuccess;
+                // Each record's own IsSuccess is overwritten with the shared buffer outcome, except
+                // for the records of LogLogin, which keep the login result.
+                if (!logins.Remove(model)) model.IsSuccess = actions.IsSuccess;
                 auditService.RegisterSecurityAuditRecord(model);
             }
 
