@@ -59,9 +59,9 @@ internal class SecuritySignInServiceWrapper : ISecuritySignInService
 
     public Task RegisterMicrosoftSignInAsync(SecuritySignInModel model)
     {
-        // The already-completed model is wrapped so the login is audited; the returned task wraps
-        // the logging task without awaiting it.
-        return Task.FromResult(service.LogLoginAsync(() => Task.FromResult(model), securityDataService));
+        // The already-completed model is wrapped so the login is audited; the returned task is
+        // the logging task itself.
+        return service.LogLoginAsync(() => Task.FromResult(model), securityDataService);
     }
 
     public async Task SignOutAsync(HttpContext httpContext)
