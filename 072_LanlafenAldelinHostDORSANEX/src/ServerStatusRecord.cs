@@ -26,11 +26,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		[Field]
 		[NotNullConstraint]
 		[Title("title_server")]
-		[Association(OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Clear)]
+		[Association(OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Cascade)]
 		public Server Server
 		{
-			// Server must be non-null on validation, yet deleting the server clears the reference,
-			// so status records block validation until they are removed or reassigned.
+			// Server must be non-null on validation; deleting the server also removes
+			// its status records.
 			get { return GetFieldValue<Server>(nameof(Server)); }
 			set { SetFieldValue(nameof(Server), value); }
 		}
