@@ -99,7 +99,13 @@ public class ServerStatusService : IServerStatusService
 
     protected void OnServerStatusChanged(ServerStatusEventArgs e)
     {
-        foreach (var subscriber in this.subscribers)
+        EventHandler<ServerStatusEventArgs>[] snapshot;
+        lock (this.subscribers)
+        {
+            snapshot = this.subscribers.ToArray();
+        }
+
+        foreach (var subscriber in snapshot)
         {
             try
             {
@@ -125,7 +131,10 @@ public class ServerStatusService : IServerStatusService
         {
             this.subscribers = subscribers;
             this.subscriber = subscriber;
-            subscribers.Add(subscriber);
+            lock (subscribers)
+            {
+                subscribers.Add(subscriber);
+            }
         }
 
         /// <inheritdoc />
@@ -133,7 +142,10 @@ public class ServerStatusService : IServerStatusService
         {
             if (subscriber is not null)
             {
-                subscribers.Remove(subscriber);
+                lock (subscribers)
+                {
+                    subscribers.Remove(subscriber);
+                }
             }
         }
     }
