@@ -47,9 +47,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Services.InitializedDataServices.Initia
 							// without a getter keeps its reference value unchanged.
 							if(!string.IsNullOrEmpty(value) && localizationGetters!.TryGetValue(property, out var languageModelsGetter)) {
 								var languageModels = languageModelsGetter(type, item);
-								// May become null when the matching predefined model has no value
-								// for the target culture.
-								value = GetActualLocalizedValue(value, referenceCulture, targetCulture, languageModels!);
+								// Keeps the reference value when the matching predefined model has no
+								// value for the target culture.
+								value = GetActualLocalizedValue(value, referenceCulture, targetCulture, languageModels!) ?? value;
 							}
 							// An empty value falls back to the Russian value, which is also
 							// written back in the reference culture so the constraint on the
