@@ -144,9 +144,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Services.Segments.Segments
                 var newEnd = EndDate.HasValue && EndDate.Value > end
                     ? end
                     : EndDate;
-                // Written as !(a <= b) so that a null newEnd, whose comparison is false, does not
-                // reject an open period.
-                if (!(newStart <= newEnd))
+                // A null newEnd is checked first so that an open period is not rejected.
+                if (newEnd.HasValue && newStart > newEnd.Value)
                 {
                     return null;
                 }
