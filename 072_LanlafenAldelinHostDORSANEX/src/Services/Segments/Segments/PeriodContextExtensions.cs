@@ -224,9 +224,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Services.Segments.Segments
                     }
                 }
 
-                // A null end on either side compares false here, so an open first period advances
-                // itself, unlike in Intersection.
-                if (firstEl.EndDate > secondEl.EndDate)
+                // An open first period outlasts everything, so only the second sequence moves on,
+                // as in Intersection; an open second period lets the first advance.
+                if (!firstEl.EndDate.HasValue || firstEl.EndDate > secondEl.EndDate)
                 {
                     secondHas = secondEnum.MoveNext();
                     if (secondHas)
@@ -358,7 +358,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Services.Segments.Segments
                     // A point at or before the period start cannot cut this period, so the next
                     // point is taken; otherwise the period ends before the point and is yielded
                     // whole.
-                    if (sourceEl.EndDate > point)
+                    if (!sourceEl.EndDate.HasValue || sourceEl.EndDate > point)
                     {
                         pointsHas = pointsEnum.MoveNext();
                         point = pointsHas ? pointsEnum.Current : DateTimeOffset.MaxValue;
