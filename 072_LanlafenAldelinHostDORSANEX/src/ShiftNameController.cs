@@ -60,9 +60,9 @@ public class ShiftNameController(
     [HttpGet("extraFieldSchema")]
     public IEnumerable<ExtraFieldModel> GetExtraFieldSchema()
     {
-        // This schema is scoped to shift owners; the shift-break controller asks for ShiftBreak
+        // This schema is scoped to shift-name owners; the shift-break controller asks for ShiftBreak
         // instead.
-        return ExtraFieldSchemaHelper.GetExtraFieldSchema(extraFieldsService, ExtraFieldOwnerType.Shift);
+        return ExtraFieldSchemaHelper.GetExtraFieldSchema(extraFieldsService, ExtraFieldOwnerType.ShiftName);
     }
         
     /// <summary>
