@@ -255,7 +255,7 @@ public class ShiftTargetService
                     new ShiftTargetItem(Query.Single<Job>(item.JobId)!, shiftTarget, item.Start, item.End, item.Quantity);
                 }
             }
-            else
+            else if (item.Quantity > 0m)
             {
                 var shiftTargetItem = Query.Single<ShiftTargetItem>(item.Id);
                 // Touches the Job reference before the item's fields are changed; the value is
