@@ -141,11 +141,11 @@ public class Signal : IDisposable
                     var driverSignal = driverSignalFactory.Create(e.DriverIdentifier, signalEntity);
                     driverSignal.Fired += OnDriverSignalFired;
                     driverSignals[e.DriverIdentifier] = driverSignal;
-                    // A machine is added here only when its driver is new, so a second machine on
-                    // an already known driver is not listed.
-                    if (workCenters.All(x => x.Id != e.Id))
-                        workCenters.Add(equipmentMapper.Map<EquipmentModel>(e));
                 }
+                // A machine is added here even when its driver is already known, so every machine
+                // is listed.
+                if (workCenters.All(x => x.Id != e.Id))
+                    workCenters.Add(equipmentMapper.Map<EquipmentModel>(e));
             }
         }
 
@@ -270,9 +270,14 @@ public class Signal : IDisposable
         lock (enterpriseLock)
         {
             departments.RemoveAll(d => d.Id == departmentId);
-            // Removes the machines by department, but their driver signals stay until
-            // EquipmentUpdated prunes them.
+            // Removes the machines by department, then disposes driver signals no listed machine
+            // still uses.
             workCenters.RemoveAll(e => e.DepartmentId == departmentId);
+            var driverIdentifiers = workCenters.Select(x => x.DriverIdentifier).Distinct();
+            driverSignals.Keys
+                .Where(x => !driverIdentifiers.Contains(x))
+                .ToArray()
+                .ForEach(DriverRemoved);
         }
     }
 
@@ -354,16 +359,29 @@ public class Signal : IDisposable
         lock (enterpriseLock)
         {
             workCenters.RemoveAll(x => x.Id == equipmentId); //Предполагаем, что идентификаторы будут уникальны
+            var driverIdentifiers = workCenters.Select(x => x.DriverIdentifier).Distinct();
+            driverSignals.Keys
+                .Where(x => !driverIdentifiers.Contains(x))
+                .ToArray()
+                .ForEach(DriverRemoved);
         }
     }
 
     public void DriverRemoved(Guid driverIdentifier)
     {
-        if (driverSignals.ContainsKey(driverIdentifier))
+        lockSlim.EnterWriteLock();
+        try
         {
-            // Dispose comes before Remove, so a failing Dispose leaves the entry in place.
-            driverSignals[driverIdentifier].Dispose();
-            driverSignals.Remove(driverIdentifier);
+            if (driverSignals.ContainsKey(driverIdentifier))
+            {
+                // Dispose comes before Remove, so a failing Dispose leaves the entry in place.
+                driverSignals[driverIdentifier].Dispose();
+                driverSignals.Remove(driverIdentifier);
+            }
+        }
+        finally
+        {
+            lockSlim.ExitWriteLock();
         }
     }
 }
