@@ -22,11 +22,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             workCenters.Values.GroupBy(x => x.DriverIdentifier).ToDictionary(x => x.Key, x => x.ToArray());
             NCProgramEventJournalViewModel[] materials;
             var driverIdentifiers = result.Keys.ToArray();
-            // TimeStamp is bounded inclusively on both ends. The driver filter applies only when
-            // at least one driver identifier was found.
+            // TimeStamp is bounded inclusively on both ends, and only the work centres' drivers
+            // are kept.
             var itemsFiltered = GetQueryable().Where(e => e.TimeStamp >= filter.DateTimeFrom &&
                                                     e.TimeStamp <= filter.DateTimeUntil)
-                                                    .WhereOnCondition(driverIdentifiers.Length > 0, r => driverIdentifiers.Contains(r.DriverIdentifier));
+                                                    .Where(r => driverIdentifiers.Contains(r.DriverIdentifier));
 
             (materials, int? recordsFiltered) = GetData(itemsFiltered, filter);
 
