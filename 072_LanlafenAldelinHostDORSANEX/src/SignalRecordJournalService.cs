@@ -22,11 +22,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             workCenters.Values.GroupBy(x => x.DriverIdentifier).ToDictionary(x => x.Key, x => x.ToArray());
             SignalRecordJournalViewModel[] materials;
             var driverIdentifiers = result.Keys.ToArray();
-            // Signals are filtered on Date with both bounds inclusive. An empty driver list skips
-            // the driver filter, leaving only the range.
+            // Signals are filtered on Date with both bounds inclusive, and on the work centres'
+            // drivers.
             var itemsFiltered = GetQueryable().Where(e => e.Date >= filter.DateTimeFrom &&
                                      e.Date <= filter.DateTimeUntil)
-                                    .WhereOnCondition(driverIdentifiers.Length > 0, r => driverIdentifiers.Contains(r.DriverIdentifier));
+                                    .Where(r => driverIdentifiers.Contains(r.DriverIdentifier));
             (materials, int? recordsFiltered) = GetData(itemsFiltered, filter);
 
             foreach (var row in materials)
