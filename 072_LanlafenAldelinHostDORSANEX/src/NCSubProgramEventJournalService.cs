@@ -22,11 +22,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             workCenters.Values.GroupBy(x => x.DriverIdentifier).ToDictionary(x => x.Key, x => x.ToArray());
             NCSubProgramEventJournalViewModel[] materials;
             var driverIdentifiers = result.Keys.ToArray();
-            // Inclusive time bounds on TimeStamp. With an empty driver list no driver restriction
-            // is added and only the range filters rows.
+            // Inclusive time bounds on TimeStamp, and only the work centres' drivers.
             var itemsFiltered = GetQueryable().Where(e => e.TimeStamp >= filter.DateTimeFrom &&
                                      e.TimeStamp <= filter.DateTimeUntil)
-                                    .WhereOnCondition(driverIdentifiers.Length > 0, r => driverIdentifiers.Contains(r.DriverIdentifier));
+                                    .Where(r => driverIdentifiers.Contains(r.DriverIdentifier));
 
             (materials, int? recordsFiltered) = GetData(itemsFiltered, filter);
 
