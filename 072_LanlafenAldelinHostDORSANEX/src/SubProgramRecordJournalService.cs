@@ -28,7 +28,7 @@ public class SubProgramRecordJournalService : BaseJournalService<SubProgramRecor
         // no end matches the period 12:00–13:00.
         var query = GetQueryable()
             .Where(e => e.StartDate <= filter.DateTimeUntil && (e.EndDate == null || e.EndDate >= filter.DateTimeFrom))
-            .WhereOnCondition(driverIdentifiers.Length != 0, r => driverIdentifiers.Contains(r.DriverIdentifier));
+            .Where(r => driverIdentifiers.Contains(r.DriverIdentifier));
 
         var (data, totalCount) = GetData(query, filter);
 
