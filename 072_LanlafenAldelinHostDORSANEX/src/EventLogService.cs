@@ -148,6 +148,11 @@ public class EventLogService : IEventLogService
 
             // Removals are saved before any updates or additions, so the new rows are created
             // after the old ones are gone.
+            foreach (var removedItem in diff.Remove)
+            {
+                subscriptions?.TryRemove(removedItem.DriverStateIdentifier, out _);
+            }
+
             Session.Current.Remove<SettingEventStorage>(diff.Remove);
             Session.Current.SaveChanges();
 
@@ -322,6 +327,8 @@ public class EventLogService : IEventLogService
         // for the same state.
         var settingEventStorage = Query.All<SettingEventStorage>().SingleOrDefault(settingEventStorage => settingEventStorage.Owner.Id == ownerId && settingEventStorage.DriverStateIdentifier == driverStateIdentifier);
         settingEventStorage?.Remove();
+        if (settingEventStorage != null)
+            subscriptions?.TryRemove(driverStateIdentifier, out _);
     }
 
     public EventLogService(
