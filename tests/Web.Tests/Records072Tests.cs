@@ -8,9 +8,13 @@ using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.Aldelin.Host.DORSANEX;
 using Lanlafen.Aldelin.Host.Security;
 using Lanlafen.Orm;
+using DORSANEX.Adapter.Contracts;
+using Microsoft.AspNetCore.Hosting.Server;
+using Microsoft.AspNetCore.Hosting.Server.Features;
 using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using DataCollectionServerStandIn = DataCollectionServer.Program;
 
 namespace Web.Tests;
 
@@ -241,5 +245,47 @@ public class Records072Tests(WebHost host)
         Assert.Equal(("Utilization department", "Utilization lathe"), (strings[int.Parse(row["A2"]!)], strings[int.Parse(row["C2"]!)]));
         Assert.Equal(2 / 24d, double.Parse(row["M2"]!, System.Globalization.CultureInfo.InvariantCulture), 3);
         Assert.Empty(new DocumentFormat.OpenXml.Validation.OpenXmlValidator().Validate(document).Select(e => $"{e.Part?.Uri} {e.Path?.XPath}: {e.Description}"));
+    }
+
+    [Fact]
+    public async Task A_server_with_a_status_history_can_be_removed()
+    {
+        await using var server = DataCollectionServerStandIn.Build(["--urls=http://127.0.0.1:0", "--Grpc:Port=0"]);
+        await server.StartAsync();
+        var port = new Uri(server.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>()!.Addresses.First()).Port;
+        var client = await host.LoggedInClientAsync();
+        var created = await client.PostAsJsonAsync("api/DorsanexServer", new { Name = "Retired server", HostName = "127.0.0.1", Port = port });
+        Assert.True(created.IsSuccessStatusCode, await created.Content.ReadAsStringAsync());
+        var serverId = JObject.Parse(await created.Content.ReadAsStringAsync()).Value<long>("Id");
+        // The availability check writes the server's status history.
+        for (var i = 0; i < 60 && !Write(() => Query.All<ServerStatusRecord>().Any(x => x.Server.Id == serverId)); i++)
+            await Task.Delay(500);
+
+        var removed = await client.PostAsync($"api/DorsanexServer/{serverId}/delete", null);
+
+        Assert.True(removed.IsSuccessStatusCode, await removed.Content.ReadAsStringAsync());
+        Assert.DoesNotContain(serverId, JArray.Parse(await client.GetStringAsync("api/DorsanexServer")).Select(x => x.Value<long>("Id")));
+    }
+
+    [Fact]
+    public async Task An_event_storage_saved_again_logs_with_its_new_settings()
+    {
+        var client = await host.LoggedInClientAsync();
+        var workCenter = Write(() => new Equipment(new DORSANEXDepartment(new Site(Query.All<Enterprise>().First(), "Logging site"), null, "Logging department"), "Logging lathe").Id);
+        var state = Guid.NewGuid();
+        async Task<long> Save(long id, string entityName)
+        {
+            var response = await client.PostAsJsonAsync("api/EnterpriseStructManagement/saveSettingEventStorage", new
+            {
+                Id = id, OwnerId = workCenter, DriverStateIdentifier = state, EventName = "Mode", EntityName = entityName, IsActive = true,
+                SettingsValueStorages = Array.Empty<object>()
+            });
+            Assert.True(response.IsSuccessStatusCode, await response.Content.ReadAsStringAsync());
+            return JObject.Parse(await response.Content.ReadAsStringAsync()).Value<long>("Id");
+        }
+
+        await Save(await Save(0, nameof(MachineStateEvent)), nameof(MachineModeEvent));
+
+        Assert.Equal(nameof(MachineModeEvent), host.Services.GetRequiredService<EventLogSubscriptions>()[state].EntityName);
     }
 }
