@@ -324,7 +324,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates
             // reference column, is under 4. Otherwise it reads hours with one decimal, then that
             // percentage. If the reference column is 0, the division gives #DIV/0!. The IF then
             // propagates the error instead of a blank.
-            cellFormula2.Text = "IF(RawData[[#This Row],[Производство]]*100/RawData[[#This Row],[Не определено]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[Производство]]/3600,\"0,0\"), \"ч. (\", TEXT(RawData[[#This Row],[Производство]]*100/RawData[[#This Row],[Не определено]],\"0,0\"), \" %)\"))";
+            cellFormula2.Text = "IF(RawData[[#This Row],[Производство]]*100/RawData[[#This Row],[Итого]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[Производство]]/3600,\"0,0\"), \"ч. (\", TEXT(RawData[[#This Row],[Производство]]*100/RawData[[#This Row],[Итого]],\"0,0\"), \" %)\"))";
             CellValue cellValue31 = new CellValue();
             // An empty cached value matches the blank branch of the IF. Here the first column is
             // 0, and 0*100/18000 = 0 < 4.
@@ -335,7 +335,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates
 
             Cell cell32 = new Cell() { CellReference = "M2", StyleIndex = (UInt32Value)32U, DataType = CellValues.String };
             CellFormula cellFormula3 = new CellFormula();
-            cellFormula3.Text = "IF(RawData[[#This Row],[Наладка]]*100/RawData[[#This Row],[Не определено]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[Наладка]]/3600,\"0,0\"), \"ч. (\", TEXT( RawData[[#This Row],[Наладка]]*100/RawData[[#This Row],[Не определено]],\"0,0\"), \" %)\"))";
+            cellFormula3.Text = "IF(RawData[[#This Row],[Наладка]]*100/RawData[[#This Row],[Итого]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[Наладка]]/3600,\"0,0\"), \"ч. (\", TEXT( RawData[[#This Row],[Наладка]]*100/RawData[[#This Row],[Итого]],\"0,0\"), \" %)\"))";
             CellValue cellValue32 = new CellValue();
             // Worked example: 3000/3600 = 0.83, shown as "0,8", and 3000*100/18000 = 16.67, shown
             // as "16,7". The "0,0" format and the comma in the cached text assume a locale with a
@@ -347,7 +347,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates
 
             Cell cell33 = new Cell() { CellReference = "N2", StyleIndex = (UInt32Value)32U, DataType = CellValues.String };
             CellFormula cellFormula4 = new CellFormula();
-            cellFormula4.Text = "IF(RawData[[#This Row],[Аварийный стоп]]*100/RawData[[#This Row],[Не определено]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[Аварийный стоп]]/3600,\"0,0\"), \"ч. (\", TEXT( RawData[[#This Row],[Аварийный стоп]]*100/RawData[[#This Row],[Не определено]],\"0,0\"), \" %)\"))";
+            cellFormula4.Text = "IF(RawData[[#This Row],[Аварийный стоп]]*100/RawData[[#This Row],[Итого]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[Аварийный стоп]]/3600,\"0,0\"), \"ч. (\", TEXT( RawData[[#This Row],[Аварийный стоп]]*100/RawData[[#This Row],[Итого]],\"0,0\"), \" %)\"))";
             CellValue cellValue33 = new CellValue();
             // 6000/3600 = 1.67 gives "1,7", and 6000*100/18000 = 33.3 gives the percentage.
             cellValue33.Text = "1,7ч. (33,3 %)";
@@ -357,7 +357,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates
 
             Cell cell34 = new Cell() { CellReference = "O2", StyleIndex = (UInt32Value)32U, DataType = CellValues.String };
             CellFormula cellFormula5 = new CellFormula();
-            cellFormula5.Text = "IF(RawData[[#This Row],[Простой]]*100/RawData[[#This Row],[Не определено]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[Простой]]/3600,\"0,0\"), \"ч. (\", TEXT( RawData[[#This Row],[Простой]]*100/RawData[[#This Row],[Не определено]],\"0,0\"), \" %)\"))";
+            cellFormula5.Text = "IF(RawData[[#This Row],[Простой]]*100/RawData[[#This Row],[Итого]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[Простой]]/3600,\"0,0\"), \"ч. (\", TEXT( RawData[[#This Row],[Простой]]*100/RawData[[#This Row],[Итого]],\"0,0\"), \" %)\"))";
             CellValue cellValue34 = new CellValue();
             // 9000/3600 = 2.5, and 9000*100/18000 = 50.
             cellValue34.Text = "2,5ч. (50,0 %)";
@@ -367,7 +367,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates
 
             Cell cell35 = new Cell() { CellReference = "P2", StyleIndex = (UInt32Value)32U, DataType = CellValues.String };
             CellFormula cellFormula6 = new CellFormula();
-            cellFormula6.Text = "IF(RawData[[#This Row],[Не доступен]]*100/RawData[[#This Row],[Не определено]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[Не доступен]]/3600,\"0,0\"), \"ч. (\", TEXT(RawData[[#This Row],[Не доступен]]*100/RawData[[#This Row],[Не определено]],\"0,0\"), \" %)\"))";
+            cellFormula6.Text = "IF(RawData[[#This Row],[Не доступен]]*100/RawData[[#This Row],[Итого]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[Не доступен]]/3600,\"0,0\"), \"ч. (\", TEXT(RawData[[#This Row],[Не доступен]]*100/RawData[[#This Row],[Итого]],\"0,0\"), \" %)\"))";
             CellValue cellValue35 = new CellValue();
             // 12000/3600 = 3.33 gives "3,3", and 12000*100/18000 = 66.7.
             cellValue35.Text = "3,3ч. (66,7 %)";
@@ -377,7 +377,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates
 
             Cell cell36 = new Cell() { CellReference = "Q2", StyleIndex = (UInt32Value)36U, DataType = CellValues.String };
             CellFormula cellFormula7 = new CellFormula();
-            cellFormula7.Text = "IF(RawData[[#This Row],[ТОиР]]*100/RawData[[#This Row],[Не определено]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[ТОиР]]/3600,\"0,0\"), \"ч. (\", TEXT(RawData[[#This Row],[ТОиР]]*100/RawData[[#This Row],[Не определено]],\"0,0\"), \" %)\"))";
+            cellFormula7.Text = "IF(RawData[[#This Row],[ТОиР]]*100/RawData[[#This Row],[Итого]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[ТОиР]]/3600,\"0,0\"), \"ч. (\", TEXT(RawData[[#This Row],[ТОиР]]*100/RawData[[#This Row],[Итого]],\"0,0\"), \" %)\"))";
             CellValue cellValue36 = new CellValue();
             // 15000/3600 = 4.17 gives "4,2", and 15000*100/18000 = 83.3.
             cellValue36.Text = "4,2ч. (83,3 %)";
@@ -387,7 +387,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates
 
             Cell cell37 = new Cell() { CellReference = "R2", StyleIndex = (UInt32Value)32U, DataType = CellValues.String };
             CellFormula cellFormula8 = new CellFormula();
-            cellFormula8.Text = "IF(RawData[[#This Row],[Внедрение]]*100/RawData[[#This Row],[Не определено]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[Внедрение]]/3600,\"0,0\"), \"ч. (\", TEXT(RawData[[#This Row],[Внедрение]]*100/RawData[[#This Row],[Не определено]],\"0,0\"), \" %)\"))";
+            cellFormula8.Text = "IF(RawData[[#This Row],[Внедрение]]*100/RawData[[#This Row],[Итого]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[Внедрение]]/3600,\"0,0\"), \"ч. (\", TEXT(RawData[[#This Row],[Внедрение]]*100/RawData[[#This Row],[Итого]],\"0,0\"), \" %)\"))";
             CellValue cellValue37 = new CellValue();
             cellValue37.Text = "4,2ч. (83,3 %)";
 
@@ -396,9 +396,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates
 
             Cell cell38 = new Cell() { CellReference = "S2", StyleIndex = (UInt32Value)32U, DataType = CellValues.String };
             CellFormula cellFormula9 = new CellFormula();
-            // This formula uses the same column reference as R2, so both cells evaluate to the
-            // same text.
-            cellFormula9.Text = "IF(RawData[[#This Row],[Внедрение]]*100/RawData[[#This Row],[Не определено]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[Внедрение]]/3600,\"0,0\"), \"ч. (\", TEXT(RawData[[#This Row],[Внедрение]]*100/RawData[[#This Row],[Не определено]],\"0,0\"), \" %)\"))";
+            cellFormula9.Text = "IF(RawData[[#This Row],[Не определено]]*100/RawData[[#This Row],[Итого]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[Не определено]]/3600,\"0,0\"), \"ч. (\", TEXT(RawData[[#This Row],[Не определено]]*100/RawData[[#This Row],[Итого]],\"0,0\"), \" %)\"))";
             CellValue cellValue38 = new CellValue();
             cellValue38.Text = "4,2ч. (83,3 %)";
 
@@ -503,7 +501,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates
 
             Cell cell50 = new Cell() { CellReference = "L3", StyleIndex = (UInt32Value)33U, DataType = CellValues.String };
             CellFormula cellFormula11 = new CellFormula();
-            cellFormula11.Text = "IF(RawData[[#This Row],[Производство]]*100/RawData[[#This Row],[Не определено]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[Производство]]/3600,\"0,0\"), \"ч. (\", TEXT(RawData[[#This Row],[Производство]]*100/RawData[[#This Row],[Не определено]],\"0,0\"), \" %)\"))";
+            cellFormula11.Text = "IF(RawData[[#This Row],[Производство]]*100/RawData[[#This Row],[Итого]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[Производство]]/3600,\"0,0\"), \"ч. (\", TEXT(RawData[[#This Row],[Производство]]*100/RawData[[#This Row],[Итого]],\"0,0\"), \" %)\"))";
             CellValue cellValue50 = new CellValue();
             // 5000/3600 = 1.39 gives "1,4", and 5000*100/5000 = 100, so every label in this row
             // reads the same.
@@ -514,7 +512,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates
 
             Cell cell51 = new Cell() { CellReference = "M3", StyleIndex = (UInt32Value)33U, DataType = CellValues.String };
             CellFormula cellFormula12 = new CellFormula();
-            cellFormula12.Text = "IF(RawData[[#This Row],[Наладка]]*100/RawData[[#This Row],[Не определено]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[Наладка]]/3600,\"0,0\"), \"ч. (\", TEXT( RawData[[#This Row],[Наладка]]*100/RawData[[#This Row],[Не определено]],\"0,0\"), \" %)\"))";
+            cellFormula12.Text = "IF(RawData[[#This Row],[Наладка]]*100/RawData[[#This Row],[Итого]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[Наладка]]/3600,\"0,0\"), \"ч. (\", TEXT( RawData[[#This Row],[Наладка]]*100/RawData[[#This Row],[Итого]],\"0,0\"), \" %)\"))";
             CellValue cellValue51 = new CellValue();
             cellValue51.Text = "1,4ч. (100,0 %)";
 
@@ -523,7 +521,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates
 
             Cell cell52 = new Cell() { CellReference = "N3", StyleIndex = (UInt32Value)33U, DataType = CellValues.String };
             CellFormula cellFormula13 = new CellFormula();
-            cellFormula13.Text = "IF(RawData[[#This Row],[Аварийный стоп]]*100/RawData[[#This Row],[Не определено]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[Аварийный стоп]]/3600,\"0,0\"), \"ч. (\", TEXT( RawData[[#This Row],[Аварийный стоп]]*100/RawData[[#This Row],[Не определено]],\"0,0\"), \" %)\"))";
+            cellFormula13.Text = "IF(RawData[[#This Row],[Аварийный стоп]]*100/RawData[[#This Row],[Итого]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[Аварийный стоп]]/3600,\"0,0\"), \"ч. (\", TEXT( RawData[[#This Row],[Аварийный стоп]]*100/RawData[[#This Row],[Итого]],\"0,0\"), \" %)\"))";
             CellValue cellValue52 = new CellValue();
             cellValue52.Text = "1,4ч. (100,0 %)";
 
@@ -532,7 +530,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates
 
             Cell cell53 = new Cell() { CellReference = "O3", StyleIndex = (UInt32Value)33U, DataType = CellValues.String };
             CellFormula cellFormula14 = new CellFormula();
-            cellFormula14.Text = "IF(RawData[[#This Row],[Простой]]*100/RawData[[#This Row],[Не определено]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[Простой]]/3600,\"0,0\"), \"ч. (\", TEXT( RawData[[#This Row],[Простой]]*100/RawData[[#This Row],[Не определено]],\"0,0\"), \" %)\"))";
+            cellFormula14.Text = "IF(RawData[[#This Row],[Простой]]*100/RawData[[#This Row],[Итого]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[Простой]]/3600,\"0,0\"), \"ч. (\", TEXT( RawData[[#This Row],[Простой]]*100/RawData[[#This Row],[Итого]],\"0,0\"), \" %)\"))";
             CellValue cellValue53 = new CellValue();
             cellValue53.Text = "1,4ч. (100,0 %)";
 
@@ -541,7 +539,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates
 
             Cell cell54 = new Cell() { CellReference = "P3", StyleIndex = (UInt32Value)33U, DataType = CellValues.String };
             CellFormula cellFormula15 = new CellFormula();
-            cellFormula15.Text = "IF(RawData[[#This Row],[Не доступен]]*100/RawData[[#This Row],[Не определено]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[Не доступен]]/3600,\"0,0\"), \"ч. (\", TEXT(RawData[[#This Row],[Не доступен]]*100/RawData[[#This Row],[Не определено]],\"0,0\"), \" %)\"))";
+            cellFormula15.Text = "IF(RawData[[#This Row],[Не доступен]]*100/RawData[[#This Row],[Итого]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[Не доступен]]/3600,\"0,0\"), \"ч. (\", TEXT(RawData[[#This Row],[Не доступен]]*100/RawData[[#This Row],[Итого]],\"0,0\"), \" %)\"))";
             CellValue cellValue54 = new CellValue();
             cellValue54.Text = "1,4ч. (100,0 %)";
 
@@ -550,7 +548,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates
 
             Cell cell55 = new Cell() { CellReference = "Q3", StyleIndex = (UInt32Value)37U, DataType = CellValues.String };
             CellFormula cellFormula16 = new CellFormula();
-            cellFormula16.Text = "IF(RawData[[#This Row],[ТОиР]]*100/RawData[[#This Row],[Не определено]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[ТОиР]]/3600,\"0,0\"), \"ч. (\", TEXT(RawData[[#This Row],[ТОиР]]*100/RawData[[#This Row],[Не определено]],\"0,0\"), \" %)\"))";
+            cellFormula16.Text = "IF(RawData[[#This Row],[ТОиР]]*100/RawData[[#This Row],[Итого]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[ТОиР]]/3600,\"0,0\"), \"ч. (\", TEXT(RawData[[#This Row],[ТОиР]]*100/RawData[[#This Row],[Итого]],\"0,0\"), \" %)\"))";
             CellValue cellValue55 = new CellValue();
             cellValue55.Text = "1,4ч. (100,0 %)";
 
@@ -559,7 +557,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates
 
             Cell cell56 = new Cell() { CellReference = "R3", StyleIndex = (UInt32Value)33U, DataType = CellValues.String };
             CellFormula cellFormula17 = new CellFormula();
-            cellFormula17.Text = "IF(RawData[[#This Row],[Внедрение]]*100/RawData[[#This Row],[Не определено]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[Внедрение]]/3600,\"0,0\"), \"ч. (\", TEXT(RawData[[#This Row],[Внедрение]]*100/RawData[[#This Row],[Не определено]],\"0,0\"), \" %)\"))";
+            cellFormula17.Text = "IF(RawData[[#This Row],[Внедрение]]*100/RawData[[#This Row],[Итого]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[Внедрение]]/3600,\"0,0\"), \"ч. (\", TEXT(RawData[[#This Row],[Внедрение]]*100/RawData[[#This Row],[Итого]],\"0,0\"), \" %)\"))";
             CellValue cellValue56 = new CellValue();
             cellValue56.Text = "1,4ч. (100,0 %)";
 
@@ -568,7 +566,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates
 
             Cell cell57 = new Cell() { CellReference = "S3", StyleIndex = (UInt32Value)33U, DataType = CellValues.String };
             CellFormula cellFormula18 = new CellFormula();
-            cellFormula18.Text = "IF(RawData[[#This Row],[Внедрение]]*100/RawData[[#This Row],[Не определено]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[Внедрение]]/3600,\"0,0\"), \"ч. (\", TEXT(RawData[[#This Row],[Внедрение]]*100/RawData[[#This Row],[Не определено]],\"0,0\"), \" %)\"))";
+            cellFormula18.Text = "IF(RawData[[#This Row],[Не определено]]*100/RawData[[#This Row],[Итого]] < 4,\"\",CONCATENATE(TEXT(RawData[[#This Row],[Не определено]]/3600,\"0,0\"), \"ч. (\", TEXT(RawData[[#This Row],[Не определено]]*100/RawData[[#This Row],[Итого]],\"0,0\"), \" %)\"))";
             CellValue cellValue57 = new CellValue();
             cellValue57.Text = "1,4ч. (100,0 %)";
 
