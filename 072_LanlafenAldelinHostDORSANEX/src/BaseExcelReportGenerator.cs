@@ -1678,8 +1678,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     {
       uint columnsCount = (uint)columnDefinitions.Length;
 
-      var startColumn = columnDefinitions.OrderBy(c => c.ColumnAddress).First().ColumnAddress;
-      var lastColumn = columnDefinitions.OrderBy(c => c.ColumnAddress).Last().ColumnAddress;
+      var startColumn = columnDefinitions.OrderBy(c => c.ColumnAddress.Length).ThenBy(c => c.ColumnAddress).First().ColumnAddress;
+      var lastColumn = columnDefinitions.OrderBy(c => c.ColumnAddress.Length).ThenBy(c => c.ColumnAddress).Last().ColumnAddress;
 
       // Header row 1 plus one data row: A1:C2 for three columns.
       var rangeString = $"{startColumn}1:{lastColumn}2";
@@ -1745,8 +1745,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     {
       uint columnsCount = (uint)columnDefinitions.Length;
 
-      var startColumn = columnDefinitions.OrderBy(c => c.ColumnAddress).First().ColumnAddress;
-      var lastColumn = columnDefinitions.OrderBy(c => c.ColumnAddress).Last().ColumnAddress;
+      var startColumn = columnDefinitions.OrderBy(c => c.ColumnAddress.Length).ThenBy(c => c.ColumnAddress).First().ColumnAddress;
+      var lastColumn = columnDefinitions.OrderBy(c => c.ColumnAddress.Length).ThenBy(c => c.ColumnAddress).Last().ColumnAddress;
       var dimensionsString = $"{startColumn}1:{lastColumn}2";
 
       var table = new Table()
