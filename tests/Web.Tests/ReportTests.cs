@@ -77,6 +77,21 @@ public class ReportTests(WebHost host)
     }
 
     [Fact]
+    public async Task A_template_never_overridden_resets_to_default()
+    {
+        var client = await host.LoggedInClientAsync();
+        var form = new MultipartFormDataContent { { new StringContent("Reset statistic"), "name" } };
+        form.Add(new ByteArrayContent(Encoding.UTF8.GetBytes(TemplateSource)), "file", "ResetReport.cs");
+        Assert.Equal(HttpStatusCode.Created, (await client.PostAsync("api/ExcelReport/createExcelReportTemplate/Reset statistic", form)).StatusCode);
+        var templates = await client.PostAsJsonAsync("api/ExcelReport/excelReportTemplates", new { Skip = 0 });
+        var templateId = JObject.Parse(await templates.Content.ReadAsStringAsync())["Data"]!
+            .Single(t => t.Value<string>("Name") == "Reset statistic").Value<long>("Id");
+
+        var reset = await client.PostAsync($"api/ExcelReport/{templateId}/resetToDefault", null);
+        Assert.True(reset.IsSuccessStatusCode, await reset.Content.ReadAsStringAsync());
+    }
+
+    [Fact]
     public async Task A_template_upload_needs_exactly_one_file()
     {
         var client = await host.LoggedInClientAsync();
