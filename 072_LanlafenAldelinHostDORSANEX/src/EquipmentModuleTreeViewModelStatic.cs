@@ -22,7 +22,7 @@ public class EquipmentModuleTreeViewModelStatic : EquipmentModuleTreeViewModel
             try
             {
                 logs.Items = dorsanexServerSettingsRestClient.GetDriverStatesAsync(equipmentModuleBase.Server.ToDorsanexServerEndpoint(), equipmentModuleBase.DriverIdentifier).GetAwaiter().GetResult()
-                    .Select(e => new LogTreeViewModelStatic(equipmentModuleBase.Id, equipmentModuleBase.Server.Name, string.Format($"{e.Name} ({e.DeviceClass} {e.DeviceNumber})"), e)).ToArray().OrderBy(l => l.Text);
+                    .Select(e => new LogTreeViewModelStatic(equipmentModuleBase.Id, equipmentModuleBase.Server.Name, $"{e.Name} ({e.DeviceClass} {e.DeviceNumber})", e)).ToArray().OrderBy(l => l.Text);
             }
             catch (Exception)
             {
