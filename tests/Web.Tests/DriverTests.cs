@@ -1,7 +1,10 @@
 using System.Net;
 using System.Net.Http.Json;
 using System.Text;
+using Lanlafen.Aldelin.Host.DORSANEX;
+using Lanlafen.Aldelin.Host.Security;
 using Lanlafen.DORSANEX.Contracts;
+using Lanlafen.Orm;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting.Server;
 using Microsoft.AspNetCore.Hosting.Server.Features;
@@ -71,6 +74,57 @@ public class DriverTests(WebHost host)
 
         Assert.True(written.IsSuccessStatusCode, await written.Content.ReadAsStringAsync());
         Assert.Equal(["42"], server.Services.GetRequiredService<DataCollectionServer.Drivers>().GetVariables(driverId)["macro/500"]);
+    }
+
+    [Fact]
+    public async Task A_department_signal_keeps_the_driver_of_a_second_machine_when_the_first_moves_to_another_driver()
+    {
+        await using var server = DataCollectionServerStandIn.Build(["--urls=http://127.0.0.1:0", "--Grpc:Port=0"]);
+        await server.StartAsync();
+        var port = new Uri(server.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>()!.Addresses.First()).Port;
+        var drivers = server.Services.GetRequiredService<DataCollectionServer.Drivers>();
+        var shared = await drivers.InstallDriverAsync(new FanucDriverConfigurationInfo { Name = "Shared driver", Type = DorsanexDriverType.Fanuc, Host = "127.0.0.1", Port = 8193 }, default);
+        var other = await drivers.InstallDriverAsync(new FanucDriverConfigurationInfo { Name = "Other driver", Type = DorsanexDriverType.Fanuc, Host = "127.0.0.1", Port = 8194 }, default);
+        var client = await host.LoggedInClientAsync();
+        async Task<JToken> Post(string route, object body)
+        {
+            var response = await client.PostAsJsonAsync(route, body);
+            var text = await response.Content.ReadAsStringAsync();
+            Assert.True(response.IsSuccessStatusCode, text);
+            return JToken.Parse(text);
+        }
+        const string api = "api/EnterpriseStructManagement/";
+        var name = Guid.NewGuid().ToString("N");
+        var serverId = (await Post("api/DorsanexServer", new { Name = "Signal server " + name, HostName = "127.0.0.1", Port = port })).Value<long>("Id");
+        var enterprise = host.Services.GetRequiredService<IUpdateSessionExecutor>().ExecuteTransactionally(() => Query.All<Enterprise>().First().Id);
+        var site = (await Post(api + "createSite", new
+        {
+            EnterpriseId = enterprise, Name = "Signal site " + name, Description = "", GroupIds = Array.Empty<long>(), Groups = "", InheritedGroups = "", Inherit = true, AvailableToAll = true
+        })).Value<long>("Id");
+        var department = (await Post(api + "createDepartment", new { Name = "Signal department " + name, Description = "", SiteId = site })).Value<long>("Id");
+        Task<JToken> SetDriver(long equipment, Guid driver) => Post(api + "workCenter/settings/update", new
+        {
+            Id = equipment, ServerId = serverId, DriverIdentifier = driver, MainChannel = 1, IgnoredInSummaryStateChannels = Array.Empty<int>(),
+            ReleaseDiscreteness = 1, NormativeReleaseDiscreteness = 1m
+        });
+        // Two machines of the department on one driver, then a signal for the department.
+        var first = (await Post(api + "createEquipment", new { DepartmentId = department, Name = "First lathe", Model = "L-1" })).Value<long>("Id");
+        var second = (await Post(api + "createEquipment", new { DepartmentId = department, Name = "Second lathe", Model = "L-1" })).Value<long>("Id");
+        await SetDriver(first, shared);
+        await SetDriver(second, shared);
+        var signal = (await Post("api/Signals/saveSignal", new { Id = 0, Enabled = true, Name = "Department signal " + name, Description = "", Departments = new[] { department }, Equipment = Array.Empty<long>() })).Value<long>("Id");
+
+        // The first machine moves to another driver; the second stays on the shared one.
+        await SetDriver(first, other);
+        Guid[] signalDrivers = [];
+        for (var i = 0; i < 60 && !signalDrivers.Contains(other); i++)
+        {
+            await Task.Delay(500);
+            signalDrivers = JArray.Parse(await client.GetStringAsync($"api/Signals/getSignalDriverList/{signal}")).Select(x => x["DriverIdentifier"]!.ToObject<Guid>()).ToArray();
+        }
+
+        Assert.Contains(other, signalDrivers);
+        Assert.Contains(shared, signalDrivers);
     }
 
     [Fact]
