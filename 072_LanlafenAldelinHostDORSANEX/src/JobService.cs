@@ -1894,6 +1894,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         public MediaInfoDto[] GetMediaInfos(long jobId)
         {
             var job = dbContext.Session.Query.SingleOrDefault<Job>(jobId);
+            if (job == null)
+            {
+                return Array.Empty<MediaInfoDto>();
+            }
             var mediaFiles = new List<MediaFile>();
             mediaFiles.AddRange(job.MediaFiles.ToArray());
             if (job.TechnologyStage != null)
@@ -1912,6 +1916,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         public MediaInfoDto[] GetMediaInfosForOperation(long technologyOperationId)
         {
             var operation = dbContext.Session.Query.SingleOrDefault<TechnologyOperation>(technologyOperationId);
+            if (operation == null)
+            {
+                return Array.Empty<MediaInfoDto>();
+            }
             return mediaInfoMapper.Map(operation.MediaFiles).ToArray();
         }
 
