@@ -51,9 +51,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Planning
         public EntitySet<WorkOrder> WorkOrders { get; set; }
 
         /// <summary>
-        /// Not marked as a field, so this flag is not persisted and is lost on reload.
+        /// Not marked as a field; in memory it is derived from ExternalIdentifier, as the query compiler does.
         /// </summary>
-        public bool Imported { get; set; }
+        public bool Imported { get => ExternalIdentifier != null; set { } }
 
         /// <summary>Creates the specified work order</summary>
         /// <param name="name">Work order name</param>
