@@ -61,6 +61,29 @@ public class JobTests(WebHost host)
     }
 
     [Fact]
+    public async Task A_job_update_drops_the_document_links_it_leaves_out_and_keeps_its_tags_by_name()
+    {
+        var client = await host.LoggedInClientAsync();
+        var product = JObject.Parse(await ReadAsync(await client.PostAsJsonAsync("api/Product/create", new { Name = "Linked bolt", Code = "LB-1" }))).Value<long>("Id");
+        var version = JObject.Parse(await ReadAsync(await client.PostAsync($"api/Product/{product}/addVersion", null))).Value<long>("Id");
+        object Request(params object[] links) => new
+        {
+            Name = "JOB-L", ProductionType = ProductionType.Production, ProductionJobData = new { ProductVersionId = version, Quantity = 1m },
+            DocumentLinks = links, Tags = new[] { new { Id = 0, Name = "Urgent", Icon = "fa fa-bolt", Color = "red", Text = "Rush" } }
+        };
+        var id = long.Parse(await ReadAsync(await client.PostAsJsonAsync("api/Jobs/create",
+            Request(new { DocumentType = DocumentLinkType.Other, Link = "a" }, new { DocumentType = DocumentLinkType.Other, Link = "b" }))));
+        async Task<JObject> Job() => JObject.Parse(await ReadAsync(await client.GetAsync($"api/Jobs/getJobEditData/{id}")));
+        var kept = (await Job())["DocumentLinks"]!.Single(x => x.Value<string>("Link") == "a").Value<long>("Id");
+
+        await ReadAsync(await client.PostAsJsonAsync($"api/Jobs/update/{id}", Request(new { Id = kept, DocumentType = DocumentLinkType.Other, Link = "a" })));
+        var job = await Job();
+        Assert.Equal(["a"], job["DocumentLinks"]!.Select(x => x.Value<string>("Link")));
+        var tag = job["Tags"]!.Single();
+        Assert.Equal(("Urgent", "Rush"), (tag.Value<string>("Name"), tag.Value<string>("Text")));
+    }
+
+    [Fact]
     public async Task A_job_without_its_production_type_is_refused()
     {
         var client = await host.LoggedInClientAsync();
