@@ -84,6 +84,17 @@ public class JobTests(WebHost host)
     }
 
     [Fact]
+    public async Task Cloning_a_product_version_gives_the_new_version()
+    {
+        var client = await host.LoggedInClientAsync();
+        var product = JObject.Parse(await ReadAsync(await client.PostAsJsonAsync("api/Product/create", new { Name = "Washer", Code = "WS-1" }))).Value<long>("Id");
+        var version = JObject.Parse(await ReadAsync(await client.PostAsync($"api/Product/{product}/addVersion", null)));
+        var clone = JObject.Parse(await ReadAsync(await client.PostAsync($"api/ProductVersion/{version.Value<long>("Id")}/clone", null)));
+        Assert.NotEqual(version.Value<long>("Id"), clone.Value<long>("Id"));
+        Assert.Equal(version.Value<int>("VersionNumber") + 1, clone.Value<int>("VersionNumber"));
+    }
+
+    [Fact]
     public async Task A_job_without_its_production_type_is_refused()
     {
         var client = await host.LoggedInClientAsync();
