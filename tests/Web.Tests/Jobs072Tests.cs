@@ -61,6 +61,14 @@ public class Jobs072Tests(WebHost host)
         Assert.False(bool.Parse(await ReadAsync(await client.GetAsync("api/OperatorV5Job/hasMediaFiles/987654321"))));
     }
     [Fact]
+    public async Task An_unknown_job_or_operation_has_no_media_infos()
+    {
+        var client = await host.LoggedInClientAsync();
+        foreach (var path in new[] { "OperatorV5Job/getMediaInfosForOrder", "OperatorV5Job/getMediaInfosForOperation", "Jobs/getMediaInfos", "Jobs/getMediaInfosForOperation" })
+            Assert.Empty(JArray.Parse(await ReadAsync(await client.GetAsync($"api/{path}/987654321"))));
+    }
+
+    [Fact]
     public async Task The_operator_staff_report_template_builds_an_xlsx_report_with_its_staff_table()
     {
         // A report class as a user uploads it, on the operator-by-equipment-state template (output from the machines' own records).
