@@ -19,6 +19,7 @@ public class DocumentLinkLoader
       if (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps)
       {
         var response = httpClient.GetAsync(uri).Result;
+        response.EnsureSuccessStatusCode();
 
         return new MediaStream
         {
