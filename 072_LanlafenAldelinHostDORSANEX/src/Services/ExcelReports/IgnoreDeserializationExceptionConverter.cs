@@ -20,6 +20,9 @@ public class IgnoreDeserializationExceptionConverter : JsonConverter {
   /// objectType must have a public parameterless constructor for Activator.CreateInstance.
   /// </summary>
   public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer) {
+    if (reader.TokenType == JsonToken.Null) {
+      return null;
+    }
     var jsonObject = JObject.Load(reader);
     var result = Activator.CreateInstance(objectType);
     foreach (var property in jsonObject.Properties()) {
