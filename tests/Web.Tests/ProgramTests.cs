@@ -105,6 +105,68 @@ public class ProgramTests(WebHost host)
     }
 
     [Fact]
+    public async Task A_channels_settings_read_back_are_the_stored_ones()
+    {
+        var client = await host.LoggedInClientAsync();
+        var lathe = AddWorkCenter("Channel lathe", Guid.NewGuid());
+        var driver = Write(() => Query.Single<Equipment>(lathe).DriverIdentifier);
+
+        // A subprogram upload is stored only with the program upload on.
+        var response = await client.PostAsJsonAsync("api/Device/setChannelDeviceInfo",
+            new { DriverIdentifier = driver, ChannelNumber = 2, UploadProgram = false, UploadSubProgram = true, DownloadProgram = true });
+        Assert.True(response.IsSuccessStatusCode, await response.Content.ReadAsStringAsync());
+
+        var read = JObject.Parse(await client.GetStringAsync($"api/Device/getChannelDeviceInfo/{lathe}/2"));
+        Assert.False(read.Value<bool>("UploadSubProgram"));
+    }
+
+    [Fact]
+    public async Task Saving_a_parameters_redefinitions_answers_with_its_thresholds()
+    {
+        var client = await host.LoggedInClientAsync();
+        var upper = Write(() => Query.All<ThresholdDescriptor>().First(descriptor => descriptor.Type == ThresholdType.Upper).Id);
+        async Task<JToken> Post(string route, object model)
+        {
+            var response = await client.PostAsJsonAsync(route, model);
+            var body = await response.Content.ReadAsStringAsync();
+            Assert.True(response.IsSuccessStatusCode, body);
+            return JToken.Parse(body);
+        }
+
+        var set = (await Post("api/ControlProgramParametersSet/create", new { Name = "Redefined feed limits" })).Value<long>("Id");
+        var parameter = (await Post("api/ControlProgramParameters/create", new
+        {
+            ParameterSetId = set, Name = "Feed", Type = ParameterType.Numeric,
+            Thresholds = new[] { new { ThresholdDescriptorId = upper, Value = 80m } }
+        })).Value<long>("Id");
+
+        var saved = await Post("api/ControlProgramParameters/redefine", new { ParameterId = parameter, Context = new { } });
+
+        var threshold = Assert.Single(saved["Thresholds"]!);
+        Assert.Equal(80m, threshold.Value<decimal>("Value"));
+    }
+
+    [Fact]
+    public async Task An_upload_pack_takes_one_work_centre_on_two_channels()
+    {
+        var client = await host.LoggedInClientAsync();
+        await WebHost.GrantAsync(client, "permissionUploadPrograms", host.AdministratorId);
+        var lathe = AddWorkCenter("Two channel lathe", Guid.NewGuid());
+        async Task<JToken> Read(Task<HttpResponseMessage> call) => JToken.Parse(await (await call).EnsureSuccessStatusCode().Content.ReadAsStringAsync());
+        var type = (await Read(client.GetAsync("api/ControlProgramType/default"))).Value<long>("Id");
+        var processing = (await Read(client.GetAsync("api/ProcessingType/default"))).Value<long>("Id");
+        var program = (await Read(client.PostAsJsonAsync("api/ControlProgram/create", new { Name = "O3030", ProgramTypeId = type, ProcessingTypeId = processing }))).Value<long>("Id");
+        var version = (await Read(client.GetAsync($"api/ControlProgram/{program}/versions")))["Items"]!.First().Value<long>("Id");
+
+        var response = await client.PostAsJsonAsync("api/ProgramUploadPack/create", new
+        {
+            WorkCenters = new[] { new { WorkCenter = lathe, Channel = 1 }, new { WorkCenter = lathe, Channel = 2 } },
+            ProgramVersions = new[] { new { Id = version } }, SubprogramVersions = Array.Empty<object>(), ProgramLinks = Array.Empty<object>()
+        });
+        Assert.True(response.IsSuccessStatusCode, await response.Content.ReadAsStringAsync());
+    }
+
+    [Fact]
     public async Task Validating_an_unknown_parameter_set_fails()
     {
         var client = await host.LoggedInClientAsync();
