@@ -167,6 +167,34 @@ public class ProgramTests(WebHost host)
     }
 
     [Fact]
+    public async Task A_submit_naming_a_main_program_it_does_not_carry_saves_none_of_its_subprograms()
+    {
+        var client = await host.LoggedInClientAsync();
+        var session = Guid.NewGuid();
+        var files = new MultipartFormDataContent
+        {
+            { new ByteArrayContent("G0 X1\n"u8.ToArray()), "files", "O4001.nc" },
+            { new ByteArrayContent("G0 X2\n"u8.ToArray()), "files", "O4002.nc" },
+            { new StringContent("[\"2026-04-01T08:00:00+00:00\",\"2026-04-01T08:00:00+00:00\"]"), "lastModified" }
+        };
+        (await client.PostAsync($"api/UploadControlProgram/addUploadControlProgramFiles/{session}", files)).EnsureSuccessStatusCode();
+        var items = JObject.Parse(await client.GetStringAsync($"api/UploadControlProgram/getUploadControlProgramFiles/{session}"))["Items"]!;
+        Guid Item(string fileName) => Guid.Parse(items.Single(item => item.Value<string>("FileName") == fileName).Value<string>("Id")!);
+
+        var type = JObject.Parse(await client.GetStringAsync("api/ControlProgramType/default")).Value<long>("Id");
+        var processing = JObject.Parse(await client.GetStringAsync("api/ProcessingType/default")).Value<long>("Id");
+
+        // The main program O4001 is in the session but left out of the submitted items.
+        await client.PostAsJsonAsync($"api/UploadControlProgram/submitUploadControlProgramFiles/{session}", new
+        {
+            CommonFields = new { MainProgramId = Item("O4001.nc"), ProgramTypeId = type, ProcessingTypeId = processing },
+            Items = new[] { new { Id = Item("O4002.nc"), IsSubprogram = true, Name = "O4002", FileName = "O4002.nc" } }
+        });
+
+        Assert.False(Write(() => Query.All<ReferenceBookOfSubprograms>().Any(subprogram => subprogram.Name == "O4002")));
+    }
+
+    [Fact]
     public async Task Validating_an_unknown_parameter_set_fails()
     {
         var client = await host.LoggedInClientAsync();
