@@ -60,9 +60,9 @@ public class ShiftBreakNameController(
     [HttpGet("extraFieldSchema")]
     public IEnumerable<ExtraFieldModel> GetExtraFieldSchema()
     {
-        // This schema is scoped to shift-break owners; the shift-name controller asks for Shift
+        // This schema is scoped to shift-break owners; the shift-name controller asks for ShiftName
         // instead.
-        return ExtraFieldSchemaHelper.GetExtraFieldSchema(extraFieldsService, ExtraFieldOwnerType.ShiftBreak);
+        return ExtraFieldSchemaHelper.GetExtraFieldSchema(extraFieldsService, ExtraFieldOwnerType.ShiftBreakName);
     }
         
     /// <summary>

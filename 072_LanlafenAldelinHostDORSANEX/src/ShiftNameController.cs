@@ -60,7 +60,7 @@ public class ShiftNameController(
     [HttpGet("extraFieldSchema")]
     public IEnumerable<ExtraFieldModel> GetExtraFieldSchema()
     {
-        // This schema is scoped to shift-name owners; the shift-break controller asks for ShiftBreak
+        // This schema is scoped to shift-name owners; the shift-break controller asks for ShiftBreakName
         // instead.
         return ExtraFieldSchemaHelper.GetExtraFieldSchema(extraFieldsService, ExtraFieldOwnerType.ShiftName);
     }
