@@ -13,8 +13,8 @@ public class EquipmentStateHelper
 	public IDictionary<(long workCenterId, MachineStateType type), TimeSpan>
 		GetGroupedStates2(IEnumerable<(long, DateTimeSegment)> segments)
 	{
-		// Open-ended records are treated as ending now when testing overlap, but their clipped end
-		// is the segment end, so a segment extending past now still counts up to its end.
+		// Open-ended records are treated as ending now, both when testing overlap and when clipped,
+		// so a segment extending past now counts only up to now.
 		var now = this.timeProvider.Now;
 		// Segments are stored as a temporary query table so the join and overlap filter run in the
 		// database; a machine listed in several segments joins once per segment.
@@ -34,7 +34,7 @@ public class EquipmentStateHelper
 				SegmentStartDate = segment.StartDate,
 				SegmentEndDate = segment.EndDate,
 				StartTime = record.StartDate < segment.StartDate ? segment.StartDate : record.StartDate,
-				EndTime = !record.EndDate.HasValue || record.EndDate > segment.EndDate ? segment.EndDate : record.EndDate.Value,
+				EndTime = (record.EndDate ?? now) > segment.EndDate ? segment.EndDate : record.EndDate ?? now,
 			})
 			.Where(x => x.StateStartDate < x.SegmentEndDate && x.StateEndDate > x.SegmentStartDate)
 			.GroupBy(x => new { x.WorkCenterId, x.Type })
@@ -68,7 +68,7 @@ public class EquipmentStateHelper
 				SegmentStartDate = segment.StartDate,
 				SegmentEndDate = segment.EndDate,
 				StartTime = data.reason.StartDate < segment.StartDate ? segment.StartDate : data.reason.StartDate,
-				EndTime = !data.reason.EndDate.HasValue || data.reason.EndDate > segment.EndDate ? segment.EndDate : data.reason.EndDate.Value,
+				EndTime = (data.reason.EndDate ?? now) > segment.EndDate ? segment.EndDate : data.reason.EndDate ?? now,
 			})
 			.Where(x => x.ReasonStartDate < x.SegmentEndDate && x.ReasonEndDate > x.SegmentStartDate)
 			.GroupBy(x => new { x.WorkCenterId, x.Type, x.ReasonId })
