@@ -288,7 +288,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Services.Segments.Segments
                     }
                 }
 
-                if (sourceEl.EndDate > attachedEl.EndDate)
+                if (!sourceEl.EndDate.HasValue || sourceEl.EndDate > attachedEl.EndDate)
                 {
                     attachedHas = attachedEnum.MoveNext();
                     if (attachedHas)
