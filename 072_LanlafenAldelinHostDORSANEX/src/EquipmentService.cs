@@ -341,7 +341,7 @@ public class EquipmentService : IEquipmentService
             uploadedFile,
             logSettings.FileType);
 
-        if (driverConfiguration == null)
+        if (string.IsNullOrEmpty(driverConfiguration))
             throw new InvalidOperationException(localizer.Translate("cantImportLoggingOptionsOptionsFileNotFound"));
 
         // создание нового обородувания
