@@ -56,9 +56,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             var data = new byte[file.Length];
             using (var stream = file.OpenReadStream())
             {
-                // ReadAsync may return fewer bytes than requested and the count is not checked, so
-                // the buffer is filled only as far as this single read got.
-                await stream.ReadAsync(data, 0, data.Length);
+                // Reads until the buffer is full or the stream ends.
+                await stream.ReadAtLeastAsync(data, data.Length, false);
             }
             model.FileData = data;
             // FileData must be set before Add so the uploaded bytes are stored with the new model.
