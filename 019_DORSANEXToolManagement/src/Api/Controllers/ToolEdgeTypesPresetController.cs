@@ -81,7 +81,7 @@ public class ToolEdgeTypesPresetController(
 				// memory.
 				var buffer = new byte[file.Length];
 
-				await stream.ReadAsync(buffer, cancellationToken);
+				await stream.ReadAtLeastAsync(buffer, buffer.Length, false, cancellationToken);
 
 				// Storage is looked up or created from the content, so a repeated upload can reuse
 				// an existing entry.
