@@ -76,6 +76,27 @@ public class StructureTests(WebHost host)
         Assert.Equal(nameof(SiteNotFoundException), JObject.Parse(await unknown.Content.ReadAsStringAsync()).Value<string>("ExceptionType"));
     }
 
+    [Fact]
+    public async Task The_structure_leaves_out_departments_with_no_work_centre_below_them()
+    {
+        var client = await host.LoggedInClientAsync();
+        var enterprise = host.Services.GetRequiredService<IUpdateSessionExecutor>()
+            .ExecuteTransactionally(() => Query.All<Enterprise>().First().Id);
+        var site = (await ReadAsync(await client.PostAsJsonAsync(Api + "createSite", Site(enterprise, 0, "Tree site")))).Value<long>("Id");
+        async Task<long> Department(string name, long? owner) =>
+            (await ReadAsync(await client.PostAsJsonAsync(Api + "createDepartment", new { Name = name, Description = "", SiteId = site, OwnerDepartmentId = owner }))).Value<long>("Id");
+        var shop = await Department("Tree shop", null);
+        var hall = await Department("Empty hall", null);
+        var bay = await Department("Empty bay", hall);
+        await ReadAsync(await client.PostAsJsonAsync(Api + "createEquipment", new { DepartmentId = shop, Name = "Tree lathe", Model = "L-1" }));
+
+        var departments = (await ReadAsync(await client.PostAsync("api/EnterpriseStruct/structure", null)))["Departments"]!.Select(x => x.Value<long>("Id")).ToArray();
+
+        Assert.Contains(shop, departments);
+        Assert.DoesNotContain(hall, departments);
+        Assert.DoesNotContain(bay, departments);
+    }
+
     /// <summary>The site model as the client sends it: with its (here empty) group settings.</summary>
     private static object Site(long enterprise, long id, string name) => new
     {
