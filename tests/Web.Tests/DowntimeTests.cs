@@ -105,6 +105,28 @@ public class DowntimeTests(WebHost host)
         Assert.Contains(defaultReason, (await ReadAsync(await client.GetAsync("api/DowntimeReason/list"))).Select(x => x.Value<long>("Id")));
     }
 
+    /// <summary>A downtime that starts before the asked range and ends after it counts only the range.</summary>
+    [Fact]
+    public async Task Downtime_statistics_clip_a_downtime_to_both_ends_of_the_range()
+    {
+        var client = await host.LoggedInClientAsync();
+        var at = new DateTimeOffset(2026, 3, 6, 8, 0, 0, TimeSpan.Zero);
+        var (record, _) = AddDowntime("Clipped mill", at, () => SystemReason(SystemDefinedReasonOfDowntime.Default));
+        var (workCenter, staff) = Write(() => (Query.Single<EquipmentStateRecord>(record).Equipment.Id,
+            Query.All<DorsanexUser>().Single(x => x.Name == WebHost.Login).Id));
+        await ReadAsync(await client.PostAsJsonAsync("api/EnterpriseStructManagement/createEquipmentStaff",
+            new[] { new { StaffId = staff, EquipmentId = workCenter, StaffType = EquipmentStaffRole.Foreman, Order = 1 } }));
+
+        var result = await ReadAsync(await client.PostAsJsonAsync("api/Downtimes/downtimesWithStatistics", new
+        {
+            EquipmentStaffRole = EquipmentStaffRole.Foreman, WorkCenterIds = new[] { workCenter }, PeriodType = FilterPeriodType.CustomPeriod,
+            DowntimeReasonIds = Array.Empty<long>(), DateFrom = at.AddMinutes(15), DateUntil = at.AddMinutes(45), Skip = 0, Take = 10
+        }));
+
+        Assert.Equal(at.AddMinutes(45), new DateTimeOffset(result["Downtimes"]!["Data"]!.Single().Value<DateTime>("End")));
+        Assert.Equal(1800, result["Statistics"]!.Value<double>("TotalDowntimesDuration"));
+    }
+
     /// <summary>
     /// The autoclassification's loop ends on the cancellation its stop asks for: the host's stop logs no error for it.
     /// A second instance of the host's service, so the host's own one keeps running.
