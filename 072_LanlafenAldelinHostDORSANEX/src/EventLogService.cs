@@ -316,7 +316,7 @@ public class EventLogService : IEventLogService
                 : eventDataNames.Select(edn => new SettingsValueStorageModel(edn)),
             IsActive = settingEventStorage?.IsActive ?? false,
             OwnerId = ownerId,
-            EventName = string.Format($"{driverStateConfiguration.Name} ({driverStateConfiguration.DeviceClass} {driverStateConfiguration.DeviceNumber})"),
+            EventName = $"{driverStateConfiguration.Name} ({driverStateConfiguration.DeviceClass} {driverStateConfiguration.DeviceNumber})",
             DriverStateIdentifier = driverStateIdentifier
         };
     }
