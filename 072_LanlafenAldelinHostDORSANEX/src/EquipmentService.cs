@@ -214,6 +214,8 @@ public class EquipmentService : IEquipmentService
             equipment.Remove();
         }
 
+        equipmentByDriverId.Clear();
+
         NotifyEquipmentRemoved(equipmentModel);
 
         return equipmentModel;
@@ -339,7 +341,7 @@ public class EquipmentService : IEquipmentService
             uploadedFile,
             logSettings.FileType);
 
-        if (driverConfiguration == null)
+        if (string.IsNullOrEmpty(driverConfiguration))
             throw new InvalidOperationException(localizer.Translate("cantImportLoggingOptionsOptionsFileNotFound"));
 
         // создание нового обородувания

@@ -60,7 +60,10 @@ public class EventLogService : IEventLogService
     public void UpdateSubscription(SettingEventStorage settings)
     {
         if (!string.IsNullOrEmpty(settings.EntityName) && settings.IsActive)
+        {
+            subscriptions?.TryRemove(settings.DriverStateIdentifier, out _);
             subscriptions?.TryAdd(settings.DriverStateIdentifier, new EventLogSubscription(settings.EntityName, settings.SettingsValueStorages.Select(x => new { x.ValueName, x.EntityFieldName }).ToArray().Select(x => (x.ValueName, x.EntityFieldName)).ToArray()));
+        }
         else
             subscriptions?.TryRemove(settings.DriverStateIdentifier, out _);
     }
@@ -145,12 +148,18 @@ public class EventLogService : IEventLogService
 
             // Removals are saved before any updates or additions, so the new rows are created
             // after the old ones are gone.
+            foreach (var removedItem in diff.Remove)
+            {
+                subscriptions?.TryRemove(removedItem.DriverStateIdentifier, out _);
+            }
+
             Session.Current.Remove<SettingEventStorage>(diff.Remove);
             Session.Current.SaveChanges();
 
             foreach (var updatedItem in diff.Update)
             {
                 updatedItem.InitialItem.Update(updatedItem.InItem);
+                UpdateSubscription(updatedItem.InitialItem);
             }
 
             foreach (var item in diff.Add)
@@ -165,8 +174,8 @@ public class EventLogService : IEventLogService
                     }
                 }
 
-                // Only newly added storages get their subscription refreshed here. Storages that
-                // were updated keep whatever subscription they already had.
+                // Newly added storages get their subscription refreshed here, as updated storages
+                // do in the loop above.
                 UpdateSubscription(settingEventStorage);
             }
         }
@@ -178,7 +187,7 @@ public class EventLogService : IEventLogService
         // Both groupings use the same four-part key. IsIndicatorMatched reads them by index, which
         // works because every record and every XML indicator comes from the collection that was
         // grouped.
-        var similarIndicators = indicators.GroupBy(item => (item.Indicator.StateName, item.Indicator.StateField, item.Device.Class, item.Device.Identifier))
+        var similarIndicators = indicators.GroupBy(item => (item.Indicator.StateName, item.Indicator.StateField, item.Device?.Class, item.Device?.Identifier))
                                           .ToDictionary(group => group.Key, group => group.ToArray());
 
         var similarXmlIndicators = eventLogConfiguration.Indicators.GroupBy(xmlIndicator => (xmlIndicator.StateName, xmlIndicator.StateField, xmlIndicator.Class, xmlIndicator.Number))
@@ -191,8 +200,8 @@ public class EventLogService : IEventLogService
             eventLogConfiguration.Indicators,
             (record, xmlIndicator) => record.Indicator.StateName == xmlIndicator.StateName &&
                                      record.Indicator.StateField == xmlIndicator.StateField &&
-                                     record.Device.Class == xmlIndicator.Class &&
-                                     record.Device.Identifier == xmlIndicator.Number &&
+                                     record.Device?.Class == xmlIndicator.Class &&
+                                     record.Device?.Identifier == xmlIndicator.Number &&
                                      IsIndicatorMatched(record, xmlIndicator));
 
         // Matching rule. When exactly one stored indicator and exactly one XML indicator share a
@@ -200,7 +209,7 @@ public class EventLogService : IEventLogService
         // on either side throws instead.
         bool IsIndicatorMatched(IndicatorRecord record, XmlIndicator xmlIndicator)
         {
-            var recordKey = (record.Indicator.StateName, record.Indicator.StateField, record.Device.Class, record.Device.Identifier);
+            var recordKey = (record.Indicator.StateName, record.Indicator.StateField, record.Device?.Class, record.Device?.Identifier);
             var xmlKey = (xmlIndicator.StateName, xmlIndicator.StateField, xmlIndicator.Class, xmlIndicator.Number);
 
             var recordGroup = similarIndicators[recordKey];
@@ -307,7 +316,7 @@ public class EventLogService : IEventLogService
                 : eventDataNames.Select(edn => new SettingsValueStorageModel(edn)),
             IsActive = settingEventStorage?.IsActive ?? false,
             OwnerId = ownerId,
-            EventName = string.Format($"{driverStateConfiguration.Name} ({driverStateConfiguration.DeviceClass} {driverStateConfiguration.DeviceNumber})"),
+            EventName = $"{driverStateConfiguration.Name} ({driverStateConfiguration.DeviceClass} {driverStateConfiguration.DeviceNumber})",
             DriverStateIdentifier = driverStateIdentifier
         };
     }
@@ -318,6 +327,8 @@ public class EventLogService : IEventLogService
         // for the same state.
         var settingEventStorage = Query.All<SettingEventStorage>().SingleOrDefault(settingEventStorage => settingEventStorage.Owner.Id == ownerId && settingEventStorage.DriverStateIdentifier == driverStateIdentifier);
         settingEventStorage?.Remove();
+        if (settingEventStorage != null)
+            subscriptions?.TryRemove(driverStateIdentifier, out _);
     }
 
     public EventLogService(

@@ -105,6 +105,96 @@ public class ProgramTests(WebHost host)
     }
 
     [Fact]
+    public async Task A_channels_settings_read_back_are_the_stored_ones()
+    {
+        var client = await host.LoggedInClientAsync();
+        var lathe = AddWorkCenter("Channel lathe", Guid.NewGuid());
+        var driver = Write(() => Query.Single<Equipment>(lathe).DriverIdentifier);
+
+        // A subprogram upload is stored only with the program upload on.
+        var response = await client.PostAsJsonAsync("api/Device/setChannelDeviceInfo",
+            new { DriverIdentifier = driver, ChannelNumber = 2, UploadProgram = false, UploadSubProgram = true, DownloadProgram = true });
+        Assert.True(response.IsSuccessStatusCode, await response.Content.ReadAsStringAsync());
+
+        var read = JObject.Parse(await client.GetStringAsync($"api/Device/getChannelDeviceInfo/{lathe}/2"));
+        Assert.False(read.Value<bool>("UploadSubProgram"));
+    }
+
+    [Fact]
+    public async Task Saving_a_parameters_redefinitions_answers_with_its_thresholds()
+    {
+        var client = await host.LoggedInClientAsync();
+        var upper = Write(() => Query.All<ThresholdDescriptor>().First(descriptor => descriptor.Type == ThresholdType.Upper).Id);
+        async Task<JToken> Post(string route, object model)
+        {
+            var response = await client.PostAsJsonAsync(route, model);
+            var body = await response.Content.ReadAsStringAsync();
+            Assert.True(response.IsSuccessStatusCode, body);
+            return JToken.Parse(body);
+        }
+
+        var set = (await Post("api/ControlProgramParametersSet/create", new { Name = "Redefined feed limits" })).Value<long>("Id");
+        var parameter = (await Post("api/ControlProgramParameters/create", new
+        {
+            ParameterSetId = set, Name = "Feed", Type = ParameterType.Numeric,
+            Thresholds = new[] { new { ThresholdDescriptorId = upper, Value = 80m } }
+        })).Value<long>("Id");
+
+        var saved = await Post("api/ControlProgramParameters/redefine", new { ParameterId = parameter, Context = new { } });
+
+        var threshold = Assert.Single(saved["Thresholds"]!);
+        Assert.Equal(80m, threshold.Value<decimal>("Value"));
+    }
+
+    [Fact]
+    public async Task An_upload_pack_takes_one_work_centre_on_two_channels()
+    {
+        var client = await host.LoggedInClientAsync();
+        await WebHost.GrantAsync(client, "permissionUploadPrograms", host.AdministratorId);
+        var lathe = AddWorkCenter("Two channel lathe", Guid.NewGuid());
+        async Task<JToken> Read(Task<HttpResponseMessage> call) => JToken.Parse(await (await call).EnsureSuccessStatusCode().Content.ReadAsStringAsync());
+        var type = (await Read(client.GetAsync("api/ControlProgramType/default"))).Value<long>("Id");
+        var processing = (await Read(client.GetAsync("api/ProcessingType/default"))).Value<long>("Id");
+        var program = (await Read(client.PostAsJsonAsync("api/ControlProgram/create", new { Name = "O3030", ProgramTypeId = type, ProcessingTypeId = processing }))).Value<long>("Id");
+        var version = (await Read(client.GetAsync($"api/ControlProgram/{program}/versions")))["Items"]!.First().Value<long>("Id");
+
+        var response = await client.PostAsJsonAsync("api/ProgramUploadPack/create", new
+        {
+            WorkCenters = new[] { new { WorkCenter = lathe, Channel = 1 }, new { WorkCenter = lathe, Channel = 2 } },
+            ProgramVersions = new[] { new { Id = version } }, SubprogramVersions = Array.Empty<object>(), ProgramLinks = Array.Empty<object>()
+        });
+        Assert.True(response.IsSuccessStatusCode, await response.Content.ReadAsStringAsync());
+    }
+
+    [Fact]
+    public async Task A_submit_naming_a_main_program_it_does_not_carry_saves_none_of_its_subprograms()
+    {
+        var client = await host.LoggedInClientAsync();
+        var session = Guid.NewGuid();
+        var files = new MultipartFormDataContent
+        {
+            { new ByteArrayContent("G0 X1\n"u8.ToArray()), "files", "O4001.nc" },
+            { new ByteArrayContent("G0 X2\n"u8.ToArray()), "files", "O4002.nc" },
+            { new StringContent("[\"2026-04-01T08:00:00+00:00\",\"2026-04-01T08:00:00+00:00\"]"), "lastModified" }
+        };
+        (await client.PostAsync($"api/UploadControlProgram/addUploadControlProgramFiles/{session}", files)).EnsureSuccessStatusCode();
+        var items = JObject.Parse(await client.GetStringAsync($"api/UploadControlProgram/getUploadControlProgramFiles/{session}"))["Items"]!;
+        Guid Item(string fileName) => Guid.Parse(items.Single(item => item.Value<string>("FileName") == fileName).Value<string>("Id")!);
+
+        var type = JObject.Parse(await client.GetStringAsync("api/ControlProgramType/default")).Value<long>("Id");
+        var processing = JObject.Parse(await client.GetStringAsync("api/ProcessingType/default")).Value<long>("Id");
+
+        // The main program O4001 is in the session but left out of the submitted items.
+        await client.PostAsJsonAsync($"api/UploadControlProgram/submitUploadControlProgramFiles/{session}", new
+        {
+            CommonFields = new { MainProgramId = Item("O4001.nc"), ProgramTypeId = type, ProcessingTypeId = processing },
+            Items = new[] { new { Id = Item("O4002.nc"), IsSubprogram = true, Name = "O4002", FileName = "O4002.nc" } }
+        });
+
+        Assert.False(Write(() => Query.All<ReferenceBookOfSubprograms>().Any(subprogram => subprogram.Name == "O4002")));
+    }
+
+    [Fact]
     public async Task Validating_an_unknown_parameter_set_fails()
     {
         var client = await host.LoggedInClientAsync();
