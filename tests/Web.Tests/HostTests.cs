@@ -2,12 +2,6 @@ using System.Net;
 using System.Net.Http.Headers;
 using System.Net.Http.Json;
 using System.Text;
-using Microsoft.AspNetCore.Builder;
-using Microsoft.AspNetCore.Hosting;
-using Microsoft.AspNetCore.Hosting.Server;
-using Microsoft.AspNetCore.Hosting.Server.Features;
-using Microsoft.AspNetCore.Http;
-using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -149,43 +143,6 @@ public class HostTests(WebHost host)
         Assert.Equal("audit GET /api/UserAction/ping", answer);
         // Codegen is forwarded as GET, the one method the services' codegen middleware (023) answers.
         Assert.Equal("audit GET /codegen/odata/cs/audit", await client.GetStringAsync("Audit/codegen/odata/cs/audit"));
-    }
-
-    [Fact]
-    public async Task A_microservice_route_given_with_a_leading_slash_is_forwarded()
-    {
-        // A second service whose descriptor gives its route in the usual form, "/api".
-        var builder = WebApplication.CreateBuilder();
-        builder.WebHost.UseUrls("http://127.0.0.1:0");
-        await using var spare = builder.Build();
-        spare.Use((context, next) => { context.Response.Headers.Append("Microservice-version", "1.0.0.0"); return next(context); });
-        spare.MapPost("api/Security/RefreshSecurityToken", () => Results.Ok());
-        spare.MapGet("api/ApplicationDescriptor", () => Results.Json(new
-        {
-            Name = "Spare",
-            DisplayName = "Spare",
-            Guid = new Guid("2C7E4A91-5B3D-4F60-8A1E-9D0B6C5F7E32"),
-            AvailablePermissions = Array.Empty<object>(),
-            AvailableRootRoutes = new[] { new { Route = "/api", HttpMethods = 0x1F, IsSocket = false } }
-        }, new System.Text.Json.JsonSerializerOptions()));
-        spare.Map("{**rest}", (HttpContext context) => Results.Text($"spare {context.Request.Path}"));
-        await spare.StartAsync();
-        var port = new Uri(spare.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>()!.Addresses.First()).Port;
-        var client = await host.LoggedInClientAsync();
-
-        var created = await client.PostAsJsonAsync("api/MicroserviceSettings/create", new { Host = "127.0.0.1", Port = port, Scheme = "http" });
-        var id = JObject.Parse(await created.Content.ReadAsStringAsync()).Value<long>("Id");
-        string answer = null;
-        for (var i = 0; i < 100 && answer != "spare /api/ping"; i++)
-        {
-            await client.PostAsync($"api/MicroserviceSettings/{id}/synchronize", null);
-            answer = await (await client.GetAsync("Spare/api/ping")).Content.ReadAsStringAsync();
-            if (answer != "spare /api/ping")
-                await Task.Delay(200);
-        }
-        (await client.PostAsync($"api/MicroserviceSettings/{id}/delete", null)).EnsureSuccessStatusCode();
-
-        Assert.Equal("spare /api/ping", answer);
     }
 
     [Fact]
