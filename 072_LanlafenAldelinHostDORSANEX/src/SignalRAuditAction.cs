@@ -9,12 +9,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// </summary>
     internal class SignalRAuditAction : IAuditModelAction
     {
-        private static readonly string signalRRequest = "WebNotification/GetWebNotificationCount";
+        private static readonly string signalRRequest = "/WebNotification/GetWebNotificationCount";
 
         public bool Apply(AuditActionContext context, AuditActionModel resultModel)
         {
-            // The compared path has no leading slash, while request paths from PathString normally
-            // begin with one.
+            // The compared path begins with a slash, as request paths from PathString do.
             if (string.Equals(context.Path, signalRRequest, StringComparison.OrdinalIgnoreCase))
             {
                 return false;
