@@ -36,10 +36,13 @@ public class Signals2GitScriptProvider : ISignals2GitScriptProvider
                 using (MemoryStream ms = new MemoryStream())
                 {
                     var buffer = new char[512];
+                    var encoder = System.Text.Encoding.UTF8.GetEncoder();
                     int readed = 0;
                     while ((readed = await sr.ReadAsync(buffer, 0, buffer.Length)) > 0)
                     {
-                        ms.Write(buffer.Select(c => (byte)c).ToArray(), 0, readed);
+                        var bytes = new byte[encoder.GetByteCount(buffer, 0, readed, false)];
+                        int count = encoder.GetBytes(buffer, 0, readed, bytes, 0, false);
+                        ms.Write(bytes, 0, count);
                     }
 
                     return ms.ToArray();
