@@ -215,29 +215,35 @@ public partial class Signals2Scheduler
       {
         await SemaphoreSlimWaitAsync(hanlerId);
 
+        // The handler item is passed as AsyncState so the completion loop below can find which
+        // handler a finished task belongs to.
+        var tcs = new TaskCompletionSource<bool>(handler);
+        var handedOver = false;
         try
           {
-            // The handler item is passed as AsyncState so the completion loop below can find which
-            // handler a finished task belongs to.
-            var tcs = new TaskCompletionSource<bool>(handler);
             tasks.Add(tcs.Task);
                       
             // Records the trigger id, so that stopping that trigger cancels only this run.
             handler.Activate(trigger.Dto.Id);
-            sessionExecutor.Execute(() =>
+            sessionExecutor.Execute(async () =>
             {
-              var h = (ISignals2HandlerBase)handler.Script;
-            
+              handedOver = true;
               try
               {
-                // The returned task is not awaited, so only exceptions thrown before its first
-                // await reach the catch below.
-                h.SignalHandleAsync(args);
-                tcs.SetResult(true);
+                var h = (ISignals2HandlerBase)handler.Script;
+                // The returned task is awaited, so exceptions thrown at any point reach the catch below.
+                await h.SignalHandleAsync(args);
+                tcs.TrySetResult(true);
               }
               catch (Exception e)
               {
-                tcs.SetException(e);
+                tcs.TrySetException(e);
+              }
+              finally
+              {
+                // The handler is deactivated and its lock released when the handler finishes.
+                handler.Deactivate();
+                SemaphoreSlimRelease(hanlerId);
               }
             });
           }
@@ -245,13 +251,13 @@ public partial class Signals2Scheduler
           {
             handler.SetState(Signals2State.ErrorWorking, e.Message);
             logger.LogError(e, "Error");
-          }
-          finally
-          {
-            // The handler is deactivated and its lock released as soon as execution has been
-            // handed over, not when the handler finishes.
-            handler.Deactivate();
-            SemaphoreSlimRelease(hanlerId);
+            tcs.TrySetException(e);
+            // Once the run has been handed over, its own finally deactivates it and releases the lock.
+            if (!handedOver)
+            {
+              handler.Deactivate();
+              SemaphoreSlimRelease(hanlerId);
+            }
           }
       }
     }
