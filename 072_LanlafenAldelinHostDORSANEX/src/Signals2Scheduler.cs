@@ -62,8 +62,8 @@ public partial class Signals2Scheduler : ISignals2Scheduler, IDisposable
   private readonly ConcurrentDictionary<long, Signals2Item> Triggers = new();
 
   /// <summary>
-  /// A plain Dictionary read by the worker thread; entries are only added, in Add for triggers, and
-  /// never removed.
+  /// A plain Dictionary read by the worker thread; entries are set in Add for triggers (a trigger
+  /// added again gets a fresh queue) and never removed.
   /// </summary>
   private readonly Dictionary<long, ConcurrentQueue<Signals2ScriptEventArgs>> TriggerSignalsQueue = new();
 

@@ -201,8 +201,8 @@ public partial class Signals2Scheduler
     }
 
     ScriptSemaphoreSlims.TryAdd(id, new SemaphoreSlim(1, 1));
-    // Dictionary.Add throws on a duplicate id, but TryAdd above already rejects duplicates.
-    TriggerSignalsQueue.Add(id, new ConcurrentQueue<Signals2ScriptEventArgs>());
+    // A queue left by an earlier trigger with the same id is replaced by a fresh one.
+    TriggerSignalsQueue[id] = new ConcurrentQueue<Signals2ScriptEventArgs>();
     
     return item;
   }
@@ -288,14 +288,16 @@ public partial class Signals2Scheduler
 
   private async Task StartTriggerAsync(Signals2Item item)
   {
+    ISignals2TriggerBase trigger = null;
     try
     {
       await PreStartAsync(item);
        
-      var trigger = (ISignals2TriggerBase)item.Script;
+      trigger = (ISignals2TriggerBase)item.Script;
 
-      // Subscribed before starting, so signals raised while StartAsync is still running are not
-      // lost.
+      // Marked working and subscribed before starting, so signals raised while StartAsync is still
+      // running are not lost.
+      item.State.IsWork = true;
       trigger.OnError += Trigger_OnError;
       trigger.OnHandler += Trigger_OnHandler;
       var task = sessionExecutor.Execute(() => trigger.StartAsync());
@@ -305,7 +307,6 @@ public partial class Signals2Scheduler
       {
         //пытаемся остановить, для освобождения ресурсов
         await trigger.StopAsync();
-        // The handlers stay subscribed on this path; a retry subscribes them again.
         throw new Exception($"expired timeout in {StartTimeoutMilliseconds} milliseconds, stopped");
       }
       if (task.IsFaulted)
@@ -318,6 +319,14 @@ public partial class Signals2Scheduler
     }
     catch (Exception e)
     {
+      // A failed start leaves the trigger stopped and its handlers unsubscribed, so a retry
+      // subscribes them once.
+      if (trigger != null)
+      {
+        trigger.OnError -= Trigger_OnError;
+        trigger.OnHandler -= Trigger_OnHandler;
+        item.State.IsWork = false;
+      }
       item.SetState(Signals2State.ErrorRunning, e);
       throw;
     }
