@@ -173,8 +173,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 })
                 .ToArray();
 
-            // For an open state the end is taken as the segment end, not now. A segment that
-            // reaches into the future is therefore filled up to its end.
+            // For an open state the end is taken as the segment end or now, whichever is earlier.
+            // A segment that reaches into the future is therefore filled up to now.
             var currentStates = Query.All<EquipmentStateRecord>()
                 .Where(x => x.EndDate == null)
                 .Join(storedSegments, x => x.Equipment.Id, x => x.EquipmentId, (data, segment) => new
@@ -186,9 +186,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                     SegmentStartDate = segment.StartDate,
                     SegmentEndDate = segment.EndDate,
                     StartTime = data.StartDate < segment.StartDate ? segment.StartDate : data.StartDate,
-                    EndTime = segment.EndDate
+                    EndTime = segment.EndDate > now ? now : segment.EndDate
                 })
-                .Where(x => x.StateStartDate < x.SegmentEndDate)
+                .Where(x => x.StateStartDate < x.SegmentEndDate && x.StateEndDate > x.SegmentStartDate)
                 .GroupBy(x => new
                 {
                     x.FullSegmentId,
