@@ -125,7 +125,7 @@ public class StatesBarChartAnalytics
             // Scheduled seconds not covered by any state or job go to Unknown. A gap below 0.1 s,
             // or a negative one from overlaps, is treated as zero. Example: 28800 s scheduled
             // minus 28000 s accounted leaves 800 s of Unknown.
-            var elseSum = workCentersTotalScheduleSegments[workCenterId].GetUnionRanges().Sum(x => x.Duration).TotalSeconds - dataOnStates.Sum();
+            var elseSum = workCentersTotalScheduleSegments[workCenterId].GetUnionRanges().Sum(x => x.Duration).TotalSeconds - machineStateService.GetIndexed().Sum(t => groupedStates[(workCenterId, t.MachineState.Type)].Sum().TotalSeconds);
 			dataOnStates[machineStateService.GetIndex(MachineStateType.Unknown)] += elseSum < 0.1 ? 0 : elseSum;
         }
 
