@@ -55,9 +55,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 				}
 
 				// With no unbound candidate, the output joins the first period in start order that
-				// began at or before it.
+				// began at or before it; an output before every period has none and is skipped.
 				runPeriod = runPeriods
 					.FirstOrDefault(rp => rp.Start <= output.Timestamp);
+
+				if (runPeriod == null)
+					continue;
 
 				if (!outputMap.TryGetValue(runPeriod, out var map))
 				{
