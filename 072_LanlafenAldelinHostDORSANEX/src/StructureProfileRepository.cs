@@ -54,9 +54,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 throw new ArgumentNullException("dto");
             }
             // The stored entity is loaded before the base update so the checks use the persisted
-            // system flag and author, not values the caller sent.
+            // author and both the persisted and the requested system flag.
             var entity = dbContext.Session.Query.Single<StructureSelectorTemplate>(dto.Id);
-            ThrowIfProfileIsSystemAndUserNotHasManageProfile(entity.IsSystem, userSid);
+            ThrowIfProfileIsSystemAndUserNotHasManageProfile(entity.IsSystem || dto.IsSystem, userSid);
             // Author is cast to Subject to read its SID; a non-owner passes this check only with
             // the general edit permission.
             ThrowIfDifferentSIDAndUserNotHasManageProfile(((Subject) entity.Author).SID, userSid);
