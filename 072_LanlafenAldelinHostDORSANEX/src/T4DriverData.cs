@@ -10,6 +10,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     {
       // A null driver is rejected at once rather than failing later inside template generation.
       this.driverInfo = driverInfo ?? throw new ArgumentNullException(nameof(driverInfo));
+      Model = driverInfo.Model;
       // A driver with no root device gives a null Device, and templates must allow for it.
       Device = driverInfo.Root != null ? new T4DeviceData(driverInfo.Root) : null;
     }
@@ -20,10 +21,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
     private readonly DriverInfo driverInfo;
     /// <summary>
-    /// Reads through the private field, so after parameterless construction (as in deserialization)
-    /// this throws a NullReferenceException.
+    /// Copied from the driver at construction and settable, so it survives parameterless construction
+    /// (as in deserialization).
     /// </summary>
-    public string Model => driverInfo.Model;
+    public string Model { get; set; }
     public T4DeviceData Device { get; set; }
   }
 }
