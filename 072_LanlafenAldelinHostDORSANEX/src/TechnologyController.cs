@@ -367,6 +367,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpGet("getStage")]
+        [Demand("9375F292-0FD2-4A15-BE82-E0FD089D9870")]
         public TechnologyStageDetailItem GetStage(long technologyStageId)
         {
             // Single rather than SingleOrDefault, so an unknown stage id throws instead of
@@ -452,6 +453,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpGet("getOperation")]
+        [Demand("9375F292-0FD2-4A15-BE82-E0FD089D9870")]
         public TechnologyOperationItem GetOperation(long technologyOperationId, [FromServices] ITechnologyOperationService service)
         {
             return service.Get(technologyOperationId);
