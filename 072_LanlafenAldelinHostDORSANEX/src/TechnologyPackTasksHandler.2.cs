@@ -174,6 +174,7 @@ public partial class TechnologyPackTasksHandler
                                                             nameof(TechnologyOperationImportData.IsSplitAllowed),
                                                             Array.Empty<string>()),
                                                         Equipments: default(TechnologyOperationImportData.EquipmentDto[])),
+                                                    Equipments = equipments,
                                                     MediaFiles = operationElement
                                                         .SelectNodes(nameof(TechnologyOperationImportData.MediaFiles))
                                                         .Cast<XmlElement>()
