@@ -120,7 +120,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       // The translated marker is inserted between the name and the counter, so for a technology
       // named "Mix" with a marker text of "archive", the candidates are "Mix (archive 1)", "Mix
       // (archive 2)" and so on.
-      var nameFormat = technology.Name + " (" + localizer.Translate("technologyIsArchive") + " {0})";
+      var nameFormat = technology.Name.Replace("{", "{{").Replace("}", "}}") + " (" + localizer.Translate("technologyIsArchive") + " {0})";
       var newName = string.Format(nameFormat, addition);
       // Each candidate is checked against every stored technology name, and the counter grows
       // until a name is free, so the archived copy never duplicates an existing name.
