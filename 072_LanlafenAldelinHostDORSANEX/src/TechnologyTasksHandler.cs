@@ -106,6 +106,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         // The old technology is renamed before the new one is created, so the new one can take the
         // original name.
         RenameTechnologyAsArchive(technology);
+        if (!identifierChanged) {
+          technology.ExternalIdentifier = null;
+        }
         technology = CreateTechnology(technologyInfo);
       }
       if (technology.Name != technologyInfo.Name) {
@@ -130,6 +133,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         bool identifierChanged = technology.ExternalIdentifier != technologyXml.ExternalIdentifier;
         if (versionChanged || identifierChanged) {
           RenameTechnologyAsArchive(technology);
+          if (!identifierChanged) {
+            technology.ExternalIdentifier = null;
+          }
           // After archiving, the rest of the method works on the newly built technology, not on
           // the one passed in.
           technology = technologyBuilder.BuildTechnologyAndTechnologyVersion(technologyXml).Technology;
