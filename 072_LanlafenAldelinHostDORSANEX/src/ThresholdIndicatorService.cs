@@ -57,19 +57,23 @@ public class ThresholdIndicatorService
         var thresholdIndicatorByDescriptor = thresholdIndicatorByIndicator.GetOrAdd(indicatorId, new Dictionary<long, long>());
 
         // The cache maps descriptor id to threshold indicator id for this parent; the inner
-        // Dictionary is not thread-safe, so concurrent writes for the same parent can race on it.
+        // Dictionary is not thread-safe, so every access to it is made under a lock on it.
         foreach (var item in items)
         {
             // Получение, если необходимо, создание показателя пороговых значений.
             var thresholdDescriptorId = item.ThresholdDescriptorId;
             // A cache miss goes to the database once; later items with the same descriptor reuse
             // the cached id without a query.
-            if (!thresholdIndicatorByDescriptor.TryGetValue(thresholdDescriptorId, out long thresholdIndicatorId))
-                thresholdIndicatorId = GetOrCreateThresholdIndicator(indicatorId, thresholdDescriptorId);
+            long thresholdIndicatorId;
+            lock (thresholdIndicatorByDescriptor)
+            {
+                if (!thresholdIndicatorByDescriptor.TryGetValue(thresholdDescriptorId, out thresholdIndicatorId))
+                    thresholdIndicatorId = GetOrCreateThresholdIndicator(indicatorId, thresholdDescriptorId);
 
-            // TryAdd keeps the first stored id if the descriptor is already present, so a repeat
-            // call never overwrites an existing mapping.
-            thresholdIndicatorByDescriptor.TryAdd(thresholdDescriptorId, thresholdIndicatorId);
+                // TryAdd keeps the first stored id if the descriptor is already present, so a repeat
+                // call never overwrites an existing mapping.
+                thresholdIndicatorByDescriptor.TryAdd(thresholdDescriptorId, thresholdIndicatorId);
+            }
 
             // A null item value is fired as null rather than converted, so subscribers can tell a
             // missing value from zero.
@@ -92,7 +96,10 @@ public class ThresholdIndicatorService
 
         // Only descriptors cached by earlier Write calls receive the null; threshold indicators
         // that exist only in the database are skipped.
-        foreach (var thresholdIndicatorId in thresholdIndicatorByDescriptor.Values)
+        long[] thresholdIndicatorIds;
+        lock (thresholdIndicatorByDescriptor)
+            thresholdIndicatorIds = thresholdIndicatorByDescriptor.Values.ToArray();
+        foreach (var thresholdIndicatorId in thresholdIndicatorIds)
             indicatorSubscriptionService.Fire(thresholdIndicatorId, timestamp, null);
     }
 
