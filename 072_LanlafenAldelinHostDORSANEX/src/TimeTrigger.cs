@@ -73,7 +73,8 @@ public class TimeTrigger : IDisposable
       PeriodRepeatType.Hour => dueTime.TotalHours,
       PeriodRepeatType.Day => dueTime.TotalDays,
       PeriodRepeatType.Week => dueTime.TotalDays / 7,
-      PeriodRepeatType.Month => (now.Year - StartTime.Year) * 12 + now.Month - StartTime.Month,
+      PeriodRepeatType.Month => (now.Year - StartTime.Year) * 12 + now.Month - StartTime.Month
+        - (StartTime.AddMonths((now.Year - StartTime.Year) * 12 + now.Month - StartTime.Month) > now ? 1 : 0),
       _ => throw new ArgumentException($"RepeatType {RepeatType} is not supported")
     };
 
