@@ -20,6 +20,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       // always pass this check.
       if ((StartTimeStamp - DateTimeOffset.Now).TotalMilliseconds > 4294967294L)
         return false;
+      if (RepeatType != PeriodRepeatType.No && Interval <= 0)
+        return false;
       switch (RepeatType) {
         case PeriodRepeatType.No:
           return true;
@@ -38,9 +40,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
           // 7 weeks is 4233600000 ms.
           return Interval * 1000L * 60L * 60L * 24L * 7L <= 4294967294L;
         case PeriodRepeatType.Month:
-          // Months have no fixed length in milliseconds, so only Interval > 1 is checked; an
-          // Interval of 1 fails.
-          return Interval > 1;
+          // Months have no fixed length in milliseconds, so only an Interval of 1 is accepted;
+          // longer intervals can exceed the ceiling.
+          return Interval == 1;
         default:
           return false;
       }
