@@ -84,7 +84,7 @@ public class ValidationHelper
 		}
 		catch
 		{
-			return default(decimal);
+			return default(decimal?);
 		}
 	}
 
