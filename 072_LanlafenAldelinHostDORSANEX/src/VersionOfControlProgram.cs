@@ -177,14 +177,16 @@ public class VersionOfControlProgram : Version, IHistoryOwner
     VersionDescription = controlProgramVersionXml.Description;
     NumberOfProducts  = controlProgramVersionXml.NumberOfProducts;
     // A blank file name in the XML leaves the file, name and path alone. A file name without a
-    // path still removes the old file and leaves File pointing at nothing new.
+    // path updates only the name and keeps the existing file.
     if (!string.IsNullOrWhiteSpace(controlProgramVersionXml.FileName))
     {
       var oldFile = File;
       FileName     = controlProgramVersionXml.FileName;
       if (!string.IsNullOrWhiteSpace(controlProgramVersionXml.FilePath))
+      {
         File       = new File(controlProgramVersionXml.FilePath, controlProgramVersionXml.FileBody);
-      oldFile?.Remove();
+        oldFile?.Remove();
+      }
     }
     SetVersionStatus(controlProgramVersionXml.Status);
   }
