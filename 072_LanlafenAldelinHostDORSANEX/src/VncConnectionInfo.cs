@@ -14,9 +14,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
   {
     /// <summary>
     /// Only one connection record per equipment, enforced by the unique index; removing the
-    /// equipment clears this reference.
+    /// equipment removes this record.
     /// </summary>
-    [Field, NotNullConstraint, Association(OnTargetRemove = OnRemoveAction.Clear)]
+    [Field, NotNullConstraint, Association(OnTargetRemove = OnRemoveAction.Cascade)]
     public Equipment Equipment { get; private set; }
 
     [Field]
