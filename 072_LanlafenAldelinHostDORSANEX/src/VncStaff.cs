@@ -13,9 +13,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
   public class VncStaff : DORSANEXDomainObject
   {
     /// <summary>
-    /// Removing the equipment or the user clears the reference instead of deleting the row.
+    /// Removing the equipment deletes the row as well; a user is only marked deleted, never removed.
     /// </summary>
-    [Field, NotNullConstraint, Association(OnTargetRemove = OnRemoveAction.Clear)]
+    [Field, NotNullConstraint, Association(OnTargetRemove = OnRemoveAction.Cascade)]
     public Equipment Equipment { get; private set; }
 
     [Field]
