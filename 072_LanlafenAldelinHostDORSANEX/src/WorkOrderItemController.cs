@@ -49,7 +49,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// done. An empty array does nothing.
     /// </summary>
     [HttpPost("bulkDelete")]
-    public void BulkDelete(long[] workOrderItemIds)
+    public void BulkDelete([FromBody] long[] workOrderItemIds)
     {
       foreach (var itemId in workOrderItemIds)
         workOrderItemService.Delete(itemId);
