@@ -27,18 +27,19 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
       var messages = dataProvider.GetMessageEvents(downtimeRecord);
       var reasons = dataProvider.GetReasons(downtimeRecord);
+      // Taken once so EndTime and Duration agree for an open record, e.g. start 10:00, now 10:45
+      // gives 00:45.
+      var now = DateTimeOffset.Now;
+      var downtimeEnd = (downtimeRecord.EndDate ?? now).DateTime;
       // Picks a job that was running across the whole downtime: started at or before its start and
-      // not ended before its end. This reads EndDate.Value, so the record must be closed.
+      // not ended before its end. An open record is treated as ending now.
       var productionJob = Query.All<ProductionJob>()
         .FirstOrDefault(j => j.Equipment.Id == downtimeRecord.EquipmentId
           && j.ActualStart != null
           && j.ActualStart <= downtimeRecord.StartDate
           && (j.ActualEnd == null
-            || (j.ActualEnd != null && j.ActualEnd.Value >= downtimeRecord.EndDate.Value.DateTime)));
+            || (j.ActualEnd != null && j.ActualEnd.Value >= downtimeEnd)));
       var downtimeType = dataProvider.GetDowntimeType(downtimeRecord);
-      // Taken once so EndTime and Duration agree for an open record, e.g. start 10:00, now 10:45
-      // gives 00:45.
-      var now = DateTimeOffset.Now;
       var downtime = new XmlDowntimeExport
       {
         Equipment = equipment.Name,
