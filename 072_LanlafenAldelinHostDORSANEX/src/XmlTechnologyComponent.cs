@@ -37,13 +37,14 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     }
 
     /// <summary>
-    /// Builds the export form from a component; only the product code is copied, and SupplyingType
-    /// keeps its default.
+    /// Builds the export form from a component; the product code, quantity and SupplyingType
+    /// are copied.
     /// </summary>
     public XmlTechnologyComponent(TechnologyComponent component)
     {
       Component = new () {ProductCode = component.Component.Code };
       Quantity = component.Quantity;
+      SupplyingType = component.SupplyingType;
     }
   }
 }
