@@ -100,9 +100,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 				return true;
 			}
 
-			// Only equipment names are compared, so a stage equipment with no equipment would
-			// throw here.
-			var stageWorkCenters = stage.StageEquipments.Select(e => e.Equipment.Name).ToArray();
+			// Each association is compared by its equipment name, or by its group name when it
+			// names a group.
+			var stageWorkCenters = stage.StageEquipments.Select(e => e.Equipment != null ? e.Equipment.Name : e.Group.Name).ToArray();
 			if (stageXml.Equipments.Any(eq => !stageWorkCenters.Contains(eq.Name)))
 			{
 				return true;
@@ -152,7 +152,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 					{
 						foreach (var eqProgram in ncTO.EquipmentPrograms)
 						{
-							if (!ncXml.ControlPrograms.Any(cp => cp.Equipment.Name == eqProgram.TechnologyStageEquipment.Equipment.Name && eqProgram.VersionOfControlProgram != null && cp.ControlProgramName == eqProgram.VersionOfControlProgram.ControlProgram.Name))
+							if (!ncXml.ControlPrograms.Any(cp => cp.Equipment.Name == (eqProgram.TechnologyStageEquipment.Equipment?.Name ?? eqProgram.TechnologyStageEquipment.Group.Name) && eqProgram.VersionOfControlProgram != null && cp.ControlProgramName == eqProgram.VersionOfControlProgram.ControlProgram.Name))
 							{
 								return true;
 							}
