@@ -79,4 +79,35 @@ public class RemovalRuleTests(WebHost host)
         Assert.Null(Write(() => Query.SingleOrDefault<ProductionConfirmRecord>(record)));
         Assert.Equal("Cleaned lathe", JObject.Parse(await ReadAsync(await client.GetAsync(api + $"getEquipment/{equipment}"))).Value<string>("Name"));
     }
+
+    [Fact]
+    public async Task A_removed_work_centre_takes_its_vnc_connection_and_vnc_users_along()
+    {
+        var client = await host.LoggedInClientAsync();
+        const string api = "api/EnterpriseStructManagement/";
+        async Task<long> CreateAsync(string route, object body) =>
+            JObject.Parse(await ReadAsync(await client.PostAsJsonAsync(api + route, body))).Value<long>("Id");
+        var enterprise = Write(() => Query.All<Enterprise>().First().Id);
+        var site = await CreateAsync("createSite", new
+        {
+            EnterpriseId = enterprise, Name = "Remote site", Description = "", GroupIds = Array.Empty<long>(), Groups = "", InheritedGroups = "", Inherit = true, AvailableToAll = true
+        });
+        var department = await CreateAsync("createDepartment", new { Name = "Remote department", Description = "", SiteId = site });
+        var equipment = await CreateAsync("createEquipment", new { DepartmentId = department, Name = "Remote lathe", Model = "R-1" });
+        await ReadAsync(await client.PutAsJsonAsync($"api/vnc/connection/{equipment}",
+            new { EquipmentId = equipment, Host = "10.0.0.5", Port = 5900, ViewPassword = "view", ControlPassword = "control", Proxy = "" }));
+        var user = JObject.Parse(await ReadAsync(await client.GetAsync("api/Security/getCurrentUser"))).Value<long>("Id");
+        await ReadAsync(await client.PostAsJsonAsync($"api/vnc/addVncUsersToEquipment/{equipment}", new[] { user }));
+        var (connection, vncUser) = Write(() =>
+            (Query.All<VncConnectionInfo>().Single(x => x.Equipment.Id == equipment).Id, Query.All<VncStaff>().Single(x => x.Equipment.Id == equipment).Id));
+
+        await ReadAsync(await client.PostAsync(api + $"removeEquipment/{equipment}", null));
+        Write(() =>
+        {
+            Assert.Null(Query.SingleOrDefault<Equipment>(equipment));
+            Assert.Null(Query.SingleOrDefault<VncConnectionInfo>(connection));
+            Assert.Null(Query.SingleOrDefault<VncStaff>(vncUser));
+            return 0;
+        });
+    }
 }
