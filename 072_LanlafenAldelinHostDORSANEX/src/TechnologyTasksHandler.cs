@@ -183,8 +183,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     {
       int index = 1;
       // The doubled braces leave a literal {0} in the interpolated string for string.Format to
-      // fill with the index.
-      var format = $"{technology.Name} ({localizer.Translate("technologyIsArchive")} {{0}})";
+      // fill with the index; braces in the name are doubled so they stay as written.
+      var format = $"{technology.Name.Replace("{", "{{").Replace("}", "}}")} ({localizer.Translate("technologyIsArchive")} {{0}})";
       var newName = string.Format(format, index);
       while (databaseContext.Session.Query.All<Technology>().Any(t => t.Name == newName)) {
         newName = string.Format(format, ++index);
