@@ -81,6 +81,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
               || technology.ExternalIdentifier != technologyXml.ExternalIdentifier)
             {
               RenameTechnologyAsArchive(technology);
+              if (technology.ExternalIdentifier == technologyXml.ExternalIdentifier)
+                technology.ExternalIdentifier = null;
               changes[pair.Key] = builder.BuildTechnologyAndTechnologyVersion(technologyXml).Technology;
               continue;
             }
