@@ -218,8 +218,8 @@ public class XmlTechnologyBuilder
             // Equipment entries match connections by work center name; any other kind matches by
             // work center group name.
             var workCenter = xmlEquipment is EquipmentImportXml
-                ? workCentersConnections.FirstOrDefault(i => i.Equipment.Name == xmlEquipment.Name)
-                : workCentersConnections.FirstOrDefault(i => i.Group.Name == xmlEquipment.Name);
+                ? workCentersConnections.FirstOrDefault(i => i.Equipment != null && i.Equipment.Name == xmlEquipment.Name)
+                : workCentersConnections.FirstOrDefault(i => i.Group != null && i.Group.Name == xmlEquipment.Name);
             if (workCenter == null)
             {
                 if (xmlEquipment is EquipmentImportXml)
@@ -412,8 +412,8 @@ public class XmlTechnologyBuilder
             // Associations match by the equipment or group name of their stage work center,
             // following the same rule as stage work centers.
             var association = xmlAssociation.Equipment is EquipmentImportXml
-                ? programs.FirstOrDefault(a => a.TechnologyStageEquipment.Equipment.Name == xmlAssociation.Equipment.Name)
-                : programs.FirstOrDefault(a => a.TechnologyStageEquipment.Group.Name == xmlAssociation.Equipment.Name);
+                ? programs.FirstOrDefault(a => a.TechnologyStageEquipment.Equipment != null && a.TechnologyStageEquipment.Equipment.Name == xmlAssociation.Equipment.Name)
+                : programs.FirstOrDefault(a => a.TechnologyStageEquipment.Group != null && a.TechnologyStageEquipment.Group.Name == xmlAssociation.Equipment.Name);
             var program = XmlTaskHelper.GetActiveControlProgramVersionOrThrow(xmlAssociation.ControlProgramName);
             if (association != null)
             {
@@ -425,8 +425,8 @@ public class XmlTechnologyBuilder
                 // A new association needs the work center already assigned to the stage, which is
                 // why work centers are processed before operations.
                 var toStageEquipment = xmlAssociation.Equipment is EquipmentImportXml
-                    ? operation.Stage.StageEquipments.FirstOrDefault(e => e.Equipment.Name == xmlAssociation.Equipment.Name)
-                    : operation.Stage.StageEquipments.FirstOrDefault(e => e.Group.Name == xmlAssociation.Equipment.Name);
+                    ? operation.Stage.StageEquipments.FirstOrDefault(e => e.Equipment != null && e.Equipment.Name == xmlAssociation.Equipment.Name)
+                    : operation.Stage.StageEquipments.FirstOrDefault(e => e.Group != null && e.Group.Name == xmlAssociation.Equipment.Name);
                 if (toStageEquipment != null)
                 {
                     association = new NCProgramEquipmentTechnologyOperationAssociation(ncOperation, toStageEquipment, program);
