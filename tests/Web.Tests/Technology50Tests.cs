@@ -92,6 +92,25 @@ public class Technology50Tests(WebHost host)
     }
 
     [Fact]
+    public async Task A_technology_named_with_a_brace_is_archived_when_a_technology_pack_moves_it_to_another_product_version()
+    {
+        var client = await host.LoggedInClientAsync();
+        string Technology(string name, int version) =>
+            $"""<task><createOrUpdateTechnology><technology name="{name}" state="New"><producibleItem xmlns="http://x-tensive.com/dorsanex/technology" productCode="PB-50" versionNumber="{version}" /></technology></createOrUpdateTechnology></task>""";
+        string Pack(string identifier, int version) =>
+            $"""<multiline xmlns="{Task}" identifier="{identifier}"><tasks>{Technology("Bore {1}", version)}{Technology("Ream 50", 1)}</tasks></multiline>""";
+
+        var reports = await RunTasksAsync(client,
+            ("product.xml", Product("PB-50")),
+            ("version.xml", $"""<createProductVersion xmlns="{Task}" identifier="pb-50-2" productCode="PB-50"><version status="NotActive" number="2" /></createProductVersion>"""),
+            ("first.xml", Pack("pack-50-1", 1)),
+            ("moved.xml", Pack("pack-50-2", 2)));
+
+        Assert.DoesNotContain("<error", reports[3]);
+        Assert.Contains("<status>OK</status>", reports[3]);
+    }
+
+    [Fact]
     public async Task A_work_centre_taken_off_a_stage_that_also_names_a_work_centre_group_is_imported()
     {
         var client = await host.LoggedInClientAsync();
