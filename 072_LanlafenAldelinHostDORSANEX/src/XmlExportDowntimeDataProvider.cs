@@ -18,12 +18,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         throw new HasNoRightsForEquipment(record.EquipmentId);
 
       // Only messages of the kinds the export's XmlMachineMessageType carries (error, accident, warning,
-      // info) within the downtime interval, bounds included, are exported.
+      // info) within the downtime interval, bounds included, are exported; an open downtime runs to now.
       return Query.All<MessageEvent>()
         .Where(m => m.DriverIdentifier == equipment.DriverIdentifier
           && m.Type >= MachineMessageType.Error && m.Type <= MachineMessageType.Info
           && m.TimeStamp >= record.StartDate
-          && m.TimeStamp <= record.EndDate)
+          && (record.EndDate == null || m.TimeStamp <= record.EndDate))
         .Select(e =>
           Get(e)).ToArray();
     }
