@@ -276,8 +276,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
 
          /// <summary>
-         /// A null indicator value and any parameter type other than Decimal or Text both give
-         /// null, which is validated like a missing value.
+         /// A null indicator value, any parameter type other than Decimal or Text, and a text value
+         /// that is not a number all give null, which is validated like a missing value.
          /// </summary>
          private static object GetIndicatorValue(ParameterType parameterType, IndicatorValue indicatorValue)
          {
@@ -288,7 +288,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
              if (parameterType == ParameterType.Numeric)
              {
-                 return ValidationHelper.CovertToDecimal(IndicatorSimpleModel.GetDoubleValue(indicatorValue.Value));
+                 // Text goes to the conversion as it is, since GetDoubleValue gives 0 for any text.
+                 return ValidationHelper.CovertToDecimal(indicatorValue.Value is string ? indicatorValue.Value : IndicatorSimpleModel.GetDoubleValue(indicatorValue.Value));
              }
 
              if (parameterType == ParameterType.Text)
