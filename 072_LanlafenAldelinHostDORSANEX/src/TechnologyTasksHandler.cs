@@ -106,6 +106,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         // The old technology is renamed before the new one is created, so the new one can take the
         // original name.
         RenameTechnologyAsArchive(technology);
+        if (!identifierChanged) {
+          technology.ExternalIdentifier = null;
+        }
         technology = CreateTechnology(technologyInfo);
       }
       if (technology.Name != technologyInfo.Name) {
@@ -130,6 +133,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         bool identifierChanged = technology.ExternalIdentifier != technologyXml.ExternalIdentifier;
         if (versionChanged || identifierChanged) {
           RenameTechnologyAsArchive(technology);
+          if (!identifierChanged) {
+            technology.ExternalIdentifier = null;
+          }
           // After archiving, the rest of the method works on the newly built technology, not on
           // the one passed in.
           technology = technologyBuilder.BuildTechnologyAndTechnologyVersion(technologyXml).Technology;
@@ -177,8 +183,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     {
       int index = 1;
       // The doubled braces leave a literal {0} in the interpolated string for string.Format to
-      // fill with the index.
-      var format = $"{technology.Name} ({localizer.Translate("technologyIsArchive")} {{0}})";
+      // fill with the index; braces in the name are doubled so they stay as written.
+      var format = $"{technology.Name.Replace("{", "{{").Replace("}", "}}")} ({localizer.Translate("technologyIsArchive")} {{0}})";
       var newName = string.Format(format, index);
       while (databaseContext.Session.Query.All<Technology>().Any(t => t.Name == newName)) {
         newName = string.Format(format, ++index);
