@@ -6,8 +6,8 @@ using ServerEvent = Lanlafen.DORSANEX.Contracts.EventInfo;
 
 namespace Adapter.Tests;
 
-// The comparators decide whether a client event repeats the previous one of its driver state (006's transform
-// then drops it); 006 calls them through IEventInfoComparator and builds the default one per event type.
+// The comparators decide whether a client event repeats the previous one of its driver state (DORSANEX.Adapter.Core's transform
+// then drops it); DORSANEX.Adapter.Core calls them through IEventInfoComparator and builds the default one per event type.
 public class EventComparatorTests
 {
     private static readonly Guid Driver = Guid.NewGuid();

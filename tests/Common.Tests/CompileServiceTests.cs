@@ -10,7 +10,7 @@ using Xunit;
 namespace Common.Tests;
 
 /// <summary>
-/// 056's CompileService, registered as the host registers it (AddCompileService), compiles through
+/// Lanlafen.DORSANEX.Common's CompileService, registered as the host registers it (AddCompileService), compiles through
 /// the compiler child program that lands beside the test's own assemblies.
 /// </summary>
 public class CompileServiceTests : IDisposable

@@ -10,7 +10,7 @@ using Xunit;
 namespace Common.Tests;
 
 /// <summary>
-/// 056: a stored driver XML read back into its Info through the driver factories, as the host reads
+/// Lanlafen.DORSANEX.Common: a stored driver XML read back into its Info through the driver factories, as the host reads
 /// a server's driver settings.
 /// </summary>
 public class DriverXmlToInfoTests

@@ -21,7 +21,7 @@ using Xunit;
 namespace DORSANEX.Core.DO.Tests;
 
 /// <summary>
-/// 025's repositories and grid, 038's settings storage and 012's cleaning, each over a domain of its own
+/// DORSANEX.Core.DO's repositories and grid, DORSANEX.Core.Settings's settings storage and DORSANEX.Core.Cleaning's cleaning, each over a domain of its own
 /// in the in-memory ORM, with one DI scope (one database context) per unit of work as a request has.
 /// </summary>
 public class DataObjectsTests

@@ -15,8 +15,8 @@ using EventInfo = Lanlafen.DORSANEX.Contracts.EventInfo;
 namespace DataCollectionServer.Tests;
 
 /// <summary>
-/// The host's channel manager (047's GrpcDorsanexChannelManager, as 072's DorsanexChannelManagerFactory
-/// builds it) and the host's event service (011) against the data-collection server stand-in on 127.0.0.1.
+/// The host's channel manager (Lanlafen.DORSANEX.Grpc's GrpcDorsanexChannelManager, as Lanlafen.Aldelin.Host.DORSANEX's DorsanexChannelManagerFactory
+/// builds it) and the host's event service (Lanlafen.DORSANEX.EventManager) against the data-collection server stand-in on 127.0.0.1.
 /// </summary>
 public sealed class StandInTests : IAsyncLifetime
 {

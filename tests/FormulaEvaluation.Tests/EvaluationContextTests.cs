@@ -4,7 +4,7 @@ using Xunit;
 namespace FormulaEvaluation.Tests;
 
 /// <summary>
-/// Formulas of one quoted input name are copied by 031's own shortcut, so these run without Power Fx
+/// Formulas of one quoted input name are copied by Lanlafen.DORSANEX.FormulaEvaluations's own shortcut, so these run without Power Fx
 /// evaluating anything.
 /// </summary>
 public class EvaluationContextTests

@@ -13,7 +13,7 @@ using Xunit;
 namespace Grpc.Tests;
 
 /// <summary>
-/// The host's channel manager (047's client) against 047's own server on 127.0.0.1, the server's
+/// The host's channel manager (Lanlafen.DORSANEX.Grpc's client) against Lanlafen.DORSANEX.Grpc's own server on 127.0.0.1, the server's
 /// services standing in for a data-collection server's drivers and subscriptions.
 /// </summary>
 public sealed class ChannelManagerTests : IDisposable

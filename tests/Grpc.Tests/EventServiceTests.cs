@@ -14,8 +14,8 @@ using EventInfo = Lanlafen.DORSANEX.Contracts.EventInfo;
 namespace Grpc.Tests;
 
 /// <summary>
-/// A data-collection server pushes its events with 047's event client to the host's event service
-/// (011), which hands each one, with its values typed again, to the host's pipeline (005).
+/// A data-collection server pushes its events with Lanlafen.DORSANEX.Grpc's event client to the host's event service
+/// (Lanlafen.DORSANEX.EventManager), which hands each one, with its values typed again, to the host's pipeline (DORSANEX.Core).
 /// </summary>
 public class EventServiceTests
 {

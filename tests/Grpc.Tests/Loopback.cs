@@ -8,7 +8,7 @@ using Microsoft.Extensions.Options;
 namespace Grpc.Tests;
 
 /// <summary>
-/// What the tests share: a free port on 127.0.0.1, the mapper a host builds from 047's profiles, and
+/// What the tests share: a free port on 127.0.0.1, the mapper a host builds from Lanlafen.DORSANEX.Grpc's profiles, and
 /// the client options the host binds.
 /// </summary>
 internal static class Loopback

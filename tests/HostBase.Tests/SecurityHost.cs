@@ -14,7 +14,7 @@ using Microsoft.Extensions.Hosting;
 
 namespace HostBase.Tests;
 
-/// <summary>A user entity of the test host; the web host's own user type lives in 072.</summary>
+/// <summary>A user entity of the test host; the web host's own user type lives in Lanlafen.Aldelin.Host.DORSANEX.</summary>
 public class TestUser(string sid) : User(sid)
 {
 }
@@ -33,7 +33,7 @@ public class TestUserFactory : IUserFactory
     public long UpdateUser(UserModel userModel, User user, IQueryable<User> usersQuery, bool provisioned = false) => throw new NotSupportedException();
 }
 
-/// <summary>The user lookups the security services ask the web host for (072's SecurityDataService).</summary>
+/// <summary>The user lookups the security services ask the web host for (Lanlafen.Aldelin.Host.DORSANEX's SecurityDataService).</summary>
 public class TestSecurityDataService : ISecurityDataService
 {
     public User GetEntity(long userId, bool includeDeleted = false) => Query.Single<User>(userId);
@@ -57,7 +57,7 @@ public class TestSecurityDataService : ISecurityDataService
 }
 
 /// <summary>
-/// A minimal in-process web host on 127.0.0.1 around 050: its controllers, AddSecurityServices, 066's
+/// A minimal in-process web host on 127.0.0.1 around Lanlafen.Aldelin.Host.Security: its controllers, AddSecurityServices, Lanlafen.Aldelin.Host.Base's
 /// AddCommonServices, an in-memory domain with the security entities, and one ORM session per
 /// request impersonating the signed-in user (as the web host's session middlewares do).
 /// </summary>
@@ -101,7 +101,7 @@ public sealed class SecurityHost : IAsyncDisposable
                 });
                 services.AddCommonServices();
                 services.AddSecurityServices();
-                // What the web host (072) registers besides AddSecurityServices.
+                // What the web host (Lanlafen.Aldelin.Host.DORSANEX) registers besides AddSecurityServices.
                 services.AddSingleton<Microsoft.Extensions.Logging.ILogger>(x => x.GetRequiredService<Microsoft.Extensions.Logging.ILoggerFactory>().CreateLogger("DORSANEX"));
                 services.AddSingleton<DORSANEX.Core.Services.IDateTimeOffsetProvider, DORSANEX.Core.Services.DateTimeOffsetProvider>();
                 services.AddSingleton<IPermissionMapper, PermissionMapper>();

@@ -16,12 +16,12 @@ using ServerEvent = Lanlafen.DORSANEX.Contracts.EventInfo;
 namespace HostPipeline.Tests;
 
 /// <summary>
-/// The host's server-event pipeline as the web host (046) builds it: the host's own builder setup
-/// (SetupBuilder: 072's service registration, RegisterPipeline with the "HostPipeline" settings, the
+/// The host's server-event pipeline as the web host (Lanlafen.DORSANEX.Web) builds it: the host's own builder setup
+/// (SetupBuilder: Lanlafen.Aldelin.Host.DORSANEX's service registration, RegisterPipeline with the "HostPipeline" settings, the
 /// event manager) on the in-memory ORM domain that DomainBuilder builds, the system user and seed data
 /// as SystemInitializer makes them, and the pipeline's runtime services started. Events enter where the
-/// gRPC event service hands them in: 011's IServerEventHandler.
-/// The host's own start still stops at DI validation (classes other 072 areas bring in), so this
+/// gRPC event service hands them in: Lanlafen.DORSANEX.EventManager's IServerEventHandler.
+/// The host's own start still stops at DI validation (classes other Lanlafen.Aldelin.Host.DORSANEX areas bring in), so this
 /// container is built without ValidateOnBuild and only what the pipeline needs is resolved.
 /// </summary>
 public sealed class HostPipeline : IDisposable

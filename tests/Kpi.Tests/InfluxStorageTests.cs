@@ -4,7 +4,7 @@ using Xunit;
 namespace Kpi.Tests;
 
 /// <summary>
-/// A configuration stored in an InfluxDB 2 storage (017 against the stand-in): the running worker
+/// A configuration stored in an InfluxDB 2 storage (DORSANEX.Kpi.InfluxStorage against the stand-in): the running worker
 /// writes the values there, the interval and total queries read them back, a delete operation
 /// removes them.
 /// </summary>

@@ -12,7 +12,7 @@ using Xunit;
 namespace Lanlafen.Aldelin.Host.DORSANEX.Tests;
 
 /// <summary>
-/// A Signals2 trigger script is compiled by 056's CompileService (through the compiler child
+/// A Signals2 trigger script is compiled by Lanlafen.DORSANEX.Common's CompileService (through the compiler child
 /// program), created with its constructor services from the container and talks to the scheduler
 /// through its events, as Signals2Scheduler runs it.
 /// </summary>

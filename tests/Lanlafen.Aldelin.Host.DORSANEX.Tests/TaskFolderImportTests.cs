@@ -20,8 +20,8 @@ using Xunit;
 namespace Lanlafen.Aldelin.Host.DORSANEX.Tests;
 
 /// <summary>
-/// The host's XML import from the file-system task folder: 014's task service and file-system task
-/// source, 072's task schema and task types, 072's TaskHandlerResolver with a reference-book handler
+/// The host's XML import from the file-system task folder: DORSANEX.Core.ImportExport's task service and file-system task
+/// source, Lanlafen.Aldelin.Host.DORSANEX's task schema and task types, Lanlafen.Aldelin.Host.DORSANEX's TaskHandlerResolver with a reference-book handler
 /// (positions) and its factory on the ORM stand-in, with the host's extra fields service and task result
 /// maps (TaskProfileProvider).
 /// </summary>

@@ -50,7 +50,7 @@ public sealed class SessionPerScope : IRequestContext, IDisposable
 }
 
 /// <summary>
-/// The host's ticket export: a ticket change becomes a request, which 072's export service builds
+/// The host's ticket export: a ticket change becomes a request, which Lanlafen.Aldelin.Host.DORSANEX's export service builds
 /// from the equipment, ticket type and users on the ORM stand-in, checks against the embedded
 /// ticket-export schema and writes into the export folder set in the integration settings.
 /// </summary>

@@ -11,12 +11,12 @@ using Xunit;
 namespace SetupMBA.Tests;
 
 /// <summary>
-/// Install.Config as the completion step saves it, as the web host (072) reads it, and as the
+/// Install.Config as the completion step saves it, as the web host (Lanlafen.Aldelin.Host.DORSANEX) reads it, and as the
 /// next run of the installer loads it back.
 /// </summary>
 public class InstallConfigTests
 {
-  // The same path and key as ConfigHelper and 072's MicroserviceInitializer.
+  // The same path and key as ConfigHelper and Lanlafen.Aldelin.Host.DORSANEX's MicroserviceInitializer.
   private static readonly string ConfigPath =
     Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), @"X-tensive\Install.Config");
   private static readonly byte[] Key = Encoding.UTF8.GetBytes("Strings.Str_Are_You_Sure_To_Cancel_Installation");

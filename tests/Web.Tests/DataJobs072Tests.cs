@@ -12,7 +12,7 @@ using Xunit;
 namespace Web.Tests;
 
 /// <summary>
-/// 072's data jobs: api/Data, the grids of api/grid, several downtimes given one reason, the work centres' monitoring
+/// Lanlafen.Aldelin.Host.DORSANEX's data jobs: api/Data, the grids of api/grid, several downtimes given one reason, the work centres' monitoring
 /// info, a control program's file diff, a value range's colormap and an extra field's state.
 /// </summary>
 [Collection(nameof(WebHost))]

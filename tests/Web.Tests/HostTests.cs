@@ -120,7 +120,7 @@ public class HostTests(WebHost host)
         Assert.Equal("requiredFieldIsEmpty Name", JObject.Parse(await missing.Content.ReadAsStringAsync()).Value<string>("ExceptionMessage"));
         Assert.DoesNotContain(JArray.Parse(await client.GetStringAsync("api/ShiftName/list")), x => x.Value<string>("Color") == "#000080" && x.Value<string>("Name") == null);
 
-        // The repository's Get looks the id up with Query.Single; 046's handler maps only business
+        // The repository's Get looks the id up with Query.Single; Lanlafen.DORSANEX.Web's handler maps only business
         // "not found" exceptions to NotFound, so this one reaches the client as a System error.
         var unknown = await client.GetAsync("api/ShiftName/987654321/get");
         Assert.Equal(HttpStatusCode.InternalServerError, unknown.StatusCode);
@@ -141,7 +141,7 @@ public class HostTests(WebHost host)
                 await Task.Delay(200);
         }
         Assert.Equal("audit GET /api/UserAction/ping", answer);
-        // Codegen is forwarded as GET, the one method the services' codegen middleware (023) answers.
+        // Codegen is forwarded as GET, the one method the services' codegen middleware (Lanlafen.DORSANEX.Swagger) answers.
         Assert.Equal("audit GET /codegen/odata/cs/audit", await client.GetStringAsync("Audit/codegen/odata/cs/audit"));
     }
 

@@ -141,7 +141,7 @@ public class ImportExportTests(WebHost host)
             _ = new MessageEvent(driver, Guid.NewGuid(), at.AddMinutes(20)) { Type = MachineMessageType.Alarm, Code = "A5", Text = "Door open" };
             return state.Id;
         });
-        // The pipeline closes the downtime when the work centre's state record ends (006's CreateOrCloseDowntimeInfo).
+        // The pipeline closes the downtime when the work centre's state record ends (DORSANEX.Adapter.Core's CreateOrCloseDowntimeInfo).
         Write(() => { host.Services.GetRequiredService<IDowntimeInfoService>().CloseAsync(record, at.AddHours(1)).GetAwaiter().GetResult(); return 0; });
 
         await WaitForAsync(() => Directory.Exists(folder) && Directory.GetFiles(folder, "*.xml").Any(), "the downtime export");

@@ -15,7 +15,7 @@ using Xunit;
 
 namespace Web.Tests;
 
-/// <summary>072's dashboard report settings (api/DashboardSetting) and the customer report templates of its Knowledge folder.</summary>
+/// <summary>Lanlafen.Aldelin.Host.DORSANEX's dashboard report settings (api/DashboardSetting) and the customer report templates of its Knowledge folder.</summary>
 [Collection(nameof(WebHost))]
 public class Knowledge072Tests(WebHost host)
 {

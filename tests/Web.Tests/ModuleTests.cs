@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Web.Tests;
 
-/// <summary>The host's modules above 072: journals (040), maintenance (054), analytics (052).</summary>
+/// <summary>The host's modules above Lanlafen.Aldelin.Host.DORSANEX: journals (Lanlafen.DORSANEX.Host.Journals), maintenance (Lanlafen.DORSANEX.Host.Maintenance), analytics (Lanlafen.DORSANEX.Host.Analytics).</summary>
 [Collection(nameof(WebHost))]
 public class ModuleTests(WebHost host)
 {

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Web.Tests;
 
-/// <summary>072's programs area through api/*: the reference book controller (products and their versions, reference book grids).</summary>
+/// <summary>Lanlafen.Aldelin.Host.DORSANEX's programs area through api/*: the reference book controller (products and their versions, reference book grids).</summary>
 [Collection(nameof(WebHost))]
 public class Programs072Tests(WebHost host)
 {

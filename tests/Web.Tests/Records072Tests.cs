@@ -18,7 +18,7 @@ using DataCollectionServerStandIn = DataCollectionServer.Program;
 
 namespace Web.Tests;
 
-/// <summary>072's records area: the older downtime autoclassification settings API, over the current settings entity.</summary>
+/// <summary>Lanlafen.Aldelin.Host.DORSANEX's records area: the older downtime autoclassification settings API, over the current settings entity.</summary>
 [Collection(nameof(WebHost))]
 public class Records072Tests(WebHost host)
 {

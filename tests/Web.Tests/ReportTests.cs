@@ -10,7 +10,7 @@ using Xunit;
 namespace Web.Tests;
 
 /// <summary>
-/// Excel reports (072's ExcelReportController): a template uploaded, built through the compiler child program, downloaded;
+/// Excel reports (Lanlafen.Aldelin.Host.DORSANEX's ExcelReportController): a template uploaded, built through the compiler child program, downloaded;
 /// a microservice's report templates published to api/messages.
 /// </summary>
 [Collection(nameof(WebHost))]

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Web.Tests;
 
-/// <summary>072's schedules area: a structural unit's own schedule through api/StructuralUnit.</summary>
+/// <summary>Lanlafen.Aldelin.Host.DORSANEX's schedules area: a structural unit's own schedule through api/StructuralUnit.</summary>
 [Collection(nameof(WebHost))]
 public class ScheduleTests(WebHost host)
 {

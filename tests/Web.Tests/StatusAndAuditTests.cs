@@ -28,7 +28,7 @@ public class StatusPageTests(WebHost host)
 }
 
 /// <summary>
-/// The real Audit service (048's built program, started by the test on 127.0.0.1) in the stand-in's place:
+/// The real Audit service (DORSANEX.Audit's built program, started by the test on 127.0.0.1) in the stand-in's place:
 /// the host's "Audit" setting is pointed at it for the test, then back at the stand-in.
 /// </summary>
 [Collection(nameof(WebHost))]

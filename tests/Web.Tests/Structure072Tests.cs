@@ -14,7 +14,7 @@ using DataCollectionServerStandIn = DataCollectionServer.Program;
 namespace Web.Tests;
 
 /// <summary>
-/// 072's structure area: the snapshot screen (api/Snapshot) configuring a driver's snapshots on its data-collection
+/// Lanlafen.Aldelin.Host.DORSANEX's structure area: the snapshot screen (api/Snapshot) configuring a driver's snapshots on its data-collection
 /// server (the stand-in, on 127.0.0.1) over gRPC.
 /// </summary>
 [Collection(nameof(WebHost))]

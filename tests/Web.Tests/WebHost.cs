@@ -46,7 +46,7 @@ public sealed class WebHost : WebApplicationFactory<Program>, IAsyncLifetime
         var builder = WebApplication.CreateBuilder();
         builder.WebHost.UseUrls("http://127.0.0.1:0");
         microservice = builder.Build();
-        // Every microservice answers with its version (002's VersionInjectionMiddleware); the host reads it with the descriptor.
+        // Every microservice answers with its version (DORSANEX.Core.Microservice's VersionInjectionMiddleware); the host reads it with the descriptor.
         microservice.Use((context, next) => { context.Response.Headers.Append("Microservice-version", "1.0.0.0"); return next(context); });
         microservice.MapPost("api/Security/RefreshSecurityToken", (GatewaySecurity security) => { MicroserviceToken = security.Token; return Results.Ok(); });
         microservice.MapGet("api/ApplicationDescriptor", () => Results.Json(new

@@ -1,7 +1,7 @@
 // Stand-in for AutoMapper.Extensions.EnumMapping's ConvertUsingEnumMapping: an enum-to-enum map that
 // converts by member name (the callers' default, MapByName()) or, with MapByName(false), by the
 // member's number; a ReverseMap() chained after it converts the other way with the same setting.
-// Written from its callers in 064 and 071; the conversion itself is an AutoMapper type converter.
+// Written from its callers in DORSANEX.Interface.Mqtt.Contracts and DORSANEX.Interface.Kafka; the conversion itself is an AutoMapper type converter.
 using System.Reflection;
 
 namespace AutoMapper.Extensions.EnumMapping;

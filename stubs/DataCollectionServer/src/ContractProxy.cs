@@ -1,7 +1,7 @@
-// Stands in for the parts of the data-collection server's service contracts (022's IDriverService,
+// Stands in for the parts of the data-collection server's service contracts (Lanlafen.DORSANEX.Contracts's IDriverService,
 // IDriverStateConfigurationService, ...) that the host never calls: a call is handed to the method of
 // the same name and parameters on the stand-in object, and any other call fails as Unimplemented, which
-// 047's server passes to the client as it is.
+// Lanlafen.DORSANEX.Grpc's server passes to the client as it is.
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 using Grpc.Core;

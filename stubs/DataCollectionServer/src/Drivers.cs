@@ -1,5 +1,5 @@
-// Stands in for the data-collection server's drivers (022's IDriverService and
-// IDriverStateConfigurationService, as 047's DriverServiceGrpc and DriverStateConfigurationServiceGrpc
+// Stands in for the data-collection server's drivers (Lanlafen.DORSANEX.Contracts's IDriverService and
+// IDriverStateConfigurationService, as Lanlafen.DORSANEX.Grpc's DriverServiceGrpc and DriverStateConfigurationServiceGrpc
 // call them, and the host's REST calls on api/Drivers and api/Settings): the configurations the host
 // installs, their snapshots and driver states (those of the driver settings the host imports), kept in
 // memory. No machine stands behind a driver: the events sent for it (see Events) are its machine's answers.
@@ -68,7 +68,7 @@ public class Drivers(IMapper mapper)
     }
 
     /// <summary>
-    /// Imported driver settings (022's XmlDriverSettings) replace the driver's states with theirs: the
+    /// Imported driver settings (Lanlafen.DORSANEX.Contracts's XmlDriverSettings) replace the driver's states with theirs: the
     /// driver states of the document and of its driver element.
     /// </summary>
     public void ImportDriverSettings(Guid driverIdentifier, string xmlDriverImport)

@@ -1,6 +1,6 @@
 // Stands in for the data-collection server's event publishing: an event of a configured driver state
-// goes, with 047's GrpcEventInfoServiceClient, to every gRPC event transport the host has added (the
-// host's event service, 011's GrpcEventService). With no machine behind the drivers, the events come
+// goes, with Lanlafen.DORSANEX.Grpc's GrpcEventInfoServiceClient, to every gRPC event transport the host has added (the
+// host's event service, Lanlafen.DORSANEX.EventManager's GrpcEventService). With no machine behind the drivers, the events come
 // from POST standin/events, each one the driver's machine answering (see Drivers.GetDriversStatus).
 using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.DORSANEX.Grpc.Client;

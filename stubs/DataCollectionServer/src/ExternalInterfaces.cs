@@ -1,7 +1,7 @@
 // Stands in for the data-collection server's external interfaces (its OPC UA server and its MQTT
-// publisher) as the host reaches them through 049's OpcUaInterfaceClient and 064's MqttInterfaceClient:
+// publisher) as the host reaches them through DORSANEX.Interface.OPCUA.Contracts's OpcUaInterfaceClient and DORSANEX.Interface.Mqtt.Contracts's MqttInterfaceClient:
 // each interface's configuration, kept in memory; until one is saved, Get answers the default one, the
-// configuration the interface's contract (049's and 064's Dto) declares by default. Running an interface
+// configuration the interface's contract (DORSANEX.Interface.OPCUA.Contracts's and DORSANEX.Interface.Mqtt.Contracts's Dto) declares by default. Running an interface
 // (serving OPC UA, connecting to a broker) is not served.
 using AutoMapper;
 using Grpc.Core;

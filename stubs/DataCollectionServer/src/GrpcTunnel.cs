@@ -1,7 +1,7 @@
 // Stands in for the data-collection server serving gRPC and REST on its one port: the host's Server row
-// holds one port, and both its REST client (072's DorsanexServerSettingsRestClient) and 047's channel
+// holds one port, and both its REST client (Lanlafen.Aldelin.Host.DORSANEX's DorsanexServerSettingsRestClient) and Lanlafen.DORSANEX.Grpc's channel
 // manager call it. A connection that opens with the HTTP/2 preface (cleartext gRPC) is handed on as it is
-// to 047's GrpcServer on its own port; any other connection goes on to the REST routes.
+// to Lanlafen.DORSANEX.Grpc's GrpcServer on its own port; any other connection goes on to the REST routes.
 using System.Buffers;
 using System.Net;
 using System.Net.Sockets;

@@ -1,5 +1,5 @@
 // Starts the data-collection server stand-in on 127.0.0.1: the REST API at the ASP.NET Core URL
-// (--urls, default http://127.0.0.1:45616, the host's DefaultDorsanexServerPort) and 047's gRPC server at
+// (--urls, default http://127.0.0.1:45616, the host's DefaultDorsanexServerPort) and Lanlafen.DORSANEX.Grpc's gRPC server at
 // Grpc:Host / Grpc:Port (default 127.0.0.1:45618), which the REST port also reaches for gRPC clients.
 using AutoMapper;
 using Lanlafen.DORSANEX.Common;

@@ -1,5 +1,5 @@
 // Stands in for the data-collection server's REST API, the routes the host's
-// DorsanexServerSettingsRestClient and DorsanexServerEnrollmentClient (072) call, with bodies in
+// DorsanexServerSettingsRestClient and DorsanexServerEnrollmentClient (Lanlafen.Aldelin.Host.DORSANEX) call, with bodies in
 // Newtonsoft JSON as they send and read them; plus the stand-in's own routes: POST standin/events for
 // an event of a driver state (see Events), GET standin/drivers/{id}/variables for the values written to
 // a driver (by variable URL), which no machine takes.

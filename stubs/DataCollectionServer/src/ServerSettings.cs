@@ -1,5 +1,5 @@
 // Stands in for the data-collection server's own settings as the host reaches them: its liveness
-// (022's IPingService), its event transports (the members of IEventTransportService the host calls), its identity (IServerInfoProvider),
+// (Lanlafen.DORSANEX.Contracts's IPingService), its event transports (the members of IEventTransportService the host calls), its identity (IServerInfoProvider),
 // its licence (Lanlafen.DORSANEX.LicenseManagement's ILicenseManager) and the host's enrollment key.
 // A licence it receives is only stored: it never validates one as genuine.
 using System.Security.Cryptography;

@@ -1,5 +1,5 @@
 // Stand-in for Microsoft.Identity.Web.UI's account controller: sign-in challenges the OpenID Connect
-// scheme (050 registers it through AddMicrosoftIdentityWebApp); sign-out ends the cookie and the
+// scheme (Lanlafen.Aldelin.Host.Security registers it through AddMicrosoftIdentityWebApp); sign-out ends the cookie and the
 // OpenID Connect sessions.
 using Microsoft.AspNetCore.Authentication.Cookies;
 using Microsoft.AspNetCore.Authentication.OpenIdConnect;

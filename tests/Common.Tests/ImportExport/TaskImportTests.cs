@@ -25,7 +25,7 @@ using FileSystemWatcher = Lanlafen.Aldelin.Host.DORSANEX.FileSystemWatcher;
 namespace Common.Tests.ImportExport;
 
 /// <summary>
-/// 014's task import as the host wires it: settings in the settings service (on the ORM stand-in),
+/// DORSANEX.Core.ImportExport's task import as the host wires it: settings in the settings service (on the ORM stand-in),
 /// the task service, its post-processor and the two task sources, with a small task, handler and
 /// schema of the test's own.
 /// </summary>

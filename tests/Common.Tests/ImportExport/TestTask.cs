@@ -31,7 +31,7 @@ public class AddNoteTaskHandlerResolver(AddNoteTaskHandler handler) : ITaskHandl
   public XmlTaskHandlerBase Resolve(XmlTaskBase task) => handler;
 }
 
-/// <summary>Validates tasks against TestTasks.xsd embedded in this assembly, as 072's validator does with its schema.</summary>
+/// <summary>Validates tasks against TestTasks.xsd embedded in this assembly, as Lanlafen.Aldelin.Host.DORSANEX's validator does with its schema.</summary>
 public class TestTaskValidator(ILocalizationService localizer) : XmlValidatorBase<TestTaskValidator>(localizer), ITaskValidator
 {
   protected override string XmlNamespace => "http://x-tensive.com/dorsanex/task";

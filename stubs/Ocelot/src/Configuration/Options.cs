@@ -1,4 +1,4 @@
-// Stand-ins for Ocelot's route option classes that 046 sets: downstream address, load balancer, cache,
+// Stand-ins for Ocelot's route option classes that Lanlafen.DORSANEX.Web sets: downstream address, load balancer, cache,
 // QoS and the HTTP handler settings of the downstream connection.
 using System;
 
@@ -59,7 +59,7 @@ public class CacheOptions
 }
 
 /// <summary>
-/// No circuit breaker is set by 046.
+/// No circuit breaker is set by Lanlafen.DORSANEX.Web.
 /// </summary>
 public class QoSOptions
 {

@@ -1,4 +1,4 @@
-// Stand-in for Ocelot's UpstreamHeaderTemplate: a header a route requires. 046 gives its routes none.
+// Stand-in for Ocelot's UpstreamHeaderTemplate: a header a route requires. Lanlafen.DORSANEX.Web gives its routes none.
 namespace Ocelot.Configuration;
 
 public class UpstreamHeaderTemplate

@@ -1,4 +1,4 @@
-// Stand-in for Ocelot's DownstreamRouteBuilder: the With... calls 046's route builders make.
+// Stand-in for Ocelot's DownstreamRouteBuilder: the With... calls Lanlafen.DORSANEX.Web's route builders make.
 using System;
 using System.Collections.Generic;
 using Ocelot.Values;
