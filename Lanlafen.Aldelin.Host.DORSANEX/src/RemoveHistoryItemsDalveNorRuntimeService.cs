@@ -9,7 +9,6 @@ using Lanlafen.Aldelin.Host.Base.Attributes;
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
 /// <summary>
-/// Issue #54423.
 /// Remove HistoryItems without corresponding Jobs because of missing cascade delete.
 /// </summary>
 [ObsoleteVersion(6, 9)]
