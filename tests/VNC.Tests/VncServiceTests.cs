@@ -73,7 +73,7 @@ public class VncServiceTests : IClassFixture<WebApplicationFactory<DORSANEX.VNC.
             Assert.Null(result.CloseStatusDescription);
             received += result.Count;
         }
-        Assert.Matches(@"^RFB Gtc\.00\d\n$", Encoding.ASCII.GetString(greeting));
+        Assert.Matches(@"^RFB 003\.00\d\n$", Encoding.ASCII.GetString(greeting));
         // The relay ends when the browser closes (it drops the connection rather than answering).
         await socket.CloseOutputAsync(WebSocketCloseStatus.NormalClosure, null, CancellationToken.None);
 
