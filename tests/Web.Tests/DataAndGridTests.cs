@@ -16,7 +16,7 @@ namespace Web.Tests;
 /// info, a control program's file diff, a value range's colormap and an extra field's state.
 /// </summary>
 [Collection(nameof(WebHost))]
-public class DataJobs072Tests(WebHost host)
+public class DataAndGridTests(WebHost host)
 {
     private T Write<T>(Func<T> action) =>
         host.Services.GetRequiredService<IUpdateSessionExecutor>().ExecuteTransactionally(action);

@@ -15,7 +15,7 @@ namespace Web.Tests;
 /// host for a driver on a data-collection server (the stand-in, on 127.0.0.1).
 /// </summary>
 [Collection(nameof(WebHost))]
-public class T4Driver50Tests(WebHost host)
+public class DriverSettingsTemplateTests(WebHost host)
 {
     [Fact]
     public async Task A_settings_template_reading_the_driver_model_is_rendered_and_imported()

@@ -13,7 +13,7 @@ namespace Web.Tests;
 
 /// <summary>The timeline chart (api/Gantt) and the work-centre statistic (api/Statistic).</summary>
 [Collection(nameof(WebHost))]
-public class Reports072Tests(WebHost host)
+public class GanttAndStatisticTests(WebHost host)
 {
     private T Write<T>(Func<T> action) =>
         host.Services.GetRequiredService<IUpdateSessionExecutor>().ExecuteTransactionally(action);

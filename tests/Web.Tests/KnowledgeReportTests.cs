@@ -17,7 +17,7 @@ namespace Web.Tests;
 
 /// <summary>Lanlafen.Aldelin.Host.DORSANEX's dashboard report settings (api/DashboardSetting) and the customer report templates of its Knowledge folder.</summary>
 [Collection(nameof(WebHost))]
-public class Knowledge072Tests(WebHost host)
+public class KnowledgeReportTests(WebHost host)
 {
     [Fact]
     public async Task A_dashboard_report_setting_is_saved_read_with_its_file_name_filled_and_removed()

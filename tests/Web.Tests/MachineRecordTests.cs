@@ -20,7 +20,7 @@ namespace Web.Tests;
 
 /// <summary>Lanlafen.Aldelin.Host.DORSANEX's records area: the older downtime autoclassification settings API, over the current settings entity.</summary>
 [Collection(nameof(WebHost))]
-public class Records072Tests(WebHost host)
+public class MachineRecordTests(WebHost host)
 {
     private T Write<T>(Func<T> action) =>
         host.Services.GetRequiredService<IUpdateSessionExecutor>().ExecuteTransactionally(action);

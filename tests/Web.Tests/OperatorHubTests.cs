@@ -16,17 +16,17 @@ namespace Web.Tests;
 
 /// <summary>The operator terminal's hub (/operatorHub): an operator connects, gets its info and what the server pushes.</summary>
 [Collection(nameof(WebHost))]
-public class Operator072Tests(WebHost host)
+public class OperatorHubTests(WebHost host)
 {
     [Fact]
     public async Task An_operator_on_the_operator_hub_gets_its_info_settings_work_centre_state_and_new_jobs()
     {
         var (equipment, version) = host.Services.GetRequiredService<IUpdateSessionExecutor>().ExecuteTransactionally(() =>
         {
-            var department = new DORSANEXDepartment(new Site(Query.All<Enterprise>().First(), "Hub072 site"), null, "Hub072 department");
-            var workCenter = new Equipment(department, "Hub072 lathe") { AvailableToAll = true, Inherit = false };
+            var department = new DORSANEXDepartment(new Site(Query.All<Enterprise>().First(), "Operator hub site"), null, "Operator hub department");
+            var workCenter = new Equipment(department, "Operator hub lathe") { AvailableToAll = true, Inherit = false };
             new EquipmentStaff(workCenter, Query.All<DorsanexUser>().Single(x => x.Name == WebHost.Login), EquipmentStaffRole.Operator);
-            return (workCenter.Id, new ProductVersion(new ReferenceBookOfProducts { Name = "Hub072 shaft", Code = "HUB072-1" }).Id);
+            return (workCenter.Id, new ProductVersion(new ReferenceBookOfProducts { Name = "Operator hub shaft", Code = "HUB-1" }).Id);
         });
         var cookies = new CookieContainer();
         using (var client = new HttpClient(new HttpClientHandler { CookieContainer = cookies }) { BaseAddress = host.ClientOptions.BaseAddress })
@@ -71,10 +71,10 @@ public class Operator072Tests(WebHost host)
         var start = DateTimeOffset.Now.AddHours(1);
         var id = long.Parse(await (await (await host.LoggedInClientAsync()).PostAsJsonAsync("api/Jobs/create", new
         {
-            Name = "JOB-HUB072", ProductionType = ProductionType.Production, EquipmentId = equipment, StartDate = start, EndDate = start.AddHours(2),
+            Name = "JOB-HUB", ProductionType = ProductionType.Production, EquipmentId = equipment, StartDate = start, EndDate = start.AddHours(2),
             ProductionJobData = new { Lot = "L1", ProductVersionId = version, Quantity = 3m }
         })).EnsureSuccessStatusCode().Content.ReadAsStringAsync());
         var changed = await job.Task.WaitAsync(TimeSpan.FromSeconds(30));
-        Assert.Equal((id, "JOB-HUB072"), (changed.Value<long>("id"), changed["production"]!.Value<string>("order")));
+        Assert.Equal((id, "JOB-HUB"), (changed.Value<long>("id"), changed["production"]!.Value<string>("order")));
     }
 }

@@ -12,7 +12,7 @@ namespace Web.Tests;
 
 /// <summary>The operator terminal's job list through api/OperatorV5Job.</summary>
 [Collection(nameof(WebHost))]
-public class Jobs072Tests(WebHost host)
+public class OperatorJobTests(WebHost host)
 {
     private T Write<T>(Func<T> action) =>
         host.Services.GetRequiredService<IUpdateSessionExecutor>().ExecuteTransactionally(action);

@@ -9,7 +9,7 @@ namespace Web.Tests;
 
 /// <summary>Lanlafen.Aldelin.Host.DORSANEX's programs area through api/*: the reference book controller (products and their versions, reference book grids).</summary>
 [Collection(nameof(WebHost))]
-public class Programs072Tests(WebHost host)
+public class ReferenceBookTests(WebHost host)
 {
     private T Write<T>(Func<T> action) =>
         host.Services.GetRequiredService<IUpdateSessionExecutor>().ExecuteTransactionally(action);

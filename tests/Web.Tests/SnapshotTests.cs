@@ -18,7 +18,7 @@ namespace Web.Tests;
 /// server (the stand-in, on 127.0.0.1) over gRPC.
 /// </summary>
 [Collection(nameof(WebHost))]
-public class Structure072Tests(WebHost host)
+public class SnapshotTests(WebHost host)
 {
     [Fact]
     public async Task A_snapshot_created_through_the_host_is_stored_with_the_driver_on_its_server_and_read_back()

@@ -6,7 +6,7 @@ namespace Web.Tests;
 
 /// <summary>Structure profiles through api/StructureProfile, by a user the administrator makes.</summary>
 [Collection(nameof(WebHost))]
-public class StructureProfile50Tests(WebHost host)
+public class StructureProfileTests(WebHost host)
 {
     private static async Task<string> ReadAsync(HttpResponseMessage response)
     {

@@ -14,11 +14,11 @@ using File = System.IO.File;
 namespace Web.Tests;
 
 /// <summary>
-/// Technology and control program import tasks (issue 50): each task file is dropped into the task folder set through
+/// Technology and control program import tasks: each task file is dropped into the task folder set through
 /// api/Settings and run by the host one after another; a task that fails is filed in Error.
 /// </summary>
 [Collection(nameof(WebHost))]
-public class Technology50Tests(WebHost host)
+public class TechnologyImportTaskTests(WebHost host)
 {
     private const string Task = "http://x-tensive.com/dorsanex/task";
 

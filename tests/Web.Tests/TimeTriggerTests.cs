@@ -7,7 +7,7 @@ namespace Web.Tests;
 
 /// <summary>A signal's time triggers, saved through api/Signals.</summary>
 [Collection(nameof(WebHost))]
-public class TimeTrigger50Tests(WebHost host)
+public class TimeTriggerTests(WebHost host)
 {
     [Fact]
     public async Task A_time_trigger_repeating_every_month_is_saved()

@@ -7,7 +7,7 @@ namespace Web.Tests;
 
 /// <summary>A work order's operations through api/WorkOrderItem.</summary>
 [Collection(nameof(WebHost))]
-public class WorkOrderItem50Tests(WebHost host)
+public class WorkOrderItemTests(WebHost host)
 {
     private static async Task<string> ReadAsync(HttpResponseMessage response)
     {
