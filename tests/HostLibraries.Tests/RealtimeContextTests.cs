@@ -3,7 +3,7 @@ using Lanlafen.DORSANEX.RealtimeContext.JsonDynamicTree;
 using Microsoft.Extensions.Logging.Abstractions;
 using Xunit;
 
-namespace LeafLibrariesB.Tests;
+namespace HostLibraries.Tests;
 
 public class RealtimeContextTests
 {

@@ -4,7 +4,7 @@ using Microsoft.OData.Edm;
 using Swashbuckle.AspNetCore.SwaggerGen;
 using Xunit;
 
-namespace LeafLibrariesB.Tests;
+namespace HostLibraries.Tests;
 
 public class ODataCodegenTests
 {

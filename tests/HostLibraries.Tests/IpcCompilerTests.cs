@@ -4,7 +4,7 @@ using Lanlafen.DORSANEX.IpcRoutine;
 using Microsoft.CodeAnalysis;
 using Xunit;
 
-namespace LeafLibrariesB.Tests;
+namespace HostLibraries.Tests;
 
 public class IpcCompilerTests
 {

@@ -4,7 +4,7 @@ using DORSANEX.Core.MessageQueues.RabbitMQ;
 using RabbitMQ.Client;
 using Xunit;
 
-namespace LeafLibrariesB.Tests;
+namespace HostLibraries.Tests;
 
 /// <summary>
 /// Needs a RabbitMQ broker on 127.0.0.1:5672 with the default guest account (.ci/run starts one).

@@ -1,7 +1,7 @@
 using Lanlafen.DORSANEX.CSharpIntelliSense;
 using Xunit;
 
-namespace LeafLibrariesB.Tests;
+namespace HostLibraries.Tests;
 
 public class CSharpIntelliSenseTests
 {
