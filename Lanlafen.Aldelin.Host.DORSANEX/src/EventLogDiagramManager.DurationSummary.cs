@@ -53,15 +53,13 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 			// Expectation is the equal share per slice. For example, 3 slices give 33.
 			var expectation = Math.Truncate((float)1 / eventsSummary.Count * 100);
 
-			var result = eventsSummary
+			return eventsSummary
 				.Select(m => new EventLogDurationSummaryModel(m.EllapsedTicks, m.EventName)
 				{
 					Percentage = (int)Math.Truncate((float)m.EllapsedTicks / EventLogDurationSummaryModel.Total(eventsSummary) * 100),
 					Expectation = (int)expectation
 				})
 				.ToList();
-
-			return result;
 		}
 
 		/// <summary>
@@ -88,12 +86,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 			// whose id is missing makes the lookup in GetDiagramData throw.
 			var eventNames = stateEvents.Select(e => new KeyValuePair<long, string>(e.EventLog.Id, e.EventLog.Name)).Distinct().ToList();
 
-			var result = groupedModels
+			return groupedModels
 				.ToDictionary(models => models.First().Item1, models => models.First().Item2)
 				.SelectMany(m => eventNames.Where(e => e.Value == m.Key).Select(e => new { id = e.Key, message = m.Value }))
 				.ToDictionary(item => item.id, item => item.message);
-
-			return result;
 		}
 	}
 }
