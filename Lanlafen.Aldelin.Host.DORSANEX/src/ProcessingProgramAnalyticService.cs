@@ -51,14 +51,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 			}
 
 			// Percentages truncate, so slices may sum to less than 100.
-			var result = eventsSummary
+			return eventsSummary
 				.Select(m => new ProgramDurationSummaryModel(m.EllapsedTicks, m.Efficiency, m.Quality, m.Integral, m.ProgramName)
 				{
 					Percentage = (int)Math.Truncate((float)m.EllapsedTicks / ProgramDurationSummaryModel.Total(eventsSummary) * 100),
 				})
 				.ToList();
-
-			return result;
 		}
 
 		private Dictionary<long, string> GetProcessingModeNames<T>(IEnumerable<T> stateEvents)
