@@ -23,12 +23,11 @@ public class MachineStateEventModel : EventLogBaseAbstractModel, IStateRecordMod
     /// </summary>
     public override object GetFieldValue(string fieldName)
     {
-        var result = fieldName switch
+        return fieldName switch
         {
             nameof(Type) => Type,
             _ => throw new ArgumentOutOfRangeException("fieldName", fieldName, "Unknown field")
         };
-        return result;
     }
 
     public MachineStateEventModel(long id, Guid driverIdentifier, Guid driverStateIdentifier, int number, DateTimeOffset startDate, MachineStateType type, DateTimeOffset? endDate = default)
