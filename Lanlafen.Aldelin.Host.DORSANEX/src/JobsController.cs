@@ -97,28 +97,28 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// in the body are passed through unchanged.
         /// </summary>
         [HttpPost("{jobId}/addPrevious")]
-        [Demand("B5BA136E-4E92-4B46-B65B-823FD5067C3D")]
+        [Demand(DORSANEXPermission.ManagePlanning)]
         public void AddPriviousJobs(long jobId, [FromBody] long[] previousJobs)
         {
             jobDependencyService.AddPrevious(jobId, previousJobs);
         }
 
         [HttpPost("{jobId}/addNext")]
-        [Demand("B5BA136E-4E92-4B46-B65B-823FD5067C3D")]
+        [Demand(DORSANEXPermission.ManagePlanning)]
         public void AddNextJobs(long jobId, [FromBody] long[] nextJobs)
         {
             jobDependencyService.AddNext(jobId, nextJobs);
         }
 
         [HttpPost("{jobId}/removePrevious")]
-        [Demand("B5BA136E-4E92-4B46-B65B-823FD5067C3D")]
+        [Demand(DORSANEXPermission.ManagePlanning)]
         public void RemovePreviousJobs(long jobId, [FromBody] long[] previousJobs)
         {
             jobDependencyService.RemovePrevious(jobId, previousJobs);
         }
 
         [HttpPost("{jobId}/removeNext")]
-        [Demand("B5BA136E-4E92-4B46-B65B-823FD5067C3D")]
+        [Demand(DORSANEXPermission.ManagePlanning)]
         public void RemoveNextJobs(long jobId, [FromBody] long[] nextJobs)
         {
             jobDependencyService.RemoveNext(jobId, nextJobs);
@@ -260,7 +260,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpPost("create")]
-        [Demand("B5BA136E-4E92-4B46-B65B-823FD5067C3D")]
+        [Demand(DORSANEXPermission.ManagePlanning)]
         public long Create([FromBody] JobModificationRequest request)
         {
             var job = jobService.Create(request);
@@ -268,7 +268,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpPost("createForWorkCenters")]
-        [Demand("B5BA136E-4E92-4B46-B65B-823FD5067C3D")]
+        [Demand(DORSANEXPermission.ManagePlanning)]
         public Task<long[]> CreateForWorkCenters(
             [FromBody] JobCreationWithWorkCentersRequest request,
             [FromServices] ICreateJobsForWorkCentersService createJobsForWorkCentersService, CancellationToken cancellationToken)
@@ -277,7 +277,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpPost("updateForWorkCenters/{jobId}")]
-        [Demand("B5BA136E-4E92-4B46-B65B-823FD5067C3D")]
+        [Demand(DORSANEXPermission.ManagePlanning)]
         public Task<long[]> UpdateForWorkCenters(
             long jobId,
             [FromBody] JobUpdateWithWorkCentersRequest request,
@@ -287,7 +287,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpPost("getPlanningTimeInfo")]
-        [Demand("B5BA136E-4E92-4B46-B65B-823FD5067C3D")]
+        [Demand(DORSANEXPermission.ManagePlanning)]
         public Task<IReadOnlyList<JobPlanningTimeInfo>> GetPlanningTimeInfo(
             [FromBody] JobPlanningTimeInfoRequest[] requests,
             [FromServices] IJobPlanningTimeInfoService jobPlanningTimeInfoService, CancellationToken cancellationToken)
@@ -296,7 +296,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpPost("update/{jobId}")]
-        [Demand("B5BA136E-4E92-4B46-B65B-823FD5067C3D")]
+        [Demand(DORSANEXPermission.ManagePlanning)]
         public long Update(long jobId, [FromBody] JobModificationRequest request)
         {
             // The route id overwrites any Id in the body, so the job that gets updated is always
@@ -307,7 +307,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpPost("remove/{jobId}")]
-        [Demand("B5BA136E-4E92-4B46-B65B-823FD5067C3D")]
+        [Demand(DORSANEXPermission.ManagePlanning)]
         public void Remove(long jobId)
         {
             var currentUserSID = userProvider.GetCurrentUserSid();
@@ -315,7 +315,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpPost("adjust/{jobId}")]
-        [Demand("AA6BA3E8-AC60-4999-B16A-0F480775AADF")]
+        [Demand(DORSANEXPermission.AdjustJobs)]
         public void Adjust(long jobId, [FromBody]JobAdjustmentRequest request)
         {
             jobService.Adjust(jobId, request);
@@ -451,7 +451,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpGet("getAvailableTechnologyStages/{technologyVersionId}")]
-        [Demand("B5BA136E-4E92-4B46-B65B-823FD5067C3D")]
+        [Demand(DORSANEXPermission.ManagePlanning)]
         public IEnumerable<JobAvailableTechnologyStageModel> GetAvailableTechnologyStages(long technologyVersionId)
         {
             return dbContext.Session.Query.All<TechnologyStage>()
@@ -460,7 +460,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpPost("getTechnologyStageDurationAt")]
-        [Demand("B5BA136E-4E92-4B46-B65B-823FD5067C3D")]
+        [Demand(DORSANEXPermission.ManagePlanning)]
         public TimeSpan GetTechnologyStageDurationAt([FromBody] JobDurationRequest request)
         {
             // Both lookups use Single rather than SingleOrDefault, so the null check below only
@@ -478,7 +478,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpPost("getAvailablePlanningJobTime")]
-        [Demand("B5BA136E-4E92-4B46-B65B-823FD5067C3D")]
+        [Demand(DORSANEXPermission.ManagePlanning)]
         public Task<IReadOnlyList<AvailablePlanningTimeSegment>> GetAvailablePlanningJobTime(
             [FromBody] AvailablePlanningJobTimeRequest[] requests,
             [FromQuery] bool ignoreErrros,
@@ -489,7 +489,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpGet("getAvailableEquipmentsByTechnologyStage/{stageId}")]
-        [Demand("B5BA136E-4E92-4B46-B65B-823FD5067C3D")]
+        [Demand(DORSANEXPermission.ManagePlanning)]
         public IEnumerable<EquipmentShortModel> GetAvailableEquipmentsByTechnologyStage(long stageId)
         {
             // A missing stage does not cause an error here. It makes every equipment a candidate,
@@ -504,7 +504,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpGet("getJobEditData/{jobId}")]
-        [Demand("B5BA136E-4E92-4B46-B65B-823FD5067C3D")]
+        [Demand(DORSANEXPermission.ManagePlanning)]
         public ProductionOrMaintenanceJobEditModel GetJobEditData(long jobId)
         {
             var job = jobService.Get(jobId);
@@ -512,7 +512,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpGet("getTechnologyStageLinkInfo/{stageId}")]
-        [Demand("B5BA136E-4E92-4B46-B65B-823FD5067C3D")]
+        [Demand(DORSANEXPermission.ManagePlanning)]
         public TechnologyStageLinkInfo GetTechnologyStageLinkInfo(long stageId)
         {
             var stage = dbContext.Session.Query.SingleOrDefault<TechnologyStage>(stageId);
@@ -532,7 +532,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpGet("getJobData/{jobId}")]
-        [Demand("B5BA136E-4E92-4B46-B65B-823FD5067C3D")]
+        [Demand(DORSANEXPermission.ManagePlanning)]
         public JobGridDto GetJobData(long jobId)
         {
             // The query is filtered to this id before mapping, so only one job is projected. The
@@ -541,7 +541,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpPost("getJobDatas")]
-        [Demand("B5BA136E-4E92-4B46-B65B-823FD5067C3D")]
+        [Demand(DORSANEXPermission.ManagePlanning)]
         public GridRequestResult<JobGridDto> GetJobDatas([FromBody] GridRequestOptions gridOptions)
         {
             // Newest jobs come first by default, ordered by descending id, before the grid options
@@ -569,7 +569,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpPost("findJobs/{externalIdentifier}")]
-        [Demand("B5BA136E-4E92-4B46-B65B-823FD5067C3D")]
+        [Demand(DORSANEXPermission.ManagePlanning)]
         [Description("Used to find job by external identifier unioned with by the other filter options (DORSANEX-7494)")]
         public JobCompactModel[] FindJobs([FromRoute]string externalIdentifier, [FromBody]GridRequestOptions options)
         {
