@@ -133,7 +133,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         private long[] GetAvailableWorkCentersByTechnologyStage(TechnologyStage stage)
         {
             // если стадия привязана к рабочему центру, то возвращаем его
-            var array = stage.StageEquipments
+            var workCenterIds = stage.StageEquipments
                 .Where(se => se.Equipment != null)
                 .Select(se => se.Equipment.Id).ToList();
 
@@ -145,13 +145,13 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 // Checking for an id before adding it keeps a work center out of the result twice
                 // when it is bound directly and also sits in a group, or belongs to two groups.
                 // This is a linear scan, so cost grows with the square of the group sizes.
-                if (!array.Any(eq => eq == workCenter.Id))
+                if (!workCenterIds.Any(eq => eq == workCenter.Id))
                 {
-                    array.Add(workCenter.Id);
+                    workCenterIds.Add(workCenter.Id);
                 }
             }
 
-            return array.ToArray();
+            return workCenterIds.ToArray();
         }
 
         [HttpGet("{role}/shiftTargetJobCards")]
