@@ -543,9 +543,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 query = query.Options(options, EnumExtensions.GetLocalization);
             }
             
-            var query2 = query.Select(e => new ProcessingProgramEventModel(e));
-
-            var result = query2.ToList();
+            var result = query.Select(e => new ProcessingProgramEventModel(e)).ToList();
             // Every event has passed the driver identifier filter, so its identifier is a key in
             // the map.
             result.ForEach(e => { e.EquipmentId = eqIdsByDriverIds[e.DriverIdentifier]; });
