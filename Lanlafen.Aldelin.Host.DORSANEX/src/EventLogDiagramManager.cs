@@ -657,7 +657,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
                     cancellationToken.ThrowIfCancellationRequested();
                     TimeSpan durationScheduledDowntime = TimeSpan.Zero;
-                    var reasonsScheduledDowntime = new HashSet<string>();
+                    var downtimeReasonNames = new HashSet<string>();
                     foreach (var r in downtimeReasons.Where(r => r.Reason.ReasonCategory == DowntimeCategory.Scheduled))
                     {
                         // Each reason is clipped to the filter window, and open reasons end at
@@ -673,18 +673,18 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                             continue;
                         }
                         durationScheduledDowntime += interval;
-                        reasonsScheduledDowntime.Add(r.Reason.Name);
+                        downtimeReasonNames.Add(r.Reason.Name);
                     }
                     // The format is the total duration, then ";", then one distinct reason name
                     // per line.
                     eventLogInfo.TimeAndReasonsScheduledDowntime =
                         GetDurationString(durationScheduledDowntime) + (";") + Environment.NewLine +
-                        string.Join(Environment.NewLine, reasonsScheduledDowntime);
+                        string.Join(Environment.NewLine, downtimeReasonNames);
 
                     TimeSpan durationUnscheduledDowntime = TimeSpan.Zero;
                     // The set is reused for each category, so it is cleared before the next
                     // category's names are collected.
-                    reasonsScheduledDowntime.Clear();
+                    downtimeReasonNames.Clear();
                     foreach (var r in downtimeReasons.Where(r => r.Reason.ReasonCategory == DowntimeCategory.Unscheduled))
                     {
                         DateTimeOffset min = DateTimeOffsetExtensions.Max(filter.DateTimeOffsetFrom, r.StartDate);
@@ -695,14 +695,14 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                             continue;
                         }
                         durationUnscheduledDowntime += interval;
-                        reasonsScheduledDowntime.Add(r.Reason.Name);
+                        downtimeReasonNames.Add(r.Reason.Name);
                     }
                     eventLogInfo.TimeAndReasonsUnscheduledDowntime =
                         GetDurationString(durationUnscheduledDowntime) + (";") + Environment.NewLine +
-                        string.Join(Environment.NewLine, reasonsScheduledDowntime);
+                        string.Join(Environment.NewLine, downtimeReasonNames);
 
                     TimeSpan durationUndefinedDowntime = TimeSpan.Zero;
-                    reasonsScheduledDowntime.Clear();
+                    downtimeReasonNames.Clear();
                     foreach (var r in downtimeReasons.Where(r => r.Reason.ReasonCategory == DowntimeCategory.Undefined))
                     {
                         DateTimeOffset min = DateTimeOffsetExtensions.Max(filter.DateTimeOffsetFrom, r.StartDate);
@@ -713,11 +713,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                             continue;
                         }
                         durationUndefinedDowntime += interval;
-                        reasonsScheduledDowntime.Add(r.Reason.Name);
+                        downtimeReasonNames.Add(r.Reason.Name);
                     }
                     eventLogInfo.TimeAndReasonsUndefinedDowntime =
                         GetDurationString(durationUndefinedDowntime) + (";") + Environment.NewLine +
-                        string.Join(Environment.NewLine, reasonsScheduledDowntime);
+                        string.Join(Environment.NewLine, downtimeReasonNames);
                     
                     var messages = this.MessageEventContext
                         .GetModelRecords(equipmentModel.DriverIdentifier, filter.DateTimeOffsetFrom, filter.DateTimeOffsetUntil)
