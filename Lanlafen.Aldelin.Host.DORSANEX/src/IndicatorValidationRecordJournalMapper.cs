@@ -1,55 +1,37 @@
+using System;
+using System.Linq.Expressions;
 using DORSANEX.Core.Contracts;
-using Lanlafen.DORSANEX.Host.Contracts;
+using DORSANEX.Core.DO.Repository;
 
-namespace Lanlafen.Aldelin.Host.DORSANEX;
-
-/// <summary>
-/// Flat form of a threshold validation record that carries only foreign ids. Every id except Id and
-/// the driver may be null when the related item is absent.
-/// </summary>
-public class IndicatorValidationRecordJournalBaseModel : IIdContainer
+namespace Lanlafen.Aldelin.Host.DORSANEX
 {
-    public long Id { get; set; }
-    public Guid DriverIdentifier { get; set; }
-    public int Channel { get; set; }
-    public DateTimeOffset StartDate { get; set; }
-    public DateTimeOffset? EndDate { get; set; }
-    public long? ProgramRecordId { get; set; }
-    public long? SubprogramRecordId { get; set; }
-    public long? ControlProgramVersionId { get; set; }
-    public long? SubprogramId { get; set; }
-    public long? ParameterId { get; set; }
-    public long? IndicatorId { get; set; }
-    public long? ThresholdDescriptorId { get; set; }
-    public decimal? ThresholdValue { get; set; }
-}
-
-/// <summary>
-/// Display form of the same record. Ids are replaced by id and name pairs, and Duration is added.
-/// </summary>
-public class IndicatorValidationRecordJournalGridModel : IIdContainer
-{
-    public long Id { get; set; }
-    public Guid DriverIdentifier { get; set; }
-    public int Channel { get; set; }
-    public DateTimeOffset StartDate { get; set; }
-    public DateTimeOffset? EndDate { get; set; }
     /// <summary>
-    /// Nullable because EndDate is nullable. For example, a start at 10:00 and an end at 10:30 give
-    /// a duration of 30 minutes.
+    /// Maps an indicator threshold check record to its journal row, taking only the ids of related
+    /// entities rather than the entities themselves.
     /// </summary>
-    public TimeSpan? Duration { get; set; }
-    public long? ProgramRecordId { get; set; }
-    public long? SubprogramRecordId { get; set; }
-    public decimal? ThresholdValue { get; set; }
-    public IdNameModel Indicator { get; set; }
-    public IdNameModel ThresholdDescriptor { get; set; }
-    public IdNameModel WorkCenter { get; set; }
-    public IdNameModel ControlProgramVersion { get; set; }
-    public IdNameModel Subprogram { get; set; }
-    /// <summary>
-    /// The base model has no parameter set id, so this pair has to be resolved from somewhere else.
-    /// </summary>
-    public IdNameModel ParameterSet { get; set; }
-    public IdNameModel Parameter { get; set; }
+    public class IndicatorValidationRecordJournalMapper : MapperBase<IndicatorValidationRecord, IndicatorValidationRecordJournalViewModel>
+    {
+        /// <summary>
+        /// Kept as an expression tree so it can be composed into queries; each reference is
+        /// null-checked, so a missing relation yields a null id instead of failing.
+        /// </summary>
+        protected override Expression<Func<IndicatorValidationRecord, IndicatorValidationRecordJournalViewModel>> MapExpression =>
+            entity => new IndicatorValidationRecordJournalViewModel
+            {
+                Id = entity.Id,
+                DriverIdentifier = entity.DriverIdentifier,
+                Channel = entity.Channel,
+                StartDate = entity.StartDate,
+                EndDate = entity.EndDate,
+                ThresholdValue = entity.ThresholdValue,
+                ProgramRecordId = entity.ProgramRecord != null ? entity.ProgramRecord.Id : null,
+                SubprogramRecordId = entity.SubprogramRecord != null ? entity.SubprogramRecord.Id : null,
+                ControlProgramVersionId = entity.ControlProgramVersion != null ? entity.ControlProgramVersion.Id : null,
+                SubprogramId = entity.Subprogram != null ? entity.Subprogram.Id : null,
+                IndicatorId = entity.Indicator != null ? entity.Indicator.Id : null,
+                ParameterId = entity.Parameter != null ? entity.Parameter.Id : null,
+                ThresholdDescriptorId = entity.ThresholdDescriptor != null ? entity.ThresholdDescriptor.Id : null,
+                ThresholdSeverity = entity.ThresholdDescriptor != null ? entity.ThresholdDescriptor.Severity : null
+            };
+    }
 }
