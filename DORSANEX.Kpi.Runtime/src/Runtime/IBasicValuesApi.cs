@@ -4,6 +4,9 @@ using DORSANEX.Kpi.Configuration;
 
 namespace DORSANEX.Kpi.Runtime
 {
+    /// <summary>
+    /// Reads basic measurement intervals and work center indicator items.
+    /// </summary>
     public interface IBasicValuesApi
     {
         Task<Interval<double>[]> GetAsync(BasicValueConfiguration value, BasicValuesApiRequest request);
