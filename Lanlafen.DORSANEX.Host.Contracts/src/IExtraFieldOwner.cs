@@ -1,23 +1,18 @@
+#pragma warning disable 1591
+
 namespace Lanlafen.DORSANEX.Host.Contracts;
 
 /// <summary>
-/// Maps extra field names to loosely typed values.
+/// Implementers expose their extra fields both as a container and through a string indexer; values
+/// may be null.
 /// </summary>
-public class ExtraFieldsContainer : Dictionary<string, object>
+public interface IExtraFieldOwner
 {
-}
+    public ExtraFieldsContainer ExtraFields { get; }
 
-public abstract class ExtraFieldsOwner : IExtraFieldOwner
-{
-    /// <summary>
-    /// Created once and get-only, so it is never null and cannot be replaced.
-    /// </summary>
-    public ExtraFieldsContainer ExtraFields { get; } = new ExtraFieldsContainer();
-
-    public object this[string index]
+    object? this[string index]
     {
-        // Reading a missing key throws KeyNotFoundException; setting adds or overwrites.
-        get => ExtraFields[index];
-        set => ExtraFields[index] = value;
+        get;
+        set;
     }
 }
