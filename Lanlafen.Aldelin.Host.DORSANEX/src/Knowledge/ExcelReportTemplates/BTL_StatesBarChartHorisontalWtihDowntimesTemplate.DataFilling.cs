@@ -84,7 +84,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates
       var totalSecondsColumnName = string.Join(", ", Localizer.Translate("Total"), Localizer.Translate("Seconds_short"));
       // A label is blanked when its state is under 4% of the row total, for example 3 s of 100 s.
       // MAX(..., 1) keeps rows whose total is zero from dividing by zero. The {0} placeholder is
-      // filled with the state's raw column name at line 140.
+      // filled with the state's raw column name in the label columns below.
       string onlyIndicatorCondition = "ROUND(RawData[{0}], 0)" + " * 100 / MAX(RawData[[#This Row],[" + totalSecondsColumnName + "]], 1) < 4";
       string labelValue = "=IF(" + onlyIndicatorCondition + ", \"\", " + BuildFormattedTimeFromCustomData("RawData[{0}]", "RawData[" + totalSecondsColumnName + "]") + ")";
 
