@@ -115,8 +115,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates
                                          .Elements<SheetData>()
                                          .First();
             var dpFilter = Filters[typeof(DepartmentEventFilter)];
-            // The "as" cast gives null when the stored filter is of another type, and line 125
-            // handles that case.
+            // The "as" cast gives null when the stored filter is of another type, and
+            // selectedUtilizationState below handles that case.
             var usFilter = Filters[typeof(UtilizationStateTypeFilter)] as UtilizationStateTypeFilter;
             AddEquipmentFilter(sheetData, ref filterCell);
             var period = string.Format(Localizer.Translate("PeriodFromTo"), FormatValue(dpFilter.DateTimeOffsetFrom), FormatValue(dpFilter.DateTimeOffsetUntil));
