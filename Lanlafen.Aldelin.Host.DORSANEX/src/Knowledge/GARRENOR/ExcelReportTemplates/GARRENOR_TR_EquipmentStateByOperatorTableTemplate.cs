@@ -61,8 +61,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.GARRENOR.ExcelReportTemplates
 
         private void UpdateWithData(SpreadsheetDocument document)
         {
-            // The sheet name must match the Sheet named at line 219 and the title at line 175. The
-            // null-forgiving operator assumes InnerFillDocument has already created that sheet.
+            // The sheet name must match the Sheet named in GenerateWorkbookPart1Content and the
+            // title in GenerateExtendedFilePropertiesPart1Content. The null-forgiving operator
+            // assumes InnerFillDocument has already created that sheet.
             Worksheet workSheet = SheetHelper.GetSheetByName(document, "$Main$")!;
 
             var tableModel = new ExcelTableDefenitionModel<EquipmentStateByStaffData>("staffProduction");
@@ -155,8 +156,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.GARRENOR.ExcelReportTemplates
             ThemePart themePart1 = workbookPart1.AddNewPart<ThemePart>("rId2");
             GenerateThemePart1Content(themePart1);
 
-            // The worksheet part's id "rId1" must equal the Id of the Sheet declared at line 219,
-            // or the sheet can't be resolved.
+            // The worksheet part's id "rId1" must equal the Id of the Sheet declared in
+            // GenerateWorkbookPart1Content, or the sheet can't be resolved.
             WorksheetPart worksheetPart1 = workbookPart1.AddNewPart<WorksheetPart>("rId1");
             GenerateWorksheetPart1Content(worksheetPart1);
 
@@ -204,7 +205,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.GARRENOR.ExcelReportTemplates
 
             DocumentFormat.OpenXml.VariantTypes.Variant variant2 = new DocumentFormat.OpenXml.VariantTypes.Variant();
             DocumentFormat.OpenXml.VariantTypes.VTInt32 vTInt321 = new DocumentFormat.OpenXml.VariantTypes.VTInt32();
-            // The sheet count must match the one title listed in TitlesOfParts at line 173.
+            // The sheet count must match the one title listed in TitlesOfParts below.
             vTInt321.Text = "1";
 
             variant2.Append(vTInt321);
