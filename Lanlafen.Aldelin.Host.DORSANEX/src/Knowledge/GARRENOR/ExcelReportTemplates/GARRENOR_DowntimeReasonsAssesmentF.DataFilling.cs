@@ -79,7 +79,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.GARRENOR.ExcelReportTemplates
             foreach (var mergeCell in mergeCells.Elements<MergeCell>().ToArray())
             {
                 var range = new CellsRange(mergeCell.Reference);
-                if (range.StartRow == 7 || range.StartRow == 8)
+                if (range.StartRow == topHeaderRow || range.StartRow == lowHeaderRow)
                 {
                     if (stringComparer.Compare(range.StartColumn, currentColumn) > 0)
                     {
@@ -91,8 +91,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Knowledge.GARRENOR.ExcelReportTemplates
 
             // The cleared span begins at the column after currentColumn, so currentColumn itself
             // keeps its content.
-            ClearRowAfter(workSheet, 7, GetNextColumnName(currentColumn));
-            ClearRowAfter(workSheet, 8, GetNextColumnName(currentColumn));
+            ClearRowAfter(workSheet, topHeaderRow, GetNextColumnName(currentColumn));
+            ClearRowAfter(workSheet, lowHeaderRow, GetNextColumnName(currentColumn));
         }
 
         private static void ClearRowAfter(Worksheet workSheet, int rowNumber, string currentColumn)

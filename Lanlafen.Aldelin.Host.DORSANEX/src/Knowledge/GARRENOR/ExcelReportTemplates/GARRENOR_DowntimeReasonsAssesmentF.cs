@@ -210,7 +210,7 @@ public partial class GARRENOR_DowntimeReasonsAssesmentF : BaseExcelReportGenerat
         // This must run after the column builders so the filter on row 8 spans through the final
         // column they return.
         SheetHelper.SetAutoFilter(document, "$Main$", "B8:" + nextColumnLetter + "8");
-        PushTableData(sheet.WorksheetPart, excelTable, data, 8);
+        PushTableData(sheet.WorksheetPart, excelTable, data, lowHeaderRow);
         // Merging starts on row 9, one row below the row that carries the autofilter.
         MergeTableRowsByColumns(sheet.WorksheetPart, excelTable, data, 9);
         // Blank shift names, such as the one on each equipment's head row, are dropped from the
