@@ -19,7 +19,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Excel
       {
         int remainder = index % singleColumnBase;
 
-        char charByColumnNumber = (char)((int)('A') + remainder);
+        char charByColumnNumber = (char)('A' + remainder);
         columnName = charByColumnNumber.ToString() + columnName;
 
         index = (index - remainder) / singleColumnBase;
