@@ -49,10 +49,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             settingsService.SetValue(numberSetting, long.Parse(dto.Value.ToString()));
             break;
           case StringSetting stringSetting:
-            settingsService.SetValue(stringSetting, ignoreDefaultValue ? (string) ((Setting) stringSetting).DefaultValue : (string) dto.Value);
+            settingsService.SetValue(stringSetting, ignoreDefaultValue ? (string) stringSetting.DefaultValue : (string) dto.Value);
             break;
           case BooleanSetting booleanSetting:
-            settingsService.SetValue(booleanSetting, ignoreDefaultValue ? (bool) ((Setting) booleanSetting).DefaultValue : (bool) dto.Value);
+            settingsService.SetValue(booleanSetting, ignoreDefaultValue ? (bool) booleanSetting.DefaultValue : (bool) dto.Value);
             break;
           case PasswordSetting passwordSetting:
             // A disabled password is cleared to an empty string instead of set to a default.
@@ -60,11 +60,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             break;
           case TimeSpanSetting timeSpanSetting:
             // The incoming value must be a string in TimeSpan format, for example "01:30:00".
-            settingsService.SetValue(timeSpanSetting, ignoreDefaultValue ? (TimeSpan) ((Setting) timeSpanSetting).DefaultValue : TimeSpan.Parse((string) dto.Value));
+            settingsService.SetValue(timeSpanSetting, ignoreDefaultValue ? (TimeSpan) timeSpanSetting.DefaultValue : TimeSpan.Parse((string) dto.Value));
             break;
           default:
             // Any other setting kind is treated as an enum and saved from the raw value.
-            settingsService.SetEnumValue(setting, ignoreDefaultValue ? (object) setting.DefaultValue : dto.Value);
+            settingsService.SetEnumValue(setting, ignoreDefaultValue ? setting.DefaultValue : dto.Value);
             break;
         }
       }
