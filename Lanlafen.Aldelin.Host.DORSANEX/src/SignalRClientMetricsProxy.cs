@@ -20,7 +20,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         public static ISignalRClient Create(ISignalRClient innerClient, string subscriptionTypeName)
         {
             var proxy = Create<ISignalRClient, SignalRClientMetricsProxy>();
-            SignalRClientMetricsProxy signalRClientMetricsProxy = (SignalRClientMetricsProxy)(object)proxy;
+            SignalRClientMetricsProxy signalRClientMetricsProxy = (SignalRClientMetricsProxy)proxy;
             signalRClientMetricsProxy.innerClient = innerClient;
             signalRClientMetricsProxy.subscriptionTypeName = subscriptionTypeName;
             return proxy;
