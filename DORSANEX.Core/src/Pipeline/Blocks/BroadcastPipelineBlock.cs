@@ -74,7 +74,7 @@ namespace DORSANEX.Core.Pipeline.Blocks
 
         public IDisposable LinkTo(IPipelineBlockTarget<object> target, Predicate<T> predicate = null)
         {
-            return LinkTo<object>(target, x => (object)x, predicate);
+            return LinkTo<object>(target, x => x, predicate);
         }
 
         public IDisposable LinkTo<TTarget>(IPipelineBlockTarget<TTarget> target, Func<T, TTarget> map, Predicate<T> predicate = null)
