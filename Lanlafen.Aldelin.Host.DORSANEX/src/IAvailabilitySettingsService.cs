@@ -2,7 +2,7 @@ using DORSANEX.Core.Contracts;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {
-    /// <summary> Определяет поведение сервиса настроек доступности (DN-421).  </summary>
+    /// <summary> Определяет поведение сервиса настроек доступности.  </summary>
     public interface IAvailabilitySettingsService
     {
         /// <summary> Возвращает флаг общей доступности единицы. </summary>
