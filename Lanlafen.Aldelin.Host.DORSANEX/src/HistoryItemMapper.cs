@@ -58,33 +58,33 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
       // Only history entities are expanded into a caption line followed by one tab-indented line
       // per field.
-      if(!(value is HistoryEntity item1))
+      if(!(value is HistoryEntity historyEntity))
         return value.ToString();
       try
       {
-        var name = titleService.GetCaption(item1.TypeName);
-        if(item1.Unknown)
+        var name = titleService.GetCaption(historyEntity.TypeName);
+        if(historyEntity.Unknown)
           return name + " (" + localizer.Translate("Unknown") + ")";
         var stringBuilder = new StringBuilder();
-        stringBuilder.AppendLine($"{name} ({item1.Id})");
+        stringBuilder.AppendLine($"{name} ({historyEntity.Id})");
 
         var fileDataField = "Data";
         
         var versionOfControlProgram = item.Owner as VersionOfControlProgram;
         var subprogramVersion = item.Owner as SubprogramVersion;
 
-        IEnumerable<HistoryEntityField> fields = item1.Fields;
+        IEnumerable<HistoryEntityField> fields = historyEntity.Fields;
         // For a control program or subprogram version's File field, the raw Data field is left out
         // here; GetAdditionalData renders it separately.
         if ((versionOfControlProgram != null || subprogramVersion != null) && item.FieldName == "File")
         {
-          fields = item1.Fields.Where(field => field.FieldName != fileDataField);
+          fields = historyEntity.Fields.Where(field => field.FieldName != fileDataField);
         }
         
         
         foreach (var field in fields)
         {
-          var caption = titleService.GetCaption(item1.TypeName, field.FieldName);
+          var caption = titleService.GetCaption(historyEntity.TypeName, field.FieldName);
           stringBuilder.AppendLine("\t" + caption + ": " + field.Value);
         }
 
@@ -94,7 +94,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       {
         // ignored
       }
-      return item1.TypeName + " (" + item1.Id + ")";
+      return historyEntity.TypeName + " (" + historyEntity.Id + ")";
     }
 
 
@@ -107,8 +107,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       var value = item.GetValue();
       if(value == null)
         return null;
-      var item1 = value as HistoryEntity;
-      if(item1 == null)
+      var historyEntity = value as HistoryEntity;
+      if(historyEntity == null)
         return null;
       
       var fileDataField = "Data";
@@ -123,7 +123,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         var fileFormat = versionOfControlProgram != null
           ? versionOfControlProgram.FileFormat
           : (FileFormat?)subprogramVersion?.FileFormat;
-        var fileData = item1.Fields.FirstOrDefault(field => field.FieldName == fileDataField);
+        var fileData = historyEntity.Fields.FirstOrDefault(field => field.FieldName == fileDataField);
         if (fileData != null && fileFormat != null)
         {
           try {
