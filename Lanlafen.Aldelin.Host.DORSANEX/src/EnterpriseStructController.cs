@@ -548,19 +548,17 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             {
                 GridRequestResult<object> gridResult = new GridRequestResult<object>
                 {
-                    TotalCount = new int?(query.Where(type, filterOptions.Filter).Count())
+                    TotalCount = query.Where(type, filterOptions.Filter).Count()
                 };
-                object[] array = result.ToArray();
-                gridResult.Data = array;
+                gridResult.Data = result.ToArray();
                 return gridResult;
             }
             GridRequestResult<object> gridRequestResult = new GridRequestResult<object>()
             {
-                TotalCount = new int?(0)
+                TotalCount = 0
 
             };
-            object[] array2 = result.ToArray();
-            gridRequestResult.Data = array2;
+            gridRequestResult.Data = result.ToArray();
             return gridRequestResult;
         }
 
