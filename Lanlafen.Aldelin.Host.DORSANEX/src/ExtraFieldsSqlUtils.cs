@@ -171,7 +171,7 @@ public static class ExtraFieldsSqlUtils
                 using (var reader = dbCommand.ExecuteReader()) {
                     while (reader.Read()){
                         var name = reader.GetString(0);
-                        var val = (int)reader.GetInt32(1);
+                        var val = reader.GetInt32(1);
                         // The stored integer owner type is turned back into an owner name, so each
                         // tuple pairs a prefixed field name with that name.
                         var ownerName = ExtraFieldOwnerTypeExtensions.GetOwnerName((ExtraFieldOwnerType)val);
