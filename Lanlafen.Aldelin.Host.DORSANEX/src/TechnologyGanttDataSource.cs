@@ -284,16 +284,16 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         {
             if (operation is DataInputJobTechnologyOperationRun dataInput)
             {
-                var array = new List<Tuple<string, string>>();
+                var pairs = new List<Tuple<string, string>>();
                 // Field names that are null map to an empty key. Two items with the same field
                 // name, or two null names, make the dictionary build throw.
                 var data = await dataInput.Items.ToDictionaryAsync(x => x.Field.Name ?? string.Empty, x => x.Value, cancellationToken);
                 // Pairs are copied into tuples and then reshaped into anonymous Key/Value objects,
                 // so the serialized form is an array of objects rather than a dictionary.
-                array.AddRange(data.Select(x => Tuple.Create(x.Key, x.Value)));
+                pairs.AddRange(data.Select(x => Tuple.Create(x.Key, x.Value)));
                 return new
                 {
-                    Data = array.Select(x => new { Key = x.Item1, Value = x.Item2}).ToArray(),
+                    Data = pairs.Select(x => new { Key = x.Item1, Value = x.Item2}).ToArray(),
                 };
             }
 
