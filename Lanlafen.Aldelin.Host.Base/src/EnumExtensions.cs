@@ -84,8 +84,7 @@ namespace Lanlafen.Aldelin.Host.Base
     public static string GetName(this Enum item)
     {
       // The localized name is looked up by the enum type and the member name.
-      string s = ResourceManager.GetString(item.GetType(), item.ToString());
-      return s;
+      return ResourceManager.GetString(item.GetType(), item.ToString());
     }
 
     public static string GetName<T>(this T item)
