@@ -584,10 +584,9 @@ public class EquipmentStatisticService : RuntimeBase
     {
       return eventInfo;
     }
-    NCProgramState ncProgramState = ncProgramEventInfo.Status == MachineProgramStatus.Running
+    return ncProgramEventInfo.Status == MachineProgramStatus.Running
       ? new NCProgramState(ncProgramEventInfo.Number, ncProgramEventInfo.MainProgram)
       : null;
-    return ncProgramState;
   }
 
   private async Task<DriverCountersModel> GetServerDriversStatisticAsync(long serverId)
