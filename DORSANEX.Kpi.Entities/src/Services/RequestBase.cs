@@ -16,7 +16,7 @@ internal abstract class RequestBase
         // The session is activated before the transaction opens. The result is processed while
         // both are still open, because the query is evaluated inside ProcessIntervals.
         await using (var session = await Domain.OpenSessionAsync())
-        using (var sessScope5 = session.Activate())
+        using (var sessionScope = session.Activate())
         await using (var tx = await session.OpenTransactionAsync())
         {
             var tagProviderFactory = new TagProviderFactory();
