@@ -45,8 +45,8 @@ public static class XSDHelper
       XmlSchema finded;
       if (!resultSchemas.ContainsKey(referencedSchema) && allSchemas.TryGetValue(referencedSchema, out finded)) {
         resultSchemas.Add(referencedSchema, finded);
-        var finded1 = GetReferencedNamespaces(finded);
-        InnerGetSchemas(allSchemas, finded1, resultSchemas);
+        var referencedNamespaces = GetReferencedNamespaces(finded);
+        InnerGetSchemas(allSchemas, referencedNamespaces, resultSchemas);
       }
     }
   }
