@@ -33,9 +33,9 @@ namespace Lanlafen.DORSANEX.Grpc.Mapping
                 // The deadline is worked out again on each call from CurrentValue, so a changed
                 // Timeout.Default applies to the next call. With 5 s, a call made at 10:00:00 UTC
                 // must finish by 10:00:05.
-                var context1 = context.WithDeadline(DateTime.UtcNow + grpcClientOptions.CurrentValue.Timeout.Default);
+                var contextWithDeadline = context.WithDeadline(DateTime.UtcNow + grpcClientOptions.CurrentValue.Timeout.Default);
 
-                return base.BlockingUnaryCall(request, context1, continuation);
+                return base.BlockingUnaryCall(request, contextWithDeadline, continuation);
             }
             catch (Exception ex)
             {
