@@ -33,7 +33,7 @@ public class ShutdownAnalyticsDataService
 
 		// Shutdowns with no statistics event on either side are dropped, since there is no window
 		// to count programs in.
-		var coll1 = GetShutdownPeriods(startTime, endTime, driverId, channelNumber)
+		var shutdowns = GetShutdownPeriods(startTime, endTime, driverId, channelNumber)
 				.Select(x => new AnalyticsData
 				{
 					Record = x,
@@ -42,10 +42,10 @@ public class ShutdownAnalyticsDataService
 				})
 				.Where(x => x.EarlestAfter != null && x.LatestBefore != null);
 
-		var coll2 = ConsiderToProgram(coll1, equipment, channelNumber);
+		var shutdownsWithMissedParts = ConsiderToProgram(shutdowns, equipment, channelNumber);
 
 		// EndDate is non-null here because GetShutdownPeriods keeps only closed records.
-		return coll2.Select(x => new ShutdownAnalyticsData(x.Record.Id, x.Record.StartDate.LocalDateTime, x.Record.EndDate!.Value.LocalDateTime, x.LatestBefore, x.EarlestAfter, x.MissedParts))
+		return shutdownsWithMissedParts.Select(x => new ShutdownAnalyticsData(x.Record.Id, x.Record.StartDate.LocalDateTime, x.Record.EndDate!.Value.LocalDateTime, x.LatestBefore, x.EarlestAfter, x.MissedParts))
 							.ToArray();
 	}
 
