@@ -123,10 +123,10 @@ public static class ExtraFieldsSqlUtils
         var table = sqlDriver.ExtractDefaultSchema(connection).Tables[TableName];
         if (table != null) {
             var tableRef = SqlDml.TableRef(table);
-            var ownerType1 = ((int)ExtraFieldOwnerTypeExtensions.GetOwnerType(ownerType)).ToString();
+            var storedOwnerType = ((int)ExtraFieldOwnerTypeExtensions.GetOwnerType(ownerType)).ToString();
             // OwnerType is compared with the decimal string of the enum's integer value. An owner
             // that maps to 3 is matched as "3".
-            var ownerTypeFilter = ((SqlExpression)(tableRef)["OwnerType"]) == ownerType1;
+            var ownerTypeFilter = ((SqlExpression)(tableRef)["OwnerType"]) == storedOwnerType;
             var select = SqlDml.Select(tableRef);
             select.Where = SqlDml.And(
                 SqlDml.And(SqlDml.Or(SqlDml.BitAnd(tableRef.Columns["State"], (int)ExtraFieldState.Deleted) != 0, SqlDml.BitAnd(tableRef.Columns["State"], (int)ExtraFieldState.Disabled) != 0), SqlDml.BitAnd(tableRef.Columns["State"], (int)ExtraFieldState.Required) == 0), ownerTypeFilter);
@@ -222,8 +222,8 @@ public static class ExtraFieldsSqlUtils
         if (table != null && localizationTable != null) {
             var tableRef = SqlDml.TableRef(table);
             var localizationTableRef = SqlDml.TableRef(localizationTable);
-            var ownerType1 = ((int)ExtraFieldOwnerTypeExtensions.GetOwnerType(ownerName)).ToString();
-            var ownerTypeFilter = ((SqlExpression)(tableRef)["OwnerType"]) == ownerType1;
+            var storedOwnerType = ((int)ExtraFieldOwnerTypeExtensions.GetOwnerType(ownerName)).ToString();
+            var ownerTypeFilter = ((SqlExpression)(tableRef)["OwnerType"]) == storedOwnerType;
             var select = SqlDml.Select(tableRef);
             select.Where = ownerTypeFilter;
             select.Columns.Add(tableRef["Id"]);
