@@ -40,11 +40,11 @@ public class ClientEventsPipelineBlock : BasePipelineBlock<EventInfo>
 		// Shared batch settings: a transaction closes at MaxMessagesCountPerTransaction messages
 		// or after MaxDelayBetweenTransactions, whichever comes first (defaults 3000 messages or 2
 		// s).
-		var options1 = new CumulativeQueueBlockOptions(options.MaxMessagesCountPerTransaction, options.MaxDelayBetweenTransactions);
+		var batchOptions = new CumulativeQueueBlockOptions(options.MaxMessagesCountPerTransaction, options.MaxDelayBetweenTransactions);
 		broadcastEvents = broadcast.Build<EventInfo>("Broadcast events");
 		var broadcastRecords = broadcast.Build<IRepositoryCommand>("Broadcast records updates");
 		var publishMessage = action.Build<object>("PublishMessage", x => eventSource.HandleAsync(x, CancellationToken.None));
-		var eventLogPipelineBlock = new EventLogPipelineBlock(options1, buffer, transaction, publishMessage);
+		var eventLogPipelineBlock = new EventLogPipelineBlock(batchOptions, buffer, transaction, publishMessage);
 		var storeEventToIndicators = messageFactory.ForMessage<EventInfo>().Use<SaveEventToIndicators>();
 		// Program downloads get their own, smaller batches (defaults 50 per transaction or 2 s),
 		// separate from the general message batches.
@@ -52,7 +52,7 @@ public class ClientEventsPipelineBlock : BasePipelineBlock<EventInfo>
 		var storeDownloadedProgramsEntryPoint = downloadProgramTransaction.AddEntryPoint<DownloadedProgramToStore[], StoreDownloadedProgramsState, StoreDownloadedPrograms>();
 		// This one transaction is shared by metatag creation, machine statistics and NC program
 		// handling, so their commands are batched together.
-		var programProcessingTransaction = transaction.Build("Processing program", options1);
+		var programProcessingTransaction = transaction.Build("Processing program", batchOptions);
 		var createMetatagBlock = messageFactory.ForMessage<Add<DownloadProgramRecordDto>>().WithResult<AddMetatagToProgramRecordCommand>().Use<CreateMetatag>();
 		var createMetatagEntryPoint = programProcessingTransaction.AddEntryPoint<AddMetatagToProgramRecordCommand, ProcessingProgramEventState, AddMetatagToProgramRecord>();
 		var machineStatisticsPipelineBlock = new MachineStatisticsPipelineBlock(programProcessingTransaction, options, timeProvider);
@@ -65,13 +65,13 @@ public class ClientEventsPipelineBlock : BasePipelineBlock<EventInfo>
 		// also published and checked for metatags.
 		HandleEvent<NCProgramEventInfo>(broadcastEvents, broadcastRecords,
 			new NcProgramPipelineBlock(options, messageFactory, broadcast, transform, splitted, storeDownloadedProgramsEntryPoint, programProcessingTransaction));
-		HandleEvent<MachineModeEventInfo>(broadcastEvents, broadcastRecords, new MachineModePipelineBlock(transaction, options1));
-		HandleEvent<MachineStateEventInfo>(broadcastEvents, broadcastRecords, new MachineStatePipelineBlock(transaction, messageFactory, broadcast, options1));
+		HandleEvent<MachineModeEventInfo>(broadcastEvents, broadcastRecords, new MachineModePipelineBlock(transaction, batchOptions));
+		HandleEvent<MachineStateEventInfo>(broadcastEvents, broadcastRecords, new MachineStatePipelineBlock(transaction, messageFactory, broadcast, batchOptions));
 		HandleEvent<MagazinePlaceEventInfo>(broadcastEvents, new MagazinePlacePipelineBlock(messageFactory));
 		HandleEvent<MagazineEventInfo>(broadcastEvents, new MagazinePipelineBlock(messageFactory));
 		HandleEvent<ActiveToolEventInfo>(broadcastEvents, new ActiveToolPipelineBlock(messageFactory));
 		HandleEvent<NCSubProgramEventInfo>(broadcastEvents,
-			new NcSubProgramPipelineBlock(broadcastRecords, transaction, messageFactory, splitted, storeDownloadedProgramsEntryPoint, options1));
+			new NcSubProgramPipelineBlock(broadcastRecords, transaction, messageFactory, splitted, storeDownloadedProgramsEntryPoint, batchOptions));
 		// Stored download records join the same record broadcast, so saved programs also get
 		// published and metatagged.
 		downloadProgramTransaction.LinkTo(broadcastRecords);
