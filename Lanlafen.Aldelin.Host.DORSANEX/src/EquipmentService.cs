@@ -285,11 +285,11 @@ public class EquipmentService : IEquipmentService
             equipment.EquipmentGroups.Add(workCenterGroup);
         }
 
-        var equipmentModel2 = equipmentMapper.Map<EquipmentThinModel>(equipment);
+        var createdEquipment = equipmentMapper.Map<EquipmentThinModel>(equipment);
 
-        NotifyEquipmentCreated(equipmentModel2);
+        NotifyEquipmentCreated(createdEquipment);
 
-        return equipmentModel2;
+        return createdEquipment;
     }
 
     /// <summary>
