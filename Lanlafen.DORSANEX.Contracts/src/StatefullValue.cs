@@ -40,13 +40,13 @@ public class StatefullValue
   protected bool IsBadEnumeration(IEnumerable values, out BadStatefullValue badValue)
   {
     badValue = null;
-    var values1 = values.Cast<object>();
-    if (!values1.Any()) {
+    var items = values.Cast<object>();
+    if (!items.Any()) {
       return false;
     }
 
     BadStatefullValue lastBadValue = null;
-    var result = values1.Select(x => (x is StatefullValue value && value.IsBad(out lastBadValue))).All(x => x);
+    var result = items.Select(x => (x is StatefullValue value && value.IsBad(out lastBadValue))).All(x => x);
     if (result) {
       badValue = lastBadValue;
     }
