@@ -15,24 +15,24 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Analitycs
         public Dictionary<long, PeriodContext[]> GetJobPeriodsInfo(long[] equipmentIdList, DateTimeOffset startDate, DateTimeOffset endDate)
         {
 
-            var productionJobs1 = jobService.GetProduction()
+            var actualJobs = jobService.GetProduction()
                 .Where(j => j.Status == Lanlafen.DORSANEX.Host.Contracts.JobStatus.Started ||
                     j.Status == Lanlafen.DORSANEX.Host.Contracts.JobStatus.Completed)
                 .Where(j => j.ActualStart < endDate && (j.ActualEnd == null || j.ActualEnd > startDate));
 
             // Planned jobs that overlap the range. The Except is a second guard against a job
             // appearing both as planned and as actual.
-            var productionJobs2 = jobService.GetProduction()
+            var plannedJobs = jobService.GetProduction()
                 .Where(j => j.Status == Lanlafen.DORSANEX.Host.Contracts.JobStatus.Scheduled)
                 .Where(j => j.PlannedStart < endDate && j.PlannedEnd > startDate)
-                .Except(productionJobs1);
+                .Except(actualJobs);
 
             var jobRunPeriods = runPeriodService.Get();
 
             // Left join, so a started or finished job with no run periods still produces one row.
             // That row has no run-period status and matches neither the Run nor the Stop filter
             // below.
-            var jobRunInfos = productionJobs1
+            var jobRunInfos = actualJobs
                 .LeftJoin(jobRunPeriods,
                     j => j,
                     rp => rp.Job,
@@ -98,14 +98,14 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Analitycs
             // a run period is dropped.
             unionPeriodContext = unionPeriodContext.Substraction(actualJobInfos);
 
-            var plannedJobInfos = actualJobInfos
+            var actualJobPeriods = actualJobInfos
                 .Union(unionPeriodContext.ToArray())
                 .Select(x => (x.StartDate, x.EndDate, job: x.GetContext(AnalitycsJobsInfoService.orderKey)?.Context as ProductionJob))
                 .OrderBy(x => x.StartDate);
 
             // Actual periods: run periods first, then stop periods the runs do not cover. An
             // open-ended period (null end) is closed at endDate when converted.
-            var jobInfo = GetJobInfo(plannedJobInfos, equipmentIdList, endDate)
+            var jobInfo = GetJobInfo(actualJobPeriods, equipmentIdList, endDate)
                                 .GroupBy(ss => ss.EquipmentId)
                                 .ToDictionary(gr => gr.Key,
                                 gr => gr
@@ -116,7 +116,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Analitycs
                                         new KeyContext<EquipmentStateByStaffData>(AnalitycsJobsInfoService.orderKey, ss)))
                                 .ToArray());
 
-            var fooInfo = GetJobInfo(productionJobs2, equipmentIdList, endDate)
+            var plannedJobPeriods = GetJobInfo(plannedJobs, equipmentIdList, endDate)
                                 .GroupBy(ss => ss.EquipmentId)
                                 .ToDictionary(gr => gr.Key,
                                 gr => gr
@@ -129,7 +129,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Analitycs
 
             Func<long, PeriodContext[]> getUnion = equipmentId =>
             {
-                var planned = fooInfo.ContainsKey(equipmentId) ? fooInfo[equipmentId] : Array.Empty<PeriodContext>();
+                var planned = plannedJobPeriods.ContainsKey(equipmentId) ? plannedJobPeriods[equipmentId] : Array.Empty<PeriodContext>();
                 var actual = jobInfo.ContainsKey(equipmentId) ? jobInfo[equipmentId] : Array.Empty<PeriodContext>();
                 // Per machine, planned jobs give way to actual ones: the parts of planned periods
                 // that overlap an actual period are cut out, and the actual periods are added
