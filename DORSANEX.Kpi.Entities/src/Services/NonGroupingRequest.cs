@@ -35,13 +35,11 @@ internal class NonGroupingRequest : RequestBase
 
         // Duration covers only the clipped part. For example, an interval from 08:00 to 12:00 and
         // a period from 10:00 to 18:00 give a duration of 2h.
-        var values2 = vs.Select(x => new IntervalValue
+        return vs.Select(x => new IntervalValue
         {
             Duration = x.end - x.start,
             Value = x.value ?? 0,
             Tag = null
         });
-
-        return values2;
     }
 }
