@@ -275,9 +275,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                         intersection = intersection.Intersection(pt);
                 }
 
-                var intersecArr2 = intersection.GroupBy(ss => ss.GetContext("pm"))
+                var periodsByCycle = intersection.GroupBy(ss => ss.GetContext("pm"))
                     .Select(gr => new { pm = gr.Key.GetValue<CycleDetailModel>(), values = gr.ToArray() });
-                foreach (var intersec in intersecArr2)
+                foreach (var intersec in periodsByCycle)
                 {
                     var pmItem = intersec.pm;
                     // Each work period is scored by its highest double-valued context, so the
