@@ -638,11 +638,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 							break;
 						case IndicatorValueType.String:
 							var str = value?.ToString() ?? string.Empty;
-							var buff2 = Encoding.UTF8.GetBytes(str.ToCharArray());
+							var stringBytes = Encoding.UTF8.GetBytes(str.ToCharArray());
 							// The length is stored as a short, so strings longer than 32,767 UTF-8
 							// bytes do not round-trip.
-							Buffer.BlockCopy(BitConverter.GetBytes((short)buff2.Length), 0, buff, offsetSize, sizeof(short));
-							Buffer.BlockCopy(buff2, 0, buff, offsetSize + sizeof(short), buff2.Length);
+							Buffer.BlockCopy(BitConverter.GetBytes((short)stringBytes.Length), 0, buff, offsetSize, sizeof(short));
+							Buffer.BlockCopy(stringBytes, 0, buff, offsetSize + sizeof(short), stringBytes.Length);
 							break;
 						case IndicatorValueType.Bool:
 							if (value == null)
