@@ -157,8 +157,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             {
                 // Filters the preloaded items in memory; it is a linear scan over all items for
                 // every run on the page.
-                var items2 = items.Where(c => c.Record.Id == dataItem.Id);
-                var intervals = GetWaitingIntervals(items2, dataItem.EndDate ?? now)
+                var runItems = items.Where(c => c.Record.Id == dataItem.Id);
+                var intervals = GetWaitingIntervals(runItems, dataItem.EndDate ?? now)
                     .Select(c => new PeriodContext(c.start, c.end));
 
                 // Equipment with no state records overlapping the period gets no common periods.
