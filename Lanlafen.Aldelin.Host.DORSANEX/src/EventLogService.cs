@@ -195,7 +195,7 @@ public class EventLogService : IEventLogService
 
         // Indicators pair on state name, state field, device class and device number, and then on
         // the name rule in IsIndicatorMatched.
-        var diff2 = CollectionDiffHelper.GetDiff(
+        var indicatorDiff = CollectionDiffHelper.GetDiff(
             indicators,
             eventLogConfiguration.Indicators,
             (record, xmlIndicator) => record.Indicator.StateName == xmlIndicator.StateName &&
@@ -231,10 +231,10 @@ public class EventLogService : IEventLogService
         }
 
         // Unmatched stored indicators are removed and saved before any creation.
-        Session.Current.Remove(diff2.Remove.Select(item => item.Indicator));
+        Session.Current.Remove(indicatorDiff.Remove.Select(item => item.Indicator));
         Session.Current.SaveChanges();
 
-        foreach (var kv in diff2.Update)
+        foreach (var kv in indicatorDiff.Update)
         {
             var (record, xmlIndicator) = (kv.InitialItem, kv.InItem);
 
@@ -244,7 +244,7 @@ public class EventLogService : IEventLogService
             indicatorDataService.UpdateIndicator(record.Indicator.Id, names, xmlIndicator);
         }
 
-        if (diff2.Add.Count > 0)
+        if (indicatorDiff.Add.Count > 0)
         {
             // Devices are keyed by (int identifier, class). ToDictionary throws if two devices of
             // this owner share that pair.
@@ -253,7 +253,7 @@ public class EventLogService : IEventLogService
             // without a standard name are left out.
             var valueRangeDitcionary = Query.All<ValueRange>().Where(valueRange => valueRange.StandardName != null).GroupBy(valueRange => valueRange.StandardName).ToDictionary(group => group.Key, group => group.FirstOrDefault());
 
-            foreach (var xmlIndicator in diff2.Add)
+            foreach (var xmlIndicator in indicatorDiff.Add)
             {
                 var names = indicatorNameService.GetNames(xmlIndicator.Names, xmlIndicator.Name, null, xmlIndicator.NameParameters);
                 // If no device matches, device stays null and is passed on as null.
