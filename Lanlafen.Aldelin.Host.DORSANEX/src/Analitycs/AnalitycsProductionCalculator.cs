@@ -235,7 +235,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Analitycs
                     splitPoints.Add(period.EndDate ?? endDate);
                 }
 
-                var data2 =
+                var quantityPeriods =
                     data.SplitByPoints(splitPoints.Distinct())
                         .Select(f => new
                         {
@@ -246,7 +246,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Analitycs
                             new KeyContext<Quantity>(outputKey, new Quantity((decimal)ss.count))
                         ))
                         .ToArray();
-                ret.Add(equipmentId, data2);
+                ret.Add(equipmentId, quantityPeriods);
             }
 
             return ret;
