@@ -25,8 +25,7 @@ namespace Lanlafen.DORSANEX.EventManager;
                 return (val, ex.Message);
             }
 
-            var result = (val, null as string);
-            return result;
+            return (val, null as string);
         }
 
         public static (int Result, string Error) GetIntResultValue(this Lanlafen.DORSANEX.Contracts.EventInfo eventInfo, string fieldName)
@@ -119,8 +118,7 @@ namespace Lanlafen.DORSANEX.EventManager;
                 return (val, ex.Message);
             }
 
-            var result = (val, null as string);
-            return result;
+            return (val, null as string);
         }
 
         public static (MachineMode Result, string Error) GetMachineModeResultValue(this Lanlafen.DORSANEX.Contracts.EventInfo eventInfo, string fieldName)
