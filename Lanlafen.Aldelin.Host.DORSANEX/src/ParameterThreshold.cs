@@ -77,7 +77,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// <summary>
         /// Пороговое значение
         /// </summary>
-        [Field(Precision = 38, Scale = 17)]
+        [Field(Precision = ParameterThresholdConstants.DecimalPrecision, Scale = ParameterThresholdConstants.DecimalScale)]
         public decimal? Value
         {
             // Value is nullable, so a threshold row can exist with no value. Precision 38 and
