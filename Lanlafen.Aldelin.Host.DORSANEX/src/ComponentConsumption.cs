@@ -22,7 +22,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     [Field]
     public string Batch { get; private set; }
 
-    [Field(Precision = 19, Scale = 5)]
+    [Field(Precision = DomainConstants.DecimalPrecision, Scale = DomainConstants.DecimalScale)]
     public decimal Quantity { get; private set; }
 
     public ComponentConsumption(OperatorEquipmentJobOutput owner, ReferenceBookOfProducts component, string batch, decimal quantity)

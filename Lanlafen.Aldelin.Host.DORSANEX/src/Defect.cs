@@ -32,7 +32,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// <summary>
     /// Precision 19 and scale 5 keep 14 integer digits, so values up to 99999999999999.99999 fit.
     /// </summary>
-    [Field(Scale = 5, Precision = 19)]
+    [Field(Scale = DomainConstants.DecimalScale, Precision = DomainConstants.DecimalPrecision)]
     public decimal Quantity { get; set; }
 
     [Field]

@@ -114,7 +114,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// <summary>
     /// Дискретность выпуска, учитываемая при превышении нормативного расхода.
     /// </summary>
-    [Field(DefaultValue = 1, Precision = 19, Scale = 5)]
+    [Field(DefaultValue = 1, Precision = DomainConstants.DecimalPrecision, Scale = DomainConstants.DecimalScale)]
     public decimal NormativeReleaseDiscreteness { get; set; }
 
     /// <summary>

@@ -75,7 +75,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// Stored with 19 digits, 5 after the point, so the integer part holds at most 14 digits, e.g.
     /// 12345678901234.12345; more fractional digits do not fit the column.
     /// </summary>
-    [Field(Nullable = true, Precision = 19, Scale = 5)]
+    [Field(Nullable = true, Precision = DomainConstants.DecimalPrecision, Scale = DomainConstants.DecimalScale)]
     [Title(nameof(Resources.title_thresholdValue))]
     public decimal? ThresholdValue
     {

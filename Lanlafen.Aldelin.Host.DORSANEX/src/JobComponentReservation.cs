@@ -40,7 +40,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// <summary>
         /// The quantity of the transferred material.
         /// </summary>
-        [Field(Scale = 5, Precision = 19)]
+        [Field(Scale = DomainConstants.DecimalScale, Precision = DomainConstants.DecimalPrecision)]
         public decimal Quantity { get; set; }
 
         /// <inheritdoc/>

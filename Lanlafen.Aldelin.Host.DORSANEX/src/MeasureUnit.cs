@@ -44,7 +44,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// With 19 digits and a scale of 5, at most 14 digits precede the point, and a value such
 		/// as 0.000001 is rounded to five decimal places.
 		/// </summary>
-		[Field(Precision = 19, Scale = 5)]
+		[Field(Precision = DomainConstants.DecimalPrecision, Scale = DomainConstants.DecimalScale)]
 		public decimal Ratio { get; set; }
 
 		/// <summary>

@@ -96,7 +96,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// <summary>
 		/// Принятые детали.
 		/// </summary>
-		[Field(Precision = 19, Scale = 5)]
+		[Field(Precision = DomainConstants.DecimalPrecision, Scale = DomainConstants.DecimalScale)]
 		[Title("title_acceptedQuantity")]
 		public decimal AcceptedQuantity
 		{
@@ -109,7 +109,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// <summary>
 		/// Неизвестные детали.
 		/// </summary>
-		[Field(Precision = 19, Scale = 5)]
+		[Field(Precision = DomainConstants.DecimalPrecision, Scale = DomainConstants.DecimalScale)]
 		[Title("title_unknownQuantity")]
 		public decimal UnknownQuantity
 		{
@@ -120,7 +120,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// <summary>
 		/// Брак.
 		/// </summary>
-		[Field(Precision = 19, Scale = 5)]
+		[Field(Precision = DomainConstants.DecimalPrecision, Scale = DomainConstants.DecimalScale)]
 		[Title("title_rejectedQuantity")]
 		public decimal RejectedQuantity
 		{

@@ -17,7 +17,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     [Field]
     public string BatchNumber { get; set; }
 
-    [Field(Precision = 19, Scale = 5)]
+    [Field(Precision = DomainConstants.DecimalPrecision, Scale = DomainConstants.DecimalScale)]
     public decimal PlannedCount { get; set; }
 
     [Field]

@@ -27,13 +27,13 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// <summary>
 		/// Precision 19 and scale 5 allow fractional quantities with five decimal places.
 		/// </summary>
-		[Field(Precision = 19, Scale = 5)]
+		[Field(Precision = DomainConstants.DecimalPrecision, Scale = DomainConstants.DecimalScale)]
 		public decimal Accepted { get; internal set; }
 
-		[Field(Precision = 19, Scale = 5)]
+		[Field(Precision = DomainConstants.DecimalPrecision, Scale = DomainConstants.DecimalScale)]
 		public decimal Undefined { get; internal set; }
 
-		[Field(Precision = 19, Scale = 5)]
+		[Field(Precision = DomainConstants.DecimalPrecision, Scale = DomainConstants.DecimalScale)]
 		public decimal Rejected { get; internal set; }
 
 		/// <summary>

@@ -31,7 +31,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// Stored with 19 digits, 5 of them after the point, so fractional quantities such as 12.5 are
     /// kept.
     /// </summary>
-    [Field(Precision = 19, Scale = 5)]
+    [Field(Precision = DomainConstants.DecimalPrecision, Scale = DomainConstants.DecimalScale)]
     public decimal Quantity { get; set; }
 
     public ShiftTargetItem(Job job, ShiftTarget shiftTarget, DateTimeOffset start, DateTimeOffset end, decimal quantity)

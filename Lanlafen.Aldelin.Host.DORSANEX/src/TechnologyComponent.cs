@@ -18,7 +18,7 @@ public class TechnologyComponent : DORSANEXDomainObject, ICanBeReadOnly
   public ReferenceBookOfProducts Component { get; set; }
   [Field]
   public ComponentSupplyingType SupplyingType { get; set; }
-  [Field(Precision = 19, Scale = 5)]
+  [Field(Precision = DomainConstants.DecimalPrecision, Scale = DomainConstants.DecimalScale)]
   public decimal Quantity { get; set; }
 
   /// <summary>

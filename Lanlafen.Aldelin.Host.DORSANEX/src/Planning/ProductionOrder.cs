@@ -38,7 +38,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Planning
     /// <summary>
     /// Количество
     /// </summary>
-    [Field(Precision = 19, Scale = 5)]
+    [Field(Precision = DomainConstants.DecimalPrecision, Scale = DomainConstants.DecimalScale)]
     public decimal Quantity
     {
       get => GetFieldValue<decimal>(nameof(Quantity));

@@ -37,7 +37,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Planning
         /// Precision 19 with scale 5 leaves 14 integer digits, so values from 100000000000000 up
         /// cannot be stored.
         /// </summary>
-        [Field(Precision = 19, Scale = 5)]
+        [Field(Precision = DomainConstants.DecimalPrecision, Scale = DomainConstants.DecimalScale)]
         public decimal Quantity { get; set; }
 
         [Field]

@@ -20,7 +20,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Planning
         /// Same decimal range as the work order quantity: at most 14 integer and 5 fractional
         /// digits.
         /// </summary>
-        [Field(Precision = 19, Scale = 5)]
+        [Field(Precision = DomainConstants.DecimalPrecision, Scale = DomainConstants.DecimalScale)]
         public decimal Quantity { get; set; }
 
         /// <summary>Creates the specified work order item</summary>
