@@ -47,19 +47,19 @@ public static class UdpFormatter
                 buf[off] = value ? (byte) 255 : (byte) 0;
                 return 1;
             },
-            (buf, off) => ((object) (buf[off] != 0), 1)));
+            (buf, off) => (buf[off] != 0, 1)));
         Register(new ItemSerializer<byte>(UdpValueType.Byte,
             (value, buf, off) => {
                 buf[off] = value;
                 return 1;
             },
-            (buf, off) => ((object) buf[off], 1)));
+            (buf, off) => (buf[off], 1)));
         Register(new ItemSerializer<sbyte>(UdpValueType.Sbyte,
             (value, buf, off) => {
                 buf[off] = (byte) value;
                 return 1;
             },
-            (buf, off) => ((object) (sbyte) buf[off], 1)));
+            (buf, off) => ((sbyte) buf[off], 1)));
         Register(new ItemSerializerBinary<short>(UdpValueType.Short, 2, BinaryPrimitives.WriteInt16LittleEndian, BinaryPrimitives.ReadInt16LittleEndian));
         Register(new ItemSerializerBinary<int>(UdpValueType.Int, 4, BinaryPrimitives.WriteInt32LittleEndian, BinaryPrimitives.ReadInt32LittleEndian));
         Register(new ItemSerializerBinary<long>(UdpValueType.Long, 8, BinaryPrimitives.WriteInt64LittleEndian, BinaryPrimitives.ReadInt64LittleEndian));
