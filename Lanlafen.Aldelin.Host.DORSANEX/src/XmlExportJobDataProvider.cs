@@ -316,11 +316,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     {
       var operationPeriod = new XmlExportJobOperationPeriod()
       {
-        StartTime = (DateTimeOffset)operationRunPeriod.Start,
+        StartTime = operationRunPeriod.Start,
         StartOperator = exportDataProvider.Get(operationRunPeriod.StartOperator),
-        EndTime = operationRunPeriod.End.HasValue ? (DateTimeOffset)operationRunPeriod.End.Value : null,
+        EndTime = operationRunPeriod.End.HasValue ? operationRunPeriod.End.Value : null,
         EndOperator = exportDataProvider.Get(operationRunPeriod.EndOperator),
-        Duration = (TimeSpan)productionInfoDataService.GetActualDuration(operationRunPeriod)
+        Duration = productionInfoDataService.GetActualDuration(operationRunPeriod)
       };
 
       return operationPeriod;
@@ -407,7 +407,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       var startInfo = new XmlExportJobStartInfo()
       {
         Operator = exportDataProvider.Get(jobOperator),
-        StartTime = jobStart.HasValue ? (DateTimeOffset)jobStart.Value : null
+        StartTime = jobStart.HasValue ? jobStart.Value : null
       };
 
       return startInfo;
@@ -476,7 +476,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       var endInfo = new XmlExportJobOperationEndInfo()
       {
         Operator = exportDataProvider.Get(cycleRun.EndOperator ?? cycleRun.GetCurrentOperation()?.GetCurrentRunPeriod()?.EndOperator),
-        EndTime = cycleRun.EndTime.HasValue ? (DateTimeOffset)cycleRun.EndTime.Value : null
+        EndTime = cycleRun.EndTime.HasValue ? cycleRun.EndTime.Value : null
       };
 
       return endInfo;
@@ -487,7 +487,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       var endInfo = new XmlExportJobOperationEndInfo()
       {
         Operator = exportDataProvider.Get(operationRun.EndOperator),
-        EndTime = operationRun.EndTime.HasValue ? (DateTimeOffset)operationRun.EndTime.Value : null
+        EndTime = operationRun.EndTime.HasValue ? operationRun.EndTime.Value : null
       };
       return endInfo;
     }
@@ -592,7 +592,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       // caller's timestamp.
       var end = cycleRun.EndTime ?? timeProvider.Now;
 
-      var res = equipmentStatisticsDataSource.GetDifference(equipment, (DateTimeOffset)start, (DateTimeOffset)end);
+      var res = equipmentStatisticsDataSource.GetDifference(equipment, start, end);
 
       return InnerGetEquipmentStatistics(res);
     }
@@ -605,7 +605,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       // A running operation is measured up to the current time from timeProvider.
       var end = operationRun.EndTime ?? timeProvider.Now;
 
-      var res = equipmentStatisticsDataSource.GetDifference(equipment, (DateTimeOffset)start, (DateTimeOffset)end);
+      var res = equipmentStatisticsDataSource.GetDifference(equipment, start, end);
 
       return InnerGetEquipmentStatistics(res);
     }
@@ -675,7 +675,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         {
           Operator = exportDataProvider.Get(shift.Employee),
           ActualStartTime = shift.Start,
-          ActualEndTime = shift.End.HasValue ? (DateTimeOffset)shift.End.Value : null
+          ActualEndTime = shift.End.HasValue ? shift.End.Value : null
         })
         .ToArray();
 
