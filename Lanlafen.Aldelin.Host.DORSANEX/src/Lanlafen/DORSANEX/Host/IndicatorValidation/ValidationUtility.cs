@@ -39,8 +39,8 @@ namespace Lanlafen.DORSANEX.Host.IndicatorValidation
                 return false;
             // Sorting copies makes {3,1} equal to {1,3} without altering the caller's arrays;
             // duplicates still count, so {1,1,2} differs from {1,2,2}.
-            IOrderedEnumerable<long> orderedLeft = ((IEnumerable<long>)left).OrderBy(value => value);
-            IOrderedEnumerable<long> orderedRight = ((IEnumerable<long>)right).OrderBy(value => value);
+            IOrderedEnumerable<long> orderedLeft = left.OrderBy(value => value);
+            IOrderedEnumerable<long> orderedRight = right.OrderBy(value => value);
             return orderedLeft.SequenceEqual(orderedRight);           
         }
 
