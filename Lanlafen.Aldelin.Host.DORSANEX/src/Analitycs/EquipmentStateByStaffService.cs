@@ -297,9 +297,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Analitycs
                 // staff, job and schedule shift are all constant.
                 var coverage = wcPeriodContexts
                     .Intersection(wcMachineStates)
-                    .Intersection(((IEnumerable<PeriodContext>)wcPersonalShifts).Completion(startDate, endDate))
-                    .Intersection(((IEnumerable<PeriodContext>)wcJobs).Completion(startDate, endDate))
-                    .Intersection(((IEnumerable<PeriodContext>)wcShifts).Completion(startDate, endDate))
+                    .Intersection(wcPersonalShifts.Completion(startDate, endDate))
+                    .Intersection(wcJobs.Completion(startDate, endDate))
+                    .Intersection(wcShifts.Completion(startDate, endDate))
                     .ToArray()
                     .ToArray();
 
