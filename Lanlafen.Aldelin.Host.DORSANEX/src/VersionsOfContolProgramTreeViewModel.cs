@@ -31,13 +31,13 @@ public class VersionsOfContolProgramTreeViewModel : VersionsBaseTreeViewModel
                     .OrderByDescending(x => x.TimeStamp)
                     .ToList();
         // Most recent switch to Active.
-        var first = (DateTimeOffset?)allHistory.FirstOrDefault(rec => (Status)rec.GetValue() == Status.Active)?.TimeStamp;
+        var first = allHistory.FirstOrDefault(rec => (Status)rec.GetValue() == Status.Active)?.TimeStamp;
         var tokens = Enumerable.Empty<string>();
         if (first is not null)
         {
             // First NotActive entry found after that Active switch; since the list is newest first,
             // this is the most recent NotActive after it.
-            var last = (DateTimeOffset?)allHistory.FirstOrDefault(rec => (Status)rec.GetValue() == Status.NotActive && rec.TimeStamp > first)?.TimeStamp;
+            var last = allHistory.FirstOrDefault(rec => (Status)rec.GetValue() == Status.NotActive && rec.TimeStamp > first)?.TimeStamp;
             tokens = Enumerable.Repeat(
                 last is not null ? localizer.Translate("periodFromToFormat", first, last) :
                                     localizer.Translate("openedPeriod", first),
