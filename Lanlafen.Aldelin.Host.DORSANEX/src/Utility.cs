@@ -192,7 +192,7 @@ public static class Utility
 
 		if (type == IndicatorValueType.Byte)
 		{
-			return new IndicatorValue(timestamp, (byte)data[1], type);
+			return new IndicatorValue(timestamp, data[1], type);
 		}
 
 		if (type == IndicatorValueType.Short)
