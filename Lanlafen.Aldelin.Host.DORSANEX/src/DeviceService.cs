@@ -20,7 +20,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public void RemoveAllDevices(ISettingEventStorageBase owner)
     {
       // Indicator data for the owner goes first, before the devices it may refer to are removed.
-      indicatorDataService.RemoveFor(((IDPADomainObject)owner).Id);
+      indicatorDataService.RemoveFor(owner.Id);
       Device[] devices = Query.All<Device>().Where(d => d.Owner == owner).ToArray();
       Session.Current.Remove(devices);
     }
