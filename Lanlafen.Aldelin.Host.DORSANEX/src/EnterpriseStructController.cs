@@ -539,7 +539,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                     }
                     {
                         newItem.Add("timeStamp", @event.TimeStamp);
-                        newItem.Add("id", ((IDPADomainObject)@event).Id);
+                        newItem.Add("id", @event.Id);
                     }
                     result.Add(newItem);
                 }
