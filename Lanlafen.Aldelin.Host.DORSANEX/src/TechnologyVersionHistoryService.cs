@@ -29,7 +29,7 @@ public class TechnologyVersionHistoryService : BaseHistoryService, ITechnologyVe
     {
         // The numeric type id comes from the domain model at run time, which makes it match the
         // TypeId column that the joins in GetGridAsync compare against.
-        return ((DomainBound)dbContext.Session).Domain.Model.Types[typeof(T)].TypeId;
+        return dbContext.Session.Domain.Model.Types[typeof(T)].TypeId;
     }
 
     /// <summary>
