@@ -73,7 +73,7 @@ public class EquipmentModuleService(
     {
         var dbEquipment = Query.Single<EquipmentModule>(moduleId);
         var equipmentModuleModelForReturn = new EquipmentModuleModel(dbEquipment);
-        equipmentService.Remove((EquipmentModuleBase)dbEquipment);
+        equipmentService.Remove(dbEquipment);
 
         return equipmentModuleModelForReturn;
     }
