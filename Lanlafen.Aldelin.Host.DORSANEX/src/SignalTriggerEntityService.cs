@@ -106,7 +106,7 @@ public class SignalTriggerEntityService : ISignalTriggerEntityService
 
         if (triggerWithSameNameExists)
         {
-            throw new ValidationException(((ILocalizationService)controllerLocalizer).Translate("signalTriggerWithNameXAlreadyExists", dto.Name));
+            throw new ValidationException(controllerLocalizer.Translate("signalTriggerWithNameXAlreadyExists", dto.Name));
         }
     }
 }
