@@ -14,18 +14,17 @@ public class ToolMoveActionFactory : EntityFactoryBase<ToolMoveAction, Dto.ToolM
 
 	protected override void InternalUpdate(ToolMoveAction entity, Dto.ToolMoveAction dto, bool isCreation)
 	{
-        // Fields are read through the base ToolAction record type.
-        entity.Reason = ((Dto.ToolAction)dto).Reason;
-		entity.Timestamp = ((Dto.ToolAction)dto).Timestamp;
-		entity.Tool = base.Session.Query.Single<Tool>(((Dto.ToolAction)dto).ToolId);
+        entity.Reason = dto.Reason;
+		entity.Timestamp = dto.Timestamp;
+		entity.Tool = base.Session.Query.Single<Tool>(dto.ToolId);
 		// Missing source or destination ids leave From or To null rather than looking anything up.
-		entity.From = ((Dto.ToolAction)dto).ToolLocationFromId.HasValue
-			? base.Session.Query.Single<ToolLocation>(((Dto.ToolAction)dto).ToolLocationFromId.Value)
+		entity.From = dto.ToolLocationFromId.HasValue
+			? base.Session.Query.Single<ToolLocation>(dto.ToolLocationFromId.Value)
 			: null;
-		entity.To = ((Dto.ToolAction)dto).ToolLocationToId.HasValue
-			? base.Session.Query.Single<ToolLocation>(((Dto.ToolAction)dto).ToolLocationToId.Value)
+		entity.To = dto.ToolLocationToId.HasValue
+			? base.Session.Query.Single<ToolLocation>(dto.ToolLocationToId.Value)
 			: null;
-		entity.UserId = ((Dto.ToolAction)dto).UserId;
+		entity.UserId = dto.UserId;
 	}
 
 	public ToolMoveActionFactory(IDatabaseContext databaseContext)
