@@ -17,19 +17,18 @@ public class ToolRegistrationActionFactory : EntityFactoryBase<ToolRegistrationA
 
 	protected override void InternalUpdate(ToolRegistrationAction entity, Dto.ToolRegistrationAction dto, bool isCreation)
 	{
-		// Shared action fields are read through the base ToolAction record type.
-		entity.Reason = ((Dto.ToolAction)dto).Reason;
-		entity.Timestamp = ((Dto.ToolAction)dto).Timestamp;
-		entity.Tool = base.Session.Query.Single<Tool>(((Dto.ToolAction)dto).ToolId);
+		entity.Reason = dto.Reason;
+		entity.Timestamp = dto.Timestamp;
+		entity.Tool = base.Session.Query.Single<Tool>(dto.ToolId);
 		// A registration may lack a source location: without an id, From stays null and no lookup
 		// runs.
-		entity.From = ((Dto.ToolAction)dto).ToolLocationFromId.HasValue
-			? base.Session.Query.Single<ToolLocation>(((Dto.ToolAction)dto).ToolLocationFromId.Value)
+		entity.From = dto.ToolLocationFromId.HasValue
+			? base.Session.Query.Single<ToolLocation>(dto.ToolLocationFromId.Value)
 			: null;
-		entity.To = ((Dto.ToolAction)dto).ToolLocationToId.HasValue
-			? base.Session.Query.Single<ToolLocation>(((Dto.ToolAction)dto).ToolLocationToId.Value)
+		entity.To = dto.ToolLocationToId.HasValue
+			? base.Session.Query.Single<ToolLocation>(dto.ToolLocationToId.Value)
 			: null;
-		entity.UserId = ((Dto.ToolAction)dto).UserId;
+		entity.UserId = dto.UserId;
 	}
 
 	public ToolRegistrationActionFactory(IDatabaseContext databaseContext)
