@@ -16,18 +16,18 @@ public class ToolWithdrawActionFactory : EntityFactoryBase<ToolWithdrawAction, D
 
 	protected override void InternalUpdate(ToolWithdrawAction entity, Dto.ToolWithdrawAction dto, bool isCreation)
 	{
-		entity.Reason = ((Dto.ToolAction)dto).Reason;
-		entity.Timestamp = ((Dto.ToolAction)dto).Timestamp;
-		entity.Tool = base.Session.Query.Single<Tool>(((Dto.ToolAction)dto).ToolId);
+		entity.Reason = dto.Reason;
+		entity.Timestamp = dto.Timestamp;
+		entity.Tool = base.Session.Query.Single<Tool>(dto.ToolId);
 		// Without a location id the side stays null; with one, Single must find an existing
 		// location.
-		entity.From = ((Dto.ToolAction)dto).ToolLocationFromId.HasValue
-			? base.Session.Query.Single<ToolLocation>(((Dto.ToolAction)dto).ToolLocationFromId.Value)!
+		entity.From = dto.ToolLocationFromId.HasValue
+			? base.Session.Query.Single<ToolLocation>(dto.ToolLocationFromId.Value)!
 			: null;
-		entity.To = ((Dto.ToolAction)dto).ToolLocationToId.HasValue
-			? base.Session.Query.Single<ToolLocation>(((Dto.ToolAction)dto).ToolLocationToId.Value)!
+		entity.To = dto.ToolLocationToId.HasValue
+			? base.Session.Query.Single<ToolLocation>(dto.ToolLocationToId.Value)!
 			: null;
-		entity.UserId = ((Dto.ToolAction)dto).UserId;
+		entity.UserId = dto.UserId;
 	}
 
 	public ToolWithdrawActionFactory(IDatabaseContext databaseContext)
