@@ -15,10 +15,10 @@ public class WithdrawToolLocationFactory : EntityFactoryBase<WithdrawToolLocatio
 	protected override void InternalUpdate(WithdrawToolLocation entity, WithdrawLocation dto, bool isCreation)
 	{
 		// Tool and action are loaded by key and must already exist in this session.
-		entity.Tool = base.Session.Query.Single<Tool>(((Dto.ToolLocation)dto).ToolId);
-		entity.Action = base.Session.Query.Single<ToolAction>(((Dto.ToolLocation)dto).ActionId);
-		entity.End = ((Dto.ToolLocation)dto).End;
-		entity.Start = ((Dto.ToolLocation)dto).Start;
+		entity.Tool = base.Session.Query.Single<Tool>(dto.ToolId);
+		entity.Action = base.Session.Query.Single<ToolAction>(dto.ActionId);
+		entity.End = dto.End;
+		entity.Start = dto.Start;
 	}
 
 	public WithdrawToolLocationFactory(IDatabaseContext databaseContext)
