@@ -23,9 +23,9 @@ namespace DORSANEX.Kpi.Mappers
     protected override void InternalUpdate(DerivedValue entity, Value dto, Boolean isCreation)
     {
       entity.Name = dto.Name;
-      ((Entities.Function)entity).EquipmentId = dto.EquipmentId;
-      ((Entities.Function)entity).Description = Session.Query.Single<ValueDescription>(dto.DescriptionId!);
-      ((Entities.Function)entity).Configuration = Session.Query.Single<Entities.Configuration>(dto.ConfigurationId);
+      entity.EquipmentId = dto.EquipmentId;
+      entity.Description = Session.Query.Single<ValueDescription>(dto.DescriptionId!);
+      entity.Configuration = Session.Query.Single<Entities.Configuration>(dto.ConfigurationId);
     }
 
     public DerivedValueFactory(IDatabaseContext databaseContext) : base(databaseContext)
