@@ -36,8 +36,8 @@ namespace Lanlafen.DORSANEX.EventManager
       // check values
       if (e1.Names != null) {
         for (int i = 0; i < e1.Names.Length; i++) {
-          var v = ((object[]) e1.Values)[i];
-          var v2 = ((object[]) e2.Values)[i];
+          var v = e1.Values[i];
+          var v2 = e2.Values[i];
           if (v != v2) {
             if (v == null || v == null)
               return false;
@@ -63,7 +63,7 @@ namespace Lanlafen.DORSANEX.EventManager
       // ArgumentOutOfRangeException.
       var index = Array.IndexOf(EventInfo.Names, fieldName);
       if (index > -1) {
-        var eventValue = ((object[]) EventInfo.Values)[index];
+        var eventValue = EventInfo.Values[index];
         // A StatefullValue is unwrapped so callers see the plain value.
         if (eventValue is StatefullValue statefullValue)
           return statefullValue.GetUnderlyingValue();
