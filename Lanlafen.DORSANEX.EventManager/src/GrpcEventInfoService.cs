@@ -34,7 +34,7 @@ public class GrpcEventInfoService(
         for (int i = 0; i < grpcEventInfo.Data.Count; ++ i)
         {
             eventInfo.Names[i] = grpcEventInfo.Data[i].Name;
-            ((object[])eventInfo.Values)[i] = Mapping.EventInfoValueSerializer.GetFieldValue(grpcEventInfo, i, logger);
+            eventInfo.Values[i] = Mapping.EventInfoValueSerializer.GetFieldValue(grpcEventInfo, i, logger);
         }
         return eventInfo;
     }
