@@ -65,7 +65,7 @@ public class ToolSymbolsPresetController : ControllerBase
             // so the message can name both presets.
             var presetName = symbolPresetRepository.Get(presetId).Name;
             var typePresetName = toolEdgeTypesPresetRepository.Get(e.ReferencingObject.Value.GetValue<long>(0)).Name;
-            throw new InvalidOperationException(((ILocalizationService)localizer).Translate("unableToDeleteSymbolPreset", new object[] { presetName, typePresetName }));
+            throw new InvalidOperationException(localizer.Translate("unableToDeleteSymbolPreset", new object[] { presetName, typePresetName }));
         }
         // The ids are queried again on each enumeration, while rows are deleted one at a time.
         var ids = presetItemRepository.Get().Where(x => x.PresetId == presetId).Select(x => x.Id);
