@@ -539,7 +539,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                     }
                     {
                         newItem.Add("timeStamp", @event.TimeStamp);
-                        newItem.Add("id", ((IDPADomainObject)@event).Id);
+                        newItem.Add("id", @event.Id);
                     }
                     result.Add(newItem);
                 }
@@ -548,19 +548,17 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             {
                 GridRequestResult<object> gridResult = new GridRequestResult<object>
                 {
-                    TotalCount = new int?(query.Where(type, filterOptions.Filter).Count())
+                    TotalCount = query.Where(type, filterOptions.Filter).Count()
                 };
-                object[] array = result.ToArray();
-                gridResult.Data = array;
+                gridResult.Data = result.ToArray();
                 return gridResult;
             }
             GridRequestResult<object> gridRequestResult = new GridRequestResult<object>()
             {
-                TotalCount = new int?(0)
+                TotalCount = 0
 
             };
-            object[] array2 = result.ToArray();
-            gridRequestResult.Data = array2;
+            gridRequestResult.Data = result.ToArray();
             return gridRequestResult;
         }
 
