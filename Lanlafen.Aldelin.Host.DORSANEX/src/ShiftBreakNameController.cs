@@ -26,8 +26,7 @@ public class ShiftBreakNameController(
     {
         // ToArray is needed for the array return type, and it enumerates the repository result
         // before the response is written.
-        var result = repository.Get().ToArray();
-        return result;
+        return repository.Get().ToArray();
     }
         
     /// <summary>
