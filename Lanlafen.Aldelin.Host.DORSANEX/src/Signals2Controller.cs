@@ -54,8 +54,7 @@ public abstract class Signals2Controller<TEntity, TDto> : Controller
     public virtual async Task<Signals2GeneralDto> FromGeneralPostAsync([FromBody] Signals2GeneralDto generalDto)
     {
         var dto = ToDto(generalDto);
-        var result = await PostAsync(dto);
-        return result;
+        return await PostAsync(dto);
     }
 
     [HttpPost]
@@ -86,8 +85,7 @@ public abstract class Signals2Controller<TEntity, TDto> : Controller
     public virtual async Task<Signals2GeneralDto> FromGeneralPutAsync([FromBody] Signals2GeneralDto generalDto)
     {
         var dto = ToDto(generalDto);
-        var result = await PutAsync(dto);
-        return result;
+        return await PutAsync(dto);
     }
 
     [HttpPut]
