@@ -55,7 +55,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
             // Every XML key must resolve, not just the update set; a single unmatched key aborts
             // the whole import.
-            var results = xmlTechnologies.Keys.ToDictionary(technologyKey => technologyKey, technologyKey =>
+            return xmlTechnologies.Keys.ToDictionary(technologyKey => technologyKey, technologyKey =>
             {
                 var technology = technologies.FirstOrDefault(item => !string.IsNullOrEmpty(technologyKey.Item2)
                     ? item.ExternalIdentifier == technologyKey.Item2
@@ -64,8 +64,6 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                     throw new InvalidOperationException($"Technology with identifier '{technologyKey.Item2}' and name '{technologyKey.Item1}' not found.");
                 return technology;
             });
-
-            return results;
         }
     }
 }
