@@ -25,10 +25,10 @@ public class Signals2FileScriptProvider : ISignals2FileScriptProvider
         using var ms = new MemoryStream();
         var buffer = new byte[512];
 
-        int readed = 0;
-        while ((readed = await sourceStream.ReadAsync(buffer, 0, buffer.Length)) > 0)
+        int bytesRead = 0;
+        while ((bytesRead = await sourceStream.ReadAsync(buffer, 0, buffer.Length)) > 0)
         {
-            ms.Write(buffer, 0, readed);
+            ms.Write(buffer, 0, bytesRead);
         }
 
         return ms.ToArray();

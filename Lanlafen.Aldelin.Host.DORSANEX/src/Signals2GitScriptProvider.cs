@@ -22,12 +22,12 @@ public class Signals2GitScriptProvider : ISignals2GitScriptProvider
 
             var commit = repo.Lookup<LibGit2Sharp.Commit>(new ObjectId(commitId));
             
-            var tree1 = commit.Tree;
-            var tree2 = commit.Parents.First().Tree;
+            var commitTree = commit.Tree;
+            var parentTree = commit.Parents.First().Tree;
 
-            var cc = repo.Diff.Compare<Patch>(tree2, tree1).First(x => x.Path.Contains("TestScript.cs"));
+            var change = repo.Diff.Compare<Patch>(parentTree, commitTree).First(x => x.Path.Contains("TestScript.cs"));
 
-            var blob = (Blob)commit[cc.Path].Target;
+            var blob = (Blob)commit[change.Path].Target;
 
             var scriptReader = blob.GetContentStream();
 
@@ -37,11 +37,11 @@ public class Signals2GitScriptProvider : ISignals2GitScriptProvider
                 {
                     var buffer = new char[512];
                     var encoder = System.Text.Encoding.UTF8.GetEncoder();
-                    int readed = 0;
-                    while ((readed = await sr.ReadAsync(buffer, 0, buffer.Length)) > 0)
+                    int charsRead = 0;
+                    while ((charsRead = await sr.ReadAsync(buffer, 0, buffer.Length)) > 0)
                     {
-                        var bytes = new byte[encoder.GetByteCount(buffer, 0, readed, false)];
-                        int count = encoder.GetBytes(buffer, 0, readed, bytes, 0, false);
+                        var bytes = new byte[encoder.GetByteCount(buffer, 0, charsRead, false)];
+                        int count = encoder.GetBytes(buffer, 0, charsRead, bytes, 0, false);
                         ms.Write(bytes, 0, count);
                     }
 
