@@ -25,7 +25,7 @@ public class AccessRightChangesInitializer : IDataInitializer
     // Matches on a fixed permission id. SingleOrDefault throws if more than one permission has
     // that id.
     var permission = Query.All<SubjectPermission>()
-      .SingleOrDefault(permission => permission.PID == "BB0A1D6C-AD83-452A-8D55-13283F6477F0");
+      .SingleOrDefault(permission => permission.PID == DORSANEXPermission.ManageDrivers);
     
     // Falls back to an empty array when the permission is missing.
     var subjects = (permission!=null ? permission.Subjects.Select(subject => subject.SID).ToArray() : null) ?? [];
@@ -34,8 +34,8 @@ public class AccessRightChangesInitializer : IDataInitializer
     // both target pages.
     if (permission!=null)
     {
-      securityService.Grant("EF5B88D5-FFBD-46A0-BBCD-CC7C427CE4D1", subjects);
-      securityService.Grant("1583CACC-4B1C-4B5C-B091-064EAB2CD160", subjects);
+      securityService.Grant(DORSANEXPermission.ManageClearDatabase, subjects);
+      securityService.Grant(DORSANEXPermission.ManageEnterpriseStructure, subjects);
     } 
   }
   

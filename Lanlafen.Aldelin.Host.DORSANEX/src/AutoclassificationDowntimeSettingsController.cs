@@ -7,7 +7,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 /// <summary>
 /// Every action requires the permission named by this Demand attribute.
 /// </summary>
-[Demand("BB0A1D6C-AD83-452A-8D55-13283F6477F0")]
+[Demand(DORSANEXPermission.ManageDrivers)]
 [Route("api/[controller]")]
 public class AutoclassificationDowntimeSettingsController : Controller
 {

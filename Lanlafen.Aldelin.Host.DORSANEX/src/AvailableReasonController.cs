@@ -42,14 +42,14 @@ public class AvailableReasonController : Controller
     }
 
     [HttpGet("getSystemSettings")]
-    [Demand("000F43D7-28EA-4EF4-8069-5E38BB9FE41A", "1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+    [Demand(DORSANEXPermission.ViewEnterpriseStructure, DORSANEXPermission.ManageEnterpriseStructure)]
     public AvailableReasonSystemSettings GetSystemSettings()
     {
         return availableReasonService.GetSystemSettings();
     }
 
     [HttpGet("get/{id}/{reasonType}")]
-    [Demand("000F43D7-28EA-4EF4-8069-5E38BB9FE41A", "1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+    [Demand(DORSANEXPermission.ViewEnterpriseStructure, DORSANEXPermission.ManageEnterpriseStructure)]
     public AvailableReasonStoreDto Get(long id, AvailableReasonType reasonType)
     {
         // The route id is resolved to a structural unit before the service call.
@@ -62,7 +62,7 @@ public class AvailableReasonController : Controller
     /// Makes the unit use its parent's reason list for this type.
     /// </summary>
     [HttpPost("attachToParent/{id}/{reasonType}")]
-    [Demand("1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+    [Demand(DORSANEXPermission.ManageEnterpriseStructure)]
     public void AttachToParent(long id, AvailableReasonType reasonType)
     {
         var structuralUnit = structuralUnitService.GetStructuralUnit(id);
@@ -74,7 +74,7 @@ public class AvailableReasonController : Controller
     /// Gives the unit its own reason list for this type, separate from the parent.
     /// </summary>
     [HttpPost("detachFromParent/{id}/{reasonType}")]
-    [Demand("1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+    [Demand(DORSANEXPermission.ManageEnterpriseStructure)]
     public void DetachFromParent(long id, AvailableReasonType reasonType)
     {
         var structuralUnit = structuralUnitService.GetStructuralUnit(id);
@@ -83,7 +83,7 @@ public class AvailableReasonController : Controller
     }
 
     [HttpPost("update/{id}/{reasonType}")]
-    [Demand("1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+    [Demand(DORSANEXPermission.ManageEnterpriseStructure)]
     public void Update(long id, AvailableReasonType reasonType, [FromBody] long[] reasonIds)
     {
         var structuralUnit = structuralUnitService.GetStructuralUnit(id);
@@ -92,7 +92,7 @@ public class AvailableReasonController : Controller
     }
 
     [HttpPost("resetEnterpriseSettings/{id}/{reasonType}")]
-    [Demand("1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+    [Demand(DORSANEXPermission.ManageEnterpriseStructure)]
     public void ResetEnterpriseSettings(long id, AvailableReasonType reasonType)
     {
         // Takes the raw id; unlike the other changes, the structural unit is not resolved here.

@@ -10,7 +10,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 /// and passes it on with the request.
 /// </summary>
 [ApiController]
-[Demand("C02DC6FF-5469-43E1-8DA3-BD22FC9A6013")]
+[Demand(DORSANEXPermission.ManageSignals)]
 [Route("api/[controller]")]
 public sealed class CSharpIntelliSenseController(
     RoslynWorkspaceManager workspaces,

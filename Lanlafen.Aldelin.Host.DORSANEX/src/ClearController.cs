@@ -8,7 +8,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// All clearing endpoints come from the base class; this attribute gates every one of them
     /// behind one permission.
     /// </summary>
-    [Demand("EF5B88D5-FFBD-46A0-BBCD-CC7C427CE4D1")]
+    [Demand(DORSANEXPermission.ManageClearDatabase)]
     [Route("api/[controller]")]
     public class ClearController : AbstractClearController
     {

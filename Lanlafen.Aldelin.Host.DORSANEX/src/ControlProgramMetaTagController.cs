@@ -35,21 +35,21 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// Create, update and delete share one permission id with ControlProgramTypeController.
         /// </summary>
         [HttpPost("create")]
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         public ControlProgramMetaTagViewModel Create([FromBody] ControlProgramMetaTagInputModel model)
         {
             return repository.Add(model);
         }
 
         [HttpPost("update")]
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         public ControlProgramMetaTagViewModel Update([FromBody] ControlProgramMetaTagInputModel model)
         {
             return repository.Update(model);
         }
 
         [HttpPost("{id}/delete")]
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         public void Delete(long id)
         {
             repository.Delete(id);

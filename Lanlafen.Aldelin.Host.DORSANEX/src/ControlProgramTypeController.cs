@@ -48,21 +48,21 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// Write actions share the permission id used by ControlProgramMetaTagController.
         /// </summary>
         [HttpPost("create")]
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         public ControlProgramTypeViewModel Create([FromBody] ControlProgramTypeInputModel model)
         {
             return repository.Add(model);
         }
 
         [HttpPost("update")]
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         public ControlProgramTypeViewModel Update([FromBody] ControlProgramTypeInputModel model)
         {
             return repository.Update(model);
         }
 
         [HttpPost("{id}/delete")]
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         public void Delete(long id)
         {
             repository.Delete(id);

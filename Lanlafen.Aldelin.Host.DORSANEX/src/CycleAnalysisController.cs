@@ -73,7 +73,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// <param name="model">Модель.</param>
 		/// <returns>Созданный объект грида.</returns>
 		[HttpPost("create")]
-		[Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+		[Demand(DORSANEXPermission.ManageReferenceBooks)]
 		public CycleAnalysisViewModel Create([FromBody] CycleAnalysisInputModel model)
 		{
 			// Create, Update and Delete all demand the same permission, while the read endpoints
@@ -87,7 +87,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// <param name="model">Обновляемая модель.</param>
 		/// <returns>Обновленный объект грида.</returns>
 		[HttpPost("update")]
-		[Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+		[Demand(DORSANEXPermission.ManageReferenceBooks)]
 		public CycleAnalysisViewModel Update([FromBody] CycleAnalysisInputModel model)
 		{
 			return repository.Update(model);
@@ -98,7 +98,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// </summary>
 		/// <param name="id">Идентификатор.</param>
 		[HttpPost("{id}/delete")]
-		[Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+		[Demand(DORSANEXPermission.ManageReferenceBooks)]
 		public void Delete(long id)
 		{
 			// Deletion goes through the repository. Whether an undeletable record is refused is up

@@ -126,7 +126,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// </summary>
         /// <returns>Имя драйвера.</returns>
         [Route("importDriverSettings/{serverId}/{driverIdentifier}/{driverConfigurationType}/{fileType}/{driverKnowledgeBaseName}")]
-        [Demand("BB0A1D6C-AD83-452A-8D55-13283F6477F0")]
+        [Demand(DORSANEXPermission.ManageDrivers)]
         [HttpPost]
         public async Task<string[]> ImportDriverSettings(long serverId, System.Guid driverIdentifier,
             DriverConfigurationType driverConfigurationType, DriverKnowledgeBaseType fileType,
@@ -160,7 +160,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// </summary>
         /// <returns>Имя и дата создания журнала.</returns>
         [Route("importLogSettings")]
-        [Demand("BB0A1D6C-AD83-452A-8D55-13283F6477F0")]
+        [Demand(DORSANEXPermission.ManageDrivers)]
         [HttpPost]
         public async Task<string> ImportLogSettings()
         {
@@ -177,7 +177,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// </summary>
         /// <exception cref="Aldelin.Host.Base.InvalidOperationBusinessException">Не удается импортировать настройки журнала сбора данных. Файл настроек не найден.</exception>
         [Route("ImportModuleLogSettings/{serverId}/{driverIdentifier}/{driverConfigurationType}/{fileType}/{driverKnowledgeBaseName}/{moduleName}/{equipmentId}/{moduleId}")]
-        [Demand("BB0A1D6C-AD83-452A-8D55-13283F6477F0")]
+        [Demand(DORSANEXPermission.ManageDrivers)]
         [HttpPost]
         public async Task ImportModuleLogSettings(long serverId, System.Guid driverIdentifier,
             DriverConfigurationType driverConfigurationType, DriverKnowledgeBaseType fileType,

@@ -547,7 +547,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         [HttpGet("isUserHasGlobalDashboardsPermission")]
         public bool IsUserHasGlobalDashboardsPermission()
         {
-            return securityPermissionService.IsSubjectHasPermission(HttpContext, "A5096B19-1BB8-470C-8410-98B617675092");
+            return securityPermissionService.IsSubjectHasPermission(HttpContext, DORSANEXPermission.ManageGlobalDashboards);
         }
 
         [HttpPost("getDashboardRecords")]
@@ -568,7 +568,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpGet("getDashboardRecordInfo/{id}")]
-        [Demand("A5096B19-1BB8-470C-8410-98B617675092", new[] { "FBF54796-2AE9-4CA1-9F61-8E7FFFA276D0" })]
+        [Demand(DORSANEXPermission.ManageGlobalDashboards, new[] { DORSANEXPermission.ManageDashboards })]
         public DashboardThinModel GetDashboardRecordInfo(long id)
         {
             var result = dashboardDataService.Get<DashboardThinModel>(id);
@@ -576,7 +576,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpGet("getDashboards")]
-        [Demand("A5096B19-1BB8-470C-8410-98B617675092", new[] { "FBF54796-2AE9-4CA1-9F61-8E7FFFA276D0" })]
+        [Demand(DORSANEXPermission.ManageGlobalDashboards, new[] { DORSANEXPermission.ManageDashboards })]
         public IEnumerable<DashboardThinModel> GetDashboards()
         {
             var username = userProvider.GetCurrentUserSid();
@@ -585,7 +585,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpGet("getDashboardsWithType")]
-        [Demand("A5096B19-1BB8-470C-8410-98B617675092", new[] { "FBF54796-2AE9-4CA1-9F61-8E7FFFA276D0" })]
+        [Demand(DORSANEXPermission.ManageGlobalDashboards, new[] { DORSANEXPermission.ManageDashboards })]
         public IEnumerable<DasboardWithTypeModel> GetDashboardsWithType()
         {
             var username = userProvider.GetCurrentUserSid();
@@ -604,7 +604,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpGet("getDashboard/{id}")]
-        [Demand("A5096B19-1BB8-470C-8410-98B617675092", new[] { "FBF54796-2AE9-4CA1-9F61-8E7FFFA276D0" })]
+        [Demand(DORSANEXPermission.ManageGlobalDashboards, new[] { DORSANEXPermission.ManageDashboards })]
         public ActionResult GetDashboard(long id)
         {
             var result = dashboardDataService.Get<DashboardModel>(id);
@@ -628,7 +628,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 return new NotFoundResult();
             }
 
-            if (dashboard.IsGlobal && !securityPermissionService.IsSubjectHasPermission(HttpContext, "A5096B19-1BB8-470C-8410-98B617675092"))
+            if (dashboard.IsGlobal && !securityPermissionService.IsSubjectHasPermission(HttpContext, DORSANEXPermission.ManageGlobalDashboards))
             {
                 throw new SecurityException(localizer.Translate("accessDeny"));
             }

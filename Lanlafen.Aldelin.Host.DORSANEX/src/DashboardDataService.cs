@@ -55,7 +55,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
             if (dashboard.Id == 0)
             {
-                if (dashboard.IsGlobal && !securityPermissionService.IsSubjectHasPermission(userSid, "A5096B19-1BB8-470C-8410-98B617675092"))
+                if (dashboard.IsGlobal && !securityPermissionService.IsSubjectHasPermission(userSid, DORSANEXPermission.ManageGlobalDashboards))
                 {
                     throw new SecurityException(localizer.Translate("youCantCreateGlobalDashboards"));
                 }
@@ -70,7 +70,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                     throw new DashboardNotFoundException();
                 }
 
-                if ((dashboard.IsGlobal || existing.IsGlobal) && !securityPermissionService.IsSubjectHasPermission(userSid, "A5096B19-1BB8-470C-8410-98B617675092"))
+                if ((dashboard.IsGlobal || existing.IsGlobal) && !securityPermissionService.IsSubjectHasPermission(userSid, DORSANEXPermission.ManageGlobalDashboards))
                 {
                     throw new SecurityException(localizer.Translate("youCantEditGlobalDashboards"));
                 }

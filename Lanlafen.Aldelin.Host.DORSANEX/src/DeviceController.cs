@@ -24,7 +24,7 @@ public class DeviceController(
   /// the channel device info resolved through the equipment's driver identifier.
   /// </summary>
   [HttpGet("getChannelDeviceInfo/{workCenterId}/{channelNumber}")]
-  [Demand("000F43D7-28EA-4EF4-8069-5E38BB9FE41A", "1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+  [Demand(DORSANEXPermission.ViewEnterpriseStructure, DORSANEXPermission.ManageEnterpriseStructure)]
   public Task<ActionResult<ChannelDeviceDto>> GetChannelDeviceInfo(long workCenterId, int channelNumber)
   {
     // Starts as BadRequest so only a successful lookup replaces it.
@@ -42,7 +42,7 @@ public class DeviceController(
   /// updater, and the input DTO is echoed back as received.
   /// </summary>
   [HttpPost("setChannelDeviceInfo")]
-  [Demand("1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+  [Demand(DORSANEXPermission.ManageEnterpriseStructure)]
   public Task<ActionResult<ChannelDeviceDto>> SetChannelDeviceInfo(
     [FromBody] ChannelDeviceDto dto,
     [FromServices] ICurrentUserProvider userProvider)
@@ -53,7 +53,7 @@ public class DeviceController(
   }
 
   [HttpGet("getDeviceAttributes/{deviceId}")]
-  [Demand("000F43D7-28EA-4EF4-8069-5E38BB9FE41A", "1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+  [Demand(DORSANEXPermission.ViewEnterpriseStructure, DORSANEXPermission.ManageEnterpriseStructure)]
   public Task<ActionResult<DeviceAttributeModel[]>> GetDeviceAttributes(long deviceId)
   {
     // Single throws when no device has this id, so a missing id is not turned into a 404 here.
@@ -65,7 +65,7 @@ public class DeviceController(
   }
 
   [HttpGet("getRootDevice/{ownerId}")]
-  [Demand("000F43D7-28EA-4EF4-8069-5E38BB9FE41A", "1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+  [Demand(DORSANEXPermission.ViewEnterpriseStructure, DORSANEXPermission.ManageEnterpriseStructure)]
   public Task<ActionResult<DeviceTreeViewModel>> GetRootDevice(long ownerId)
   {
     var model = dbContext.Session.Query.Single<ISettingEventStorageBase>(ownerId);
@@ -81,7 +81,7 @@ public class DeviceController(
   /// what was reconfigured.
   /// </summary>
   [HttpPost("reconfigure/{ownerId}")]
-  [Demand("1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+  [Demand(DORSANEXPermission.ManageEnterpriseStructure)]
   public Task<ActionResult<string>> Reconfigure(long ownerId)
   {
     var model = dbContext.Session.Query.Single<ISettingEventStorageBase>(ownerId);

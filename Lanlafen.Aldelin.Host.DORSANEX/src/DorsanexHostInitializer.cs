@@ -44,7 +44,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         {
             // Menu position comes from MenuGroup, then MenuOrder within the group. Group 1 holds
             // the main work modules, numbered 1 to 7 in the order they are registered here.
-            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has("3D6745A6-F3CD-430A-B970-FB5543799F60"),
+            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has(DORSANEXPermission.ManageAnalytics),
                 "analytics(/:id*detail)",
                 "modules/analytics/shell",
                 () => localizer.Translate("moduleAnalytic"))
@@ -55,7 +55,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 MenuGroup = 1,
                 MenuOrder = 1
             });
-            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has("E2484798-9618-4D0D-BD3B-6FD660D24DF4"),
+            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has(DORSANEXPermission.ManageReports),
                 "excelReportGenerator(/:id)",
                 "modules/excelReportGenerator/shell",
                 () => localizer.Translate("moduleReports"))
@@ -68,7 +68,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
             // This rule lists two ids, and both are registered as separate permissions: global
             // dashboards and dashboards.
-            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has("A5096B19-1BB8-470C-8410-98B617675092", "FBF54796-2AE9-4CA1-9F61-8E7FFFA276D0"),
+            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has(DORSANEXPermission.ManageGlobalDashboards, DORSANEXPermission.ManageDashboards),
                 "dashboards(/:id*detail)",
                 "modules/dashboards/shell",
                 () => localizer.Translate("moduleDashboards"))
@@ -82,7 +82,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
             // This legacy signals page uses the same rule id as "signals2" below. Granting that
             // one permission makes both menu entries available.
-            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has("C02DC6FF-5469-43E1-8DA3-BD22FC9A6013"),
+            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has(DORSANEXPermission.ManageSignals),
                 "signals",
                 "dorsanex/signals/index",
                 () => localizer.Translate("moduleSignals"))
@@ -97,7 +97,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             // The route pattern is "signals2", but the menu link opens the triggers sub-path
             // directly. The title reuses the signals text with " 2.0" appended, so the two entries
             // can be told apart.
-            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has("C02DC6FF-5469-43E1-8DA3-BD22FC9A6013"),
+            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has(DORSANEXPermission.ManageSignals),
                 "signals2(/:id*detail)",
                 "modules/signals2/shell",
                 () => localizer.Translate("moduleSignals") + " 2.0")
@@ -111,7 +111,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
             // This uses the same two ids as the "kpi/kpiContext" route at the end of the method.
             // Keep them in step so the context page follows the same access as the module.
-            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has("2A2C672E-285E-43E6-A1F3-9EDFDDAE69F1", "08871044-F6F3-4BF7-AF85-EB02DA2D76BA"),
+            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has(DORSANEXPermission.ManageSettings, DORSANEXPermission.KPI.ManageKPI),
                 "kpi",
                 "modules/kpi/index",
                 () => localizer.Translate("moduleKpi"))
@@ -123,7 +123,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 MenuOrder = 6
             });
 
-            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has("F91077AC-F433-479F-9DDE-34254300F826"),
+            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has(DORSANEXPermission.ManageTool),
                 "tool(/*detail)",
                 "modules/tool/shell",
                 () => localizer.Translate("moduleTool"))
@@ -139,7 +139,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
             // Group 2 starts its own MenuOrder sequence at 1. Order numbers only need to be unique
             // within a group.
-            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has("F1847AA2-5D9F-4ACD-BCD7-C75B6A52BC63"),
+            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has(DORSANEXPermission.UploadPrograms),
                 "loader",
                 "modules/programLoader/shell",
                 () => localizer.Translate("moduleProgramLoader"))
@@ -151,7 +151,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 MenuOrder = 1
             });
 
-            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF"),
+            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has(DORSANEXPermission.ManageControlPrograms),
                 "controlPrograms(/*detail)",
                 "modules/controlPrograms/shell",
                 () => localizer.Translate("moduleControlPrograms"))
@@ -163,7 +163,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 MenuOrder = 2
             });
 
-            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has("783CD02F-A279-422F-9E2A-324150250C55"),
+            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has(DORSANEXPermission.ManageReferenceBooks),
                 "products(/*detail)",
                 "modules/products/shell",
                 () => localizer.Translate("moduleProducts"))
@@ -175,7 +175,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 MenuOrder = 3
             });
 
-            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has("9375F292-0FD2-4A15-BE82-E0FD089D9870"),
+            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has(DORSANEXPermission.ManageTechnology),
                 "technology(/:id*detail)",
                 "modules/technology/shell",
                 () => localizer.Translate("moduleTechnology"))
@@ -189,7 +189,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
             // Clicking the menu entry opens "planning/jobs", while the route pattern still accepts
             // any "planning" sub-path.
-            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has("B5BA136E-4E92-4B46-B65B-823FD5067C3D"),
+            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has(DORSANEXPermission.ManagePlanning),
                 "planning(/*detail)",
                 "modules/planning/shell",
                 () => localizer.Translate("modulePlanning"))
@@ -204,7 +204,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
             // This shares the rule id of the products route, which is registered as the
             // reference-books permission. One grant therefore controls both menu entries.
-            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has("783CD02F-A279-422F-9E2A-324150250C55"),
+            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has(DORSANEXPermission.ManageReferenceBooks),
                 "maintenance(/*detail)",
                 "modules/maintenance/shell",
                 () => localizer.Translate("moduleMaintenance"))
@@ -218,7 +218,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
 
 
-            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has("D274ED06-0B19-45C7-B64C-31397BCC20CD"),
+            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has(DORSANEXPermission.ManageJournals),
                 "journals(/*details)",
                 "modules/journals/shell",
                 () => localizer.Translate("moduleJournals"))
@@ -289,7 +289,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             });
 
             // No Url is set, unlike the other menu modules.
-            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has("4DDC9B94-3520-4FF7-9963-614A46390E32"),
+            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has(DORSANEXPermission.ManageVibration),
                 "vibration",
                 "modules/vibration/shell",
                 () => localizer.Translate("moduleVibration"))
@@ -303,7 +303,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             // From here on, routes pass true as the fifth constructor argument. Their MenuGroup
             // and MenuOrder values repeat numbers already used above: "host" is group 0 order 1,
             // and "reportSettings" is group 1 order 1 like analytics.
-            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has("BB0A1D6C-AD83-452A-8D55-13283F6477F0"),
+            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has(DORSANEXPermission.ManageDrivers),
                 "host(/*detail)",
                 "modules/dorsanexServers/index",
                 () => localizer.Translate("moduleMonitoring"),
@@ -318,7 +318,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
             // Two ids: one is the view permission and the other the manage permission for the
             // enterprise structure.
-            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has("000F43D7-28EA-4EF4-8069-5E38BB9FE41A", "1583CACC-4B1C-4B5C-B091-064EAB2CD160"),
+            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has(DORSANEXPermission.ViewEnterpriseStructure, DORSANEXPermission.ManageEnterpriseStructure),
                 "enterprise",
                 "dorsanex/enterprise/index",
                 () => localizer.Translate("moduleEnterpriseStructure"),
@@ -333,7 +333,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
             // "reportSettings" and "excelReportTemplates" share one rule id, the only permission
             // in the Excel permission group below.
-            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has("A74765EA-D044-4692-A77F-A5957557AB11"),
+            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has(ExcelReportPermission.ManageReportTemplates),
                 "reportSettings(/:id)",
                 "modules/reportSettings/shell",
                 () => localizer.Translate("categoryReportSettings"),
@@ -346,7 +346,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 MenuOrder = 1
             });
 
-            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has("A74765EA-D044-4692-A77F-A5957557AB11"),
+            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has(ExcelReportPermission.ManageReportTemplates),
                 "excelReportTemplates(/*detail)",
                 "modules/excelReportTemplates/shell",
                 () => localizer.Translate("categoryReportTemplates"),
@@ -359,7 +359,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 MenuOrder = 2
             });
 
-            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has("3D93E957-F63C-4758-B9F3-5B87F7316B27"),
+            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has(DORSANEXPermission.ManageExtraFields),
                 "extraFields(/:id)",
                 "modules/extraFields/shell",
                 () => localizer.Translate("moduleExtraFields"),
@@ -373,7 +373,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             });
 
 
-            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has("5A54CA69-0B1D-4267-A81F-26F5E06870A4"),
+            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has(DORSANEXPermission.ManageMicroservices),
                 "microserviceSettings(/*detail)",
                 "modules/microserviceSettings/shell",
                 () => localizer.Translate("moduleMicroservices"),
@@ -388,7 +388,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
             // "ticketsSetup", "messenger" and "settings" are all gated by the same settings
             // permission id, which also appears in both kpi rules.
-            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has("2A2C672E-285E-43E6-A1F3-9EDFDDAE69F1"),
+            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has(DORSANEXPermission.ManageSettings),
                 "ticketsSetup",
                 "modules/ticketsSetup/index",
                 () => localizer.Translate("moduleTicketsSetup"),
@@ -402,7 +402,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             });
 
 
-            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has("2A2C672E-285E-43E6-A1F3-9EDFDDAE69F1"),
+            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has(DORSANEXPermission.ManageSettings),
                 "messenger",
                 "modules/messenger/index",
                 () => localizer.Translate("moduleMessenger"),
@@ -415,7 +415,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 MenuOrder = 6
             });
 
-            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has("BAC9A02F-B717-43F5-AFB2-6949064B12C6"),
+            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has(DORSANEXPermission.ManageToolSettings),
                 "toolSettings(/*detail)",
                 "modules/toolSettings/shell",
                 () => localizer.Translate("moduleToolSettings"),
@@ -428,7 +428,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 MenuOrder = 7
             });
 
-            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has("2A2C672E-285E-43E6-A1F3-9EDFDDAE69F1"),
+            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has(DORSANEXPermission.ManageSettings),
                 "settings(/*detail)",
                 "modules/settings/shell",
                 () => localizer.Translate("moduleSystemSettings"),
@@ -442,7 +442,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             });
 
             // The menu link goes straight to the "host" sub-page of the clearing module.
-            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has("EF5B88D5-FFBD-46A0-BBCD-CC7C427CE4D1"),
+            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has(DORSANEXPermission.ManageClearDatabase),
                 "clearing(/*detail)",
                 "modules/clearDatabase/shell",
                 () => localizer.Translate("moduleClearDatabase"),
@@ -494,7 +494,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             });
 
             // This is not marked as a module. It shares group 0 order 1 with "host" above.
-            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has("0B50EF64-2B60-45D7-9F3E-EBCCCF2BBE42"),
+            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has(DORSANEXPermission.ManageMonitoring),
                 "monitoring",
                 "dorsanex/monitoring/index",
                 () => localizer.Translate("moduleMonitoring"))
@@ -506,7 +506,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             // IsModule is false. The two child routes are open to any authorized user and point at
             // separate equipment-state views, but reaching them goes through this parent, which is
             // gated by the statistics permission.
-            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has("E49ACA35-95BD-42FB-A085-7E9C391EB9F5"),
+            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has(DORSANEXPermission.ManageStatistics),
                 "statistic",
                 "dorsanex/statistic/equipmentState",
                 () => localizer.Translate("moduleEquipmentState"))
@@ -536,7 +536,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 Css = "fa fa-bell-o"
             });
 
-            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has("2A2C672E-285E-43E6-A1F3-9EDFDDAE69F1", "08871044-F6F3-4BF7-AF85-EB02DA2D76BA"),
+            routeManager.RegisterRoute(new RouteInfo(RouteRule.Has(DORSANEXPermission.ManageSettings, DORSANEXPermission.KPI.ManageKPI),
                 "kpi/kpiContext(/:id)",
                 "modules/kpi/kpiContext",
                 () => localizer.Translate("moduleKpi"))
@@ -605,146 +605,146 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             }
 
             // Each AddDefaultPermission takes an id, a title delegate, and then zero or more
-            // further id strings. "B4AFD427-206E-4CBF-B13A-FA109BC3F8D1" is passed to most of
+            // further id strings. Group.Administrators is passed to most of
             // them. Some pass one of the default group SIDs created above. Entries with no
             // trailing id, such as dashboards, adjust jobs and write to driver, are registered
             // without one.
-            securityInitializer.AddGroup("9B74F471-CEA9-4D69-8AB3-E6AEA35E020D",
+            securityInitializer.AddGroup(DORSANEXPermissionGroup.DORSANEX,
                     () => localizer.Translate("permissionGroupDorsanex"))
-                .AddDefaultPermission("F19A1ECC-F4EF-49B5-8119-278CD62A3393",
+                .AddDefaultPermission(DORSANEXPermission.DorsanexServerManage,
                     () => localizer.Translate("permissionManageDrivers"),
-                    "B4AFD427-206E-4CBF-B13A-FA109BC3F8D1")
-                .AddDefaultPermission("AA6BA3E8-AC60-4999-B16A-0F480775AADF",
+                    Group.Administrators)
+                .AddDefaultPermission(DORSANEXPermission.AdjustJobs,
                     () => localizer.Translate("permissionAdjustJobs"))
-                .AddDefaultPermission("3D6745A6-F3CD-430A-B970-FB5543799F60",
+                .AddDefaultPermission(DORSANEXPermission.ManageAnalytics,
                     () => localizer.Translate("permissionManageAnalytics"),
-                    "B4AFD427-206E-4CBF-B13A-FA109BC3F8D1")
-                .AddDefaultPermission("EF5B88D5-FFBD-46A0-BBCD-CC7C427CE4D1",
+                    Group.Administrators)
+                .AddDefaultPermission(DORSANEXPermission.ManageClearDatabase,
                     () => localizer.Translate("permissionManageClearDatabase"),
-                    "B4AFD427-206E-4CBF-B13A-FA109BC3F8D1")
-                .AddDefaultPermission("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF",
+                    Group.Administrators)
+                .AddDefaultPermission(DORSANEXPermission.ManageControlPrograms,
                     () => localizer.Translate("permissionManageControlPrograms"),
-                    "B4AFD427-206E-4CBF-B13A-FA109BC3F8D1")
-                .AddDefaultPermission("FBF54796-2AE9-4CA1-9F61-8E7FFFA276D0",
+                    Group.Administrators)
+                .AddDefaultPermission(DORSANEXPermission.ManageDashboards,
                     () => localizer.Translate("permissionManageDashboards"))
-                .AddDefaultPermission("FFDBA228-DAA8-4E3F-8922-20EECBC53C3C",
+                .AddDefaultPermission(DORSANEXPermission.ManageDowntimes,
                     () => localizer.Translate("permissionManageDowntimes"),
-                    "B4AFD427-206E-4CBF-B13A-FA109BC3F8D1")
-                .AddDefaultPermission("BB0A1D6C-AD83-452A-8D55-13283F6477F0",
+                    Group.Administrators)
+                .AddDefaultPermission(DORSANEXPermission.ManageDrivers,
                     () => localizer.Translate("permissionManageDrivers"),
-                    "B4AFD427-206E-4CBF-B13A-FA109BC3F8D1")
-                .AddDefaultPermission("1583CACC-4B1C-4B5C-B091-064EAB2CD160",
+                    Group.Administrators)
+                .AddDefaultPermission(DORSANEXPermission.ManageEnterpriseStructure,
                     () => localizer.Translate("permissionManageEnterpriseStructure"),
-                    "B4AFD427-206E-4CBF-B13A-FA109BC3F8D1")
-                .AddDefaultPermission("3D93E957-F63C-4758-B9F3-5B87F7316B27",
+                    Group.Administrators)
+                .AddDefaultPermission(DORSANEXPermission.ManageExtraFields,
                     () => localizer.Translate("permissionManageExtraFields"),
-                    "B4AFD427-206E-4CBF-B13A-FA109BC3F8D1")
-                .AddDefaultPermission("A5096B19-1BB8-470C-8410-98B617675092",
+                    Group.Administrators)
+                .AddDefaultPermission(DORSANEXPermission.ManageGlobalDashboards,
                     () => localizer.Translate("permissionManageGlobalDashboards"),
-                    "B4AFD427-206E-4CBF-B13A-FA109BC3F8D1")
-                .AddDefaultPermission("DDB4F413-7F38-4BDB-969E-E227720C0071",
+                    Group.Administrators)
+                .AddDefaultPermission(DORSANEXPermission.ManageGlobalGridProfiles,
                     () => localizer.Translate("permissionManageGlobalGridProfiles"))
-                .AddDefaultPermission("D274ED06-0B19-45C7-B64C-31397BCC20CD",
+                .AddDefaultPermission(DORSANEXPermission.ManageJournals,
                     () => localizer.Translate("permissionManageJournals"),
-                    "B4AFD427-206E-4CBF-B13A-FA109BC3F8D1")
-                .AddDefaultPermission("5A54CA69-0B1D-4267-A81F-26F5E06870A4",
+                    Group.Administrators)
+                .AddDefaultPermission(DORSANEXPermission.ManageMicroservices,
                     () => localizer.Translate("permissionManageMicroservices"),
-                    "B4AFD427-206E-4CBF-B13A-FA109BC3F8D1")
-                .AddDefaultPermission("0B50EF64-2B60-45D7-9F3E-EBCCCF2BBE42",
+                    Group.Administrators)
+                .AddDefaultPermission(DORSANEXPermission.ManageMonitoring,
                     () => localizer.Translate("permissionManageMonitoring"),
-                    "B4AFD427-206E-4CBF-B13A-FA109BC3F8D1")
-                .AddDefaultPermission("B5BA136E-4E92-4B46-B65B-823FD5067C3D",
+                    Group.Administrators)
+                .AddDefaultPermission(DORSANEXPermission.ManagePlanning,
                     () => localizer.Translate("permissionManagePlanning"),
-                    "B4AFD427-206E-4CBF-B13A-FA109BC3F8D1")
-                .AddDefaultPermission("755C530F-F418-4950-8910-E5D29DF5B861",
+                    Group.Administrators)
+                .AddDefaultPermission(DORSANEXPermission.ManageProfileWorkCenterAndDepartments,
                     () => localizer.Translate("permissionManageProfileWorkCenterAndDepartments"),
-                    "B4AFD427-206E-4CBF-B13A-FA109BC3F8D1")
-                .AddDefaultPermission("783CD02F-A279-422F-9E2A-324150250C55",
+                    Group.Administrators)
+                .AddDefaultPermission(DORSANEXPermission.ManageReferenceBooks,
                     () => localizer.Translate("permissionManageReferenceBooks"),
-                    "B4AFD427-206E-4CBF-B13A-FA109BC3F8D1")
-                .AddDefaultPermission("E2484798-9618-4D0D-BD3B-6FD660D24DF4",
+                    Group.Administrators)
+                .AddDefaultPermission(DORSANEXPermission.ManageReports,
                     () => localizer.Translate("permissionManageReports"),
-                    "B4AFD427-206E-4CBF-B13A-FA109BC3F8D1")
-                .AddDefaultPermission("3066CD38-76C6-4185-9808-C19F42954E02",
+                    Group.Administrators)
+                .AddDefaultPermission(DORSANEXPermission.ManageSchedule,
                     () => localizer.Translate("permissionManageSchedule"),
-                    "B4AFD427-206E-4CBF-B13A-FA109BC3F8D1")
-                .AddDefaultPermission("2A2C672E-285E-43E6-A1F3-9EDFDDAE69F1",
+                    Group.Administrators)
+                .AddDefaultPermission(DORSANEXPermission.ManageSettings,
                     () => localizer.Translate("permissionManageSettings"),
-                    "B4AFD427-206E-4CBF-B13A-FA109BC3F8D1")
-                .AddDefaultPermission("C02DC6FF-5469-43E1-8DA3-BD22FC9A6013",
+                    Group.Administrators)
+                .AddDefaultPermission(DORSANEXPermission.ManageSignals,
                     () => localizer.Translate("permissionManageSignals"),
-                    "B4AFD427-206E-4CBF-B13A-FA109BC3F8D1")
-                .AddDefaultPermission("E49ACA35-95BD-42FB-A085-7E9C391EB9F5",
+                    Group.Administrators)
+                .AddDefaultPermission(DORSANEXPermission.ManageStatistics,
                     () => localizer.Translate("permissionManageStatistics"),
-                    "B4AFD427-206E-4CBF-B13A-FA109BC3F8D1")
-                .AddDefaultPermission("E059E3B4-66CA-4E9D-B110-11D7EAEBD608",
+                    Group.Administrators)
+                .AddDefaultPermission(DORSANEXPermission.ManageSystemProfileWorkCenterAndDepartments,
                     () => localizer.Translate("permissionManageSystemProfileWorkCenterAndDepartments"))
-                .AddDefaultPermission("9375F292-0FD2-4A15-BE82-E0FD089D9870",
+                .AddDefaultPermission(DORSANEXPermission.ManageTechnology,
                     () => localizer.Translate("permissionManageTechnology"),
-                    "B4AFD427-206E-4CBF-B13A-FA109BC3F8D1",
+                    Group.Administrators,
                     DORSANEXDefaultSecurityGroups.TechnologistGroup)
-                .AddDefaultPermission("4DDC9B94-3520-4FF7-9963-614A46390E32",
+                .AddDefaultPermission(DORSANEXPermission.ManageVibration,
                     () => localizer.Translate("permissionManageVibration"),
-                    "B4AFD427-206E-4CBF-B13A-FA109BC3F8D1")
-                .AddDefaultPermission("B853B8C6-C0AD-4A65-BF31-111A0EEB93E9",
+                    Group.Administrators)
+                .AddDefaultPermission(DORSANEXPermission.ManageVncSettings,
                     () => localizer.Translate("permissionManageVncSettings"),
-                    "B4AFD427-206E-4CBF-B13A-FA109BC3F8D1")
-                .AddDefaultPermission("AE32028A-C91D-40C0-B489-4F375901A8C7",
+                    Group.Administrators)
+                .AddDefaultPermission(DORSANEXPermission.ManageWorkCenterCustomData,
                     () => localizer.Translate("permissionManageWorkCenterCustomData"))
-                .AddDefaultPermission("FA0DBAB1-7323-4218-A380-DE37BD364DC2",
+                .AddDefaultPermission(DORSANEXPermission.ManageWorkCenterGroups,
                     () => localizer.Translate("permissionManageWorkCenterGroups"),
-                    "B4AFD427-206E-4CBF-B13A-FA109BC3F8D1")
-                .AddDefaultPermission("55D439FF-F5EE-45F8-9B05-22C7A7DB596B",
+                    Group.Administrators)
+                .AddDefaultPermission(DORSANEXPermission.ReadProgramText,
                     () => localizer.Translate("permissionReadProgramText"),
-                    "B4AFD427-206E-4CBF-B13A-FA109BC3F8D1",
+                    Group.Administrators,
                     DORSANEXDefaultSecurityGroups.ControlProgramManagers,
-                    "6B532006-9477-4E09-B5F3-933A6882640B")
-                .AddDefaultPermission("F1847AA2-5D9F-4ACD-BCD7-C75B6A52BC63",
+                    Group.TechnologistGroup)
+                .AddDefaultPermission(DORSANEXPermission.UploadPrograms,
                     () => localizer.Translate("permissionUploadPrograms"),
                     DORSANEXDefaultSecurityGroups.ControlProgramManagers)
-                .AddDefaultPermission("9C1A5F45-A350-4B5E-8F8E-15597C5C4E86",
+                .AddDefaultPermission(DORSANEXPermission.UploadProgramsFromOperatorWS,
                     () => localizer.Translate("permissionUploadProgramsFromOperatorWs"),
                     DORSANEXDefaultSecurityGroups.Operators)
-                .AddDefaultPermission("000F43D7-28EA-4EF4-8069-5E38BB9FE41A",
+                .AddDefaultPermission(DORSANEXPermission.ViewEnterpriseStructure,
                     () => localizer.Translate("permissionViewEnterpriseStructure"),
-                    "B4AFD427-206E-4CBF-B13A-FA109BC3F8D1")
-                .AddDefaultPermission("F242EEA5-6B12-493E-8F57-490252C9930E",
+                    Group.Administrators)
+                .AddDefaultPermission(DORSANEXPermission.WriteToDriver,
                     () => localizer.Translate("permissionWriteToDriver"))
                 // The workplace permissions of the operator API (api/OperatorV5Job) and the media
                 // viewer: the whole operator workplace, reading its jobs, runs and media, and two
                 // that read the job list only (the code tells these two apart by nothing else).
                 .AddDefaultPermission("B853B8C6-C0AD-4A65-BF31-998A0EEB93E9",
                     () => localizer.Translate("permissionOperatorWorkplace"),
-                    "B4AFD427-206E-4CBF-B13A-FA109BC3F8D1",
+                    Group.Administrators,
                     DORSANEXDefaultSecurityGroups.Operators)
                 .AddDefaultPermission("F8F33864-0BBB-471A-8536-0811232B8D7D",
                     () => localizer.Translate("permissionViewWorkplaceJobs"),
-                    "B4AFD427-206E-4CBF-B13A-FA109BC3F8D1")
+                    Group.Administrators)
                 .AddDefaultPermission("F9DEA333-1D8D-408C-B853-548EBF649D56",
                     () => localizer.Translate("permissionViewWorkplaceJobList1"),
-                    "B4AFD427-206E-4CBF-B13A-FA109BC3F8D1")
+                    Group.Administrators)
                 .AddDefaultPermission("71921D66-1993-443B-947E-142182C18C0F",
                     () => localizer.Translate("permissionViewWorkplaceJobList2"),
-                    "B4AFD427-206E-4CBF-B13A-FA109BC3F8D1");
+                    Group.Administrators);
 
             // This is a separate permission group holding the single id used by the
             // report-settings and report-template routes.
-            securityInitializer.AddGroup("562B1ABF-CA56-4756-9179-D04312EFF114",
+            securityInitializer.AddGroup(DORSANEXPermissionGroup.Excel,
                     () => localizer.Translate("permissionGroupExcel"))
-                .AddDefaultPermission("A74765EA-D044-4692-A77F-A5957557AB11",
+                .AddDefaultPermission(ExcelReportPermission.ManageReportTemplates,
                     () => localizer.Translate("permissionManageReportTemplates"),
-                    "B4AFD427-206E-4CBF-B13A-FA109BC3F8D1");
+                    Group.Administrators);
 
             // The tool and tool-settings permissions match the "tool" and "toolSettings" route
             // ids.
-            securityInitializer.AddGroup("28A8BADF-635D-44B4-975E-0509AEC2E2EE",
+            securityInitializer.AddGroup(DORSANEXPermissionGroup.ToolManagement,
                     () => localizer.Translate("permissionGroupTool"))
-                .AddDefaultPermission("F91077AC-F433-479F-9DDE-34254300F826",
+                .AddDefaultPermission(DORSANEXPermission.ManageTool,
                     () => localizer.Translate("permissionManageTool"),
-                    "B4AFD427-206E-4CBF-B13A-FA109BC3F8D1")
-                .AddDefaultPermission("BAC9A02F-B717-43F5-AFB2-6949064B12C6",
+                    Group.Administrators)
+                .AddDefaultPermission(DORSANEXPermission.ManageToolSettings,
                     () => localizer.Translate("permissionManageToolSettings"),
-                    "B4AFD427-206E-4CBF-B13A-FA109BC3F8D1");
+                    Group.Administrators);
         }
 
         /// <summary>

@@ -16,8 +16,8 @@ public sealed class DorsanexServerAccessTokenService : IDorsanexServerAccessToke
 	{
 		if (string.IsNullOrWhiteSpace(userSid))
 			throw new ArgumentException("A user SID is required.", nameof(userSid));
-		if (!permissionService.IsSubjectHasPermission(userSid, "F19A1ECC-F4EF-49B5-8119-278CD62A3393"))
-			throw new InsufficientPermissionsException("F19A1ECC-F4EF-49B5-8119-278CD62A3393");
+		if (!permissionService.IsSubjectHasPermission(userSid, DORSANEXPermission.DorsanexServerManage))
+			throw new InsufficientPermissionsException(DORSANEXPermission.DorsanexServerManage);
 
 		var signingKey = signingKeyStore.Key;
 		using var rsa = RSA.Create();
@@ -34,7 +34,7 @@ public sealed class DorsanexServerAccessTokenService : IDorsanexServerAccessToke
 			claims: [
 				new Claim(JwtRegisteredClaimNames.Sub, userSid),
 				new Claim(JwtRegisteredClaimNames.Name, string.IsNullOrWhiteSpace(userName) ? userSid : userName),
-				new Claim("F19A1ECC-F4EF-49B5-8119-278CD62A3393", bool.TrueString)
+				new Claim(DORSANEXPermission.DorsanexServerManage, bool.TrueString)
 			],
 			notBefore: now,
 			expires: now.Add(TokenLifetime),

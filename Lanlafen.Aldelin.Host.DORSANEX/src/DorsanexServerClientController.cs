@@ -10,7 +10,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 /// Base for controllers that reach a DORSANEX server client; the server comes from the serverName route
 /// value.
 /// </summary>
-[Demand("BB0A1D6C-AD83-452A-8D55-13283F6477F0")]
+[Demand(DORSANEXPermission.ManageDrivers)]
 public abstract class DorsanexServerClientController<TClient>(ServerManager serverManager) : Controller where TClient : IDorsanexServerClient
 {
   protected readonly ServerManager ServerManager = serverManager;

@@ -12,7 +12,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// Контроллер серверов DORSANEX.
     /// </summary>
     [Authorize]
-    [Demand("F19A1ECC-F4EF-49B5-8119-278CD62A3393")]
+    [Demand(DORSANEXPermission.DorsanexServerManage)]
     [Route("api/[controller]")]
     public sealed class DorsanexServerController : Controller
     {

@@ -228,21 +228,21 @@ public class DowntimeReasonController : Controller
   /// authentication.
   /// </summary>
   [HttpPost("create")]
-  [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+  [Demand(DORSANEXPermission.ManageReferenceBooks)]
   public DowntimeReasonViewModel Create([FromBody] DowntimeReasonInputModel model)
   {
     return repository.Add(model);
   }
 
   [HttpPost("update")]
-  [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+  [Demand(DORSANEXPermission.ManageReferenceBooks)]
   public DowntimeReasonViewModel Update([FromBody] DowntimeReasonInputModel model)
   {
     return repository.Update(model);
   }
 
   [HttpPost("{id}/delete")]
-  [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+  [Demand(DORSANEXPermission.ManageReferenceBooks)]
   public void Delete(long id)
   {
     repository.Delete(id);
@@ -263,7 +263,7 @@ public class DowntimeReasonController : Controller
   }
 
   [HttpGet("nextSortOrder")]
-  [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+  [Demand(DORSANEXPermission.ManageReferenceBooks)]
   public int GetNextSortOrder()
   {
     // Next free sort order among downtime reasons, for a new reason form.

@@ -41,21 +41,21 @@ public class DowntimeReasonTypeController : Controller
   }
 
   [HttpPost("create")]
-  [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+  [Demand(DORSANEXPermission.ManageReferenceBooks)]
   public DowntimeReasonTypeViewModel Create([FromBody] DowntimeReasonTypeInputModel model)
   {
     return repository.Add(model);
   }
 
   [HttpPost("update")]
-  [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+  [Demand(DORSANEXPermission.ManageReferenceBooks)]
   public DowntimeReasonTypeViewModel Update([FromBody] DowntimeReasonTypeInputModel model)
   {
     return repository.Update(model);
   }
 
   [HttpPost("{id}/delete")]
-  [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+  [Demand(DORSANEXPermission.ManageReferenceBooks)]
   public void Delete(long id)
   {
     repository.Delete(id);

@@ -64,7 +64,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             {
                 recordId,
                 model,
-                isSubjectForeman = securityPermissionService.IsSubjectHasPermission(userSid, "FFDBA228-DAA8-4E3F-8922-20EECBC53C3C")
+                isSubjectForeman = securityPermissionService.IsSubjectHasPermission(userSid, DORSANEXPermission.ManageDowntimes)
             };
 
             var workCenterId = await this.dbContext

@@ -18,7 +18,7 @@ public class DriverController(IDorsanexChannelManagerResolver dorsanexChannelMan
   /// Writes the given values to the variable at Url on the driver through the channel manager of
   /// the named server.
   /// </summary>
-  [Demand("F242EEA5-6B12-493E-8F57-490252C9930E")]
+  [Demand(DORSANEXPermission.WriteToDriver)]
   [HttpPost("write/{serverName}/{driverId}")]
   public void Write(string serverName, Guid driverId, [FromBody] DriverWriteData data) =>
     dorsanexChannelManagerResolver.GetChannelManager(serverName).WriteVariableByUrl(driverId, data.Url, data.Values);

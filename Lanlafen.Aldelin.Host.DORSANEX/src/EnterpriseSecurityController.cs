@@ -19,8 +19,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// Holding either of the two listed permissions allows reading.
         /// </summary>
         [HttpGet("get/{id}")]
-        [Demand("000F43D7-28EA-4EF4-8069-5E38BB9FE41A",
-            "1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+        [Demand(DORSANEXPermission.ViewEnterpriseStructure,
+            DORSANEXPermission.ManageEnterpriseStructure)]
         public EnterpriseSecurityViewModel Get(long id)
         {
             return enterpriseSecurityService.Get(id);
@@ -30,7 +30,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// Only the second permission from the read endpoint allows updating.
         /// </summary>
         [HttpPost("update")]
-        [Demand("1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+        [Demand(DORSANEXPermission.ManageEnterpriseStructure)]
         public EnterpriseSecurityViewModel Update([FromBody] EnterpriseSecurityInputModel model)
         {
             return enterpriseSecurityService.Update(model);

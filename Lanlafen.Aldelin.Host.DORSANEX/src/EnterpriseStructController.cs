@@ -634,7 +634,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// <summary>
         /// Загрузка настроек драйвера
         /// </summary>
-        [Demand("BB0A1D6C-AD83-452A-8D55-13283F6477F0")]
+        [Demand(DORSANEXPermission.ManageDrivers)]
         [HttpPost("importSettings/{serverId}/{driverIdentifier}/{ownerId}/{driverConfigurationType}/{driverKnowledgeBaseName}")]
         public async Task<string> ImportSettings(long serverId, Guid driverIdentifier, long ownerId, DriverConfigurationType driverConfigurationType, string driverKnowledgeBaseName)
         {
@@ -690,7 +690,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             return data;
         }
 
-        [Demand("BB0A1D6C-AD83-452A-8D55-13283F6477F0")]
+        [Demand(DORSANEXPermission.ManageDrivers)]
         /// <summary>
         /// Загрузка настроек журнала событий
         /// </summary>
@@ -834,7 +834,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             public DateTimeOffset End { get; set; }
         }
 
-        [Demand("AE32028A-C91D-40C0-B489-4F375901A8C7")]
+        [Demand(DORSANEXPermission.ManageWorkCenterCustomData)]
         [HttpPost("updateWorkCenterCustomData/{workCenterId}")]
         public MergeRuleViolation[] UpdateWorkCenterCustomData(long workCenterId, [FromBody] object customData)
         {            

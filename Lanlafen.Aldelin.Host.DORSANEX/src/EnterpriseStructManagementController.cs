@@ -54,7 +54,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// <param name="parentType">Parent type</param>
 		/// <param name="parentId">Parent id</param>
 		[HttpGet("getDynamicTree/{parentType}/{parentId}")]
-		[Demand("000F43D7-28EA-4EF4-8069-5E38BB9FE41A", "1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ViewEnterpriseStructure, DORSANEXPermission.ManageEnterpriseStructure)]
 		public IEnumerable<BaseEnterpriseTreeViewModel> GetDynamicTree(ElementTypesOfEnterprise parentType, string parentId)
 		{
 			// A parentId that is not a plain number is taken to start with the enum name of
@@ -74,7 +74,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// Returns tree view model for static filtering subtask
 		/// </summary>
 		[HttpGet("getStaticSearchTree/{search}")]
-		[Demand("000F43D7-28EA-4EF4-8069-5E38BB9FE41A", "1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ViewEnterpriseStructure, DORSANEXPermission.ManageEnterpriseStructure)]
 		public EnterprisesTreeViewModelStatic GetStaticSearchTree(string search)
 		{
 			// The search tree starts from every enterprise, includes all equipment, and is then
@@ -91,7 +91,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// Returns tree view model for static filtering subtask
 		/// </summary>
 		[HttpGet("getStaticTree")]
-		[Demand("000F43D7-28EA-4EF4-8069-5E38BB9FE41A", "1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ViewEnterpriseStructure, DORSANEXPermission.ManageEnterpriseStructure)]
 		public EnterprisesTreeViewModel GetStaticTree()
 		{
 			// Unlike the search tree, this tree lists modules together with both connected and
@@ -108,7 +108,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// <param name="enterpriseModel">Enterprise parameters are specified by data contract</param>
 		[HttpPost("create")]
 		[SwaggerResponse(201, null, typeof(EnterpriseModel))]
-		[Demand("1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ManageEnterpriseStructure)]
 		public ActionResult<EnterpriseModel> Create([FromBody]EnterpriseModel enterpriseModel)
 		{
 			// A null body or invalid model state gives 400. Otherwise the service result is
@@ -128,7 +128,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// </summary>
 		/// <param name="enterpriseModel">Enterprise parameters are specified in data contract</param>
 		[HttpPost("saveEnterprise")]
-		[Demand("1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ManageEnterpriseStructure)]
 		public async Task<ActionResult<EnterpriseModel>> SaveEnterprise([FromBody]EnterpriseModel enterpriseModel)
 		{
 			// The result is produced synchronously and only wrapped in a completed task, so the
@@ -148,7 +148,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// </summary>
 		/// <param name="enterpriseId">Enterprise Id</param>
 		[HttpPost("removeEnterprise/{enterpriseId}")]
-		[Demand("1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ManageEnterpriseStructure)]
 		public EnterpriseModel RemoveEnterprise(long enterpriseId)
 		{
 			return enterpriseService.Remove(enterpriseId);
@@ -159,7 +159,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// </summary>
 		/// <param name="enterpriseId">Enterprise Id</param>
 		[HttpGet("getEnterprise/{enterpriseId}")]
-		[Demand("000F43D7-28EA-4EF4-8069-5E38BB9FE41A", "1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ViewEnterpriseStructure, DORSANEXPermission.ManageEnterpriseStructure)]
 		public EnterpriseModel GetEnterprise(long enterpriseId)
 		{
 			return enterpriseService.GetFor<EnterpriseModel>(enterpriseId, userProvider.GetCurrentUserSid());
@@ -171,7 +171,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// <param name="siteModel">Site parameters are specified by data contract</param>
 		[HttpPost("createSite")]
 		[SwaggerResponse(201, null, typeof(SiteModel))]
-		[Demand("1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ManageEnterpriseStructure)]
 		public ActionResult<SiteModel> CreateSite([FromBody]SiteModel siteModel)
 		{
 			// Returns 400 for a null or invalid site model, and 201 with the created site
@@ -192,7 +192,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// <param name="siteModel">Site parameters are specified in site model</param>
 		/// <returns>Site model</returns>
 		[HttpPost("saveSite")]
-		[Demand("1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ManageEnterpriseStructure)]
 		public async Task<ActionResult<SiteModel>> SaveSite([FromBody]SiteModel siteModel)
 		{
 			if (!ModelState.IsValid || siteModel == null)
@@ -210,7 +210,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// </summary>
 		/// <param name="siteId">Site Id</param>
 		[HttpPost("removeSite/{siteId}")]
-		[Demand("1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ManageEnterpriseStructure)]
 		public SiteModel RemoveSite(long siteId)
 		{
 			return siteService.Remove(siteId);
@@ -221,7 +221,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// </summary>
 		/// <param name="siteId">Site Id</param>
 		[HttpGet("getSite/{siteId}")]
-		[Demand("000F43D7-28EA-4EF4-8069-5E38BB9FE41A", "1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ViewEnterpriseStructure, DORSANEXPermission.ManageEnterpriseStructure)]
 		public SiteModel GetSite(long siteId)
 		{
 			return siteService.GetFor(siteId, userProvider.GetCurrentUserSid());
@@ -232,7 +232,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// </summary>
 		/// <param name="departmentId">Department Id</param>
 		[HttpGet("getDepartment/{departmentId}")]
-		[Demand("000F43D7-28EA-4EF4-8069-5E38BB9FE41A", "1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ViewEnterpriseStructure, DORSANEXPermission.ManageEnterpriseStructure)]
 		public DepartmentModel GetDepartment(long departmentId)
 		{
 			return departmentService.Get(departmentId);
@@ -243,7 +243,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// </summary>
 		/// <param name="departmentModel">Department parameters are specified by data contract</param>
 		[HttpPost("createDepartment")]
-		[Demand("1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ManageEnterpriseStructure)]
 		public DepartmentInfoViewModel CreateDepartment([FromBody]DepartmentAddInputModel departmentModel)
 		{
 			return departmentService.Add(departmentModel);
@@ -254,7 +254,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// </summary>
 		/// <param name="departmentId">Department Id</param>
 		[HttpPost("removeDepartment/{departmentId}")]
-		[Demand("1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ManageEnterpriseStructure)]
 		public void RemoveDepartment(long departmentId)
 		{
 			departmentService.Delete(departmentId);
@@ -264,7 +264,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// Updates department information 
 		/// </summary>
 		[HttpPost("department/info/update")]
-		[Demand("1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ManageEnterpriseStructure)]
 		public DepartmentInfoViewModel UpdateDepartmentInfo([FromBody] DepartmentInfoInputModel model)
 		{
 			return departmentService.Update(model);
@@ -274,7 +274,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// Updates department 3d model 
 		/// </summary>
 		[HttpPost("department/threedmodel/update")]
-		[Demand("1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ManageEnterpriseStructure)]
 		public void UpdateDepartmentThreeDModel([FromBody] DepartmentThreeDModelInputModel model)
 		{
 			// Only the department id and its 3D model id are passed on.
@@ -286,7 +286,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// </summary>
 		/// <param name="equipmentId">Equipment Id</param>
 		[HttpGet("getEquipment/{equipmentId}")]
-		[Demand("000F43D7-28EA-4EF4-8069-5E38BB9FE41A", "1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ViewEnterpriseStructure, DORSANEXPermission.ManageEnterpriseStructure)]
 		public EquipmentWithChannelsModel GetEquipment(long equipmentId)
 		{
 			return equipmentDataService.GetFor<EquipmentWithChannelsModel>(equipmentId);
@@ -298,7 +298,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// <param name="equipmentModel">Equipment parameters are specified by data contract</param>
 		[HttpPost("createEquipment")]
 		[SwaggerResponse(201, null, typeof(EquipmentThinModel))]
-		[Demand("1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ManageEnterpriseStructure)]
 		public ActionResult<EquipmentThinModel> CreateEquipment([FromBody]CreateEquipmentModel equipmentModel)
 		{
 			// Returns 400 for a null or invalid body, and 201 with the thin model of the new
@@ -319,7 +319,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// <param name="equipmentId">Equipment Id</param>
 		/// <param name="departmentId">Department Id</param>
 		[HttpPost("migrateEquipment/{equipmentId}/{departmentId}")]
-		[Demand("1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ManageEnterpriseStructure)]
 		public async Task<ActionResult<EquipmentThinModel>> MigrateEquipment(long equipmentId, long departmentId)
 		{
 			// Moves the equipment under the given department and returns its thin model with 200.
@@ -332,7 +332,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// </summary>
 		/// <param name="equipmentId">Equipment Id</param>
 		[HttpPost("removeEquipment/{equipmentId}")]
-		[Demand("1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ManageEnterpriseStructure)]
 		public async Task<EquipmentThinModel> RemoveEquipment(long equipmentId)
 		{
 			return await Task.FromResult(equipmentService.Remove(equipmentId));
@@ -342,7 +342,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// Get work center info by work center id
 		/// </summary>
 		[HttpGet("workCenter/{id}/info/get")]
-		[Demand("000F43D7-28EA-4EF4-8069-5E38BB9FE41A", "1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ViewEnterpriseStructure, DORSANEXPermission.ManageEnterpriseStructure)]
 		public WorkCenterInfoViewModel GetWorkCenter(long id)
 		{
 			return workCenterInfoRepository.Get(id);
@@ -352,7 +352,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// Updates work center info
 		/// </summary>
 		[HttpPost("workCenter/info/update")]
-		[Demand("1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ManageEnterpriseStructure)]
 		public WorkCenterInfoViewModel UpdateWorkCenterInfo([FromBody] WorkCenterInfoInputModel model)
 		{
 			return workCenterInfoRepository.Update(model);
@@ -362,7 +362,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// Saves picture for work center info
 		/// </summary>
 		[HttpPost("workCenter/{id}/info/saveImage")]
-		[Demand("1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ManageEnterpriseStructure)]
 		public async Task SaveImageForWorkCenterInfo(long id)
 		{
 			var model = new WorkCenterInfoInputFileModel { WorkCenterId = id };
@@ -392,7 +392,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// Get work center settings by work center id
 		/// </summary>
 		[HttpGet("workCenter/{id}/settings/get")]
-		[Demand("000F43D7-28EA-4EF4-8069-5E38BB9FE41A", "1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ViewEnterpriseStructure, DORSANEXPermission.ManageEnterpriseStructure)]
 		public WorkCenterSettingsViewModel GetWorkCenterSettings(long id)
 		{
 			return workCenterSettingsRepository.Get(id);
@@ -402,7 +402,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// Updates work center settings
 		/// </summary>
 		[HttpPost("workCenter/settings/update")]
-		[Demand("1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ManageEnterpriseStructure)]
 		public WorkCenterSettingsViewModel UpdateWorkCenterSettings([FromBody] WorkCenterSettingsInputModel model)
 		{
 			return workCenterSettingsRepository.Update(model);
@@ -412,7 +412,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// Updates equipment 3d model
 		/// </summary>
 		[HttpPost("workCenter/threedmodel/update")]
-		[Demand("1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ManageEnterpriseStructure)]
 		public void UpdateWorkCenterThreeDModel([FromBody] WorkCenterThreeDModelInputModel model)
 		{
 			// The equipment's 3D model is updated through the equipment service, keyed by the work
@@ -425,7 +425,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// </summary>
 		/// <param name="moduleId">Module Id</param>
 		[HttpGet("getModule/{moduleId}")]
-		[Demand("000F43D7-28EA-4EF4-8069-5E38BB9FE41A", "1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ViewEnterpriseStructure, DORSANEXPermission.ManageEnterpriseStructure)]
 		public async Task<ActionResult<EquipmentModuleModel>> GetModule(long moduleId)
 		{
 			var model = equipmentModuleService.Get(moduleId);
@@ -438,7 +438,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// <param name="equipmentModuleModel">Equipment parameters are specified by data contract</param>
 		[HttpPost("createEquipmentModule")]
 		[SwaggerResponse(201, null, typeof(EquipmentModuleModel))]
-		[Demand("1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ManageEnterpriseStructure)]
 		public ActionResult<EquipmentModuleModel> CreateEquipmentModule([FromBody]EquipmentModuleModel equipmentModuleModel)
 		{
 			// Returns 400 for a null or invalid module, and 201 with the created module otherwise.
@@ -457,7 +457,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// </summary>
 		/// <param name="equipmentModuleModel">Equipment Module parameters are specified by data contract</param>
 		[HttpPost("saveModule")]
-		[Demand("1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ManageEnterpriseStructure)]
 		public async Task<ActionResult<EquipmentModuleModel>> SaveModule([FromBody]EquipmentModuleModel equipmentModuleModel)
 		{
 			if (!ModelState.IsValid || equipmentModuleModel == null)
@@ -479,7 +479,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// <param name="equipmentModuleId">Equipment Module Id</param>
 		/// <param name="moduleService">Equipment module service</param>
 		[HttpPost("removeEquipmentModule/{equipmentModuleId}")]
-		[Demand("1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ManageEnterpriseStructure)]
 		public async Task<EquipmentModuleModel> RemoveEquipmentModule(long equipmentModuleId, [FromServices] EquipmentModuleService moduleService)
 		{
 			// The module service comes from the request's services rather than from the field set
@@ -496,7 +496,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// <param name="driverStateIdentifier">Driver State Identifier</param>
 		/// <param name="eventLogService">Event log service</param>
 		[HttpGet("getSettingEventStorage/{serverName}/{driverIdentifier}/{ownerId}/{driverStateIdentifier}")]
-		[Demand("000F43D7-28EA-4EF4-8069-5E38BB9FE41A", "1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ViewEnterpriseStructure, DORSANEXPermission.ManageEnterpriseStructure)]
 		public async Task<ActionResult<SettingEventStorageModel>> GetSettingEventStorage(string serverName, Guid driverIdentifier, long ownerId, Guid driverStateIdentifier, [FromServices] IEventLogService eventLogService)
 		{
 			// The setting is looked up by owner, server name, driver and driver state together.
@@ -510,7 +510,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// <param name="settingEventStorageModel">Setting Event Storage Model</param>
 		/// <param name="eventLogService">Event Log Service</param>
 		[HttpPost("saveSettingEventStorage")]
-		[Demand("1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ManageEnterpriseStructure)]
 		public async Task<ActionResult<SettingEventStorageModel>> SaveSettingEventStorage([FromBody]SettingEventStorageModel settingEventStorageModel, [FromServices] IEventLogService eventLogService)
 		{
 			// Returns 400 for a null or invalid body. Otherwise the updated setting is returned
@@ -532,7 +532,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// <param name="driverStateIdentifier">Driver State Identifier</param>
 		/// <param name="eventLogService">Event Log Service</param>
 		[HttpPost("removeSettingEventStorage/{workCenterId}/{driverStateIdentifier}")]
-		[Demand("1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ManageEnterpriseStructure)]
 		public void RemoveSettingEventStorage(long workCenterId, Guid driverStateIdentifier, [FromServices] IEventLogService eventLogService)
 		{
 			// Removal is keyed by work center id and driver state id only.
@@ -544,7 +544,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// </summary>
 		/// <param name="indicatorId">Indicator Id</param>
 		[HttpGet("getIndicator/{indicatorId}")]
-		[Demand("000F43D7-28EA-4EF4-8069-5E38BB9FE41A", "1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ViewEnterpriseStructure, DORSANEXPermission.ManageEnterpriseStructure)]
 		public MultiLanguageIndicatorModel GetIndicator(long indicatorId)
 		{
 			return indicatorDataService.GetMultiLanguageModel(indicatorId);
@@ -555,7 +555,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// </summary>
 		/// <param name="indicatorModel">Indicator parameters are specified by data contract</param>
 		[HttpPost("CreateIndicator")]
-		[Demand("1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ManageEnterpriseStructure)]
 		[SwaggerResponse(201, null, typeof(string))]
 		public IndicatorThinModel CreateIndicator([FromBody] MultiLanguageIndicatorModel indicatorModel)
 		{
@@ -567,7 +567,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// </summary>
 		/// <param name="indicatorModel">Indicator parameters are specified by data contract</param>
 		[HttpPost("SaveIndicator")]
-		[Demand("1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ManageEnterpriseStructure)]
 		public IndicatorThinModel SaveIndicator([FromBody] MultiLanguageIndicatorModel indicatorModel)
 		{
 			// The id passed to the update is taken from the body itself.
@@ -578,7 +578,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// Removes Indicator
 		/// </summary>
 		[HttpPost("removeIndicator/{indicatorId}")]
-		[Demand("1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ManageEnterpriseStructure)]
 		public IndicatorThinModel RemoveIndicator(long indicatorId)
 		{
 			return indicatorDataService.Remove(indicatorId);
@@ -589,7 +589,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// </summary>
 		/// <param name="ownerId">Owner Id</param>
 		[HttpGet("getDriverStateNames/{ownerId}")]
-		[Demand("000F43D7-28EA-4EF4-8069-5E38BB9FE41A", "1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ViewEnterpriseStructure, DORSANEXPermission.ManageEnterpriseStructure)]
 		public async Task<IEnumerable<SelectItem<string>>> GetDriverStateNames(long ownerId)
 		{
 			// The owner must exist and must be attached to a server, because the driver states are
@@ -614,7 +614,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// <param name="ownerId">Owner Id</param>
 		/// <param name="driverStateName">Driver state name</param>
 		[HttpGet("getDriverStateFields/{ownerId}/{driverStateName}")]
-		[Demand("000F43D7-28EA-4EF4-8069-5E38BB9FE41A", "1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ViewEnterpriseStructure, DORSANEXPermission.ManageEnterpriseStructure)]
 		public async Task<IEnumerable<SelectItem<string>>> GetDriverStateFields(long ownerId, string driverStateName)
 		{
 			// The same server check as in GetDriverStateNames is needed here, because the state
@@ -638,7 +638,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// <param name="ownerId">Owner Id</param>
 		/// <param name="driverStateId">Driver State Id</param>
 		[HttpGet("getStateInfoByDriverState/{ownerId}/{driverStateId}")]
-		[Demand("000F43D7-28EA-4EF4-8069-5E38BB9FE41A", "1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ViewEnterpriseStructure, DORSANEXPermission.ManageEnterpriseStructure)]
 		public async Task<StateInfoModel> GetStateInfoByDriverState(long ownerId, Guid driverStateId)
 		{
 			// The state info combines the state read from the owner's server with a device found
@@ -664,7 +664,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// <param name="model">Model describes a new line for the staff-to-equipment assignment list.</param>
 		/// <returns>Id of the new staff assignment</returns>
 		[HttpPost("createEquipmentStaff")]
-		[Demand("1583CACC-4B1C-4B5C-B091-064EAB2CD160", "E2F68667-C2B8-4170-B21D-0D235B22D9E4")]
+		[Demand(DORSANEXPermission.ManageEnterpriseStructure, SubjectPermission.CreateUser)]
 		[SwaggerResponse(201, null, typeof(long))]
 		public long CreateEquipmentStaff([FromBody] EquipmentStaffAssignmentModel[] model)
 		{
@@ -689,7 +689,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// <param name="equipmentStaffId">Id of the staff assignment</param>
 		/// <returns>JSON block describing cancellation (i.e. removal) result.</returns>
 		[HttpPost("removeEquipmentStaff/{equipmentStaffId}")]
-		[Demand("1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ManageEnterpriseStructure)]
 		public string RemoveEquipmentStaff(long equipmentStaffId)
 		{
 			return equipmentStaffService.CancelStaffAssignment(equipmentStaffId);
@@ -701,7 +701,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// <param name="equipmentStaffIds">Id of the staff assignment</param>
 		/// <returns>Staff assignment id that was canceled.</returns>
 		[HttpPost("removeEquipmentStaffs")]
-		[Demand("1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ManageEnterpriseStructure)]
 		public long RemoveEquipmentStaffs([FromBody] long[] equipmentStaffIds)
 		{
 			// The whole array goes to the service in one call, which returns a single id.
@@ -713,7 +713,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// </summary>
 		/// <param name="equipmentStaffId">Equipment staff Id</param>
 		[HttpGet("getEquipmentStaff/{equipmentStaffId}")]
-		[Demand("000F43D7-28EA-4EF4-8069-5E38BB9FE41A", "1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ViewEnterpriseStructure, DORSANEXPermission.ManageEnterpriseStructure)]
 		public EquipmentStaffDto GetEquipmentStaff(long equipmentStaffId)
 		{
 			return equipmentStaffService.Get(equipmentStaffId);
@@ -726,7 +726,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// <param name="options">Grid request options</param>
 		/// <param name="role">Role of the staff.</param>
 		[HttpPost("getStaffByEquipmentRole/{equipmentId}/{role}")]
-		[Demand("000F43D7-28EA-4EF4-8069-5E38BB9FE41A", "1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ViewEnterpriseStructure, DORSANEXPermission.ManageEnterpriseStructure)]
 		public GridRequestResult<EquipmentStaffDto> GetStaffByEquipmentRole(long equipmentId, EquipmentStaffRole role, [FromBody] GridRequestOptions options)
 		{
 			// Only assignments for this equipment and this exact staff role are offered to the
@@ -759,7 +759,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// </summary>
 		/// <param name="storageZoneId">StorageZone Id</param>
 		[HttpGet("getStorageZone/{storageZoneId}")]
-		[Demand("000F43D7-28EA-4EF4-8069-5E38BB9FE41A", "1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ViewEnterpriseStructure, DORSANEXPermission.ManageEnterpriseStructure)]
 		public StorageZoneDto GetStorageZone(long storageZoneId)
 		{
 			// Ids of zero or less are rejected with ArgumentException before the service is
@@ -777,7 +777,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// <param name="storageZoneDto">Dto параметры которые будут присвоены новой зоне хранения.</param>
 
 		[HttpPost("createStorageZone")]
-		[Demand("1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ManageEnterpriseStructure)]
 		public StorageZoneDto CreateStorageZone([FromBody] StorageZoneDto storageZoneDto)
 		{
 			if (!ModelState.IsValid || storageZoneDto == null)
@@ -796,7 +796,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// </summary>
 		/// <param name="storageZoneDto">Dto параметры которые будут присвоены новой зоне хранения.</param>
 		[HttpPost("saveStorageZone")]
-		[Demand("1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ManageEnterpriseStructure)]
 		public StorageZoneDto SaveStorageZone([FromBody] StorageZoneDto storageZoneDto)
 		{
 			if (!ModelState.IsValid || storageZoneDto == null)
@@ -814,7 +814,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// </summary>
 		/// <param name="storageZoneId">Уникальный идентификатор Storage Zone.</param>
 		[HttpGet("removeStorageZone/{storageZoneId}")]
-		[Demand("1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ManageEnterpriseStructure)]
 		public void RemoveStorageZone(long storageZoneId)
 		{
 			if (storageZoneId <= 0)
@@ -829,7 +829,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// </summary>
 		/// <param name="storageUnitId">StorageUnit Id</param>
 		[HttpGet("getStorageUnit/{storageUnitId}")]
-		[Demand("000F43D7-28EA-4EF4-8069-5E38BB9FE41A", "1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ViewEnterpriseStructure, DORSANEXPermission.ManageEnterpriseStructure)]
 		public StorageUnitDto GetStorageUnit(long storageUnitId)
 		{
 			if (storageUnitId <= 0)
@@ -844,7 +844,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// </summary>
 		/// <param name="storageUnitDto">Dto параметры которые будут присвоены новому элементу хранения.</param>
 		[HttpPost("createStorageUnit")]
-		[Demand("1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ManageEnterpriseStructure)]
 		public StorageUnitDto CreateStorageUnit([FromBody] StorageUnitDto storageUnitDto)
 		{
 			if (!ModelState.IsValid || storageUnitDto == null)
@@ -862,7 +862,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// </summary>
 		/// <param name="storageUnitDto">Dto параметры которые будут присвоены новому элементу хранения.</param>
 		[HttpPost("saveStorageUnit")]
-		[Demand("1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ManageEnterpriseStructure)]
 		public StorageUnitDto SaveStorageUnit([FromBody] StorageUnitDto storageUnitDto)
 		{
 			if (!ModelState.IsValid || storageUnitDto == null)
@@ -881,7 +881,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// </summary>
 		/// <param name="storageUnitId">Уникальный идентификатор Storage Unit.</param>
 		[HttpGet("removeStorageUnit/{storageUnitId}")]
-		[Demand("1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ManageEnterpriseStructure)]
 		public void RemoveStorageUnit(long storageUnitId)
 		{
 			if (storageUnitId <= 0)
@@ -896,7 +896,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// </summary>
 		/// <param name="storageLocationId">StorageLocation Id</param>
 		[HttpGet("getStorageLocation/{storageLocationId}")]
-		[Demand("000F43D7-28EA-4EF4-8069-5E38BB9FE41A", "1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ViewEnterpriseStructure, DORSANEXPermission.ManageEnterpriseStructure)]
 		public StorageLocationDto GetStorageLocation(long storageLocationId)
 		{
 			if (storageLocationId <= 0)
@@ -911,7 +911,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// </summary>
 		/// <param name="storageLocationDto">Dto параметры которые будут присвоены новой локации хранения.</param>
 		[HttpPost("createStorageLocation")]
-		[Demand("1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ManageEnterpriseStructure)]
 		public StorageLocationDto CreateStorageLocation([FromBody] StorageLocationDto storageLocationDto)
 		{
 			if (!ModelState.IsValid || storageLocationDto == null)
@@ -929,7 +929,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// </summary>
 		/// <param name="storageLocationDto">Dto параметры которые будут присвоены новой локации хранения.</param>
 		[HttpPost("saveStorageLocation")]
-		[Demand("1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ManageEnterpriseStructure)]
 		public StorageLocationDto SaveStorageLocation([FromBody] StorageLocationDto storageLocationDto)
 		{
 			if (!ModelState.IsValid || storageLocationDto == null)
@@ -947,7 +947,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// </summary>
 		/// <param name="storageLocationId">Уникальный идентификатор Storage Location.</param>
 		[HttpGet("removeStorageLocation/{storageLocationId}")]
-		[Demand("1583CACC-4B1C-4B5C-B091-064EAB2CD160")]
+		[Demand(DORSANEXPermission.ManageEnterpriseStructure)]
 		public void RemoveStorageLocation(long storageLocationId)
 		{
 			if (storageLocationId <= 0)

@@ -26,7 +26,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         private readonly IDorsanexServerSettingsRestClient dorsanexServerSettingsRestClient;
         private readonly IDatabaseContext dbContext;
 
-        [Demand("F242EEA5-6B12-493E-8F57-490252C9930E")]
+        [Demand(DORSANEXPermission.WriteToDriver)]
         [HttpPost("write/{equipmentId}")]
         public Task Write(long equipmentId, [FromBody] DriverWriteData data, CancellationToken cancellationToken)
         {

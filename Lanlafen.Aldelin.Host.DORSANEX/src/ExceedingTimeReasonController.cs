@@ -35,7 +35,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpPost("create")]
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         public ExceedingTimeReasonViewModel Create([FromBody] ExceedingTimeReasonInputModel model)
         {
             var createdModel = repository.Add(model);
@@ -43,14 +43,14 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpPost("update")]
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         public ExceedingTimeReasonViewModel Update([FromBody] ExceedingTimeReasonInputModel model)
         {
             return repository.Update(model);
         }
 
         [HttpPost("{id}/delete")]
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         public void Delete(long id)
         {
             repository.Delete(id);
@@ -77,7 +77,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpGet("nextSortOrder")]
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         public int GetNextSortOrder()
         {
             // The next sort order is computed over ReferenceBookReasonsOfOvertime, the entity

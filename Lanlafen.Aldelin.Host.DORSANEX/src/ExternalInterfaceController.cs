@@ -6,7 +6,7 @@ using Lanlafen.Aldelin.Host.Security;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
-[Demand("BB0A1D6C-AD83-452A-8D55-13283F6477F0")]
+[Demand(DORSANEXPermission.ManageDrivers)]
 public abstract class ExternalInterfaceController<TConfig, TClient>(ServerManager serverManager)
   : DorsanexServerClientController<TClient>(serverManager) where TClient : IExternalInterfaceClient<TConfig>
 {

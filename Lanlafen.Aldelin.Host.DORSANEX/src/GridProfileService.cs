@@ -93,9 +93,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         {
             var userSid = userProvider.GetCurrentUserSid();
 
-            if (model.Global && !securityPermissionService.IsSubjectHasPermission(userSid, "DDB4F413-7F38-4BDB-969E-E227720C0071"))
+            if (model.Global && !securityPermissionService.IsSubjectHasPermission(userSid, DORSANEXPermission.ManageGlobalGridProfiles))
             {
-                throw new InsufficientPermissionsException(securityWrapper.GetPermissionName("DDB4F413-7F38-4BDB-969E-E227720C0071"));
+                throw new InsufficientPermissionsException(securityWrapper.GetPermissionName(DORSANEXPermission.ManageGlobalGridProfiles));
             }
 
             var user = userStore.GetUserBySid<User>(userSid, false);
@@ -124,9 +124,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
             // Any user can see a global profile, but only a holder of the permission may delete
             // it.
-            if (profile.Global && !securityPermissionService.IsSubjectHasPermission(userSid, "DDB4F413-7F38-4BDB-969E-E227720C0071"))
+            if (profile.Global && !securityPermissionService.IsSubjectHasPermission(userSid, DORSANEXPermission.ManageGlobalGridProfiles))
             {
-                throw new InsufficientPermissionsException(securityWrapper.GetPermissionName("DDB4F413-7F38-4BDB-969E-E227720C0071"));
+                throw new InsufficientPermissionsException(securityWrapper.GetPermissionName(DORSANEXPermission.ManageGlobalGridProfiles));
             }
 
             profile.profile.Remove();

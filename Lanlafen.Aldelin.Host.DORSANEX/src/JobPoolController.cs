@@ -11,7 +11,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
   /// Demand attribute, which applies to the whole controller.
   /// </summary>
   [Authorize]
-  [Demand("B5BA136E-4E92-4B46-B65B-823FD5067C3D", new string[] { })]
+  [Demand(DORSANEXPermission.ManagePlanning, new string[] { })]
   [Route("api/[controller]")]
   public class JobPoolController : Controller
   {

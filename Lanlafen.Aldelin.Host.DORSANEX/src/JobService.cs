@@ -319,7 +319,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 throw new OperationMustBeApprovedException();
             }
 
-            if(approverSid == "BA79F2C8-B7A3-42BB-98FE-2D134888E5AF")
+            if(approverSid == User.SystemUser)
             {
                 return;
             }
@@ -404,7 +404,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             {
                 return;
             }
-            if(approverSid == "BA79F2C8-B7A3-42BB-98FE-2D134888E5AF")
+            if(approverSid == User.SystemUser)
             {
                 return;
             }
@@ -538,18 +538,18 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         public void EnsureUserCanAdjustJob(string userSid)
         {
             var updateProductionPermission =
-                securityPermissionService.IsSubjectHasPermission(userSid, "B5BA136E-4E92-4B46-B65B-823FD5067C3D");
+                securityPermissionService.IsSubjectHasPermission(userSid, DORSANEXPermission.ManagePlanning);
             if (!updateProductionPermission)
             {
                 throw new InsufficientPermissionsException(
-                    securityWrapper.GetPermissionName("B5BA136E-4E92-4B46-B65B-823FD5067C3D"));
+                    securityWrapper.GetPermissionName(DORSANEXPermission.ManagePlanning));
             }
             var implementJobAdjustmentPermission =
-                securityPermissionService.IsSubjectHasPermission(userSid, "AA6BA3E8-AC60-4999-B16A-0F480775AADF");
+                securityPermissionService.IsSubjectHasPermission(userSid, DORSANEXPermission.AdjustJobs);
             if (!implementJobAdjustmentPermission)
             {
                 throw new InsufficientPermissionsException(
-                    securityWrapper.GetPermissionName("AA6BA3E8-AC60-4999-B16A-0F480775AADF"));
+                    securityWrapper.GetPermissionName(DORSANEXPermission.AdjustJobs));
             }
         }
 #endregion

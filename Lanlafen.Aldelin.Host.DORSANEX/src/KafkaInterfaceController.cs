@@ -9,7 +9,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 /// Adds a statistics endpoint to the common configuration endpoints; the server name comes from the
 /// route.
 /// </summary>
-[Demand("BB0A1D6C-AD83-452A-8D55-13283F6477F0")]
+[Demand(DORSANEXPermission.ManageDrivers)]
 [Route("/api/server/{serverName}/interfaces/kafka")]
 public class KafkaInterfaceController(ServerManager serverManager)
   : ExternalInterfaceController<KafkaInterfaceConfiguration, IKafkaInterfaceClient>(serverManager)

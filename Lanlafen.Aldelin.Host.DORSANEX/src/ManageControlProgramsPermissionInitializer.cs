@@ -20,16 +20,16 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
         private void InitializeData()
         {
-            var dorsanexGroupGuid = new System.Guid("9B74F471-CEA9-4D69-8AB3-E6AEA35E020D");
+            var dorsanexGroupGuid = new System.Guid(DORSANEXPermissionGroup.DORSANEX);
             var dorsanexGroup = Query.All<Aldelin.Host.Security.PermissionGroup>().SingleOrDefault(g => g.InnerGuid == dorsanexGroupGuid);
 
-            var permission = Query.All<SubjectPermission>().SingleOrDefault(permission => permission.PID == "783CD02F-A279-422F-9E2A-324150250C55");
+            var permission = Query.All<SubjectPermission>().SingleOrDefault(permission => permission.PID == DORSANEXPermission.ManageReferenceBooks);
 
             // Does nothing when either the DORSANEX group or the source permission is absent, so a
             // fresh database without them gets no new permission and no error.
             if (dorsanexGroup != null && permission != null)
             {
-                var permissionSettings = new SecurityServiceSettingsContext("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF", () => $"{_localizer.Translate("ManageControlPrograms")}");
+                var permissionSettings = new SecurityServiceSettingsContext(DORSANEXPermission.ManageControlPrograms, () => $"{_localizer.Translate("ManageControlPrograms")}");
                 var groupContext = new SecurityServiceGroupContext(dorsanexGroupGuid.ToString(), () => "DORSANEX", _securityWrapper);
 
                 // SingleOrDefault throws if more than one group or permission matches its

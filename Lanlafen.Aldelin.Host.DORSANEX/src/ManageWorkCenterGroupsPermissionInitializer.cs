@@ -20,15 +20,15 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
         private void InitializeData()
         {
-            var dorsanexGroupGuid = new System.Guid("9B74F471-CEA9-4D69-8AB3-E6AEA35E020D");
+            var dorsanexGroupGuid = new System.Guid(DORSANEXPermissionGroup.DORSANEX);
             var dorsanexGroup = Query.All<Aldelin.Host.Security.PermissionGroup>().SingleOrDefault(g => g.InnerGuid == dorsanexGroupGuid);
 
-            var permission = Query.All<SubjectPermission>().SingleOrDefault(permission => permission.PID == "783CD02F-A279-422F-9E2A-324150250C55");
+            var permission = Query.All<SubjectPermission>().SingleOrDefault(permission => permission.PID == DORSANEXPermission.ManageReferenceBooks);
 
             // Skips silently when the DORSANEX group or the source permission does not exist yet.
             if (dorsanexGroup != null && permission != null)
             {
-                var permissionSettings = new SecurityServiceSettingsContext("FA0DBAB1-7323-4218-A380-DE37BD364DC2", () => $"{_localizer.Translate("ManageWorkCenterGroups")}");
+                var permissionSettings = new SecurityServiceSettingsContext(DORSANEXPermission.ManageWorkCenterGroups, () => $"{_localizer.Translate("ManageWorkCenterGroups")}");
                 var groupContext = new SecurityServiceGroupContext(dorsanexGroupGuid.ToString(), () => "DORSANEX", _securityWrapper);
 
                 // Holders are copied once per initialization run; subjects granted the source

@@ -31,14 +31,14 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpPost("create")]
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         public MeasureViewModel Create([FromBody] MeasureInputModel model)
         {
             return repository.Add(model);
         }
 
         [HttpPost("update")]
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         public MeasureViewModel Update([FromBody] MeasureInputModel model)
         {
             return repository.Update(model);
@@ -48,7 +48,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// Deletion uses POST with the id in the route, not HTTP DELETE.
         /// </summary>
         [HttpPost("{id}/delete")]
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         public void Delete(long id)
         {
             repository.Delete(id);

@@ -188,7 +188,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             return new FileStreamResult(browserViewableMediaStream.Stream, browserViewableMediaStream.MediaType);
         }
         
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         [HttpPost("upload/owner/{ownerId}")]
         public async Task<ActionResult> Upload(long ownerId, [FromServices] IMediaFilesService mediaFilesService)
         {
@@ -229,7 +229,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             return mediaFilesService.Get(id);
         }
 
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         [HttpPost("update")]
         public MediaFileViewModel Update([FromBody] MediaFileInputModel model, [FromServices] IMediaFilesService mediaFilesService)
         {
@@ -248,7 +248,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             mediaFilesService.MoveDown(id);
         }
 
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         [HttpPost("{id}/delete")]
         public long Delete(long id, [FromServices] IMediaFilesService mediaFilesService)
         {

@@ -35,21 +35,21 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             return repository.Get().ToArray();
         }
 
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         [HttpPost("create")]
         public MessageTemplateViewModel Create([FromBody] MessageTemplateInputModel model)
         {
             return repository.Add(model);
         }
 
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         [HttpPost("update")]
         public MessageTemplateViewModel Update([FromBody] MessageTemplateInputModel model)
         {
             return repository.Update(model);
         }
 
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         [HttpPost("{id}/delete")]
         public void Delete(long id)
         {

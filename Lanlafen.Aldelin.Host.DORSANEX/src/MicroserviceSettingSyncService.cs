@@ -135,9 +135,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// updated.
         /// </summary>
         private readonly string[] MicroserviceSpecificPermissions = {
-            "D0D81B8E-FCEF-4187-9392-E75442A7C42B",
-            "7251501F-4050-4E82-845A-080A550369CA",
-            "5A54CA69-0B1D-4267-A81F-26F5E06870A4",
+            DORSANEXPermission.ActAsGateway,
+            DORSANEXPermission.ActAsMicroservice,
+            DORSANEXPermission.ManageMicroservices,
         };
 
         /// <summary>

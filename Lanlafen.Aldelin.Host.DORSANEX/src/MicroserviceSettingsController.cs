@@ -37,21 +37,21 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             return repository.Get().ToArray();
         }
 
-        [Demand("5A54CA69-0B1D-4267-A81F-26F5E06870A4")]
+        [Demand(DORSANEXPermission.ManageMicroservices)]
         [HttpPost("create")]
         public MicroserviceSettingBaseViewModel Create([FromBody] MicroserviceSettingInputModel model)
         {
             return repository.Add(model);
         }
 
-        [Demand("5A54CA69-0B1D-4267-A81F-26F5E06870A4")]
+        [Demand(DORSANEXPermission.ManageMicroservices)]
         [HttpPost("update")]
         public MicroserviceSettingBaseViewModel Update([FromBody] MicroserviceSettingInputModel model)
         {
             return repository.Update(model);
         }
 
-        [Demand("5A54CA69-0B1D-4267-A81F-26F5E06870A4")]
+        [Demand(DORSANEXPermission.ManageMicroservices)]
         [HttpPost("{id}/delete")]
         public void Delete(long id)
         {
@@ -64,7 +64,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             return  gridRepository.GetGrid(gridRequestOptions);
         }
 
-        [Demand("5A54CA69-0B1D-4267-A81F-26F5E06870A4")]
+        [Demand(DORSANEXPermission.ManageMicroservices)]
         [HttpPost("{key}/synchronize")]
         public Task Synchronize(long key)
         {

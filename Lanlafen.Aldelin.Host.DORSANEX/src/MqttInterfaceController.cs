@@ -8,7 +8,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 /// <summary>
 /// Exposes only the common configuration endpoints, for MQTT, under the named server's route.
 /// </summary>
-[Demand("BB0A1D6C-AD83-452A-8D55-13283F6477F0")]
+[Demand(DORSANEXPermission.ManageDrivers)]
 [Route("/api/server/{serverName}/interfaces/mqtt")]
 public class MqttInterfaceController(ServerManager serverManager)
   : ExternalInterfaceController<MqttInterfaceConfiguration, IMqttInterfaceClient>(serverManager);

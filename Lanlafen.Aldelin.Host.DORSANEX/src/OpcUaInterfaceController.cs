@@ -5,7 +5,7 @@ using Lanlafen.Aldelin.Host.Security;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
-[Demand("BB0A1D6C-AD83-452A-8D55-13283F6477F0")]
+[Demand(DORSANEXPermission.ManageDrivers)]
 [Route("/api/server/{serverName}/interfaces/opcua")]
 public class OpcUaInterfaceController(ServerManager serverManager)
   : ExternalInterfaceController<OpcUaInterfaceConfiguration, IOpcUaInterfaceClient>(serverManager)

@@ -34,21 +34,21 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// Writes demand a separate permission from reads.
     /// </summary>
     [HttpPost("create")]
-    [Demand("783CD02F-A279-422F-9E2A-324150250C55", new string[] { })]
+    [Demand(DORSANEXPermission.ManageReferenceBooks, new string[] { })]
     public PositionViewModel Create([FromBody] PositionInputModel model)
     {
       return repository.Add(model);
     }
 
     [HttpPost("update")]
-    [Demand("783CD02F-A279-422F-9E2A-324150250C55", new string[] { })]
+    [Demand(DORSANEXPermission.ManageReferenceBooks, new string[] { })]
     public PositionViewModel Update([FromBody] PositionInputModel model)
     {
       return repository.Update(model);
     }
 
     [HttpPost("{id}/delete")]
-    [Demand("783CD02F-A279-422F-9E2A-324150250C55", new string[] { })]
+    [Demand(DORSANEXPermission.ManageReferenceBooks, new string[] { })]
     public void Delete(long id)
     {
       repository.Delete(id);

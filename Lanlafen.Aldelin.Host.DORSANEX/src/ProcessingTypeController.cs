@@ -49,21 +49,21 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		}
 
 		[HttpPost("create")]
-		[Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+		[Demand(DORSANEXPermission.ManageReferenceBooks)]
 		public ProcessingTypeViewModel Create([FromBody] ProcessingTypeInputModel model)
 		{
 			return repository.Add(model);
 		}
 
 		[HttpPost("update")]
-		[Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+		[Demand(DORSANEXPermission.ManageReferenceBooks)]
 		public ProcessingTypeViewModel Update([FromBody] ProcessingTypeInputModel model)
 		{
 			return repository.Update(model);
 		}
 
 		[HttpPost("{id}/delete")]
-		[Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+		[Demand(DORSANEXPermission.ManageReferenceBooks)]
 		public void Delete(long id)
 		{
 			repository.Delete(id);

@@ -42,63 +42,63 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		}
 
 		[HttpGet("{id}/get")]
-		[Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+		[Demand(DORSANEXPermission.ManageReferenceBooks)]
 		public ProductViewModel Get(long id)
 		{
 			return repository.Get(id);
 		}
 
 		[HttpGet("list")]
-		[Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+		[Demand(DORSANEXPermission.ManageReferenceBooks)]
 		public ProductViewModel[] List()
 		{
 			return repository.Get().ToArray();
 		}
 
 		[HttpPost("create")]
-		[Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+		[Demand(DORSANEXPermission.ManageReferenceBooks)]
 		public ProductViewModel Create([FromBody] ProductInputModel model)
 		{
 			return repository.Add(model);
 		}
 
 		[HttpPost("update")]
-		[Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+		[Demand(DORSANEXPermission.ManageReferenceBooks)]
 		public ProductViewModel Update([FromBody] ProductInputModel model)
 		{
 			return repository.Update(model);
 		}
 
 		[HttpPost("{id}/delete")]
-		[Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+		[Demand(DORSANEXPermission.ManageReferenceBooks)]
 		public void Delete(long id)
 		{
 			repository.Delete(id);
 		}
 
 		[HttpGet("extraFieldSchema")]
-		[Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+		[Demand(DORSANEXPermission.ManageReferenceBooks)]
 		public IEnumerable<ExtraFieldModel> ExtraFieldSchema()
 		{
 			return ExtraFieldSchemaHelper.GetExtraFieldSchema(extraFieldsService, ExtraFieldOwnerType.Product);
 		}
 
 		[HttpPost("grid")]
-		[Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+		[Demand(DORSANEXPermission.ManageReferenceBooks)]
 		public GridRequestResult<ProductGridModel> GetGrid([FromBody] GridRequestOptions gridRequestOptions)
 		{
 			return productService.GetGrid(gridRequestOptions);
 		}
 
 		[HttpPost("{id}/addVersion")]
-		[Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+		[Demand(DORSANEXPermission.ManageReferenceBooks)]
 		public ProductVersionViewModel AddVersion(long id)
 		{
 			return productService.AddNewVersion(id);
 		}
 
 		[HttpGet("{id}/versions")]
-		[Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+		[Demand(DORSANEXPermission.ManageReferenceBooks)]
 		public ProductVersionViewModel[] Versions(long id)
 		{
 			return productService.GetVersions(id);

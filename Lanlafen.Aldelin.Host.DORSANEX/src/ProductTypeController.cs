@@ -50,20 +50,20 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// <summary>
     /// Create, Update and Delete share one permission id, so a user holds all three or none.
     /// </summary>
-    [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+    [Demand(DORSANEXPermission.ManageReferenceBooks)]
     [HttpPost("create")]
     public ProductTypeViewModel Create([FromBody] ProductTypeInputModel model)
     {
       return repository.Add(model);
     }
-    [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+    [Demand(DORSANEXPermission.ManageReferenceBooks)]
     [HttpPost("update")]
     public ProductTypeViewModel Update([FromBody] ProductTypeInputModel model)
     {
       return repository.Update(model);
     }
 
-    [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+    [Demand(DORSANEXPermission.ManageReferenceBooks)]
     [HttpPost("{id}/delete")]
     public void Delete(long id)
     {

@@ -34,7 +34,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// <summary>
     /// Reading a single version needs the same permission as changing one.
     /// </summary>
-    [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+    [Demand(DORSANEXPermission.ManageReferenceBooks)]
     [HttpGet("{id}/get")]
     public ProductVersionViewModel Get(long id)
     {
@@ -45,21 +45,21 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// Cloning, activation and deactivation go through productService, not the repository, so their
     /// rules live in that service.
     /// </summary>
-    [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+    [Demand(DORSANEXPermission.ManageReferenceBooks)]
     [HttpPost("{id}/clone")]
     public ProductVersionViewModel Clone(long id)
     {
       return productService.CloneVersion(id);
     }
 
-    [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+    [Demand(DORSANEXPermission.ManageReferenceBooks)]
     [HttpPost("{id}/activate")]
     public ProductVersionViewModel Activate(long id)
     {
       return productService.ActivateVersion(id);
     }
 
-    [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+    [Demand(DORSANEXPermission.ManageReferenceBooks)]
     [HttpPost("{id}/deactivate")]
     public ProductVersionViewModel Deactivate(long id)
     {
@@ -69,21 +69,21 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// <summary>
     /// The controller has no create endpoint for versions; new versions come from Clone.
     /// </summary>
-    [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+    [Demand(DORSANEXPermission.ManageReferenceBooks)]
     [HttpPost("update")]
     public ProductVersionViewModel Update([FromBody] ProductVersionInputModel model)
     {
       return repository.Update(model);
     }
 
-    [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+    [Demand(DORSANEXPermission.ManageReferenceBooks)]
     [HttpPost("{id}/delete")]
     public void Delete(long id)
     {
       repository.Delete(id);
     }
 
-    [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+    [Demand(DORSANEXPermission.ManageReferenceBooks)]
     [HttpGet("extraFieldSchema")]
     public IEnumerable<ExtraFieldModel> ExtraFieldSchema()
     {

@@ -102,7 +102,7 @@ public partial class ProgramController : Controller
   }
 
   [HttpGet("downloadProgramFile/{recordId}")]
-  [Demand("55D439FF-F5EE-45F8-9B05-22C7A7DB596B")]
+  [Demand(DORSANEXPermission.ReadProgramText)]
   public ActionResult DownloadProgramFile(long recordId)
   {
     // The id is tried as a program record first and then as a subprogram record. If both tables
@@ -210,7 +210,7 @@ public partial class ProgramController : Controller
   }
 
   [HttpGet("getCurrentProgramDataByEquipment/{equipmentId}/{channel?}")]
-  [Demand("55D439FF-F5EE-45F8-9B05-22C7A7DB596B")]
+  [Demand(DORSANEXPermission.ReadProgramText)]
   public ProgramModel GetCurrentProgramDataByEquipment(long equipmentId, int? channel)
   {
     // Single throws if the equipment id does not exist.
@@ -237,14 +237,14 @@ public partial class ProgramController : Controller
   }
 
   [HttpGet("getProgramData/{programRecordId}")]
-  [Demand("55D439FF-F5EE-45F8-9B05-22C7A7DB596B")]
+  [Demand(DORSANEXPermission.ReadProgramText)]
   public ProgramModel GetProgramData(long programRecordId)
   {
     return new ProgramModel(dbContext.Session.Query.All<DownloadProgramRecord>().Single(r => r.Id == programRecordId));
   }
 
   [HttpPost("getProgramDataByEquipmentAndPeriod/{equipmentId}/{channel}")]
-  [Demand("55D439FF-F5EE-45F8-9B05-22C7A7DB596B")]
+  [Demand(DORSANEXPermission.ReadProgramText)]
   public ProgramModel GetProgramDataByEquipmentAndPeriod(long equipmentId, int channel, [FromBody] DateTimePeriodModel period)
   {
     var equipment = dbContext.Session.Query.All<Equipment>().Single(e => e.Id == equipmentId);
@@ -304,7 +304,7 @@ public partial class ProgramController : Controller
   }
 
   [HttpGet("getProgramMetatagsByDownloadProgram/{downloadProgramRecordId}")]
-  [Demand("55D439FF-F5EE-45F8-9B05-22C7A7DB596B")]
+  [Demand(DORSANEXPermission.ReadProgramText)]
   public IEnumerable<MetatagModel> GetProgramMetatagsByDownloadProgram(long downloadProgramRecordId)
   {
     // The parser is given a single empty-string entry as its tab set.
@@ -330,7 +330,7 @@ public partial class ProgramController : Controller
   }
 
   [HttpGet("getSubProgramData/{downloadSubProgramRecordId}")]
-  [Demand("55D439FF-F5EE-45F8-9B05-22C7A7DB596B")]
+  [Demand(DORSANEXPermission.ReadProgramText)]
   public ActionResult<DownloadedSubProgramModel> GetSubProgramData(long downloadSubProgramRecordId)
   {
     // Single throws when the subprogram record does not exist.
@@ -338,7 +338,7 @@ public partial class ProgramController : Controller
   }
 
   [HttpPost("getSubProgramDataByEquipmentAndPeriod/{equipmentId}/{channel}")]
-  [Demand("55D439FF-F5EE-45F8-9B05-22C7A7DB596B")]
+  [Demand(DORSANEXPermission.ReadProgramText)]
   public ProgramModel GetSubProgramDataByEquipmentAndPeriod(long equipmentId, int channel, [FromBody] DateTimePeriodModel period)
   {
     var equipment = dbContext.Session.Query.All<Equipment>().Single(e => e.Id == equipmentId);
@@ -371,7 +371,7 @@ public partial class ProgramController : Controller
   }
 
   [HttpPost("updateProgramText")]
-  [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+  [Demand(DORSANEXPermission.ManageReferenceBooks)]
   public ActionResult UpdateProgramText([FromBody] ProgramTextModel model)
   {
     // The response echoes the version id that was sent, whatever UploadProgram did.

@@ -20,14 +20,14 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         private readonly IDateTimeOffsetProvider timeProvider;
 
         [HttpPost("grid")]
-        [Demand("F1847AA2-5D9F-4ACD-BCD7-C75B6A52BC63")]
+        [Demand(DORSANEXPermission.UploadPrograms)]
         public GridRequestResult<ProgramLoadingFlatItem> GetGrid([FromBody] GridRequestOptions options)
         {
             return uploadProgramManager.GetGrid(options);
         }
 
         [HttpGet("{identifier}/get")]
-        [Demand("F1847AA2-5D9F-4ACD-BCD7-C75B6A52BC63")]
+        [Demand(DORSANEXPermission.UploadPrograms)]
         public ProgramPack Get(System.Guid identifier)
         {
             return uploadProgramManager.Get(identifier);
@@ -37,14 +37,14 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// Builds the pack for a request without starting it; Create is what sends it.
         /// </summary>
         [HttpPost("prepare")]
-        [Demand("F1847AA2-5D9F-4ACD-BCD7-C75B6A52BC63", "9C1A5F45-A350-4B5E-8F8E-15597C5C4E86")]
+        [Demand(DORSANEXPermission.UploadPrograms, DORSANEXPermission.UploadProgramsFromOperatorWS)]
         public ProgramPack Prepare([FromBody] UploadRequest request)
         {
             return uploadProgramManager.Prepare(request);
         }
 
         [HttpPost("create")]
-        [Demand("F1847AA2-5D9F-4ACD-BCD7-C75B6A52BC63", "9C1A5F45-A350-4B5E-8F8E-15597C5C4E86")]
+        [Demand(DORSANEXPermission.UploadPrograms, DORSANEXPermission.UploadProgramsFromOperatorWS)]
         public System.Guid Create([FromBody] UploadRequest request)
         {
             // Creator and time are set on the server, overwriting anything the client sent; a
@@ -56,7 +56,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpPost("{identifier}/stop")]
-        [Demand("F1847AA2-5D9F-4ACD-BCD7-C75B6A52BC63")]
+        [Demand(DORSANEXPermission.UploadPrograms)]
         public void Stop(System.Guid identifier)
         {
             uploadProgramManager.Stop(identifier);
@@ -67,7 +67,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// options.
         /// </summary>
         [HttpPost("programsGrid")]
-        [Demand("F1847AA2-5D9F-4ACD-BCD7-C75B6A52BC63")]
+        [Demand(DORSANEXPermission.UploadPrograms)]
         public GridRequestResult<ProgramSelectionModel> GetProgramsGrid([FromBody] GridRequestOptionsWithEquipmentIds options)
         {
             return uploadProgramSelectionService.GetGrid(options);

@@ -156,7 +156,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             return source.Where(type, options.Filter).Count();
         }
 
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         [HttpPost("removeReferenceBookRecord/{referenceBookTypeName}/{recordId}")]
         public ActionResult RemoveReferenceBookRecord(string referenceBookTypeName, long recordId)
         {
@@ -177,7 +177,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             return Request.CreateResponse(string.Empty);
         }
 
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         [HttpPost("saveReferenceBookRecord")]
         public long SaveReferenceBookRecord([FromBody] ReferenceBookRecordModel referenceBookRecordModel)
         {

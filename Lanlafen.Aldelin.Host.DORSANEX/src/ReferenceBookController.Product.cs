@@ -140,7 +140,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             return new IdNameModel { Id = product.Id, Name = product.Name };
         }
 
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         [HttpPost("createProductVersion")]
         public (int, string, long) CreateProductVersion([FromBody] long productId)
         {
@@ -154,7 +154,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             return (version.VersionNumber, product.Name, version.Id);
         }
 
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         [HttpGet("getProductVersionEdit/{versionId}")]
         public ProductVersionEditModel GetProductVersionEdit(long versionId)
         {
@@ -165,7 +165,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             return productVersionEditModel;
         }
 
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         [HttpPost("setProductVersionEdit/{versionId}")]
         public long SetProductVersionEdit(long versionId, [FromBody] ProductVersionEditModel model)
         {
@@ -176,7 +176,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             return version.Id;
         }
 
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         [HttpPost("removeProductVersion/{versionId}")]
         public int RemoveProductVersion(long versionId)
         {
@@ -186,7 +186,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             return versionNumber;
         }
 
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         [HttpPost("cloneProductVersion/{versionId}")]
         public int CloneProductVersion(long versionId)
         {
@@ -198,7 +198,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             return version.VersionNumber;
         }
 
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         [HttpPost("setProductVersionVersionStatus/{versionId}/{versionStatus}")]
         public string SetProductVersionVersionStatus(long versionId, Status versionStatus)
         {

@@ -50,7 +50,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// <param name="model">Объект, представляющий новый шаблон расписания. Поле Name обязательно к заполнению</param>
         /// <returns>Созданный шаблон расписания</returns>
         [HttpPost("create")]
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         public ScheduleTemplateViewModel Create([FromBody] ScheduleTemplateViewModel model)
         {
             // Create, Update and Delete share one Demand id, while the read actions need only
@@ -62,7 +62,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// <param name="model">Объект, представляющий шаблон расписания</param>
         /// <returns>Обновлённый шаблон расписания</returns>
         [HttpPost("update")]
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         public ScheduleTemplateViewModel Update([FromBody] ScheduleTemplateViewModel model)
         {
             return scheduleTemplateService.Update(model);
@@ -71,7 +71,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// <summary>Удаление целевого шаблона расписания</summary>
         /// <param name="id">Идентификатор шаблона расписания для удаления</param>
         [HttpPost("{id}/delete")]
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         public void Delete(long id)
         {
             scheduleTemplateService.Delete(id);

@@ -40,7 +40,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// Метод для сохранения системных настроек.
         /// </summary>
         /// <param name="models">Сохраняемые настройки</param>
-        [Demand("2A2C672E-285E-43E6-A1F3-9EDFDDAE69F1")]
+        [Demand(DORSANEXPermission.ManageSettings)]
         [HttpPost("save")]
         public void Save([FromBody] SettingEditModel[] models)
         {

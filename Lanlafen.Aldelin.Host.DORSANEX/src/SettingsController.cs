@@ -29,7 +29,7 @@ public class SettingsController : Controller
     /// Reading requires only authentication, but saving changes to settings also requires this
     /// permission.
     /// </summary>
-    [Demand("2A2C672E-285E-43E6-A1F3-9EDFDDAE69F1")]
+    [Demand(DORSANEXPermission.ManageSettings)]
     [HttpPost("save")]
     public void Save([FromBody] SettingEditModel[] models)
     {

@@ -33,7 +33,7 @@ public class ShiftBreakNameController(
     /// Create, update and delete share this one permission; get, list, schema and grid need only an
     /// authenticated user.
     /// </summary>
-    [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+    [Demand(DORSANEXPermission.ManageReferenceBooks)]
     [HttpPost("create")]
     public ShiftBreakNameViewModel Create(
         [FromBody] ShiftBreakNameInputModel model)
@@ -41,7 +41,7 @@ public class ShiftBreakNameController(
         return repository.Add(model);
     }
         
-    [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+    [Demand(DORSANEXPermission.ManageReferenceBooks)]
     [HttpPost("update")]
     public ShiftBreakNameViewModel Update(
         [FromBody] ShiftBreakNameInputModel model)
@@ -49,7 +49,7 @@ public class ShiftBreakNameController(
         return repository.Update(model);
     }
         
-    [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+    [Demand(DORSANEXPermission.ManageReferenceBooks)]
     [HttpPost("{id}/delete")]
     public void Delete(long id)
     {

@@ -49,7 +49,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// </summary>
         /// <param name="model">Входной параметр</param>
         /// <returns>Возвращает объекта <see cref="ShiftNameViewModel"/></returns>
-        [HttpPost("create"), Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [HttpPost("create"), Demand(DORSANEXPermission.ManageReferenceBooks)]
         public ShiftNameViewModel Create([FromBody] ShiftNameInputModel model) => repository.Add(model);
 
         /// <summary>
@@ -57,14 +57,14 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// </summary>
         /// <param name="model">Входной параметр</param>
         /// <returns>Возвращает объекта <see cref="ShiftNameViewModel"/></returns>
-        [HttpPost("update"), Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [HttpPost("update"), Demand(DORSANEXPermission.ManageReferenceBooks)]
         public ShiftNameViewModel Update([FromBody] ShiftNameInputModel model) => repository.Update(model);
 
         /// <summary>
         /// Удаляет объект по идентификатору.
         /// </summary>
         /// <param name="id">Идентификатор</param>
-        [HttpPost("{id}/delete"), Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [HttpPost("{id}/delete"), Demand(DORSANEXPermission.ManageReferenceBooks)]
         public void Delete(long id) => repository.Delete(id);
 
         /// <summary>

@@ -33,7 +33,7 @@ public class ShiftNameController(
     /// Create, update and delete share this one permission; get, list, schema and grid need only an
     /// authenticated user.
     /// </summary>
-    [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+    [Demand(DORSANEXPermission.ManageReferenceBooks)]
     [HttpPost("create")]
     public ShiftNameViewModel Create(
         [FromBody] ShiftNameInputModel model)
@@ -41,7 +41,7 @@ public class ShiftNameController(
         return repository.Add(model);
     }
         
-    [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+    [Demand(DORSANEXPermission.ManageReferenceBooks)]
     [HttpPost("update")]
     public ShiftNameViewModel Update(
         [FromBody] ShiftNameInputModel model)
@@ -49,7 +49,7 @@ public class ShiftNameController(
         return repository.Update(model);
     }
         
-    [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+    [Demand(DORSANEXPermission.ManageReferenceBooks)]
     [HttpPost("{id}/delete")]
     public void Delete(long id)
     {

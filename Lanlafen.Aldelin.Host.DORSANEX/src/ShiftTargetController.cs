@@ -8,7 +8,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
   /// Only the Demand attribute guards this controller; unlike the others there is no Authorize
   /// attribute.
   /// </summary>
-  [Demand("B5BA136E-4E92-4B46-B65B-823FD5067C3D", new string[] { })]
+  [Demand(DORSANEXPermission.ManagePlanning, new string[] { })]
   [Route("api/[controller]")]
   public class ShiftTargetController : Microsoft.AspNetCore.Mvc.Controller
   {

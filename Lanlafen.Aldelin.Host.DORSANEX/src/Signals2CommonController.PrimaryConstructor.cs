@@ -16,7 +16,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// <param name="urlScriptProvider">Провайдер URL скриптов</param>
     /// <param name="inScope">Исполнитель в скоупе.</param>
     [Authorize]
-    [Demand("C02DC6FF-5469-43E1-8DA3-BD22FC9A6013")]
+    [Demand(DORSANEXPermission.ManageSignals)]
     [Route("api/signals2/commonScripts")]
     public class Signals2CommonController(
         ISignals2Scheduler scheduler,

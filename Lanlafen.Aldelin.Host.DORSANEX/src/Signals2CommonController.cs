@@ -11,7 +11,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 /// api/Signals2Common.
 /// </summary>
 [Authorize]
-[Demand("C02DC6FF-5469-43E1-8DA3-BD22FC9A6013")]
+[Demand(DORSANEXPermission.ManageSignals)]
 [Route("api/signals2/commonScripts")]
 public class Signals2CommonController : Signals2Controller<Signals2ScriptCommon, Signals2CommonDto>
 {

@@ -14,7 +14,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// </summary>
     /// <typeparam name="TEntity">Сущность сохраняющаяся в БД.</typeparam>
     /// <typeparam name="TDto">DTO скрипта.</typeparam>
-    [Demand("C02DC6FF-5469-43E1-8DA3-BD22FC9A6013")]
+    [Demand(DORSANEXPermission.ManageSignals)]
     public abstract class Signals2Controller<TEntity, TDto> : Controller
         where TEntity : Signals2ScriptBase
         where TDto : Signals2DtoBase

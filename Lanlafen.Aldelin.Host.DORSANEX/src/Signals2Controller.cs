@@ -11,7 +11,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 /// This is the base for the trigger, handler and common-script controllers. Type selects which
 /// scheduler set each call acts on, and each subclass supplies the route.
 /// </summary>
-[Demand("C02DC6FF-5469-43E1-8DA3-BD22FC9A6013")]
+[Demand(DORSANEXPermission.ManageSignals)]
 public abstract class Signals2Controller<TEntity, TDto> : Controller
      where TEntity : Signals2ScriptBase
      where TDto : Signals2DtoBase

@@ -14,7 +14,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// <param name="systemSessionExecutor">Исполнитель системной сессии.</param>
     /// <param name="urlScriptProvider">Получение url контента.</param>
     /// <param name="inScope">Исполнитель в скоупе.</param>
-    [Demand("C02DC6FF-5469-43E1-8DA3-BD22FC9A6013")]
+    [Demand(DORSANEXPermission.ManageSignals)]
     [Route("api/signals2/handlers")]
     public class Signals2HandlerController(
         ISignals2Scheduler scheduler,

@@ -11,7 +11,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 /// <summary>
 /// Handlers reuse the base CRUD, scheduling and url endpoints under api/signals2/handlers.
 /// </summary>
-[Demand("C02DC6FF-5469-43E1-8DA3-BD22FC9A6013")]
+[Demand(DORSANEXPermission.ManageSignals)]
 [Route("api/signals2/handlers")]
 public class Signals2HandlerController : Signals2Controller<Signals2ScriptHandler, Signals2HandlerDto>
 {

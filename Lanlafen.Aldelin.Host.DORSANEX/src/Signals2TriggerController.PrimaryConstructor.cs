@@ -14,7 +14,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// <param name="systemSessionExecutor">Исполнитель системной сессии.</param>
     /// <param name="urlScriptProvider">Получение url контента.</param>
     /// <param name="inScope">Исполнитель в скоупе.</param>
-    [Demand("C02DC6FF-5469-43E1-8DA3-BD22FC9A6013")]
+    [Demand(DORSANEXPermission.ManageSignals)]
     [Route("api/signals2/triggers")]
     public class Signals2TriggerController(
         ISignals2Scheduler scheduler,

@@ -10,7 +10,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 /// <summary>
 /// Triggers reuse the base CRUD, scheduling and url endpoints under api/signals2/triggers.
 /// </summary>
-[Demand("C02DC6FF-5469-43E1-8DA3-BD22FC9A6013")]
+[Demand(DORSANEXPermission.ManageSignals)]
 [Route("api/signals2/triggers")]
 public class Signals2TriggerController : Signals2Controller<Signals2ScriptTrigger, Signals2TriggerDto>
 {

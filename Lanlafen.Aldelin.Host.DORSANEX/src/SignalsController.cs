@@ -14,7 +14,7 @@ using Lanlafen.Aldelin.Host.Security;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {
-    [Demand("C02DC6FF-5469-43E1-8DA3-BD22FC9A6013")]
+    [Demand(DORSANEXPermission.ManageSignals)]
     [Route("api/[controller]")]
     public class SignalsController : Controller
     {

@@ -10,7 +10,7 @@ using Lanlafen.DORSANEX.DorsanexClient;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {
-  [Demand("BB0A1D6C-AD83-452A-8D55-13283F6477F0")]
+  [Demand(DORSANEXPermission.ManageDrivers)]
   [Route("api/[controller]")]
   public class SnapshotController : Controller
   {

@@ -113,7 +113,7 @@ public class StartPageSettingsService
                 case (long) PageType.Dashboard:
                 {
                     // The permission is checked for the target user, not the caller.
-                    if (!allTypes && !securityPermissionService.IsSubjectHasPermission(userSid, "B5BA136E-4E92-4B46-B65B-823FD5067C3D"))
+                    if (!allTypes && !securityPermissionService.IsSubjectHasPermission(userSid, DORSANEXPermission.ManagePlanning))
                     {
                         // In a switch inside foreach, continue moves to the next type and skips
                         // the Add.
@@ -225,9 +225,9 @@ public class StartPageSettingsService
     /// </summary>
     private void EnsureUserHasPermissions(string userSid)
     {
-        if (!securityPermissionService.IsSubjectHasPermission(userSid, "0649E601-2AB2-44F9-A325-B5677C13852A"))
+        if (!securityPermissionService.IsSubjectHasPermission(userSid, SubjectPermission.EditUser))
         {
-            throw new InsufficientPermissionsException(securityWrapper.GetPermissionName("0649E601-2AB2-44F9-A325-B5677C13852A"));
+            throw new InsufficientPermissionsException(securityWrapper.GetPermissionName(SubjectPermission.EditUser));
         }
     }
 

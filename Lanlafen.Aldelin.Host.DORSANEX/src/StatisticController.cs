@@ -4,7 +4,7 @@ using Lanlafen.Aldelin.Host.Security;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {
-    [Demand("E49ACA35-95BD-42FB-A085-7E9C391EB9F5")]
+    [Demand(DORSANEXPermission.ManageStatistics)]
     [Route("api/[controller]")]
     public class StatisticController : Controller
     {

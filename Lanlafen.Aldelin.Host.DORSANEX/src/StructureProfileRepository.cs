@@ -77,12 +77,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
         private bool CanEditProfile(string userSid)
         {
-            return this.securityPermissionService.IsSubjectHasPermission(userSid, "755C530F-F418-4950-8910-E5D29DF5B861");
+            return this.securityPermissionService.IsSubjectHasPermission(userSid, DORSANEXPermission.ManageProfileWorkCenterAndDepartments);
         }
 
         private bool CanEditSystemProfile(string userSid)
         {
-            return this.securityPermissionService.IsSubjectHasPermission(userSid, "E059E3B4-66CA-4E9D-B110-11D7EAEBD608");
+            return this.securityPermissionService.IsSubjectHasPermission(userSid, DORSANEXPermission.ManageSystemProfileWorkCenterAndDepartments);
         }
 
         /// <summary>

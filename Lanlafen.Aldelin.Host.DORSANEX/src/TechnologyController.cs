@@ -193,7 +193,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpGet("getTechnology/{id}")]
-        [Demand("9375F292-0FD2-4A15-BE82-E0FD089D9870")]
+        [Demand(DORSANEXPermission.ManageTechnology)]
         public TechnologyItem GetTechnology(long id)
         {
             // SingleOrDefault gives null for an unknown id, and TechnologyItem is built from that
@@ -213,7 +213,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpPost("createTechnology")]
-        [Demand("9375F292-0FD2-4A15-BE82-E0FD089D9870")]
+        [Demand(DORSANEXPermission.ManageTechnology)]
         public long CreateTechnology([FromBody] TechnologyItem technologyItem)
         {
             var technology = technologyService.Create<TechnologyThinModel>(technologyItem.Name,
@@ -223,7 +223,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpPut("updateTechnology")]
-        [Demand("9375F292-0FD2-4A15-BE82-E0FD089D9870")]
+        [Demand(DORSANEXPermission.ManageTechnology)]
         public long UpdateTechnology([FromBody] TechnologyItem technologyItem)
         {
             var technology = technologyService.Update<TechnologyThinModel>(technologyItem.Id, technologyItem.Description,
@@ -233,7 +233,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpDelete("removeTechnology/{key}")]
-        [Demand("9375F292-0FD2-4A15-BE82-E0FD089D9870")]
+        [Demand(DORSANEXPermission.ManageTechnology)]
         public long RemoveTechnology(long key)
         {
             technologyService.Remove(key);
@@ -241,7 +241,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpGet("getTechnologyTree/{key}")]
-        [Demand("9375F292-0FD2-4A15-BE82-E0FD089D9870")]
+        [Demand(DORSANEXPermission.ManageTechnology)]
         public VersionsOfTechnologyTreeViewModel GetTechnologyTree(long key)
         {
             var technology = dbContext.Session.Query.SingleOrDefault<Technology>(key);
@@ -249,7 +249,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpGet("getTechnologyTreeNew/{key}")]
-        [Demand("9375F292-0FD2-4A15-BE82-E0FD089D9870")]
+        [Demand(DORSANEXPermission.ManageTechnology)]
         public TechnologyTreeTechnologyElement GetTechnologyTreeNew(long key)
         {
             var technology = dbContext.Session.Query.SingleOrDefault<Technology>(key);
@@ -263,7 +263,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpGet("getTechnologyVersion/{id}")]
-        [Demand("9375F292-0FD2-4A15-BE82-E0FD089D9870")]
+        [Demand(DORSANEXPermission.ManageTechnology)]
         public TechnologyVersionItem GetTechnologyVersion(long id)
         {
             var entity = dbContext.Session.Query.SingleOrDefault<TechnologyVersion>(id);
@@ -279,7 +279,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpGet("getLifeCycleStates/{key}")]
-        [Demand("9375F292-0FD2-4A15-BE82-E0FD089D9870")]
+        [Demand(DORSANEXPermission.ManageTechnology)]
         public LifeCycleState[] GetLifeCycleStates(long key)
         {
             var technologyVersion = dbContext.Session.Query.SingleOrDefault<TechnologyVersion>(key);
@@ -290,7 +290,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpPost("changeLifeCycleState/{key}")]
-        [Demand("9375F292-0FD2-4A15-BE82-E0FD089D9870")]
+        [Demand(DORSANEXPermission.ManageTechnology)]
         public long ChangeLifeCycleState(long key, [FromBody] LifeCycleState state)
         {
             var technologyVersion = dbContext.Session.Query.SingleOrDefault<TechnologyVersion>(key);
@@ -301,7 +301,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpGet("getPossibleLifeCycleTransitions")]
-        [Demand("9375F292-0FD2-4A15-BE82-E0FD089D9870")]
+        [Demand(DORSANEXPermission.ManageTechnology)]
         public LifeCycleStateTransitionModel[] GetPossibleLifeCycleTransitions()
         {
             // Returns one entry per LifeCycleState enum value, so a newly added state appears here
@@ -316,7 +316,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpGet("getTechnologyVersionTemplate/{key}")]
-        [Demand("9375F292-0FD2-4A15-BE82-E0FD089D9870")]
+        [Demand(DORSANEXPermission.ManageTechnology)]
         public string GetTechnologyVersionTemplate(long key)
         {
             var technologyVersion = dbContext.Session.Query.SingleOrDefault<TechnologyVersion>(key);
@@ -324,7 +324,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpPost("createTechnologyVersion/{technologyKey}")]
-        [Demand("9375F292-0FD2-4A15-BE82-E0FD089D9870")]
+        [Demand(DORSANEXPermission.ManageTechnology)]
         public long CreateTechnologyVersion(long technologyKey)
         {
             //создаем версию с определенными полями по технологии
@@ -335,7 +335,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpPut("updateTechnologyVersion")]
-        [Demand("9375F292-0FD2-4A15-BE82-E0FD089D9870")]
+        [Demand(DORSANEXPermission.ManageTechnology)]
         public long UpdateTechnologyVersion([FromBody] TechnologyVersionItem technologyVersionItem)
         {
             var technologyVersion = technologyBuilder.UpdateTechnologyVersion(technologyVersionItem);
@@ -343,7 +343,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpDelete("removeTechnologyVersion/{key}")]
-        [Demand("9375F292-0FD2-4A15-BE82-E0FD089D9870")]
+        [Demand(DORSANEXPermission.ManageTechnology)]
         public long RemoveTechnologyVersion(long key)
         {
             versionService.Remove(key);
@@ -351,7 +351,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpPost("cloneTechnologyVersion/{key}")]
-        [Demand("9375F292-0FD2-4A15-BE82-E0FD089D9870")]
+        [Demand(DORSANEXPermission.ManageTechnology)]
         public long CloneTechnologyVersion(long key)
         {
             var technologyVersion = dbContext.Session.Query.SingleOrDefault<TechnologyVersion>(key);
@@ -367,7 +367,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpGet("getStage")]
-        [Demand("9375F292-0FD2-4A15-BE82-E0FD089D9870")]
+        [Demand(DORSANEXPermission.ManageTechnology)]
         public TechnologyStageDetailItem GetStage(long technologyStageId)
         {
             // Single rather than SingleOrDefault, so an unknown stage id throws instead of
@@ -378,7 +378,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
 
         [HttpGet("getDetailStages/{technologyVersionId}")]
-        [Demand("9375F292-0FD2-4A15-BE82-E0FD089D9870")]
+        [Demand(DORSANEXPermission.ManageTechnology)]
         public IEnumerable<TechnologyStageDetailItem> GetDetailStages(long technologyVersionId)
         {
             var technologyVersion = dbContext.Session.Query.Single<TechnologyVersion>(technologyVersionId);
@@ -389,7 +389,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpPost("createStage/{technologyVersionKey}")]
-        [Demand("9375F292-0FD2-4A15-BE82-E0FD089D9870")]
+        [Demand(DORSANEXPermission.ManageTechnology)]
         public TechnologyStageDetailItem CreateStage(long technologyVersionKey, [FromBody] TechnologyStageItem stageItem)
         {
             var version = dbContext.Session.Query.SingleOrDefault<TechnologyVersion>(technologyVersionKey);
@@ -400,7 +400,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpDelete("removeStage/{key}")]
-        [Demand("9375F292-0FD2-4A15-BE82-E0FD089D9870")]
+        [Demand(DORSANEXPermission.ManageTechnology)]
         public long RemoveStage(long key)
         {
             stageService.Remove(key);
@@ -408,7 +408,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpPut("updateStage")]
-        [Demand("9375F292-0FD2-4A15-BE82-E0FD089D9870")]
+        [Demand(DORSANEXPermission.ManageTechnology)]
         public long UpdateStage([FromBody] TechnologyStageItem technologyStageItem)
         {
             var stage = technologyBuilder.UpdateStage(technologyStageItem);
@@ -416,7 +416,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpPut("addStageEquipment/{key}")]
-        [Demand("9375F292-0FD2-4A15-BE82-E0FD089D9870")]
+        [Demand(DORSANEXPermission.ManageTechnology)]
         public void AddStageEquipment(long key, [FromBody] long[] ids)
         {
             // The key is the stage id, and ids are the equipment to attach to it.
@@ -424,28 +424,28 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpPut("addStageEquipmentGroup/{key}")]
-        [Demand("9375F292-0FD2-4A15-BE82-E0FD089D9870")]
+        [Demand(DORSANEXPermission.ManageTechnology)]
         public void AddStageEquipmentGroup(long key, [FromBody] long[] groupIds)
         {
             stageService.AddEquipmentGroup(key, groupIds);
         }
 
         [HttpGet("getStageEquipments/{key}")]
-        [Demand("9375F292-0FD2-4A15-BE82-E0FD089D9870")]
+        [Demand(DORSANEXPermission.ManageTechnology)]
         public WorkCenterGroupItemModel[] GetStageEquipments(long key)
         {
             return stageService.GetStageWorkCenterItems(key);
         }
 
         [HttpDelete("removeEquipmentFromStage/{key}")]
-        [Demand("9375F292-0FD2-4A15-BE82-E0FD089D9870")]
+        [Demand(DORSANEXPermission.ManageTechnology)]
         public void RemoveEquipmentFromStage(long key, [FromBody] long[] itemIds)
         {
             stageService.RemoveEquipment(key, itemIds);
         }
 
         [HttpPut("reorderStage/{key}/{order}")]
-        [Demand("9375F292-0FD2-4A15-BE82-E0FD089D9870")]
+        [Demand(DORSANEXPermission.ManageTechnology)]
         public bool ReorderStage(long key, int order)
         {
             // The result is the service's success flag; this method does not change it.
@@ -453,14 +453,14 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpGet("getOperation")]
-        [Demand("9375F292-0FD2-4A15-BE82-E0FD089D9870")]
+        [Demand(DORSANEXPermission.ManageTechnology)]
         public TechnologyOperationItem GetOperation(long technologyOperationId, [FromServices] ITechnologyOperationService service)
         {
             return service.Get(technologyOperationId);
         }
 
         [HttpPost("addOperation/{stageKey}")]
-        [Demand("9375F292-0FD2-4A15-BE82-E0FD089D9870")]
+        [Demand(DORSANEXPermission.ManageTechnology)]
         public TechnologyOperationItem AddOperation(long stageKey,
             [FromBody] CreateTechnologyOperationRequest operationItem, [FromServices] ITechnologyOperationService service)
         {
@@ -468,7 +468,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpPut("reorderOperation/{key}")]
-        [Demand("9375F292-0FD2-4A15-BE82-E0FD089D9870")]
+        [Demand(DORSANEXPermission.ManageTechnology)]
         public bool ReorderOperation(long key, [FromBody] int order, [FromServices] ITechnologyOperationService service)
         {
             // The new position comes in the request body and not in the route, unlike
@@ -477,7 +477,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpPut("moveToStage/{operationKey}/{stageKey}")]
-        [Demand("9375F292-0FD2-4A15-BE82-E0FD089D9870")]
+        [Demand(DORSANEXPermission.ManageTechnology)]
         public bool MoveToStage(long operationKey, long stageKey, [FromBody] int order, [FromServices] ITechnologyOperationService service)
         {
             // The order gives the operation's position in the target stage.
@@ -485,21 +485,21 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpPut("updateOperation")]
-        [Demand("9375F292-0FD2-4A15-BE82-E0FD089D9870")]
+        [Demand(DORSANEXPermission.ManageTechnology)]
         public TechnologyOperationItem UpdateOperation([FromBody] TechnologyOperationItem item, [FromServices] ITechnologyOperationService service)
         {
             return service.Update(item);
         }
 
         [HttpDelete("removeOperation/{operationId}")]
-        [Demand("9375F292-0FD2-4A15-BE82-E0FD089D9870")]
+        [Demand(DORSANEXPermission.ManageTechnology)]
         public long RemoveOperation(long operationId, [FromServices] ITechnologyOperationService service)
         {
             return service.Remove(operationId);
         }
 
         [HttpPost("getNcOperationProgramGrid/{operationId}")]
-        [Demand("9375F292-0FD2-4A15-BE82-E0FD089D9870")]
+        [Demand(DORSANEXPermission.ManageTechnology)]
         public GridRequestResult<TechnologyControlProgramOperationModel> GetOperationProgramGrid(long operationId,
             [FromBody] GridRequestOptions gridOptions, [FromServices] ITechnologyOperationService service)
         {
@@ -507,7 +507,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpPost("setNcProgramForOperation/{operationId}/{programVersionId}")]
-        [Demand("9375F292-0FD2-4A15-BE82-E0FD089D9870")]
+        [Demand(DORSANEXPermission.ManageTechnology)]
         public void SetNcProgramForOperation(long operationId, long programVersionId, [FromBody] long[] structureIds,
             [FromServices] ITechnologyOperationService service)
         {
@@ -517,7 +517,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpPost("setOperationTime/{id}")]
-        [Demand("9375F292-0FD2-4A15-BE82-E0FD089D9870")]
+        [Demand(DORSANEXPermission.ManageTechnology)]
         public bool SetOperationTime(long id, [FromBody] TimeSpan duration, [FromServices] ITechnologyOperationService service)
         {
             // The duration is bound from the JSON body as a TimeSpan.
@@ -525,14 +525,14 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpGet("getIndicatorsNames/{operationId}")]
-        [Demand("9375F292-0FD2-4A15-BE82-E0FD089D9870")]
+        [Demand(DORSANEXPermission.ManageTechnology)]
         public string[] GetIndicatorsNames(long operationId, [FromServices] ITechnologyOperationService service)
         {
             return service.GetIndicatorsNames(operationId);
         }
 
         [HttpPost("operation/{operationId}/availableIndicators")]
-        [Demand("9375F292-0FD2-4A15-BE82-E0FD089D9870")]
+        [Demand(DORSANEXPermission.ManageTechnology)]
         public GridRequestResult<TechnologyOperationIndicatorGroupModel> GetAvailableIndicators(
             long operationId,
             [FromBody] GridRequestOptions gridRequestOptions,
@@ -542,7 +542,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
 
         [HttpPost("operation/{operationId}/availableWorkCenters")]
-        [Demand("9375F292-0FD2-4A15-BE82-E0FD089D9870")]
+        [Demand(DORSANEXPermission.ManageTechnology)]
         public TechnologyOperationWorkCenterGroupModel[] GetAvailableWorkCenters(
             long operationId,
             [FromServices] ITechnologyOperationService service)

@@ -43,7 +43,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         public IEnumerable<ThreeDimensionalModelViewModel> GetList() => readRepository.Get().ToArray();
         [HttpPost]
         [Route("create")]
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         public async Task<ThreeDimensionalModelBaseViewModel> Create()
         {
             // Create takes multipart form data rather than a JSON body: the model arrives as a
@@ -65,12 +65,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
         [HttpPost]
         [Route("update")]
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         public ThreeDimensionalModelBaseViewModel Update([FromBody] ThreeDimensionalModelInputModel model)
             => repository.Update(model);
         [HttpPost]
         [Route("{id}/delete")]
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         public void Delete(long id) => repository.Delete(id);
         [HttpGet]
         [Route("extraFieldSchema")]

@@ -40,19 +40,19 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         // POST api/ThresholdDescriptor/create
         [HttpPost]
         [Route("create")]
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         public ThresholdDescriptorViewModel Create([FromBody] ThresholdDescriptorBaseModel model)
             => thresholdDescriptorService.Add(model);
         // POST api/ThresholdDescriptor/update
         [HttpPost]
         [Route("update")]
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         public ThresholdDescriptorViewModel Update([FromBody] ThresholdDescriptorBaseModel model)
             => thresholdDescriptorService.Update(model);
         // POST api/ThresholdDescriptor/5/delete
         [HttpPost]
         [Route("{id}/delete")]
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         public void Delete(long id) => thresholdDescriptorService.Remove(id);
         // POST api/ThresholdDescriptor/grid
         [HttpPost]
@@ -71,7 +71,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// </summary>
         [Route("nextSortOrder")]
         [HttpGet]
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         public int GetNextSortOrder() => sortOrderGetter.GetNextSortOrder<ThresholdDescriptor>();
         #endregion
     }

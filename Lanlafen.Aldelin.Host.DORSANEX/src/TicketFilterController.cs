@@ -21,7 +21,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
         public TicketFilterController(IDatabaseContext dbContext) => this.dbContext = dbContext;
 
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         [Route("list")]
         [HttpGet]
         public IdNameModel[] GetList([FromServices] IRepositoryBase<TicketFilterDto, TicketFilterDto> repository) => repository.Get()
@@ -29,29 +29,29 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             .OrderBy(x => x.Name)
             .ToArray();
 
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         [Route("{id}/get")]
         [HttpGet]
         public TicketFilterDto Get(long id, [FromServices] IRepositoryBase<TicketFilterDto, TicketFilterDto> repository) => repository.Get(id);
 
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         [Route("create")]
         [HttpPost]
         public TicketFilterDto Create([FromBody] TicketFilterDto ticketFilterDto, [FromServices] IRepositoryBase<TicketFilterDto, TicketFilterDto> repository)
             => repository.Add(ticketFilterDto);
 
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         [Route("update")]
         [HttpPost]
         public TicketFilterDto Update([FromBody] TicketFilterDto ticketFilterDto, [FromServices] IRepositoryBase<TicketFilterDto, TicketFilterDto> repository)
             => repository.Update(ticketFilterDto);
 
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         [Route("{id}/delete")]
         [HttpPost]
         public void Delete(long id, [FromServices] IRepositoryBase<TicketFilterDto, TicketFilterDto> repository) => repository.Delete(id);
 
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         [Route("{ticketFilterId}/notifications")]
         [HttpGet]
         public IdNameModel[] GetTicketFilterNotifications(long ticketFilterId, [FromServices] IRepositoryBase<TicketNotificationDto, TicketNotificationDto> repository)
@@ -63,7 +63,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// This removes only the link between the notification and the filter; neither entity is
         /// deleted.
         /// </summary>
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         [Route("{ticketFilterId}/notifications/{ticketNotificationId}/delete")]
         [HttpPost]
         public void RemoveFilterFromNotification(long ticketFilterId, long ticketNotificationId)

@@ -13,7 +13,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// </summary>
     [Authorize]
     [Route("api/[controller]")]
-    [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+    [Demand(DORSANEXPermission.ManageReferenceBooks)]
     public class TicketNotificationController : Controller
     {
         [Route("list")]

@@ -32,7 +32,7 @@ public class TicketReferencesController : Controller
         return repository.Update(ticketGroupDto);
     }
 
-    [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+    [Demand(DORSANEXPermission.ManageReferenceBooks)]
     [HttpPost("groups/{id}/delete")]
     public void DeleteGroup(long id, [FromServices] ITicketService ticketService, [FromServices] ICurrentUserProvider userProvider, [FromServices] IDateTimeOffsetProvider timeProvider)
     {
@@ -61,7 +61,7 @@ public class TicketReferencesController : Controller
         return repository.Update(ticketSourceDto);
     }
 
-    [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+    [Demand(DORSANEXPermission.ManageReferenceBooks)]
     [HttpPost("sources/{id}/delete")]
     public void DeleteSource(long id, [FromServices] ITicketService ticketService, [FromServices] ICurrentUserProvider userProvider, [FromServices] IDateTimeOffsetProvider timeProvider)
     {
@@ -89,7 +89,7 @@ public class TicketReferencesController : Controller
         return repository.Update(ticketTypeDto);
     }
 
-    [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+    [Demand(DORSANEXPermission.ManageReferenceBooks)]
     [HttpPost("types/{id}/delete")]
     public void DeleteType(long id, [FromServices] ITicketService ticketService, [FromServices] ICurrentUserProvider userProvider, [FromServices] IDateTimeOffsetProvider timeProvider)
     {

@@ -38,21 +38,21 @@ public class UnderproductionReasonController : Controller
     }
 
     [HttpPost("create")]
-    [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+    [Demand(DORSANEXPermission.ManageReferenceBooks)]
     public UnderproductionReasonViewModel Create([FromBody] UnderproductionReasonInputModel model)
     {
         return this.repository.Add(model);
     }
 
     [HttpPost("update")]
-    [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+    [Demand(DORSANEXPermission.ManageReferenceBooks)]
     public UnderproductionReasonViewModel Update([FromBody] UnderproductionReasonInputModel model)
     {
         return this.repository.Update(model);
     }
 
     [HttpPost("{id}/delete")]
-    [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+    [Demand(DORSANEXPermission.ManageReferenceBooks)]
     public void Delete(long id)
     {
         this.repository.Delete(id);
@@ -71,7 +71,7 @@ public class UnderproductionReasonController : Controller
     }
 
     [HttpGet("nextSortOrder")]
-    [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+    [Demand(DORSANEXPermission.ManageReferenceBooks)]
     public int GetNextSortOrder()
     {
         return this.sortOrderGetter.GetNextSortOrder<UnderproductionReason>();

@@ -11,7 +11,7 @@ using Lanlafen.Aldelin.Host.Security;
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
 [Route("api/[controller]")]
-[Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF", "F1847AA2-5D9F-4ACD-BCD7-C75B6A52BC63")]
+[Demand(DORSANEXPermission.ManageControlPrograms, DORSANEXPermission.UploadPrograms)]
 public class UploadControlProgramController : Controller
 {
    readonly IControlProgramUploadService controlProgramUploadService;

@@ -44,7 +44,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// <response code="500">Произошла серверная ошибка</response>
     [Authorize]
     [HttpPost("create")]
-    [Demand("E2F68667-C2B8-4170-B21D-0D235B22D9E4")]
+    [Demand(SubjectPermission.CreateUser)]
     public UserModel Create([FromBody] DorsanexUserModel model, [FromServices] IUserStore userStore, [FromServices] ISecurityService securityService)
     {
       var id = securityService.CreateUser(model);
@@ -59,7 +59,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// <response code="500">Произошла серверная ошибка</response>
     [Authorize]
     [HttpPost("update")]
-    [Demand("0649E601-2AB2-44F9-A325-B5677C13852A")]
+    [Demand(SubjectPermission.EditUser)]
     public UserModel Update([FromBody] DorsanexUserModel model, [FromServices] IUserStore userStore, [FromServices] ISecurityService securityService)
     {
       var id = securityService.UpdateUser(model);
@@ -75,7 +75,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// <response code="500">Произошла серверная ошибка</response>
     [Authorize]
     [HttpGet("{id}/activate")]
-    [Demand("0649E601-2AB2-44F9-A325-B5677C13852A")]
+    [Demand(SubjectPermission.EditUser)]
     public void Activate(long id, [FromServices] ISecurityService securityService)
     {      
       securityService.ActivateUser(id);      
@@ -89,7 +89,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// <response code="500">Произошла серверная ошибка</response>
     [Authorize]
     [HttpGet("{id}/deactivate")]
-    [Demand("0649E601-2AB2-44F9-A325-B5677C13852A")]
+    [Demand(SubjectPermission.EditUser)]
     public void Deactivate(long id, [FromServices] ISecurityService securityService)
     {      
       securityService.DeactivateUser(id);      
@@ -104,7 +104,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// <response code="500">Произошла серверная ошибка</response>
     [Authorize]
     [HttpPost("{id}/delete")]
-    [Demand("EAA8C80E-DA8C-4B71-81F3-529BC6C72C41")]
+    [Demand(SubjectPermission.DropUser)]
     public long Delete(long id, [FromServices] ICurrentUserProvider userProvider, [FromServices] IDateTimeOffsetProvider timeProvider, [FromServices] IPersonalShiftService personalShiftService, [FromServices] ISecurityService securityService)
     {
       var currentUserId = userProvider.GetCurrentUserId();
@@ -123,7 +123,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// <response code="500">Произошла серверная ошибка</response>
     [Authorize]
     [HttpPost("bulkActivate")]
-    [Demand("0649E601-2AB2-44F9-A325-B5677C13852A")]
+    [Demand(SubjectPermission.EditUser)]
     public void BulkActivate([FromBody] long[] userIds, [FromServices] ISecurityService securityService)
     {
       foreach (var userId in userIds)
@@ -139,7 +139,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// <response code="500">Произошла серверная ошибка</response>
     [Authorize]
     [HttpPost("bulkDeactivate")]
-    [Demand("0649E601-2AB2-44F9-A325-B5677C13852A")]
+    [Demand(SubjectPermission.EditUser)]
     public void BulkDeactivate([FromBody] long[] userIds, [FromServices] ISecurityService securityService)
     {
       foreach (var userId in userIds)
@@ -155,7 +155,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// <response code="500">Произошла серверная ошибка</response>
     [Authorize]
     [HttpPost("bulkDelete")]
-    [Demand("EAA8C80E-DA8C-4B71-81F3-529BC6C72C41")]
+    [Demand(SubjectPermission.DropUser)]
     public void BulkDelete([FromBody] long[] userIds, [FromServices] ICurrentUserProvider userProvider, [FromServices] IDateTimeOffsetProvider timeProvider, [FromServices] IPersonalShiftService personalShiftService, [FromServices] ISecurityService securityService)
     {
       var currentUserId = userProvider.GetCurrentUserId();
@@ -200,7 +200,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// <response code="404">Пользователь, участники или связки пользователя не найдены</response>
     /// <response code="500">Произошла серверная ошибка</response>
     [HttpPost("{id}/saveMemberships")]
-    [Demand("3FC17031-080C-4540-BD71-23528555F466")]
+    [Demand(SubjectPermission.Inheritance)]
     [Authorize]
     public void SaveMemberships(long id, [FromBody] ChangeItems changeItems, [FromServices] ISecurityManagmentService securityManagmentService)
     {
@@ -208,7 +208,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     }
 
     [HttpPost("{id}/saveLogins")]
-    [Demand("0649E601-2AB2-44F9-A325-B5677C13852A")]
+    [Demand(SubjectPermission.EditUser)]
     [Authorize]
     public void SaveLogins(long id, [FromBody] UserLoginsInputModel model, [FromServices] ISecurityManagmentService securityManagmentService)
     {
@@ -230,7 +230,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
     [HttpPost("{id}/saveWorkCenters")]
     [Authorize]
-    [Demand("1583CACC-4B1C-4B5C-B091-064EAB2CD160", "0649E601-2AB2-44F9-A325-B5677C13852A")]
+    [Demand(DORSANEXPermission.ManageEnterpriseStructure, SubjectPermission.EditUser)]
     public void SaveWorkCenters(long id, [FromBody] EquipmentStaffAssignmentModel[] models, [FromServices] IEquipmentStaffService equipmentStaffService)
     {
       foreach (var model in models)

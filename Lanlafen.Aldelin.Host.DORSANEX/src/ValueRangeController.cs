@@ -35,21 +35,21 @@ public class ValueRangeController : Controller
     }
 
     [HttpPost("create")]
-    [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+    [Demand(DORSANEXPermission.ManageReferenceBooks)]
     public ValueRangeViewModel Create([FromBody] ValueRangeInputModel model)
     {
         return this.repository.Add(model);
     }
 
     [HttpPost("update")]
-    [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+    [Demand(DORSANEXPermission.ManageReferenceBooks)]
     public ValueRangeViewModel Update([FromBody] ValueRangeInputModel model)
     {
         return this.repository.Update(model);
     }
 
     [HttpPost("{id}/delete")]
-    [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+    [Demand(DORSANEXPermission.ManageReferenceBooks)]
     public void Delete(long id)
     {
         this.repository.Delete(id);

@@ -55,7 +55,7 @@ public class VncController : Controller
    }
 
    [HttpGet("connection/{equipmentId}")]
-   [Demand("B853B8C6-C0AD-4A65-BF31-111A0EEB93E9")]
+   [Demand(DORSANEXPermission.ManageVncSettings)]
    public VncConnectionDto GetConnectionInfo(long equipmentId)
    {
       var vncConnectionInfo =
@@ -72,7 +72,7 @@ public class VncController : Controller
    }
 
    [HttpPut("connection/{equipmentId}")]
-   [Demand("B853B8C6-C0AD-4A65-BF31-111A0EEB93E9")]
+   [Demand(DORSANEXPermission.ManageVncSettings)]
    public VncConnectionDto SetConnectionInfo(long equipmentId, [FromBody] VncConnectionDto connectionDto)
    {
       var vncConnectionInfo = dbContext.Session.Query.All<VncConnectionInfo>()
@@ -85,7 +85,7 @@ public class VncController : Controller
    }
 
    [HttpPost("addVncUsersToEquipment/{equipmentId}")]
-   [Demand("B853B8C6-C0AD-4A65-BF31-111A0EEB93E9")]
+   [Demand(DORSANEXPermission.ManageVncSettings)]
    public void AddVncUsersToEquipment(long equipmentId, [FromBody] long[] userIds)
    {
       var equipment = dbContext.Session.Query.Single<Equipment>(equipmentId);
@@ -101,7 +101,7 @@ public class VncController : Controller
    }
 
    [HttpPost("removeVncUsersFromEquipment")]
-   [Demand("B853B8C6-C0AD-4A65-BF31-111A0EEB93E9")]
+   [Demand(DORSANEXPermission.ManageVncSettings)]
    public void RemoveVncUsersFromEquipment([FromBody] long[] vncUserIds)
    {
       var staffs = dbContext.Session.Query.All<VncStaff>().Where(c => vncUserIds.Contains(c.Id));
@@ -109,7 +109,7 @@ public class VncController : Controller
    }
 
    [HttpPost("setVncUsersAllowControl/{isAllow}")]
-   [Demand("B853B8C6-C0AD-4A65-BF31-111A0EEB93E9")]
+   [Demand(DORSANEXPermission.ManageVncSettings)]
    public void SetVncUsersAllowControl(bool isAllow, [FromBody] long[] vncUserIds)
    {
       var staffs = dbContext.Session.Query.All<VncStaff>().Where(c => vncUserIds.Contains(c.Id));

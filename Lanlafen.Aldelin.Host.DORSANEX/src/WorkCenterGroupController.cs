@@ -34,21 +34,21 @@ public class WorkCenterGroupController : Controller
     }
 
     [HttpPost("create")]
-    [Demand("FA0DBAB1-7323-4218-A380-DE37BD364DC2")]
+    [Demand(DORSANEXPermission.ManageWorkCenterGroups)]
     public WorkCenterGroupViewModel Create([FromBody] WorkCenterGroupInputModel model)
     {
         return this.repository.Add(model);
     }
 
     [HttpPost("update")]
-    [Demand("FA0DBAB1-7323-4218-A380-DE37BD364DC2")]
+    [Demand(DORSANEXPermission.ManageWorkCenterGroups)]
     public WorkCenterGroupViewModel Update([FromBody] WorkCenterGroupInputModel model)
     {
         return this.repository.Update(model);
     }
 
     [HttpPost("{id}/delete")]
-    [Demand("FA0DBAB1-7323-4218-A380-DE37BD364DC2")]
+    [Demand(DORSANEXPermission.ManageWorkCenterGroups)]
     public void Delete(long id)
     {
         this.repository.Delete(id);

@@ -39,7 +39,7 @@ public class ControlProgramController(IDatabaseContext dbContext,
     /// Gets control program
     /// </summary>
     [HttpGet("{id}/get")]
-    [Security.Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF")]
+    [Security.Demand(DORSANEXPermission.ManageControlPrograms)]
     public ControlProgramViewModel Get(long id) => repository.Get(id);
 
     /// <summary>
@@ -47,7 +47,7 @@ public class ControlProgramController(IDatabaseContext dbContext,
     /// </summary>
     /// <returns>Control programs</returns>
     [HttpGet("list")]
-    [Security.Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF")]
+    [Security.Demand(DORSANEXPermission.ManageControlPrograms)]
     public ControlProgramViewModel[] GetList() => repository.Get().ToArray();
 
     /// <summary>
@@ -56,7 +56,7 @@ public class ControlProgramController(IDatabaseContext dbContext,
     /// <param name="model">Create if control program does not exist</param>
     /// <returns>Control program model</returns>
     [HttpPost("create")]
-    [Security.Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF")]
+    [Security.Demand(DORSANEXPermission.ManageControlPrograms)]
     public ControlProgramViewModel Create([FromBody] ControlProgramInputModel model) => repository.Add(model);
 
     /// <summary>
@@ -65,7 +65,7 @@ public class ControlProgramController(IDatabaseContext dbContext,
     /// <param name="model">Update if control program exists</param>
     /// <returns>Control program model</returns>
     [HttpPost("update")]
-    [Security.Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF")]
+    [Security.Demand(DORSANEXPermission.ManageControlPrograms)]
     public ControlProgramViewModel Update([FromBody] ControlProgramInputModel model) => repository.Update(model);
 
     /// <summary>
@@ -73,7 +73,7 @@ public class ControlProgramController(IDatabaseContext dbContext,
     /// </summary>
     /// <param name="id">Control program identifier</param>
     [HttpPost("{id}/delete")]
-    [Security.Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF")]
+    [Security.Demand(DORSANEXPermission.ManageControlPrograms)]
     public void Delete(long id) => repository.Delete(id);
 
     /// <summary>
@@ -81,7 +81,7 @@ public class ControlProgramController(IDatabaseContext dbContext,
     /// </summary>
     /// <param name="controlProgramIds">Control programs identifier</param>
     [HttpPost("bulkDelete")]
-    [Security.Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF")]
+    [Security.Demand(DORSANEXPermission.ManageControlPrograms)]
     public void BulkDelete([FromBody] long[] controlProgramIds) => controlProgramService.BulkDelete(controlProgramIds);
 
     /// <summary>
@@ -89,7 +89,7 @@ public class ControlProgramController(IDatabaseContext dbContext,
     /// </summary>
     /// <returns>Control programs extra fields</returns>
     [HttpGet("extraFieldSchema")]
-    [Security.Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF")]
+    [Security.Demand(DORSANEXPermission.ManageControlPrograms)]
     public IEnumerable<ExtraFieldModel> GetExtraFieldSchema() => ExtraFieldSchemaHelper.GetExtraFieldSchema(
         extraFieldsService, ExtraFieldOwnerType.ControlProgram);
 
@@ -99,7 +99,7 @@ public class ControlProgramController(IDatabaseContext dbContext,
     /// <param name="gridOptions">JQuery grid options</param>
     /// <returns>Grid result</returns>
     [HttpPost("grid")]
-    [Security.Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF")]
+    [Security.Demand(DORSANEXPermission.ManageControlPrograms)]
     public GridRequestResult<ControlProgramsGridModel> GetGrid([FromBody] GridRequestOptionsWithEquipmentIds gridOptions) =>
         controlProgramGridService.GetControlProgramData(gridOptions);
 
@@ -109,7 +109,7 @@ public class ControlProgramController(IDatabaseContext dbContext,
     /// <param name="id">Control program identifier</param>
     /// <returns>Linked workcenters</returns>
     [HttpGet("{id}/linkedWorkcenters")]
-    [Security.Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF")]
+    [Security.Demand(DORSANEXPermission.ManageControlPrograms)]
     public WorkCenterGroupItemModel[] LinkedWorkcenters(long id) => controlProgramService.GetLinkedWorkCenters(id);
 
     /// <summary>
@@ -118,7 +118,7 @@ public class ControlProgramController(IDatabaseContext dbContext,
     /// <param name="id">Control program identifier</param>
     /// <param name="equipments">Workcenters identifiers</param>
     [HttpPost("{id}/linkToEquipments")]
-    [Security.Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF")]
+    [Security.Demand(DORSANEXPermission.ManageControlPrograms)]
     public void LinkToEquipments(long id, [FromBody] long[] equipments) =>
         controlProgramService.LinkToWorkCenters(id, equipments);
 
@@ -128,7 +128,7 @@ public class ControlProgramController(IDatabaseContext dbContext,
     /// <param name="id">Control program identifier</param>
     /// <param name="groups">Workcenter groups identifiers</param>
     [HttpPost("{id}/linkToWorkcenterGroups")]
-    [Security.Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF")]
+    [Security.Demand(DORSANEXPermission.ManageControlPrograms)]
     public void LinkToWorkcenterGroups(long id, [FromBody] long[] groups) =>
         controlProgramService.LinkToWorkCenterGroups(id, groups);
 
@@ -138,7 +138,7 @@ public class ControlProgramController(IDatabaseContext dbContext,
     /// <param name="id">Control program identifier</param>
     /// <param name="structureIds">Workcenter tree nodes identifiers</param>
     [HttpPost("{id}/removeLinksToWorkCenters")]
-    [Security.Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF")]
+    [Security.Demand(DORSANEXPermission.ManageControlPrograms)]
     public void RemoveLinksToWorkCenters(long id, [FromBody] long[] structureIds) =>
         controlProgramService.RemoveLinksToWorkCenters(id, structureIds);
 
@@ -148,7 +148,7 @@ public class ControlProgramController(IDatabaseContext dbContext,
     /// <param name="id">Control program identifier</param>
     /// <returns>Cloned control program</returns>
     [HttpPost("{id}/clone")]
-    [Security.Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF")]
+    [Security.Demand(DORSANEXPermission.ManageControlPrograms)]
     public ControlProgramViewModel Clone(long id) => controlProgramService.CloneControlProgram(id);
 
     /// <summary>
@@ -157,7 +157,7 @@ public class ControlProgramController(IDatabaseContext dbContext,
     /// <param name="id">Control program identifier</param>
     /// <returns>Added version</returns>
     [HttpPost("{id}/addVersion")]
-    [Security.Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF")]
+    [Security.Demand(DORSANEXPermission.ManageControlPrograms)]
     public ControlProgramVersionViewModel AddVersion(long id) => controlProgramVersionService.AddNewVersion(id);
 
     /// <summary>
@@ -166,7 +166,7 @@ public class ControlProgramController(IDatabaseContext dbContext,
     /// <param name="id">Control program identifier</param>
     /// <returns>Equipment program versions tree</returns>
     [HttpGet("{id}/versions")]
-    [Security.Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF")]
+    [Security.Demand(DORSANEXPermission.ManageControlPrograms)]
     public VersionsOfContolProgramTreeViewModel GetVersions(long id) =>
         new(dbContext.Session.Query.Single<ReferenceBookOfControlPrograms>(id), localizer);
 
@@ -176,7 +176,7 @@ public class ControlProgramController(IDatabaseContext dbContext,
     /// <param name="controlProgramIds">controlProgramIds</param>
     /// <returns>Returns list control programs that failed operation</returns>
     [HttpPost("bulkActivate")]
-    [Security.Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF")]
+    [Security.Demand(DORSANEXPermission.ManageControlPrograms)]
     public VersionStatusChangeResult BulkActivate([FromBody] long[] controlProgramIds) =>
         controlProgramService.BulkActivate(controlProgramIds);
 
@@ -186,7 +186,7 @@ public class ControlProgramController(IDatabaseContext dbContext,
     /// <param name="controlProgramIds">Control program ids to deactivate</param>
     /// <returns>Returns list control programs that failed operation</returns>
     [HttpPost("bulkDeactivate")]
-    [Security.Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF")]
+    [Security.Demand(DORSANEXPermission.ManageControlPrograms)]
     public VersionStatusChangeResult BulkDeactivate([FromBody] long[] controlProgramIds) =>
         controlProgramService.BulkDeactivate(controlProgramIds);
 
@@ -195,7 +195,7 @@ public class ControlProgramController(IDatabaseContext dbContext,
     /// </summary>
     /// <param name="controlProgramIds">Control program ids</param>
     [HttpPost("bulkDeploy")]
-    [Security.Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF")]
+    [Security.Demand(DORSANEXPermission.ManageControlPrograms)]
     public void BulkDeploy([FromBody] long[] controlProgramIds) =>
         controlProgramService.SetDeploymentMarkBulk(controlProgramIds, true);
 
@@ -204,7 +204,7 @@ public class ControlProgramController(IDatabaseContext dbContext,
     /// </summary>
     /// <param name="controlProgramIds">Control program ids</param>
     [HttpPost("bulkUndeploy")]
-    [Security.Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF")]
+    [Security.Demand(DORSANEXPermission.ManageControlPrograms)]
     public void BulkUndeploy([FromBody] long[] controlProgramIds) =>
         controlProgramService.SetDeploymentMarkBulk(controlProgramIds, false);
 
@@ -216,11 +216,11 @@ public class ControlProgramController(IDatabaseContext dbContext,
     public GridRequestResult<HistoryItemModel> GetCommonHistoryGrid([FromBody] HistoryGridFilter filter,
         [FromServices] IProgramModuleHistoryService historyService)
     {
-        if (!securityPermissionService.IsSubjectHasPermission(HttpContext, "AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF"))
+        if (!securityPermissionService.IsSubjectHasPermission(HttpContext, DORSANEXPermission.ManageControlPrograms))
         {
             // The name lookup may return null, in which case the exception is created with a null
             // name.
-            var permissionWithName = securityWrapper.GetPermissionContext("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF");
+            var permissionWithName = securityWrapper.GetPermissionContext(DORSANEXPermission.ManageControlPrograms);
 
             throw new InsufficientPermissionsException(permissionWithName?.Name);
         }

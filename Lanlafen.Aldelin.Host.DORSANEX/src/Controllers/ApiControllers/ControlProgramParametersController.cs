@@ -9,7 +9,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Controllers.ApiControllers;
 /// actions carry none of their own.
 /// </summary>
 [Route("api/[controller]")]
-[Security.Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF")]
+[Security.Demand(DORSANEXPermission.ManageControlPrograms)]
 public class ControlProgramParametersController(
     IControlProgramParametersSetService parameterSetService,
     IParameterService parameterService,

@@ -13,7 +13,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Controllers.ApiControllers;
 /// permission; there is no separate Authorize attribute on this class.
 /// </summary>
 [Route("api/[controller]")]
-[Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF")]
+[Demand(DORSANEXPermission.ManageControlPrograms)]
 public class ControlProgramParametersSetController : Controller
 {
     /// <summary>

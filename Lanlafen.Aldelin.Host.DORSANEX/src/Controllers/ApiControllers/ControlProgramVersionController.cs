@@ -44,49 +44,49 @@ public class ControlProgramVersionController : Controller
     }
 
     [HttpGet("{id}/get")]
-    [Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF")]
+    [Demand(DORSANEXPermission.ManageControlPrograms)]
     public ControlProgramVersionViewModel Get(long id)
     {
         return repository.Get(id);
     }
 
     [HttpPost("update")]
-    [Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF")]
+    [Demand(DORSANEXPermission.ManageControlPrograms)]
     public ControlProgramVersionViewModel Update([FromBody] ControlProgramVersionInputModel dto)
     {
         return repository.Update(dto);
     }
 
     [HttpPost("{id}/clone")]
-    [Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF")]
+    [Demand(DORSANEXPermission.ManageControlPrograms)]
     public ControlProgramVersionViewModel Clone(long id)
     {
         return controlProgramVersionService.CloneVersion(id);
     }
 
     [HttpPost("{id}/activate")]
-    [Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF")]
+    [Demand(DORSANEXPermission.ManageControlPrograms)]
     public ControlProgramVersionViewModel Activate(long id)
     {
         return controlProgramVersionService.ActivateVersion(id);
     }
 
     [HttpPost("{id}/deactivate")]
-    [Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF")]
+    [Demand(DORSANEXPermission.ManageControlPrograms)]
     public ControlProgramVersionViewModel Deactivate(long id)
     {
         return controlProgramVersionService.DeactivateVersion(id);
     }
 
     [HttpPost("{id}/deploy/{mark}")]
-    [Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF")]
+    [Demand(DORSANEXPermission.ManageControlPrograms)]
     public void Deploy([FromRoute] long id, [FromRoute] bool mark)
     {
         controlProgramService.SetDeploymentMark(id, mark);
     }
 
     [HttpDelete("{id}/delete")]
-    [Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF")]
+    [Demand(DORSANEXPermission.ManageControlPrograms)]
     public void Delete(long id)
     {
         // Loading the version first supplies its name for the error message, and the lookup may
@@ -111,7 +111,7 @@ public class ControlProgramVersionController : Controller
     }
 
     [HttpGet("extraFieldSchema")]
-    [Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF")]
+    [Demand(DORSANEXPermission.ManageControlPrograms)]
     public IEnumerable<ExtraFieldModel> GetExtraFieldSchema()
     {
         return ExtraFieldSchemaHelper.GetExtraFieldSchema(extraFieldsService,
@@ -119,14 +119,14 @@ public class ControlProgramVersionController : Controller
     }
 
     [HttpGet("{id}/view")]
-    [Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF", "55D439FF-F5EE-45F8-9B05-22C7A7DB596B")]
+    [Demand(DORSANEXPermission.ManageControlPrograms, DORSANEXPermission.ReadProgramText)]
     public string View(long id)
     {
         return controlProgramService.GetProgramText(id);
     }
 
     [HttpGet("{id}/download")]
-    [Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF", "55D439FF-F5EE-45F8-9B05-22C7A7DB596B")]
+    [Demand(DORSANEXPermission.ManageControlPrograms, DORSANEXPermission.ReadProgramText)]
     [ProducesResponseType(typeof(FileContentResult), StatusCodes.Status200OK)]
     public ActionResult Download(long id)
     {
@@ -147,7 +147,7 @@ public class ControlProgramVersionController : Controller
     }
 
     [HttpPost("{id}/upload")]
-    [Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF")]
+    [Demand(DORSANEXPermission.ManageControlPrograms)]
     public async Task Upload(long id, [FromForm] FileUploadRequest fileUploadRequest)
     {
         // Model binding can leave File null when the form has no file part; this turns that case
@@ -174,14 +174,14 @@ public class ControlProgramVersionController : Controller
     }
 
     [HttpDelete("{id}/removeFile")]
-    [Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF")]
+    [Demand(DORSANEXPermission.ManageControlPrograms)]
     public void RemoveFile(long id)
     {
         controlProgramService.RemoveProgram(id);
     }
 
     [HttpPost("{id}/updateProgramText")]
-    [Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF")]
+    [Demand(DORSANEXPermission.ManageControlPrograms)]
     public void UpdateProgramText(long id, [FromBody] string programText)
     {
         // This overload takes raw text instead of a file, replacing the stored program text under
@@ -190,7 +190,7 @@ public class ControlProgramVersionController : Controller
     }
 
     [HttpGet("{id}/metatags")]
-    [Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF", "55D439FF-F5EE-45F8-9B05-22C7A7DB596B")]
+    [Demand(DORSANEXPermission.ManageControlPrograms, DORSANEXPermission.ReadProgramText)]
     public IEnumerable<MetatagModel> GetMetatags(long id)
     {
         // The true flag is passed to the metatag lookup; what it switches is decided inside

@@ -22,38 +22,38 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Controllers.ApiControllers
         }
 
         [HttpGet]
-        [Demand("3D93E957-F63C-4758-B9F3-5B87F7316B27")]
+        [Demand(DORSANEXPermission.ManageExtraFields)]
         public ExtraFieldDto[] Get() => extraFieldsService.Get().ToArray();
 
         [HttpGet("{key}")]
-        [Demand("3D93E957-F63C-4758-B9F3-5B87F7316B27")]
+        [Demand(DORSANEXPermission.ManageExtraFields)]
         public ExtraFieldDto Get(long key) => extraFieldsService.Get(key);
 
         [HttpPost("grid")]
-        [Demand("3D93E957-F63C-4758-B9F3-5B87F7316B27")]
+        [Demand(DORSANEXPermission.ManageExtraFields)]
         public GridRequestResult<ExtraFieldDto> GetGrid([FromBody] GridRequestOptions gridRequestOptions) => GridRequestProcessor.ToGridRequestResult(extraFieldsService.Get(), gridRequestOptions);
 
         [HttpPost]
-        [Demand("3D93E957-F63C-4758-B9F3-5B87F7316B27")]
+        [Demand(DORSANEXPermission.ManageExtraFields)]
         public void Post([FromBody] ExtraFieldDto entity) => extraFieldsService.Add(entity);
 
         [HttpPut]
-        [Demand("3D93E957-F63C-4758-B9F3-5B87F7316B27")]
+        [Demand(DORSANEXPermission.ManageExtraFields)]
         public void Put([FromBody] ExtraFieldDto entity) => extraFieldsService.Update(entity);
 
         [HttpDelete("{key}")]
-        [Demand("3D93E957-F63C-4758-B9F3-5B87F7316B27")]
+        [Demand(DORSANEXPermission.ManageExtraFields)]
         public void Delete(long key) => extraFieldsService.Delete(key);
 
         /// <summary>
         /// Despite the route name, this calls ActivateExtraField on the field.
         /// </summary>
         [HttpPost("{key}/awaitForAddition")]
-        [Demand("3D93E957-F63C-4758-B9F3-5B87F7316B27")]
+        [Demand(DORSANEXPermission.ManageExtraFields)]
         public void AwaitForAddition([FromRoute] long key) => extraFieldsService.ActivateExtraField(key);
 
         [HttpPost("{key}/disable")]
-        [Demand("3D93E957-F63C-4758-B9F3-5B87F7316B27")]
+        [Demand(DORSANEXPermission.ManageExtraFields)]
         public void Disable([FromRoute] long key) => extraFieldsService.DisableExtraField(key);
 
         /// <summary>

@@ -10,7 +10,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Controllers.ApiControllers;
 /// The class-level demand covers every action here, including the queries.
 /// </summary>
 [Route("api/[controller]")]
-[Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF")]
+[Demand(DORSANEXPermission.ManageControlPrograms)]
 public class SubprogramController : Controller
 {
     private readonly ISubprogramService service;

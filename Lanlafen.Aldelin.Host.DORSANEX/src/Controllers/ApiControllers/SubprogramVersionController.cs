@@ -32,21 +32,21 @@ public class SubprogramVersionController : Controller
     }
 
     [HttpPost("{id}/clone")]
-    [Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF")]
+    [Demand(DORSANEXPermission.ManageControlPrograms)]
     public SubprogramVersionViewModel Clone(long id)
     {
         return subprogramVersionService.Clone(id);
     }
 
     [HttpPost("{id}/activate")]
-    [Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF")]
+    [Demand(DORSANEXPermission.ManageControlPrograms)]
     public SubprogramVersionViewModel Activate(long id)
     {
         return subprogramVersionService.Activate(id);
     }
 
     [HttpPost("{id}/deactivate")]
-    [Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF")]
+    [Demand(DORSANEXPermission.ManageControlPrograms)]
     public SubprogramVersionViewModel Deactivate(long id)
     {
         return subprogramVersionService.Deactivate(id);
@@ -57,28 +57,28 @@ public class SubprogramVersionController : Controller
     /// delete.
     /// </summary>
     [HttpDelete("{id}/delete")]
-    [Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF")]
+    [Demand(DORSANEXPermission.ManageControlPrograms)]
     public void Delete(long id)
     {
         repository.Delete(id);
     }
 
     [HttpPost("update")]
-    [Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF")]
+    [Demand(DORSANEXPermission.ManageControlPrograms)]
     public SubprogramVersionViewModel Update([FromBody] SubprogramVersionInputModel dto)
     {
         return repository.Update(dto);
     }
 
     [HttpGet("{id}/get")]
-    [Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF")]
+    [Demand(DORSANEXPermission.ManageControlPrograms)]
     public SubprogramVersionViewModel Get(long id)
     {
         return repository.Get(id);
     }
 
     [HttpGet("{id}/useCases")]
-    [Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF")]
+    [Demand(DORSANEXPermission.ManageControlPrograms)]
     public SubprogramVersionUseCase[] GetUseCases(long id)
     {
         var result = subprogramVersionService.GetUseCases(id);
@@ -86,7 +86,7 @@ public class SubprogramVersionController : Controller
     }
 
     [HttpGet("extraFieldSchema")]
-    [Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF")]
+    [Demand(DORSANEXPermission.ManageControlPrograms)]
     public IEnumerable<ExtraFieldModel> GetExtraFieldSchema()
     {
         return ExtraFieldSchemaHelper.GetExtraFieldSchema(extraFieldsService,
@@ -97,7 +97,7 @@ public class SubprogramVersionController : Controller
     /// View and download also accept the second, read-only permission.
     /// </summary>
     [HttpGet("{id}/view")]
-    [Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF", "55D439FF-F5EE-45F8-9B05-22C7A7DB596B")]
+    [Demand(DORSANEXPermission.ManageControlPrograms, DORSANEXPermission.ReadProgramText)]
     public string View(long id)
     {
         return subprogramVersionService.GetProgramText(id);
@@ -105,7 +105,7 @@ public class SubprogramVersionController : Controller
 
     [ProducesResponseType(typeof(FileContentResult), StatusCodes.Status200OK)]
     [HttpGet("{id}/download")]
-    [Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF", "55D439FF-F5EE-45F8-9B05-22C7A7DB596B")]
+    [Demand(DORSANEXPermission.ManageControlPrograms, DORSANEXPermission.ReadProgramText)]
     public ActionResult Download(long id)
     {
         // A version without a stored file returns 404.
@@ -123,7 +123,7 @@ public class SubprogramVersionController : Controller
     }
 
     [HttpPost("{id}/upload")]
-    [Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF")]
+    [Demand(DORSANEXPermission.ManageControlPrograms)]
     public async Task Upload(long id, [FromForm] FileUploadRequest fileUploadRequest)
     {
         ArgumentNullException.ThrowIfNull(fileUploadRequest.File);
@@ -147,14 +147,14 @@ public class SubprogramVersionController : Controller
     }
 
     [HttpDelete("{id}/removeFile")]
-    [Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF")]
+    [Demand(DORSANEXPermission.ManageControlPrograms)]
     public void RemoveFile(long id)
     {
         subprogramVersionService.RemoveProgram(id);
     }
 
     [HttpPost("{id}/updateProgramText")]
-    [Demand("AA8B83E9-623D-4BAF-ADE9-6BFAFF70EECF")]
+    [Demand(DORSANEXPermission.ManageControlPrograms)]
     public void UpdateProgramText(long id, [FromBody] string programText)
     {
         // The text overload of UploadProgram replaces the program content with the posted string.

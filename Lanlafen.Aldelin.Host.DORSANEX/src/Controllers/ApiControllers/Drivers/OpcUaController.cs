@@ -11,7 +11,7 @@ using TypeNameHandling = Newtonsoft.Json.TypeNameHandling;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX.Controllers.ApiControllers.Drivers;
 
-[Demand("BB0A1D6C-AD83-452A-8D55-13283F6477F0")]
+[Demand(DORSANEXPermission.ManageDrivers)]
 [Route("/api/server/{serverName}/opcUa/[action]")]
 public class OpcUaController : Controller
 {

@@ -9,7 +9,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Controllers.ApiControllers.Drivers
     /// Every endpoint requires the same permission as the MQTT controller; the route's server name
     /// picks the remote OPC UA client.
     /// </summary>
-    [Demand("BB0A1D6C-AD83-452A-8D55-13283F6477F0")]
+    [Demand(DORSANEXPermission.ManageDrivers)]
     [Route("/api/server/{serverName}/interfaces/opcua")]
     public class OpcUaInterfaceController : Controller
     {

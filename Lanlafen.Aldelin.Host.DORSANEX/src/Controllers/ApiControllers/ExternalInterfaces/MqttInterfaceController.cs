@@ -9,7 +9,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Controllers.ApiControllers.ExternalInte
     /// Every endpoint requires the listed permission. The server name in the route selects which
     /// remote server's MQTT client handles the call.
     /// </summary>
-    [Demand("BB0A1D6C-AD83-452A-8D55-13283F6477F0")]
+    [Demand(DORSANEXPermission.ManageDrivers)]
     [Route("/api/server/{serverName}/interfaces/mqtt")]
     public class MqttInterfaceController : Controller
     {
