@@ -41,21 +41,21 @@ public class MaintenanceRecordsController : Controller
 	/// authenticated user.
 	/// </summary>
 	[HttpPost("create")]
-	[Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+	[Demand(DORSANEXPermission.ManageReferenceBooks)]
 	public MaintenanceRecordViewModel Create([FromBody] MaintenanceRecordInputModel model)
 	{
 		return repository.Add(model);
 	}
 
 	[HttpPost("update")]
-	[Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+	[Demand(DORSANEXPermission.ManageReferenceBooks)]
 	public MaintenanceRecordViewModel Update([FromBody] MaintenanceRecordInputModel model)
 	{
 		return repository.Update(model);
 	}
 
 	[HttpPost("{id}/delete")]
-	[Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+	[Demand(DORSANEXPermission.ManageReferenceBooks)]
 	public void Delete(long id)
 	{
 		repository.Delete(id);
