@@ -31,17 +31,17 @@ namespace Lanlafen.DORSANEX.Host.Maintenance
         public IEnumerable<MaintenanceProfileViewModel> GetList() => repository.Get().ToArray();
 
         [HttpPost("create")]
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         public MaintenanceProfileViewModel Create([FromBody]MaintenanceProfileInputModel model) =>
             repository.Add(model);
 
         [HttpPost("update")]
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         public MaintenanceProfileViewModel Update([FromBody]MaintenanceProfileInputModel model) =>
             repository.Update(model);
 
         [HttpPost("{id}/delete")]
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         public void Delete(long id) => repository.Delete(id);
 
         [HttpPost("grid")]

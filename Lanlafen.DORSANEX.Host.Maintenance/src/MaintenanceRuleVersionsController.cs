@@ -28,25 +28,25 @@ namespace Lanlafen.DORSANEX.Host.Maintenance
         public IEnumerable<MaintenanceRuleVersionViewModel> GetList() => repository.Get().ToArray();
 
         [HttpPost("create")]
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         public MaintenanceRuleVersionViewModel Create([FromBody] MaintenanceRuleVersionInputModel model) =>
             repository.Add(model);
 
         [HttpPost("update")]
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         public MaintenanceRuleVersionViewModel Update([FromBody] MaintenanceRuleVersionInputModel model) =>
             repository.Update(model);
 
         [HttpPost("{id}/delete")]
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         public void Delete(long id) => repository.Delete(id);
 
         [HttpPost("{id}/activate")]
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         public void Activate(long id) => repository.Activate(id);
 
         [HttpPost("{id}/deactivate")]
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         public void Deactivate(long id) => repository.Deactivate(id);
 
         [HttpPost("grid")]

@@ -21,17 +21,17 @@ namespace Lanlafen.DORSANEX.Host.Maintenance
         public MaintenanceRuleViewModel Get(long id) => repository.Get(id);
 
         [HttpPost("create")]
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         public MaintenanceRuleViewModel Create([FromBody]MaintenanceRuleInputModel model) =>
             repository.Add(model);
 
         [HttpPost("update")]
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         public MaintenanceRuleViewModel Update([FromBody] MaintenanceRuleInputModel model) =>
             repository.Update(model);
 
         [HttpPost("{id}/delete")]
-        [Demand("783CD02F-A279-422F-9E2A-324150250C55")]
+        [Demand(DORSANEXPermission.ManageReferenceBooks)]
         public void Delete(long id) => repository.Delete(id);
 
         [HttpPost("grid")]
