@@ -11,7 +11,7 @@ namespace Lanlafen.DORSANEX.Web
     internal sealed class DorsanexServerProxyAuthorizationMiddleware : IMiddleware
     {
         private const string DorsanexServerProxyPath = "/dorsanex-server";
-        private const string ServersPermission = "F19A1ECC-F4EF-49B5-8119-278CD62A3393";
+        private const string ServersPermission = DORSANEXPermission.DorsanexServerManage;
         private readonly ISecurityPermissionService securityPermissionService;
         private readonly IDorsanexServerAccessTokenService accessTokenService;
 
