@@ -6,7 +6,7 @@ using Microsoft.AspNetCore.Mvc;
 namespace DORSANEX.Core.Microservice.Controllers
 {
     [Route("api/[controller]")]
-    [Demand("D0D81B8E-FCEF-4187-9392-E75442A7C42B")]
+    [Demand(CorePermissions.ActAsGateway)]
     public class ApplicationDescriptorController : ControllerBase
     {
         private readonly IApplicationDescriptorService microserviceDescriptorService;

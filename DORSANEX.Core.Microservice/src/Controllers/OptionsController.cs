@@ -10,7 +10,7 @@ namespace DORSANEX.Core.Microservice.Controllers
     /// <summary>
     /// Every settings endpoint requires this permission.
     /// </summary>
-    [Demand("5A54CA69-0B1D-4267-A81F-26F5E06870A4")]
+    [Demand(CorePermissions.ManageMicroservices)]
     public class OptionsController<T> : ODataController where T : class,new()
     {
         private readonly IOptionsMonitor<T> options;

@@ -5,7 +5,7 @@ using Microsoft.AspNetCore.Mvc;
 
 namespace DORSANEX.Core.Microservice.Controllers
 {
-    [Demand("5A54CA69-0B1D-4267-A81F-26F5E06870A4")]
+    [Demand(CorePermissions.ManageMicroservices)]
     public class OptionsControllerBase<T> : ControllerBase
     {
         private readonly IApplicationOptionsService<T> service;

@@ -10,7 +10,7 @@ using Microsoft.AspNetCore.Mvc;
 namespace DORSANEX.Core.Microservice.Controllers
 {
     [Route("api/[controller]")]
-    [Demand("D0D81B8E-FCEF-4187-9392-E75442A7C42B")]
+    [Demand(CorePermissions.ActAsGateway)]
     public class SecurityController : ControllerBase
     {
         private readonly IGatewaySecurityService gatewaySecurityService;
