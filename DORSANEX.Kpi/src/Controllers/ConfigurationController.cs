@@ -17,7 +17,7 @@ namespace DORSANEX.Kpi.Controllers
     private readonly ConfigurationsService configurationService;
 
     [HttpPost("create")]
-    [Authorize(Policy = "08871044-F6F3-4BF7-AF85-EB02DA2D76BA")]
+    [Authorize(Policy = Permissions.ManageKPI)]
     public Configuration Post([FromBody] Configuration model)
     {
       // Only creation checks model state; update passes the model on without this check.
@@ -31,21 +31,21 @@ namespace DORSANEX.Kpi.Controllers
     }
 
     [HttpPost("update")]
-    [Authorize(Policy = "08871044-F6F3-4BF7-AF85-EB02DA2D76BA")]
+    [Authorize(Policy = Permissions.ManageKPI)]
     public Configuration Update([FromBody] Configuration model)
     {
       return this.configurationService.Update(model);
     }
 
     [HttpPost("{id}/delete")]
-    [Authorize(Policy = "08871044-F6F3-4BF7-AF85-EB02DA2D76BA")]
+    [Authorize(Policy = Permissions.ManageKPI)]
     public void Delete(long id)
     {
       this.configurationService.Delete(id);
     }
 
     [HttpGet("{id}/basicValues")]
-    [Authorize(Policy = "FE8E0B7E-A73A-4AE9-B3B8-09C2A8D3C825")]
+    [Authorize(Policy = Permissions.ViewKPI)]
     public List<BasicValueDescription> GetBasicValues(long id)
     {
       // Basic and derived value lists are read from the full configuration loaded by id.
@@ -53,21 +53,21 @@ namespace DORSANEX.Kpi.Controllers
     }
 
     [HttpGet("{id}/derivedValues")]
-    [Authorize(Policy = "FE8E0B7E-A73A-4AE9-B3B8-09C2A8D3C825")]
+    [Authorize(Policy = Permissions.ViewKPI)]
     public List<ValueDescription> GetDerivedValues(long id)
     {
       return this.configurationService.Get(id).DerivedValues.ToList();
     }
 
     [HttpGet("list")]
-    [Authorize(Policy = "FE8E0B7E-A73A-4AE9-B3B8-09C2A8D3C825")]
+    [Authorize(Policy = Permissions.ViewKPI)]
     public List<Configuration> GetList()
     {
       return this.configurationService.GetList();
     }
 
     [HttpGet("{id}/get")]
-    [Authorize(Policy = "FE8E0B7E-A73A-4AE9-B3B8-09C2A8D3C825")]
+    [Authorize(Policy = Permissions.ViewKPI)]
     public Configuration Get(long id)
     {
       return this.configurationService.Get(id);
@@ -78,7 +78,7 @@ namespace DORSANEX.Kpi.Controllers
     /// it only reads.
     /// </summary>
     [HttpPost("grid")]
-    [Authorize(Policy = "08871044-F6F3-4BF7-AF85-EB02DA2D76BA")]
+    [Authorize(Policy = Permissions.ManageKPI)]
     public Core.Grid.GridRequestResult<Configuration> GetGrid([FromBody] Core.Grid.GridRequestOptions gridRequestOptions)
     {
       return this.configurationService.GetGrid(gridRequestOptions);

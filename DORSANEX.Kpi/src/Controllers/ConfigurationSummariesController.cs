@@ -13,10 +13,10 @@ public class ConfigurationSummariesController : BaseReadonlyEntityController<Con
     }
 
     [Microsoft.AspNet.OData.EnableQuery]
-    [Microsoft.AspNetCore.Authorization.Authorize(Policy = "FE8E0B7E-A73A-4AE9-B3B8-09C2A8D3C825")]
+    [Microsoft.AspNetCore.Authorization.Authorize(Policy = Permissions.ViewKPI)]
     public override Task<IQueryable<ConfigurationSummary>> Get() => base.Get();
 
     [Microsoft.AspNet.OData.EnableQuery]
-    [Microsoft.AspNetCore.Authorization.Authorize(Policy = "FE8E0B7E-A73A-4AE9-B3B8-09C2A8D3C825")]
+    [Microsoft.AspNetCore.Authorization.Authorize(Policy = Permissions.ViewKPI)]
     public override Task<ConfigurationSummary> Get([Microsoft.AspNet.OData.FromODataUri] long key) => base.Get(key);
 }

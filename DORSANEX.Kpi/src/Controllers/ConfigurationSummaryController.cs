@@ -17,14 +17,14 @@ namespace DORSANEX.Kpi.Controllers
     private readonly IReadRepository<ConfigurationSummary> repository;
 
     [HttpGet("list")]
-    [Authorize(Policy = "FE8E0B7E-A73A-4AE9-B3B8-09C2A8D3C825")]
+    [Authorize(Policy = Permissions.ViewKPI)]
     public List<ConfigurationSummary> GetList()
     {
       return this.repository.Get().ToList();
     }
 
     [HttpPost("grid")]
-    [Authorize(Policy = "FE8E0B7E-A73A-4AE9-B3B8-09C2A8D3C825")]
+    [Authorize(Policy = Permissions.ViewKPI)]
     public GridRequestResult<ConfigurationSummary> GetGrid([FromBody] GridRequestOptions gridRequestOptions)
     {
       // Paging, sorting and filtering are applied to the repository query by the grid options.

@@ -19,15 +19,15 @@ namespace DORSANEX.Kpi.Controllers;
 
 public class ConfigurationsController : BaseUpdatableEntityController<Contracts.Configuration>
 {
-    [Authorize(Policy = "08871044-F6F3-4BF7-AF85-EB02DA2D76BA")]
+    [Authorize(Policy = Permissions.ManageKPI)]
     public override Task<IActionResult> Post([FromBody] Contracts.Configuration model)
         => base.Post(model);
 
-    [Authorize(Policy = "08871044-F6F3-4BF7-AF85-EB02DA2D76BA")]
+    [Authorize(Policy = Permissions.ManageKPI)]
     public override Task<IActionResult> Patch([Microsoft.AspNet.OData.FromODataUri] long key, Microsoft.AspNet.OData.Delta<Contracts.Configuration> changes)
         => base.Patch(key, changes);
 
-    [Authorize(Policy = "08871044-F6F3-4BF7-AF85-EB02DA2D76BA")]
+    [Authorize(Policy = Permissions.ManageKPI)]
     public IActionResult Delete([Microsoft.AspNet.OData.FromODataUri] long key)
     {
         service.Delete(key);
@@ -35,7 +35,7 @@ public class ConfigurationsController : BaseUpdatableEntityController<Contracts.
     }
 
     [Microsoft.AspNet.OData.EnableQuery]
-    [Authorize(Policy = "FE8E0B7E-A73A-4AE9-B3B8-09C2A8D3C825")]
+    [Authorize(Policy = Permissions.ViewKPI)]
     public async Task<IQueryable<BasicValueDescription>> GetBasicValues(int key)
     {
         var entity = await base.Get(key);
@@ -43,20 +43,20 @@ public class ConfigurationsController : BaseUpdatableEntityController<Contracts.
     }
 
     [Microsoft.AspNet.OData.EnableQuery]
-    [Authorize(Policy = "FE8E0B7E-A73A-4AE9-B3B8-09C2A8D3C825")]
+    [Authorize(Policy = Permissions.ViewKPI)]
     public async Task<IQueryable<ValueDescription>> GetDerivedValues(int key)
     {
         var entity = await base.Get(key);
         return entity.DerivedValues.AsQueryable();
     }
 
-    [Authorize(Policy = "FE8E0B7E-A73A-4AE9-B3B8-09C2A8D3C825")]
+    [Authorize(Policy = Permissions.ViewKPI)]
     [Microsoft.AspNet.OData.EnableQuery]
     public override Task<IQueryable<Contracts.Configuration>> Get()
         => base.Get();
 
     [Microsoft.AspNet.OData.EnableQuery]
-    [Authorize(Policy = "FE8E0B7E-A73A-4AE9-B3B8-09C2A8D3C825")]
+    [Authorize(Policy = Permissions.ViewKPI)]
     public override Task<Contracts.Configuration> Get([Microsoft.AspNet.OData.FromODataUri] long key)
         => base.Get(key);
 

@@ -14,7 +14,7 @@ namespace DORSANEX.Kpi.Controllers
   /// Every action in this controller requires the read policy.
   /// </summary>
   [Route("api/[controller]")]
-  [Authorize(Policy = "FE8E0B7E-A73A-4AE9-B3B8-09C2A8D3C825")]
+  [Authorize(Policy = Permissions.ViewKPI)]
   public class DerivedValueController : ControllerBase
   {
     public DerivedValueController(IValuesServiceResolver intervalService, IServiceProvider serviceProvider, ITotalValuesService totalValuesService)

@@ -24,7 +24,7 @@ using IHttpActionResult = Microsoft.AspNetCore.Mvc.IActionResult;
 
 namespace DORSANEX.Kpi.Controllers;
 
-[Microsoft.AspNetCore.Authorization.Authorize(Policy = "FE8E0B7E-A73A-4AE9-B3B8-09C2A8D3C825")]
+[Microsoft.AspNetCore.Authorization.Authorize(Policy = Permissions.ViewKPI)]
 public class DerivedValuesController : BaseReadonlyEntityController<ValueDescription>
 {
     private readonly IValuesServiceResolver intervalService;

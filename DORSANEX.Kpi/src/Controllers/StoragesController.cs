@@ -15,17 +15,17 @@ namespace DORSANEX.Kpi.Controllers;
 [@Route("api/[controller]")]
 public class StoragesController : BaseUpdatableEntityController<Storage>
 {
-    [Authorize(Policy = "08871044-F6F3-4BF7-AF85-EB02DA2D76BA")]
+    [Authorize(Policy = Permissions.ManageKPI)]
     public override Task<IActionResult> Post([FromBody] Storage model)
         => base.Post(model);
 
 
-    [Authorize(Policy = "08871044-F6F3-4BF7-AF85-EB02DA2D76BA")]
+    [Authorize(Policy = Permissions.ManageKPI)]
     public override Task<IActionResult> Patch([Microsoft.AspNet.OData.FromODataUri] long key, Microsoft.AspNet.OData.Delta<Storage> changes)
         => base.Patch(key, changes);
 
 
-    [Authorize(Policy = "08871044-F6F3-4BF7-AF85-EB02DA2D76BA")]
+    [Authorize(Policy = Permissions.ManageKPI)]
     public IActionResult Delete([Microsoft.AspNet.OData.FromODataUri] long key)
     {
         service.Delete(key);
@@ -33,12 +33,12 @@ public class StoragesController : BaseUpdatableEntityController<Storage>
     }
 
 
-    [Authorize(Policy = "FE8E0B7E-A73A-4AE9-B3B8-09C2A8D3C825")]
+    [Authorize(Policy = Permissions.ViewKPI)]
     [Microsoft.AspNet.OData.EnableQuery]
     public override Task<IQueryable<Storage>> Get()
         => base.Get();
 
-    [Authorize(Policy = "FE8E0B7E-A73A-4AE9-B3B8-09C2A8D3C825")]
+    [Authorize(Policy = Permissions.ViewKPI)]
     [Microsoft.AspNet.OData.EnableQuery]
     public override Task<Storage> Get([Microsoft.AspNet.OData.FromODataUri] long key)
         => base.Get(key);
