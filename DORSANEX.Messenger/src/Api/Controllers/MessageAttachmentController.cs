@@ -15,7 +15,7 @@ namespace DORSANEX.Messenger.Api.Controllers;
 /// </summary>
 [ApiController]
 [Route("api/[controller]")]
-[Demand("9F76728B-F590-4F21-A6EA-CA87084BA67A")]
+[Demand(MessengerPermissions.EditSettings)]
 public class MessageAttachmentController : ControllerBase
 {
     private readonly IDatabaseContext dbContext;
