@@ -135,9 +135,9 @@ public class AccountController : Controller
   {
     return new
     {
-      form = permissionService.GetValue<bool>("92BF3220-E602-44F7-A159-52EF47C17A83"),
-      windows = permissionService.GetValue<bool>("93956CA8-5EA3-49B5-814E-C8425064AEE6"),
-      ticket = permissionService.GetValue<bool>("0972645B-9C4E-49EE-A187-6825A3B600D6"),
+      form = permissionService.GetValue<bool>(SystemPermission.FormsAuthenticationEnabled),
+      windows = permissionService.GetValue<bool>(SystemPermission.WindowsAuthenticationEnabled),
+      ticket = permissionService.GetValue<bool>(SystemPermission.BarcodeAuthEnabled),
       sso = identityProviderService.GetMicrosoftIdentitySettings() != null
     };
   }

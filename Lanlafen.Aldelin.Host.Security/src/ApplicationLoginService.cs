@@ -160,9 +160,9 @@ namespace Lanlafen.Aldelin.Host.Security
         var permissionContext = securityGroup.Permissions.FirstOrDefault(p => p.PermissionId == permission.Key);
         if (permissionContext == null)
         {
-          securityGroup.AddDefaultPermission(permission.Key, () => localizer.Translate(permission.DisplayName), new[] { "B4AFD427-206E-4CBF-B13A-FA109BC3F8D1" });
+          securityGroup.AddDefaultPermission(permission.Key, () => localizer.Translate(permission.DisplayName), new[] { Group.Administrators });
         }
-        securityService.Grant(permission.Key, new[] { "B4AFD427-206E-4CBF-B13A-FA109BC3F8D1" });
+        securityService.Grant(permission.Key, new[] { Group.Administrators });
       }
     }
 

@@ -47,7 +47,7 @@ public sealed class ImpersonationContext : SessionBound, IDisposable
         // at construction.
         localizationScope = new LocalizationScope(
             () => culture
-                ?? (userInfo.SID == "BA79F2C8-B7A3-42BB-98FE-2D134888E5AF"
+                ?? (userInfo.SID == User.SystemUser
                     ? LocalizationManager.SystemCulture
                     : LocalizationManager.GetCultureInfo(userInfo.Language)));
     }

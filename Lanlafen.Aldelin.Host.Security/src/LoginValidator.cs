@@ -19,7 +19,7 @@ public class LoginValidator : ILoginValidator
     /// </summary>
     public void Validate(string login, ISecurityService securityService)
     {
-        var lengthRequired = permissionService.GetValue<long>("AE36EED4-1B87-41F5-BFD6-0B8CAF6A753E");
+        var lengthRequired = permissionService.GetValue<long>(SystemPermission.LoginMinLength);
 
         // Length is compared against the configured value as a long; a value of 0 or less never
         // rejects.

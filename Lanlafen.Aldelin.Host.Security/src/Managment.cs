@@ -73,7 +73,7 @@ namespace Lanlafen.Aldelin.Host.Security
 		/// <param name="groupPermissionModel">New group inheritance lists</param>
 		/// <returns></returns>
 		[HttpPost("groupInheritance/{groupId}")]
-		[Demand("3FC17031-080C-4540-BD71-23528555F466", new string[] { })]
+		[Demand(SubjectPermission.Inheritance, new string[] { })]
 		public SelectItem GroupInheritance(long groupId, [FromBody] GroupPermissionModel groupPermissionModel)
 		{
 			// Query.Single throws when no group has this id, so an unknown group fails before any
@@ -145,10 +145,10 @@ namespace Lanlafen.Aldelin.Host.Security
 		{			
 			// Any one of the four permissions is enough; the first one is also the primary
 			// permission on the user endpoints below.
-			return securityPermissionService.IsSubjectHasPermission(ControllerContext.HttpContext, "0734AC4E-345B-47E8-AA3E-F073149F629B")
-				|| securityPermissionService.IsSubjectHasPermission(ControllerContext.HttpContext, "E2F68667-C2B8-4170-B21D-0D235B22D9E4")
-				|| securityPermissionService.IsSubjectHasPermission(ControllerContext.HttpContext, "0649E601-2AB2-44F9-A325-B5677C13852A")
-				|| securityPermissionService.IsSubjectHasPermission(ControllerContext.HttpContext, "EAA8C80E-DA8C-4B71-81F3-529BC6C72C41");			
+			return securityPermissionService.IsSubjectHasPermission(ControllerContext.HttpContext, SubjectPermission.ViewSecurity)
+				|| securityPermissionService.IsSubjectHasPermission(ControllerContext.HttpContext, SubjectPermission.CreateUser)
+				|| securityPermissionService.IsSubjectHasPermission(ControllerContext.HttpContext, SubjectPermission.EditUser)
+				|| securityPermissionService.IsSubjectHasPermission(ControllerContext.HttpContext, SubjectPermission.DropUser);			
 		}
 
 		/// <summary>
@@ -160,10 +160,10 @@ namespace Lanlafen.Aldelin.Host.Security
 		{			
 			// Same pattern as for users: the shared first permission or any of the three
 			// group-specific ones grants access.
-			return securityPermissionService.IsSubjectHasPermission(ControllerContext.HttpContext, "0734AC4E-345B-47E8-AA3E-F073149F629B")
-				|| securityPermissionService.IsSubjectHasPermission(ControllerContext.HttpContext, "E545AD2B-9135-43CA-954C-DC0D9EF717E1")
-				|| securityPermissionService.IsSubjectHasPermission(ControllerContext.HttpContext, "B48AC90E-109F-4743-A0D7-284669403F27")
-				|| securityPermissionService.IsSubjectHasPermission(ControllerContext.HttpContext, "40DA7159-C048-4BDA-8311-C16808D94EE2");
+			return securityPermissionService.IsSubjectHasPermission(ControllerContext.HttpContext, SubjectPermission.ViewSecurity)
+				|| securityPermissionService.IsSubjectHasPermission(ControllerContext.HttpContext, SubjectPermission.CreateGroup)
+				|| securityPermissionService.IsSubjectHasPermission(ControllerContext.HttpContext, SubjectPermission.EditGroup)
+				|| securityPermissionService.IsSubjectHasPermission(ControllerContext.HttpContext, SubjectPermission.DropGroup);
 		}
 
 		/// <summary>
@@ -174,8 +174,8 @@ namespace Lanlafen.Aldelin.Host.Security
 		public bool CanPermissionViewOrManage()
 		{
 			// The guid is written in mixed case; it is passed on as written.
-			return securityPermissionService.IsSubjectHasPermission(ControllerContext.HttpContext, "0734AC4E-345B-47E8-AA3E-F073149F629B")
-				|| securityPermissionService.IsSubjectHasPermission(ControllerContext.HttpContext, "c687562E-c743-425f-8168-5bb0945af4b3");
+			return securityPermissionService.IsSubjectHasPermission(ControllerContext.HttpContext, SubjectPermission.ViewSecurity)
+				|| securityPermissionService.IsSubjectHasPermission(ControllerContext.HttpContext, SubjectPermission.GrantRevoke);
 		}
 
 		#endregion
@@ -198,7 +198,7 @@ namespace Lanlafen.Aldelin.Host.Security
 		/// <param name="gridOptions">Options for extjs grid</param>
 		/// <returns>List <see cref="E:Lanlafen.Aldelin.Host.Security.UserLoginModel"/></returns>
 		[HttpPost("loginRecords/{subjectId}")]
-		[Demand("0734AC4E-345B-47E8-AA3E-F073149F629B", new[] { "E2F68667-C2B8-4170-B21D-0D235B22D9E4", "0649E601-2AB2-44F9-A325-B5677C13852A", "EAA8C80E-DA8C-4B71-81F3-529BC6C72C41" })]
+		[Demand(SubjectPermission.ViewSecurity, new[] { SubjectPermission.CreateUser, SubjectPermission.EditUser, SubjectPermission.DropUser })]
 		public ActionResult LoginRecords(long subjectId, [FromBody] GridRequestOptions gridOptions)
 		{
 			// The full login set is loaded first and paging, sorting and filtering are applied by
@@ -217,7 +217,7 @@ namespace Lanlafen.Aldelin.Host.Security
         /// <param name="gridOptions">Grid options <see cref="T:DORSANEX.Core.Grid.GridRequestOptions"/></param>
         /// <returns>Count.</returns>
         [HttpPost("loginCount/{subjectId}")]
-		[Demand("0734AC4E-345B-47E8-AA3E-F073149F629B", new[] { "E2F68667-C2B8-4170-B21D-0D235B22D9E4", "0649E601-2AB2-44F9-A325-B5677C13852A", "EAA8C80E-DA8C-4B71-81F3-529BC6C72C41" })]
+		[Demand(SubjectPermission.ViewSecurity, new[] { SubjectPermission.CreateUser, SubjectPermission.EditUser, SubjectPermission.DropUser })]
 		public int LoginCount(long subjectId, [FromBody] GridRequestOptions gridOptions)
 		{
             // Counting uses the user's Logins collection rather than GetLogins, so the count and
@@ -232,7 +232,7 @@ namespace Lanlafen.Aldelin.Host.Security
 		/// <param name="loginId">Login ID</param>
 		/// <returns><see cref="E:Lanlafen.Aldelin.Host.Security.UserLoginModel"/></returns>
 		[HttpGet("loginGet/{loginId}")]
-		[Demand("0734AC4E-345B-47E8-AA3E-F073149F629B", new[] { "E2F68667-C2B8-4170-B21D-0D235B22D9E4", "0649E601-2AB2-44F9-A325-B5677C13852A", "EAA8C80E-DA8C-4B71-81F3-529BC6C72C41" })]
+		[Demand(SubjectPermission.ViewSecurity, new[] { SubjectPermission.CreateUser, SubjectPermission.EditUser, SubjectPermission.DropUser })]
 		public UserLoginModel LoginGet(long loginId)
 		{
 			var login = Query.Single<Login>(loginId);
@@ -245,7 +245,7 @@ namespace Lanlafen.Aldelin.Host.Security
 		/// <param name="login">User name.</param>
 		/// <returns>true if user name is avialible</returns>
 		[HttpPost("validateLogin")]
-		[Demand("0734AC4E-345B-47E8-AA3E-F073149F629B", new[] { "E2F68667-C2B8-4170-B21D-0D235B22D9E4", "0649E601-2AB2-44F9-A325-B5677C13852A", "EAA8C80E-DA8C-4B71-81F3-529BC6C72C41" })]
+		[Demand(SubjectPermission.ViewSecurity, new[] { SubjectPermission.CreateUser, SubjectPermission.EditUser, SubjectPermission.DropUser })]
 		public ActionResult ValidateLogin([FromBody] string login)
 		{
 			// Validation reports failure by throwing; reaching the next line means the name was
@@ -260,7 +260,7 @@ namespace Lanlafen.Aldelin.Host.Security
 		/// <param name="newPassword">New password value.</param>
 		/// <returns>true if password valid.</returns>
 		[HttpPost("validatePassword")]
-		[Demand("0734AC4E-345B-47E8-AA3E-F073149F629B", new[] { "E2F68667-C2B8-4170-B21D-0D235B22D9E4", "0649E601-2AB2-44F9-A325-B5677C13852A", "EAA8C80E-DA8C-4B71-81F3-529BC6C72C41" })]
+		[Demand(SubjectPermission.ViewSecurity, new[] { SubjectPermission.CreateUser, SubjectPermission.EditUser, SubjectPermission.DropUser })]
 		public ActionResult ValidatePassword([FromBody] string newPassword)
 		{
 			var result = passwordValidator.Validate(newPassword);
@@ -277,7 +277,7 @@ namespace Lanlafen.Aldelin.Host.Security
 		/// <param name="loginId">Login ID.</param>	
 		/// <param name="newPassword">New password.</param>
 		[HttpPost("loginCreatePassword/{loginId}")]
-		[Demand("56BBA7ED-7840-457F-A959-220AF1F1FF6A", new string[] { })]
+		[Demand(SubjectPermission.SetUserPassword, new string[] { })]
 		public ActionResult LoginCreatePassword(long loginId, [FromBody] string newPassword)
 		{
 			// Same operation as LoginSetPassword, exposed under its own route with the same
@@ -292,7 +292,7 @@ namespace Lanlafen.Aldelin.Host.Security
 		/// <param name="loginId">Login ID.</param>
 		/// <param name="newPassword">New password plain text.</param>
 		[HttpPost("loginSetPassword/{loginId}")]
-		[Demand("56BBA7ED-7840-457F-A959-220AF1F1FF6A", new string[] { })]
+		[Demand(SubjectPermission.SetUserPassword, new string[] { })]
 		public ActionResult LoginSetPassword(long loginId, [FromBody] string newPassword)
 		{
 			securityManagementService.UpdatePassword(loginId, newPassword);
@@ -306,7 +306,7 @@ namespace Lanlafen.Aldelin.Host.Security
 		/// <param name="formLoginModel">Form login model.</param>
 		/// <returns>New login ID.</returns>
 		[HttpPut("createUserLoginFormAdd/{subjectId}")]
-		[Demand("E2F68667-C2B8-4170-B21D-0D235B22D9E4", new string[] { })]
+		[Demand(SubjectPermission.CreateUser, new string[] { })]
 		public long CreateUserLoginFormAdd(long subjectId, [FromBody] FormLoginModel formLoginModel)
 		{
 			// Delegates to LoginFormAdd, so callers with either permission reach the same creation
@@ -322,7 +322,7 @@ namespace Lanlafen.Aldelin.Host.Security
         /// <param name="formLoginModel">Form login model.</param>
         /// <returns>New login ID.</returns>
         [HttpPut("loginFormAdd/{subjectId}")]
-		[Demand("0649E601-2AB2-44F9-A325-B5677C13852A", new string[] { })]
+		[Demand(SubjectPermission.EditUser, new string[] { })]
 		public long LoginFormAdd(long subjectId, [FromBody] FormLoginModel formLoginModel)
 		{
 			var loginModel = securityManagementService.AddFormLogin(subjectId, formLoginModel);
@@ -336,7 +336,7 @@ namespace Lanlafen.Aldelin.Host.Security
 		/// <param name="formLoginModel">User plaint login model.</param>
 		/// <returns>Updated login model.</returns>
 		[HttpPost("loginFormEdit")]
-		[Demand("0649E601-2AB2-44F9-A325-B5677C13852A", new string[] { })]
+		[Demand(SubjectPermission.EditUser, new string[] { })]
 		public UserLoginModel LoginFormEdit([FromBody] FormLoginModel formLoginModel)
 		{
 			var loginModel = securityManagementService.UpdateFormLogin(formLoginModel);
@@ -348,7 +348,7 @@ namespace Lanlafen.Aldelin.Host.Security
 		/// </summary>
 		/// <param name="loginId">login ID.</param>
 		/// <returns>Login ID.</returns>
-		[Demand("0649E601-2AB2-44F9-A325-B5677C13852A", new string[] { })]
+		[Demand(SubjectPermission.EditUser, new string[] { })]
 		[HttpDelete("loginDrop/{loginId}")]
 		public long LoginDrop(long loginId)
 		{
@@ -362,7 +362,7 @@ namespace Lanlafen.Aldelin.Host.Security
 		/// <param name="userId">User Id.</param>
 		/// <param name="sid">Windows user SID.</param>
 		/// <returns><see cref="T:Lanlafen.Aldelin.Host.Security.UserLoginModel"/>.</returns>
-		[Demand("E2F68667-C2B8-4170-B21D-0D235B22D9E4", new string[] { })]
+		[Demand(SubjectPermission.CreateUser, new string[] { })]
 		[HttpGet("createUserLoginWindowsAdd/{userId}/{sid}")]
 		public ActionResult CreateUserLoginWindowsAdd(long userId, string sid)
 		{
@@ -376,7 +376,7 @@ namespace Lanlafen.Aldelin.Host.Security
 		/// <param name="userId">User Id.</param>
 		/// <param name="sid">Windows user SID.</param>
 		/// <returns><see cref="T:Lanlafen.Aldelin.Host.Security.UserLoginModel"/>.</returns>
-		[Demand("0649E601-2AB2-44F9-A325-B5677C13852A", new string[] { })]
+		[Demand(SubjectPermission.EditUser, new string[] { })]
 		[HttpGet("loginWindowsAdd/{userId}/{sid}")]
 		public ActionResult LoginWindowsAdd(long userId, string sid)
 		{
@@ -389,7 +389,7 @@ namespace Lanlafen.Aldelin.Host.Security
 		/// </summary>
 		/// <param name="sid">Windows user SID.</param>
 		/// <returns>Existed user name if login exists.</returns>
-		[Demand("0649E601-2AB2-44F9-A325-B5677C13852A", new string[] { })]
+		[Demand(SubjectPermission.EditUser, new string[] { })]
 		[HttpGet("getUserByWindowsLogin/{sid}")]
 		public string GetUserByWindowsLogin(string sid)
 		{
@@ -405,7 +405,7 @@ namespace Lanlafen.Aldelin.Host.Security
 		/// <param name="model">login data.</param>
 		/// <returns><see cref="E:Lanlafen.Aldelin.Host.Security.BarcodeLoginModel"/>.</returns>
 		[HttpPost("createUserLoginBarcodeAdd/{subjectId}")]
-		[Demand("E2F68667-C2B8-4170-B21D-0D235B22D9E4", new string[] { })]
+		[Demand(SubjectPermission.CreateUser, new string[] { })]
 		public ActionResult CreateUserLoginBarcodeAdd(long subjectId, [FromBody] BarcodeLoginModel model)
 		{
 			// Delegates to LoginBarcodeAdd, so the conflict handling below also applies here.
@@ -419,7 +419,7 @@ namespace Lanlafen.Aldelin.Host.Security
 		/// <param name="model">login data.</param>
 		/// <returns><see cref="E:Lanlafen.Aldelin.Host.Security.BarcodeLoginModel"/></returns>
 		[HttpPost("loginBarcodeAdd/{subjectId}")]
-		[Demand("0649E601-2AB2-44F9-A325-B5677C13852A", new string[] { })]
+		[Demand(SubjectPermission.EditUser, new string[] { })]
 		public ActionResult LoginBarcodeAdd(long subjectId, [FromBody] BarcodeLoginModel model)
 		{
 			try
@@ -442,7 +442,7 @@ namespace Lanlafen.Aldelin.Host.Security
 		/// <param name="model">login data.</param>
 		/// <returns><see cref="E:Lanlafen.Aldelin.Host.Security.BarcodeLoginModel"/></returns>
 		[HttpPut("loginBarcodeEdit/{subjectId}")]
-		[Demand("0649E601-2AB2-44F9-A325-B5677C13852A", new string[] { })]
+		[Demand(SubjectPermission.EditUser, new string[] { })]
 		public ActionResult LoginBarcodeEdit(long subjectId, [FromBody] BarcodeLoginModel model)
 		{
             // subjectId from the route is not used; the model alone identifies the login to
@@ -458,7 +458,7 @@ namespace Lanlafen.Aldelin.Host.Security
 		/// </summary>
 		/// <param name="gridOptions">Options for extjs grid</param>
 		/// <returns>List of Windows users.</returns>
-		[Demand("0649E601-2AB2-44F9-A325-B5677C13852A", new[] { "E2F68667-C2B8-4170-B21D-0D235B22D9E4", "0734AC4E-345B-47E8-AA3E-F073149F629B" })]
+		[Demand(SubjectPermission.EditUser, new[] { SubjectPermission.CreateUser, SubjectPermission.ViewSecurity })]
 		[HttpPost("getWindowsUsersRecors")]
 		public ActionResult GetWindowsUsers([FromBody] GridRequestOptions gridOptions)
 		{
@@ -474,7 +474,7 @@ namespace Lanlafen.Aldelin.Host.Security
 		/// </summary>
 		/// <param name="sid">Windows user SID.</param>
 		/// <returns>Windows user.</returns>
-		[Demand("0649E601-2AB2-44F9-A325-B5677C13852A", new[] { "E2F68667-C2B8-4170-B21D-0D235B22D9E4", "0734AC4E-345B-47E8-AA3E-F073149F629B" })]
+		[Demand(SubjectPermission.EditUser, new[] { SubjectPermission.CreateUser, SubjectPermission.ViewSecurity })]
 		[HttpGet("getWindowsUser/{sid}")]
 		public ActiveDirectoryUser GetWindowsUser(string sid)
 		{
@@ -487,7 +487,7 @@ namespace Lanlafen.Aldelin.Host.Security
 		/// </summary>
 		/// <param name="gridOptions">Grid options <see cref="T:DORSANEX.Core.Grid.GridRequestOptions"/></param>
 		/// <returns>Count.</returns>
-		[Demand("0649E601-2AB2-44F9-A325-B5677C13852A", new string[] { })]
+		[Demand(SubjectPermission.EditUser, new string[] { })]
 		[HttpPost("getWindowsUsersCount")]
 		public int GetWindowsUsersCount([FromBody] GridRequestOptions gridOptions)
 		{
@@ -507,7 +507,7 @@ namespace Lanlafen.Aldelin.Host.Security
 		/// <param name="gridOptions">Grid options <see cref="T:DORSANEX.Core.Grid.GridRequestOptions"/>.</param>
 		/// <returns>List all contacts for the selected user.</returns>
 		[HttpPost("contactRecords/{userId}")]
-		[Demand("0734AC4E-345B-47E8-AA3E-F073149F629B", new[] { "E2F68667-C2B8-4170-B21D-0D235B22D9E4", "0649E601-2AB2-44F9-A325-B5677C13852A", "EAA8C80E-DA8C-4B71-81F3-529BC6C72C41" })]
+		[Demand(SubjectPermission.ViewSecurity, new[] { SubjectPermission.CreateUser, SubjectPermission.EditUser, SubjectPermission.DropUser })]
 		public ActionResult ContactRecords(long userId, [FromBody] GridRequestOptions gridOptions)
 		{
 			// Paging and filtering are applied to the contact list after it is loaded.
@@ -524,7 +524,7 @@ namespace Lanlafen.Aldelin.Host.Security
 		/// <param name="gridOptions">Grid options <see cref="T:DORSANEX.Core.Grid.GridRequestOptions"/>.</param>
 		/// <returns>Count</returns>
 		[HttpPost("contactCount/{userId}")]
-		[Demand("0734AC4E-345B-47E8-AA3E-F073149F629B", new[] { "E2F68667-C2B8-4170-B21D-0D235B22D9E4", "0649E601-2AB2-44F9-A325-B5677C13852A", "EAA8C80E-DA8C-4B71-81F3-529BC6C72C41" })]
+		[Demand(SubjectPermission.ViewSecurity, new[] { SubjectPermission.CreateUser, SubjectPermission.EditUser, SubjectPermission.DropUser })]
 		public int ContactCount(long userId, [FromBody] GridRequestOptions gridOptions)
 		{
 			var contactModels = securityDataService.GetUserContacts(userId);
@@ -539,7 +539,7 @@ namespace Lanlafen.Aldelin.Host.Security
 		/// <param name="contactModel">Contact data.</param>
 		/// <returns>New created user contact.</returns>
 		[HttpPut("contactAdd/{userId}")]
-		[Demand("0649E601-2AB2-44F9-A325-B5677C13852A", new[] { "E2F68667-C2B8-4170-B21D-0D235B22D9E4" })]
+		[Demand(SubjectPermission.EditUser, new[] { SubjectPermission.CreateUser })]
 		public long ContactAdd(long userId, [FromBody] ContactModel contactModel)
 		{
 			var model = securityManagementService.AddContact(userId, contactModel);
@@ -552,7 +552,7 @@ namespace Lanlafen.Aldelin.Host.Security
 		/// <returns>Contact ID.</returns>
 		/// <param name="contactModel">Contact data.</param>
 		[HttpPost("contactEdit")]
-		[Demand("0649E601-2AB2-44F9-A325-B5677C13852A", new string[] { })]
+		[Demand(SubjectPermission.EditUser, new string[] { })]
 		public long ContactEdit([FromBody] ContactModel contactModel)
 		{
 			var model = securityManagementService.UpdateContact(contactModel);
@@ -565,7 +565,7 @@ namespace Lanlafen.Aldelin.Host.Security
 		/// </summary>
 		/// <param name="contactId">Contact ID.</param>
 		/// <returns>Contact Id.</returns>
-		[Demand("0649E601-2AB2-44F9-A325-B5677C13852A", new string[] { })]
+		[Demand(SubjectPermission.EditUser, new string[] { })]
 		[HttpDelete("contactDrop/{contactId}")]
 		public long ContactDrop(long contactId)
 		{

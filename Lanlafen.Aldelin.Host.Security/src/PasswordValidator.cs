@@ -42,7 +42,7 @@ public class PasswordValidator
 
         var errors = new List<string>();
 
-        var minLengthAllowed = permissionService.GetValue<long>("DA088481-7569-48CA-B66D-A7F627C925C1");
+        var minLengthAllowed = permissionService.GetValue<long>(SystemPermission.PasswordMinLength);
         // Blank or whitespace-only passwords fail even when no minimum length is set; a minimum of
         // 0 disables only the length part.
         if (string.IsNullOrWhiteSpace(password) || (minLengthAllowed > 0 && password.Length < minLengthAllowed))
@@ -50,7 +50,7 @@ public class PasswordValidator
             errors.Add(localizer.Translate(LocalizationResources.strPasswordTooShort, minLengthAllowed));
         }
 
-        if (permissionService.GetValue<bool>("BF44D1DC-F7BB-4D9A-BB40-63C3E176D467"))
+        if (permissionService.GetValue<bool>(SystemPermission.PasswordOtherRequered))
         {
             // All() on a password with no characters is true, so each rule below also fails for an
             // empty password.
@@ -60,7 +60,7 @@ public class PasswordValidator
             }
         }
 
-        if (permissionService.GetValue<bool>("67C3B0E7-3BDB-4E2D-80C6-A071B1C65E99"))
+        if (permissionService.GetValue<bool>(SystemPermission.PasswordNumsRequered))
         {
             if (password.All(c => !char.IsDigit(c)))
             {
@@ -68,7 +68,7 @@ public class PasswordValidator
             }
         }
 
-        if (permissionService.GetValue<bool>("A2DE157A-87AF-4046-9107-CE59EE18324F"))
+        if (permissionService.GetValue<bool>(SystemPermission.PasswordLowerCaseRequered))
         {
             if (password.All(c => !char.IsLower(c)))
             {
@@ -76,7 +76,7 @@ public class PasswordValidator
             }
         }
 
-        if (permissionService.GetValue<bool>("1800CA64-8A0F-4011-BDEF-7A540C1ED47E"))
+        if (permissionService.GetValue<bool>(SystemPermission.PasswordUpperCaseRequered))
         {
             if (password.All(c => !char.IsUpper(c)))
             {

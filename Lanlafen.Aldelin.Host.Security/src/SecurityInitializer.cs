@@ -156,15 +156,15 @@ namespace Lanlafen.Aldelin.Host.Security
       // Register with pid of permissions for security edit
       string[] securityPids =
       [
-        "0734AC4E-345B-47E8-AA3E-F073149F629B",
-        "E2F68667-C2B8-4170-B21D-0D235B22D9E4",
-        "E545AD2B-9135-43CA-954C-DC0D9EF717E1",
-        "0649E601-2AB2-44F9-A325-B5677C13852A",
-        "B48AC90E-109F-4743-A0D7-284669403F27",
-        "EAA8C80E-DA8C-4B71-81F3-529BC6C72C41",
-        "40DA7159-C048-4BDA-8311-C16808D94EE2",
-        "c687562E-c743-425f-8168-5bb0945af4b3",
-        "3FC17031-080C-4540-BD71-23528555F466"
+        SubjectPermission.ViewSecurity,
+        SubjectPermission.CreateUser,
+        SubjectPermission.CreateGroup,
+        SubjectPermission.EditUser,
+        SubjectPermission.EditGroup,
+        SubjectPermission.DropUser,
+        SubjectPermission.DropGroup,
+        SubjectPermission.GrantRevoke,
+        SubjectPermission.Inheritance
       ];
 
       // The security module sits in menu group 6 at place 1 and is flagged as a settings route.

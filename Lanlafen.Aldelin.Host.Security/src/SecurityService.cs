@@ -80,7 +80,7 @@ namespace Lanlafen.Aldelin.Host.Security
         {
             // This is the same setting that GetLoginOptions reports as BarcodeAuthEnabled. If it
             // is off, barcode login is refused before any hash is checked.
-            if (!this.permissionService.GetValue<bool>("0972645B-9C4E-49EE-A187-6825A3B600D6"))
+            if (!this.permissionService.GetValue<bool>(SystemPermission.BarcodeAuthEnabled))
             {
                 throw new System.Security.SecurityException(localizer.Translate("strBarcodeAuthDisabled"));
             }
@@ -124,7 +124,7 @@ namespace Lanlafen.Aldelin.Host.Security
         public string GetAuthorizedUserSID(LoginModel model, bool validateExpiration = false)
         {
             // This is the same setting that GetLoginOptions reports as FormsAuthEnabled.
-            if (!this.permissionService.GetValue<bool>("92BF3220-E602-44F7-A159-52EF47C17A83"))
+            if (!this.permissionService.GetValue<bool>(SystemPermission.FormsAuthenticationEnabled))
             {
                 throw new System.Security.SecurityException(localizer.Translate("strFormsAuthDisabled"));
             }
@@ -176,7 +176,7 @@ namespace Lanlafen.Aldelin.Host.Security
                 // password is treated as expired. A limit of 0 or less turns age-based expiry off.
                 // PasswordMustBeChanged applies either way.
                 var interval = (DateTimeOffset.Now - formLogin.LastUpdate).TotalDays;
-                var intervalValue = this.permissionService.GetValue<long>("23931DA7-4DC1-4515-995F-6FCBCCF3ABB5");
+                var intervalValue = this.permissionService.GetValue<long>(SystemPermission.PasswordExpiredAt);
                 if (intervalValue > 0 && intervalValue < interval)
                 {
                     throw new System.Security.SecurityException(localizer.Translate("exPasswordIsExpired"));
@@ -224,9 +224,9 @@ namespace Lanlafen.Aldelin.Host.Security
         {
             return new LoginOptions
             {
-                FormsAuthEnabled = permissionService.GetValue<bool>("92BF3220-E602-44F7-A159-52EF47C17A83"),
-                WindowsAuthEnabled = permissionService.GetValue<bool>("93956CA8-5EA3-49B5-814E-C8425064AEE6"),
-                BarcodeAuthEnabled = permissionService.GetValue<bool>("0972645B-9C4E-49EE-A187-6825A3B600D6"),
+                FormsAuthEnabled = permissionService.GetValue<bool>(SystemPermission.FormsAuthenticationEnabled),
+                WindowsAuthEnabled = permissionService.GetValue<bool>(SystemPermission.WindowsAuthenticationEnabled),
+                BarcodeAuthEnabled = permissionService.GetValue<bool>(SystemPermission.BarcodeAuthEnabled),
             };
         }
 
@@ -498,7 +498,7 @@ namespace Lanlafen.Aldelin.Host.Security
         {
             var user = this.userFactory.CreateUser(model, Guid.NewGuid().ToString(), userStore.GetUsersQuery<User>(false));
 
-            var subjectPermission = GetPermission<SubjectPermission>("31BFC457-E8EB-4E4C-9133-B62AC973E215");
+            var subjectPermission = GetPermission<SubjectPermission>(SubjectPermission.DefaultGroupsFroNewUser);
             foreach (var subject in subjectPermission.Subjects)
             {
                 if (subject is Group group)
@@ -514,7 +514,7 @@ namespace Lanlafen.Aldelin.Host.Security
         {
             var user = this.userStore.GetUser<User>(userModel.Id, false);
             // The system user cannot be edited through this path.
-            if (user.SID == "BA79F2C8-B7A3-42BB-98FE-2D134888E5AF")
+            if (user.SID == User.SystemUser)
             {
                 throw new InvalidOperationException();
             }
@@ -535,7 +535,7 @@ namespace Lanlafen.Aldelin.Host.Security
         {
             var user = this.userStore.GetUser<User>(userId, false);
             
-            if (user.SID == "BA79F2C8-B7A3-42BB-98FE-2D134888E5AF" || user.SID == "75084B6A-9B9A-46D8-9279-68ED653D8EBF")
+            if (user.SID == User.SystemUser || user.SID == User.Administrator)
             {
                 return;
             }
@@ -597,7 +597,7 @@ namespace Lanlafen.Aldelin.Host.Security
         public void DropGroup(long id)
         {
             var group = Query.Single<Group>(id);
-            if (group.SID == "B4AFD427-206E-4CBF-B13A-FA109BC3F8D1")
+            if (group.SID == Group.Administrators)
             {
                 throw new InvalidOperationBusinessException(localizer.Translate("administratorsGroupIsForbiddenToDelete"));
             }
@@ -625,12 +625,12 @@ namespace Lanlafen.Aldelin.Host.Security
 
         private void EnsureUserCanBeRemoved(User user)
         {
-            if (user.SID == "BA79F2C8-B7A3-42BB-98FE-2D134888E5AF")
+            if (user.SID == User.SystemUser)
             {
                 throw new InvalidOperationException(localizer.Translate("systemUserIsForbiddenToDelete"));
             }
 
-            if (user.SID == "75084B6A-9B9A-46D8-9279-68ED653D8EBF")
+            if (user.SID == User.Administrator)
             {
                 throw new InvalidOperationException(localizer.Translate("administratorIsForbiddenToDelete"));
             }
@@ -643,12 +643,12 @@ namespace Lanlafen.Aldelin.Host.Security
 
         private void EnsureUserCanBeDeactivated(User user)
         {
-            if (user.SID == "BA79F2C8-B7A3-42BB-98FE-2D134888E5AF")
+            if (user.SID == User.SystemUser)
             {
                 throw new InvalidOperationException(localizer.Translate("systemUserIsForbiddenToDeactivate"));
             }
 
-            if (user.SID == "75084B6A-9B9A-46D8-9279-68ED653D8EBF")
+            if (user.SID == User.Administrator)
             {
                 throw new InvalidOperationException(localizer.Translate("administratorIsForbiddenToDeactivate"));
             }
@@ -722,7 +722,7 @@ namespace Lanlafen.Aldelin.Host.Security
         /// </summary>
         public UserInfo EnsureSystemUserExist()
         {
-            if (this.userStore.TryGetUserInfoBySid("BA79F2C8-B7A3-42BB-98FE-2D134888E5AF", out var system, false))
+            if (this.userStore.TryGetUserInfoBySid(User.SystemUser, out var system, false))
             {
                 return system;
             }
@@ -730,7 +730,7 @@ namespace Lanlafen.Aldelin.Host.Security
             {
                 var userModel = this.userFactory.CreateUserModel();
                 userModel.DisplayName = ResourceManager.GetString("systemUserName");
-                var user = this.userFactory.CreateUser(userModel, "BA79F2C8-B7A3-42BB-98FE-2D134888E5AF", userStore.GetUsersQuery<User>(false));
+                var user = this.userFactory.CreateUser(userModel, User.SystemUser, userStore.GetUsersQuery<User>(false));
 
                 return new UserInfo(user);
             }

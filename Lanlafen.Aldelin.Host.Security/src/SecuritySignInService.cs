@@ -51,7 +51,7 @@ namespace Lanlafen.Aldelin.Host.Security
     /// </summary>
     public async Task<SecuritySignInModel> SignInAsync(LoginModel model, ModelStateDictionary modelState, HttpContext httpContext)
     {
-      if (!this.permissionService.GetValue<bool>("92BF3220-E602-44F7-A159-52EF47C17A83"))
+      if (!this.permissionService.GetValue<bool>(SystemPermission.FormsAuthenticationEnabled))
         return new SecuritySignInModel {Errors = new List<string> {localizer.Translate("strFormsAuthDisabled")}};
 
       if (!modelState.IsValid)
@@ -82,7 +82,7 @@ namespace Lanlafen.Aldelin.Host.Security
       if (!passwordMustChanged)
       {
         // Maximum password age in days; zero or a negative value turns the expiry check off.
-        var passwordMaxAge = this.permissionService.GetValue<long>("23931DA7-4DC1-4515-995F-6FCBCCF3ABB5");
+        var passwordMaxAge = this.permissionService.GetValue<long>(SystemPermission.PasswordExpiredAt);
 
         if (passwordMaxAge > 0)
           passwordMustChanged = (DateTimeOffset.Now - formLogin.LastUpdate).TotalDays > passwordMaxAge;
@@ -105,7 +105,7 @@ namespace Lanlafen.Aldelin.Host.Security
 
     public async Task<SecuritySignInModel> BarcodeSignInAsync(BarcodeAuthModel model, ModelStateDictionary modelState, HttpContext httpContext)
     {
-      if (!permissionService.GetValue<bool>("0972645B-9C4E-49EE-A187-6825A3B600D6"))
+      if (!permissionService.GetValue<bool>(SystemPermission.BarcodeAuthEnabled))
         return new SecuritySignInModel {Errors = new List<string> {localizer.Translate("strBarcodeAuthDisabled")}};
 
       if (!modelState.IsValid)
@@ -125,7 +125,7 @@ namespace Lanlafen.Aldelin.Host.Security
 
     public async Task<SecuritySignInModel> WindowsSignInAsync(ModelStateDictionary modelState, HttpContext httpContext, IIdentity identity)
     {
-      if (!this.permissionService.GetValue<bool>("93956CA8-5EA3-49B5-814E-C8425064AEE6"))
+      if (!this.permissionService.GetValue<bool>(SystemPermission.WindowsAuthenticationEnabled))
         return new SecuritySignInModel {Errors = new List<string> {localizer.Translate("strWindowsAuthDisabled")}};
 
       // With no identity there is nothing to check, so only the model state errors are returned,

@@ -47,7 +47,7 @@ public class SystemSessionExecutor : ISystemSessionExecutor
         var domain = domainResolver.Demand();
         // Always runs under the fixed system-account SID, which the localization rule in
         // ImpersonationContext also matches. Changing it here requires changing it there too.
-        var context = userStore.GetUserInfoBySid("BA79F2C8-B7A3-42BB-98FE-2D134888E5AF");
+        var context = userStore.GetUserInfoBySid(User.SystemUser);
         // This opens a User-type session, unlike UpdateSessionExecutor, which opens a System-type
         // session for the same account.
         using var session = domain.OpenUserSession(context);
@@ -91,7 +91,7 @@ public class SystemSessionExecutor : ISystemSessionExecutor
     {
         var domain = domainResolver.Demand();
         // Uses the same fixed system SID as the void overload.
-        var context = userStore.GetUserInfoBySid("BA79F2C8-B7A3-42BB-98FE-2D134888E5AF");
+        var context = userStore.GetUserInfoBySid(User.SystemUser);
         using var session = domain.OpenUserSession(context);
         ormCommandTracerProvider.Get()?.AttachToSession(session.Session);
         switch (mode)
@@ -131,7 +131,7 @@ public class SystemSessionExecutor : ISystemSessionExecutor
         // Reprocessing mode reaches the default branch and throws; the failure strategy parameter
         // is not used.
         var domain = domainResolver.Demand();
-        var context = userStore.GetUserInfoBySid("BA79F2C8-B7A3-42BB-98FE-2D134888E5AF");
+        var context = userStore.GetUserInfoBySid(User.SystemUser);
         using var session = domain.OpenUserSession(context);
         ormCommandTracerProvider.Get()?.AttachToSession(session.Session);
         switch (mode)
@@ -173,7 +173,7 @@ public class SystemSessionExecutor : ISystemSessionExecutor
     {
         var domain = domainResolver.Demand();
         // Uses the same fixed system SID and gives the same rejection of reprocessing mode.
-        var context = userStore.GetUserInfoBySid("BA79F2C8-B7A3-42BB-98FE-2D134888E5AF");
+        var context = userStore.GetUserInfoBySid(User.SystemUser);
         using var session = domain.OpenUserSession(context);
         ormCommandTracerProvider.Get()?.AttachToSession(session.Session);
         switch (mode)

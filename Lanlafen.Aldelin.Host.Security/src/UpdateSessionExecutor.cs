@@ -26,7 +26,7 @@ public class UpdateSessionExecutor : IUpdateSessionExecutor
     public void ExecuteTransactionally(Action action)
     {
         var domain = domainResolver.Demand();
-        var context = userStore.GetUserInfoBySid("BA79F2C8-B7A3-42BB-98FE-2D134888E5AF");
+        var context = userStore.GetUserInfoBySid(User.SystemUser);
         // Uses SessionType.System rather than the default User type, and no command tracer is
         // attached.
         using var impersonatedSession = domain.OpenUserSession(context, SessionType.System);
@@ -47,7 +47,7 @@ public class UpdateSessionExecutor : IUpdateSessionExecutor
     public TResult ExecuteTransactionally<TResult>(Func<TResult> action)
     {
         var domain = domainResolver.Demand();
-        var context = userStore.GetUserInfoBySid("BA79F2C8-B7A3-42BB-98FE-2D134888E5AF");
+        var context = userStore.GetUserInfoBySid(User.SystemUser);
         // This is the same System-type session as in the void overload, and the result is returned
         // once the transaction completes.
         using var impersonatedSession = domain.OpenUserSession(context, SessionType.System);

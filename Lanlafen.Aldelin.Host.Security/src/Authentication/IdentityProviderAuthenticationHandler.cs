@@ -64,7 +64,7 @@ public class IdentityProviderAuthenticationHandler(
                 }
 
                 // Every identity provider caller gets this same SID.
-                var ticket = AuthenticationTicketFactory.CreateTicket("BA79F2C8-B7A3-42BB-98FE-2D134888E5AF", IdentityProviderAuthenticationOptions.Scheme);
+                var ticket = AuthenticationTicketFactory.CreateTicket(User.SystemUser, IdentityProviderAuthenticationOptions.Scheme);
                 return AuthenticateResult.Success(ticket);
             }
         }
