@@ -14,9 +14,9 @@ public class ActiveDirectoryServerInitializer : IDataInitializer
     public void OnInitialize()
     {
         var oldServer =
-            Query.All<TextPermission>().FirstOrDefault(x => x.PID == "CCB7283C-DB41-4CA6-8F99-A5B434037462");
+            Query.All<TextPermission>().FirstOrDefault(x => x.PID == SystemPermission.ActiveDirectory);
         var newServer =
-            Query.All<TextPermission>().FirstOrDefault(x => x.PID == "BF6C31E2-7384-4CAD-8C33-6FAA081D660C");
+            Query.All<TextPermission>().FirstOrDefault(x => x.PID == SystemPermission.ActiveDirectoryServer);
 
         if (newServer != null)
         {

@@ -59,7 +59,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             {
                 if (!userStore.TryGetUserInfoBySid(requestUserSid, out UserInfo user))
                 {
-                    user = userStore.GetUserInfoBySid("BA79F2C8-B7A3-42BB-98FE-2D134888E5AF");
+                    user = userStore.GetUserInfoBySid(User.SystemUser);
                 }
                 return user.Id;
             }
@@ -68,7 +68,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 context.Items.TryGetValue("AuditLoginResult", out object getResultObject);
 
                 return (getResultObject as SecuritySignInResult) == null
-                    ? userStore.GetUserInfoBySid("BA79F2C8-B7A3-42BB-98FE-2D134888E5AF").Id
+                    ? userStore.GetUserInfoBySid(User.SystemUser).Id
                     : ((SecuritySignInResult)getResultObject).Id;
             }
         }

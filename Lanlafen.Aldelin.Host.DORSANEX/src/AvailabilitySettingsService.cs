@@ -15,7 +15,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
         private bool AvailableForUser(AvailabilitySettings settings, string userSid)
         {
-            if (settings.AvailableToAll || userSid == null || userSid == "BA79F2C8-B7A3-42BB-98FE-2D134888E5AF")
+            if (settings.AvailableToAll || userSid == null || userSid == User.SystemUser)
             {
                 return true;
             }

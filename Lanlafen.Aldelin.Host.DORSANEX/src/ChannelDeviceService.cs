@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Lanlafen.Aldelin.Host.Base;
+using Lanlafen.Aldelin.Host.Security;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {
@@ -52,7 +53,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             {
                 if (!channels.TryGetValue(chanelNumber, out result))
                 {
-                    sessionExecutor.Execute("BA79F2C8-B7A3-42BB-98FE-2D134888E5AF", () =>
+                    sessionExecutor.Execute(User.SystemUser, () =>
                     {
                         var channel = Lanlafen.Orm.Query.All<ChannelDevice>().SingleOrDefault(d => d.DriverIdentifier == driverId && d.ChannelNumber == chanelNumber);
                         if (channel is not null)

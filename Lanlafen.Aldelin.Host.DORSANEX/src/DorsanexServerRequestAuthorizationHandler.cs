@@ -1,5 +1,6 @@
 using System.Net.Http.Headers;
 using DORSANEX.Core.Security;
+using Lanlafen.Aldelin.Host.Security;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
@@ -9,7 +10,7 @@ public sealed class DorsanexServerRequestAuthorizationHandler : DelegatingHandle
 	{
 		var userSid = currentUserProvider.TryGetCurrentUserSid(out var currentUserSid)
 			? currentUserSid
-			: "BA79F2C8-B7A3-42BB-98FE-2D134888E5AF";
+			: User.SystemUser;
 		request.Headers.Authorization = new AuthenticationHeaderValue(
 			"Bearer",
 			accessTokenService.CreateToken(userSid));

@@ -11,6 +11,7 @@ using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.Orm;
 using Lanlafen.Aldelin.Host.Base;
+using Lanlafen.Aldelin.Host.Security;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {
@@ -436,7 +437,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                             Start = @event.Timestamp,
                             End = fragment.End,
                             SystemDefinedReasonOfDowntime = newReason,
-                            UserSid = "BA79F2C8-B7A3-42BB-98FE-2D134888E5AF"
+                            UserSid = User.SystemUser
                         });
                         hasChanges = true;
                         continue;
@@ -449,7 +450,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                         Start = fragment.Start,
                         End = fragment.End,
                         SystemDefinedReasonOfDowntime = newReason,
-                        UserSid = "BA79F2C8-B7A3-42BB-98FE-2D134888E5AF"
+                        UserSid = User.SystemUser
                     });
                     hasChanges = true;
                     continue;
@@ -503,7 +504,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                             Start = @event.Timestamp,
                             End = fragment.End,
                             SystemDefinedReasonOfDowntime = newReason,
-                            UserSid = "BA79F2C8-B7A3-42BB-98FE-2D134888E5AF"
+                            UserSid = User.SystemUser
                         });
                         hasChanges = true;
                         continue;
@@ -559,7 +560,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                         newFragments.Add(new DowntimeFragment {
                             Start = @event.TimeStamp,
                             End = fragment.End,
-                            UserSid = "BA79F2C8-B7A3-42BB-98FE-2D134888E5AF",
+                            UserSid = User.SystemUser,
                             SystemDefinedReasonOfDowntime = newReason
                         });
                         hasChanges = true;
@@ -575,7 +576,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                     newFragments.Add(new DowntimeFragment {
                         Start = fragment.Start,
                         End = fragment.End,
-                        UserSid = "BA79F2C8-B7A3-42BB-98FE-2D134888E5AF",
+                        UserSid = User.SystemUser,
                         SystemDefinedReasonOfDowntime = newReason
                     });
                     hasChanges = true;
@@ -625,7 +626,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                         newFragments.Add(new DowntimeFragment {
                             Start = fragment.Start,
                             End = fragment.End,
-                            UserSid = "BA79F2C8-B7A3-42BB-98FE-2D134888E5AF",
+                            UserSid = User.SystemUser,
                             SystemDefinedReasonOfDowntime = reason
                         });
                         hasChanges = true;
@@ -647,7 +648,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         {
             ProcessDowntimeClosed(new DowntimeClosedClassificationEvent
             {
-                UserSid = "BA79F2C8-B7A3-42BB-98FE-2D134888E5AF",
+                UserSid = User.SystemUser,
                 WorkCenterStateRecordId = workCenterStateRecordId,
                 Timestamp = endDate
             });
@@ -729,7 +730,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 return;
             }
             var @event = new JobStartedClassificationEvent {
-                UserSid = "BA79F2C8-B7A3-42BB-98FE-2D134888E5AF",
+                UserSid = User.SystemUser,
                 WorkCenterId = action.Job.EquipmentId.Value,
                 Timestamp = action.Job.ActualStart.Value,
                 JobProductionType = action.Job.ProductionType
@@ -746,7 +747,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 return;
             }
             var @event = new JobStoppedClassificationEvent {
-                UserSid = "BA79F2C8-B7A3-42BB-98FE-2D134888E5AF",
+                UserSid = User.SystemUser,
                 WorkCenterId = action.Job.EquipmentId.Value,
                 Timestamp = action.ActionTime,
                 JobProductionType = action.Job.ProductionType
@@ -761,7 +762,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 return;
             }
             var @event = new JobStartedClassificationEvent {
-                UserSid = "BA79F2C8-B7A3-42BB-98FE-2D134888E5AF",
+                UserSid = User.SystemUser,
                 WorkCenterId = action.Job.EquipmentId.Value,
                 Timestamp = action.ActionTime,
                 JobProductionType = action.Job.ProductionType
@@ -777,7 +778,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 return;
             }
             var @event = new JobStoppedClassificationEvent {
-                UserSid = "BA79F2C8-B7A3-42BB-98FE-2D134888E5AF",
+                UserSid = User.SystemUser,
                 WorkCenterId = action.Job.EquipmentId.Value,
                 Timestamp = action.Job.ActualEnd.Value,
                 JobProductionType = action.Job.ProductionType
@@ -793,7 +794,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             var workCenters = workCenterScheduleCache.GetWorkCenters(@event.ScheduleId);
             foreach (var workCenter in workCenters) {
                 var scheduleStateChanged = new ScheduleStateChangedClassificationEvent {
-                    UserSid = "BA79F2C8-B7A3-42BB-98FE-2D134888E5AF",
+                    UserSid = User.SystemUser,
                     WorkCenterId = workCenter.Id,
                     TimeStamp = @event.Timestamp,
                     Shift = @event.Shift,
@@ -807,7 +808,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         public async Task HandleWorkCenterStateClosedAsync(long workCenterStateRecordId, DateTimeOffset endDate)
         {
             var @event = new DowntimeClosedClassificationEvent {
-                UserSid = "BA79F2C8-B7A3-42BB-98FE-2D134888E5AF",
+                UserSid = User.SystemUser,
                 WorkCenterStateRecordId = workCenterStateRecordId,
                 Timestamp = endDate
             };

@@ -56,7 +56,7 @@ public partial class EquipmentDataService(IEquipmentMapper mapper, IAvailability
 
 		return GetAllChildDepartments(departmentIdList)
 			.AsEnumerable()
-			.Where(x => userSid is null || userSid is "BA79F2C8-B7A3-42BB-98FE-2D134888E5AF" || availabilitySettingsService.AvailableForUser(x, userSid))
+			.Where(x => userSid is null || userSid is User.SystemUser || availabilitySettingsService.AvailableForUser(x, userSid))
 			.SelectMany(x => x.StorageZones)
 			.Select(x => new
 			{
@@ -74,7 +74,7 @@ public partial class EquipmentDataService(IEquipmentMapper mapper, IAvailability
 	public bool IsAvailableStructuralUnit(IAvailableToTheGroupStructuralUnit structuralUnit)
 	{
 		string? userSid = userProvider.GetCurrentUserSid();
-		if (userSid is null || userSid is "BA79F2C8-B7A3-42BB-98FE-2D134888E5AF" || availabilitySettingsService.AvailableForUser(structuralUnit, userSid))
+		if (userSid is null || userSid is User.SystemUser || availabilitySettingsService.AvailableForUser(structuralUnit, userSid))
 		{
 			return true;
 		}
@@ -123,12 +123,12 @@ public partial class EquipmentDataService(IEquipmentMapper mapper, IAvailability
 
 	private bool IsAvailable(IAvailableToTheGroupStructuralUnit structuralUnit, string? userSid)
 	{
-		return userSid is null || userSid is "BA79F2C8-B7A3-42BB-98FE-2D134888E5AF" || availabilitySettingsService.AvailableForUser(structuralUnit, userSid);
+		return userSid is null || userSid is User.SystemUser || availabilitySettingsService.AvailableForUser(structuralUnit, userSid);
 	}
 
 	private bool IsAvailable(long structuralUnitId, string? userSid)
 	{
-		return userSid is null || userSid is "BA79F2C8-B7A3-42BB-98FE-2D134888E5AF" || availabilitySettingsService.AvailableForUser(structuralUnitId, userSid);
+		return userSid is null || userSid is User.SystemUser || availabilitySettingsService.AvailableForUser(structuralUnitId, userSid);
 	}
 
 	private bool TryGetAvailableEquipmentFor<T>(long equipmentId, string? userSid, [NotNullWhen(true)] out T? equipment)

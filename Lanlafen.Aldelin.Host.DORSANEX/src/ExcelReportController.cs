@@ -114,7 +114,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             return fileContentResult;
         }
 
-        [Demand("A74765EA-D044-4692-A77F-A5957557AB11")]
+        [Demand(ExcelReportPermission.ManageReportTemplates)]
         [HttpPost("createExcelReportTemplate/{name}/{description?}")]
         public async Task<ActionResult> CreateExcelReportTemplate(string name, string description)
         {
@@ -228,21 +228,21 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 .ToGridRequestResult(gridOptions, ReportInfoLocalized.Create, GridRequestProcessor.CamelCaseRenamer);
         }
 
-        [Demand("A74765EA-D044-4692-A77F-A5957557AB11")]
+        [Demand(ExcelReportPermission.ManageReportTemplates)]
         [HttpPost("getAllReports")]
         public GridRequestResult<ReportInfoLocalized> GetAllReports([FromBody] GridRequestOptions gridOptions)
         {
             return generatedReportsStore.GetReports().ToGridRequestResult(gridOptions, ReportInfoLocalized.Create, GridRequestProcessor.CamelCaseRenamer);
         }
 
-        [Demand("A74765EA-D044-4692-A77F-A5957557AB11")]
+        [Demand(ExcelReportPermission.ManageReportTemplates)]
         [HttpPost("removeExcelReportTemplate/{excelReportTemplateId}")]
         public async Task RemoveExcelReportTemplate(long excelReportTemplateId)
         {
             await excelReportService.RemoveReportTemplateAsync(excelReportTemplateId);
         }
 
-        [Demand("A74765EA-D044-4692-A77F-A5957557AB11")]
+        [Demand(ExcelReportPermission.ManageReportTemplates)]
         [HttpPost("saveExcelReportTemplate/{excelReportTemplateId}/{name}/{description?}")]
         public async Task<ActionResult> SaveExcelReportTemplate(long excelReportTemplateId, string name, string description)
         {
@@ -276,7 +276,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// <summary>
         /// Reset excel template file to default
         /// </summary>
-        [Demand("A74765EA-D044-4692-A77F-A5957557AB11")]
+        [Demand(ExcelReportPermission.ManageReportTemplates)]
         [HttpPost("{excelReportTemplateId}/resetToDefault")]
         public async Task ResetToDefault(long excelReportTemplateId)
         {

@@ -374,13 +374,13 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
       // Each lazy value creates and disposes its own scope just to query the report once.
       filterTypes = new Lazy<IEnumerable<Type>>(() =>
       {
-        using var reportscope = CreateScopedInstance("BA79F2C8-B7A3-42BB-98FE-2D134888E5AF", out var report);
+        using var reportscope = CreateScopedInstance(User.SystemUser, out var report);
         return report.GetFilterTypes();
       });
 
       filterOptions = new Lazy<IEnumerable<string>>(() =>
       {
-        using var reportscope = CreateScopedInstance("BA79F2C8-B7A3-42BB-98FE-2D134888E5AF", out var report);
+        using var reportscope = CreateScopedInstance(User.SystemUser, out var report);
         return report.GetFilterOptions();
       });
     }

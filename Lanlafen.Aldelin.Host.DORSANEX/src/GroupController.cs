@@ -48,7 +48,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// <param name="model">Объект, представляющий новую группу. Поле Name обязательно к заполнению</param>
         /// <returns>Идентификатор созданной записи</returns>
         [HttpPost("create")]
-        [Demand("E545AD2B-9135-43CA-954C-DC0D9EF717E1")]
+        [Demand(SubjectPermission.CreateGroup)]
         public long Create([FromBody] GroupModel model)
         {
             return securityService.CreateGroup(model);
@@ -58,7 +58,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// <param name="model">Объект, представляющий группу</param>
         /// <returns>Идентификатор обновлённой записи</returns>
         [HttpPost("update")]
-        [Demand("B48AC90E-109F-4743-A0D7-284669403F27")]
+        [Demand(SubjectPermission.EditGroup)]
         public long Update([FromBody] GroupModel model)
         {
             // The false flag is passed to UpdateGroup on every call from this action, so clients
@@ -69,7 +69,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// <summary>Удаление целевой группы</summary>
         /// <param name="id">Идентификатор группы для удаления</param>
         [HttpPost("{id}/delete")]
-        [Demand("40DA7159-C048-4BDA-8311-C16808D94EE2")]
+        [Demand(SubjectPermission.DropGroup)]
         public void Delete(long id)
         {
             // Create, Update, Delete and SetInheritance each have their own Demand id, so these
@@ -92,7 +92,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// <param name="id">Идентификатор группы</param>
         /// <param name="groupPermissionModel">Модель наследования группы</param>
         [HttpPost("{id}/setInheritance")]
-        [Demand("3FC17031-080C-4540-BD71-23528555F466")]
+        [Demand(SubjectPermission.Inheritance)]
         public void SetInheritance(long id, [FromBody] GroupPermissionModel groupPermissionModel)
         {
             // Single throws when the group id does not exist, so an unknown group fails before any

@@ -216,7 +216,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             where TRequest : HistoryRequest
         {
             // Without a current user, this fixed sid is used instead.
-            var userSid = userProvider.GetCurrentUserSid() ?? "BA79F2C8-B7A3-42BB-98FE-2D134888E5AF";
+            var userSid = userProvider.GetCurrentUserSid() ?? User.SystemUser;
 
             afterTransactionExecutor.Execute<TRequest>((serviceProvider, innerRequest) =>
             {

@@ -39,7 +39,7 @@ public class MicroserviceClient : IMicroserviceClient
   public async Task<HttpResponseMessage> HandleImpersonatedRequestAsync(HttpRequestMessage originalRequest, Func<HttpRequestMessage, Task<HttpResponseMessage>> microserviceMessageHandler, CancellationToken cancellationToken)
   {
     // With no impersonation context, the request runs under this fixed subject identifier.
-    var userIdentifier = Session.Current?.GetImpersonationContext()?.UserSID ?? "BA79F2C8-B7A3-42BB-98FE-2D134888E5AF";
+    var userIdentifier = Session.Current?.GetImpersonationContext()?.UserSID ?? User.SystemUser;
     return await HandleImpersonatedRequestAsync(userIdentifier, originalRequest, microserviceMessageHandler, cancellationToken);
   }
   

@@ -37,7 +37,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 permission = permissionService.Get<PermissionThinModel>(model.Id);
             }, TransactionMode.NonTransactional);
 
-            if(permission == null || permission.PID != "EE5D3C63-DE05-4DC6-AC97-CA7A7B715360")
+            if(permission == null || permission.PID != SystemPermission.ActiveDirectoryPassword)
             {
                 return true;
             }

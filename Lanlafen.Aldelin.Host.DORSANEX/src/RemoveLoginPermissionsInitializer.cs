@@ -56,7 +56,7 @@ public partial class RemoveLoginPermissionsInitializer : IDataInitializer
     foreach (var user in Query.All<User>().ToArray())
     {
       // The user with this SID is always exempt, and users already deactivated are skipped.
-      if (!user.Deactivated && user.SID != "BA79F2C8-B7A3-42BB-98FE-2D134888E5AF" &&
+      if (!user.Deactivated && user.SID != User.SystemUser &&
           IsSubjectOrInGroup(user, blackListSubjects))
       {
         try
@@ -96,7 +96,7 @@ public partial class RemoveLoginPermissionsInitializer : IDataInitializer
     var processedIds = new List<long>();
     foreach (var user in Query.All<User>().ToArray())
     {
-      if (user.SID != "BA79F2C8-B7A3-42BB-98FE-2D134888E5AF" &&
+      if (user.SID != User.SystemUser &&
           !IsSubjectOrInGroup(user, whiteListSubjects))
       {
         try

@@ -29,7 +29,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// <param name="service">Сервис</param>
         /// <returns>Созданная настройка отчёта</returns>
         [HttpPost("create")]
-        [Demand("A74765EA-D044-4692-A77F-A5957557AB11")]
+        [Demand(ExcelReportPermission.ManageReportTemplates)]
         public ReportSettingModel Create([FromBody] ReportSettingInputModel model,
             [FromServices] IReportSettingsService service)
         {
@@ -43,7 +43,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// <param name="service">Сервис</param>
         /// <returns>Обновлённая настройка отчёта</returns>
         [HttpPost("update")]
-        [Demand("A74765EA-D044-4692-A77F-A5957557AB11")]
+        [Demand(ExcelReportPermission.ManageReportTemplates)]
         public ReportSettingModel Update([FromBody] ReportSettingInputModel model,
             [FromServices] IReportSettingsService service)
         {
@@ -56,7 +56,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// <param name="id">Идентификатор настройки для удаления</param>
         /// <param name="service">Сервис</param>
         [HttpPost("{id}/delete")]
-        [Demand("A74765EA-D044-4692-A77F-A5957557AB11")]
+        [Demand(ExcelReportPermission.ManageReportTemplates)]
         public void Delete(long id,
             [FromServices] IReportSettingsService service)
         {

@@ -225,7 +225,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
             try
             {
-                UserInfo user = userStore.GetUserInfoBySid("BA79F2C8-B7A3-42BB-98FE-2D134888E5AF");
+                UserInfo user = userStore.GetUserInfoBySid(User.SystemUser);
     
                 return (user.Id, user.DisplayName);
             }

@@ -115,7 +115,7 @@ public class SecurityController : Controller
     }
 
     [HttpPost("setCurrentUser")]
-    [Demand("0649E601-2AB2-44F9-A325-B5677C13852A", new string[] { })]
+    [Demand(SubjectPermission.EditUser, new string[] { })]
     public UserModel SetCurrentUser([FromBody] DorsanexUserModel model)
     {
         model.Id = userProvider.GetCurrentUserId();
@@ -209,7 +209,7 @@ public class SecurityController : Controller
     }
 
     [HttpPost("loginEdit/{loginId}")]
-    [Demand("0649E601-2AB2-44F9-A325-B5677C13852A", new string[] { })]
+    [Demand(SubjectPermission.EditUser, new string[] { })]
     public long LoginEdit(long loginId, [FromBody] string newLogin)
     {
         securityService.UpdateLogin(loginId, newLogin);
@@ -224,7 +224,7 @@ public class SecurityController : Controller
     }
 
     [HttpPost("groupRecords")]
-    [Demand("0734AC4E-345B-47E8-AA3E-F073149F629B", new string[] { "E545AD2B-9135-43CA-954C-DC0D9EF717E1", "40DA7159-C048-4BDA-8311-C16808D94EE2", "B48AC90E-109F-4743-A0D7-284669403F27" })]
+    [Demand(SubjectPermission.ViewSecurity, new string[] { SubjectPermission.CreateGroup, SubjectPermission.DropGroup, SubjectPermission.EditGroup })]
     public GridRequestResult<GroupModel> GroupRecords([FromBody] GridRequestOptions gridOptions)
     {
         var result = GridRequestProcessor.ToGridRequestResult(dbContext.Session.Query.All<Group>(), gridOptions,
@@ -238,7 +238,7 @@ public class SecurityController : Controller
     }
 
     [HttpPost("groupCount")]
-    [Demand("0734AC4E-345B-47E8-AA3E-F073149F629B", new string[] { "E545AD2B-9135-43CA-954C-DC0D9EF717E1", "40DA7159-C048-4BDA-8311-C16808D94EE2", "B48AC90E-109F-4743-A0D7-284669403F27" })]
+    [Demand(SubjectPermission.ViewSecurity, new string[] { SubjectPermission.CreateGroup, SubjectPermission.DropGroup, SubjectPermission.EditGroup })]
     public int GroupCount([FromBody] GridRequestOptions gridOptions)
     {
         return GridRequestProcessor.GetCount<Group>(dbContext.Session.Query.All<Group>(), gridOptions, f => f switch
@@ -249,7 +249,7 @@ public class SecurityController : Controller
     }
 
     [HttpGet("permissionGroups")]
-    [Demand("0734AC4E-345B-47E8-AA3E-F073149F629B", new string[] { "c687562E-c743-425f-8168-5bb0945af4b3" })]
+    [Demand(SubjectPermission.ViewSecurity, new string[] { SubjectPermission.GrantRevoke })]
     public IList<SelectItem> PermissionGroups()
     {
         return securityWrapper.GetGroups()
@@ -264,7 +264,7 @@ public class SecurityController : Controller
     }
 
     [HttpGet("getPermissionValues/{groupId}")]
-    [Demand("0734AC4E-345B-47E8-AA3E-F073149F629B", new string[] { "c687562E-c743-425f-8168-5bb0945af4b3" })]
+    [Demand(SubjectPermission.ViewSecurity, new string[] { SubjectPermission.GrantRevoke })]
     public IList<PermissionModel> GetPermissionValues(long groupId)
     {
         return securityWrapper.GetGroupModels(groupId);
@@ -330,7 +330,7 @@ public class SecurityController : Controller
     }
 
     [HttpPut("userAdd")]
-    [Demand("E2F68667-C2B8-4170-B21D-0D235B22D9E4", new string[] { })]
+    [Demand(SubjectPermission.CreateUser, new string[] { })]
     public long UserAdd([FromBody] DorsanexUserModel userModel)
     {
         var userId = securityService.CreateUser(userModel);
@@ -339,7 +339,7 @@ public class SecurityController : Controller
 
 
     [HttpPost("userEdit")]
-    [Demand("0649E601-2AB2-44F9-A325-B5677C13852A", new string[] { })]
+    [Demand(SubjectPermission.EditUser, new string[] { })]
     public long UserEdit([FromBody] DorsanexUserModel userModel)
     {
         var userId = securityService.UpdateUser(userModel);
@@ -347,20 +347,20 @@ public class SecurityController : Controller
     }
 
     [HttpGet("userActivate/{userId}")]
-    [Demand("0649E601-2AB2-44F9-A325-B5677C13852A", new string[] { })]
+    [Demand(SubjectPermission.EditUser, new string[] { })]
     public void ActivateUser(long userId)
     {
         securityService.ActivateUser(userId);
     }
 
     [HttpGet("userDeactivate/{userId}")]
-    [Demand("0649E601-2AB2-44F9-A325-B5677C13852A", new string[] { })]
+    [Demand(SubjectPermission.EditUser, new string[] { })]
     public void DeactivateUser(long userId)
     {
         securityService.DeactivateUser(userId);
     }
 
-    [Demand("EAA8C80E-DA8C-4B71-81F3-529BC6C72C41", new string[] { })]
+    [Demand(SubjectPermission.DropUser, new string[] { })]
     [HttpDelete("userDrop/{userId}")]
     public long UserDrop(long userId)
     {

@@ -44,11 +44,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         {
             return new DomainCredentials()
             {
-                ServerName = permissionService.GetValue<string>("BF6C31E2-7384-4CAD-8C33-6FAA081D660C"),
-                DomainName = permissionService.GetValue<string>("CCB7283C-DB41-4CA6-8F99-A5B434037462"),
-                UserName = permissionService.GetValue<string>("508C0D2E-2676-4120-9735-963A508582D1"),
-                Password = permissionService.GetValue<string>("EE5D3C63-DE05-4DC6-AC97-CA7A7B715360"),
-                SSL = permissionService.GetValue<bool>("1DD94575-6D12-4110-BB4D-52E276DBE1D3")
+                ServerName = permissionService.GetValue<string>(SystemPermission.ActiveDirectoryServer),
+                DomainName = permissionService.GetValue<string>(SystemPermission.ActiveDirectory),
+                UserName = permissionService.GetValue<string>(SystemPermission.ActiveDirectoryUser),
+                Password = permissionService.GetValue<string>(SystemPermission.ActiveDirectoryPassword),
+                SSL = permissionService.GetValue<bool>(SystemPermission.ActiveDirectoryUseSSL)
             };
         }
 
@@ -72,7 +72,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
         public T GetSystem<T>()
         {
-            var user = userStore.GetUserBySid<DorsanexUser>("BA79F2C8-B7A3-42BB-98FE-2D134888E5AF", false);
+            var user = userStore.GetUserBySid<DorsanexUser>(User.SystemUser, false);
             return userMapper.Map<T>(user);
         }
 

@@ -30,7 +30,7 @@ public class StartPageSettingController : Controller
     }
 
     [HttpPost("bulkSave")]
-    [Demand("0649E601-2AB2-44F9-A325-B5677C13852A")]
+    [Demand(SubjectPermission.EditUser)]
     public void BulkSave([FromBody] UserStartPageSettingsModel[] models)
     {
         this.startPageSettingsService.BulkSave(models);

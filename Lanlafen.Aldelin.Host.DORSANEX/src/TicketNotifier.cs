@@ -87,7 +87,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     private void HandleTicketChange(TicketChange ticketChange) {
         // The whole handler runs inside one session, so the ticket and its related entities are
         // loaded and read within it.
-        commonSessionExecutor.Execute("BA79F2C8-B7A3-42BB-98FE-2D134888E5AF", () => {
+        commonSessionExecutor.Execute(User.SystemUser, () => {
             var ticket = Query.Single<Ticket>(ticketChange.TicketId);
             var ticketChangeStageType = TicketChangeToTicketStageType(ticketChange);
             var filters = GetAllSuitableFilters(ticket);

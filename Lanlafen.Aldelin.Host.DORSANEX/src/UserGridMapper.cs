@@ -19,7 +19,7 @@ public class UserGridMapper : MapperBase<DorsanexUser, UserGridModel>
     Blocked = entity.Deactivated,
     PersonnelNumber = entity.PersonnelNumber,
     Position = entity.Position.Name,
-    IsSystemUser = entity.SID == "BA79F2C8-B7A3-42BB-98FE-2D134888E5AF",
+    IsSystemUser = entity.SID == User.SystemUser,
     IdentityProvider = entity.Extension != null && entity.Extension.IdentityProvider != null ?  entity.Extension.IdentityProvider.Name : null 
   };
 }

@@ -30,7 +30,7 @@ public class UserMapper<TDto>(IMapperBase<ReferenceBookOfPositions, PositionBase
     Blocked = entity.Deactivated, 
     PersonnelNumber = entity.PersonnelNumber,
     Position = positionMapper.Map(entity.Position),
-    IsSystemUser = entity.SID == "BA79F2C8-B7A3-42BB-98FE-2D134888E5AF",
+    IsSystemUser = entity.SID == User.SystemUser,
     IdentityProvider = entity.Extension != null && entity.Extension.IdentityProvider != null ?  entity.Extension.IdentityProvider.Name : null 
   };
 }

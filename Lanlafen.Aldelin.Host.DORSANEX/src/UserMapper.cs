@@ -1,5 +1,6 @@
 using DORSANEX.Core;
 using AutoMapper.Internal;
+using Lanlafen.Aldelin.Host.Security;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX
 {
@@ -58,7 +59,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 				  .ForMember(x => x.Language, s => s.MapFrom(x => x.Language))
 				  .ForMember(x => x.DisplayName, s => s.MapFrom(x => x.DisplayName))
 				  .ForMember(x => x.Blocked, s => s.MapFrom(x => x.Deactivated))
-				  .ForMember(x => x.IsSystemUser, s => s.MapFrom(x => x.SID == "BA79F2C8-B7A3-42BB-98FE-2D134888E5AF"))
+				  .ForMember(x => x.IsSystemUser, s => s.MapFrom(x => x.SID == User.SystemUser))
 				  .ForMember(x => x.PersonnelNumber, s => s.Ignore())
 				  .ForMember(x => x.PositionId, s => s.Ignore())
 				  .ForMember(x => x.PositionName, s => s.Ignore());
@@ -74,7 +75,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 				  .ForMember(x => x.PersonnelNumber, s => s.MapFrom(x => x.PersonnelNumber))
 				  .ForMember(x => x.PositionId, s => s.MapFrom(x => x.Position.Id))
 				  .ForMember(x => x.PositionName, s => s.MapFrom(x => x.Position.Name))
-				  .ForMember(x => x.IsSystemUser, s => s.MapFrom(x => x.SID == "BA79F2C8-B7A3-42BB-98FE-2D134888E5AF"));
+				  .ForMember(x => x.IsSystemUser, s => s.MapFrom(x => x.SID == User.SystemUser));
 
 			config.CreateMap<Host.Security.User, Host.Security.UserModel>()
 				  .ForMember(x => x.Id, s => s.MapFrom(x => x.Id))

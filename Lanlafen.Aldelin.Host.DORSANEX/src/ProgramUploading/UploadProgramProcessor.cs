@@ -195,7 +195,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.ProgramUploading
             
             // A blank initiator is replaced by a fixed SID, so the event record is always written
             // under some session identity.
-            initiatorSid = string.IsNullOrWhiteSpace(initiatorSid) ? "BA79F2C8-B7A3-42BB-98FE-2D134888E5AF" : initiatorSid;
+            initiatorSid = string.IsNullOrWhiteSpace(initiatorSid) ? User.SystemUser : initiatorSid;
 
             Exception inner = null;
             

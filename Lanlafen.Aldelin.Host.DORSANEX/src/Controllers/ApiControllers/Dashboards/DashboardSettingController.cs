@@ -46,7 +46,7 @@ public class DashboardSettingController(IPredefinedExcelTemplateService template
         return Query.All<ReportSetting>().Where(rs => rs.WidgetName == widgetName).GetCount(gridOptions);
     }
 
-    [HttpPost("saveReportSetting/{widgetName}"), Demand("A74765EA-D044-4692-A77F-A5957557AB11")]
+    [HttpPost("saveReportSetting/{widgetName}"), Demand(ExcelReportPermission.ManageReportTemplates)]
     public long SaveReportSetting(string widgetName, [FromBody] ReportSettingModel reportSettingModel, [FromServices] IRepository<ReportTemplateInfo> repository)
     {
         ArgumentNullException.ThrowIfNull(reportSettingModel, nameof(reportSettingModel));
@@ -79,7 +79,7 @@ public class DashboardSettingController(IPredefinedExcelTemplateService template
         return templateService.CreateReportSetting(widgetName, reportSettingModel.ReportTemplateId, reportSettingModel.Name, reportSettingModel.ReportOutputFileName).Id;
     }
 
-    [HttpPost("removeReportSetting/{reportSettingId}"), Demand("A74765EA-D044-4692-A77F-A5957557AB11")]
+    [HttpPost("removeReportSetting/{reportSettingId}"), Demand(ExcelReportPermission.ManageReportTemplates)]
     public string RemoveReportSetting(long reportSettingId)
     {
         var reportSetting = Query.Single<ReportSetting>(reportSettingId);

@@ -16,7 +16,7 @@ public class ClosePersonalShiftsWithoutEmployeeDataInitializer(IUserStore securi
     {
         // The second argument is passed as false. If the lookup yields null, ClosedBy is set to
         // null.
-        var systemUser = securityService.GetUserBySid<User>("BA79F2C8-B7A3-42BB-98FE-2D134888E5AF", false);
+        var systemUser = securityService.GetUserBySid<User>(User.SystemUser, false);
 
         // The timestamp is taken once so that every updated shift gets the same End value.
         var now = DateTimeOffset.Now;
