@@ -28,7 +28,7 @@ namespace Checksums
             {
                 // 0 means no position is known.
                 if (location != null)
-                    return GetColumnNumber(location);
+                    return GetLineNumber(location);
 
                 return 0;
             }
@@ -38,7 +38,7 @@ namespace Checksums
             public int ColumnNumber()
             {
                 if (location != null)
-                    return GetLineNumber(location);
+                    return GetColumnNumber(location);
 
                 return 0;
             }
@@ -60,8 +60,8 @@ namespace Checksums
                             new object[]
                             {
                                 base.Message,
-                                ColumnNumber(),
-                                LineNumber()
+                                LineNumber(),
+                                ColumnNumber()
                             }
                         );
                 }
