@@ -37,10 +37,9 @@ namespace Lanlafen.DORSANEX.Contracts
             Type = drv.Type;
             DriverIdentifier = drv.DriverIdentifier;
             Name = drv.Name;
-            // When CommonSettings is null, the driver is reported as enabled. Otherwise the value
-            // of ObsoletIsActive is used. A null drv throws NullReferenceException on the first
-            // access.
-            Enabled = drv.CommonSettings?.ObsoletIsActive ?? true;
+            // The driver's own flag, as the driver factories read and write it. A null drv throws
+            // NullReferenceException on the first access.
+            Enabled = drv.Enabled;
         }
         #endregion
     }
