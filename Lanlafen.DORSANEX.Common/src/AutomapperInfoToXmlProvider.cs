@@ -123,7 +123,8 @@ namespace Lanlafen.DORSANEX.Common
                 MqttCertificateTls tls => new XmlMqttTls {
                     Certificate = new XmlMqttCertificateTls {
                         SubjectName = tls.Certificate.Subject,
-                        AcceptUntrustedCertificates = tls.AcceptUntrustedCertificates
+                        AcceptUntrustedCertificates = tls.AcceptUntrustedCertificates,
+                        ValidateRevocationStatus = tls.ValidateRevocationStatus
                     }
                 },
                 _ => throw new InvalidOperationException($"Not recognized tls configuration {source.GetType()}")
