@@ -31,8 +31,8 @@ public class SiemensOperateSldDriverFactory: CommonDriverFactoryBase
   }
 
   /// <summary>
-  /// Only request and parameter snapshot types produce an object; any other type yields a null
-  /// entry in the snapshot array.
+  /// Only request, subscription and parameter snapshot types produce an object; any other type
+  /// yields a null entry in the snapshot array.
   /// </summary>
   private SnapshotConfigurationBaseInfo Get(XmlSnapshot xmlSnapshot)
   {
@@ -40,6 +40,12 @@ public class SiemensOperateSldDriverFactory: CommonDriverFactoryBase
     switch (xmlSnapshot.Type) {
       case SiemensAdvancedRequest: {
         var snapshotConfigurationInfo = new SiemensAdvancedRequestSnapshotConfigurationInfo();
+        Fill(snapshotConfigurationInfo, xmlSnapshot);
+        result = snapshotConfigurationInfo;
+        break;
+      }
+      case SiemensAdvancedSubscription: {
+        var snapshotConfigurationInfo = new SiemensAdvancedSubscriptionSnapshotConfigurationInfo();
         Fill(snapshotConfigurationInfo, xmlSnapshot);
         result = snapshotConfigurationInfo;
         break;
@@ -66,6 +72,17 @@ public class SiemensOperateSldDriverFactory: CommonDriverFactoryBase
     snapshotConfigurationInfo.Type = SiemensAdvancedRequest;
     snapshotConfigurationInfo.ReadPeriod = xmlSnapshot.Configuration.ReadPeriod;
     snapshotConfigurationInfo.ReadTimeout = xmlSnapshot.Configuration.ReadTimeout;
+    snapshotConfigurationInfo.Items = xmlSnapshot.Configuration.Items.Select(Get).ToArray();
+  }
+
+  private void Fill(SiemensAdvancedSubscriptionSnapshotConfigurationInfo snapshotConfigurationInfo, XmlSnapshot xmlSnapshot)
+  {
+    snapshotConfigurationInfo.Identifier = xmlSnapshot.SnapshotIdentifier;
+    snapshotConfigurationInfo.Name = xmlSnapshot.Name;
+    snapshotConfigurationInfo.Group = xmlSnapshot.Group;
+    snapshotConfigurationInfo.Type = SiemensAdvancedSubscription;
+    snapshotConfigurationInfo.MinPeriod = xmlSnapshot.Configuration.MinRefreshPeriod;
+    snapshotConfigurationInfo.MaxPeriod = xmlSnapshot.Configuration.MaxRefreshPeriod;
     snapshotConfigurationInfo.Items = xmlSnapshot.Configuration.Items.Select(Get).ToArray();
   }
 
@@ -156,8 +173,8 @@ public class SiemensOperateSldDriverFactory: CommonDriverFactoryBase
     xml.Group = snapshotConfigurationInfo.Group;
     xml.Type = snapshotConfigurationInfo.Type;
 
-    // Subscription snapshots are written with min and max refresh periods, but reading never
-    // produces them, so they do not survive a round trip.
+    // Subscription snapshots are written with min and max refresh periods instead of read period
+    // and timeout.
     switch (snapshotConfigurationInfo.Type) {
       case SiemensAdvancedRequest: {
         var info = (SiemensAdvancedRequestSnapshotConfigurationInfo)snapshotConfigurationInfo;
