@@ -52,17 +52,15 @@ namespace DORSANEX.Messenger.Core
         {
             foreach (var result in sendMessageResult.DeliveryResults)
             {
-                var delivery = repository.Get(result.Recipient.Id);
-
-                if (delivery is not null)
+                if (repository.TryGet(result.Recipient.Id, out var delivery))
                 {
                     delivery.DeliveryStatus = result.DeliveryStatus;
                     delivery.DeliveryError = result.Error;
                     delivery.DeliveryTime = dateTimeOffsetProvider.Now;
                     delivery.SendDuration = TimeSpan.FromMilliseconds(result.SendDuration);
-                }
 
-                repository.Update(delivery);
+                    repository.Update(delivery);
+                }
             }
         }
 

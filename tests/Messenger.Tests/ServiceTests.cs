@@ -9,6 +9,7 @@ using DORSANEX.Core.Options;
 using DORSANEX.Messenger.Client.Models;
 using DORSANEX.Messenger.Common.Options;
 using DORSANEX.Messenger.Common.Sms;
+using DORSANEX.Messenger.Core;
 using DORSANEX.Messenger.Core.ApiClients;
 using DORSANEX.Messenger.Core.Storage;
 using Microsoft.Extensions.DependencyInjection;
@@ -91,6 +92,23 @@ public class ServiceTests(MessengerService service) : IClassFixture<MessengerSer
 
         var after = await service.GetAsync<JsonElement>("api/Statistics");
         Assert.Equal(before.GetProperty("delivered").GetInt32() + 1, after.GetProperty("delivered").GetInt32());
+    }
+
+    [Fact]
+    public async Task Send_results_are_stored_past_one_whose_delivery_is_not_stored()
+    {
+        var recipient = (await service.SendAsync(Notice(8, "timed"))).DeliveryResults.Single().Recipient;
+        await service.DeliveredAsync(recipient.Id);
+
+        // Saved as the send worker saves a message's results, the first for no stored delivery.
+        service.Services.GetRequiredService<IInScopeExecutor<SendResultSaver>>().Execute(x => x.SaveResult(new SendMessageResult
+        {
+            DeliveryResults = [DeliveryResult.Ok(new Recipient { Id = long.MaxValue }, DeliveryStatus.Delivered, TimeSpan.FromSeconds(1)),
+                DeliveryResult.Ok(recipient, DeliveryStatus.Delivered, TimeSpan.FromSeconds(2))]
+        }));
+
+        var delivery = await service.GetAsync<JsonElement>($"api/MessageDelivery/Get/{recipient.Id}");
+        Assert.Equal("00:00:02", delivery.GetProperty("sendDuration").GetString());
     }
 
     [Fact]
