@@ -572,9 +572,18 @@ namespace DORSANEX.Messenger.Core.TelegramWorker
             {
                 await dbContextExecutor.ExecuteAsync(async dbContext =>
                 {
+                    var chatId = callbackQuery.Message!.Chat.Id.ToString();
+                    var isRecipient = dbContext.Session.Query.All<MessageDelivery>()
+                        .Any(x => x.Message.Id == messageId && x.Contact == chatId);
                     var attachments = dbContext.Session.Query.All<MessageAttachment>()
                         .Where(x => x.Message.Id == messageId).ToArray();
-                    if (attachments.Length > 0)
+                    if (!isRecipient)
+                    {
+                        await telegramBotClient.SendTextMessageAsync(
+                            callbackQuery.Message!.Chat,
+                            "Вы не обнаружены в числе получателей данного вложения");
+                    }
+                    else if (attachments.Length > 0)
                     {
                         foreach (var attachment in attachments)
                         {

@@ -133,6 +133,22 @@ public class SendingTests(MessengerService service) : IClassFixture<MessengerSer
         Assert.Equal(("555", "report.txt", "shift report"),
             (document.Fields["chat_id"], document.Files["document"].FileName, Encoding.UTF8.GetString(document.Files["document"].Data)));
         await MessengerService.RequestAsync(service.Telegram, x => x.Path.EndsWith("/answerCallbackQuery") && x.Fields["callback_query_id"] == "pressed-1");
+
+        // A chat that is not among the message's recipients gets no attachments.
+        service.Telegram.Updates.Add(new System.Text.Json.Nodes.JsonObject
+        {
+            ["callback_query"] = new System.Text.Json.Nodes.JsonObject
+            {
+                ["id"] = "pressed-2",
+                ["from"] = new System.Text.Json.Nodes.JsonObject { ["id"] = 556 },
+                ["message"] = new System.Text.Json.Nodes.JsonObject { ["message_id"] = 2, ["chat"] = new System.Text.Json.Nodes.JsonObject { ["id"] = 556 } },
+                ["data"] = messageId
+            }
+        });
+        var refused = await MessengerService.RequestAsync(service.Telegram, x => x.Path.EndsWith("/sendMessage") && x.Fields["chat_id"] == "556");
+        Assert.Equal("Вы не обнаружены в числе получателей данного вложения", refused.Fields["text"]);
+        await MessengerService.RequestAsync(service.Telegram, x => x.Path.EndsWith("/answerCallbackQuery") && x.Fields["callback_query_id"] == "pressed-2");
+        Assert.DoesNotContain(service.Telegram.Requests, x => x.Path.EndsWith("/sendDocument") && x.Fields["chat_id"] == "556");
     }
 
     [Fact]
