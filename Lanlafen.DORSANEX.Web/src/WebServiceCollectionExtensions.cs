@@ -96,6 +96,7 @@ public static class WebServiceCollectionExtensions
                 options.SerializerSettings.TypeNameAssemblyFormatHandling = TypeNameAssemblyFormatHandling.Full;
                 options.SerializerSettings.ContractResolver = new Lanlafen.Aldelin.Host.DORSANEX.Analitycs.CustomContractResolver();
                 options.SerializerSettings.TypeNameHandling = TypeNameHandling.Objects;
+                options.SerializerSettings.SerializationBinder = new ProgramTypesSerializationBinder();
                 options.SerializerSettings.DateTimeZoneHandling = DateTimeZoneHandling.Local;
                 options.SerializerSettings.ReferenceLoopHandling = ReferenceLoopHandling.Ignore;
                 options.SerializerSettings.Converters.Add(new TimeSpanJsonConverter());

@@ -44,6 +44,16 @@ public class DataAndGridTests(WebHost host)
         new() { { new ByteArrayContent(System.Text.Encoding.UTF8.GetBytes(text)), "file", name } };
 
     [Fact]
+    public async Task A_grid_request_value_whose_type_names_a_framework_type_is_not_built_as_that_type()
+    {
+        var client = await host.LoggedInClientAsync();
+        // The untyped search value carries a "$type" naming a type that none of the host's messages carry.
+        var body = new JObject { ["Skip"] = 0, ["SearchValue"] = new JObject { ["$type"] = "System.Text.StringBuilder, System.Private.CoreLib" } };
+        var response = await client.PostAsync("api/ReportTemplates", new StringContent(body.ToString(), System.Text.Encoding.UTF8, "application/json"));
+        Assert.False(response.IsSuccessStatusCode, await response.Content.ReadAsStringAsync());
+    }
+
+    [Fact]
     public async Task The_data_api_answers_every_call_after_the_first()
     {
         var client = await host.LoggedInClientAsync();

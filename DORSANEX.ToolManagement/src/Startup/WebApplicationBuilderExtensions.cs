@@ -64,6 +64,7 @@ public static class WebApplicationBuilderExtensions
 					options.SerializerSettings.TypeNameAssemblyFormatHandling =
 						TypeNameAssemblyFormatHandling.Full;
 					options.SerializerSettings.TypeNameHandling = TypeNameHandling.Objects;
+					options.SerializerSettings.SerializationBinder = new ProgramTypesSerializationBinder();
 					options.SerializerSettings.DateTimeZoneHandling = DateTimeZoneHandling.Local;
 					options.SerializerSettings.ReferenceLoopHandling = ReferenceLoopHandling.Ignore;
 				});
