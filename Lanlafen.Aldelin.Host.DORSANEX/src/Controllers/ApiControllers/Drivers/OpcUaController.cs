@@ -7,7 +7,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.Aldelin.Host.Security;
-using TypeNameHandling = Newtonsoft.Json.TypeNameHandling;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX.Controllers.ApiControllers.Drivers;
 
@@ -48,10 +47,7 @@ public class OpcUaController : Controller
         ){
         var file = await ControllerUtils.GetUploadedFileAsync(Request);
         var endpoint = JsonConvert.DeserializeObject<OpcUaEndpointDescriptor>((string) Request.Form["endpoint"]);
-        var identity = JsonConvert.DeserializeObject<OpcUaUserIdentityConfig>((string) Request.Form["identity"], new JsonSerializerSettings()
-        {
-            TypeNameHandling = TypeNameHandling.All
-        });
+        var identity = JsonConvert.DeserializeObject<OpcUaUserIdentityConfig>((string) Request.Form["identity"]);
         var instanceName = Request.Form["instanceName"].FirstOrDefault();
         var channelManager = serverManager.GetChannelManager(serverName);
 
