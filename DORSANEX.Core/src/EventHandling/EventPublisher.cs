@@ -99,14 +99,8 @@ public sealed class EventPublisher : IEventPublisher
 
     private bool TryAcquireLock()
     {
-        // Counter-based try-lock: only the caller that moves 0 to 1 owns it; others undo their
-        // increment.
-        var state = Interlocked.Increment(ref publishState);
-        if (state == 1)
-            return true;
-
-        ReleaseLock();
-        return false;
+        // Try-lock: only the caller that moves 0 to 1 owns it; others leave the state untouched.
+        return Interlocked.CompareExchange(ref publishState, 1, 0) == 0;
     }
 
     private void ReleaseLock()
