@@ -44,5 +44,6 @@ public class JobExportSettings
         Overtime = settingsService.GetOrCreateSetting(new Guid("780980FA-F189-4256-A309-58B3F843A1D9"), () => localizer.Translate("orderOvertimeExport"), false);
         SuspendInfo = settingsService.GetOrCreateSetting(new Guid("81EAC487-9188-4CD0-B45B-2D00B6FAC935"), () => localizer.Translate("exportOrderSuspendReasons"), false);
         Postpone = settingsService.GetOrCreateSetting(new Guid("130A5523-2793-4528-ACB7-1927788650AA"), () => localizer.Translate("orderPostponeExport"), false);
+        Remove = settingsService.GetOrCreateSetting(new Guid("6FBA0EDD-7439-4BF3-ABB4-E77742D54260"), () => localizer.Translate("orderRemoveExport"), false);
     }
 }
