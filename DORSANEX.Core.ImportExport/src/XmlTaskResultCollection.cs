@@ -8,7 +8,7 @@ namespace DORSANEX.Core.ImportExport;
 /// <summary>
 /// Result of a task that yields several results; it can be enumerated and indexed.
 /// </summary>
-[XmlType("results")]
+[XmlType("results"), XmlInclude(typeof(XmlTaskResultFail)), XmlInclude(typeof(XmlTaskResultId)), XmlInclude(typeof(XmlTaskEmptyResult))]
 public class XmlTaskResultCollection : XmlTaskResultBase, IEnumerable<XmlTaskResultBase>
 {
     [XmlArray]

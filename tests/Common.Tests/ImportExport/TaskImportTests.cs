@@ -302,3 +302,27 @@ public class TaskImportTests(ImportHost host) : IClassFixture<ImportHost>
     }
   }
 }
+
+public class ExportPartsTests(ImportHost host) : IClassFixture<ImportHost>
+{
+  [Fact]
+  public void JobRemoveExportSwitchIsOffUntilSwitchedOn()
+  {
+    var remove = host.Settings.JobExport.Remove;
+    Assert.False(remove.Value);
+    host.Set((BooleanSetting)remove, (s, x) => s.SetValue(x, true));
+    Assert.True(remove.Value);
+  }
+
+  [Fact]
+  public void ResultCollectionIsWrittenWithItsFailureAndIdEntries()
+  {
+    var results = new XmlTaskResultCollection(new XmlTaskResultBase[] { new XmlTaskResultFail("bad row", null), new XmlTaskResultId { Id = 42 } });
+    var text = new StringBuilder();
+    using (var writer = System.Xml.XmlWriter.Create(text, new System.Xml.XmlWriterSettings { ConformanceLevel = System.Xml.ConformanceLevel.Fragment }))
+      Assert.True(host.Services.GetRequiredService<XmlTaskResultSerializer>().TrySerialize(writer, results, null));
+
+    Assert.Contains("bad row", text.ToString());
+    Assert.Contains("id=\"42\"", text.ToString());
+  }
+}
