@@ -188,6 +188,27 @@ public class DataObjectsTests
         Assert.Equal(new[] { other }, WithSettings(provider, service => service.GetSimpleSettingsFromDatabase(new[] { sid, other }).Select(x => x.SID).ToArray()));
     }
 
+    [Fact]
+    public void Stored_zero_duration_reaches_observers_over_its_default()
+    {
+        using var provider = BuildServices();
+        var sid = Guid.NewGuid();
+        WithSettings(provider, service =>
+        {
+            service.SetValue(service.GetOrCreateSetting(sid, () => "Pause", TimeSpan.FromMinutes(5)) as Settings.Model.TimeSpanSetting, TimeSpan.Zero);
+            return 0;
+        });
+
+        var seen = WithSettings(provider, service =>
+        {
+            var setting = (Settings.Model.TimeSpanSetting)service.GetOrCreateSetting(sid, () => "Pause", TimeSpan.FromMinutes(5));
+            var last = TimeSpan.MaxValue;
+            using (setting.AsObservable().Subscribe(x => last = x))
+                return (setting.Value, last);
+        });
+        Assert.Equal((TimeSpan.Zero, TimeSpan.Zero), seen);
+    }
+
     private sealed class JournalCleaner(ICoreCleaner cleaner) : IServiceCleaner
     {
         public int Clear(string entityName, DateTimeOffset toDate, int? maxRecordsCount)

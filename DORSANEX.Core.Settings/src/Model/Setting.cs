@@ -135,6 +135,9 @@ namespace DORSANEX.Core.Settings.Model
             object defaultValue, IBooleanSetting dependsOn = null) :
             base(id, sid, getName, getDescription, defaultValue, dependsOn)
         {
+            // The value starts as the default observers are first given, so a stored value is
+            // compared with that default.
+            value = (T)defaultValue;
         }
     }
 }
