@@ -92,6 +92,18 @@ public class DerivedValueTests
     }
 
     [Fact]
+    public void Request_joins_adjacent_periods_and_leaves_the_callers_periods_as_they_were()
+    {
+        var first = new Period { Start = DateTimeOffset.UnixEpoch, End = DateTimeOffset.UnixEpoch.AddHours(1) };
+        var second = new Period { Start = first.End, End = first.End.AddHours(1) };
+        var request = new ValuesRequest([Derived], [new AggregationRange([5], [first, second])], null, CancellationToken.None);
+
+        var joined = Assert.Single(Assert.Single(request.AggregationRanges).Periods);
+        Assert.Equal((first.Start, second.End), (joined.Start, joined.End));
+        Assert.Equal(DateTimeOffset.UnixEpoch.AddHours(1), first.End);
+    }
+
+    [Fact]
     public async Task Totals_of_two_configurations_are_each_evaluated_on_their_own_values()
     {
         var period = new Period { Start = DateTimeOffset.UnixEpoch, End = DateTimeOffset.UnixEpoch.AddHours(1) };

@@ -27,7 +27,7 @@ namespace DORSANEX.Kpi.Runtime
 					if(intervals.Count > 0 && intervals[intervals.Count - 1].End == i.Start)
 						intervals[intervals.Count - 1].End = i.End;
 					else
-						intervals.Add(i);	
+						intervals.Add(new Period { Start = i.Start, End = i.End });
 			}
 			return new AggregationRange(range.EquipmentIds, intervals.ToArray());
 		}

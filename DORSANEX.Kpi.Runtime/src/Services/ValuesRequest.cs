@@ -40,7 +40,7 @@ public class ValuesRequest {
                 // Extends the last kept period in place rather than adding a new one.
                 periods[^1].End = p.End;
             } else {
-                periods.Add(p);
+                periods.Add(new Period { Start = p.Start, End = p.End });
             }
         }
         return new AggregationRange(range.EquipmentIds, periods.ToArray());
