@@ -26,13 +26,13 @@ namespace DORSANEX.ToolManagement.Domain
         /// PairTo makes this the same link as ToolEdgeParametersIcon.Owner, so setting either side
         /// updates the other; removing this preset cascades to the icon.
         /// </summary>
-        [Field, Association(PairTo = "Owner", OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Cascade)]
+        [Field, Association(PairTo = "Owner", OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Clear)]
         public ToolEdgeParametersIcon Icon { get; set; }
         /// <summary>
         /// Paired with ToolEdgeParameter.Owner: adding a parameter here sets its Owner, and setting
         /// Owner adds it here.
         /// </summary>
-        [Field, Association(PairTo = "Owner", OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Cascade)]
+        [Field, Association(PairTo = "Owner", OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Clear)]
         public EntitySet<ToolEdgeParameter> Parameters { get; set; }
 
         [Field]

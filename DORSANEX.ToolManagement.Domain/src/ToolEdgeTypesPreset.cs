@@ -29,7 +29,7 @@ namespace DORSANEX.ToolManagement.Domain
         /// Paired with ToolEdgeParametersPreset.Owner; removing this one cascades to the listed
         /// presets.
         /// </summary>
-        [Field, Association(PairTo = "Owner", OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Cascade)]
+        [Field, Association(PairTo = "Owner", OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Clear)]
         public EntitySet<ToolEdgeParametersPreset> EdgeParameters { get; set; }
 
         public ToolEdgeTypesPreset(Session session) : base(session) { }
