@@ -51,7 +51,7 @@ namespace Lanlafen.Aldelin.Host.Security
     /// <summary>
     /// Child group subjects.
     /// </summary>
-    [Field, Association(OnTargetRemove = OnRemoveAction.Cascade, OnOwnerRemove = OnRemoveAction.Cascade, PairTo = "Groups")]
+    [Field, Association(OnTargetRemove = OnRemoveAction.Clear, OnOwnerRemove = OnRemoveAction.Clear, PairTo = "Groups")]
     public EntitySet<Subject>  Childs { get; private set; }
 
     /// <summary>

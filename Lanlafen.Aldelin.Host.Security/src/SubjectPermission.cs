@@ -34,7 +34,7 @@ namespace Lanlafen.Aldelin.Host.Security
 		/// Subjects pairs with Subject.Permissions; removing either side removes the links between
 		/// them, not the other side.
 		/// </summary>
-		[Field(), Association(OnTargetRemove = OnRemoveAction.Cascade, OnOwnerRemove = OnRemoveAction.Cascade, PairTo = "Permissions")]
+		[Field(), Association(OnTargetRemove = OnRemoveAction.Clear, OnOwnerRemove = OnRemoveAction.Clear, PairTo = "Permissions")]
 		public EntitySet<Subject> Subjects
 		{
 			get
