@@ -26,11 +26,11 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     }
 
     /// <summary>
-    /// Cascade on both sides removes the link rows when either this unit or a group is deleted.
+    /// Clear on both sides removes the link rows when either this unit or a group is deleted.
     /// </summary>
     [Field, Association(
-        OnOwnerRemove = OnRemoveAction.Cascade, 
-        OnTargetRemove = OnRemoveAction.Cascade)]
+        OnOwnerRemove = OnRemoveAction.Clear, 
+        OnTargetRemove = OnRemoveAction.Clear)]
     public EntitySet<Group> Groups
     {
       get

@@ -10,8 +10,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
   public abstract class AvailableToTheGroupFromDashboard : DORSANEXDomainObject, IAvailableToTheGroup
   {
     [Field, Association(
-        OnOwnerRemove = OnRemoveAction.Cascade, 
-        OnTargetRemove = OnRemoveAction.Cascade)]
+        OnOwnerRemove = OnRemoveAction.Clear, 
+        OnTargetRemove = OnRemoveAction.Clear)]
     public EntitySet<Group> Groups
     {
       get

@@ -30,14 +30,14 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// Removing a dashboard or a user removes the links between them; both stay otherwise.
     /// </summary>
     [Field]
-    [Association(OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Cascade)]
+    [Association(OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Clear)]
     public EntitySet<User> Users { get; set; }
 
     /// <summary>
     /// Removing a widget or the dashboard only removes the links between them.
     /// </summary>
     [Field]
-    [Association(OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Cascade)]
+    [Association(OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Clear)]
     public EntitySet<Widget> Widgets { get; set; }
     #endregion
 

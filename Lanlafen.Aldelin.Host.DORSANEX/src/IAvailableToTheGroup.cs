@@ -16,9 +16,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         /// </summary>
         [Field, Version] int VersionId { get; }
         /// <summary>
-        /// Removing either the owner or a group cascades over the association.
+        /// Removing either the owner or a group only removes the links between them.
         /// </summary>
-        [Field, Association(OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Cascade)]
+        [Field, Association(OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Clear)]
         EntitySet<Group> Groups { get; set; }
 
         /// <summary>
