@@ -4,7 +4,8 @@ using Lanlafen.Orm;
 namespace DORSANEX.CommonServices.SessionExecutor
 {
   /// <summary>
-  /// A scope of session and a transaction that will be activated or open transaction when constructed and will be completed and disposed at scope disposal.
+  /// A scope of session and a transaction that will be activated or open transaction when constructed and will be disposed at scope disposal,
+  /// committing only if <see cref="Complete"/> was called.
   /// </summary>
   public class SessionTransactionalScope: IDisposable
   {
@@ -13,12 +14,17 @@ namespace DORSANEX.CommonServices.SessionExecutor
     private readonly TransactionScope transaction;
 
     /// <summary>
-    /// Completes before disposing, so leaving the scope always commits; the session scope is
-    /// disposed last, after the transaction that needs it.
+    /// Marks the transaction to commit at disposal; a scope left without it (as by an exception)
+    /// rolls back.
+    /// </summary>
+    public void Complete() => transaction.Complete();
+
+    /// <summary>
+    /// Commits if completed, otherwise rolls back; the session scope is disposed last, after the
+    /// transaction that needs it.
     /// </summary>
     void IDisposable.Dispose()
     {
-      transaction.Complete();
       transaction.Dispose();
       sessionScope.Dispose();
     }
