@@ -57,12 +57,14 @@ public sealed class ControlProgramOperationRunSubscription(
                 var ncProgramJobTechnologyOperationRun = Query.SingleOrDefault<NcProgramJobTechnologyOperationRun>(Request.TechnologyOperationRunId);
                 var equipment = ncProgramJobTechnologyOperationRun.Job.Equipment;
                 var plannedProgramVersion = ncProgramJobTechnologyOperationRun.GetPlannedProgramVersion();
-                // If there is a planned version, the result is reported as Match. If not, it is
-                // NoProgram with a null Version. The program name always comes from the event.
+                // If there is a planned version, the program named by the event is compared with it
+                // by name. If not, it is NoProgram with a null Version. The program name always comes
+                // from the event.
                 return plannedProgramVersion != null
                     ? new ControlProgramOperationRunChangedResponse()
                     {
-                        ControlProgramCompareResult = ControlProgramCompareResult.Valid,
+                        ControlProgramCompareResult = FileNameHelper.Equals(plannedProgramVersion.FileName, x.NewValue.MainProgram ?? string.Empty)
+                            ? ControlProgramCompareResult.Valid : ControlProgramCompareResult.InvalidName,
                         ControlProgramNameOnWorkCenter = x.NewValue.MainProgram,
                         Version = jobTechnologyOperationRunMapper.GetVersionInfo(plannedProgramVersion)
                     }

@@ -4,6 +4,7 @@ using Lanlafen.Aldelin.Host.DORSANEX;
 using Lanlafen.Aldelin.Host.Security;
 using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.DORSANEX.EventManager;
+using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.Orm;
 using Microsoft.AspNetCore.SignalR.Client;
 using Microsoft.Extensions.DependencyInjection;
@@ -44,6 +45,44 @@ public class SignalRTests(WebHost host)
         Assert.Equal(equipment, state.Value<long>("equipmentId"));
         Assert.Equal(MachineStateType.EmergencyStop, state["state"]!.ToObject<MachineStateType>());
         Assert.Equal(at, state["timestamp"]!.ToObject<DateTimeOffset>());
+    }
+
+    [Fact]
+    public async Task A_program_change_to_another_program_than_the_planned_one_reaches_the_subscribed_client_as_a_wrong_name()
+    {
+        var driver = Guid.NewGuid();
+        var run = host.Services.GetRequiredService<IUpdateSessionExecutor>().ExecuteTransactionally(() =>
+        {
+            var site = new Site(Query.All<Enterprise>().First(), "Program site");
+            var lathe = new Equipment(new DORSANEXDepartment(site, null, "Program department"), "Program lathe") { DriverIdentifier = driver };
+            var version = new VersionOfControlProgram(new ReferenceBookOfControlPrograms
+            {
+                Name = "O1000.nc", ProgramType = Query.All<ReferenceBookOfControlProgramType>().First(),
+                ProcessingType = Query.All<ReferenceBookOfControlProgramProcessingType>().First()
+            });
+            var user = Query.All<DorsanexUser>().Single(x => x.Name == WebHost.Login);
+            var technology = new TechnologyVersion(new Technology("Program technology", new ProductVersion(new ReferenceBookOfProducts { Name = "Pin", Code = "PN-1" }), user), user);
+            var operation = new NCProgramTechnologyOperation("Turning", new TechnologyStage(technology));
+            var job = new MaintenanceJob { Name = "Program job", Equipment = lathe };
+            job.SetOperationProgramVersion(operation, version);
+            return new NcProgramJobTechnologyOperationRun(job, operation, DateTimeOffset.Now, user, JobRunPeriod.CreateRunning(job, DateTimeOffset.Now, user)).Id;
+        });
+        await using var connection = await ConnectAsync();
+        var received = new TaskCompletionSource<JObject>(TaskCreationOptions.RunContinuationsAsynchronously);
+        connection.On<JObject>(nameof(ISignalRClient.ControlProgramOperationRunChanged), data => received.TrySetResult(data));
+        Assert.NotEqual(Guid.Empty, await connection.InvokeAsync<Guid>(nameof(SignalRHub.OnControlProgramOperationRunChanged), new { TechnologyOperationRunId = run }));
+
+        // The machine reports another main program than the planned O1000.nc.
+        host.Services.GetRequiredService<IServerEventHandler>().OnEvent(new ServerEvent
+        {
+            DriverIdentifier = driver, DriverStateIdentifier = Guid.NewGuid(), StateName = "NC program",
+            Class = DriverDeviceClass.CNC, Number = 1, TimeStamp = DateTimeOffset.UtcNow,
+            Names = ["Main program", "Status"], Values = ["O2000.nc", 0]
+        });
+
+        var changed = await received.Task.WaitAsync(TimeSpan.FromSeconds(30));
+        Assert.Equal("O2000.nc", changed.Value<string>("controlProgramNameOnWorkCenter"));
+        Assert.Equal(ControlProgramCompareResult.InvalidName, changed["controlProgramCompareResult"]!.ToObject<ControlProgramCompareResult>());
     }
 
     [Fact]
