@@ -53,17 +53,17 @@ public class SignalRTests(WebHost host)
         var driver = Guid.NewGuid();
         var run = host.Services.GetRequiredService<IUpdateSessionExecutor>().ExecuteTransactionally(() =>
         {
-            var site = new Site(Query.All<Enterprise>().First(), "Program site");
-            var lathe = new Equipment(new DORSANEXDepartment(site, null, "Program department"), "Program lathe") { DriverIdentifier = driver };
+            var site = new Site(Query.All<Enterprise>().First(), "Reported program site");
+            var lathe = new Equipment(new DORSANEXDepartment(site, null, "Reported program department"), "Reported program lathe") { DriverIdentifier = driver };
             var version = new VersionOfControlProgram(new ReferenceBookOfControlPrograms
             {
                 Name = "O1000.nc", ProgramType = Query.All<ReferenceBookOfControlProgramType>().First(),
                 ProcessingType = Query.All<ReferenceBookOfControlProgramProcessingType>().First()
             });
             var user = Query.All<DorsanexUser>().Single(x => x.Name == WebHost.Login);
-            var technology = new TechnologyVersion(new Technology("Program technology", new ProductVersion(new ReferenceBookOfProducts { Name = "Pin", Code = "PN-1" }), user), user);
+            var technology = new TechnologyVersion(new Technology("Reported program technology", new ProductVersion(new ReferenceBookOfProducts { Name = "Reported pin", Code = "RP-1" }), user), user);
             var operation = new NCProgramTechnologyOperation("Turning", new TechnologyStage(technology));
-            var job = new MaintenanceJob { Name = "Program job", Equipment = lathe };
+            var job = new MaintenanceJob { Name = "Reported program job", Equipment = lathe };
             job.SetOperationProgramVersion(operation, version);
             return new NcProgramJobTechnologyOperationRun(job, operation, DateTimeOffset.Now, user, JobRunPeriod.CreateRunning(job, DateTimeOffset.Now, user)).Id;
         });
