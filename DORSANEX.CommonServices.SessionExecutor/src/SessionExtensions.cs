@@ -257,10 +257,12 @@ namespace DORSANEX.CommonServices.SessionExecutor
     /// </summary>
     /// <param name="session">The current session.</param>
     /// <returns>
-    /// <see cref="SessionTransactionalScope"/>; call its Complete before disposing it to commit.
+    /// <see cref="System.IDisposable"/>.
     /// </returns>
-    public static SessionTransactionalScope ExecuteTransactionally(this Session session)
+    public static IDisposable ExecuteTransactionally(this Session session)
     {
+      // The returned scope completes the transaction on Dispose, so disposing it commits even if
+      // the block was left by an exception.
       return new SessionTransactionalScope(session);
     }
 

@@ -4,8 +4,7 @@ using Lanlafen.Orm;
 namespace DORSANEX.CommonServices.SessionExecutor
 {
   /// <summary>
-  /// A scope of session and a transaction that will be activated or open transaction when constructed and will be disposed at scope disposal,
-  /// committing only if <see cref="Complete"/> was called.
+  /// A scope of session and a transaction that will be activated or open transaction when constructed and will be completed and disposed at scope disposal.
   /// </summary>
   public class SessionTransactionalScope: IDisposable
   {
@@ -14,17 +13,12 @@ namespace DORSANEX.CommonServices.SessionExecutor
     private readonly TransactionScope transaction;
 
     /// <summary>
-    /// Marks the transaction to commit at disposal; a scope left without it (as by an exception)
-    /// rolls back.
-    /// </summary>
-    public void Complete() => transaction.Complete();
-
-    /// <summary>
-    /// Commits if completed, otherwise rolls back; the session scope is disposed last, after the
-    /// transaction that needs it.
+    /// Completes before disposing, so leaving the scope always commits; the session scope is
+    /// disposed last, after the transaction that needs it.
     /// </summary>
     void IDisposable.Dispose()
     {
+      transaction.Complete();
       transaction.Dispose();
       sessionScope.Dispose();
     }

@@ -8,14 +8,11 @@ namespace Lanlafen.Aldelin.Host.Base
     private readonly SessionScope sessionScope;
     private readonly TransactionScope transaction;
 
-    /// <summary>
-    /// Marks the transaction to commit at disposal; a scope left without it (as by an exception)
-    /// rolls back.
-    /// </summary>
-    public void Complete() => transaction.Complete();
-
     void IDisposable.Dispose()
     {
+      // Completing here means every disposal commits; a failed operation still commits unless an
+      // exception escapes before Dispose is reached.
+      transaction.Complete();
       transaction.Dispose();
       // Transaction is closed before the session scope so the session remains current while the
       // transaction ends.
