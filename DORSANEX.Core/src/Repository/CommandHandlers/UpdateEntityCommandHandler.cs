@@ -23,7 +23,7 @@ namespace DORSANEX.Core.Repository.CommandHandlers
 			command.ExecuteUpdate(entity);
 			repository.Update(entity);
 
-			// The clone's constructor applies the update action once more to the re-read entity.
+			// The clone holds the re-read entity as stored, without the update action applied again.
 			return command.CloneWithNewDto(repository.Get(entity.Id));
 		}
 

@@ -16,6 +16,11 @@ namespace DORSANEX.Core.Repository.Commands
 		public long Id => Dto.Id;
 
 		public Update(TDto dto, Action<TDto> updateAction)
+			: this(dto, updateAction, true)
+		{
+		}
+
+		private Update(TDto dto, Action<TDto> updateAction, bool applyUpdate)
 		{
 			this.updateAction = updateAction ?? throw new ArgumentNullException(nameof(updateAction));
 
@@ -24,8 +29,9 @@ namespace DORSANEX.Core.Repository.Commands
 
 			Dto = dto;
 			// The action runs on the supplied DTO at once, so the command's Dto already shows the
-			// update.
-			ExecuteUpdate(dto);
+			// update; a clone's DTO already holds it.
+			if (applyUpdate)
+				ExecuteUpdate(dto);
 		}
 
 		public void ExecuteUpdate(TDto dto)
@@ -37,9 +43,9 @@ namespace DORSANEX.Core.Repository.Commands
 		}
 
 		/// <summary>
-		/// Keeps the same action; the new DTO has the action applied again by the constructor.
+		/// Keeps the same action; the new DTO is taken as it is, without the action applied again.
 		/// </summary>
 		public virtual Update<TDto> CloneWithNewDto(TDto dto)
-			=> new Update<TDto>(dto, updateAction);
+			=> new Update<TDto>(dto, updateAction, false);
 	}
 }
