@@ -220,11 +220,13 @@ public class ModuleTests(WebHost host)
         Assert.Equal(2, stat.Value<int>("Count"));
     }
 
-    [Fact]
-    public async Task The_dynamics_of_downtime_reasons_of_yesterday_compare_it_with_the_day_before()
+    [Theory]
+    [InlineData(FilterPeriodType.Yesterday)]
+    [InlineData(FilterPeriodType.LastNDays)]
+    public async Task The_dynamics_of_downtime_reasons_of_a_day_compare_it_with_the_day_before(FilterPeriodType period)
     {
         var client = await host.LoggedInClientAsync();
-        var lathe = AddWorkCenter(Guid.NewGuid(), "Compared lathe");
+        var lathe = AddWorkCenter(Guid.NewGuid(), $"Compared lathe {period}");
         var day = new DateTimeOffset(2026, 3, 10, 0, 0, 0, TimeSpan.Zero);
         var record = typeof(EquipmentStateRecord).GetConstructor(BindingFlags.Instance | BindingFlags.NonPublic, null,
             [typeof(Equipment), typeof(MachineStateType), typeof(DateTimeOffset), typeof(DateTimeOffset?)], null)!;
@@ -242,7 +244,7 @@ public class ModuleTests(WebHost host)
         var response = await client.PostAsJsonAsync("api/Analytics/dynamicsOfDowntimeReasons", new
         {
             WorkCenterIds = new[] { lathe }, DowntimeStatuses = new[] { Lanlafen.DORSANEX.Host.Contracts.DowntimeStatus.Finished },
-            From = day, To = day.AddDays(1), FilterPeriodType = FilterPeriodType.Yesterday,
+            From = day, To = day.AddDays(1), FilterPeriodType = period,
             DetailPeriodType = AnalyticSubperiodType.Day, BuildPreviousPeriodData = true
         });
         Assert.True(response.IsSuccessStatusCode, await response.Content.ReadAsStringAsync());

@@ -71,8 +71,7 @@ namespace Lanlafen.DORSANEX.Host.Analytics.Core
           case FilterPeriodType.Day:
             return new TimeSegment(from.AddDays(-1), from);
           case FilterPeriodType.LastNDays:
-            // With lastNCount 0, as passed by GetAnalyticPeriods, these give an empty segment
-            // starting and ending at from.
+            // The N units right before from, N being the length of the current range.
             return new TimeSegment(from.AddDays(-lastNCount), from);
           case FilterPeriodType.LastNHours:
             return new TimeSegment(from.AddHours(-lastNCount), from);
@@ -134,7 +133,14 @@ namespace Lanlafen.DORSANEX.Host.Analytics.Core
     {
       // The earlier range is yielded first so callers see it before the current one.
       if (buildPrevPeriodData) {
-        var prevPeriodTimeSegment = GetPreviousPeriod(from, to, filterPeriodType, 0);
+        // A last-N filter's range is N of its units long, so N is read back from the range.
+        var lastNCount = filterPeriodType switch {
+          FilterPeriodType.LastNDays => (int)Math.Round((to - from).TotalDays),
+          FilterPeriodType.LastNHours => (int)Math.Round((to - from).TotalHours),
+          FilterPeriodType.LastNMinutes => (int)Math.Round((to - from).TotalMinutes),
+          _ => 0
+        };
+        var prevPeriodTimeSegment = GetPreviousPeriod(from, to, filterPeriodType, lastNCount);
         yield return new AnalyticPeriod {
           Start = prevPeriodTimeSegment.Start,
           End = prevPeriodTimeSegment.End,
