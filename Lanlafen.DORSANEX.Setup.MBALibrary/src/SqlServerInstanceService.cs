@@ -144,7 +144,7 @@ namespace Lanlafen.DORSANEX.Setup.MBALibrary
     /// Sets recovery mode and snapshot isolation if asked, then ensures a login, a database user
     /// and db_owner membership for the service account.
     /// </summary>
-    internal static void PrepareDatabase(DbAuthType authType, string userId, string password, string recoveryMode, bool setIsolationLevel, IModelWithAccountWebPortDb hostModel)
+    internal static void PrepareDatabase(DbAuthType authType, bool trustServerCertificate, string userId, string password, string recoveryMode, bool setIsolationLevel, IModelWithAccountWebPortDb hostModel)
     {
       // Stays empty unless a server login is looked up; an empty SID then matches no database
       // principal.
@@ -152,7 +152,8 @@ namespace Lanlafen.DORSANEX.Setup.MBALibrary
 
       var builder = new SqlConnectionStringBuilder {
         DataSource = hostModel.DatabaseInstance,
-        InitialCatalog = "master"
+        InitialCatalog = "master",
+        TrustServerCertificate = trustServerCertificate
       };
       if (authType == DbAuthType.Integrated) {
         builder.IntegratedSecurity = true;

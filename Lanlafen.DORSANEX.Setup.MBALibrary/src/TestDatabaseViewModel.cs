@@ -266,7 +266,7 @@ namespace Lanlafen.DORSANEX.Setup.MBALibrary
           {
             case DbProviderType.SqlServer:
               // An empty recovery string is passed when the recovery mode is not to be set.
-              SqlServerInstanceService.PrepareDatabase(AuthType, userName, userPassword,
+              SqlServerInstanceService.PrepareDatabase(AuthType, trustServerCertificate, userName, userPassword,
                 SetRecoveryMode ? RecoveryModel.GetString() : string.Empty, SetIsolationLevel, wizardModel);
               break;
             case DbProviderType.PostgreSQL:
