@@ -18,10 +18,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         public required HistoryItemType ItemType { get; init; }
 
         /// <summary>
-        /// Removing a history row leaves its owner, while removing the owner only clears this
-        /// reference.
+        /// Removing a history row leaves its owner, while removing the owner removes its history
+        /// rows.
         /// </summary>
-        [Field, Association(OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Clear)]
+        [Field, Association(OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Cascade)]
         public required IHistoryOwner Owner { get; init; }
 
         [Field]

@@ -29,11 +29,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public DateTimeOffset End { get; set; }
 
     /// <summary>
-    /// The target cannot be removed while it still lists items; removing an item only drops it
-    /// from here.
+    /// Removing the target removes its items; removing an item only drops it from here.
     /// </summary>
     [Field]
-    [Association(OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Deny, PairTo = nameof(ShiftTargetItem.ShiftTarget))]
+    [Association(OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Clear, PairTo = nameof(ShiftTargetItem.ShiftTarget))]
     public EntitySet<ShiftTargetItem> Items { get; private set; }
 
     public ShiftTarget(DorsanexUser operatorStaff, DateTimeOffset start, DateTimeOffset end, string externaIdentifier = null)

@@ -1,6 +1,7 @@
 using System.Net.Http.Json;
 using Lanlafen.Aldelin.Host.DORSANEX;
 using Lanlafen.Aldelin.Host.Security;
+using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.Orm;
 using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json.Linq;
@@ -109,5 +110,55 @@ public class RemovalRuleTests(WebHost host)
             Assert.Null(Query.SingleOrDefault<VncStaff>(vncUser));
             return 0;
         });
+    }
+
+    [Fact]
+    public async Task A_removed_shift_target_takes_its_items_along()
+    {
+        var client = await host.LoggedInClientAsync();
+        const string api = "api/EnterpriseStructManagement/";
+        async Task<long> CreateAsync(string route, object body) =>
+            JObject.Parse(await ReadAsync(await client.PostAsJsonAsync(api + route, body))).Value<long>("Id");
+        var enterprise = Write(() => Query.All<Enterprise>().First().Id);
+        var site = await CreateAsync("createSite", new
+        {
+            EnterpriseId = enterprise, Name = "Planned site", Description = "", GroupIds = Array.Empty<long>(), Groups = "", InheritedGroups = "", Inherit = true, AvailableToAll = true
+        });
+        var department = await CreateAsync("createDepartment", new { Name = "Planned department", Description = "", SiteId = site });
+        var equipment = await CreateAsync("createEquipment", new { DepartmentId = department, Name = "Planned lathe", Model = "P-1" });
+        var start = DateTimeOffset.Now.AddHours(1);
+        var job = long.Parse(await ReadAsync(await client.PostAsJsonAsync("api/Jobs/create", new
+        {
+            Name = "SERVICE-2", ProductionType = ProductionType.Maintenance, EquipmentId = equipment, StartDate = start, EndDate = start.AddHours(2),
+            MaintenanceJobData = new { Type = MaintenanceType.Planned, Cause = "Oil change" }
+        })));
+        var user = JObject.Parse(await ReadAsync(await client.GetAsync("api/Security/getCurrentUser"))).Value<long>("Id");
+        var target = JObject.Parse(await ReadAsync(await client.PostAsJsonAsync("api/ShiftTarget/save", new
+        {
+            StartDate = start, EndDate = start.AddHours(8), UserId = user,
+            Items = new[] { new { JobId = job, Start = start, End = start.AddHours(2), Quantity = 3m } }
+        })));
+        var item = target["Items"]!.Single().Value<long>("Id");
+
+        await ReadAsync(await client.DeleteAsync($"api/ShiftTarget?shiftDailyPlanId={target.Value<long>("Id")}"));
+        Assert.Null(Write(() => Query.SingleOrDefault<ShiftTarget>(target.Value<long>("Id"))));
+        Assert.Null(Write(() => Query.SingleOrDefault<ShiftTargetItem>(item)));
+    }
+
+    [Fact]
+    public async Task A_removed_control_program_takes_its_history_along()
+    {
+        var client = await host.LoggedInClientAsync();
+        var (type, processing) = Write(() => (Query.All<ReferenceBookOfControlProgramType>().First().Id, Query.All<ReferenceBookOfControlProgramProcessingType>().First().Id));
+        var program = JObject.Parse(await ReadAsync(await client.PostAsJsonAsync("api/ControlProgram/create",
+            new { Name = "O4712", ProgramTypeId = type, ProcessingTypeId = processing }))).Value<long>("Id");
+        // History rows are written after the transaction that made the change.
+        long[] history = [];
+        for (var i = 0; i < 50 && history.Length == 0; i++, await Task.Delay(100))
+            history = Write(() => Query.All<HistoryItem>().Where(x => x.Owner.Id == program).Select(x => x.Id).ToArray());
+        Assert.NotEmpty(history);
+
+        await ReadAsync(await client.PostAsync($"api/ControlProgram/{program}/delete", null));
+        Assert.Empty(Write(() => Query.All<HistoryItem>().Where(x => history.Contains(x.Id)).Select(x => x.Id).ToArray()));
     }
 }
