@@ -38,7 +38,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// set.
 		/// </summary>
 		[Field]
-		[Association(PairTo = "Measure", OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Cascade)]
+		[Association(PairTo = "Measure", OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Clear)]
 		public EntitySet<MeasureUnit> MeasureUnits { get; set; }
 
 		public override string GetDisplayText()
