@@ -26,7 +26,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 		/// </summary>
 		[Field]
 		[Title("title_equipment")]
-		[Association(OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Clear)]
+		[Association(OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Clear)]
 		public Equipment Equipment
 		{
 			// Removing this record leaves the equipment, and deleting the equipment clears this
