@@ -34,10 +34,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public EntitySet<User> Users { get; set; }
 
     /// <summary>
-    /// Removing a widget or the dashboard only removes the links between them.
+    /// Removing the dashboard removes its widgets; removing a widget only drops it from here.
     /// </summary>
     [Field]
-    [Association(OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Clear)]
+    [Association(OnOwnerRemove = OnRemoveAction.Cascade, OnTargetRemove = OnRemoveAction.Clear)]
     public EntitySet<Widget> Widgets { get; set; }
     #endregion
 
