@@ -235,7 +235,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                     controlProgramVersion.SetVersionStatus(Status.Active);
             }
             else
+            {
+                // The XML number is set to the given one, so the update keeps it. This changes the
+                // caller's XML object.
+                controlProgramVersionXml.Number = versionNumber;
                 UpdateControlProgramVersion(controlProgramVersion, controlProgramVersionXml);
+            }
 
             return controlProgramVersion;
         }

@@ -174,7 +174,9 @@ public class SubprogramAndVersionTaskService : ISubprogramAndVersionTaskService
             return subprogramVersion;
         }
 
-        // With XML the status comes from the XML; no automatic activation happens here.
+        // With XML the status comes from the XML; no automatic activation happens here. The XML
+        // number is set to the given one, so the update keeps it. This changes the caller's XML object.
+        subprogramVersionXml.Number = versionNumber;
         UpdateSubprogramVersion(subprogramVersion, subprogramVersionXml);
 
         return subprogramVersion;

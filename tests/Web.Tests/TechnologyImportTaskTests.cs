@@ -170,4 +170,18 @@ public class TechnologyImportTaskTests(WebHost host)
         Assert.True(download.IsSuccessStatusCode, reports[1] + " " + download.StatusCode);
         Assert.Equal("G01 X10 Y20\nM30\n", await download.Content.ReadAsStringAsync());
     }
+
+    [Fact]
+    public async Task A_version_created_without_a_number_takes_the_next_number()
+    {
+        var client = await host.LoggedInClientAsync();
+        var reports = await RunTasksAsync(client,
+            ("subprogram.xml", $"""<createSubprogramWithVersion xmlns="{Task}" identifier="sp-56"><subprogram name="SP-56" processingType="Milling" programType="Production" /><version status="Active" number="1" /></createSubprogramWithVersion>"""),
+            ("subversion.xml", $"""<createSubprogramVersion xmlns="{Task}" identifier="sp-56-2" subprogramName="SP-56"><version status="NotActive" /></createSubprogramVersion>"""),
+            ("program.xml", $"""<createControlProgramWithVersion xmlns="{Task}" identifier="cp-56"><controlProgram name="CP-56" processingType="Milling" programType="Production" /><version status="Active" number="1" numberOfProducts="1" /></createControlProgramWithVersion>"""),
+            ("version.xml", $"""<createControlProgramVersion xmlns="{Task}" identifier="cp-56-2" controlProgramName="CP-56"><version status="NotActive" numberOfProducts="1" /></createControlProgramVersion>"""));
+
+        Assert.Contains("<number>2</number>", reports[1]);
+        Assert.Contains("<number>2</number>", reports[3]);
+    }
 }
