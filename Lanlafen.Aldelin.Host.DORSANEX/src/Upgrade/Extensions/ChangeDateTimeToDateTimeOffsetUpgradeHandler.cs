@@ -8,6 +8,7 @@ using Lanlafen.Orm.Upgrade;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Aldelin.Host.Security;
 using Lanlafen.Sql;
+using TimeZoneConverter;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX.Upgrade.Extensions
 {
@@ -52,16 +53,16 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Upgrade.Extensions
       return cmd;
     }
 
-    static string GetSqlServerUpdateSql(string table, string column, string tz)
+    static string GetSqlServerUpdateSql(string table, string column)
     {
-      return $"UPDATE [{table}] SET {column} = TODATETIMEOFFSET(CONVERT(datetime, {column}), '{tz}');";
+      return $"UPDATE [{table}] SET {column} = CONVERT(datetime, {column}) AT TIME ZONE @tz;";
     }
 
-    static string GetPostgresUpdateSql(string table, string column, string tz)
+    static string GetPostgresUpdateSql(string table, string column)
     {
-      // Reads the stored value in the session time zone, then shifts it by the inverted offset
-      // passed in as tz.
-      return $"UPDATE \"{table}\" SET \"{column}\" = (\"{column}\" AT TIME ZONE current_setting('TimeZone')) AT TIME ZONE '{tz}';";
+      // Reads the stored value in the session time zone, then reads it again in the time zone
+      // passed in as @tz.
+      return $"UPDATE \"{table}\" SET \"{column}\" = (\"{column}\" AT TIME ZONE current_setting('TimeZone')) AT TIME ZONE @tz;";
     }
 
     public override void OnComplete(Lanlafen.Orm.Domain domain)
@@ -74,17 +75,13 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Upgrade.Extensions
 
       var provider = domain.StorageProviderInfo.ProviderName;
       // The offset comes from the application server's current clock, including any daylight
-      // saving in effect now. It is applied to every row, whatever the date of the row.
+      // saving in effect now. It is compared with the PostgreSQL session offset below.
       var tsOffset = DateTimeOffset.Now.Offset;
 
       var sign = tsOffset < TimeSpan.Zero ? "-" : "+";
-      // The inverted sign is used only for PostgreSQL. Example: at +03:00, tz is "+03:00" and tz2
-      // is "-03:00".
-      var sign2 = tsOffset < TimeSpan.Zero ? "+" : "-";
       var h = Math.Abs(tsOffset.Hours);
       var m = Math.Abs(tsOffset.Minutes);
       var tz = $"{sign}{h:00}:{m:00}";
-      var tz2 = $"{sign2}{h:00}:{m:00}";
 
       var tables = new List<(string Table, string Column)>
       {
@@ -110,6 +107,13 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Upgrade.Extensions
         }
       }
 
+      // Every row is read in the application server's time zone, with the offset of the row's own
+      // date. SQL Server takes the Windows id of the zone, PostgreSQL the IANA id.
+      var zone = TimeZoneInfo.Local;
+      var zoneId = provider == WellKnown.Provider.SqlServer
+        ? (zone.HasIanaId ? TZConvert.IanaToWindows(zone.Id) : zone.Id)
+        : (zone.HasIanaId ? zone.Id : TZConvert.WindowsToIana(zone.Id));
+
       logger?.LogInformation("Upgrade DateTime to DateTimeOffset started...");
       foreach (var (table, column) in tables)
       {
@@ -117,10 +121,14 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Upgrade.Extensions
         using var cmd = CreateCmd();
         cmd.CommandText = provider switch
         {
-          WellKnown.Provider.SqlServer => GetSqlServerUpdateSql(table, column, tz),
-          WellKnown.Provider.PostgreSql => GetPostgresUpdateSql(table, column, tz2),
+          WellKnown.Provider.SqlServer => GetSqlServerUpdateSql(table, column),
+          WellKnown.Provider.PostgreSql => GetPostgresUpdateSql(table, column),
           _ => throw new NotSupportedException(provider)
         };
+        var parameter = cmd.CreateParameter();
+        parameter.ParameterName = "@tz";
+        parameter.Value = zoneId;
+        cmd.Parameters.Add(parameter);
         cmd.ExecuteNonQuery();
         logger?.LogInformation("Upgrade DateTime to DateTimeOffset for column={Table}.{Column} completed.", table, column);
       }
