@@ -10,7 +10,8 @@ using DORSANEX.Core.Localization;
 namespace Lanlafen.Aldelin.Host.DORSANEX.Upgrade.Extensions;
 
 /// <summary>
-/// Reads old NominalValue per parameter before the column is removed by the upgrade hint.
+/// Reads old NominalValue per parameter before the column is removed by the upgrade hint, and
+/// stores each value as the parameter's Nominal threshold.
 /// </summary>
 public class RemoveNominalValueFieldUpgradeHandler : DorsanexUpgradeHandlerExtension
 {
@@ -85,6 +86,33 @@ public class RemoveNominalValueFieldUpgradeHandler : DorsanexUpgradeHandlerExten
                     }
                 }
             }
+        }
+    }
+
+    public override void OnUpgrade(HostUpgradeContext upgradeContext)
+    {
+        base.OnUpgrade(upgradeContext);
+        if (!needUpgrade)
+        {
+            return;
+        }
+
+        // The predefined threshold descriptors are created if there are none yet, and saved so the
+        // query below finds them.
+        new ThresholdDescriptorInitializer().OnInitialize();
+        Session.Current.SaveChanges();
+
+        var nominalDescriptor = Query.All<ThresholdDescriptor>()
+            .Single(descriptor => descriptor.InnerGuid == PredefinedThresholdDescriptors.NominalThresholdDescriptorInnerGuid);
+
+        foreach (var (parameterId, nominal) in nominalByParameterId)
+        {
+            _ = new ParameterThreshold
+            {
+                Parameter = Query.Single<ControlProgramParameter>(parameterId),
+                ThresholdDescriptor = nominalDescriptor,
+                Value = nominal
+            };
         }
     }
 }
