@@ -97,6 +97,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             } catch (Exception ex) {
                 logger.LogError(ex, "Error stopping.");
             }
+            // Events left in the channel, or written after the stop, are not handled: their
+            // callers get an exception instead of waiting for ever.
+            channel.Writer.TryComplete();
+            while (channel.Reader.TryRead(out var item)) {
+                item.TaskCompletionSource.TrySetCanceled();
+            }
         }
 
         private async Task RunAsync()
@@ -138,7 +144,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
                 } catch (OperationCanceledException ex) {
                     item.TaskCompletionSource.SetException(ex);
                     // After cancellation the loop stops, and nothing left in the channel is
-                    // processed.
+                    // processed; InnerStop cancels what is left.
                     break;
                 } catch (Exception ex) {
                     // Any other failure is passed to the waiting caller and logged. The loop then

@@ -1,5 +1,6 @@
 using System.Net.Http.Json;
 using System.Reflection;
+using System.Threading.Channels;
 using Lanlafen.Aldelin.Host.DORSANEX;
 using Lanlafen.Aldelin.Host.Security;
 using Lanlafen.DORSANEX.Contracts;
@@ -139,6 +140,16 @@ public class DowntimeTests(WebHost host)
         service.Start();
         service.Stop();
         Assert.Empty(logger.Errors);
+    }
+
+    /// <summary>A work centre state closed after the autoclassification stopped fails at once instead of waiting for ever.</summary>
+    [Fact]
+    public async Task A_state_closed_after_the_downtime_autoclassification_stopped_is_refused()
+    {
+        var service = ActivatorUtilities.CreateInstance<DowntimeAutoclassificationService>(host.Services, new ErrorLogger());
+        service.Start();
+        service.Stop();
+        await Assert.ThrowsAsync<ChannelClosedException>(() => service.HandleWorkCenterStateClosedAsync(0, DateTimeOffset.Now).WaitAsync(TimeSpan.FromSeconds(10)));
     }
 
     private sealed class ErrorLogger : ILogger<DowntimeAutoclassificationService>
