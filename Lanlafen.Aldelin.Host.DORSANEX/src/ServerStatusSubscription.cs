@@ -48,6 +48,12 @@ public sealed class ServerStatusSubscription(
 
     private void Handle(object? sender, ServerStatusEventArgs data)
     {
+        // The service passes every server's changes to every subscriber.
+        if (data.ServerId != serverId)
+        {
+            return;
+        }
+
         Client.ServerStatusChanged(
             new ServerStatusChangedResponse
             {
