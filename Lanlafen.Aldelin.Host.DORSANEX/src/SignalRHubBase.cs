@@ -188,7 +188,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         public override Task OnConnectedAsync()
         {
             // The connection id is the key for the last-seen timestamp that OnHeartbeat compares
-            // against keepAliveInterval. It is written only once, on connect.
+            // against keepAliveInterval. It is written on connect and refreshed by KeepAlive.
             Context.Items[Context.ConnectionId] = DateTime.Now;
 
             SignalRSubscriptionsPerformanceCounters.ActiveConnections?.Increment();
@@ -200,6 +200,16 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             logger.LogInformation("Client connected: {ConnectionId} RemoteIpAddress:{RemoteIpAddress}.", Context.ConnectionId, Context.GetHttpContext()?.Connection.RemoteIpAddress);
 
             return base.OnConnectedAsync();
+        }
+
+        /// <summary>
+        /// Вызывается клиентом периодически: обновляет время последней активности подключения.
+        /// </summary>
+        /// <returns></returns>
+        public Task KeepAlive()
+        {
+            Context.Items[Context.ConnectionId] = DateTime.Now;
+            return Task.CompletedTask;
         }
 
         /// <summary>
