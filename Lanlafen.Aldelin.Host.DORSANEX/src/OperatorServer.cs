@@ -147,8 +147,9 @@ public sealed partial class OperatorServer : IDisposable
 
   private void SubscribeToJobsUpdatingProgress()
   {
-    jobNotificationService.OnJobsUpdateProgressChanged +=
-      progress => { client.JobsUpdatingProgressChanged(progress); };
+    Action<JobsUpdatingProgress> handler = progress => { client.JobsUpdatingProgressChanged(progress); };
+    jobNotificationService.OnJobsUpdateProgressChanged += handler;
+    subscriptions.Add(System.Reactive.Disposables.Disposable.Create(() => jobNotificationService.OnJobsUpdateProgressChanged -= handler));
   }
 
   private void SubscribeToDowntimes()

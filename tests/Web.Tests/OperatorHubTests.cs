@@ -1,5 +1,6 @@
 using System.Net;
 using System.Net.Http.Json;
+using System.Reflection;
 using Lanlafen.Aldelin.Host.Base;
 using Lanlafen.Aldelin.Host.DORSANEX;
 using Lanlafen.Aldelin.Host.Security;
@@ -76,5 +77,31 @@ public class OperatorHubTests(WebHost host)
         })).EnsureSuccessStatusCode().Content.ReadAsStringAsync());
         var changed = await job.Task.WaitAsync(TimeSpan.FromSeconds(30));
         Assert.Equal((id, "JOB-HUB"), (changed.Value<long>("id"), changed["production"]!.Value<string>("order")));
+    }
+
+    [Fact]
+    public async Task An_operator_that_disconnects_no_longer_follows_the_job_update_progress()
+    {
+        var notifications = host.Services.GetRequiredService<IJobNotificationService>();
+        int Followers() => ((Delegate)typeof(JobNotificationService).GetField(nameof(JobNotificationService.OnJobsUpdateProgressChanged), BindingFlags.Instance | BindingFlags.NonPublic)!
+            .GetValue(notifications))?.GetInvocationList().Length ?? 0;
+        var before = Followers();
+        var cookies = new CookieContainer();
+        using (var client = new HttpClient(new HttpClientHandler { CookieContainer = cookies }) { BaseAddress = host.ClientOptions.BaseAddress })
+            (await client.PostAsJsonAsync("api/Account/Login", new { UserName = WebHost.Login, Password = WebHost.Password })).EnsureSuccessStatusCode();
+        var connection = new HubConnectionBuilder()
+            .WithUrl(new Uri(host.ClientOptions.BaseAddress, SignalRConstants.OperatorHub.TrimStart('/')), options => options.Cookies = cookies)
+            .AddNewtonsoftJsonProtocol()
+            .Build();
+        await connection.StartAsync();
+        await connection.InvokeAsync(nameof(OperatorHub.SetupSubscriptions));
+        for (var i = 0; i < 300 && Followers() == before; i++)
+            await Task.Delay(100);
+        Assert.Equal(before + 1, Followers());
+
+        await connection.DisposeAsync();
+        for (var i = 0; i < 300 && Followers() != before; i++)
+            await Task.Delay(100);
+        Assert.Equal(before, Followers());
     }
 }
