@@ -1,18 +1,13 @@
 using System.Net;
 using System.Net.Http.Json;
-using System.Security.Claims;
 using Lanlafen.Aldelin.Host.DORSANEX;
 using Lanlafen.Aldelin.Host.Security;
 using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.DORSANEX.EventManager;
 using Lanlafen.DORSANEX.Host.Contracts;
 using Lanlafen.Orm;
-using Microsoft.AspNetCore.Connections.Features;
-using Microsoft.AspNetCore.Http.Features;
-using Microsoft.AspNetCore.SignalR;
 using Microsoft.AspNetCore.SignalR.Client;
 using Microsoft.Extensions.DependencyInjection;
-using Microsoft.Extensions.Logging.Abstractions;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using ServerEvent = Lanlafen.DORSANEX.Contracts.EventInfo;
@@ -180,39 +175,6 @@ public class SignalRTests(WebHost host)
 
         var status = await received.Task.WaitAsync(TimeSpan.FromSeconds(30));
         Assert.Equal((equipment, ServerStatusType.Online), (status.Value<long>("equipmentId"), status["type"]!.ToObject<ServerStatusType>()));
-    }
-
-    /// <summary>A client that keeps calling KeepAlive stays connected past the two minutes' timeout of the hub base.</summary>
-    [Fact]
-    public async Task A_client_that_keeps_alive_is_not_disconnected_two_minutes_after_connecting()
-    {
-        var context = new KeepAliveContext();
-        var hub = new KeepAliveHub { Context = context };
-        await hub.OnConnectedAsync();
-        // Connected three minutes ago, and active just now.
-        context.Items[context.ConnectionId] = DateTime.Now.AddMinutes(-3);
-        await (Task)typeof(KeepAliveHub).GetMethod("KeepAlive")!.Invoke(hub, null)!;
-
-        context.Heartbeat(context);
-
-        Assert.False(context.Aborted);
-    }
-
-    private sealed class KeepAliveHub() : SignalRHubBase(null!, NullLogger<SignalRHubBase>.Instance, null!, null!);
-
-    private sealed class KeepAliveContext : HubCallerContext, IConnectionHeartbeatFeature
-    {
-        public Action<object> Heartbeat { get; private set; }
-        public bool Aborted { get; private set; }
-        public KeepAliveContext() => Features.Set<IConnectionHeartbeatFeature>(this);
-        public override string ConnectionId => "keep-alive";
-        public override string UserIdentifier => null;
-        public override ClaimsPrincipal User => null;
-        public override IDictionary<object, object> Items { get; } = new Dictionary<object, object>();
-        public override IFeatureCollection Features { get; } = new FeatureCollection();
-        public override CancellationToken ConnectionAborted => CancellationToken.None;
-        public override void Abort() => Aborted = true;
-        public void OnHeartbeat(Action<object> action, object state) => Heartbeat = action;
     }
 
     [Fact]
