@@ -153,6 +153,31 @@ public class SignalRTests(WebHost host)
     }
 
     [Fact]
+    public async Task A_status_change_of_another_server_is_not_sent_for_the_subscribed_work_centre()
+    {
+        T Write<T>(Func<T> action) => host.Services.GetRequiredService<IUpdateSessionExecutor>().ExecuteTransactionally(action);
+        var (equipment, own, other) = Write(() =>
+        {
+            var site = new Site(Query.All<Enterprise>().First(), "Server status site");
+            var server = new Server("Server status own", "own.local", null);
+            var lathe = new Equipment(new DORSANEXDepartment(site, null, "Server status department"), server, "Server status lathe");
+            return (lathe.Id, server.Id, new Server("Server status other", "other.local", null).Id);
+        });
+        await using var connection = await ConnectAsync();
+        var received = new TaskCompletionSource<JObject>(TaskCreationOptions.RunContinuationsAsynchronously);
+        connection.On<JObject>(nameof(ISignalRClient.ServerStatusChanged), data => received.TrySetResult(data));
+        Assert.NotEqual(Guid.Empty, await connection.InvokeAsync<Guid>(nameof(SignalRHub.OnServerStatusChanged), new { EquipmentId = equipment }));
+
+        // Another server goes offline, then the work centre's own server comes online: only the latter is the work centre's.
+        var statuses = host.Services.GetRequiredService<IServerStatusService>();
+        Write(() => { statuses.SetServerStatus(other, ServerStatusType.Offline, DateTimeOffset.Now); return 0; });
+        Write(() => { statuses.SetServerStatus(own, ServerStatusType.Online, DateTimeOffset.Now); return 0; });
+
+        var status = await received.Task.WaitAsync(TimeSpan.FromSeconds(30));
+        Assert.Equal((equipment, ServerStatusType.Online), (status.Value<long>("equipmentId"), status["type"]!.ToObject<ServerStatusType>()));
+    }
+
+    [Fact]
     public async Task A_client_that_is_not_logged_in_is_sent_to_the_login_page_instead_of_the_hub()
     {
         using var client = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false }) { BaseAddress = host.ClientOptions.BaseAddress };
