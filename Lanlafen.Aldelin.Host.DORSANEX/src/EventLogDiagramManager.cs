@@ -177,9 +177,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
             cancellationToken.ThrowIfCancellationRequested();
             
             var equipmentIdList = equipmentDataService.GetAvailableEquipments<EquipmentIdent>(filter.ItemIds?.ToArray()).Select(eq => eq.Id).ToArray();
-            // When no equipment is available, the query is not narrowed by equipment.
-            if (equipmentIdList.Length != 0)
-                query = query.Where(c => equipmentIdList.Contains(c.DowntimeInfo.Record.Equipment.Id));
+            // When no equipment is available, no reason is left.
+            query = query.Where(c => equipmentIdList.Contains(c.DowntimeInfo.Record.Equipment.Id));
             
             cancellationToken.ThrowIfCancellationRequested();
             

@@ -127,6 +127,24 @@ public class DowntimeTests(WebHost host)
         Assert.Equal(1800, result["Statistics"]!.Value<double>("TotalDowntimesDuration"));
     }
 
+    /// <summary>A downtime list of work centres none of which the caller may see lists none, not every work centre's.</summary>
+    [Fact]
+    public async Task The_downtime_list_of_unavailable_work_centres_is_empty()
+    {
+        var client = await host.LoggedInClientAsync();
+        var at = new DateTimeOffset(2026, 3, 7, 8, 0, 0, TimeSpan.Zero);
+        AddDowntime("Visible mill", at, () => SystemReason(SystemDefinedReasonOfDowntime.Default));
+        var hidden = Write(() => new Equipment(new DORSANEXDepartment(new Site(Query.All<Enterprise>().First(), "Hidden site"), null, "Hidden department"),
+            "Hidden mill") { AvailableToAll = false, Inherit = false }.Id);
+
+        var result = await ReadAsync(await client.PostAsJsonAsync("api/Dashboard/getEquipmentDowntimeData", new
+        {
+            ItemIds = new[] { hidden }, DateTimeOffsetFrom = at.AddHours(-1), DateTimeOffsetUntil = at.AddHours(2), GridOptions = new { Skip = 0, Take = 10 }
+        }));
+
+        Assert.Empty(result["Data"]!);
+    }
+
     /// <summary>
     /// The autoclassification's loop ends on the cancellation its stop asks for: the host's stop logs no error for it.
     /// A second instance of the host's service, so the host's own one keeps running.
