@@ -73,11 +73,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     public JobOperationRun Create(Job job, TechnologyOperation technologyOperation, DateTimeOffset timestamp,
       string currentOperatorSid, JobRunPeriod jobRunPeriod)
     {
-      // Runs attach to the job's current cycle when there is one, and otherwise to the job itself.
+      // Runs of cycle operations attach to the job's current cycle when there is one, and any
+      // other run to the job itself.
       var cycle = this.cycleService.GetCurrent(job);
       var currentOperator = this.userStore.GetUserBySid<User>(currentOperatorSid);
 
-      if (cycle == null)
+      if (cycle == null || !technologyOperation.IsCycleOperation())
       {
         switch (technologyOperation)
         {

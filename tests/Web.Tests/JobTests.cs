@@ -94,6 +94,25 @@ public class JobTests(WebHost host)
         Assert.Equal(version.Value<int>("VersionNumber") + 1, clone.Value<int>("VersionNumber"));
     }
 
+    /// <summary>An operation outside the cycle started while the job's cycle is open runs on the job, not in the cycle.</summary>
+    [Fact]
+    public void An_operation_outside_the_cycle_starts_while_a_cycle_is_open()
+    {
+        var inCycle = Write(() =>
+        {
+            var user = Query.All<DorsanexUser>().Single(x => x.Name == WebHost.Login);
+            var stage = new TechnologyStage(new TechnologyVersion(new Technology("Cycle technology", new ProductVersion(new ReferenceBookOfProducts { Name = "Cycle pin", Code = "CP-1" }), user), user));
+            _ = new TextTechnologyOperation("Load", stage) { Type = TechnologyOperationType.LeafCycle };
+            var check = new TextTechnologyOperation("Check", stage);
+            var job = new MaintenanceJob { Name = "JOB-C", Equipment = new Equipment(new DORSANEXDepartment(new Site(Query.All<Enterprise>().First(), "Cycle site"), null, "Cycle department"), "Cycle lathe") };
+            _ = new JobCycleRun(job, DateTimeOffset.Now, user);
+            var run = host.Services.GetRequiredService<IJobOperationRunService>()
+                .Create(job, check, DateTimeOffset.Now, user.SID, JobRunPeriod.CreateRunning(job, DateTimeOffset.Now, user));
+            return run.CycleRun != null;
+        });
+        Assert.False(inCycle);
+    }
+
     [Fact]
     public async Task A_job_without_its_production_type_is_refused()
     {
