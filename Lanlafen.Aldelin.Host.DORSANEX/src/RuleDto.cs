@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
@@ -96,7 +97,7 @@ public class RuleDto : RuleBaseDto
                 }
                 else
                 if (type == typeof(double) || type == typeof(float))
-                    Convert.ChangeType(Value.ToString().Replace('.', ','), type);
+                    Convert.ChangeType(Value.ToString().Replace(".", CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator), type);
                 else
                     Convert.ChangeType(Value, type);
             }

@@ -3,6 +3,7 @@ using AutoMapper;
 using Lanlafen.Reflection;
 using Lanlafen.Core;
 using System.Collections.Generic;
+using System.Globalization;
 using Lanlafen.DORSANEX.Contracts;
 using Lanlafen.DORSANEX.EventManager;
 using System.Reflection;
@@ -315,10 +316,10 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
         }
         else if (propertyType == typeof(double) || propertyType == typeof(float))
         {
-          // Double and float values have every '.' replaced by ',' before conversion, so "2.5"
-          // becomes "2,5". The result then depends on the current culture's decimal separator,
+          // Double and float values have every '.' replaced by the current culture's decimal
+          // separator before conversion, so "2.5" reads as 2.5 under a comma culture as well,
           // while the other branches parse the text unchanged.
-          value = Convert.ChangeType(stringValue.Replace('.', ','), propertyType);
+          value = Convert.ChangeType(stringValue.Replace(".", CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator), propertyType);
         }
         else
         {
