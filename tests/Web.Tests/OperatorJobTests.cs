@@ -125,10 +125,10 @@ public class OperatorJobTests(WebHost host)
         // The template's staff table keeps its columns A..Q (record type ... downtime reason).
         var table = Assert.Single(document.WorkbookPart!.WorksheetParts.SelectMany(p => p.TableDefinitionParts)).Table;
         Assert.Equal(("staffProduction", 17), (table.Name!.Value, table.TableColumns!.Count()));
-        // One row, the production state, with the work centre's inventory number (E) and the operator (G).
+        // One row, the production state, with the work centre's code, its name (D), its inventory number (E) and the operator (G).
         var strings = document.WorkbookPart.SharedStringTablePart!.SharedStringTable.Elements<DocumentFormat.OpenXml.Spreadsheet.SharedStringItem>().Select(x => x.InnerText).ToArray();
         var rows = document.WorkbookPart.WorksheetParts.Single().Worksheet.Descendants<DocumentFormat.OpenXml.Spreadsheet.Row>().Skip(1).ToArray();
         string Text(string cell) => strings[int.Parse(rows.Single().Elements<DocumentFormat.OpenXml.Spreadsheet.Cell>().Single(c => c.CellReference == cell).CellValue!.Text)];
-        Assert.Equal(("INV-STAFF-1", WebHost.Login), (Text("E2"), Text("G2")));
+        Assert.Equal(("Staff report lathe", "INV-STAFF-1", WebHost.Login), (Text("D2"), Text("E2"), Text("G2")));
     }
 }

@@ -193,6 +193,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Analitycs
                            MachineState = ss.record.Type,
                            Equipment = ss.workCenterName,
                            EquipmentId = gr.Key,
+                           EquipmentCode = ss.workCenterName,
                            EquipmentInventoryNumber = ss.inventoryNumber,
                            EquipmentDescription = ss.workCenterDescription,
                            Start = ss.reason?.StartDate ?? ss.record.StartDate,
