@@ -116,6 +116,30 @@ public class GanttAndStatisticTests(WebHost host)
         Assert.Empty(detail["JobTechnologyRun"]!["OperationRuns"]!);
     }
 
+    /// <summary>A finished run of ten minutes on an operation planned for an hour is too fast, however short the job's planned span.</summary>
+    [Fact]
+    public async Task The_gantt_job_detail_measures_a_runs_undertime_against_its_operation()
+    {
+        var client = await host.LoggedInClientAsync();
+        var at = DateTimeOffset.Now.AddHours(-2);
+        var jobId = Write(() =>
+        {
+            var user = Query.All<DorsanexUser>().Single(x => x.Name == WebHost.Login);
+            var stage = new TechnologyStage(new TechnologyVersion(new Technology("Undertime technology", new ProductVersion(new ReferenceBookOfProducts { Name = "Undertime pin", Code = "UP-1" }), user), user));
+            var operation = new TextTechnologyOperation("Deburr", stage) { Duration = TimeSpan.FromHours(1) };
+            var job = new MaintenanceJob { Name = "JOB-U", Equipment = NewWorkCenter("Undertime lathe", Guid.NewGuid()), PlannedStart = at, PlannedEnd = at.AddMinutes(5) };
+            var period = JobRunPeriod.CreateRunning(job, at, user);
+            var run = new TextJobTechnologyOperationRun(job, operation, at, user, period);
+            period.Stop(at.AddMinutes(10), user);
+            (run.Status, run.EndTime) = (OperationStatus.Completed, at.AddMinutes(10));
+            return job.Id;
+        });
+
+        var detail = await ReadAsync(await client.PostAsync($"api/Gantt/getJobDetail/{jobId}", null));
+
+        Assert.True(Assert.Single(detail["JobTechnologyRun"]!["OperationRuns"]!).Value<bool>("TooFast"));
+    }
+
     [Fact]
     public async Task The_statistic_counts_the_current_states_in_its_six_state_slots()
     {

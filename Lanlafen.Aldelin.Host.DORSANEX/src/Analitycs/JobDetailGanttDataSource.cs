@@ -95,8 +95,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Analitycs
                                                  }).ToArrayAsync(cancellationToken))
                                                  .ToDictionary(x => x.Id);
 
-            // job may be null if the Id does not exist; MapToOperationRun reads its planned dates
-            // only when the undertime condition holds.
+            // job may be null if the Id does not exist; the result reads it null-safely.
             var job = dbContext.Session.Query.All<Job>().FirstOrDefault(x => x.Id == jobId);
 
             var jobOperationRuns = dbContext.Session.Query.All<JobOperationRun>()
@@ -206,13 +205,12 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Analitycs
                                                 : p.End - p.Start).Value)
                     : TimeSpan.Zero;
                 // Undertime is checked only for finished runs that ran shorter than a nonzero
-                // planned duration; the calculation uses the job's planned span, not the
-                // operation's.
+                // planned duration, and is measured against the operation's planned duration.
                 var tooFastDuration =
                     techOperation != null && techOperation.PlannedDuration != TimeSpan.Zero &&
                     productionDuration < techOperation.PlannedDuration && x.End != null
                         ? RunDurationCalculator.GetUndertimeDuration(productionDuration,
-                                                                     job.PlannedEnd - job.PlannedStart,
+                                                                     techOperation.PlannedDuration,
                                                                      OvertimeRule.Create(dorsanexSettings))
                         : TimeSpan.Zero;
                 return new OperationRunSegment
