@@ -10,6 +10,10 @@ using Microsoft.Extensions.Configuration;
 using Microsoft.IdentityModel.JsonWebTokens;
 using Microsoft.IdentityModel.Tokens;
 
+// The services start one at a time: on a fresh machine the first start writes the persisted
+// settings file, which a start beside it would read half written.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Kpi.Tests;
 
 /// <summary>

@@ -104,7 +104,7 @@ public class JobTests(WebHost host)
             var stage = new TechnologyStage(new TechnologyVersion(new Technology("Cycle technology", new ProductVersion(new ReferenceBookOfProducts { Name = "Cycle pin", Code = "CP-1" }), user), user));
             _ = new TextTechnologyOperation("Load", stage) { Type = TechnologyOperationType.LeafCycle };
             var check = new TextTechnologyOperation("Check", stage);
-            var job = new MaintenanceJob { Name = "JOB-C", Equipment = new Equipment(new DORSANEXDepartment(new Site(Query.All<Enterprise>().First(), "Cycle site"), null, "Cycle department"), "Cycle lathe") };
+            var job = new MaintenanceJob { Name = "JOB-C", Equipment = new Equipment(new DORSANEXDepartment(new Site(Query.All<Enterprise>().First(), "Open cycle site"), null, "Open cycle department"), "Open cycle lathe") };
             _ = new JobCycleRun(job, DateTimeOffset.Now, user);
             var run = host.Services.GetRequiredService<IJobOperationRunService>()
                 .Create(job, check, DateTimeOffset.Now, user.SID, JobRunPeriod.CreateRunning(job, DateTimeOffset.Now, user));
