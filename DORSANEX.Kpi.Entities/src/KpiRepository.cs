@@ -208,6 +208,8 @@ public class KpiRepository : IKpiRepository, IRepositoryWriter
 
             return true;
         });
+        // The collection spans what has been written, so a later Load reads the stored intervals back.
+        value.Append(intervals);
     }
 
     public void Rewrite(long configurationId, KpiConfiguration kpiConfiguration, string name, IntervalsCollection basicValue, Id equipmentId)

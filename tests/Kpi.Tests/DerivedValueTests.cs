@@ -88,6 +88,8 @@ public class DerivedValueTests : IAsyncLifetime
 
         var intervals = await KpiService.EventuallyAsync(() => IntervalsAsync(service, b, 1, T0, T0.AddHours(2)),
             i => HoursByValue(i).GetValueOrDefault(6) >= 0.999);
+        await KpiService.EventuallyAsync(() => IntervalsAsync(service, b, 2, T0, T0.AddHours(2)),
+            i => HoursByValue(i).GetValueOrDefault(2) >= 1.999);
         var hours = HoursByValue(intervals);
         Assert.Equal(1, hours[10], 3);
         Assert.Equal(1, hours[6], 3);
