@@ -83,8 +83,9 @@ public class OperatorHubTests(WebHost host)
     public async Task An_operator_that_disconnects_no_longer_follows_the_job_update_progress()
     {
         var notifications = host.Services.GetRequiredService<IJobNotificationService>();
-        int Followers() => ((Delegate)typeof(JobNotificationService).GetField(nameof(JobNotificationService.OnJobsUpdateProgressChanged), BindingFlags.Instance | BindingFlags.NonPublic)!
-            .GetValue(notifications))?.GetInvocationList().Length ?? 0;
+        Delegate[] Followers() => ((Delegate)typeof(JobNotificationService).GetField(nameof(JobNotificationService.OnJobsUpdateProgressChanged), BindingFlags.Instance | BindingFlags.NonPublic)!
+            .GetValue(notifications))?.GetInvocationList() ?? [];
+        // An earlier test's operator may still be leaving, so this operator's handler is told apart from those there before.
         var before = Followers();
         var cookies = new CookieContainer();
         using (var client = new HttpClient(new HttpClientHandler { CookieContainer = cookies }) { BaseAddress = host.ClientOptions.BaseAddress })
@@ -95,13 +96,13 @@ public class OperatorHubTests(WebHost host)
             .Build();
         await connection.StartAsync();
         await connection.InvokeAsync(nameof(OperatorHub.SetupSubscriptions));
-        for (var i = 0; i < 300 && Followers() == before; i++)
+        for (var i = 0; i < 300 && !Followers().Except(before).Any(); i++)
             await Task.Delay(100);
-        Assert.Equal(before + 1, Followers());
+        var handler = Assert.Single(Followers().Except(before));
 
         await connection.DisposeAsync();
-        for (var i = 0; i < 300 && Followers() != before; i++)
+        for (var i = 0; i < 300 && Followers().Contains(handler); i++)
             await Task.Delay(100);
-        Assert.Equal(before, Followers());
+        Assert.DoesNotContain(handler, Followers());
     }
 }
