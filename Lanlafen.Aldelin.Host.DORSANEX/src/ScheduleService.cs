@@ -379,7 +379,7 @@ public class ScheduleService : IScheduleService
         };
     }
 
-    private ApplyScheduleTemplatePreview GetApplyTemplateResult(IReadOnlyList<ScheduleShiftInputModel> appliedShifts, TimePeriod period)
+    private ApplyScheduleTemplatePreview GetApplyTemplateResult(Schedule schedule, IReadOnlyList<ScheduleShiftInputModel> appliedShifts, TimePeriod period)
     {
         // An empty template clears the whole requested period and reports no cut shifts.
         if (appliedShifts.Count == 0)
@@ -389,11 +389,11 @@ public class ScheduleService : IScheduleService
             };
         }
 
-        // Looks for the latest-starting existing shift that begins before the period and runs past
-        // the first applied shift's start. The clear period then begins at its end, so that shift
-        // is kept rather than cleared.
+        // Looks for the latest-starting shift of the schedule that begins before the period and runs
+        // past the first applied shift's start. The clear period then begins at its end, so that
+        // shift is kept rather than cleared.
         var firstCutShift = (
-            from x in Query.All<ScheduleShift>()
+            from x in schedule.Shifts
             where x.Start < period.Start && x.End > appliedShifts[0].Start
             orderby x.Start descending
             select x).FirstOrDefault();
@@ -406,11 +406,11 @@ public class ScheduleService : IScheduleService
         ScheduleShift? lastCutShift = null;
         var lastAppliedShiftEnd = appliedShifts[appliedShifts.Count - 1].End;
         // Applied shifts may run past period.End. In that case the clear end moves to the start of
-        // the existing shift that straddles the last applied end, or to that end itself.
+        // the schedule's shift that straddles the last applied end, or to that end itself.
         if (lastAppliedShiftEnd > period.End)
         {
             lastCutShift = (
-                from x in Query.All<ScheduleShift>()
+                from x in schedule.Shifts
                 where x.Start < lastAppliedShiftEnd && x.End > lastAppliedShiftEnd
                 orderby x.Start descending
                 select x).FirstOrDefault();
@@ -447,13 +447,13 @@ public class ScheduleService : IScheduleService
     }
 
     /// <summary>
-    /// Preview only. It computes the clear period and cut shifts without changing data;
-    /// structuralUnitId is not used.
+    /// Preview only. It computes the clear period and cut shifts against the unit's own or
+    /// inherited schedule without changing data.
     /// </summary>
     public ApplyScheduleTemplatePreview GetApplyTemplateResult(long structuralUnitId, long scheduleTemplateId, TimePeriod period, IScheduleTemplateService scheduleTemplateService)
     {
         var appliedShifts = scheduleTemplateService.GetAppliedTemplate(scheduleTemplateId, period);
-        var result = GetApplyTemplateResult(appliedShifts, period);
+        var result = GetApplyTemplateResult(GetOwnOrInheritedSchedule(structuralUnitId).Item1, appliedShifts, period);
 
         return result;
     }
@@ -462,7 +462,7 @@ public class ScheduleService : IScheduleService
     {
         var schedule = GetOwnSchedule(structuralUnitId);
         var appliedShifts = scheduleTemplateService.GetAppliedTemplate(scheduleTemplateId, period);
-        var applyPreview = GetApplyTemplateResult(appliedShifts, period);
+        var applyPreview = GetApplyTemplateResult(schedule, appliedShifts, period);
         // Removes shifts by their start alone, so a shift starting inside the clear period goes
         // even if it ends after it. Shifts that only overlap the edges are left for UpdateSchedule
         // to trim.

@@ -46,6 +46,50 @@ public class ScheduleTests(WebHost host)
     }
 
     [Fact]
+    public async Task Applying_a_template_cuts_only_the_units_own_shifts_at_the_period_edges()
+    {
+        var client = await host.LoggedInClientAsync();
+        var enterprise = host.Services.GetRequiredService<IUpdateSessionExecutor>().ExecuteTransactionally(() => Query.All<Enterprise>().First().Id);
+        async Task<long> SiteAsync(string name)
+        {
+            var id = JObject.Parse(await ReadAsync(await client.PostAsJsonAsync("api/EnterpriseStructManagement/createSite", new
+            {
+                EnterpriseId = enterprise, Name = name, Description = "", GroupIds = Array.Empty<long>(), Groups = "", InheritedGroups = "", Inherit = true, AvailableToAll = true
+            }))).Value<long>("Id");
+            await ReadAsync(await client.PostAsync($"api/StructuralUnit/{id}/schedule/detachFromParent", null));
+            return id;
+        }
+        var other = await SiteAsync("Template neighbour site");
+        var site = await SiteAsync("Template target site");
+        var shiftName = JObject.Parse(await ReadAsync(await client.PostAsJsonAsync("api/ShiftName/create", new { Name = "Template night", Color = "#0080ff" }))).Value<long>("Id");
+        var day = new DateTimeOffset(2031, 5, 6, 0, 0, 0, TimeSpan.Zero);
+        object Shift(double from, double to) => new { ShiftNameId = shiftName, Start = day.AddHours(from), End = day.AddHours(to), Breaks = Array.Empty<object>() };
+        // The neighbour's shifts straddle the period start and the end of the last applied shift.
+        await ReadAsync(await client.PostAsJsonAsync($"api/StructuralUnit/{other}/schedule/save", new
+        {
+            Period = new { Start = day.AddHours(-2), End = day.AddHours(36) }, Shifts = new[] { Shift(-2, 21), Shift(28, 36) }
+        }));
+        await ReadAsync(await client.PostAsJsonAsync($"api/StructuralUnit/{site}/schedule/save", new
+        {
+            Period = new { Start = day, End = day.AddDays(1) }, Shifts = new[] { Shift(2, 4) }
+        }));
+        var template = JObject.Parse(await ReadAsync(await client.PostAsJsonAsync("api/ScheduleTemplate/create", new
+        {
+            Id = 0, Name = "Night past midnight", DaysCount = 1,
+            Shifts = new[] { new { Start = TimeSpan.FromHours(20).TotalMilliseconds, End = TimeSpan.FromHours(30).TotalMilliseconds, ShiftNameId = shiftName, Breaks = Array.Empty<object>() } }
+        }))).Value<long>("Id");
+        var apply = new { ScheduleTemplateId = template, Period = new { Start = day, End = day.AddDays(1) } };
+
+        var preview = JObject.Parse(await ReadAsync(await client.PostAsJsonAsync($"api/StructuralUnit/{site}/schedule/getApplyTemplateResult", apply)));
+        await ReadAsync(await client.PostAsJsonAsync($"api/StructuralUnit/{site}/schedule/applyTemplate", apply));
+
+        Assert.Equal((day, day.AddHours(30), JTokenType.Null, JTokenType.Null), (preview["ClearPeriod"]!["Start"]!.ToObject<DateTimeOffset>(),
+            preview["ClearPeriod"]!["End"]!.ToObject<DateTimeOffset>(), preview["FirstCutShift"]?.Type ?? JTokenType.Null, preview["LastCutShift"]?.Type ?? JTokenType.Null));
+        var shifts = JArray.Parse(await ReadAsync(await client.PostAsJsonAsync($"api/StructuralUnit/{site}/schedule/shifts", new { Start = day, End = day.AddDays(2) })));
+        Assert.Equal([(day.AddHours(20), day.AddHours(30))], shifts.Select(x => (x["Start"]!.ToObject<DateTimeOffset>(), x["End"]!.ToObject<DateTimeOffset>())));
+    }
+
+    [Fact]
     public async Task A_shift_target_item_saved_again_with_zero_quantity_is_removed()
     {
         var client = await host.LoggedInClientAsync();
