@@ -77,6 +77,64 @@ public class ReportTests(WebHost host)
     }
 
     [Fact]
+    public async Task A_calculated_column_with_a_plain_name_gets_its_placeholder_references_localized()
+    {
+        // The line statistic template with a calculated first column whose formula names another column by its placeholder.
+        const string source = """
+            using System;
+            using System.Linq;
+            using System.Threading.Tasks;
+            using DocumentFormat.OpenXml.Packaging;
+            using DocumentFormat.OpenXml.Spreadsheet;
+            using DORSANEX.Core.Localization;
+            using Lanlafen.Aldelin.Host.DORSANEX;
+            using Lanlafen.Aldelin.Host.DORSANEX.Knowledge.ExcelReportTemplates;
+
+            public class FormulaReport : ProductionLineStatisticTemplate
+            {
+                public FormulaReport(IServiceProvider services, ILocalizationService<LocalizationResources> localizer,
+                    ProductLineStatisticDataService lines, IEquipmentDataService equipments)
+                    : base(services, localizer, lines, equipments)
+                {
+                }
+
+                protected override async Task FillDocumentAsync(SpreadsheetDocument document)
+                {
+                    await base.FillDocumentAsync(document);
+                    var table = document.WorkbookPart.WorksheetParts.SelectMany(p => p.TableDefinitionParts).Single(t => t.Table.Name == "ProductLineStatisticTable").Table;
+                    table.TableColumns.Elements<TableColumn>().First().CalculatedColumnFormula =
+                        new CalculatedColumnFormula("LEN(ProductLineStatisticTable[[#This Row],[$:TransportCode:$]])");
+                }
+            }
+            """;
+        var client = await host.LoggedInClientAsync();
+        var form = new MultipartFormDataContent { { new StringContent("Formula statistic"), "name" } };
+        form.Add(new ByteArrayContent(Encoding.UTF8.GetBytes(source)), "file", "FormulaReport.cs");
+        Assert.Equal(HttpStatusCode.Created, (await client.PostAsync("api/ExcelReport/createExcelReportTemplate/Formula statistic", form)).StatusCode);
+        var templates = await client.PostAsJsonAsync("api/ExcelReport/excelReportTemplates", new { Skip = 0 });
+        var templateId = JObject.Parse(await templates.Content.ReadAsStringAsync())["Data"]!
+            .Single(t => t.Value<string>("Name") == "Formula statistic").Value<long>("Id");
+        var started = await client.PostAsJsonAsync($"api/ExcelReport/getReportUrl/{templateId}", new
+        {
+            Filter = new JObject { ["DateTimeOffsetFrom"] = "2026-03-01T00:00:00+00:00", ["DateTimeOffsetUntil"] = "2026-03-02T00:00:00+00:00" }.ToString(),
+            OutputFileName = "formula statistic"
+        });
+        Assert.True(started.IsSuccessStatusCode, await started.Content.ReadAsStringAsync());
+        var reportId = await started.Content.ReadFromJsonAsync<Guid>();
+        HttpResponseMessage wait;
+        for (var i = 0; (wait = await client.GetAsync($"api/ExcelReport/waitForReport/{reportId}")).StatusCode == HttpStatusCode.NoContent && i < 120; i++)
+            await Task.Delay(500);
+        Assert.True(wait.StatusCode == HttpStatusCode.OK, await wait.Content.ReadAsStringAsync());
+
+        var report = await client.GetAsync($"api/ExcelReport/getReport/{reportId}");
+        report.EnsureSuccessStatusCode();
+        using var document = SpreadsheetDocument.Open(new MemoryStream(await report.Content.ReadAsByteArrayAsync()), false);
+        var column = document.WorkbookPart!.WorksheetParts.SelectMany(p => p.TableDefinitionParts)
+            .Single(t => t.Table.Name == "ProductLineStatisticTable").Table.TableColumns!.Elements<TableColumn>().First();
+        Assert.Equal($"LEN(ProductLineStatisticTable[[#This Row],[{column.Name}]])", column.CalculatedColumnFormula?.Text);
+    }
+
+    [Fact]
     public async Task A_template_never_overridden_resets_to_default()
     {
         var client = await host.LoggedInClientAsync();

@@ -39,13 +39,13 @@ namespace Lanlafen.Aldelin.Host.DORSANEX.Excel
                     {
                         name = renamer(name.TrimStart(chP).TrimEnd(chE));
                         tC.Name.Value = name;
-                        // A calculated formula is rewritten only when its column was itself a
-                        // placeholder.
-                        if (tC.CalculatedColumnFormula != null)
-                        {
-                            tC.CalculatedColumnFormula.Text = formulaTextRenamer.UpdateColumnNames(tC.CalculatedColumnFormula.Text);
-                            tC.CalculatedColumnFormula.Text = formulaTextRenamer.UpdatePageNames(tC.CalculatedColumnFormula.Text);
-                        }
+                    }
+                    // A calculated formula is rewritten whether or not its column was itself a
+                    // placeholder, as it may reference placeholder columns or pages.
+                    if (tC.CalculatedColumnFormula != null)
+                    {
+                        tC.CalculatedColumnFormula.Text = formulaTextRenamer.UpdateColumnNames(tC.CalculatedColumnFormula.Text);
+                        tC.CalculatedColumnFormula.Text = formulaTextRenamer.UpdatePageNames(tC.CalculatedColumnFormula.Text);
                     }
                 }
                 table.Save();
