@@ -16,6 +16,8 @@ public sealed class MessageEventInfoSubscription(
         DriverStateIdentifier = eventInfo.DriverStateIdentifier,
         Number = eventInfo.Number,
         TimeStamp = eventInfo.TimeStamp,
+        StartDate = eventInfo.TimeStamp,
+        EndDate = eventInfo.EventEndTime,
         Type = eventInfo.Type,
         Code = eventInfo.Code,
         Category = eventInfo.Category,

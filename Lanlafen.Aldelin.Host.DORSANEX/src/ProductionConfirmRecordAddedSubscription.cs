@@ -109,6 +109,7 @@ public sealed class ProductionConfirmRecordAddedSubscription : SignalRSubscripti
                 Id = model.Id,
                 DriverIdentifier = model.DriverIdentifier,
                 Number = model.Number,
+                TimeStamp = model.TimeStamp,
                 StartDate = model.StartDate,
                 TotalNumberOfMachinedParts = model.TotalNumberOfMachinedParts,
                 CuttingTime = model.CuttingTime,

@@ -48,6 +48,65 @@ public class SignalRTests(WebHost host)
     }
 
     [Fact]
+    public async Task A_machine_message_reaches_the_subscribed_client_with_its_start_and_end()
+    {
+        var driver = Guid.NewGuid();
+        host.Services.GetRequiredService<IUpdateSessionExecutor>().ExecuteTransactionally(() =>
+        {
+            var site = new Site(Query.All<Enterprise>().First(), "Message site");
+            return new Equipment(new DORSANEXDepartment(site, null, "Message department"), "Message lathe") { DriverIdentifier = driver }.Id;
+        });
+        await using var connection = await ConnectAsync();
+        var received = new List<JObject>();
+        var both = new TaskCompletionSource(TaskCreationOptions.RunContinuationsAsynchronously);
+        connection.On<JObject>(nameof(ISignalRClient.MessageEventInfoChanged), data => { lock (received) { received.Add(data); if (received.Count == 2) both.TrySetResult(); } });
+        Assert.NotEqual(Guid.Empty, await connection.InvokeAsync<Guid>(nameof(SignalRHub.OnMessageEventInfoChanged), new { DriverIdentifier = driver, Channel = 1 }));
+
+        // The machine shows an alarm, then clears it.
+        var at = DateTimeOffset.UtcNow.AddMinutes(-2);
+        var stateId = Guid.NewGuid();
+        void Messages(DateTimeOffset time, params XmlMessageEvent[] messages) =>
+            host.Services.GetRequiredService<IServerEventHandler>().OnEvent(new ServerEvent
+            {
+                DriverIdentifier = driver, DriverStateIdentifier = stateId, StateName = "Messages", Class = DriverDeviceClass.CNC, Number = 1, TimeStamp = time,
+                Names = ["Messages"], Values = [XmlDorsanexUtility<XmlMessageEvents>.CreateStringFromXmlContentWrapper(new XmlMessageEvents { MessageEvents = messages })]
+            });
+        Messages(at, new XmlMessageEvent { Type = 0, Category = "Alarm", Code = "1001", Text = "Door open" });
+        Messages(at.AddMinutes(1));
+
+        await both.Task.WaitAsync(TimeSpan.FromSeconds(30));
+        Assert.Equal((at, null), (received[0]["eventStartTime"]!.ToObject<DateTimeOffset>(), received[0]["eventEndTime"]!.ToObject<DateTimeOffset?>()));
+        Assert.Equal((at, at.AddMinutes(1)), (received[1]["eventStartTime"]!.ToObject<DateTimeOffset>(), received[1]["eventEndTime"]!.ToObject<DateTimeOffset?>()));
+    }
+
+    [Fact]
+    public async Task A_production_confirmation_reaches_the_subscribed_client_with_its_time()
+    {
+        var driver = Guid.NewGuid();
+        host.Services.GetRequiredService<IUpdateSessionExecutor>().ExecuteTransactionally(() =>
+        {
+            var site = new Site(Query.All<Enterprise>().First(), "Confirmation site");
+            return new Equipment(new DORSANEXDepartment(site, null, "Confirmation department"), "Confirmation lathe") { DriverIdentifier = driver }.Id;
+        });
+        await using var connection = await ConnectAsync();
+        var received = new TaskCompletionSource<JObject>(TaskCreationOptions.RunContinuationsAsynchronously);
+        connection.On<JObject>(nameof(ISignalRClient.ProductionConfirmRecordAdded), data => received.TrySetResult(data));
+        Assert.NotEqual(Guid.Empty, await connection.InvokeAsync<Guid>(nameof(SignalRHub.OnProductionConfirmRecordAdded), new { DriverIdentifier = driver, Channel = 1 }));
+
+        // The machine's part counter, as its statistics report it.
+        var at = DateTimeOffset.UtcNow.AddMinutes(-2);
+        host.Services.GetRequiredService<IServerEventHandler>().OnEvent(new ServerEvent
+        {
+            DriverIdentifier = driver, DriverStateIdentifier = Guid.NewGuid(), StateName = "Machine statistics", Class = DriverDeviceClass.CNC, Number = 1, TimeStamp = at,
+            Names = ["Total number of machined parts", "Power-on period", "Automatic operation time", "Cutting time"],
+            Values = [10, TimeSpan.FromHours(1), TimeSpan.FromMinutes(30), TimeSpan.FromMinutes(10)]
+        });
+
+        var confirmation = await received.Task.WaitAsync(TimeSpan.FromSeconds(30));
+        Assert.Equal(at, confirmation["timeStamp"]!.ToObject<DateTimeOffset>());
+    }
+
+    [Fact]
     public async Task A_program_change_to_another_program_than_the_planned_one_reaches_the_subscribed_client_as_a_wrong_name()
     {
         var driver = Guid.NewGuid();
