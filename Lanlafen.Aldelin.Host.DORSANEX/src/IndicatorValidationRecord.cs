@@ -56,7 +56,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// record.
     /// </summary>
     [Field(Nullable = true)]
-    [Association(OnOwnerRemove = OnRemoveAction.None, OnTargetRemove = OnRemoveAction.Cascade)]
+    [Association(OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Cascade)]
     public ProcessingProgramRecord ProgramRecord
     {
       get => GetFieldValue<ProcessingProgramRecord>(nameof(ProgramRecord));
@@ -64,7 +64,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     }
 
     [Field(Nullable = true)]
-    [Association(OnOwnerRemove = OnRemoveAction.None, OnTargetRemove = OnRemoveAction.Cascade)]
+    [Association(OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Cascade)]
     public SubProgramRecord SubprogramRecord
     {
       get => GetFieldValue<SubProgramRecord>(nameof(SubprogramRecord));
@@ -89,7 +89,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
     /// </summary>
     [Field(Nullable = true)]
     [Title(nameof(Resources.title_thresholdDescriptor))]
-    [Association(OnOwnerRemove = OnRemoveAction.None, OnTargetRemove = OnRemoveAction.Cascade)]
+    [Association(OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Cascade)]
     public ThresholdDescriptor ThresholdDescriptor
     {
       get => GetFieldValue<ThresholdDescriptor>(nameof(ThresholdDescriptor));
@@ -98,7 +98,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
     [Field(Nullable = true)]
     [Title(nameof(Resources.title_indicator))]
-    [Association(OnOwnerRemove = OnRemoveAction.None, OnTargetRemove = OnRemoveAction.Cascade)]
+    [Association(OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Cascade)]
     public Indicator Indicator
     {
       get => GetFieldValue<Indicator>(nameof(Indicator));
@@ -107,7 +107,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
     [Field(Nullable = true)]
     [Title(nameof(Resources.title_versionOfControlProgram))]
-    [Association(OnOwnerRemove = OnRemoveAction.None, OnTargetRemove = OnRemoveAction.Cascade)]
+    [Association(OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Cascade)]
     public VersionOfControlProgram ControlProgramVersion
     {
       get => GetFieldValue<VersionOfControlProgram>(nameof(ControlProgramVersion));
@@ -116,7 +116,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
     [Field(Nullable = true)]
     [Title(nameof(Resources.title_subProgram))]
-    [Association(OnOwnerRemove = OnRemoveAction.None, OnTargetRemove = OnRemoveAction.Cascade)]
+    [Association(OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Cascade)]
     public ReferenceBookOfSubprograms Subprogram
     {
       get => GetFieldValue<ReferenceBookOfSubprograms>(nameof(Subprogram));
@@ -125,7 +125,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
     [Field(Nullable = true)]
     [Title(nameof(Resources.title_parameter))]
-    [Association(OnOwnerRemove = OnRemoveAction.None, OnTargetRemove = OnRemoveAction.Cascade)]
+    [Association(OnOwnerRemove = OnRemoveAction.Clear, OnTargetRemove = OnRemoveAction.Cascade)]
     public ControlProgramParameter Parameter
     {
       get => GetFieldValue<ControlProgramParameter>(nameof(Parameter));
