@@ -116,13 +116,17 @@ public class DataObjectsTests
         using var provider = BuildServices();
         var mill = AddMachine(provider, "M1", "Mill");
 
-        // A second machine with the same code breaks the unique index: nothing of that unit of work stays.
+        // A second machine with the same code breaks the unique index: nothing of that unit of work stays,
+        // and its session is closed all the same.
+        Session refused = null;
         Assert.Throws<UniqueConstraintViolationException>(() => InScope(provider, s =>
         {
+            refused = s.GetRequiredService<IDatabaseContext>().Session;
             var repository = s.GetRequiredService<IRepositoryBase<MachineDto, MachineDto>>();
             repository.Update(new MachineDto { Id = mill, Code = "M1", Name = "Renamed mill" });
             repository.Add(new MachineDto { Code = "M1", Name = "Other mill" });
         }));
+        Assert.True(refused.IsDisposed);
         // An empty name breaks its NotNullOrEmpty constraint.
         Assert.Throws<OrmValidationException>(() => AddMachine(provider, "M2", ""));
         // A machine an operator holds can't be removed (OnTargetRemove = Deny).

@@ -91,7 +91,6 @@ public sealed class DatabaseContext : IDatabaseContext, IRequestContext
 				// Completing before disposing commits; disposing first would roll back.
 				this.transaction?.Complete();
 				this.transaction?.Dispose();
-				this.lazySession.Value?.Dispose();			
 			}
 			catch (Lanlafen.Orm.Validation.ValidationFailedException e)
 			{
@@ -102,6 +101,7 @@ public sealed class DatabaseContext : IDatabaseContext, IRequestContext
 			finally
 			{
 				this.transaction = null;
+				this.lazySession.Value?.Dispose();
 			}
 		}
 		// Notifications commit only after the database commit succeeded, and also when no session
