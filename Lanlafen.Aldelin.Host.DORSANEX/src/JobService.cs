@@ -1532,7 +1532,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 
         public ProductionJob GetActiveProduction(long equipmentId)
         {
-            return GetProduction(equipmentId).SingleOrDefault(x => x.Status == JobStatus.Started);
+            return GetProduction(equipmentId).FirstOrDefault(x => x.Status == JobStatus.Started);
         }
 
         public IQueryable<ProductionJob> GetActiveProduction(long[] equipmentIds)

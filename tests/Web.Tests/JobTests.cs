@@ -113,6 +113,37 @@ public class JobTests(WebHost host)
         Assert.False(inCycle);
     }
 
+    /// <summary>A work centre that allows several jobs at once gives one of its started jobs as its active production job.</summary>
+    [Fact]
+    public async Task A_work_centre_running_two_jobs_at_once_gives_one_as_its_active_production_job()
+    {
+        var client = await host.LoggedInClientAsync();
+        var (workCenter, version) = Write(() =>
+        {
+            var equipment = new Equipment(new DORSANEXDepartment(new Site(Query.All<Enterprise>().First(), "Twin job site"), null, "Twin job department"), "Twin job lathe")
+                { AvailableToAll = true, Inherit = false, AllowMultipleTasksSimultaneously = true };
+            new EquipmentStaff(equipment, Query.All<DorsanexUser>().Single(x => x.Name == WebHost.Login), EquipmentStaffRole.Operator);
+            return (equipment.Id, new ProductVersion(new ReferenceBookOfProducts { Name = "Twin gear", Code = "TG-1" }).Id);
+        });
+        var start = DateTimeOffset.Now.AddHours(1);
+        foreach (var name in new[] { "JOB-T1", "JOB-T2" })
+        {
+            var id = await ReadAsync(await client.PostAsJsonAsync("api/Jobs/create", new
+            {
+                Name = name, ProductionType = ProductionType.Production, EquipmentId = workCenter, StartDate = start, EndDate = start.AddHours(2),
+                ProductionJobData = new { ProductVersionId = version, Quantity = 1m }
+            }));
+            await ReadAsync(await client.PostAsJsonAsync($"api/Jobs/start/{id}", new { Credentials = new { } }));
+        }
+        // As a request does: the scope's own session, under a user.
+        using var scope = host.Services.CreateScope();
+        var session = scope.ServiceProvider.GetRequiredService<DORSANEX.Core.DO.Context.IDatabaseContext>().Session;
+        session.Impersonate(host.Services.GetRequiredService<IUserStore>().GetUserInfoBySid(User.SystemUser));
+        using var activation = session.Activate();
+        var active = scope.ServiceProvider.GetRequiredService<IJobService>().GetActiveProduction(workCenter)?.Name;
+        Assert.Contains(active, new[] { "JOB-T1", "JOB-T2" });
+    }
+
     [Fact]
     public async Task A_job_without_its_production_type_is_refused()
     {
