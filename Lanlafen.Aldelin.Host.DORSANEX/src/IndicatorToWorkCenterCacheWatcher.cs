@@ -4,6 +4,7 @@ using Lanlafen.DORSANEX.Common;
 using Lanlafen.Orm;
 using Lanlafen.Orm.Model;
 using Lanlafen.Aldelin.Host.Base;
+using Lanlafen.Aldelin.Host.Security;
 
 namespace Lanlafen.Aldelin.Host.DORSANEX;
 
@@ -15,20 +16,23 @@ public class IndicatorToWorkCenterCacheWatcher
     : IRemovingWatcher<Indicator>
     , IPropertyChangeWatcher<Equipment>
 {
+    private readonly IAfterTransactionExecutor afterTransactionExecutor;
     private readonly IndicatorToWorkCenterCache indicatorToWorkCenterCache;
 
     public IndicatorToWorkCenterCacheWatcher(
+        IAfterTransactionExecutor afterTransactionExecutor,
         IndicatorToWorkCenterCache indicatorToWorkCenterCache)
     {
+        this.afterTransactionExecutor = afterTransactionExecutor;
         this.indicatorToWorkCenterCache = indicatorToWorkCenterCache;
     }
 
     public void OnEntityRemoving(Indicator entity)
     {
         var indicatorId = entity.Id;
-        // Invalidated at once rather than after commit, so a reload during the transaction can
+        // Invalidated after the transaction, so a reload from the not yet committed state cannot
         // cache the entry again.
-        indicatorToWorkCenterCache.Invalidate(indicatorId);
+        afterTransactionExecutor.Execute(_ => indicatorToWorkCenterCache.Invalidate(indicatorId));
     }
 
     public void OnEntityPropertyChanged(Equipment entity, FieldInfo fieldInfo, object oldValue, object newValue)
@@ -44,6 +48,6 @@ public class IndicatorToWorkCenterCacheWatcher
         }
 
         var workCenterId = entity.Id;
-        indicatorToWorkCenterCache.InvalidateByWorkCenter(workCenterId);
+        afterTransactionExecutor.Execute(_ => indicatorToWorkCenterCache.InvalidateByWorkCenter(workCenterId));
     }
 }
