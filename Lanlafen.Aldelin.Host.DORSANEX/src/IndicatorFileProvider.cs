@@ -115,7 +115,8 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 				var fPath = Path.Combine(GetRootFolder(), indicator.Id.ToString(), GetFolderName(timeStamp), GetFileName(timeStamp));
 				if (System.IO.File.Exists(fPath))
 				{
-					var eventDate = timeStamp.Date;
+					// Record offsets are local times of day, so they count from the local midnight.
+					var eventDate = timeStamp.ToLocalTime().Date;
 					using (var stream = System.IO.File.Open(fPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
 					{
 						indicatorValueType = (IndicatorValueType)stream.ReadByte();
@@ -369,8 +370,9 @@ namespace Lanlafen.Aldelin.Host.DORSANEX
 				return null;
 
 			IndicatorValue result = null;
-			// The folder name is the yyyyMMdd date. Record offsets are added to that midnight.
-			var date = new DateTime(int.Parse(folderName.Substring(0, 4)), int.Parse(folderName.Substring(4, 2)), int.Parse(folderName.Substring(6, 2)));
+			// The folder name is the yyyyMMdd UTC date and the file name the UTC hour. Record offsets
+			// are local times of day, so they are added to the local midnight of that hour.
+			var date = new DateTime(int.Parse(folderName.Substring(0, 4)), int.Parse(folderName.Substring(4, 2)), int.Parse(folderName.Substring(6, 2)), int.Parse(fInfo.Name.Substring(0, 2)), 0, 0, DateTimeKind.Utc).ToLocalTime().Date;
 			var watch = new Stopwatch();
 			watch.Start();
 			using (var stream = fInfo.Open(FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
