@@ -52,7 +52,7 @@ public class LastEventTimestampService(IServerDataResolver serverDataResolver) :
       return lastEventTimestamp.HasValue;
     }
 
-    var lastEventTimestampValue = Query.SingleOrDefault<LastEventTimestamp>(driverStateIdentifier);
+    var lastEventTimestampValue = Query.All<LastEventTimestamp>().SingleOrDefault(x => x.DriverStateIdentifier == driverStateIdentifier);
     lastEventTimestamp = lastEventTimestampValue?.Timestamp;
 
     var stopWatch = new Stopwatch();
