@@ -17,6 +17,10 @@ using Microsoft.IdentityModel.JsonWebTokens;
 using Microsoft.IdentityModel.Tokens;
 using Xunit;
 
+// The services start one at a time: on a fresh machine the first start writes the persisted
+// settings file, which a start beside it would read half written.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Messenger.Tests;
 
 /// <summary>
