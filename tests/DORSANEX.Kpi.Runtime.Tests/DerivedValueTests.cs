@@ -82,8 +82,11 @@ public class DerivedValueTests
     [Fact]
     public async Task Definition_errors_are_reported()
     {
-        var unparsed = await TotalAsync("sum(a) +");
-        Assert.Equal(nameof(ParseException), Assert.Single(unparsed.ExecutionInfo.Exceptions).Type);
+        var unparsed = await TotalAsync("sum(a) + sum(b) +");
+        var parseError = Assert.Single(unparsed.ExecutionInfo.Exceptions);
+        Assert.Equal(nameof(ParseException), parseError.Type);
+        // The parser reports the column of the dangling "+" (Line 1, Column 17).
+        Assert.Equal("17", parseError.Properties["position"]);
         Assert.Throws<ParseException>(() => new DefinitionParser().Parse("a * (b"));
 
         var unknown = await TotalAsync("sum(a) + sum(z)");

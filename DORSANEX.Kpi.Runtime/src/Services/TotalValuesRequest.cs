@@ -53,9 +53,7 @@ namespace DORSANEX.Kpi.Services
             };
             if (exception is ParseException)
             {
-                // The group sits inside a repeated pattern, so Groups[1] holds only the last digit
-                // captured; a message with "Column 12" stores "2".
-                var result = Regex.Match(exception.Message, @"Column (\d)+");
+                var result = Regex.Match(exception.Message, @"Column (\d+)");
                 if (result.Success)
                 {
                     exceptionInfo.Properties["position"] = result.Groups[1].Value;
