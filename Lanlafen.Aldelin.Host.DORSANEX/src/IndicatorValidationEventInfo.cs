@@ -11,7 +11,7 @@ namespace Lanlafen.Aldelin.Host.DORSANEX;
 /// </summary>
 [MakeTriggerWork]
 [Title(nameof(Resources.Title_IndicatorValidationRecord))]
-public class IndicatorValidationEventInfo : ILighweightEventInfo
+public class IndicatorValidationEventInfo : IIndicatorEventInfo
 {
     public Guid DriverIdentifier { get; set; }
 

@@ -91,4 +91,16 @@ public class Signals2ScriptTests : IDisposable
         Assert.Same(trigger, fired.Sender);
         Assert.Equal("stopped", failed.Obj);
     }
+
+    [Fact]
+    public void Indicator_validation_event_turns_on_a_rule_on_its_severity()
+    {
+        var rule = new Rule(false, SignalProviderType.ByRecordType, nameof(IndicatorValidationEventInfo),
+            nameof(IndicatorValidationEventInfo.Severity), RuleOperator.Equal, "Warning");
+        var checker = new RuleSuitabilityChecker(null, new SignalDeviceInfoCache());
+
+        var state = rule.State(new IndicatorValidationEventInfo { IndicatorId = 1, Severity = ThresholdSeverity.Warning }, checker);
+
+        Assert.Equal(RuleState.On, state);
+    }
 }
