@@ -44,20 +44,24 @@ public class ReportTests(WebHost host)
         return form;
     }
 
-    [Fact]
-    public async Task An_uploaded_template_builds_an_xlsx_report()
+    private static async Task<long> TemplateIdAsync(HttpClient client, string name)
+    {
+        var templates = await client.PostAsJsonAsync("api/ExcelReport/excelReportTemplates", new { Skip = 0 });
+        return JObject.Parse(await templates.Content.ReadAsStringAsync())["Data"]!
+            .Single(t => t.Value<string>("Name") == name).Value<long>("Id");
+    }
+
+    /// <summary>Uploads a template, builds its report for a day and downloads it.</summary>
+    private async Task<HttpResponseMessage> BuiltReportAsync(string createPath, HttpContent template, string name, string outputFileName)
     {
         var client = await host.LoggedInClientAsync();
-        var created = await client.PostAsync("api/ExcelReport/createExcelReportTemplate/Line statistic/test", Files("LineStatisticReport.cs"));
-        Assert.Equal(HttpStatusCode.Created, created.StatusCode);
-        var templates = await client.PostAsJsonAsync("api/ExcelReport/excelReportTemplates", new { Skip = 0 });
-        var templateId = JObject.Parse(await templates.Content.ReadAsStringAsync())["Data"]!
-            .Single(t => t.Value<string>("Name") == "Line statistic").Value<long>("Id");
+        Assert.Equal(HttpStatusCode.Created, (await client.PostAsync("api/ExcelReport/createExcelReportTemplate/" + createPath, template)).StatusCode);
+        var templateId = await TemplateIdAsync(client, name);
 
         var started = await client.PostAsJsonAsync($"api/ExcelReport/getReportUrl/{templateId}", new
         {
             Filter = new JObject { ["DateTimeOffsetFrom"] = "2026-03-01T00:00:00+00:00", ["DateTimeOffsetUntil"] = "2026-03-02T00:00:00+00:00" }.ToString(),
-            OutputFileName = "line statistic"
+            OutputFileName = outputFileName
         });
         Assert.True(started.IsSuccessStatusCode, await started.Content.ReadAsStringAsync());
         var reportId = await started.Content.ReadFromJsonAsync<Guid>();
@@ -69,6 +73,13 @@ public class ReportTests(WebHost host)
 
         var report = await client.GetAsync($"api/ExcelReport/getReport/{reportId}");
         report.EnsureSuccessStatusCode();
+        return report;
+    }
+
+    [Fact]
+    public async Task An_uploaded_template_builds_an_xlsx_report()
+    {
+        var report = await BuiltReportAsync("Line statistic/test", Files("LineStatisticReport.cs"), "Line statistic", "line statistic");
         Assert.Equal("line statistic.xlsx", report.Content.Headers.ContentDisposition!.FileNameStar ?? report.Content.Headers.ContentDisposition.FileName);
         using var document = SpreadsheetDocument.Open(new MemoryStream(await report.Content.ReadAsByteArrayAsync()), false);
         // The template's own table, rebuilt from the statistic rows (none in this period).
@@ -107,27 +118,9 @@ public class ReportTests(WebHost host)
                 }
             }
             """;
-        var client = await host.LoggedInClientAsync();
         var form = new MultipartFormDataContent { { new StringContent("Formula statistic"), "name" } };
         form.Add(new ByteArrayContent(Encoding.UTF8.GetBytes(source)), "file", "FormulaReport.cs");
-        Assert.Equal(HttpStatusCode.Created, (await client.PostAsync("api/ExcelReport/createExcelReportTemplate/Formula statistic", form)).StatusCode);
-        var templates = await client.PostAsJsonAsync("api/ExcelReport/excelReportTemplates", new { Skip = 0 });
-        var templateId = JObject.Parse(await templates.Content.ReadAsStringAsync())["Data"]!
-            .Single(t => t.Value<string>("Name") == "Formula statistic").Value<long>("Id");
-        var started = await client.PostAsJsonAsync($"api/ExcelReport/getReportUrl/{templateId}", new
-        {
-            Filter = new JObject { ["DateTimeOffsetFrom"] = "2026-03-01T00:00:00+00:00", ["DateTimeOffsetUntil"] = "2026-03-02T00:00:00+00:00" }.ToString(),
-            OutputFileName = "formula statistic"
-        });
-        Assert.True(started.IsSuccessStatusCode, await started.Content.ReadAsStringAsync());
-        var reportId = await started.Content.ReadFromJsonAsync<Guid>();
-        HttpResponseMessage wait;
-        for (var i = 0; (wait = await client.GetAsync($"api/ExcelReport/waitForReport/{reportId}")).StatusCode == HttpStatusCode.NoContent && i < 120; i++)
-            await Task.Delay(500);
-        Assert.True(wait.StatusCode == HttpStatusCode.OK, await wait.Content.ReadAsStringAsync());
-
-        var report = await client.GetAsync($"api/ExcelReport/getReport/{reportId}");
-        report.EnsureSuccessStatusCode();
+        var report = await BuiltReportAsync("Formula statistic", form, "Formula statistic", "formula statistic");
         using var document = SpreadsheetDocument.Open(new MemoryStream(await report.Content.ReadAsByteArrayAsync()), false);
         var column = document.WorkbookPart!.WorksheetParts.SelectMany(p => p.TableDefinitionParts)
             .Single(t => t.Table.Name == "ProductLineStatisticTable").Table.TableColumns!.Elements<TableColumn>().First();
@@ -141,9 +134,7 @@ public class ReportTests(WebHost host)
         var form = new MultipartFormDataContent { { new StringContent("Reset statistic"), "name" } };
         form.Add(new ByteArrayContent(Encoding.UTF8.GetBytes(TemplateSource)), "file", "ResetReport.cs");
         Assert.Equal(HttpStatusCode.Created, (await client.PostAsync("api/ExcelReport/createExcelReportTemplate/Reset statistic", form)).StatusCode);
-        var templates = await client.PostAsJsonAsync("api/ExcelReport/excelReportTemplates", new { Skip = 0 });
-        var templateId = JObject.Parse(await templates.Content.ReadAsStringAsync())["Data"]!
-            .Single(t => t.Value<string>("Name") == "Reset statistic").Value<long>("Id");
+        var templateId = await TemplateIdAsync(client, "Reset statistic");
 
         var reset = await client.PostAsync($"api/ExcelReport/{templateId}/resetToDefault", null);
         Assert.True(reset.IsSuccessStatusCode, await reset.Content.ReadAsStringAsync());
